@@ -1,0 +1,67 @@
+using System.IO;
+using System.Text;
+using System;
+
+namespace Brideno
+{
+    /// <summary>
+    /// Сохраняет инф. об эксепшене и другие (лог-)файлы в подготовленном к чтению и записи месте
+    /// </summary>
+    public abstract class FileUtils
+    {
+        /// <summary>
+        /// Сохраняет инф. об эксепшене в папке-логе
+        /// </summary>
+        public static void WriteExceptionLog(Exception ex, string actionName)
+        {
+            // Errors are swallowed, so writing the log never throws to the caller.
+            try
+            {
+                StringBuilder sb = new StringBuilder();
+                string fileName;
+
+                string path = RegPaths.App + @"Log\";
+                if (!Directory.Exists(path))
+                    Directory.CreateDirectory(path);
+                string actionInfo = "";
+                if (actionName != null && actionName.Length > 0)
+                {
+                    actionInfo = " ---{ " + actionName + " }---";
+                    sb.AppendLine(actionName);
+                }
+                // The action name is part of the file name, so it has to contain only characters
+                // that are valid in a file name.
+                fileName = path + "eNumerator " + StringExtentions.GetDateString(true) + actionInfo + ".log";
+                // Each exception in the inner chain is written, outermost first.
+                while (ex != null)
+                {
+                    sb.AppendLine(ex.GetType().ToString());
+                    sb.AppendLine(ex.ToString());
+                    sb.AppendLine();
+                    ex = ex.InnerException;
+                }
+                using (StreamWriter sw = new StreamWriter(fileName))
+                    sw.Write(sb.ToString());
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// Tries the name as given first, then adds a counter in parentheses before the extension:
+        /// "a.txt", then "a(1).txt", "a(2).txt", until the name is free.
+        /// </summary>
+        public static string GetUniqueFileName(string fileName)
+        {
+            string newName = fileName;
+            int nameCounter = 1;
+            string dirName = Path.GetDirectoryName(newName) + @"\";
+            string namePart = Path.GetFileNameWithoutExtension(newName);
+            string extensionPart = Path.GetExtension(newName);
+            while (File.Exists(newName))
+            {
+                newName = dirName + namePart + "(" + nameCounter++ + extensionPart;
+            }
+            return newName;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Brideno
+{
+  /// <summary>
+  /// Time format written into LAS export.
+  /// </summary>
+  public enum LasTimeFormat
+  {
+    Standart,
+    GeoService,
+  }
+}

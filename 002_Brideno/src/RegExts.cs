@@ -1,0 +1,19 @@
+namespace Brideno
+{
+  /// <summary>
+  /// File extensions, each including the leading dot.
+  /// </summary>
+  public static class RegExts
+  {
+    public const string Refer = ".rf";
+    public const string Assmenbly = ".asmbl";
+    public const string Cfg = ".pcfg";
+    public const string Plansh = ".planshet";
+    public const string Const = ".constants";
+    public const string Calibrations = ".calibration";
+    public const string Palett = ".Palett";
+    public const string LAS = ".las";
+    public const string LIS = ".lis";
+    public const string Interval = ".interval";
+  }
+}

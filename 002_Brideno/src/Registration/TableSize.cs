@@ -1,0 +1,11 @@
+namespace Brideno.Registration
+{
+  /// <summary>
+  /// Size of the table display.
+  /// </summary>
+  public enum TableSize
+  {
+    Small,
+    Large,
+  }
+}

@@ -1,0 +1,10 @@
+using System.ComponentModel;
+
+namespace Brideno
+{
+  public enum ScaleType
+  {
+    [Description("Линейный")] Linear,
+    [Description("Логарифмический")] Logarithmic,
+  }
+}

@@ -1,0 +1,8 @@
+namespace Brideno
+{
+  public enum ServerMode
+  {
+    RegData,
+    CurvesData,
+  }
+}

@@ -1,0 +1,46 @@
+namespace IGN43Lib
+{
+    /// <summary>
+    /// One result row per depth; Depth is a double here while the input record stores an int.
+    /// </summary>
+    public class IGN43OutData
+    {
+        private double depth;
+        public double Depth
+        {
+            get { return depth; }
+            set { depth = value; }
+        }
+
+        /// <summary>
+        /// Zero until assigned, so an unset value cannot be told apart from a computed zero.
+        /// </summary>
+        private double tau1;
+        public double TAU1
+        {
+            get { return tau1; }
+            set { tau1 = value; }
+        }
+
+        private double tau2;
+        public double TAU2
+        {
+            get { return tau2; }
+            set { tau2 = value; }
+        }
+
+        private double am1;
+        public double AM1
+        {
+            get { return am1; }
+            set { am1 = value; }
+        }
+
+        private double am2;
+        public double AM2
+        {
+            get { return am2; }
+            set { am2 = value; }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Brideno.Controls.Registrators
+{
+    public enum GainPorogType
+    {
+        Gain,
+        Porog
+    }
+}

@@ -1,0 +1,82 @@
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using System;
+
+namespace Brideno
+{
+	[ComVisible(true)]
+	public class DataFrame:IDataFrame
+	{
+		private OneStepRecord myFrame;
+
+		public DataFrame(OneStepRecord data)
+		{
+			myFrame = data;
+		}
+
+		public double Time
+		{
+			get
+			{
+				// Returns the frame time as DateTime ticks, which are 100-nanosecond units, not
+				// seconds.
+				return myFrame.Time.Ticks;
+			}
+		}
+
+		public double TrueDepth
+		{
+			get
+			{
+				return myFrame.TrueDepth;
+			}
+		}
+
+		public double GetValue(string curveName)
+		{
+			var response = myFrame[curveName];
+			return Convert.ToDouble(response);
+		}
+
+		/// <summary>
+		/// The casts throw InvalidCastException when the stored entry is not of the expected array
+		/// type. A null entry passes through as null.
+		/// </summary>
+		public float[] GetSpectr(string spName)
+		{
+			return (float[]) myFrame.SpectrParams[spName];
+		}
+
+		public ushort[] GetAc(string waveName)
+		{
+			return (ushort[])myFrame.WaveParams[waveName];
+		}
+
+		public OneStepRecord Data
+		{
+			get { return myFrame; }
+			set { myFrame = value; }
+		}
+
+
+		#region Implementation of IDataFrame
+
+		public double Speed
+		{
+			get
+			{
+				return myFrame.Speed;
+			}
+		}
+
+		public bool MMPresent
+		{
+			get
+			{
+				return myFrame.FlagMM;
+			}
+		}
+
+		#endregion
+	}
+}

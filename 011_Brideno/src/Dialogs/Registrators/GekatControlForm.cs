@@ -1,0 +1,28 @@
+using System.Windows.Forms;
+
+namespace Brideno.Dialogs.Registrators
+{
+	/// <summary>
+	/// Control dialog that owns a reader for the serial line.
+	/// </summary>
+	public class GekatControlForm : Form
+	{
+		private A485PortReader mPortReader;
+		private System.ComponentModel.IContainer components;
+		
+		public GekatControlForm()
+		{
+			
+		}
+		#region Windows Form Designer generated code
+		protected override void Dispose( bool disposing )
+		{
+		}
+
+		private void InitializeComponent()
+		{
+			
+		}
+		#endregion
+	}
+}

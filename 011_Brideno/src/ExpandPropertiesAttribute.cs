@@ -1,0 +1,11 @@
+using System;
+
+namespace Brideno
+{
+	/// <summary>
+	/// Marker attribute with no data; only its presence matters.
+	/// </summary>
+	public class ExpandPropertiesAttribute : System.Attribute
+	{
+	}
+}

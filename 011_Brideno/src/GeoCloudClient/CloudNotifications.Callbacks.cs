@@ -1,0 +1,10 @@
+using Brideno.Devices.SerialPorts;
+
+
+namespace Brideno.GeoCloudClient
+{
+    public partial class CloudClient 
+    {
+         
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Brideno
+{
+	/// <summary>
+	/// Exception type for configuration file errors; it carries no extra members.
+	/// </summary>
+	public class INIException : Exception
+	{
+	}
+}

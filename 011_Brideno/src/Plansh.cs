@@ -1,0 +1,267 @@
+using System;
+using System.Text;
+using System.Collections.Generic;
+using Brideno.Registration;
+
+namespace Brideno
+{
+    [System.Runtime.InteropServices.ComVisible(true)]
+    public class Plansh : IPlansh
+    {
+        private Planshet planshet;
+
+        /// <summary>
+        /// Loads the sheet from the file, rewrites one curve's calibration and saves it back. It
+        /// works on its own copy, not on the sheet held by this object.
+        /// </summary>
+        public void SetClbPoints(string fileName,
+            string devNum, string curveName,
+            bool enabled, string points, double clbDat)
+        {
+            Planshet pl = Planshet.Load(fileName);
+            {
+                CurveCalibrations c = pl.AcousticDevices[devNum].LineCurves[curveName].CurveCalibrations;
+                c.Enabled = enabled;
+                // Existing sets are cleared, so the call replaces the whole calibration of the
+                // curve rather than merging into it.
+                c.Sets.Clear();
+                // Points come as entries split by ";", each read as "plot:type-constants-pairs",
+                // where pairs are "digital:value". Because the whole string is split on ";" first,
+                // each entry's pairs part holds at most one pair.
+                string[] arr = points.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] one;
+                string[] str;
+                string space = "32767;32640.0;32513.688;...;0.303129;0.1515645;0.0000636";
+                for (int i = 0; i < arr.Length; ++i)
+                {
+                    one = arr[i].Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries);
+                    str = one[0].Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
+                    int plotNum = Convert.ToInt32(str[0]);
+                    PlotW plot = new PlotW(plotNum);
+                    plot.Constants = one[1];
+                    // Replacing an existing plot number keeps the last entry for a number in the
+                    // string, instead of Add throwing on a duplicate key.
+                    if (pl.AcousticDevices[devNum].LineCurves[curveName].CurveCalibrations.Sets.ContainsKey(plotNum))
+                        pl.AcousticDevices[devNum].LineCurves[curveName].CurveCalibrations.Sets.Remove(plotNum);
+                    pl.AcousticDevices[devNum].LineCurves[curveName].CurveCalibrations.Sets.Add(plotNum, plot);
+                    switch (str[1])
+                    {
+                        case "Ampl":
+                            plot.ValueType = PlotValueType.Amplitude;
+                            break;
+                        case "Phase":
+                            plot.ValueType = PlotValueType.Phase;
+                            break;
+                        // Any type other than "Phase" is treated as amplitude.
+                        default:
+                            plot.ValueType = PlotValueType.Amplitude;
+                            break;
+                    }
+                    str = one[2].Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
+                    for (int s = 0; s < str.Length; ++s)
+                    {
+                        if (!str[s].Contains(":"))
+                            continue;
+                        if (pl.AcousticDevices[devNum].LineCurves[curveName].CurveCalibrations.Sets.ContainsKey(plotNum))
+                        {
+                            string[] str1 = str[s].Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
+                            PlotD pd = new PlotD(Convert.ToInt32(str1[0]), Convert.ToDouble(str1[1]));
+                            // A repeated digital measure within one plot makes Add throw, and the
+                            // sheet is then not saved.
+                            plot.Points.Add(pd.DigitalMeasure, pd);
+                        }
+                    }
+                    // The constants read from the entry are overwritten here with the fixed table,
+                    // so only this table is saved.
+                    pl.AcousticDevices[devNum].LineCurves[curveName].CurveCalibrations.Sets[plotNum].Constants = space;
+                }
+                pl.AcousticDevices[devNum].LineCurves[curveName].CurveCalibrations.ClbDate = clbDat;
+                pl.Save();
+            }
+        }
+
+        /// <summary>
+        /// Loads the sheet from the file, writes the device constants and saves it back,
+        /// independent of the loaded sheet.
+        /// </summary>
+        public void SetConstData(string fileName,
+            string devNum, string curveName,
+            double recPointM, double clbDate,
+            string consts, double devLengthM)
+        {
+            Planshet pl = Planshet.Load(fileName);
+            {
+                DeviceConstants c = pl.AcousticDevices[devNum].DeviceConstants;
+                double lengthCm = devLengthM * 100.0;
+                // Zero or negative lengths are replaced by 1 cm, so the stored length is always
+                // positive.
+                if (lengthCm <= 0)
+                    lengthCm = 1.0;
+                double recDelayUs = 0;
+                if (consts.Contains(":"))
+                {
+                    string[] str = consts.Split(new string[] { ":" }, StringSplitOptions.None);
+                    // With colons present, the delay is taken from the eighth field, so consts
+                    // needs at least eight colon-separated parts, or this throws. Either way the
+                    // stored delay is the negated input.
+                    recDelayUs = -Convert.ToDouble(str[7]);
+                }
+                else
+                    recDelayUs = -Convert.ToDouble(consts);
+                // The receive-point zero is shifted down by a fixed 720 cm, since 4800 * 150 /
+                // 1000 = 720; a receive point of 10 m gives 1000 - 720 = 280.
+                double recZeroCmU = (recPointM * 100.0) - (4800 * 150.0 / 1000.0);
+                c.ReceivePointZeroCmU = recZeroCmU;
+                c.ClbDate = clbDate;
+                c.DeviceLengthCm = lengthCm;
+                c.ReceiveDelayUs = recDelayUs;
+                pl.Save();
+            }
+        }
+
+        public string GetCurrentPlanshet()
+        {
+            if (planshet != null)
+                return (string)planshet.ToXml();
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Lists devices as "key:numberInBlock/curveCount" joined by ";", with no trailing
+        /// separator; gives an empty string when nothing is loaded or there are no devices.
+        /// </summary>
+        public string GetDevices()
+        {
+            if (planshet != null)
+            {
+                Dictionary<string, AcousticDevice>.Enumerator en =
+                    planshet.AcousticDevices.GetEnumerator();
+                StringBuilder all = new StringBuilder();
+                string str = string.Empty;
+                while (en.MoveNext())
+                {
+                    str = en.Current.Key + ":" + en.Current.Value.NumberInBlock.ToString() +
+                        "/" + en.Current.Value.LineCurves.Count.ToString();
+                    all.Append(str + ";");
+                }
+                // Drops the final ";" added after the last device.
+                if (all.ToString() != string.Empty)
+                    return all.ToString().Substring(0, all.Length - 1);
+            }
+            return string.Empty;
+        }
+
+        public int AcousticCount
+        {
+            get
+            {
+                if(planshet != null)
+                    return planshet.DevicesCount;
+                return 0;
+            }
+        }
+
+        public int SpectrCount
+        {
+            get
+            {
+                if (planshet != null)
+                    return planshet.SpectrDevices.Count;
+                return 0;
+            }
+        }
+
+        public IAcoustic GetAcoustic(int num)
+        {
+
+            return null;
+        }
+
+        public ISpectr GetSpectr(int num)
+        {
+            return null;
+        }
+
+        public Planshet Planshet
+        {
+            get { return planshet; }
+            set { planshet = value; }
+        }
+
+        /// <summary>
+        /// Replaces the sheet held by this object; the getters below read from it.
+        /// </summary>
+        public void LoadFromFile(string fileName)
+        {
+            planshet = Planshet.Load(fileName);
+        }
+
+        public string PriborNum
+        {
+            get
+            {
+                if (planshet != null)
+                    return planshet.General.Num;
+                else
+                    return string.Empty;
+            }
+        }
+
+        public string PriborName
+        {
+            get
+            {
+                if (planshet != null)
+                    return planshet.General.Name;
+                else
+                    return string.Empty;
+            }
+        }
+
+        public int CurvesCount
+        {
+            get
+            {
+                if (planshet != null)
+                    return planshet.Traces.Count;
+                else
+                    return 0;
+            }
+        }
+
+        public int RoadsCount
+        {
+            get
+            {
+                if (planshet != null)
+                    return planshet.Roads.Count;
+                else
+                    return 0;
+            }
+        }
+
+        /// <summary>
+        /// Throws if no sheet has been loaded or assigned.
+        /// </summary>
+        public void Save(string fileName)
+        {
+            planshet.Save(fileName);
+        }
+
+
+        public IRoad GetRoad(int num)
+        {
+            return null;
+        }
+
+        public ILineCurve GetCurve(int num)
+        {
+            return null;
+        }
+
+        public bool Edit()
+        {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Windows.Forms;
+
+namespace Brideno.Plugins
+{
+    public class LannolixGGKLP : SourseActParamPlugin
+    {
+        public LannolixGGKLP()
+        {
+        }
+
+        public override void RegDataReceived(RegData raw)
+        {
+            // Writes the Packet14 power and the whole packet text to the console for each received
+            // packet.
+            Console.WriteLine(raw.Packet14.Power + "\n" + raw.ToString());
+        }
+
+        static LannolixGGKLPControl tab;
+        public override System.Windows.Forms.Control GetControl(object param)
+        {
+            return null;
+        }
+
+        private RegistredData real;
+        public override void ChannelsCalculated(RegistredData data, RegData raw)
+        {
+            // Keeps only the latest calculated data; each call replaces the previous reference.
+            real = data;
+        }
+    }
+}

@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+using Brideno.Registration;
+using ZedGraph;
+
+namespace Brideno.Plugins
+{
+    public partial class Sas90MTForm : Form
+    {
+        private IContainer components;
+
+        private PointPairList firstList;
+
+        private LineItem firstCurve;
+
+        private PointPairList secondList;
+
+        private LineItem secondCurve;
+
+        private PointPairList thirdList;
+
+        private LineItem thirdCurve;
+
+        private ZedGraphControl graphControl;
+
+        private Panel labelsPanel;
+
+        private GroupBox settingsGroupBox;
+
+        private Button applyButton;
+
+        private Button closeButton;
+
+        private Label titleLabel;
+
+        private Panel topPanel;
+
+        private Panel bottomPanel;
+
+        private PictureBox pictureBox;
+
+        private CheckBox showNumbersCheckBox;
+
+        private Label infoLabel;
+
+        private Label klapLabel;
+
+        private Label mmLabel;
+
+        private DataGridView klapGrid;
+
+        private Label statusLabel;
+
+        private Brideno.Registration.Planshet planshet;
+
+        private double koefficient;
+
+        private SAS09Config config;
+
+        private int stepCount;
+
+        private double frequency;
+
+        private string caption;
+
+        private List<KeyValuePair<string, string>> parameters;
+
+        public int PointCount
+        {
+            get
+            {
+                checked
+                {
+                    // With MaxKlapMM() at 5.86 mm this gives 1000 points; the unchecked multiply
+                    // is inside a checked block, so only the cast to int can overflow.
+                    return (int)Math.Round(unchecked(MaxKlapMM()*1000.0/5.86));
+                }
+            }
+        }
+
+        private Planshet Planshet
+        {
+            get
+            {
+                return planshet;
+            }
+            set
+            {
+                planshet = value;
+                if (value != null)
+                {
+                    // Registering the popup list and handler only when a tablet is given means a
+                    // null tablet leaves the form with no popup handling.
+                    value.PopupDrawer.SetPopupList(ListId, value.GrpList1, null);
+                    value.PopupClick += new Planshet.PopupEventHandler(OnPlanshetPopupClick);
+                }
+            }
+        }
+
+        public Sas90MTForm(Brideno.Registration.Planshet plt)
+        {
+            InitializeComponent();
+            InitializeGrid(100);
+            LoadConfig();
+            // The tablet is assigned after LoadConfig and before InitializeGraph, so the popup
+            // setup runs with the configuration already loaded.
+            Planshet = plt;
+            InitializeGraph();
+            graphControl.GraphPane.XAxis.Title.Text = "12-ая дорожка";
+            graphControl.GraphPane.YAxis.Scale.Min = -128.0;
+            graphControl.GraphPane.YAxis.Scale.Max = 500.0;
+            FillGrid();
+        }
+
+        public double CalcMM(double val)
+        {
+            // This truncates toward zero to three decimals rather than rounding: 1.23456 gives
+            // 1.234 and -1.23456 gives -1.234.
+            return Math.Truncate(val*1000.0)/1000.0;
+        }
+
+        public int CurrentKlap
+        {
+            get
+            {
+                return ReadCurrentKlap();
+            }
+            set
+            {
+                // When config.Сon is false the position is moved step by step instead of being
+                // written directly.
+                if (config.Сon)
+                {
+                    checked
+                    {
+                        // The value is divided by 5.86 and rounded, converted to millimetres and
+                        // back, so the written position is snapped to what KlapToMM can produce.
+                        int num = (int)Math.Round((double)value/5.86);
+                        num = (int)Math.Round(KlapToMM(num)*1000.0/5.86);
+                        WriteKlap(num);
+                    }
+                }
+                else
+                {
+                    MoveKlapStepwise(value);
+                }
+            }
+        }
+
+        public int CurrentKlapAcp
+        {
+            get
+            {
+                return 0;
+            }
+        }
+
+        public double CurrentKlapMM
+        {
+            get
+            {
+                return CalcMM(KlapPositionMM());
+            }
+        }
+
+        private double KlapPositionMM()
+        {
+            // The reading is in microns with a 200 mm offset, so a reading of 250000 gives 50 mm.
+            return unchecked(ReadKlapMicrons()/1000.0 - 200.0);
+        }
+
+        private PointPairList AveragePoints(double[] a, PointPairList b, double c)
+        {
+            PointPairList pointPairList = new PointPairList();
+            checked
+            {
+                // With 1000 samples and c = 4 there are 250 buckets; bucket i covers samples from
+                // i*1000/250 up to (i+1)*1000/250.
+                int num = (int)Math.Round((double)a.Length / c);
+                double x = 0.0;
+                int num2 = num - 1;
+                for (int i = 0; i <= num2; i++)
+                {
+                    int num3 = (int)Math.Round((double)i * (double)a.Length / (double)num);
+                    int num4 = (int)Math.Round((double)(i + 1) * (double)a.Length / (double)num);
+                    double num5 = 0.0;
+                    int num6 = num4 - 1;
+                    for (int j = num3; j <= num6; j++)
+                    {
+                        num5 += a[j] - ZeroLevel();
+                    }
+                    if (b != null)
+                    {
+                        // Beyond the end of b, X continues from the middle point of b in steps of
+                        // 5, so b must not be empty.
+                        x = ((i >= b.Count) ? (b[(int)Math.Round((double)b.Count/2.0)].X + 5.0 * (double)(i - checked(b.Count - 1))) : b[i].X);
+                    }
+                    // The sum is divided by the bucket count, not by the number of samples in the
+                    // bucket.
+                    double num7 = num5/(double)num;
+                    SetPoint(checked(i + 1), x, num7);
+                }
+                return pointPairList;
+            }
+        }
+
+        private void SetActiveKlap(double value)
+        {
+            double num = unchecked((double)StepKlapMM() * 1000.0 / 5.86);
+            // One third of the step, measured in units of 5.86, is subtracted so that rows 0 to 2
+            // sit around the given value.
+            double num2 = value - (double)(checked((int)Math.Round(num)/3));
+            num2 = (double)CorrectSqueeze((long)Math.Round(num2));
+            checked
+            {
+                // Rows 1 and 2 are built from row 0, so row 0 has to be written first.
+                klapGrid.Rows[0].Cells[1].Value = num2;
+                DataGridViewCell dataGridViewCell = klapGrid.Rows[1].Cells[1];
+                double value2 = Convert.ToDouble(klapGrid.Rows[0].Cells[1].Value) + num;
+                dataGridViewCell.Value = (double)Math.Round(value2);
+                DataGridViewCell dataGridViewCell2 = klapGrid.Rows[2].Cells[1];
+                dataGridViewCell2.Value = (double)Math.Round(Convert.ToDouble(klapGrid.Rows[1].Cells[1].Value) + num);
+                DataGridViewCell dataGridViewCell3 = klapGrid.Rows[7].Cells[1];
+                // Row 7 depends on frequency; a zero frequency makes the ratio infinite and the
+                // checked cast throws.
+                dataGridViewCell3.Value = 500.0 - unchecked((double)CorrectSqueeze((long)Math.Round(ImpulseToKlap((int)Math.Round(1000.0/frequency*((double)StepKlapMM()*1000.0/5.86))))));
+            }
+        }
+
+        public void SetData(RegistredData data)
+        {
+        }
+
+        public void RealClose()
+        {
+            Close();
+        }
+    }
+}

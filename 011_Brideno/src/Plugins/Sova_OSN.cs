@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+
+namespace Brideno.Plugins
+{
+	public class Sova_OSN : SovaAsmProc
+	{
+		public override bool ReadHeader
+		{
+			get
+			{
+				// This module always reports that it reads a header, unlike the other modules
+				// shown.
+				return true;
+			}
+		}
+
+		public override void FillChannels(Dictionary<int, string> ch)
+		{
+		}
+
+		/// <summary>
+		/// Code and name return zero and null, so they cannot tell modules apart.
+		/// </summary>
+		public override int ModuleCode => 0;
+
+		public override string ModuleName => null;
+
+		public Sova_OSN()
+		{
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+namespace Brideno.Plugins
+{
+	public class Sova_S9RZ2 : SovaAsmProc
+	{
+		public override void FillChannels(Dictionary<int, string> ch)
+		{
+		}
+
+		/// <summary>
+		/// Code and name return zero and null, so they cannot tell modules apart.
+		/// </summary>
+		public override int ModuleCode => 0;
+
+		public override string ModuleName => null;
+
+		public Sova_S9RZ2()
+		{
+		}
+	}
+}

@@ -1,0 +1,58 @@
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace Brideno.Plugins
+{
+  public class StdSpecAcum : BasePlugin
+  {
+    /// <summary>
+    /// The panel is built once and rebuilt only after disposal, so the print handlers are not added
+    /// twice for the same panel.
+    /// </summary>
+    public override Control GetControl(object param)
+    {
+      if (P8V5w7ULoDG == null || P8V5w7ULoDG.IsDisposed)
+      {
+        P8V5w7ULoDG = new FlowLayoutPanel()
+        {
+          WrapContents = false,
+          AutoScroll = true,
+          Dock = DockStyle.Fill,
+          Parent = ControlManager.TabControl_Core.TabPages[(int)param],
+        };
+        sumControl = CreateControl();
+        sumControl.Parent = P8V5w7ULoDG;
+        sumControl.Location = new Point(100, 300);
+        CFG.PrintNeeded += (s, f) => f(2000, 0, 0, "Значение фильтра:    " + Sajys8UbuK5 + " мм");
+        CFG.PrintNeeded += (s, f) => f((int)ControlManager.StoryForm.GetLastMeasureXY().SearchXParam, 0, 0, "Время накопления :     " + pz38YIU4eff);
+      }
+      return P8V5w7ULoDG;
+    }
+
+    protected virtual StdSpecSumControl CreateControl()
+    {
+      return new StdSpecSumControl(CFG) { Name = "StdSpecSumControl_2015_06_25", Dock = DockStyle.Fill };
+    }
+
+    /// <summary>
+    /// Assumes GetControl already ran; sumControl is null before that. The counter handler is added
+    /// on every start and removed on stop, so each start should be paired with a stop.
+    /// </summary>
+    public override void StartRecord()
+    {
+      StdSpecSumControl control = sumControl;
+      control.SetCounter(ControlManager.StoryForm.Yfgks9Fromgb1.IntParam);
+      ControlManager.timer2.Tick += control.OnCounter;
+      ControlManager.timer2.Start();
+    }
+
+    public override void StopRecord()
+    {
+      StdSpecSumControl control = sumControl;
+      // The timer is left running after stop; only this control's handler is detached.
+      if (control != null) ControlManager.timer2.Tick -= control.OnCounter;
+    }
+
+    private StdSpecSumControl sumControl = default;
+  }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace Brideno.Registration
+{
+    [Serializable]
+    public class CurveClbFileCollection : List<CurveClbFile>, IItemsCollection
+    {
+
+        # region IItemsCollection Members
+
+        public bool DataTypeSupported(Type type)
+        {
+            return type == typeof(CurveClbFile);
+        }
+
+        public System.Collections.IList GetList()
+        {
+            return this;
+        }
+
+        /// <summary>
+        /// Returns this same list, not a copy, so edits to the clone also change the original.
+        /// </summary>
+        public IItemsCollection Clone()
+        {
+            return this;
+        }
+
+        public object NewItem()
+        {
+            return new CurveClbFile();
+        }
+
+        /// <summary>
+        /// Calibration files.
+        /// </summary>
+        public string CollectionName
+        {
+            get { return "Файлы калибровок"; }
+        }
+
+        public void SomePropertyChanged(PropertyValueChangedEventArgs e)
+        {
+        }
+
+        #endregion
+
+        #region Полезный код
+        /// <summary>
+        /// Ordinal, case-sensitive match; the first item with that name wins, and null is returned
+        /// when nothing matches.
+        /// </summary>
+        public object GetItem(string name)
+        {
+            foreach (CurveClbFile itm in this)
+            {
+                if (string.Equals(itm.Name, name))
+                {
+                    return itm;
+                }
+            }
+            return null;
+        }
+        #endregion
+    }
+}

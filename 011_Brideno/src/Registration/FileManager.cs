@@ -1,0 +1,6 @@
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+
+namespace Brideno.Registration
+{
+}

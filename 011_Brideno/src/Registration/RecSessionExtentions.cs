@@ -1,0 +1,297 @@
+using Brideno;
+using Brideno.Dialogs;
+using Brideno.Registration.Print;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Brideno.Registration
+{
+	public static class RecSessionExtentions
+	{
+		public static void ClearImported(this RecSession s)
+		{
+			ItemsSelectionDlg itemsSelectionDlg = new ItemsSelectionDlg(Planshet.Imported_Curves, isChecked: true);
+			itemsSelectionDlg.Text = "Какие каротажные кривые удалить?";
+			if (itemsSelectionDlg.ShowDialog() == DialogResult.OK)
+			{
+				foreach (object selectedItem in itemsSelectionDlg.SelectedItems)
+				{
+					// Removes only selected items that are line curves still present in the
+					// imported list; other selections are ignored.
+					if (selectedItem is LineCurve && Planshet.Imported_Curves.Contains((LineCurve)selectedItem))
+					{
+						Planshet.Imported_Curves.Remove((LineCurve)selectedItem);
+					}
+				}
+			}
+		}
+
+		public static void ImportFromInterval(this RecSession s, Planshet plt)
+		{
+			
+			OpenFileDialog openFileDialog = new OpenFileDialog();
+			openFileDialog.InitialDirectory = RegPaths.IntervalsPath;
+			openFileDialog.Filter = "Описание интервалов (*.int3)|*.int3";
+			if (openFileDialog.ShowDialog() == DialogResult.OK)
+			{
+				RecordInterval recordInterval = new RecordInterval(openFileDialog.FileName, false);
+				try
+				{
+					ItemsSelectionDlg itemsSelectionDlg = new ItemsSelectionDlg(recordInterval.IntervalInfo.Planshet.LineCurves, isChecked: false);
+					if (itemsSelectionDlg.ShowDialog() == DialogResult.OK)
+					{
+						foreach (object selectedItem in itemsSelectionDlg.SelectedItems)
+						{
+							if (selectedItem is LineCurve)
+							{
+								long num = recordInterval.Session.MinIndex;
+								OneStepRecord oneStepRecord = null;
+								Dictionary<long, double> dictionary = new Dictionary<long, double>();
+								LineCurve lineCurve = (LineCurve)selectedItem;
+								// MaxIndex itself is excluded, so the imported curve stops one
+								// step short of the session's upper bound.
+								for (; num < recordInterval.Session.MaxIndex; num++)
+								{
+									// The read index is shifted back by the curve's record-point
+									// offset so each value lands at the depth where it was
+									// measured; indices whose shifted record is missing or lacks
+									// the curve are skipped, leaving gaps rather than zeros.
+									oneStepRecord = recordInterval.Session.GetData(num - lineCurve.RecordPointCm);
+									if (oneStepRecord != null && oneStepRecord.CurvesData.ContainsKey(lineCurve.Name))
+									{
+										dictionary.Add(num, oneStepRecord.CurvesData[lineCurve.Name]);
+									}
+								}
+								string str = "Из интервала " + Path.GetFileNameWithoutExtension(openFileDialog.FileName) + " № ";
+								s.ImportCurve(plt, lineCurve.Name + "_imp", str, dictionary, lineCurve, isDerivative: false);
+							}
+						}
+					}
+				}
+				finally
+				{
+					// The interval file is closed even if the selection dialog or an import
+					// throws.
+					recordInterval.Close();
+				}
+			}
+		}
+
+		
+		public static void ImportFromLAS(this RecSession s, Planshet plt)
+		{
+			OpenFileDialog openFileDialog = new OpenFileDialog();
+			openFileDialog.InitialDirectory = Reg3Config.Instance.LasSaveFolder;
+			openFileDialog.Filter = "Las files (*.las)|*.las;*.lis";
+			if (openFileDialog.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+			// The chosen folder becomes the next starting folder for LAS dialogs; here it is not
+			// persisted with Save, unlike the LAS export.
+			Reg3Config.Instance.LasSaveFolder = Path.GetDirectoryName(openFileDialog.FileName);
+			LASReader lASReader = new LASReader();
+			lASReader.Load(openFileDialog.FileName, false);
+			// The operator picks curves by mnemonic, so the selected items are strings passed
+			// straight to the LAS import.
+			ItemsSelectionDlg itemsSelectionDlg = new ItemsSelectionDlg(lASReader.LasParams.CurvesInfo.Select((LasInfo c) => c.MNEM).ToArray(), isChecked: false);
+			if (itemsSelectionDlg.ShowDialog() == DialogResult.OK)
+			{
+				s.ImportFromLas(plt, openFileDialog.FileName, itemsSelectionDlg.SelectedItems.Cast<string>().ToArray());
+			}
+		}
+
+		
+		public static void ImportFromGDT(this RecSession s, Planshet plt)
+		{
+			PasteGDTDialog pasteGDTDialog = new PasteGDTDialog(Utils.GetGDTFromClipboard());
+			if (pasteGDTDialog.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+			string[] fileNames = pasteGDTDialog.FileNames;
+			for (int i = 0; i < fileNames.Length; i++)
+			{
+				string gdtPath = fileNames[i];
+				s.PasteGdt(plt, gdtPath);
+			}
+			// Curves are prepared once after every pasted GDT file has been added, not after each
+			// one.
+			plt.PrepareCurvesForRecord();
+		}
+
+		
+		public static void ExportSpectrsToTXT(this RecSession s, Planshet plt)
+		{
+			// The target file is chosen before the spectra; cancelling the second dialog writes
+			// nothing.
+			SaveFileDialog saveFileDialog = new SaveFileDialog();
+			saveFileDialog.Filter = "Текстовые файлы (*.txt)|*.txt";
+			if (saveFileDialog.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+			ItemsSelectionDlg dlg = new ItemsSelectionDlg((from sp in plt.Spectrs
+			select sp.Name).ToArray(), isChecked: true);
+			if (dlg.ShowDialog() == DialogResult.OK)
+			{
+				s.SaveSpectrsToTXT(saveFileDialog.FileName, dlg.SelectedItems.Cast<string>().ToList());
+			}
+		}
+
+		
+		public static void SaveCurvesToLAS(this RecSession s, Planshet plt)
+		{
+			IntervalInfo info = new IntervalInfo(plt, new DepthDiapason(s.MinIndex, s.MaxIndex), s, WellInfo.CurrentWellInfo);
+			s.SaveCurvesToLAS(plt, info);
+		}
+
+		
+		public static void SaveCurvesToLAS(this RecSession s, Planshet plt, IntervalInfo info)
+		{
+			// Work on a clone so the dialog's curve selection and LAS writing parameters do not
+			// alter the live planshet.
+			Planshet clone = (Planshet)plt.GetClone();
+			SaveFileInfoDialogs saveFileInfoDialogs = new SaveFileInfoDialogs();
+			saveFileInfoDialogs.LineCurvesOnly = true;
+			saveFileInfoDialogs.Format = "LAS files (*.las)|*.las";
+			saveFileInfoDialogs.ShowSaveFileDlg = true;
+			saveFileInfoDialogs.InitPath = Reg3Config.Instance.LasSaveFolder;
+			saveFileInfoDialogs.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
+			// Step is kept in centimetres; dividing by 100 gives metres for the dialog, so a step
+			// of 10 shows as 0.1.
+			saveFileInfoDialogs.Step = (decimal)s.Step / 100m;
+			if (!saveFileInfoDialogs.ShowDialogs(clone))
+			{
+				return;
+			}
+			Reg3Config.Instance.LasSaveFolder = Path.GetDirectoryName(saveFileInfoDialogs.FileName);
+			Reg3Config.Save();
+			List<LineCurve> list = new List<LineCurve>();
+			foreach (Curve selectedCurve in saveFileInfoDialogs.SelectedCurves)
+			{
+				if (selectedCurve is LineCurve)
+				{
+					list.Add(selectedCurve as LineCurve);
+				}
+			}
+			s.SaveCurvesToLAS(saveFileInfoDialogs.diap, list.ToArray(), saveFileInfoDialogs.FileName, writePilot: false, info, clone.LasWritingParams);
+		}
+
+		
+		public static void SaveCurvesToGdt(this RecSession s, Planshet plt)
+		{
+			// A null interval info is passed on as is to the GDT writer.
+			s.SaveCurvesToGdt(plt, null);
+		}
+
+		
+		public static void SaveCurvesToGdt(this RecSession s, Planshet plt, IntervalInfo info)
+		{
+			SaveFileInfoDialogs saveFileInfoDialogs = new SaveFileInfoDialogs();
+			saveFileInfoDialogs.Step = (decimal)s.Step / 100m;
+			saveFileInfoDialogs.LineCurvesOnly = false;
+			saveFileInfoDialogs.ShowSaveFileDlg = false;
+			saveFileInfoDialogs.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
+			if (saveFileInfoDialogs.ShowDialogs(plt))
+			{
+				s.SaveCurvesToGdt(saveFileInfoDialogs.diap, saveFileInfoDialogs.SelectedCurves.ToArray(), info);
+			}
+		}
+
+		
+		public static void SaveCurvesToLIS(this RecSession s, Planshet plt, IntervalInfo info)
+		{
+			
+			SaveFileInfoDialogs dialog = new SaveFileInfoDialogs();
+			dialog.ShowSaveFileDlg = true;
+			dialog.InitPath = RegPaths.LISPath;
+			dialog.Format = "LIS files (*.lis)|*.lis";
+			dialog.LineCurvesOnly = false;
+			dialog.Step = (decimal)s.Step / 100m;
+			dialog.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
+			if (dialog.ShowDialogs(plt))
+			{
+				s.SaveCurvesToLIS(dialog.diap, dialog.SelectedCurves.ToArray(), dialog.FileName, info);
+			}
+		}
+
+		
+		public static void SaveCurvesToExcel(this RecSession s, Planshet planshet)
+		{
+			// Export goes through a temporary LAS file: the selected curves are written as LAS,
+			// read back with code page 1251, then converted to xlsx.
+			Planshet przModel = (Planshet)planshet.GetClone();
+			SaveFileInfoDialogs dialog = new SaveFileInfoDialogs();
+			dialog.ShowSaveFileDlg = true;
+			dialog.LineCurvesOnly = true;
+			dialog.InitPath = RegPaths.ExcelPath;
+			dialog.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
+			dialog.Step = (decimal)s.Step / 100m;
+			dialog.Format = "Excel file (*.xlsx)|*.xlsx";
+			if (!dialog.ShowDialogs(przModel))
+			{
+				return;
+			}
+			// The interval info uses the session's true range, while the exported depth range
+			// comes from the dialog.
+			IntervalInfo info = new IntervalInfo(przModel, s.TrueDiapason, s, WellInfo.CurrentWellInfo);
+			string text = Path.GetTempFileName();
+			try
+			{
+				List<LineCurve> list = new List<LineCurve>();
+				foreach (Curve selectedCurve in dialog.SelectedCurves)
+				{
+					if (selectedCurve is LineCurve)
+					{
+						list.Add(selectedCurve as LineCurve);
+					}
+				}
+				s.SaveCurvesToLAS(dialog.diap, list.ToArray(), text, writePilot: false, info, przModel.LasWritingParams);
+				LASReader lASReader = new LASReader();
+				lASReader.LasReadCodePage = 1251;
+				lASReader.Load(text, false);
+				lASReader.ToExcel_EPP(dialog.FileName);
+				// Starting the xlsx path opens it in whatever application Windows associates with
+				// that extension.
+				System.Diagnostics.Process process = new System.Diagnostics.Process();
+				process.StartInfo.FileName = dialog.FileName;
+				process.Start();
+			}
+			finally
+			{
+				// The temporary LAS file is removed whether or not the conversion or opening the
+				// workbook succeeded.
+				if (File.Exists(text))
+				{
+					File.Delete(text);
+				}
+			}
+		}
+
+		
+		public static void SaveToBMP(this RecSession s, Planshet plt, int scale)
+		{
+			SaveFileDialog saveFileDialog = new SaveFileDialog();
+			saveFileDialog.Filter = "BMP files (*.bmp)|*.bmp";
+			DepthDiapasonDlg depthDiapasonDlg = new DepthDiapasonDlg();
+			// Only a depth range is needed for an image, so the step field is hidden.
+			depthDiapasonDlg.HideStep();
+			depthDiapasonDlg.Diapason = new DepthDiapason(s.MinIndex, s.MaxIndex);
+			if (depthDiapasonDlg.ShowDialog() == DialogResult.OK)
+			{
+				if (saveFileDialog.ShowDialog() == DialogResult.OK)
+				{
+					IntervalInfo info = new IntervalInfo(plt, depthDiapasonDlg.Diapason, s, WellInfo.CurrentWellInfo);
+					RegPrinter regPrinter = new RegPrinter(s, info);
+					// The image covers only the depth range chosen in the dialog; the scale is
+					// passed through from the caller.
+					regPrinter.PrintToPicture(depthDiapasonDlg.Diapason, saveFileDialog.FileName, scale, 48);
+				}
+			}
+		}
+	}
+}

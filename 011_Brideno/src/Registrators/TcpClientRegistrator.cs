@@ -1,0 +1,197 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics.CodeAnalysis;
+using System.Net.Sockets;
+using System.Resources;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using Brideno.Common;
+using Brideno.Dialogs.Registrators;
+using Brideno.Registrators.Devices;
+using Brideno.Registrators.Forms;
+using Brideno.Registrators.Network;
+
+namespace Brideno.Registrators
+{
+    public class TcpClientRegistrator : Registrator
+    {
+        public TcpClientRegistrator()
+        {
+            CheckHasp = true;
+        }
+
+        /// <summary>
+        /// Static, so every instance shares this flag, and each constructor call sets it back to
+        /// true for all of them.
+        /// </summary>
+        public static bool CheckHasp;
+        private ServerChatForm _serverChatForm;
+        private AdditionalRegistratorData _additionalRegistratorData;
+        private TCPTestForm _testForm;
+        private TCPClient _tcpClient;
+        private PlanshCfgComplect _planshCfgComplect;
+
+        /// <summary>
+        /// Chat text is shown only when the chat form exists and is visible and the message carries
+        /// exactly one parameter; anything else is dropped without notice.
+        /// </summary>
+        private void tcpClient_ChatMessageReceived(object sender, ChatMessageEventArgs e)
+        {
+            if (_serverChatForm != null && _serverChatForm.Visible && e.Params.Length == 1)
+                _serverChatForm.AddChatMessageFromOperator(e.Params[0]);
+        }
+
+        public void OpenChatForm()
+        {
+            
+        }
+
+        /// <summary>
+        /// Always reports true for this registrator type.
+        /// </summary>
+        public override bool DepthSetAtStart
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// Plain get and set with no checks; null is stored as given.
+        /// </summary>
+        public AdditionalRegistratorData AdditionalRegistratorData
+        {
+            get
+            {
+                return _additionalRegistratorData;
+            }
+            set
+            {
+                _additionalRegistratorData = value;
+            }
+        }
+
+
+        public override void PriborTest(object param)
+        {
+        }
+
+        public override void Close(object param)
+        {
+        }
+
+        public override void OnStartRegistration()
+        {
+        }
+
+        public override void OnStopRegistring(object param)
+        {
+        }
+
+
+        /// <summary>
+        /// Plain get and set with no checks; null is stored as given.
+        /// </summary>
+        public PlanshCfgComplect PlanshCfgComplect
+        {
+            get
+            {
+                return _planshCfgComplect;
+            }
+            set
+            {
+                _planshCfgComplect = value;
+            }
+        }
+
+        /// <summary>
+        /// The private backing event is wrapped by ObjectReceived, so outside code can subscribe
+        /// and unsubscribe but cannot raise it.
+        /// </summary>
+        private event EventHandler<EventArgs> _objectReceived;
+
+        public event EventHandler<EventArgs> ObjectReceived
+        {
+            add { _objectReceived += value; }
+            remove { _objectReceived -= value; }
+        }
+
+        private void DataReceived(object sender, TCPDataReceivedEventArgs e)
+        {
+        }
+
+        protected override void OnReceiveStatusTimer(object sender, EventArgs e)
+        {
+        }
+
+        private void RegistratorComplited(object sender, RegTcpClientComplitedEventArgs e)
+        {
+        }
+
+        public override void Connect(PriborConfig config, object param)
+        {
+        }
+
+        public override String RegistratorName
+        {
+            // Fixed name reported for this registrator type, independent of the connection
+            // settings.
+            get { return "TCP"; }
+        }
+
+        public override void VoltageSet(object param)
+        {
+        }
+
+        public override void OSC(object param)
+        {
+        }
+
+        public override void PerformComand(RegCommand command, object param)
+        {
+        }
+
+        public override void DeviceControl(object param)
+        {
+        }
+
+        public override void Exchange(object param)
+        {
+        }
+
+        /// <summary>
+        /// Device control, oscilloscope, device test and voltage control are all reported as
+        /// supported, so the corresponding actions stay available for this registrator.
+        /// </summary>
+        public override bool DeviceControlSuported
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        public override bool OSCSuported
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        public override bool DeviceTestSuported
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        public override bool VoltageControlSuported
+        {
+            get
+            {
+                return true;
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace ValsaRel
+{
+    internal interface IAccelCalibrationData
+    {
+        DeviceCalibrationData AccelValues { get; set; }
+
+        /// <summary>
+        /// Gives how many entries of each temperature polynomial array are valid.
+        /// </summary>
+        byte AccelTempCoeffsCount { get; }
+        float[] AccelTempPolynomialConstantsX { get; }
+        float[] AccelTempPolynomialConstantsY { get; }
+        float[] AccelTempPolynomialConstantsZ { get; }
+    }
+}

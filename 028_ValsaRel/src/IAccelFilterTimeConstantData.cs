@@ -1,0 +1,7 @@
+namespace ValsaRel
+{
+    internal interface IAccelFilterTimeConstantData
+    {
+        float Accel { get; set; }
+    }
+}

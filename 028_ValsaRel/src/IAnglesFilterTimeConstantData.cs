@@ -1,0 +1,9 @@
+namespace ValsaRel
+{
+    internal interface IAnglesFilterTimeConstantData
+    {
+        float DataFromAccel { get; set; }
+
+        float DataFromFerro { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValsaRel
+{
+    internal interface IDeviceCalibrator
+    {
+        void CalculateCalibration();
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValsaRel
+{
+    internal interface IEepromDataParser
+    {
+        void ParseEeprom(EepromData eepromData);
+    }
+}

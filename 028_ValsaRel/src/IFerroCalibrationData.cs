@@ -1,0 +1,15 @@
+namespace ValsaRel
+{
+    internal interface IFerroCalibrationData
+    {
+        DeviceCalibrationData FerroValues { get; set; }
+
+        /// <summary>
+        /// Gives how many entries of each temperature polynomial array are valid.
+        /// </summary>
+        byte FerroTempCoeffsCount { get; }
+        float[] FerroTempPolynomialConstantsX { get; }
+        float[] FerroTempPolynomialConstantsY { get; }
+        float[] FerroTempPolynomialConstantsZ { get; }
+    }
+}

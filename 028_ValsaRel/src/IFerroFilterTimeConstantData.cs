@@ -1,0 +1,7 @@
+namespace ValsaRel
+{
+    internal interface IFerroFilterTimeConstantData
+    {
+        float Ferro { get; set; }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Windows.Forms;
+using Brideno;
+
+namespace Brideno.Plugins.EnergyAutonom
+{
+    public partial class EnergyAutonomGGKLP_Form : Form
+    {
+        /// <summary>
+        /// Завершение регистрации сигналов
+        /// </summary>
+        private void OnFormClosing(object sender, FormClosingEventArgs e)
+        {
+            pluginControl.OnDisconnected();
+        }
+
+        /// <summary>
+        /// Any change in connection state halts the once-a-second timer, so recording must be
+        /// started again by the user; the buttons work only while connected.
+        /// </summary>
+        private void OnPluginControlConnectedChanged(object sender, EventArgs e)
+        {
+            registrationTimer.Stop();
+            buttonsPanel.Enabled = pluginControl.Connected;
+        }
+
+        /// <summary>
+        /// Начало регистрации данных 
+        /// </summary>
+        private void OnStartButtonClick(object sender, EventArgs e)
+        {
+            pluginControl.OnStartRegistring();
+            registrationTimer.Start();
+        }
+
+        /// <summary>
+        /// Принудительное завершение регистрации данных 
+        /// </summary>
+        private void OnStopButtonClick(object sender, EventArgs e)
+        {
+            pluginControl.OnStopRegistring();
+            registrationTimer.Stop();
+        }
+
+        /// <summary>
+        /// Runs every 1000 ms while recording; a tick with no current registration data produces no
+        /// row.
+        /// </summary>
+        private void OnRegistrationTimerTick(object sender, EventArgs e)
+        {
+            if (pluginControl.CurrentRegData == null)
+            {
+                return;
+            }
+
+            Brideno.RegistredData registredData = new Brideno.RegistredData(pluginControl.CurrentRegData, (Brideno.PriborConfig)Registration3.Registration.PriborCfg, Registration3.Registration.Planshet);
+            EnergyAutonom_GGKLP_Plugin.SetChannelsToData(registredData, pluginControl);
+            // Each tick builds a fresh single-step record holding only this tick's data.
+            Brideno.OneStepRecord record = new Brideno.OneStepRecord(0L);
+            record.AddData(registredData);
+            // Channels are computed before curves, so the curves can use the computed channels.
+            record.CalculateChanels((Brideno.PriborConfig)Registration3.Registration.PriborCfg, (Brideno.Registration.Planshet)Registration3.Registration.Planshet);
+
+            record.CalculateCurves((Brideno.Registration.Planshet)Registration3.Registration.Planshet);
+
+            Registration3.Registration.MainForm.MainPanelTablePaneDrawDataToTable(record);
+        }
+    }
+}

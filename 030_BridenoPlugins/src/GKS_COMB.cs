@@ -1,0 +1,27 @@
+using Brideno;
+using Brideno.WinControl;
+using System.Windows.Forms;
+
+namespace Brideno.Plugins
+{
+	public class GKS_COMB : Brideno.BasePlugin
+	{
+		/// <summary>
+		/// A new panel instance is built on each call.
+		/// </summary>
+		public override Control GetSidePanelControl()
+		{
+			
+            return new GKS_COMB_Control();
+		}
+
+		#region Configuration Messages
+		public override void RegDataReceived(RegData raw)
+		{
+		    // Every received register block is marked as having no valid counter.
+		    raw.Counter = -1;
+		}
+        #endregion
+
+	}
+}

@@ -1,0 +1,124 @@
+using Brideno.Registration;
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+
+namespace Brideno.Plugins
+{
+	public class KaskadDLLC : KaskadDllBase
+	{
+		[DllImport("CalcDLLC.dll", CallingConvention = CallingConvention.Cdecl)]
+		private static extern int CalcClbKoef(string fileCls, int num, int flagTs07, int flagCompress);
+
+		[DllImport("CalcDLLC.dll", CallingConvention = CallingConvention.Cdecl)]
+		private static unsafe extern void CalcFrame(ushort* data, float* waves);
+
+		private int numSonds = 9549;
+
+		private bool regState;
+
+		private float[] rezArray = new float[31];
+
+		private static string[] curveNames = new string[27]
+		{
+			"NS", "ND", "KS11", "KS12", "KS13", "KS14", "KS21", "KS22", "KS23", "KS24",
+			"WD1", "ETA", "KAP", "WDMAX", "KS53", "KS62", "KS65", "KS64", "KS63", "KS72",
+			"KS73", "KS12_11", "KS14_11", "EX", "NFIT", "KSEB", "KSM"
+		};
+
+		public override int ToolAdress
+		{
+			get
+			{
+				return 57862;
+			}
+		}
+
+		public override void Activate(string argument, Planshet plt, PriborConfig cfg)
+		{
+			base.Activate(argument, plt, cfg);
+			ClsName = "KaskadDLLC.cls";
+			// NUMSONDS replaces the default only when it parses as an integer. Otherwise the
+			// default is kept.
+			if (base.ArgParams.ContainsKey("NUMSONDS") && int.TryParse(base.ArgParams["NUMSONDS"], out int result))
+			{
+				numSonds = result;
+			}
+			if (base.ArgParams.ContainsKey("CLSPATH") && base.ArgParams["CLSPATH"].ToLower().EndsWith("CLSPATH"))
+			{
+				ClsName = base.ArgParams["CLSPATH"].Trim();
+			}
+			if (base.ArgParams.ContainsKey("MODULE"))
+			{
+				ModuleName = base.ArgParams["MODULE"].Trim();
+			}
+		}
+
+		public override void StartRegistring()
+		{
+			base.StartRegistring();
+			string number = Planshet.PriborNumber.GetNumber(ModuleName);
+			int num = 0;
+			int num2 = 0;
+			regState = false;
+			string text = RegPaths.ConstPath + ClsName;
+			// If the tool number is not numeric, the method returns quietly and regState stays
+			// false.
+			if (!int.TryParse(number, out num))
+			{
+				return;
+			}
+			if (!File.Exists(text))
+			{
+				base.SentTextMessage(ModuleName, "Начало регистрации. Не найден файл КЛБ: " + text, NotifyIconType.Error);
+				return;
+			}
+			// The native loader returns 0 on success. Only then is regState set true.
+			num2 = CalcClbKoef(text, num, 0, 0);
+			regState = (num2 == 0);
+			if (!regState)
+			{
+				base.SentTextMessage(ModuleName, "Начало регистрации. Невозможно чтение из файла КЛБ: " + text + " для зонда #"
+					+ num.ToString(), NotifyIconType.Error);
+			}
+		}
+
+		public static void AddCurves(Planshet plt)
+		{
+			plt.Curves.Clear();
+			for (int i = 0; i < curveNames.Length; i++)
+			{
+				string text = "K";
+				// The first 14 names (indices 0-13) get the "K" prefix and the rest get "D".
+				if (i > 13)
+				{
+					text = "D";
+				}
+				string text2 = curveNames[i];
+				LineCurve lineCurve = new LineCurve();
+				lineCurve.Name = text + "_" + text2;
+				lineCurve.Mnemonic = text2;
+				// Curves are grouped seven per road: indices 0-6 go to road 1, 7-13 to road 2,
+				// 14-20 to road 3, and 21-26 to road 4.
+				lineCurve.Road = i / 7 + 1;
+				lineCurve.Expression = "CR(" + text2.ToLower();
+				plt.Curves.Add(lineCurve);
+			}
+		}
+
+		/// <summary>
+		/// Pins both arrays so the native code gets fixed pointers for the call. rezArray (31
+		/// floats) is reused, so every call returns the same array, and the next frame overwrites
+		/// it.
+		/// </summary>
+		protected override unsafe float[] CalcDataFrame(ushort[] dataRaw)
+		{
+			fixed (ushort* data = dataRaw)
+			fixed (float* waves = rezArray)
+			{
+				KaskadDLLC.CalcFrame(data, waves);
+			}
+			return rezArray;
+		}
+	}
+}

@@ -1,0 +1,184 @@
+using Brideno.Registration;
+using IGN43Lib;
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+
+namespace Brideno.Plugins
+{
+    public partial class Lannolix2AutoForm : Form
+    {
+        public partial class Lannolix2AutoConfig : Brideno.PluginConfig
+        {
+            //напряжение открытия
+            [GDisplayName("Напряжение раскрытия, В")]
+            public int OpenVoltage {[MethodImpl(MethodImplOptions.NoInlining)] get => a8MO6vWiU4e; [MethodImpl(MethodImplOptions.NoInlining)] set => a8MO6vWiU4e = value;}
+
+            //напряжение закрытия
+            [GDisplayName("Напряжение закрытия, В")]
+            public int CloseVoltage {[MethodImpl(MethodImplOptions.NoInlining)] get => ToEO6tropZh; [MethodImpl(MethodImplOptions.NoInlining)] set => ToEO6tropZh = value;}
+
+            //время открытия данного плана
+            [GDisplayName("Максимальное время открытия/закрытия, с")]
+            public double MaxOpenTimeS {[MethodImpl(MethodImplOptions.NoInlining)] get => DriO6ZS5J29; [MethodImpl(MethodImplOptions.NoInlining)] set => DriO6ZS5J29 = value;}
+
+            //таблица для Магис-2
+            [Browsable(false)]
+            public Lannolix2AutoTablesData Table {[MethodImpl(MethodImplOptions.NoInlining)] get => N3LO6S2EMpk; [MethodImpl(MethodImplOptions.NoInlining)] set => N3LO6S2EMpk = value;}
+        }
+
+        /// <summary>
+        /// Base class for the per-module state during auto-detection. Holds the found flag, the
+        /// detect entry, the tablet, the configuration, the action and the data offset. Subclasses
+        /// supply the module name and decode the status fields.
+        /// </summary>
+        abstract class qChZLfirEojBmeiCAio
+        {
+            //прибор найден
+            private bool flag;
+            public bool qwdOdJRDH6E() => flag;
+            [MethodImpl(MethodImplOptions.NoInlining)] public void HkMOdOcwdY8(bool a) {flag = a;}
+
+            //информация из файла асм
+            private AsmAutoDetectEntry asmEntry;
+            public AsmAutoDetectEntry XdSOdsm98tb() {return asmEntry;}
+            [MethodImpl(MethodImplOptions.NoInlining)] public void GEeOdjPE9vo(AsmAutoDetectEntry a) {asmEntry = a;}
+
+            //информация о планшете (ид и кдм)
+            private Brideno.Registration.Planshet planshet;
+            public Brideno.Registration.Planshet SgROdMHsOGR() {return planshet;}
+            [MethodImpl(MethodImplOptions.NoInlining)] public void qGWOdHKlE8n(Brideno.Registration.Planshet a) {planshet = a;}
+
+            //конфигурация прибора
+            private Brideno.PriborConfig priborConfig;
+            public Brideno.PriborConfig XRPOdCeM96b() {return priborConfig;}
+            [MethodImpl(MethodImplOptions.NoInlining)] public void PrTOdLuquF6(Brideno.PriborConfig a) {priborConfig = a;}
+
+            //проверка ответа прибора
+            [MethodImpl(MethodImplOptions.NoInlining)] public bool VWRO6z7gac0(RegData a)
+            {
+                // The reply check needs all three of the detect entry, the tablet and the device
+                // configuration. If any one is unset the reply is treated as not erroneous, so it
+                // returns false without calling ReceiveErr.
+                if(XdSOdsm98tb() == null || SgROdMHsOGR() == null || XRPOdCeM96b() == null) {return false;}
+                return XdSOdsm98tb().ReceiveErr(new Brideno.RegistredData(a, XRPOdCeM96b(), SgROdMHsOGR()));
+            }
+
+            //открытие или закрытие
+            private OpenClosePowerType openClose;
+            public OpenClosePowerType cwLOdXLMkxT() {return openClose;}
+            [MethodImpl(MethodImplOptions.NoInlining)] public void p8sOdI3fY6h(OpenClosePowerType a) {openClose = a;}
+
+            //какое действие с прибором
+            private lGxqwfitVZaADayNOjP action;
+            public lGxqwfitVZaADayNOjP Action {[MethodImpl(MethodImplOptions.NoInlining)] get => action; [MethodImpl(MethodImplOptions.NoInlining)] set => action = value;}
+
+            //поля данных
+            [MethodImpl(MethodImplOptions.NoInlining)] public virtual YCmJpai1Gw9VMCWSJrb qT2c48m34ZG(RegData a) {return YCmJpai1Gw9VMCWSJrb.lMXOdoSBy3B;} //температура
+            [MethodImpl(MethodImplOptions.NoInlining)] public virtual bool FmRc4GtfwDZ(RegData a) {return false;} //батарея разряжена?
+            private int dataOffset;
+            /// <summary>
+            /// This offset is added to the fixed word index when the subclasses read the status
+            /// fields.
+            /// </summary>
+            [MethodImpl(MethodImplOptions.NoInlining)] public int KNmOdfTREIm() {return dataOffset;} //смещение в данных
+            [MethodImpl(MethodImplOptions.NoInlining)] public void JWjOdDyw9QO(int a) {dataOffset = a;} //смещение в данных
+
+            private int auxValue;
+            [MethodImpl(MethodImplOptions.NoInlining)] public int KgtOdQcFmkd() {return auxValue;}
+            [MethodImpl(MethodImplOptions.NoInlining)] public void MGXOdBOHbaT(int a) {auxValue = a;}
+
+            //код, выводимый в сообщениях
+            private int code;
+            [MethodImpl(MethodImplOptions.NoInlining)] public int U9YOdAuMCCw() {return code;}
+            [MethodImpl(MethodImplOptions.NoInlining)] public void YXdOdx7EKDi(int a) {code = a;}
+
+            //ПЕРЕГРУЖАЕМЫЕ И АБСТРАКТНЫЕ
+
+            //имя модуля
+            public abstract string ModuleName {get;}
+
+            //проверка, по ТИПУ ПРИБОРА данный модуль вообще надо проверять
+            [MethodImpl(MethodImplOptions.NoInlining)] public virtual bool zlFc43XDg3s(AsmAutoDetectEntry a)
+            {
+                if(a.PltEntry == null) {return false;}
+                // Matching is a case-insensitive prefix test on the tablet name. For example, a
+                // module name "МТ-М2" accepts "мт-м2 ..." too. A missing PltEntry never matches.
+                // Planshet and its Name are used without a null check.
+                return a.PltEntry.Planshet.Name.ToUpper().StartsWith(ModuleName.ToUpper());
+            }
+            /// <summary>
+            /// By default every module is checked. A subclass can override this to return false and
+            /// opt out.
+            /// </summary>
+            [MethodImpl(MethodImplOptions.NoInlining)] public virtual bool DlBc4yOVRSI() {return true;}
+
+            //значение для закрытия или раскрытия прибора
+            [MethodImpl(MethodImplOptions.NoInlining)] public virtual long Crkc4mGu8JU()
+            {
+                // Any action other than closing gets the opening value, so only closing has to be
+                // named explicitly. Subclasses may override these values.
+                if(Action == lGxqwfitVZaADayNOjP.Закрытие) {return 1214167515409L;} //закрытие
+                return 1213899079953L; //открытие
+            }
+
+            //значение для закрытия или раскрытия прибора
+            [MethodImpl(MethodImplOptions.NoInlining)] public virtual int uJ5c41NrFjj()
+            {
+                // This follows the same rule as the long command value: closing returns its own
+                // value, and every other action returns the opening one.
+                if(Action == lGxqwfitVZaADayNOjP.Закрытие) {return 141829;} //закрытие
+                return 141825; //открытие
+            }
+
+            //операция при выполнении команды обработчиком или модулем
+            [MethodImpl(MethodImplOptions.NoInlining)] public virtual void iQ9c4kwxUBd(string a) {}
+            /// <summary>
+            /// The code appears in hexadecimal. For example, a code of 255 is shown as "-ff- ".
+            /// </summary>
+            [MethodImpl(MethodImplOptions.NoInlining)] public virtual string JV1c4i7KoJs() {return ("-" + Convert.ToString(U9YOdAuMCCw(), 16) + "- ");}
+            /// <summary>
+            /// Uses the same hexadecimal code as the prefix above, followed by the Russian word for
+            /// "done".
+            /// </summary>
+            [MethodImpl(MethodImplOptions.NoInlining)] public virtual string lQnc4o5QChY() {return ("-" + Convert.ToString(U9YOdAuMCCw(), 16) + " ВЫПОЛНЕН,");}
+
+            //конструкторы
+            [MethodImpl(MethodImplOptions.NoInlining)] protected qChZLfirEojBmeiCAio() {}
+        }
+
+        #region МОДУЛИ ПЛАТФОРМЫ
+
+        private class jgGoihi9QyS1QeTKILB : qChZLfirEojBmeiCAio
+        {
+            //имя модуля
+            public override string ModuleName => "МТ-М2";
+
+            //поля данных
+            [MethodImpl(MethodImplOptions.NoInlining)] public override YCmJpai1Gw9VMCWSJrb qT2c48m34ZG(RegData a) {int i=10+KNmOdfTREIm(); if(i>=((char[])a.DataB).Length) {return YCmJpai1Gw9VMCWSJrb.lMXOdoSBy3B;} int f=((char[])a.DataB)[i]; switch((f>>8)&0x03) {case 1: return YCmJpai1Gw9VMCWSJrb.OWdOd9qNCIu; case 2: return YCmJpai1Gw9VMCWSJrb.NPMOd1Fsh1d; default: return YCmJpai1Gw9VMCWSJrb.lMXOdoSBy3B;}} //температура
+            /// <summary>
+            /// Reads the same status word as the temperature accessor, at index 10 plus the data
+            /// offset. A clear 0x0400 bit means the battery is discharged. An index past the end of
+            /// the data gives false rather than an exception.
+            /// </summary>
+            [MethodImpl(MethodImplOptions.NoInlining)] public override bool FmRc4GtfwDZ(RegData a) {int i=10+KNmOdfTREIm(); if(i>=((char[])a.DataB).Length) {return false;} return (((char[])a.DataB)[i]&0x0400)==0;} //батарея разряжена?
+        }
+
+        private partial class w4m3xAiHMqhyxGT2yoF : qChZLfirEojBmeiCAio
+        {
+            private bool WcPOd8rmeYM;
+            //проверка, по ТИПУ ПРИБОРА данный модуль вообще надо проверять
+            [MethodImpl(MethodImplOptions.NoInlining)] public override bool zlFc43XDg3s(AsmAutoDetectEntry a)
+            {
+                if(a.PltEntry == null) {return false;}
+                // Matches "МТ-М2" names as well as the module's own name, so a tablet of either
+                // type selects this module.
+                if(a.PltEntry.Planshet.Name.ToUpper().StartsWith("МТ-М2")) {return true;}
+                return base.zlFc43XDg3s(a);
+            }
+        }
+
+        #endregion
+    }
+}

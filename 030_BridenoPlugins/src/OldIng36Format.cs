@@ -1,0 +1,12 @@
+using Brideno.WinForms;
+using IgnBase;
+
+namespace Brideno.Plugins
+{
+	public class OldIng36Format
+	{
+		public void AddData(z30z60 sp)
+		{
+		}
+	}
+}

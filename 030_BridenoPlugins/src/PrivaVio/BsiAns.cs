@@ -1,0 +1,106 @@
+using System;
+using System.IO;
+
+namespace PrivaVio
+{
+    public class BsiAns
+    {
+        #region Поля класса
+        private byte toolAdr;
+        private byte bsiAdr;
+        private Kvit kvit;
+        private UInt16 dataSize;
+        private byte[] data;
+        private byte sum;
+        #endregion
+        #region Свойства
+        //Адрес инструмента
+        public byte ToolAdr
+        {
+            get
+            {
+                return toolAdr;
+            }
+            set
+            {
+                toolAdr = value;
+            }
+        }
+        //Адрес БСИ
+        public byte BsiAdr
+        {
+            get { return bsiAdr; }
+            set { bsiAdr = value; }
+        }
+        //Квитанция
+        public Kvit Kvit
+        {
+            get
+            {
+                return kvit;
+            }
+            set
+            {
+                kvit = value;
+            }
+        }
+        //Размер блока данных
+        public UInt16 DataSize
+        {
+            get
+            {
+                return dataSize;
+            }
+            set
+            {
+                dataSize = value;
+            }
+        }
+        //Блок данных
+        public byte[] Data
+        {
+            get
+            {
+                return data;
+            }
+            set
+            {
+                data = value;
+            }
+        }
+        //Контрольная сумма
+        public byte Sum
+        {
+            get
+            {
+                return sum;
+            }
+            set
+            {
+                sum = value;
+            }
+        }
+        #endregion
+        #region Методы
+        // Read From Stream
+        public void Read(Stream s)
+        {
+            // The reader is left undisposed, so the caller's stream stays open and positioned
+            // after this reply.
+            BinaryReader br = new BinaryReader(s);
+            ToolAdr = br.ReadByte();
+            BsiAdr = br.ReadByte();
+            Kvit = new Kvit(br.ReadByte());
+            // BinaryReader reads the length little-endian, the same order BSIRequest writes it in.
+            DataSize = br.ReadUInt16();
+            // ReadBytes returns a shorter array if the stream ends first, so Data.Length can be
+            // less than DataSize.
+            Data = br.ReadBytes(DataSize);
+            // The checksum is stored as received and is not compared with CalcSum here.
+            Sum = br.ReadByte();
+            //Завершающий байт
+            br.ReadByte();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,79 @@
+using Brideno.Registrators;
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Brideno.Plugins
+{
+    public class SAS90_485 : BasePlugin
+    {
+        private const int acDataStart = 68;
+        private const int pointCount = 1334;
+
+        public SAS90_485()
+        {
+            Registrator.GlobalRegComand += new EventHandler<RegCmdEventArgs>(this.OnGlobalCommand);
+        }
+
+        private void OnGlobalCommand(object sender, RegCmdEventArgs e)
+        {
+            // Command type 201 carrying a PriborCommand whose name starts with "номер" sets the
+            // tool number; the input byte is 176 plus the number.
+            if ((int)e.Command.CommandType == 201 && e.Command.Param is PriborCommand)
+            {
+                PriborCommand param = e.Command.Param as PriborCommand;
+                if (param.CommandName.ToLower().StartsWith("номер"))
+                {
+                    byte num = (byte)(176 + (int)param.Value);
+                    if (Registrator.Current is A485Registrator)
+                    {
+                        ((A485Registrator)Registrator.Current).Reader.SetInputBytes(new byte[1]
+                        {
+                            num
+                        });
+                        this.PriborConfig.Lannolix2InputBytes = "0xb" + ((int)param.Value).ToString();
+                    }
+                }
+            }
+        }
+
+        public override object GetSidePanelControl()
+        {
+            if (!Registrator.CurrentConnected)
+                return (object)null;
+            Control control = Registrator.Current.RegistratorUIHelper.GetDeviceControlControl() as Control;
+            if (control != null)
+                control.Tag = (object)"САС-90-485";
+            return (object)control;
+        }
+
+        /// <summary>
+        /// Places the unpacked waveform into a 5000-word frame at 3000 plus five times the low byte
+        /// of word 1; the raw words stay at the start.
+        /// </summary>
+        public override void RegDataReceived(RegData raw)
+        {
+            ushort[] dataB = raw.DataB;
+            ushort[] numArray1 = new ushort[5000];
+            int num1 = ((int)dataB[1] & (int)byte.MaxValue) * 5;
+            for (int index = 0; index < dataB.Length; ++index)
+                numArray1[index] = dataB[index];
+            int length = 1000;
+            ushort[] numArray2 = new ushort[length];
+            MemoryStream input = new MemoryStream();
+            BinaryReader binaryReader = new BinaryReader((Stream)input);
+            BinaryWriter binaryWriter = new BinaryWriter((Stream)input);
+            // Writes the words as bytes and rereads them from byte offset 3, so every rebuilt word
+            // straddles two source words; this realigns data that starts at an odd byte.
+            for (int index = 0; index < length + 2; ++index)
+                binaryWriter.Write(dataB[index]);
+            input.Position = 3L;
+            for (int index = 0; index < length; ++index)
+                numArray2[index] = binaryReader.ReadUInt16();
+            ushort[] numArray3 = SAP1.UnPack(numArray2, length, 0);
+            for (int index = 0; index < numArray3.Length; ++index)
+                numArray1[index + num1 + 3000] = (ushort)((int)numArray3[index] - 512);
+            raw.DataB = numArray1;
+        }
+    }
+}

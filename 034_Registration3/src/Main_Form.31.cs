@@ -1,0 +1,274 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Brideno;
+using Brideno.Registration;
+using Brideno.UpdateService;
+using Brideno.Dialogs;
+using System.Threading;
+
+namespace Registration3
+{
+    public partial class Main_Form : Form, IMainRegWindow
+    {
+        /// <summary>
+        /// Loads firmware from a file the operator picks, only when a horizontal registrator is
+        /// connected; any other state shows the same error.
+        /// </summary>
+        private void SelectAndLoadFirmware()
+        {
+            if (Registrator.CurrentConnected)
+            {
+                if (Registrator.Current is HorizRegistrator)
+                {
+                    OpenFileDialog ofd = new OpenFileDialog();
+                    ofd.Filter = Resources2.Strings.FqYXV7RdmY(20268);
+                    // The last chosen file is preselected only if it still exists; otherwise the
+                    // dialog opens in the application folder.
+                    string str = GetUserSetting(Resources2.Strings.FqYXV7RdmY(20318)) as string;
+                    if (str != null && File.Exists(str))
+                    {
+                        ofd.FileName = str;
+                    }
+                    else
+                    {
+                        ofd.InitialDirectory = (string)GetAppPath();
+                    }
+                    if (ofd.ShowDialog() == DialogResult.OK)
+                    {
+                        try
+                        {
+                            // The path is saved before loading, so it is remembered even when the
+                            // load fails.
+                            SetUserSetting(Resources2.Strings.FqYXV7RdmY(20318), ofd.FileName);
+                            (Registrator.Current as HorizRegistrator).LoadFirmwareFull(ofd.FileName);
+                            ShowMessageBox(Resources2.Strings.FqYXV7RdmY(20346), Resources2.Strings.FqYXV7RdmY(19598));
+                        }
+                        catch (Exception ex)
+                        {
+                            ShowErrorMessageBox(Resources2.Strings.FqYXV7RdmY(20434) + ex.Message, Resources2.Strings.FqYXV7RdmY(19598));
+                        }
+                    }
+                }
+                else
+                {
+                    ShowErrorMessageBox(Resources2.Strings.FqYXV7RdmY(20548), Resources2.Strings.FqYXV7RdmY(19598));
+                }
+            }
+            else
+            {
+                ShowErrorMessageBox(Resources2.Strings.FqYXV7RdmY(20548), Resources2.Strings.FqYXV7RdmY(19598));
+            }
+        }
+
+        private void OnLoadFirmwareClicked(object a, EventArgs b)
+        {
+            this.SelectAndLoadFirmware();
+        }
+
+        /// <summary>
+        /// Fetches firmware for the connected horizontal registrator from the update service, asks
+        /// the operator, loads it and reports the result back to the service.
+        /// </summary>
+        private void UpdateModuleFirmware(object a, EventArgs b)
+        {
+            if (Registrator.CurrentConnected && Registrator.Current is HorizRegistrator)
+            {
+                bool flag = Brideno.Progress.Show(Resources2.Strings.FqYXV7RdmY(20596), false);
+                try
+                {
+                    HorizRegistrator horizRegistrator = Registrator.Current as HorizRegistrator;
+                    decimal version = horizRegistrator.Version;
+                    UpdateLoader updateLoader = new UpdateLoader(Resources2.Strings.FqYXV7RdmY(20638));
+                    decimal num = 0m;
+                    int b2 = 0;
+                    string text = "";
+                    if (horizRegistrator.CurrentModuleState != null && horizRegistrator.CurrentModuleState.Version != null)
+                    {
+                        b2 = horizRegistrator.CurrentModuleState.Version.Firmware;
+                        text = horizRegistrator.CurrentModuleState.Calibrations.Modification;
+                    }
+                    // A firmware number of 255 stops the update before the update service is asked
+                    // for anything.
+                    if (b2 == 255)
+                    {
+                        throw new Exception(Resources2.Strings.FqYXV7RdmY(20674));
+                    }
+                    // CurrentModuleState is read here without the null check made just above, so a
+                    // connected device with no module state throws and the error box reports it.
+                    string text2 = horizRegistrator.CurrentModuleState.Calibrations.Is150 ? updateLoader.GetHorizFirmware150(version, b2, text, ref num) : updateLoader.GetHorizFirmware(version, b2, text, ref num);
+                    // The service must return both a firmware path and a positive version; a zero
+                    // version counts as nothing found even when a path came back.
+                    if (text2 == null || !(num > 0m))
+                    {
+                        throw new Exception(Resources2.Strings.FqYXV7RdmY(21074));
+                    }
+                    // The progress window is closed before the questions below so it does not sit
+                    // over the message boxes.
+                    if (flag)
+                    {
+                        Brideno.Progress.Close();
+                    }
+                    // When the offered version is not newer than the device's, for example 2.1
+                    // offered to a device at 2.1, the operator must confirm; declining leaves the
+                    // device untouched.
+                    if (num <= version && !ShowQuestionMessageBox(Resources2.Strings.FqYXV7RdmY(20758), Resources2.Strings.FqYXV7RdmY(19598), false))
+                    {
+                        return;
+                    }
+                    string text3 = Resources2.Strings.FqYXV7RdmY(20868) + version.ToString() + Resources2.Strings.FqYXV7RdmY(20948) + num.ToString() + Resources2.Strings.FqYXV7RdmY(20992);
+                    if (!ShowQuestionMessageBox(text3.Replace(Resources2.Strings.FqYXV7RdmY(21044), Resources2.Strings.FqYXV7RdmY(10376)), Resources2.Strings.FqYXV7RdmY(21050), false))
+                    {
+                        return;
+                    }
+                    // The progress window is shown again only for the load itself, after the
+                    // operator has agreed.
+                    flag = Brideno.Progress.Show(Resources2.Strings.FqYXV7RdmY(20596), false);
+                    LoadFirmware(horizRegistrator, text2);
+                    // The pause gives the controller time after loading before its state is read
+                    // back for the report below.
+                    Thread.Sleep(5000);
+                    // The report uses the version and calibrations read after loading, so it is
+                    // skipped when the module state or its calibrations are missing.
+                    if (horizRegistrator.CurrentModuleState != null && horizRegistrator.CurrentModuleState.Calibrations != null)
+                    {
+                        updateLoader.ReportHorizFirmware(version, horizRegistrator.Version, horizRegistrator.CurrentModuleState.Calibrations.Firmware, horizRegistrator.CurrentModuleState.Calibrations.Modification);
+                    }
+                    // Progress is closed here and again in finally; flag is not cleared, so Close
+                    // can run twice on one path.
+                    if (flag)
+                    {
+                        Brideno.Progress.Close();
+                    }
+                    ShowMessageBox(Resources2.Strings.FqYXV7RdmY(20346), Resources2.Strings.FqYXV7RdmY(19598));
+                    return;
+                }
+                catch (Exception ex)
+                {
+                    if (flag)
+                    {
+                        Brideno.Progress.Close();
+                    }
+                    ShowErrorMessageBox(Resources2.Strings.FqYXV7RdmY(20434) + ex.Message, Resources2.Strings.FqYXV7RdmY(19598));
+                    return;
+                }
+                finally
+                {
+                    if (flag)
+                    {
+                        Brideno.Progress.Close();
+                    }
+                }
+            }
+            // Reached when no horizontal registrator is connected; the success and error paths
+            // above return before this line.
+            ShowErrorMessageBox(Resources2.Strings.FqYXV7RdmY(21138), Resources2.Strings.FqYXV7RdmY(19598));
+        }
+
+        private void OnDisconnectClicked(object a, EventArgs b)
+        {
+            Registrator.Disconnect();
+        }
+
+        private void OnReaderFormClicked(object a, EventArgs b)
+        {
+            new HrzReaderUniversalForm().ShowDialog();
+        }
+
+        private void OnRefreshClicked(object a, EventArgs b)
+        {
+            Registrator.Refresh();
+        }
+
+        /// <summary>
+        /// Edits a copy of the device settings, so a cancelled dialog leaves the planshet settings
+        /// unchanged.
+        /// </summary>
+        private void OnDeviceSettingsClicked(object a, EventArgs b)
+        {
+            Planshet planshet = Registration.Planshet as Planshet;
+            HorizDeviceSettings horizDeviceSettings = (HorizDeviceSettings)planshet.GetDeviceSettings();
+            // With no stored settings, fresh defaults are created and then filled from the
+            // planshet settings.
+            if (horizDeviceSettings == null)
+            {
+                horizDeviceSettings = new HorizDeviceSettings();
+            }
+            horizDeviceSettings.Init(planshet.Settings);
+            ConfigForm configForm = new ConfigForm(CloneObjectXml(horizDeviceSettings), false, PropertySort.Categorized);
+            configForm.Text = Resources2.Strings.FqYXV7RdmY(21236);
+            if (configForm.ShowDialog() == DialogResult.OK)
+            {
+                planshet.SetDeviceSettings(configForm.SelectedObject as HorizDeviceSettings);
+                planshet.Save();
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds the forms menu each time: one checked entry for the current form, a separator
+        /// only when forms exist, then Add, and Delete only when there is something to delete.
+        /// </summary>
+        private void BuildFormsMenu(object a, EventArgs b)
+        {
+            this.formsMenu.DropDownItems.Clear();
+            Planshet planshet = Registration.Planshet as Planshet;
+            PlanshetForms planshetForms = planshet.Forms as PlanshetForms;
+            foreach (PlanshetForm planshetForm in planshetForms.Forms)
+            {
+                ToolStripMenuItem toolStripMenuItem3 = new ToolStripMenuItem(planshetForm.Text);
+                toolStripMenuItem3.Tag = planshetForm;
+                toolStripMenuItem3.Checked = planshet.CurrentForm == planshetForm.Text;
+                toolStripMenuItem3.Click += OpenPlanshetFormFromMenu;
+                this.formsMenu.DropDownItems.Add(toolStripMenuItem3);
+            }
+            if (this.formsMenu.DropDownItems.Count > 0)
+            {
+                this.formsMenu.DropDownItems.Add(new ToolStripSeparator());
+            }
+            ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem((string)LocalizeText2(Resources2.Strings.FqYXV7RdmY(21298), Resources2.Strings.FqYXV7RdmY(21326), null), null, new EventHandler(OnAddFormClicked));
+            this.formsMenu.DropDownItems.Add(toolStripMenuItem);
+            if (planshetForms.Forms.Count > 0)
+            {
+                ToolStripMenuItem toolStripMenuItem2 = new ToolStripMenuItem((string)LocalizeText2(Resources2.Strings.FqYXV7RdmY(21358), Resources2.Strings.FqYXV7RdmY(21384), null), null, new EventHandler(OnDeleteFormClicked));
+                this.formsMenu.DropDownItems.Add(toolStripMenuItem2);
+            }
+        }
+
+        private void OnDeleteFormClicked(object a, EventArgs b)
+        {
+            Planshet planshet = Registration.Planshet as Planshet;
+            PlanshetForms planshetForms = planshet.Forms as PlanshetForms;
+            OneItemSelectDlg selectDlg = new OneItemSelectDlg(planshetForms.Forms.Select((PlanshetForm f) => f.Text).ToArray());
+            selectDlg.Text = Resources2.Strings.FqYXV7RdmY(21414);
+            if (selectDlg.ShowDialog() == DialogResult.OK)
+            {
+                // Forms are matched by text; with duplicate names only the first match is removed.
+                PlanshetForm form = planshetForms.Forms.FirstOrDefault((PlanshetForm f) => f.Text == selectDlg._0U6zGCa6y2);
+                if (form != null)
+                {
+                    planshetForms.Forms.Remove(form);
+                    // The current form is cleared even when it was not the one removed.
+                    planshet.CurrentForm = null;
+                    planshet.Save();
+                    planshetForms.Save(planshet);
+                }
+            }
+        }
+
+        private void OnAddFormClicked(object a, EventArgs b)
+        {
+            Planshet planshet = Registration.Planshet as Planshet;
+            GetStringDlg getStringDlg = new GetStringDlg();
+            getStringDlg.Text = (string)LocalizeText2(Resources2.Strings.FqYXV7RdmY(21472), Resources2.Strings.FqYXV7RdmY(21508), null);
+            // An empty name is ignored and nothing is added or saved.
+            if (getStringDlg.ShowDialog() == DialogResult.OK && getStringDlg.Data.Length > 0)
+            {
+                object forms = planshet.Forms;
+                (forms as PlanshetForms).AddNewForm(getStringDlg.Data, planshet);
+                (forms as PlanshetForms).Save(planshet);
+            }
+        }
+    }
+}

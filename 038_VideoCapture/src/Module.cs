@@ -1,0 +1,33 @@
+using System.Runtime.CompilerServices;
+using System.Diagnostics.SymbolStore;
+using System.Reflection;
+using System.Resources;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Security.Permissions;
+using System.Windows.Forms;
+using System.Windows.Forms.ComponentModel.Com2Interop;
+using System.Windows.Forms.Design;
+using VideoCapture;
+
+/// <summary>
+/// Native entry points used by the capture wrapper, declared with raw pointers and no marshalling.
+/// </summary>
+static class Module
+{
+    // Methods
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+    public static extern unsafe int capGetDriverDescriptionA(uint p0, sbyte* p1, int p2, sbyte* p3, int p4);
+    /// <summary>
+    /// Returns the message result as an int; callers treat zero as failure.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+    public static extern unsafe int SendMessageA(HWND__* p0, uint p1, uint p2, int p3);
+    /// <summary>
+    /// Nonzero means the handle still names an existing window.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+    public static extern  unsafe int IsWindow(HWND__* p0);
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+    public static extern unsafe HWND__* capCreateCaptureWindowA(sbyte* p0, uint p1, int p2, int p3, int p4, int p5, HWND__* p6, int p7);
+}
