@@ -1,5 +1,3 @@
-using Brideno.Data;
-using Brideno.Primitives;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;

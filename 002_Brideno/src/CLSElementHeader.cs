@@ -1,5 +1,4 @@
 using System;
-using Brideno.TDK;
 using System.IO;
 
 namespace Brideno

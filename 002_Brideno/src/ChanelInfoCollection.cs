@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using PFSINI;
 using System.ComponentModel.Design;
 using System.Xml.Serialization;
 using Brideno;
-using Spectral.Data;
-using CommonSystemSetting;
-using SOTFMeasurementsActivation;
 
 namespace Brideno
 {

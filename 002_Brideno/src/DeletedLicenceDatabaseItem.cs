@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using MongoDB.Bson;
 using MongoDB.Bson.Serialization.Attributes;
-using MongoDB.Driver;
 using System.IO;
 
 namespace Brideno

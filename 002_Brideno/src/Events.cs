@@ -1,5 +1,3 @@
-using Brideno.Core;
-using Brideno.Devices;
 using Brideno.Registration;
 using System;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
-using Brideno.AppGlobals;
-using Brideno.AppGlobals.Extentions;
 using Brideno.Registrators;
 using Properties = Brideno.Standard.Properties;
 
@@ -516,7 +514,7 @@ namespace Brideno
         }
 
 
-        public override Brideno.Common.Interfaces.PriborCommand[] GetCommands()
+        public override PriborCommand[] GetCommands()
         {
             return CurrentConfig.GektorCommands.ToArray();
         }

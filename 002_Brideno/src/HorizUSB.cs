@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 
 using CyUSB;
 using Brideno.Controls;
-using Brideno.UI;
 using System.IO;
 using System.Threading.Tasks;
 

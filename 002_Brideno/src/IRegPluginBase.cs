@@ -1,6 +1,7 @@
 using Brideno.Registration;
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace Brideno
 {
@@ -10,12 +11,14 @@ namespace Brideno
   /// </summary>
   public interface IRegPluginBase
   {
-    void AfterSetAsm(Planshet plt, PriborConfig cfg);
+    void AfterSetAsm(Planshet plt, PriborConfig cfg, Asm asm);
+
+    Task AfterSetAsmAsync(Planshet plt, PriborConfig cfg, Asm asm);
 
     /// <summary>
     /// Returning false stops the connection to the registrator.
     /// </summary>
-    bool BeforeConnectToRegistrator(Planshet plt, PriborConfig cfg);
+    Task<bool> BeforeConnectToRegistrator(Planshet plt, PriborConfig cfg);
 
     event EventHandler<SetNewPltEventArgs> SetNewPlanshet;
 

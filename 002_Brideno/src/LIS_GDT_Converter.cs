@@ -1,5 +1,3 @@
-using Emit.Canvas.Package;
-using LisFile;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,7 +6,7 @@ using System.Runtime.InteropServices;
 namespace Brideno
 {
     [ComVisible(true)]
-    public class LIS_GDT_Converter : GlobalUI.ILIS_GDT_Converter
+    public class LIS_GDT_Converter : ILIS_GDT_Converter
     {
 
         #region Public конвертация LIS в GDT

@@ -1,6 +1,4 @@
 using Brideno;
-using Brideno.HelperClasses.Config;
-using EquationSolver;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Brideno.Primitives;
 using System;
 using System.Drawing;
 using System.Runtime.CompilerServices;

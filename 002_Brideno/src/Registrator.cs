@@ -10,7 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using Brideno.Drivers;
+using System.Threading.Tasks;
 
 #endregion
 
@@ -586,6 +586,8 @@ public abstract class Registrator
 
     public virtual bool MMCorrectionEnabled { get => m_MMCorrectionEnabled; set => m_MMCorrectionEnabled = value; }
 
+    protected virtual bool SupportMMCorrection => true;
+
     public decimal SkIn1M { get => m_SkIn1M; set => m_SkIn1M = value; }
 
     public int CmBetweenMM { get => m_CmBetweenMM; set => m_CmBetweenMM = value; }
@@ -670,7 +672,7 @@ public abstract class Registrator
 
     #region Virtual methods
 
-    public virtual void ReloadDriver()
+    public virtual async Task ReloadDriver()
     {
     }
 
@@ -809,7 +811,7 @@ public abstract class Registrator
         PerformComand(regCmd, null);
     }
 
-    public virtual void OSC(object param)
+    public virtual async Task OSC(object param)
     {
     }
 
@@ -886,7 +888,7 @@ public abstract class Registrator
         #endregion
     }
 
-    public virtual void Connect(PriborConfig config, object param)
+    public virtual async Task Connect(PriborConfig config, object param)
     {
         InitConnect(config);
     }
@@ -912,7 +914,7 @@ public abstract class Registrator
     /// <summary>
     /// Отключение от регистратора и прибора
     /// </summary>
-    public virtual void Close(object param)
+    public virtual async Task Close(object param)
     {
         // The timers are stopped even when already disconnected. Every failure, including the
         // worker timeout, is wrapped in a RegistratorException.
@@ -1141,7 +1143,7 @@ public abstract class Registrator
 
             // The correction is used only when one is present (not int.MinValue) and smaller than
             // 1000 m in centimetres. Larger values are ignored.
-            if (MMCorrectionEnabled && data.Nabeg != int.MinValue && Math.Abs(data.Nabeg) < 100000)
+            if (SupportMMCorrection && MMCorrectionEnabled && data.Nabeg != int.MinValue && Math.Abs(data.Nabeg) < 100000)
             {
                 if (data.Mark.MMProc)
                 {

@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 
 using Brideno.Registrators;
@@ -22,6 +23,38 @@ namespace Brideno
         public void DoEvents()
         {
             GlobalUI.UI.DoEvents();
+        }
+
+        ITimerUI statusTimer;
+        ITimerUI bufferTimer;
+
+        public void StartBufferTimer(int period, Action onBufferTimer)
+        {
+            bufferTimer = GlobalUI.UI.CreateTimer(period);
+            bufferTimer.Tick += (s, e) => onBufferTimer();
+            bufferTimer.Start();
+        }
+
+        public void StartReceiveStatusTimer(int period, Action onStartReceiveStatusTimer)
+        {
+            statusTimer = GlobalUI.UI.CreateTimer(period);
+            statusTimer.Tick += (s, e) => onStartReceiveStatusTimer();
+            statusTimer.Start();
+        }
+
+        public void RestartReceiveStatusTimer()
+        {
+            if (statusTimer != null)
+            {
+                statusTimer.Stop();
+                statusTimer.Start();
+            }
+        }
+
+        public void StopTimers()
+        {
+            bufferTimer?.Stop();
+            statusTimer?.Stop();
         }
 
         public abstract void ShowAktorGekatForm(AktorGekatMode mode, int aktorFreq);

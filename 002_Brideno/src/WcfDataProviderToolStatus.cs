@@ -1,4 +1,3 @@
-using Brideno.Interfaces;
 using System;
 
 namespace Brideno

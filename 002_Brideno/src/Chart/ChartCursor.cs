@@ -5,13 +5,6 @@ using System.Linq;
 
 namespace Brideno.Chart
 {
-    public enum ChartCursorModiferKey
-    {
-        Ctrl,
-        Alt,
-        Shift
-    }
-
     /// <summary>
     /// A straight line across the plot at Position, in axis units; yScale and xScale give its end
     /// points.

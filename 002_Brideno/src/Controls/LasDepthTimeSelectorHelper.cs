@@ -1,5 +1,4 @@
 using Brideno;
-using GlobalUI;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using Brideno.Processors.HorizProcessors.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Brideno.Processors.HorizProcessors.Helpers;
 using System;
 
 namespace Brideno.HorizProcessors

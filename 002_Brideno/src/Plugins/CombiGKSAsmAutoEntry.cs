@@ -1,5 +1,4 @@
 using System.Linq;
-using Brideno.Compilers;
 using Brideno.Registration;
 
 namespace Brideno.Plugins

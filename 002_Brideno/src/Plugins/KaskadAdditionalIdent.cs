@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
-using Brideno.Project;
 
 namespace Brideno.Plugins
 {

@@ -1,4 +1,3 @@
-using Brideno.GEXiface.AccKuil;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,6 +1,4 @@
-using Brideno.GEXiface.AccKuil;
 using Brideno.Registration;
-using Brideno.Testing.WPF.Pages;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

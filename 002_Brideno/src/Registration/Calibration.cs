@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using Developer.Calibration;
-using Brideno.UI;
 
 namespace Brideno.Registration
 {

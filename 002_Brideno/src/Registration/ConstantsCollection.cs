@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Management;
 using System.Xml.Serialization;
-using YK.Log4Net;
-using Log4Net = YK.Log4Net.Log4Net;
-using static Brideno.FirmwareMemoryVersionAttribute;
 using System.Security.Cryptography.X509Certificates;
-using ModbusRegistration;
 using System.Security.Claims;
-using static Brideno.CurveConstants;
 
 namespace Brideno.Registration
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using Quatalia.Helpers;
-using Quatalia.Ioc;
 
 namespace Brideno.Registration
 {

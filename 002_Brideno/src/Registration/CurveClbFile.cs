@@ -1,8 +1,5 @@
 using System;
 using System.ComponentModel;
-using Quatalia.Helpers;
-using Quatalia.Helpers.ComponentModel;
-using Quatalia.Ioc;
 
 namespace Brideno.Registration
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using Quatalia.Helpers;
-using Quatalia.Ioc;
-using Quatalia.Data;
 
 namespace Brideno.Registration
 {

@@ -6,8 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
-using Brideno.Enjector;
-using Brideno.PropertyEditing;
 using Brideno.Standard;
 
 namespace Brideno.Registration

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Brideno;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using PriborNumber;
 using System.Reflection;
 using System.Linq;
 

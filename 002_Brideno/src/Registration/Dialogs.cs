@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Brideno.Registration.Data;
-using Brideno.Registration.Utils;
 
 namespace Brideno.Registration
 {

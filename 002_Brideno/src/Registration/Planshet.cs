@@ -10,7 +10,6 @@ using System.ComponentModel.Design;
 using System.Xml.Serialization;
 using Brideno.Registration;
 using Brideno.Plugins;
-using Brideno.Tunings;
 
 namespace Brideno.Registration
 {

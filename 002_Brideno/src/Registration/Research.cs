@@ -1,4 +1,3 @@
-using PriborNumber;
 using System;
 using System.Collections;
 using System.Collections.Generic;

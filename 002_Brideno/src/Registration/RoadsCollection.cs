@@ -1,4 +1,3 @@
-using GraphType;
 using System;
 using System.Collections;
 using System.Collections.Generic;

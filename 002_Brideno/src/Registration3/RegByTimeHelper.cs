@@ -1,5 +1,4 @@
 using Brideno;
-using Brideno.FileSelectDialog;
 using Brideno.Registration;
 using Microsoft.Win32;
 using System;

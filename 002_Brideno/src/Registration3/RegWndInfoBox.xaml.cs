@@ -2,7 +2,6 @@ using System;
 using Brideno;
 using Brideno.Registration;
 using Brideno.Registrators;
-using Brideno.Processing;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 

@@ -1,5 +1,4 @@
 using Brideno.Registrators;
-using Brideno.Windows;
 using System;
 using System.ComponentModel;
 using System.IO;

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using Brideno;
-using Brideno.Processing;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Brideno.Registration;
 using Brideno.Registrators.Horiz;
-using Brideno.Analyzer;
 
 namespace BrineNor.Horiz
 {

@@ -18,6 +18,8 @@ namespace Brideno.Controls.Registration
 
         public List<OneGisGoal> Collection { get; set; }
 
+        public override XmlSerrializedObject CreateNew() => new GisGoals();
+
         public static string File_Name { get { return RegPaths.App + "OneGisGoals.xml"; } }
 
         static GisGoals _CurrentGisGoals = null;

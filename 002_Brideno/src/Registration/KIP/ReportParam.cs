@@ -1,4 +1,3 @@
-using Brideno.IO;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using Brideno.Registration;
-using Brideno.Conversion;
 
 #nullable enable
 

@@ -1,10 +1,5 @@
 using Brideno.Controls;
 using Brideno.Controls.Registrators;
-using Brideno.Data;
-using Brideno.DataFlow;
-using Brideno.Log;
-using Brideno.Log.Format.Visitors;
-using Brideno.Visualization;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Brideno.Devices;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
