@@ -87,7 +87,7 @@ namespace Brideno
             if (CurrentProcessor == null)
             {
                 CurrentProcessor = HorizDataProcessor.Create(ProcessingClass);
-                CurrentProcessor.Init(this);
+                CurrentProcessor.Init(this, Cicle);
             }
 
             if (CurrentProcessor != null)

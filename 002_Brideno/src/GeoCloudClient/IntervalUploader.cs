@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Http.Json;
 using System.Threading.Tasks;
+using Brideno.Registration;
 
 namespace Brideno.GeoCloudClient
 {

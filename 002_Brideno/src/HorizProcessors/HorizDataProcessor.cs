@@ -93,6 +93,14 @@ namespace Brideno.HorizProcessors
 		{
 		}
 
+		/// <summary>
+		/// Processors that need the frame cycle override this form; the others get Init(s).
+		/// </summary>
+		public virtual void Init(HorizDeviceSettings s, int frameCicleFromTask)
+		{
+			Init(s);
+		}
+
 		public Dictionary<string, string> GetParams(string paramStr)
 		{
 			Dictionary<string, string> res = new Dictionary<string, string>();

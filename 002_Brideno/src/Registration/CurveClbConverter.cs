@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using Brideno;
 using System.Xml.Serialization;
-using PriborNumber;
 using System.Globalization;
 
 namespace Brideno.Registration

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Linq;
-using GlobalUI;
 
 namespace Brideno.Registrators.Horiz
 {

@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Brideno.Registrators.Horiz;
-using static GlobalUI;
+using static Brideno.GlobalUI;
 
 namespace Brideno.Standard.Registrators.Horiz
 {
