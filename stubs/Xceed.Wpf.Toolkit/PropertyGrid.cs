@@ -45,12 +45,20 @@ namespace Xceed.Wpf.Toolkit.PropertyGrid
     /// <summary>An editor made from a template, for the properties named in TargetProperties.</summary>
     public class EditorTemplateDefinition : EditorDefinitionBase
     {
+        /// <summary>Property names or types; in XAML a comma-separated list of names.</summary>
+        [TypeConverter(typeof(TargetPropertiesConverter))]
         public List<object> TargetProperties { get; set; } = new List<object>();
         public DataTemplate EditingTemplate { get; set; }
 
         internal bool Fits(PropertyItem item) => TargetProperties.Any(t =>
-            t is Type type ? type.IsAssignableFrom(item.PropertyType) :
-            string.Join(",", t?.ToString() ?? "").Split(',').Any(n => n.Trim() == item.PropertyName));
+            t is Type type ? type.IsAssignableFrom(item.PropertyType) : t?.ToString() == item.PropertyName);
+    }
+
+    public class TargetPropertiesConverter : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) => sourceType == typeof(string);
+        public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value) =>
+            ((string)value).Split(',').Select(n => (object)n.Trim()).Where(n => ((string)n).Length > 0).ToList();
     }
 
     public class EditorDefinitionCollection : ObservableCollection<EditorDefinitionBase> { }
