@@ -12,8 +12,6 @@ namespace Brideno
 
         public EPP_Excel()
         {
-            // EPPlus requires a license context to be set before any package is created.
-            ExcelPackage.LicenseContext = LicenseContext.Commercial;
         }
 
         public override string this[Office.SheetPosition p]

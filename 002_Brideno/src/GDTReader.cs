@@ -81,7 +81,7 @@ namespace Brideno
                         // For format 3 one record holds every sample of the range as 2-byte
                         // values, e.g. Begin 100, End 200, Delta 10 gives (100/10+1)*2 = 22 bytes.
                         // A zero Delta throws DivideByZeroException here.
-                        long recordSize = (((long)readParams.End - (long)readParams.Begin) / readParams.Delta + 1) * 2;
+                        long recordSize = (long)(((long)readParams.End - (long)readParams.Begin) / readParams.Delta + 1) * 2;
                         if (recordSize <= 0 || recordSize > fileStream.Length)
                         {
                             throw new GDTException("Invalid sample range");

@@ -37,6 +37,8 @@ namespace Brideno
         public int TimeCurSecAfter { get; set; }
         public int Decim { get; set; }
         public int DataBOffset { get; set; }
+        public int Gain1 { get; set; }
+        public int Gain2 { get; set; }
         public float Kb { get; set; }
         public ushort AI { get; set; }
         public ushort AUBat { get; set; }
@@ -152,7 +154,7 @@ namespace Brideno
             WriteStr(w, Field, 32);
             WriteStr(w, Hole, 16);
             foreach (int v in new[] { PribType, PribSN, PribSN1, PribSN2, RegSN, NLogging, PribParam, PribCmd, RegFreq, BlockSize,
-                RegDuration, TimeStartSec, TimeStopSec, TimeCurSec, TimeCurSecAfter, Decim, DataBOffset })
+                RegDuration, TimeStartSec, TimeStopSec, TimeCurSec, TimeCurSecAfter, Decim, DataBOffset, Gain1, Gain2 })
                 w.Write(v);
             w.Write(Kb);
             w.Write(AI);
@@ -188,12 +190,12 @@ namespace Brideno
             FileName = ReadStr(r, 16);
             Field = ReadStr(r, 32);
             Hole = ReadStr(r, 16);
-            int[] v = new int[17];
+            int[] v = new int[19];
             for (int i = 0; i < v.Length; i++)
                 v[i] = r.ReadInt32();
             PribType = v[0]; PribSN = v[1]; PribSN1 = v[2]; PribSN2 = v[3]; RegSN = v[4]; NLogging = v[5]; PribParam = v[6]; PribCmd = v[7];
             RegFreq = v[8]; BlockSize = v[9]; RegDuration = v[10]; TimeStartSec = v[11]; TimeStopSec = v[12]; TimeCurSec = v[13];
-            TimeCurSecAfter = v[14]; Decim = v[15]; DataBOffset = v[16];
+            TimeCurSecAfter = v[14]; Decim = v[15]; DataBOffset = v[16]; Gain1 = v[17]; Gain2 = v[18];
             Kb = r.ReadSingle();
             AI = r.ReadUInt16();
             AUBat = r.ReadUInt16();
@@ -224,7 +226,7 @@ namespace Brideno
                 r.ReadUInt16();
                 ushort type = r.ReadUInt16();
                 r.ReadBytes(6);
-                Asm.Items.Add(new HorizAsmItem { DevID = devId, DeviceLengthM = devLen / 1000m, LengthM = len / 1000m, IsAdapter = type == 1 });
+                Asm.Items.Add(new HorizAsmItem { DevID = devId, DeviceLengthM = devLen / 1000m, ContainerLengthM = len / 1000m, IsInContainer = len != devLen, IsAdapter = type == 1 });
             }
             CRC = buf[Size - 1];
         }

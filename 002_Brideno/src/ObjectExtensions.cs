@@ -179,7 +179,7 @@ namespace Brideno
             return LoadFromXml<T>(new MemoryStream(File.ReadAllBytes(fileName)));
         }
 
-        public static T TryLoadFromXml<T>(string fileName, bool createNewIfFail = false)
+        public static T TryLoadFromXml<T>(this string fileName, bool createNewIfFail = false)
         {
             if (File.Exists(fileName))
             {

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using System;
 using System.Drawing.Drawing2D;
 
@@ -28,6 +29,8 @@ namespace Brideno
 
         private static Func<bool> b_canceling;
         private static Action<bool> b_set_mode;
+        private static Action<int> b_set_global_value;
+        private static Action b_disable_cancel;
 
         /// <summary>
         /// A later call replaces all seven callbacks at once; passing null for one disables only
@@ -35,8 +38,10 @@ namespace Brideno
         /// </summary>
         public static void RegisterExternalProgressControl(Func<string, bool> show, Action close,
                 Action<int> setVal, Action<string> setInfoText, Action<string> setCaption, Func<bool> canceling,
-                Action<bool> setMode)
+                Action<bool> setMode, Action<int> setGlobalValue = null, Action disableCancel = null)
         {
+            b_set_global_value = setGlobalValue;
+            b_disable_cancel = disableCancel;
             b_show = show;
             b_close = close;
             b_set_val = setVal;
@@ -68,6 +73,21 @@ namespace Brideno
                 b_set_mode(true);
             return ret;
         }
+
+        /// <summary>
+        /// With canCancel false the window's cancel is turned off.
+        /// </summary>
+        public static bool Show(string caption, bool active, bool canCancel)
+        {
+            bool ret = Show(caption, active);
+            if (!canCancel)
+                b_disable_cancel?.Invoke();
+            return ret;
+        }
+
+        public static Task<bool> ShowAsync(string caption, bool active = false, bool canCancel = true) => Task.FromResult(Show(caption, active, canCancel));
+
+        public static void SetGlobalValue(int percent) => b_set_global_value?.Invoke(percent);
 
         /// <summary>
         /// Also echoes the caption to the console so it appears even without a registered window.

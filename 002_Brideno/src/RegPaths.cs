@@ -14,6 +14,16 @@ namespace Brideno
         private static string externalRegPath;
 
         /// <summary>
+        /// Set by the WinForms host at start; the WPF hosts leave it false.
+        /// </summary>
+        public static bool IsWinForms { get; set; }
+
+        /// <summary>
+        /// True when running on Linux (Mono), where serial ports and drivers have other names.
+        /// </summary>
+        public static bool IsLinuxRuntime => Environment.OSVersion.Platform == PlatformID.Unix;
+
+        /// <summary>
         /// Folder name fragments, each ending in a backslash so they can be appended directly. The
         /// getters below build their paths from literals and do not use these constants, so
         /// changing a constant does not move a folder.

@@ -56,7 +56,7 @@ namespace Brideno
         public static bool IsAzer { get; set; } = false;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string Loc(string eng, string rus, string az = null)
+        public static string Loc(this string eng, string rus = "", string az = null)
         {
             // An empty English or Russian text makes the other one win regardless of the language
             // flags.
@@ -88,13 +88,13 @@ namespace Brideno
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string NormalizeDecimal(string s)
+        public static string NormalizeDecimal(this string s)
         {
             return NormalizeDecimal(s, true);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string NormalizeDecimal(string s, bool trim)
+        public static string NormalizeDecimal(this string s, bool trim)
         {
             // The separator is probed once by parsing "0,1" and "0.1" with the current culture,
             // then cached for all later calls.
@@ -125,7 +125,7 @@ namespace Brideno
         static string decimalSep = null;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string GetDateString(DateTime dt, bool forFileName)
+        public static string GetDateString(this DateTime dt, bool forFileName)
         {
             // The file-name form is zero-padded and sortable, e.g. 2024-03-05 07:08:09 gives
             // "2024_03_05___07_08_09"; the display form follows the current culture.
@@ -133,13 +133,13 @@ namespace Brideno
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string GetDateString(bool forFileName)
+        public static string GetDateString(bool forFileName = true)
         {
             return GetDateString(DateTime.Now, forFileName);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string NormalizeFileName(string path, string ch)
+        public static string NormalizeFileName(this string path, string ch)
         {
             // Запретные символы <>:"\/|?*
             StringBuilder builder = new StringBuilder(path);
@@ -157,9 +157,20 @@ namespace Brideno
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string NormalizeFileName(string path)
+        public static string NormalizeFileName(this string path)
         {
             return NormalizeFileName(path, "_");
+        }
+
+        /// <summary>
+        /// Reads "0x"-prefixed text as hexadecimal and any other text as decimal.
+        /// </summary>
+        public static bool TryParseDecHexInt32(this string s, out int value)
+        {
+            s = s?.Trim() ?? "";
+            if (s.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+                return int.TryParse(s.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out value);
+            return int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
         }
     }
 }

@@ -13,6 +13,11 @@ public class UnitConvert
 
 	public const int CmIn1ScrollValue = 2;
 
+	/// <summary>
+	/// Screen scale of the main window (its DPI over 96); charts and drawings multiply by it.
+	/// </summary>
+	public static double ScaleFactor { get; set; } = 1;
+
 	public UnitConvert()
 	{
 	}
