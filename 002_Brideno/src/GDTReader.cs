@@ -56,11 +56,10 @@ namespace Brideno
             readParams.Begin = Convert.ToInt32(sampleStart);
             readParams.Delta = Convert.ToInt32(sampleStep);
             int.TryParse(iNIData.GetValue("LineColor"), out readParams.LineColor);
-            string sampleEnd2 = iNIData.GetValue("SampleEnd");
-            string sampleStart2 = iNIData.GetValue("SampleStart");
-            string sampleStep2 = iNIData.GetValue("SampleStep");
-            // Roof is parsed from SampleEnd and Foot from SampleStart, the same keys as End and
-            // Begin; depth checks elsewhere require Roof <= depth <= Foot.
+            string sampleEnd2 = iNIData.GetValue("Roof");
+            string sampleStart2 = iNIData.GetValue("Foot");
+            string sampleStep2 = iNIData.GetValue("Step");
+            // Depth checks elsewhere require Roof <= depth <= Foot.
             readParams.Roof = Convert.ToDouble(sampleEnd2.NormDecimal());
             readParams.Foot = Convert.ToDouble(sampleStart2.NormDecimal());
             readParams.Step = Convert.ToDouble(sampleStep2.NormDecimal());
@@ -299,7 +298,7 @@ namespace Brideno
             {
                 throw new Exception("Depth out of range");
             }
-            num = (int)((depth - Params.Roof) / Params.Step);
+            num = (int)Math.Round((depth - Params.Roof) / Params.Step);
             // num * 4 is an int product and overflows beyond about 536 million samples.
             arrayStream.Seek(num * 4, SeekOrigin.Begin);
             return arrayReader.ReadSingle();

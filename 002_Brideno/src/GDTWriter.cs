@@ -9,6 +9,14 @@ namespace Brideno
 	{
 		public GDTParams Params;
 
+		/// <summary>
+		/// Values of Params.Format; S3FMT holds one float per depth step (GDTReader format 1).
+		/// </summary>
+		public static class FileFormat
+		{
+			public const int S3FMT = 1;
+		}
+
 		bool Direction_Up;
 		public bool DirectionUp
 		{
@@ -99,7 +107,7 @@ namespace Brideno
 			InitParams();
 			Params.Caption = waveName;
 			param_file_name = fileName;
-			data_file_name = fileName + ".data";
+			data_file_name = fileName + ".gpd";
 		}
 
 		public void Start_Record()
@@ -319,20 +327,20 @@ namespace Brideno
 			// The header is written as single-byte Cyrillic text, code page 1251. On .NET Core
 			// this code page has to be registered before GetEncoding can return it.
 			param_sw = new StreamWriter(param_stream, Encoding.GetEncoding(1251));
-			param_sw.Write("[Caption]=" + Params.Caption + "\r\n");
-			param_sw.Write("[Measure]=" + Params.Measure + "\r\n");
-			param_sw.Write("[Format]=" + Params.Format.ToString() + "\r\n");
-			param_sw.Write("[Roof]=" + Params.Roof.ToString() + "\r\n");
-			param_sw.Write("[Foot]=" + Params.Foot.ToString() + "\r\n");
-			param_sw.Write("[Step]=" + Params.Step.ToString() + "\r\n");
-			param_sw.Write("[Begin]=" + Params.Begin.ToString() + "\r\n");
-			param_sw.Write("[End]=" + Params.End.ToString() + "\r\n");
-			param_sw.Write("[Delta]=" + Params.Delta.ToString() + "\r\n");
-			param_sw.Write("[CreateTime]=" + Params.CreateTime + "\r\n");
-			param_sw.Write("[ModifyTime]=" + Params.ModifyTime + "\r\n");
-			param_sw.Write("[Source]=" + Params.SourceFile + "\r\n");
-			param_sw.Write("[NullValue]=" + Params.NullValueStr.ToString() + "\r\n");
-			param_sw.Write("[Remark]=" + Params.Remark + "\r\n");
+			param_sw.Write("Caption=" + Params.Caption + "\r\n");
+			param_sw.Write("Measure=" + Params.Measure + "\r\n");
+			param_sw.Write("Format=" + Params.Format.ToString() + "\r\n");
+			param_sw.Write("Roof=" + Params.Roof.ToString() + "\r\n");
+			param_sw.Write("Foot=" + Params.Foot.ToString() + "\r\n");
+			param_sw.Write("Step=" + Params.Step.ToString() + "\r\n");
+			param_sw.Write("SampleStart=" + Params.Begin.ToString() + "\r\n");
+			param_sw.Write("SampleEnd=" + Params.End.ToString() + "\r\n");
+			param_sw.Write("SampleStep=" + Params.Delta.ToString() + "\r\n");
+			param_sw.Write("CreateTime=" + Params.CreateTime + "\r\n");
+			param_sw.Write("ModifyTime=" + Params.ModifyTime + "\r\n");
+			param_sw.Write("SourceFile=" + Params.SourceFile + "\r\n");
+			param_sw.Write("NullValue=" + Params.NullValueStr.ToString() + "\r\n");
+			param_sw.Write("Remark=" + Params.Remark + "\r\n");
 			foreach (string s in AdditionalStrings)
 			{
 				param_sw.Write(s + "\r\n");
