@@ -117,24 +117,23 @@ public class LasInfo
 		stringBuilder.Append(".");
 		if (UNITS != string.Empty)
 		{
-			stringBuilder.Append(UNITS);
+			stringBuilder.Append(UNITS + " ");
 		}
 		else
 		{
 			stringBuilder.Append(" ");
 		}
 		// Pads DATA so the colon sits at a fixed column. For example, "STRT" with units "M" gives
-		// a 6-character prefix and a width of 29, so " : " follows character 35. A prefix longer
+		// a 7-character prefix and a width of 28, so " :" follows character 35. A prefix longer
 		// than 35 characters gives a negative width, which makes the format string invalid.
 		int num = 35 - stringBuilder.Length;
-		string value = "{0, -" + num + "} : {1}";
+		string value = "{0, -" + num + "} :";
 		stringBuilder.AppendFormat(value, DATA, num);
 		stringBuilder.Append(" ");
 		if (DESCRIPTION != string.Empty)
 		{
 			stringBuilder.Append(DESCRIPTION);
 		}
-		stringBuilder.Replace("    ", ".");
 		return stringBuilder.ToString();
 	}
 

@@ -1,0 +1,93 @@
+using System.IO;
+using System.Linq;
+using Brideno;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The core's file-format jobs: GDT curve files and LAS logs.</summary>
+    public class Brideno002Tests
+    {
+        static string TempDir() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "b2" + Path.GetRandomFileName())).FullName;
+
+        [Fact]
+        public void GdtCurveWrittenByDepthReadsBackAtEveryDepth()
+        {
+            var file = Path.Combine(TempDir(), "GR");
+            var w = new GDTWriter(file, "GR");
+            w.Params.Format = GDTWriter.FileFormat.S3FMT;
+            w.Params.Measure = "API";
+            w.Params.Step = 0.1;
+            w.SetStartDepth(1000);
+            w.Start_Record();
+            for (int i = 0; i < 10; i++)
+                w.WriteData(10.0 + i);
+            w.Stop_Record();
+            w.WriteParamData();
+
+            var r = new GDTReader(file);
+            Assert.Equal("GR", r.Params.Caption);
+            Assert.Equal("API", r.Params.Measure);
+            Assert.Equal(1000, r.Params.Roof, 3);
+            Assert.Equal(1000.9, r.Params.Foot, 3);
+            Assert.Equal(10, r.DataCount);
+            r.OpenArray();
+            try
+            {
+                for (int i = 0; i < 10; i++)
+                    Assert.Equal(10f + i, r.GetData(1000 + i * 0.1));
+                Assert.Throws<System.Exception>(() => r.GetData(1001.5));
+            }
+            finally
+            {
+                r.CloseArray();
+            }
+        }
+
+        static LASReader Log(bool up)
+        {
+            var las = new LASReader { StartDepth = 100, EndDepth = 100.2, Step = 0.1 };
+            las.AddStandardInfo();
+            las.LasParams.CurvesInfo.Add(new LasInfo("GR", "API", "", "Gamma"));
+            las.DecimalPieces["GR"] = 2;
+            las.DataArray.Add(new[] { 100f, 12.345f });
+            las.DataArray.Add(new[] { 100.1f, float.NaN });
+            las.DataArray.Add(new[] { 100.2f, 23.456f });
+            las.DirectionUp = up;
+            return las;
+        }
+
+        [Fact]
+        public void LasLogFromCurvesWritesHeaderAndRowsAndLoadsBack()
+        {
+            var file = Path.Combine(TempDir(), "log.las");
+            Log(false).WriteLAS(file);
+
+            var text = File.ReadAllText(file);
+            Assert.Contains("~Well information", text);
+            Assert.Contains("~Curve information", text);
+            Assert.Contains("~A", text);
+
+            var back = new LASReader();
+            back.Load(file);
+            Assert.Equal(new[] { "DEPT", "GR" }, back.LasParams.CurvesInfo.Select(c => c.MNEM).ToArray());
+            Assert.Equal("API", back.LasParams.CurvesInfo[1].UNITS);
+            Assert.Equal(100, back.StartDepth, 3);
+            Assert.Equal(100.2, back.EndDepth, 3);
+            Assert.Equal(3, back.DataArray.Count);
+            Assert.Equal(12.35f, back.DataArray[0][1], 3);
+            Assert.Equal((float)back.Null, back.DataArray[1][1]);
+            Assert.Equal(23.46f, back.DataArray[2][1], 3);
+        }
+
+        [Fact]
+        public void LasLogRecordedUpwardIsWrittenBottomUp()
+        {
+            var file = Path.Combine(TempDir(), "up.las");
+            Log(true).WriteLAS(file);
+            var back = new LASReader();
+            back.Load(file);
+            Assert.Equal(new[] { 100.2f, 100.1f, 100f }, back.DataArray.Select(r => r[0]).ToArray());
+        }
+    }
+}
