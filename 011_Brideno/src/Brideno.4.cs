@@ -83,15 +83,6 @@ namespace Brideno
 	}
 
 	/// <summary>
-	/// Тип провайдера интерпретации
-	/// </summary>
-	public enum ExcelProviderType
-	{
-		OpenOffice,
-		MicrosoftOffice
-	}
-
-	/// <summary>
 	/// Numbers are GDF type codes; USHORT (5) was appended after CHAR, so the order does not follow
 	/// size.
 	/// </summary>
@@ -243,18 +234,6 @@ namespace Brideno
         int TauValue { get; }
     }
 
-	[ComVisible(true)]
-	public interface IDataFrame
-	{
-		double Time { get; } //Momental time
-		double TrueDepth { get; } //Глубина
-		double GetValue(string curveName);
-		float[] GetSpectr(string spName);
-		ushort[] GetAc(string waveName);
-		double Speed { get; } //Скорость
-		bool MMPresent { get; } //Присутствует метка
-	}
-
 	/// <summary>
 	/// Структура DepthStruct описывает изменения формата сообщения о глубине
 	/// </summary>
@@ -328,33 +307,6 @@ namespace Brideno
 	public interface IMSerrializable
 	{
 		void Serrialize(System.IO.Stream s);
-	}
-
-	/// <summary>
-	/// Интерфейс интерпретирующего приложения
-	/// </summary>
-	[ComVisible(true)]
-	public interface IMetrRegistrator
-	{
-		string GetCurrentPlt();
-
-		bool Connect(string cfgFile, string pltFile);
-		void Close();
-
-		void ShowTest();
-		void ShowDeviceControl();
-		void ShowOSC();
-		void ShowAcWindow();
-
-		string GetFrame();
-		string GetCurveData(string name);
-		string GetMessages();
-
-		void StartImitator(string cfgFile, string pltFile);
-		void StopImitator();
-
-		void Start();
-		void Stop();
 	}
 
 
@@ -653,33 +605,6 @@ namespace Brideno
         void ConvertFromString(string str);
     }
 
-	/// <summary>
-	/// Класс является специализированным для работы в 
-	/// многопоточном режиме при работе с TCP Socket-ом
-	/// </summary>
-	[ComVisible(true)]
-	public interface ITCPClient
-	{
-		void StartRegistring();
-		void StopRegistring();
-		void CallVoltage();
-		void CallTest();
-		void CallOSC();
-		void CallPriborControl();
-		void SetGainPercent(int g);
-        int GetGainPercent();
-
-		/// <summary>
-		/// The existing note gives this in milliseconds, not as an item count.
-		/// </summary>
-		int QueueLength {get;} //длина очереди сообщений в мс
-		AdditionalRegistratorData AdditionalData { get; } //Данные управления усилением и порогом
-		void SetUI(int U, int I);
-		void SetDepth(int depth,bool now);
-		void ConnectToRegistrator(string pribor);
-		void Disconnect();
-		RegData ReceiveData();
-	}
 	[ComVisible(true)]
 	public interface IVoltageAutoControl
 	{
@@ -765,13 +690,6 @@ namespace Brideno
 	{
 		Standart,
 		GeoService
-	}
-	public enum MMReceiveType
-	{
-		[Description("Тригерный")]
-		Triger,
-		[Description("По уровню")]
-		Level
 	}
 	public enum NumberDecodeType
 	{
@@ -1067,21 +985,5 @@ namespace Brideno
 		V7 = 2
 	}
 
-	/// <summary>
-	/// Тип замера
-	/// </summary>
-	public enum ZamerType
-    {
-		[Description("Общий")]
-		Common,
-		[Description("Детальный")]
-		Detail,
-		[Description("На точке")]
-		Point,
-		[Description("Отбивка уровня и ВНР")]
-		Level,
-		[Description("Детализация")]
-		Detalization
-    }
 	#endregion
 }

@@ -79,4 +79,16 @@ namespace Brideno
 
 		#endregion
 	}
+
+	[ComVisible(true)]
+	public interface IDataFrame
+	{
+		double Time { get; } //Momental time
+		double TrueDepth { get; } //Глубина
+		double GetValue(string curveName);
+		float[] GetSpectr(string spName);
+		ushort[] GetAc(string waveName);
+		double Speed { get; } //Скорость
+		bool MMPresent { get; } //Присутствует метка
+	}
 }

@@ -166,4 +166,31 @@ namespace Brideno
           return null;
         }
     }
+
+	/// <summary>
+	/// Интерфейс интерпретирующего приложения
+	/// </summary>
+	[ComVisible(true)]
+	public interface IMetrRegistrator
+	{
+		string GetCurrentPlt();
+
+		bool Connect(string cfgFile, string pltFile);
+		void Close();
+
+		void ShowTest();
+		void ShowDeviceControl();
+		void ShowOSC();
+		void ShowAcWindow();
+
+		string GetFrame();
+		string GetCurveData(string name);
+		string GetMessages();
+
+		void StartImitator(string cfgFile, string pltFile);
+		void StopImitator();
+
+		void Start();
+		void Stop();
+	}
 }

@@ -1196,4 +1196,21 @@ namespace Brideno
 		}
         #endregion
     }
+
+	/// <summary>
+	/// Тип провайдера интерпретации
+	/// </summary>
+	public enum ExcelProviderType
+	{
+		OpenOffice,
+		MicrosoftOffice
+	}
+
+	public enum MMReceiveType
+	{
+		[Description("Тригерный")]
+		Triger,
+		[Description("По уровню")]
+		Level
+	}
 }	

@@ -299,4 +299,32 @@ namespace Brideno
             }
         }
     }
+
+	/// <summary>
+	/// Класс является специализированным для работы в 
+	/// многопоточном режиме при работе с TCP Socket-ом
+	/// </summary>
+	[ComVisible(true)]
+	public interface ITCPClient
+	{
+		void StartRegistring();
+		void StopRegistring();
+		void CallVoltage();
+		void CallTest();
+		void CallOSC();
+		void CallPriborControl();
+		void SetGainPercent(int g);
+        int GetGainPercent();
+
+		/// <summary>
+		/// The existing note gives this in milliseconds, not as an item count.
+		/// </summary>
+		int QueueLength {get;} //длина очереди сообщений в мс
+		AdditionalRegistratorData AdditionalData { get; } //Данные управления усилением и порогом
+		void SetUI(int U, int I);
+		void SetDepth(int depth,bool now);
+		void ConnectToRegistrator(string pribor);
+		void Disconnect();
+		RegData ReceiveData();
+	}
 }

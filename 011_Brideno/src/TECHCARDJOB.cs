@@ -48,4 +48,21 @@ namespace Brideno
             get { return null; }
         }
     }
+
+	/// <summary>
+	/// Тип замера
+	/// </summary>
+	public enum ZamerType
+    {
+		[Description("Общий")]
+		Common,
+		[Description("Детальный")]
+		Detail,
+		[Description("На точке")]
+		Point,
+		[Description("Отбивка уровня и ВНР")]
+		Level,
+		[Description("Детализация")]
+		Detalization
+    }
 }
