@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using System.Drawing;
+using System.Drawing.Design;
+using System.ComponentModel;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 
@@ -134,6 +136,34 @@ namespace Brideno.Registration
             // follows to store it.
             if (Items.Count > 0) AddItemsIfEnough(Masks, Name, Items);
             return Masks.ToArray();
+        }
+    }
+
+    /// <summary>
+    /// Property-grid editor that shows the fixed caption "Узор" as the value preview and offers no
+    /// editing UI, since the edit style is None.
+    /// </summary>
+    public class QualityMaskEditor : UITypeEditor
+    {
+        public override bool GetPaintValueSupported(ITypeDescriptorContext context)
+        {
+            return true;
+        }
+
+        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+            // Never called by the grid because the edit style is None.
+            return null;
+        }
+
+        public override void PaintValue(PaintValueEventArgs e)
+        {
+            e.Graphics.DrawString("Узор", new Font("Verdana", 8), Brushes.Black, e.Bounds);
+        }
+
+        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
+        {
+            return UITypeEditorEditStyle.None;
         }
     }
 }

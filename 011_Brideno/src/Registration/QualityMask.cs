@@ -12,33 +12,6 @@ using SnmLib;
 
 namespace Brideno.Registration
 {
-    /// <summary>
-    /// Property-grid editor that shows the fixed caption "Узор" as the value preview and offers no
-    /// editing UI, since the edit style is None.
-    /// </summary>
-    public class QualityMaskEditor : UITypeEditor
-    {
-        public override bool GetPaintValueSupported(ITypeDescriptorContext context)
-        {
-            return true;
-        }
-
-        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
-        {
-            // Never called by the grid because the edit style is None.
-            return null;
-        }
-
-        public override void PaintValue(PaintValueEventArgs e)
-        {
-            e.Graphics.DrawString("Узор", new Font("Verdana", 8), Brushes.Black, e.Bounds);
-        }
-
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.None;
-        }
-    }
 
     /// <summary>
     /// A 16×16 pattern stored as one row index per column, so each column draws exactly one pattern
