@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 using System.ComponentModel;
 using System.Windows.Forms.Design;
-using SharpPlugins;
 
 namespace Brideno
 {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using Brideno.Registration;
-using Brideno.Registration.Logical;
 
 namespace Brideno
 {

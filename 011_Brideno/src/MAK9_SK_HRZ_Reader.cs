@@ -4,7 +4,6 @@ using Brideno.Plugins;
 using System.IO.Ports;
 using Brideno.Registration;
 using System.IO;
-using BridenoPlugin;
 
 namespace Brideno
 {

@@ -3,9 +3,7 @@ using System.Text;
 using System.Windows.Forms;
 using Brideno.Properties;
 using System.Net.Sockets;
-using Brideno.Core;
 using Brideno.Registration;
-using ASC.Imitator;
 using System.Threading;
 using System.Runtime.InteropServices;
 

@@ -3,21 +3,9 @@ using System;
 using System.IO;
 using System.Diagnostics;
 using System.ComponentModel;
-using Exceptions;
 using System.Threading;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using Karotazh;
-using ExceptionsTable;
-using AcumenIT.LasPackage;
-using AcumenIT.LasPackage.LogWellReference;
-using AcumenIT.LasPackage.LogParameter;
-using AcumenIT.LasPackage.LogRun;
-using AcumenIT.LasPackage.LogCurve;
-using AcumenIT.LasPackage.LogData;
-using DataProcessing;
-using DataProcessing.Helper;
-using BridenoUtils;
 
 namespace Brideno
 {

@@ -5,7 +5,6 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Brideno.Dialogs;
-using Brideno.Localization;
 using Brideno.Registration;
 using Brideno.Registration.Print;
 using System.IO;

@@ -1,8 +1,6 @@
 namespace Brideno
 {
     using Brideno.Controls.Registrators;
-    using Brideno.Controls.Registrators.Dlg;
-    using Brideno.Devices;
     using Brideno.Dialogs.Registrators;
     using Brideno.Registrators;
     using System;

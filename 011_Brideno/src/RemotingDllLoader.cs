@@ -1,12 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
-using Karotazh;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
-using AcumenIT.LasPackage.LogRun;
-using AcumenIT.LasPackage.LogWellReference;
-using AcumenIT.LasPackage.LogParameter;
-using AcumenIT.LasPackage.LogCurve;
 
 namespace Brideno
 {

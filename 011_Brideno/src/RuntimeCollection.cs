@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using SharpPlugins;
 using System.IO;
 using System.Xml;
 

@@ -1,7 +1,6 @@
 using Brideno.Plugins;
 using System.IO.Ports;
 using Brideno.Registration;
-using BridenoPlugin;
 
 namespace Brideno
 {

@@ -1,7 +1,6 @@
 using Brideno.Registration;
 using System.IO.Ports;
 using Brideno.Plugins;
-using BridenoPlugin;
 
 namespace Brideno
 {

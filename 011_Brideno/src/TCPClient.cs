@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using System.Drawing.Drawing2D;
 
 using System.Data.SqlTypes;
-using BridenoVisaLibrary;
 using Brideno.Dialogs;
 namespace Brideno
 {

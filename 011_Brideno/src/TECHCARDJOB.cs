@@ -1,3 +1,4 @@
+using System.ComponentModel;
 namespace Brideno
 {
     public class TechCardJob

@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using Brideno.Registration.Warnings;
 
 namespace Brideno
 {

@@ -1,4 +1,3 @@
-using Brideno.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

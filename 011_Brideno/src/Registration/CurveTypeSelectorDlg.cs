@@ -1,6 +1,5 @@
 namespace Brideno.Registration
 {
-	using Brideno.UI;
 	using System;
 	using System.Windows.Forms;
 

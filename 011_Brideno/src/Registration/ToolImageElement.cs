@@ -6,7 +6,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Drawing.Design;
-using HostBase.WinDialogs;
 using Brideno.Dialogs;
 
 namespace Brideno.Registration

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Brideno.Control;
 
 namespace Brideno.Registrators
 {

@@ -6,11 +6,8 @@ using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Brideno.Common;
 using Brideno.Dialogs.Registrators;
-using Brideno.Registrators.Devices;
 using Brideno.Registrators.Forms;
-using Brideno.Registrators.Network;
 
 namespace Brideno.Registrators
 {

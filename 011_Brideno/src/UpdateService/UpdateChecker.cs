@@ -9,7 +9,6 @@ using Brideno.Registration;
 using Brideno.Registration.Data;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Net.Mail;
-using Brideno.MongoDb;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;

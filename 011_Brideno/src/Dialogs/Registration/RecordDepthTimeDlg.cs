@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using BridenoExtensions;
 using System.IO;
 
 namespace Brideno.Dialogs.Registration

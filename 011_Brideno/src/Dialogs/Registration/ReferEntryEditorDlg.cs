@@ -4,9 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Brideno.Common;
-using Brideno.Controls.Gui;
-using Brideno.Logging;
 using Brideno.Registration;
 
 namespace Brideno.Dialogs.Registration

@@ -1,4 +1,3 @@
-using Brideno.Data;
 using System;
 using System.Runtime.Remoting;
 using System.Runtime.Serialization.Formatters;

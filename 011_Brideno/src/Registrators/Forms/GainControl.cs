@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using BridenoCommon;
 
 namespace Brideno.Registrators.Forms
 {

@@ -1,4 +1,3 @@
-using Brideno.Registrators.Properties;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Brideno.Registrators;
-using Brideno.Registrators.Net;
 
 namespace Brideno.Registrators.Forms
 {

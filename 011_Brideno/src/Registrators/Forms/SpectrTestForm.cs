@@ -3,10 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Brideno.Registrators;
-using Brideno.Registrators.Net;
 using Brideno.Controls;
 using Brideno.Controls.Registration;
-using Telbetec.Controls;
 
 namespace Brideno.Registrators.Forms
 {

@@ -1,4 +1,3 @@
-using Brideno.Control;
 using System.ComponentModel;
 
 namespace Brideno.Registrators.Horiz
