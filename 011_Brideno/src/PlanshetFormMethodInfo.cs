@@ -15,7 +15,7 @@ namespace Brideno
         decimal _ValueCost;
         Boolean _ZeroTrack;
         int _LineWidth;
-        Registration.ScaleType _CurveScale;
+        ScaleType _CurveScale;
         int _StartViewMks;
         int _EndViewMks;
         int? _TrackNum;
@@ -31,7 +31,7 @@ namespace Brideno
         public decimal ValueCost { get { return _ValueCost; } set { _ValueCost = value; } }
         public Boolean ZeroTrack { get{ return _ZeroTrack; } set { _ZeroTrack = value; }}
         public int LineWidth { get { return _LineWidth; } set { _LineWidth = value; } }
-        public Registration.ScaleType CurveScale { get { return _CurveScale; } set { _CurveScale = value; } }
+        public ScaleType CurveScale { get { return _CurveScale; } set { _CurveScale = value; } }
         public int StartViewMks { get { return _StartViewMks; } set { _StartViewMks = value; } }
         public int EndViewMks { get { return _EndViewMks; } set { _EndViewMks = value; } }
         public int? TrackNum { get {return _TrackNum; } set { _TrackNum = value; } }

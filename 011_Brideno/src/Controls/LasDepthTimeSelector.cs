@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using ZedGraph;
+using Label = System.Windows.Forms.Label;
 
 namespace Brideno.Controls
 {
