@@ -8,6 +8,7 @@ using Brideno.Dialogs;
 using Brideno.Registration;
 using Brideno.Registration.Print;
 using System.IO;
+using System.Runtime.CompilerServices;
 
 namespace Brideno
 {
@@ -1212,4 +1213,155 @@ namespace Brideno
 		[Description("По уровню")]
 		Level
 	}
+
+    public class ConfigForm : Form
+    {
+        /// <summary>
+        /// When set, edits in the grid are tracked so closing can react to unsaved changes; changed
+        /// records whether any value was edited since the form opened.
+        /// </summary>
+        private bool checkChange;
+        private bool changed;
+        private IContainer components;
+        private PropertyGrid propertyGrid;
+        private Button okButton;
+        private Button cancelButton;
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ConfigForm()
+        {
+            InitializeComponent();
+            checkChange = true;
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ConfigForm(object obj)
+        {
+            InitializeComponent();
+            checkChange = true;
+            propertyGrid.SelectedObject = obj;
+        }
+        public object SelectedObject
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return propertyGrid.SelectedObject;
+            }
+        }
+        /// <summary>
+        /// The toolbar flag and sort mode are passed through to the property grid, so the same form
+        /// can show a plain list or a categorized view.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ConfigForm(object obj, bool toolBarVisible, PropertySort prSort)
+        {
+            InitializeComponent();
+            checkChange = true;
+            propertyGrid.ToolbarVisible = toolBarVisible;
+            propertyGrid.PropertySort = prSort;
+            propertyGrid.SelectedObject = obj;
+        }
+        public bool CheckChange
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return checkChange;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                checkChange = value;
+            }
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Initialize()
+        {
+            changed = false;
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ConfigForm_Load(object sender, EventArgs e)
+        {
+            Initialize();
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void okButton_Click(object sender, EventArgs e)
+        {
+            DialogResult = DialogResult.OK;
+            Close();
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void cancelButton_Click(object sender, EventArgs e)
+        {
+            DialogResult = DialogResult.Cancel;
+            Close();
+        }
+        /// <summary>
+        /// Raised after each accepted edit in the grid; this is where the changed flag is set.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void propertyGrid_PropertyValueChanged(object sender, PropertyValueChangedEventArgs e)
+        {
+            changed = true;
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ConfigForm_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Escape)
+                cancelButton_Click(sender, e);
+        }
+        /// <summary>
+        /// Runs for every close path, including the window's close box and the Escape key, not just
+        /// the two buttons.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ConfigForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (!checkChange || !changed || DialogResult == DialogResult.OK)
+                return;
+            switch (MessageBox.Show(this, "Сохранить изменения?", Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+            {
+                case DialogResult.Yes: DialogResult = DialogResult.OK; break;
+                case DialogResult.No: DialogResult = DialogResult.Cancel; break;
+                default: e.Cancel = true; break;
+            }
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+                components.Dispose();
+            base.Dispose(disposing);
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void InitializeComponent()
+        {
+            components = new Container();
+            propertyGrid = new PropertyGrid();
+            okButton = new Button();
+            cancelButton = new Button();
+            Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 36 };
+            propertyGrid.Dock = DockStyle.Fill;
+            propertyGrid.PropertyValueChanged += propertyGrid_PropertyValueChanged;
+            okButton.Text = "OK";
+            okButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            okButton.SetBounds(buttons.Width - 170, 6, 75, 24);
+            okButton.Click += okButton_Click;
+            cancelButton.Text = "Отмена";
+            cancelButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            cancelButton.SetBounds(buttons.Width - 85, 6, 75, 24);
+            cancelButton.Click += cancelButton_Click;
+            buttons.Controls.Add(okButton);
+            buttons.Controls.Add(cancelButton);
+            ClientSize = new System.Drawing.Size(420, 520);
+            Controls.Add(propertyGrid);
+            Controls.Add(buttons);
+            AcceptButton = okButton;
+            CancelButton = cancelButton;
+            KeyPreview = true;
+            StartPosition = FormStartPosition.CenterParent;
+            Load += ConfigForm_Load;
+            KeyDown += ConfigForm_KeyDown;
+            FormClosing += ConfigForm_FormClosing;
+        }
+    }
 }	
