@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.CompilerServices;
 
 namespace Brideno {
@@ -11,6 +12,35 @@ namespace Brideno {
 		
 		static ushort[] CRC16Table;
 		
+		/// <summary>
+		/// Fills the tables: CRC8 is the Dallas/Maxim CRC-8 (reflected polynomial 0x8C, the same
+		/// one A485PortReader.crc8 computes bit by bit), CRC16Table the reflected CRC-16 with
+		/// polynomial 0xA001 that the table form of CRC16 below takes.
+		/// </summary>
+		static CRC() {
+			CRC8 = new byte[256];
+			CRC16Table = new ushort[256];
+			for (int i = 0; i < 256; i++) {
+				int c8 = i, c16 = i;
+				for (int b = 0; b < 8; b++) {
+					c8 = (c8 & 1) != 0 ? (c8 >> 1) ^ 0x8C : c8 >> 1;
+					c16 = (c16 & 1) != 0 ? (c16 >> 1) ^ 0xA001 : c16 >> 1;
+				}
+				CRC8[i] = (byte)c8;
+				CRC16Table[i] = (ushort)c16;
+			}
+		}
+		
+		/// <summary>
+		/// Returns the command with its CRC8 appended as the last byte.
+		/// </summary>
+		public static byte[] Add_CRC8(byte[] data) {
+			byte[] res = new byte[data.Length + 1];
+			Array.Copy(data, res, data.Length);
+			res[data.Length] = Calc_CRC8(data);
+			return res;
+		}
+		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static byte Calc_CRC8(byte[] data, int start, int len) {
 			byte num = 0;
@@ -19,8 +49,6 @@ namespace Brideno {
 			int num2 = (int)(start + len - 1);
 			for (int i = start; i <= num2; i++) {
 				byte dat = data[i];
-				// CRC8 is never filled in this class, so it must be assigned before any call or
-				// indexing throws.
 				num = CRC8[num ^ dat];
 			}
 			return num;
