@@ -222,4 +222,12 @@ namespace Brideno
             }
         }
     }
+
+    public class EPProviderCreator : IExcelProviderCreator
+    {
+        public Office.ExcelProvider Create()
+        {
+            return new EPP_Excel();
+        }
+    }
 }

@@ -4,13 +4,6 @@ using System.Linq;
 
 namespace Brideno
 {
-    public class EPProviderCreator : IExcelProviderCreator
-    {
-        public ExcelProvider Create()
-        {
-            return new EPP_Excel();
-        }
-    }
 
     public class EPP_Excel : ExcelProvider
     {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Globalization;
-using Brideno.Interval;
 using Brideno.Registration;
 
 namespace Brideno
@@ -18,8 +17,7 @@ namespace Brideno
         {
             // Opens the file given at construction; the record read back is held only in a local
             // and is not passed on.
-            XmlDataManager xdoc = new XmlDataManager(_FileName);
-            RecordInterval ri = xdoc.ReadRecord(RecordPrivilege.RootPrivilege, 0, 0);
+            RecordInterval ri = new RecordInterval(_FileName, false);
         }
 
         public KipIntervalItem(string fileName)
@@ -29,7 +27,7 @@ namespace Brideno
 
         public Brideno.Registration.RecordInterval GetInterval()
         {
-            return null;
+            return new Brideno.Registration.RecordInterval(_FileName, false);
         }
         [Browsable(false)]
         public Brideno.Registration.IntervalInfo Info
