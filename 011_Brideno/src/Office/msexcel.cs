@@ -115,6 +115,11 @@ namespace Brideno.Office
             return ws.Range[one, two];
         }
 
+        public override void SetArray(SheetPosition p1, SheetPosition p2, object[,] data)
+        {
+            GetRange(GetAdrByPos(p1), GetAdrByPos(p2), strCurrentList).Value = data;
+        }
+
         private Range GetRange(string one, string list)
         {
             Worksheet ws = RangeWorkSheet(list);
@@ -123,6 +128,17 @@ namespace Brideno.Office
                 return null;
 
             return ws.Range[one, Type.Missing];
+        }
+
+        private object GetValue(string name, string list)
+        {
+            Range r = GetRange(name, list);
+            return r == null ? null : r.Value;
+        }
+
+        private void SetValue(string name, string list, object value)
+        {
+            GetRange(name, list).Value = value;
         }
 
         public bool HasList(string list)
