@@ -2,6 +2,7 @@ using System;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Xml;
+using Brideno.Properties;
 
 namespace Brideno
 {

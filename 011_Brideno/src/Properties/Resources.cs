@@ -29,5 +29,9 @@ namespace Brideno.Properties
         internal static global::System.Drawing.Bitmap Image14 { get { return null; } }
         internal static global::System.Drawing.Bitmap Image15 { get { return null; } }
         internal static global::System.Drawing.Bitmap Image16 { get { return null; } }
+        /// <summary>Address format of the data provider's net.tcp service: {0} host, {1} port.</summary>
+        internal static string Server { get { return "net.tcp://{0}:{1}/WcfDataProvider"; } }
+        /// <summary>Host the data provider's service listens on: this machine.</summary>
+        internal static string WebDataContractServices { get { return "localhost"; } }
     }
 }
