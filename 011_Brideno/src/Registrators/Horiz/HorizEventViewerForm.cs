@@ -13,7 +13,7 @@ namespace Brideno.Registrators.Horiz
     // =========================================================
     public partial class HorizEventViewerForm : Form
     {
-        List<EventFrame> Events = new List<EventFrame>();
+        List<HorizEventFrame> Events = new List<HorizEventFrame>();
 		string titleBase = "";
 		Font mono = new Font( "Courier New", 9, FontStyle.Regular );
 
@@ -66,7 +66,7 @@ namespace Brideno.Registrators.Horiz
 					// shows only the records that parsed.
 					try
 					{
-						Events.Add( new EventFrame( data ) );
+						Events.Add( new HorizEventFrame( data ) );
 					}
 					catch
 					{
