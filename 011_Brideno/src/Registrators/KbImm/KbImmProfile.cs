@@ -41,7 +41,7 @@ namespace Brideno.Registrators.KbImm
                 {
                     string key = ((string)kv[0]).Trim();
                     int value = 0;
-                    if (Brideno.Utils.TryParseDecHexInt32(((string)kv[1]).Trim(), out value))
+                    if (((string)kv[1]).Trim().TryParseDecHexInt32(out value))
                     {
                         var props = TypeDescriptor.GetProperties(component).Cast<System.ComponentModel.PropertyDescriptor>();
                         foreach (var prop in props)
