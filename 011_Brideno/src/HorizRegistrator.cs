@@ -668,7 +668,7 @@ namespace Brideno
         /// <returns>результат работы функции</returns>
         public static byte Calc_CRC8(byte[] data, int start, int len)
         {
-            return 0;
+            return CRC.Calc_CRC8(data, start, len);
         }
         /// <summary>
         /// This overload has no start index; only the three-argument overload takes an offset into
@@ -676,11 +676,11 @@ namespace Brideno
         /// </summary>
         public static byte Calc_CRC8(byte[] data, int len)
         {
-            return 0;
+            return CRC.Calc_CRC8(data, len);
         }
         public static byte Calc_CRC8(byte[] data)
         {
-            return 0;
+            return CRC.Calc_CRC8(data);
         }
         /// <summary>
         /// Функция вычисления контрольной суммы для последовательности байт
