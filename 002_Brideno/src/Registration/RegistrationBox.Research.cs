@@ -5,6 +5,8 @@ namespace Brideno.Registration
     using System.Linq;
     using System.ComponentModel;
     using System.IO;
+    using System.Globalization;
+    using System.Runtime.CompilerServices;
     /// <summary>
     /// Шаблон настроек метода
     /// </summary>
@@ -337,4 +339,52 @@ namespace Brideno.Registration
         }
     }
 
+
+	/// <summary>
+	/// Attached to DepthDiapason through the TypeConverter attribute, so the property grid asks
+	/// this converter how to show and parse a depth range.
+	/// </summary>
+	public class DepthDiapasonTypeConverter : TypeConverter
+	{
+		/// <summary>
+		/// NoInlining keeps each member as its own call frame instead of being folded into its
+		/// caller; the same attribute recurs on every member below.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+		{
+			// Reports every source type as convertible, so the grid will route any entered value
+			// to ConvertFrom.
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+		{
+			if (destinationType == typeof(string) && value is DepthDiapason d)
+				return d.UpM.ToString(culture) + " - " + d.DownM.ToString(culture);
+			return base.ConvertTo(context, culture, value, destinationType);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+		{
+			// Two depths in metres, "up - down"; the order does not matter.
+			if (value is string s)
+			{
+				string[] p = s.Split(new[] { " - " }, StringSplitOptions.RemoveEmptyEntries);
+				if (p.Length == 2)
+					return new DepthDiapason(decimal.Parse(p[0].Trim(), culture), decimal.Parse(p[1].Trim(), culture));
+			}
+			return base.ConvertFrom(context, culture, value);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+		{
+			// Reports every destination type as reachable, so the grid always calls ConvertTo for
+			// display.
+			return true;
+		}
+	}
 }

@@ -6,44 +6,6 @@ using System.Runtime.CompilerServices;
 
 namespace Brideno.Registration
 {
-	/// <summary>
-	/// Attached to DepthDiapason through the TypeConverter attribute, so the property grid asks
-	/// this converter how to show and parse a depth range.
-	/// </summary>
-	public class DepthDiapasonTypeConverter : TypeConverter
-	{
-		/// <summary>
-		/// NoInlining keeps each member as its own call frame instead of being folded into its
-		/// caller; the same attribute recurs on every member below.
-		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
-		{
-			// Reports every source type as convertible, so the grid will route any entered value
-			// to ConvertFrom.
-			return true;
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
-		{
-			return null;
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
-		{
-			return null;
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
-		{
-			// Reports every destination type as reachable, so the grid always calls ConvertTo for
-			// display.
-			return true;
-		}
-	}
 
 	public class ResearchMethodTemplate
 	{
