@@ -831,4 +831,21 @@ namespace Brideno
             ResumeLayout(false);
         }
     }
+
+    /// <summary>
+    /// Base for flash sources; Read returns null when the source is unavailable or the read fails.
+    /// </summary>
+    public abstract class HrzFlashReader
+    {
+        /// <summary>
+        /// Gets bytes from specified position
+        /// </summary>
+        public abstract byte[] Read(long adr, int size);
+        public abstract void Close();
+        public abstract long Size { get; }
+
+        protected HrzFlashReader()
+        {
+        }
+    }
 }
