@@ -88,7 +88,7 @@ namespace Brideno
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string NormalizeDecimal(string s)
+        public static string NormalizeDecimal(this string s)
         {
             return NormalizeDecimal(s, true);
         }
