@@ -3,7 +3,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
-using System.Web.Services;
 using System.Runtime.Remoting.Messaging;
 using System.Windows.Forms;
 using Brideno.Dialogs.Registration;

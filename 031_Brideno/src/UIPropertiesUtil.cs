@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
-using System.Web.Services;
 using System.Runtime.Remoting.Messaging;
 using System.IO;
 using Brideno.Dialogs.Registration;

@@ -8,9 +8,6 @@ using Brideno.Registration;
 using Brideno;
 using System.Xml.Serialization;
 using Brideno.Dialogs.Registration;
-using Brideno.Maps;
-using Brideno.Registration.Plugins;
-using Brideno.Data;
 using Brideno.Dialogs;
 
 namespace Brideno.Dialogs

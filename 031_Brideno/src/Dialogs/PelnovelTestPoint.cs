@@ -1,5 +1,4 @@
 using Brideno.Registration;
-using Brideno.Scripts;
 
 namespace Brideno.Dialogs
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Brideno.Plugins;
 using Brideno.Registrators;
-using Brideno.UserInterface;
 using System.Windows.Forms;
 using Brideno.Dialogs;
 using Brideno.Dialogs.Registration;

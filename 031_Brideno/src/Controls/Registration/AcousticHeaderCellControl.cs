@@ -3,10 +3,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Brideno;
-using Brideno.Builder;
 using Brideno.Controls;
-using Brideno.Controls.Forms;
-using Brideno.Panels;
 using Brideno.Registration;
 using ZedGraph;
 

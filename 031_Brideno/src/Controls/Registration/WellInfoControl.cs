@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using Editors = Brideno.Registration.Refer;
 using Brideno.Registration;
-using Brideno.WinForms.Controls;
 
 namespace Brideno.Controls.Registration
 {

@@ -1,10 +1,9 @@
-using Brideno.PPK30;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Tracker.Standard.RemoteDevice;
-using static Brideno.PPK30.PPK30;
+using static Brideno.Registrators.PPK30;
 
 namespace Brideno.Registrators.Forms
 {

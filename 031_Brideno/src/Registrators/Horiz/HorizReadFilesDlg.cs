@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Threading.Tasks;
 using Brideno.Dialogs;
-using Brideno.GlobalUI;
 
 namespace Brideno.Registrators.Horiz {
 	public class HorizReadFilesDlg : System.Windows.Forms.Form {
