@@ -56,7 +56,7 @@ namespace Brideno
         public static bool IsAzer { get; set; } = false;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string Loc(string eng, string rus, string az = null)
+        public static string Loc(this string eng, string rus, string az = null)
         {
             // An empty English or Russian text makes the other one win regardless of the language
             // flags.

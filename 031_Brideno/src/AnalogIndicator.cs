@@ -12,7 +12,7 @@ namespace Brideno
     /// Round dial gauge drawn into its own Image. The static face lives in BackImage and is copied
     /// back before each needle draw.
     /// </summary>
-    public class AnalogIndicator : WinForms.PictureBox
+    public class AnalogIndicator : System.Windows.Forms.PictureBox
     {
         Bitmap BackImage;
         Graphics BackImageGraphics;

@@ -4,7 +4,7 @@ using WinForms = System.Windows.Forms;
 
 namespace Brideno
 {
-    public partial class ChanelInfoControl : WinForms.UserControl
+    public partial class ChanelInfoControl : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// The getter fills and returns this same instance, so callers share one object.

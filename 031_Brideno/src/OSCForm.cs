@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using ZedGraph;
+using Label = System.Windows.Forms.Label;
 
 namespace Brideno
 {

@@ -13,6 +13,11 @@ public class UnitConvert
 
 	public const int CmIn1ScrollValue = 2;
 
+	/// <summary>
+	/// Screen scale of the UI (1 at 96 DPI); UIUtils sets it from the window's DPI.
+	/// </summary>
+	public static decimal ScaleFactor { get; set; } = 1;
+
 	public UnitConvert()
 	{
 	}

@@ -7,20 +7,20 @@ namespace Brideno.Dialogs
 {
     public partial class ConstantManager : Form
     {
-        private Registration.Planshet _Planshet;
+        private Brideno.Registration.Planshet _Planshet;
 
-        public Registration.Planshet Planshet
+        public Brideno.Registration.Planshet Planshet
         {
             get { return _Planshet; }
             set { _Planshet = value; }
         }
-        List<Registration.ConstantsCollection> Modules = new List<Brideno.Registration.ConstantsCollection>();
+        List<Brideno.Registration.ConstantsCollection> Modules = new List<Brideno.Registration.ConstantsCollection>();
 
         /// <summary>
         /// One tab per instrument. Each collection is also kept in Modules so that SaveAll can
         /// write it.
         /// </summary>
-        public ConstantManager(Registration.Planshet plt)
+        public ConstantManager(Brideno.Registration.Planshet plt)
         {
             _Planshet = plt;
             InitializeComponent();
@@ -32,7 +32,7 @@ namespace Brideno.Dialogs
             // reaches disk only through SaveAll.
             if (pribors.Length == 0)
             {
-                foreach (Registration.LineCurve cdp in plt.LineCurves)
+                foreach (Brideno.Registration.LineCurve cdp in plt.LineCurves)
                 {
                     cdp.ConstantSourse = plt.PriborName;
                 }
@@ -43,17 +43,17 @@ namespace Brideno.Dialogs
             {
                 string path = RegPaths.ConstPath + pribor + @".constants";
 
-                Registration.ConstantsCollection cons;
+                Brideno.Registration.ConstantsCollection cons;
 
                 // A missing constants file is created empty at once, even if the dialog is later
                 // closed without saving.
                 if (File.Exists(path))
                 {
-                    cons = Registration.ConstantsCollection.FromFile(path);
+                    cons = Brideno.Registration.ConstantsCollection.FromFile(path);
                 }
                 else
                 {
-                    cons = new Registration.ConstantsCollection();
+                    cons = new Brideno.Registration.ConstantsCollection();
                     cons.Save(path);
                 }
 
@@ -97,7 +97,7 @@ namespace Brideno.Dialogs
         /// </summary>
         void SaveAll()
         {
-            foreach (Registration.ConstantsCollection c in Modules)
+            foreach (Brideno.Registration.ConstantsCollection c in Modules)
             {
                 c.Save();
             }

@@ -17,7 +17,7 @@ namespace Brideno.Dialogs
         /// <summary>
         /// Side 1, side 2, and the current settings passed to the constructor.
         /// </summary>
-        Registration.Planshet PLT1, PLT2, CUR_PLT;
+        Brideno.Registration.Planshet PLT1, PLT2, CUR_PLT;
         PriborConfig CFG1, CFG2, CUR_CFG;
 
         private IContainer components;
@@ -41,7 +41,7 @@ namespace Brideno.Dialogs
         private ColumnHeader columnHeader3;
         private ColumnHeader columnHeader4;
 
-        public SettingsCompareForm(Registration.Planshet curPlt, PriborConfig curCfg)
+        public SettingsCompareForm(Brideno.Registration.Planshet curPlt, PriborConfig curCfg)
         {
             InitializeComponent();
 
@@ -49,7 +49,7 @@ namespace Brideno.Dialogs
             CUR_CFG = curCfg;
         }
 
-        Registration.Planshet OpenPlt()
+        Brideno.Registration.Planshet OpenPlt()
         {
             Registration.OpenPltDlg dlg = new Registration.OpenPltDlg();
             // Returns null when cancelled or nothing is selected. Callers then keep that side
@@ -60,7 +60,7 @@ namespace Brideno.Dialogs
             return null;
         }
 
-        PriborConfig OpenCfg(Registration.Planshet p)
+        PriborConfig OpenCfg(Brideno.Registration.Planshet p)
         {
             // Goes three folders up from the plot sheet file: "X\A\B\p" gives
             // "X\Cfg\<PriborName>.pcfg".
@@ -73,7 +73,7 @@ namespace Brideno.Dialogs
 
         private void OpenPlt1_button_Click(object sender, EventArgs e)
         {
-            Registration.Planshet plt = OpenPlt();
+            Brideno.Registration.Planshet plt = OpenPlt();
             if(plt!=null)
             {
                 PLT1 = plt;
@@ -95,7 +95,7 @@ namespace Brideno.Dialogs
 
         private void OpenPlt2_button_Click(object sender, EventArgs e)
         {
-            Registration.Planshet plt = OpenPlt();
+            Brideno.Registration.Planshet plt = OpenPlt();
             if (plt != null)
             {
                 PLT2 = plt;
@@ -117,7 +117,7 @@ namespace Brideno.Dialogs
             Compare();
         }
 
-        string SettingsToString(Registration.Planshet plt,PriborConfig cfg)
+        string SettingsToString(Brideno.Registration.Planshet plt,PriborConfig cfg)
         {
             // Shows the root folder, the relative plot sheet name and the config name, one per
             // line.

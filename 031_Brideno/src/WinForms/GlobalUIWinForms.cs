@@ -428,7 +428,7 @@ namespace Brideno.WinForms
         /// The mm argument is not passed to the dialog. It is echoed back unchanged on cancel and
         /// replaced by the dialog's choice on OK.
         /// </summary>
-        public virtual async Task<(decimal? depth, bool mm)> GetDepth(bool mm, object owner = null)
+        public virtual async Task<(decimal? depth, bool manual)> GetDepth(bool mm, object owner = null)
         {
             await Task.FromResult(0);
 
