@@ -6,15 +6,17 @@ namespace Brideno.Registration
 {
     /// <summary>
     /// Base of the planshet's drawing controls (graph, table, rulers, depth scale): they draw into
-    /// Image through Graphics, and the control shows Image.
+    /// Image through Graphics, and pictureBox, which fills the control, shows Image. Mouse events of
+    /// the picture are wired by the derived controls' designers.
     /// </summary>
     public class GraphicsControl : UserControl
     {
-        private Image _Image;
+        protected PictureBox pictureBox;
 
         public GraphicsControl()
         {
-            this.DoubleBuffered = true;
+            pictureBox = new PictureBox() { Dock = DockStyle.Fill, Margin = new Padding(0), Name = "pictureBox" };
+            Controls.Add(pictureBox);
         }
 
         /// <summary>
@@ -23,12 +25,11 @@ namespace Brideno.Registration
         [Browsable(false)]
         public Image Image
         {
-            get { return _Image; }
+            get { return pictureBox.Image; }
             set
             {
-                _Image = value;
+                pictureBox.Image = value;
                 Graphics = value == null ? null : Graphics.FromImage(value);
-                Invalidate();
             }
         }
 
@@ -43,14 +44,7 @@ namespace Brideno.Registration
         /// </summary>
         public void InvalidateGrapthics()
         {
-            Invalidate();
-        }
-
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            base.OnPaint(e);
-            if (_Image != null)
-                e.Graphics.DrawImageUnscaled(_Image, 0, 0);
+            pictureBox.Invalidate();
         }
     }
 }
