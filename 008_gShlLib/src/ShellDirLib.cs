@@ -32,9 +32,7 @@ namespace gShlLib
 
         public void Dispose()
         {
-            // Dispose runs the finalizer logic once by hand and then stops the GC from running it
-            // again.
-            this.Finalize();
+            // No finalizer is declared, so Dispose only stops the GC from finalizing.
             GC.SuppressFinalize(this);
         }
 
@@ -78,7 +76,6 @@ namespace gShlLib
 
         public void Dispose()
         {
-            this.Finalize();
             GC.SuppressFinalize(this);
         }
 
@@ -200,7 +197,6 @@ namespace gShlLib
 
         public void Dispose()
         {
-            this.Finalize();
             GC.SuppressFinalize(this);
         }
 

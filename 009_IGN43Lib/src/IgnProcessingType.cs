@@ -6,6 +6,6 @@ namespace IGN43Lib
     public enum IgnProcessingType
     {
         IGN43,
-        IGN43_M1
+        M1
     }
 }
