@@ -26,7 +26,17 @@ namespace UpdateInstaller
         }
 
     }
-    public class Utils
+}
+
+namespace Brideno
+{
+    using System;
+    using System.Net;
+    using System.Threading;
+    using System.Windows.Forms;
+
+    // Brideno.Utils (the rest is in 002_Brideno/src/Utils.cs); the download reports to Brideno.Progress.
+    public partial class Utils
     {
         public static byte[] DownloadDataFromWeb(string uri)
         {
