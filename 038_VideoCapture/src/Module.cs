@@ -16,18 +16,26 @@ using VideoCapture;
 static class Module
 {
     // Methods
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+    [DllImport("avicap32.dll"), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int capGetDriverDescriptionA(uint p0, sbyte* p1, int p2, sbyte* p3, int p4);
     /// <summary>
     /// Returns the message result as an int; callers treat zero as failure.
     /// </summary>
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+    [DllImport("user32.dll"), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int SendMessageA(HWND__* p0, uint p1, uint p2, int p3);
     /// <summary>
     /// Nonzero means the handle still names an existing window.
     /// </summary>
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+    [DllImport("user32.dll"), SuppressUnmanagedCodeSecurity]
     public static extern  unsafe int IsWindow(HWND__* p0);
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+    [DllImport("avicap32.dll"), SuppressUnmanagedCodeSecurity]
     public static extern unsafe HWND__* capCreateCaptureWindowA(sbyte* p0, uint p1, int p2, int p3, int p4, int p5, HWND__* p6, int p7);
+}
+
+/// <summary>
+/// Opaque window handle type of the native declarations.
+/// </summary>
+public struct HWND__
+{
+    public int unused;
 }

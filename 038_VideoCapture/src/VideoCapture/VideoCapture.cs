@@ -23,7 +23,36 @@ namespace VideoCapture
 	    private const uint WM_CAP_SET_PREVIEWRATE = 1076;
 	    private const uint WM_CAP_SET_SCALE = 1077;
 
+	    private const uint WM_CAP_DRIVER_CONNECT = 1034;
+	    private const uint WS_CHILD = 0x40000000;
+	    private const uint WS_VISIBLE = 0x10000000;
+
 	    private unsafe HWND__*  hWnd;
+
+/**********************************************/
+/* GetDevices - Names of the capture drivers  */
+/**********************************************/
+	    public unsafe string[] GetDevices()
+        {
+            var devices = new System.Collections.Generic.List<string>();
+            sbyte* name = stackalloc sbyte[80];
+            sbyte* version = stackalloc sbyte[80];
+            // Video for Windows numbers its capture drivers 0 to 9.
+            for (uint i = 0; i < 10; i++)
+                if (Module.capGetDriverDescriptionA(i, name, 80, version, 80) != 0)
+                    devices.Add(new string(name));
+            return devices.ToArray();
+        }
+
+/**********************************************/
+/* ConnectToWindow - Capture window + driver  */
+/**********************************************/
+	    [return : MarshalAs(UnmanagedType.U1)]
+	    public unsafe bool ConnectToWindow(int ParentHWND, int Driver, int Width, int Height)
+        {
+            hWnd = Module.capCreateCaptureWindowA(null, WS_CHILD | WS_VISIBLE, 0, 0, Width, Height, (HWND__*)ParentHWND, 0);
+            return ((Module.IsWindow(hWnd) != 0 ? Module.SendMessageA(hWnd, WM_CAP_DRIVER_CONNECT, (uint)Driver, 0) : 0) != 0);
+        }
 	    
 /**********************************************/
 /* EnableOverlay - Enable/Disable Overlay     */
