@@ -13,7 +13,7 @@ namespace BeldeDor.Calculators
     {
         #region CalculatorBase Members
 
-        readonly SpectrumPeakDetectorBase detector;
+        readonly MathLib.Sgr.SpectrumPeakDetectorBase detector;
         readonly ISpectrumPeakDetector peakDetector;
         /// <summary>
         /// Holds recent spectra keyed by period. Its weight limit is set to AmPeriod in the

@@ -161,6 +161,45 @@ namespace BeldeDor.MathLib
       }
     }
 
+    public static unsafe double[] GenerateLowpass(int order, double rFreq, IppsIIRFilterType filterType, double ripple)
+    {
+      double[] taps = new double[2 * (order + 1)];
+      fixed (double* pTaps = taps)
+      {
+        IppStatus status = sp.ippsIIRGenLowpass_64f(rFreq, ripple, order, pTaps, filterType);
+        if (status != IppStatus.ippStsNoErr)
+        {
+          ThrowHelper.ThrowError(status);
+        }
+      }
+      return taps;
+    }
+
+    public static unsafe double[] GenerateHighpass(int order, double rFreq, IppsIIRFilterType filterType, double ripple)
+    {
+      double[] taps = new double[2 * (order + 1)];
+      fixed (double* pTaps = taps)
+      {
+        IppStatus status = sp.ippsIIRGenHighpass_64f(rFreq, ripple, order, pTaps, filterType);
+        if (status != IppStatus.ippStsNoErr)
+        {
+          ThrowHelper.ThrowError(status);
+        }
+      }
+      return taps;
+    }
+
+    /// <summary>
+    /// Filters a copy of the source; the source stays as it is.
+    /// </summary>
+    public double[] Filter(double[] source)
+    {
+      ThrowHelper.ThrowIfNull(source, "source");
+      double[] result = (double[])source.Clone();
+      Filter(ref result);
+      return result;
+    }
+
     public int Order
     {
       get { return order; }
