@@ -232,7 +232,14 @@ namespace CenterSpace.NMath.Analysis
                 return m;
             };
             var objective = ObjectiveFunction.NonlinearModel(model, jacobian, vx, vy);
-            var result = Minimizer.Minimize(objective, Vector<double>.Build.DenseOfArray(start.data),
+            // A start outside the bounds is moved onto the nearest bound.
+            var p0 = start.ToArray();
+            for (int i = 0; i < p0.Length; i++)
+            {
+                if (lowerBounds != null && p0[i] < lowerBounds[i]) p0[i] = lowerBounds[i];
+                if (upperBounds != null && p0[i] > upperBounds[i]) p0[i] = upperBounds[i];
+            }
+            var result = Minimizer.Minimize(objective, Vector<double>.Build.DenseOfArray(p0),
                 lowerBounds == null ? null : Vector<double>.Build.DenseOfArray(lowerBounds.data),
                 upperBounds == null ? null : Vector<double>.Build.DenseOfArray(upperBounds.data));
             return new DoubleVector(result.ToArray());
