@@ -114,7 +114,7 @@ namespace CenterSpace.NMath.Core
 
     /// <summary>
     /// Filter with a window of nLeft points before and nRight after each point; points outside the
-    /// data count as zero.
+    /// data take the value of the nearest end point.
     /// </summary>
     public class MovingWindowFilter
     {
@@ -139,9 +139,8 @@ namespace CenterSpace.NMath.Core
                 double acc = 0;
                 for (int j = -nLeft; j <= nRight; j++)
                 {
-                    int k = i + j;
-                    if (k >= 0 && k < data.Length)
-                        acc += coefficients[j + nLeft] * data[k];
+                    int k = Math.Min(Math.Max(i + j, 0), data.Length - 1);
+                    acc += coefficients[j + nLeft] * data[k];
                 }
                 result[i] = acc;
             }
