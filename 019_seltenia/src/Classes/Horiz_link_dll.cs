@@ -434,6 +434,26 @@ namespace seltenia.Classes
                 return status;
             }
         }
+        /// <summary>
+        /// Reads the selected module's reply: SizeOfMessage bytes, or up to the first zero byte when
+        /// it is 0. Returns 0 when read, 1 when the module cannot be selected or the read fails.
+        /// </summary>
+        public unsafe int GetData_err(ushort ID, ushort SizeOfMessage, ref string s)
+        {
+            if (set_ID(ID) != 0)
+                return 1;
+            byte[] b = new byte[Math.Max((int)SizeOfMessage, 128)];
+            fixed (byte* db = &b[0])
+            {
+                if (!er_mes(GetData(db, SizeOfMessage), true))
+                    return 1;
+            }
+            string ss = "";
+            for (int i = 0; i < (SizeOfMessage == 0 ? b.Length : SizeOfMessage) && (SizeOfMessage != 0 || b[i] != 0); i++)
+                ss += (char)b[i];
+            s = ss;
+            return 0;
+        }
         public string GetData_(ushort ID, ushort SizeOfMessage)
         {
             string Answer = "";

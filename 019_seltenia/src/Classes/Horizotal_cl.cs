@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using seltenia.Classes;
 using System.Windows.Forms;
-using seltenia.Classes.test;
 using System.IO;
 using System.Reflection;
 using seltenia.Classes.Inter;
