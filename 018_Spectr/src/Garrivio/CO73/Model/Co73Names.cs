@@ -1,4 +1,4 @@
-namespace Garrivio.CO73.Model
+namespace Spectr.CO73.Model
 {
     /// <summary>
     /// Names of data fields, groups and processing methods; these strings act as lookup keys, so

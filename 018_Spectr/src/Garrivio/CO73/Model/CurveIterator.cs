@@ -1,6 +1,6 @@
 using System;
 
-namespace Garrivio.CO73.Model
+namespace Spectr.CO73.Model
 {
     /// <summary>
     /// Wraps a single depth curve as a one-column iterator; the column index is ignored everywhere

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace Garrivio.CO73.Model
+namespace Spectr.CO73.Model
 {
     /// <summary>
     /// One detector response to a single line energy E0: energies and counts per channel, plus the

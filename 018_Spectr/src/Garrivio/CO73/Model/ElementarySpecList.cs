@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Garrivio.CO73.Model
+namespace Spectr.CO73.Model
 {
     /// <summary>
     /// Response spectra keyed by line energy in keV, sorted ascending; Check needs at least two

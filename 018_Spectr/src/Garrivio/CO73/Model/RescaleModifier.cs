@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace Garrivio.CO73.Model
+namespace Spectr.CO73.Model
 {
     /// <summary>
     /// Rebins spectra from a linear source grid E = SrcE0 + c*SrcDE onto a destination grid of

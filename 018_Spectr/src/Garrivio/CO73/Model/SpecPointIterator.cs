@@ -1,4 +1,4 @@
-namespace Garrivio.CO73.Model
+namespace Spectr.CO73.Model
 {
     /// <summary>
     /// Plain rectangular table of doubles; X is the column index and the scale is identity.

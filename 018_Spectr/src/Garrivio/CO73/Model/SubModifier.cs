@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace Garrivio.CO73.Model
+namespace Spectr.CO73.Model
 {
     /// <summary>
     /// Subtracts Ratio times the second input from the first, element by element; both inputs need

@@ -3,16 +3,16 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Garrivio.Base;
-using Garrivio.Model;
-using Garrivio.CO73.Models.Settings;
+using Spectr.Base;
+using Spectr.Model;
+using Spectr.CO73.Models.Settings;
 
 using Data = Garrivio.Model.Data;
-using Garrivio.CO73.Model;
-using Garrivio.Model.Loaders;
-using Garrivio.CO73.Controls.View;
+using Spectr.CO73.Model;
+using Spectr.Model.Loaders;
+using Spectr.CO73.Controls.View;
 
-namespace Garrivio.CO73.ViewModels.Models
+namespace Spectr.CO73.ViewModels.Models
 {
   /// <summary>
   /// UI set for adding model records. There is no right panel, and SD opening does nothing here.

@@ -2,16 +2,16 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Garrivio.Base;
-using Garrivio.Model;
-using Garrivio.CO73.Models.Settings;
+using Spectr.Base;
+using Spectr.Model;
+using Spectr.CO73.Models.Settings;
 
 using Data = Garrivio.Model.Data;
-using Garrivio.CO73.Model;
-using Garrivio.Model.Loaders;
-using Garrivio.CO73.Controls.Start;
+using Spectr.CO73.Model;
+using Spectr.Model.Loaders;
+using Spectr.CO73.Controls.Start;
 
-namespace Garrivio.CO73.ViewModels.Start
+namespace Spectr.CO73.ViewModels.Start
 {
   /// <summary>
   /// Start-screen UI set. It loads registration data without showing it and has no bottom or right

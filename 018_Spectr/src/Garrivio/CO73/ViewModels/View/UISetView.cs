@@ -2,14 +2,14 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Garrivio.Base;
-using Garrivio.Model;
-using Garrivio.CO73.Model;
-using Garrivio.CO73.Controls.View;
+using Spectr.Base;
+using Spectr.Model;
+using Spectr.CO73.Model;
+using Spectr.CO73.Controls.View;
 
 using Data = Garrivio.Model.Data;
 
-namespace Garrivio.CO73.ViewModels.View
+namespace Spectr.CO73.ViewModels.View
 {
   /// <summary>
   /// UI set for viewing a loaded recording. It owns the bottom, middle and right panels plus its
