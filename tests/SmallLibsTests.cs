@@ -133,3 +133,43 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    using Spectr.CO73.Methods;
+    using Spectr.CO73.Model;
+    using Spectr.Model;
+    using Spectr;
+
+    public class SpectrTests
+    {
+        [Fact]
+        public void Co73RegFileSavesAndLoadsBack()
+        {
+            Processor.SetMethod("CO73.SaveRegFile", new SaveRegMethod());
+            Processor.SetMethod("CO73.LoadRegFile", new LoadRegMethod());
+            var recs = new CO73RegData[3];
+            for (int r = 0; r < recs.Length; r++)
+            {
+                recs[r] = new CO73RegData();
+                recs[r].SetE(r % 2, 2, new SpecData { Data = Enumerable.Range(0, 512).Select(i => (double)(i * (r + 1) % 4000)).ToArray() });
+                recs[r].SetTime(1, new SpecData { Data = Enumerable.Range(0, 100).Select(i => (double)(100 - i + r)).ToArray() });
+            }
+            Data.SetData("saved", recs);
+            var file = Path.Combine(Path.GetTempPath(), "co73" + Path.GetRandomFileName() + ".reg");
+
+            Assert.Equal(MethodErrorCode.Ok, Processor.Process("CO73.SaveRegFile", new[] { file, "saved" }));
+            Assert.Equal(3 * CO73RegData.Size, new FileInfo(file).Length);
+            Assert.Equal(MethodErrorCode.Ok, Processor.Process("CO73.LoadRegFile", new[] { file, "loaded" }));
+
+            var back = (CO73RegData[])Data.GetData("loaded");
+            Assert.Equal(3, back.Length);
+            for (int r = 0; r < 3; r++)
+            {
+                Assert.Equal(recs[r].GetE(r % 2, 2).Data, back[r].GetE(r % 2, 2).Data);
+                Assert.Equal(recs[r].GetTime(1).Data, back[r].GetTime(1).Data);
+            }
+            Assert.Equal(MethodErrorCode.NoData, Processor.Process("CO73.SaveRegFile", new[] { file, "nothing" }));
+        }
+    }
+}
