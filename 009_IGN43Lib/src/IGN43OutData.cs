@@ -42,5 +42,19 @@ namespace IGN43Lib
             get { return am2; }
             set { am2 = value; }
         }
+    
+        /// <summary>
+        /// Net counts of the large (BZ) and small (MZ) probe at 400 and 600 us after the pulse.
+        /// </summary>
+        public double[] BZ400 { get; set; }
+        public double[] MZ400 { get; set; }
+        public double[] BZ600 { get; set; }
+        public double[] MZ600 { get; set; }
+
+        /// <summary>
+        /// Ratio of the large to the small probe counts at 400 and 600 us.
+        /// </summary>
+        public double PH400 { get; set; }
+        public double PH600 { get; set; }
     }
 }
