@@ -3,11 +3,8 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
-using Symerel.WinFormTools;
 using TalleTro.Ctrl.Properties;
 using TalleTro.Foundation;
-using TalleTro.Foundation.Hardware;
-using Symerel.FoundationTools.Extension;
 using Length = TalleTro.Foundation.Length;
 
 namespace TalleTro.Ctrl
