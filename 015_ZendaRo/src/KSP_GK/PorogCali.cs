@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Brideno;
-using Spectr.Interfaces;
 using Spectr.Model;
 using Spectr.CO73.Model;
 using ZendaRo.KSP_GK;

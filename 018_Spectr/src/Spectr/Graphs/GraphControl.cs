@@ -39,6 +39,11 @@ namespace Spectr.Graphs
             graph.Invalidate();
         }
 
+        /// <summary>
+        /// Builds the curves from the data names, all shown.
+        /// </summary>
+        public void SetCurves(string[] names) => SetCurves(names, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Range(0, names.Length)));
+
         public CurveList CurveList
         {
             get { return graph.GraphPane.CurveList; }
