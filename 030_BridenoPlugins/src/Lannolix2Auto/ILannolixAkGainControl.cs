@@ -1,0 +1,6 @@
+namespace Brideno.Plugins.Lannolix2Auto
+{
+	public interface ILannolixAkGainControl
+	{
+	}
+}
