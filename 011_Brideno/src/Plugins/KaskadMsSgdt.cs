@@ -8,9 +8,7 @@ namespace Brideno.Plugins
     {
         public override Control GetSidePanelControl()
         {
-            // Returns null, so KaskadMsSgdtControl is never created here and no side panel is
-            // shown.
-            return null;
+            return new KaskadMsSgdtControl();
         }
 
 

@@ -10,16 +10,12 @@ namespace Brideno.Plugins
         {
             get
             {
-                // Every tool here reports address 0, so the address alone does not tell the tools
-                // apart.
-                return 0;
+                return 34816;
             }
         }
         public override Control GetSidePanelControl()
         {
-            // Returns null, so KaskadMsVikizControl is not created by this plugin and no side
-            // panel is shown.
-            return null;
+            return new KaskadMsVikizControl();
         }
 
 
