@@ -28,7 +28,7 @@ namespace Brideno.Plugins
             public float Tout { get; set; }
             public float Voltage { get; set; }
         }
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             myControl = new ACMMonitorControl();
 

@@ -110,7 +110,7 @@ namespace Brideno.Plugins
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetControl(object param) {
+        public override object GetControl(object param) {
             if(Registrator.CurrentConnected) {
                 var reg = Registrator.Current as Registrator;
                 return reg.RegistratorUIHelper.GetDeviceControlControl() as Control;

@@ -9,7 +9,7 @@ namespace Brideno.Plugins
     {
         private AKC48_KievControl qt;
 
-        public override Control GetAcControl(object param)
+        public override object GetAcControl(object param)
         {
             // Keeps the last created panel so connect and disconnect events reach it.
             return qt = new AKC48_KievControl();

@@ -18,7 +18,7 @@ namespace Brideno.Plugins
         {
             get { return "AKS Control"; }
         }
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             stc = new AKC8CM_Status_Control();
             stc.Tag = this.Planshet.Name;

@@ -12,7 +12,7 @@ namespace Brideno.Plugins
     {        
         private static AKC8CM_Status_Control m_StatusCtrl = new AKC8CM_Status_Control();
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // A new control replaces the static one on each call, so RegDataReceived updates only
             // the most recently returned panel.

@@ -29,7 +29,7 @@ namespace Brideno.Plugins
             }
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // The panel is rebuilt on each call, so the field always points at the latest one; the
             // Tag carries the class name with the upper-cased print list appended.

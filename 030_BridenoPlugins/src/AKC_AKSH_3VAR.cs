@@ -144,7 +144,7 @@ namespace Brideno.Plugins
             Current = this;
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             ctrl = new AKC_AKSH_3VAR_Control();
             return ctrl;

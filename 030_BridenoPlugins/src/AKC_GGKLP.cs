@@ -25,7 +25,7 @@ namespace Brideno.Plugins
         public static AKC_GGKLP Current;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // A new panel is made on each call and the address is copied only now, so a later
             // change of Adress does not reach an existing panel.

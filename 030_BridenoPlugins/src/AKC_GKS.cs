@@ -13,7 +13,7 @@ namespace Brideno.Plugins
         static AKC_GKS_Control _ctrl;
         int _channelNum;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // The channel is read here, so Activate must run before the panel is requested;
             // otherwise Adress gets zero.

@@ -64,7 +64,7 @@ namespace Brideno.Plugins
         /// <summary>
         /// Возвращает Control для боковой панели.
         /// </summary>
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Each call replaces the shared panel, so updates reach only the most recently
             // returned control.

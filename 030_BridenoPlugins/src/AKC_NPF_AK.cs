@@ -22,12 +22,12 @@ namespace Brideno.Plugins
                 int.TryParse(ArgParams["adress"], out Adress);
         }
 
-        public override Control GetAcControl(Object param)
+        public override object GetAcControl(Object param)
         {
             return null;
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             AKC_NPF_AK_Control ctrl = new AKC_NPF_AK_Control();
             ctrl.Adress = Adress;

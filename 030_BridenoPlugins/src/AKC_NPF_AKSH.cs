@@ -34,7 +34,7 @@ namespace Brideno.Plugins
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             AKC_AKSH_Control panel = new AKC_AKSH_Control();
             panel.Adress = Adress;

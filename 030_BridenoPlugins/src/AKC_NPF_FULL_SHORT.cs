@@ -56,7 +56,7 @@ namespace Brideno.Plugins
                 _view.MakeShortMode();
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // A new view is built on each call; only the latest one receives data, state and
             // short-mode requests.

@@ -82,7 +82,7 @@ namespace Brideno.Plugins
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // The panel is created once and kept in a static field, so every plugin instance
             // shares and updates the same control.

@@ -80,7 +80,7 @@ namespace Brideno.Plugins
             return r;
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // The panel is static, so every plugin instance shares one control, and data arriving
             // before it is created is dropped.

@@ -23,7 +23,7 @@ namespace Brideno.Plugins
         /// создает на панели контрол с текущей информацией о регистраторе
         /// </summary>
         /// <returns></returns>
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Each call makes a new control and replaces ctrl, so data and commands go only to the
             // most recently created one.

@@ -19,7 +19,7 @@ namespace Brideno.Plugins
         bool recorded = false;
         List<byte[]> Samples = new List<byte[]>();
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             beginControl = new ALM_Begin_Control();
 

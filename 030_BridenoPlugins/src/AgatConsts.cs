@@ -208,7 +208,7 @@ namespace Brideno.Plugins
 
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             var cntrl = new AgatConstsControl(this) { Tag = "AgatConsts" };
             _control = cntrl;

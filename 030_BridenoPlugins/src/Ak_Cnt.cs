@@ -34,7 +34,7 @@ namespace Brideno.Plugins
             }
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             var control = new AkCntConfigControl(Config) { Tag = Utils.Loc("Аку_ЦНТ_Плагины", "Параметры", null) };
             return control;

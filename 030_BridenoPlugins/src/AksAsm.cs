@@ -117,7 +117,7 @@ namespace Brideno.Plugins
         public static AksAsm Current { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
         static AksAsmControl CB;
         [MethodImpl(MethodImplOptions.NoInlining)]  
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // A new panel is created on each call, replacing the static reference.
             CB = new AksAsmControl();

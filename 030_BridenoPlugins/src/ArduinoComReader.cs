@@ -111,7 +111,7 @@ namespace Brideno.Plugins
             Close();
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             FlowLayoutPanel panel = new FlowLayoutPanel() { FlowDirection = FlowDirection.TopDown, AutoSize = true, Tag = "Vehicles.ArduinoComReader" };
             Button btn = new Button() { Text = "Запустить Arduino", AutoSize = true };

@@ -34,7 +34,7 @@ namespace Brideno.Plugins
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override UserControl GetSidePanelControlWpf()
+        public override object GetSidePanelControlWpf()
         {
             return _control = new MeltelinAKP100SKControl();
         }

@@ -61,7 +61,7 @@ namespace Brideno.Plugins
             TestBurPult();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Each call creates a new panel and replaces the static reference, so status updates
             // go only to the most recently created one.

@@ -13,7 +13,7 @@ namespace Brideno.Plugins
 		/// <summary>
 		/// Each call builds a new control instance.
 		/// </summary>
-		public override System.Windows.Forms.Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			return new COMB_NGK_Control();
 		}

@@ -15,7 +15,7 @@ namespace Brideno.Plugins
         /// </summary>
         private static CPMDepthControl _control;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             _control = new CPMDepthControl(Planshet.Name);
 

@@ -38,7 +38,7 @@ namespace Brideno.Plugins
             }
         }
 
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             control = new CSP_3INGKS_Control(config);
             if (Registrator.Current != null)

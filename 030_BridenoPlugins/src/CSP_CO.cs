@@ -32,7 +32,7 @@ namespace Brideno.Plugins
 
         public static CSPWarningForm WarningForm = new CSPWarningForm();
 
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             if (control != null)
                 if (!control.IsDisposed)

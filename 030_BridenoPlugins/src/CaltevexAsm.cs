@@ -25,7 +25,7 @@ namespace Brideno.Plugins
 
 
 
-        public override void AfterSetAsm(Planshet plt, PriborConfig cfg)
+        public override void AfterSetAsm(Planshet plt, PriborConfig cfg, Registration.Asm asm)
         {
             Dispatch_Planshet(plt);
             Dispatch_Parameters(plt, cfg);

@@ -42,7 +42,7 @@ namespace Brideno.Plugins
         /// </summary>
         private static MTP_43_2019_Control sidePanelControl;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             MTP_43_2019_Control control = new MTP_43_2019_Control
             {
@@ -73,7 +73,7 @@ namespace Brideno.Plugins
     {
         private static MTP_43_2019_Control sidePanelControl;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Channel numbers, maximum and byte mode keep the control's own defaults, unlike the
             // other two models.
@@ -102,7 +102,7 @@ namespace Brideno.Plugins
     {
         private static MTP_43_2019_Control sidePanelControl;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             MTP_43_2019_Control control = new MTP_43_2019_Control();
             control.Tag = "";

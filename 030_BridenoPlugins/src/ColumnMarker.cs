@@ -6,7 +6,7 @@ namespace Brideno.Plugins
     {
         private ColumnMarkerControl _control;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Each call replaces the control, so later batches reach only the newest one.
             _control = new ColumnMarkerControl();

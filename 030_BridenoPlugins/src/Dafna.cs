@@ -20,7 +20,7 @@ namespace Brideno.Plugins
 		static ushort code;
 		static ushort[] rds;
 
-		public override Control GetSidePanelControl ()
+		public override object GetSidePanelControl ()
 		{
 			// Each call creates a new panel and replaces the static reference used for status
 			// updates.

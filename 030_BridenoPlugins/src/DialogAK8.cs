@@ -10,7 +10,7 @@ public class DialogAK8 : DialogAKSH
     /// <summary>
     /// Метод, возвращающий экземпляр WinForms компонента, выводимого на левой панели
     /// </summary>
-    public override Control GetSidePanelControl()
+    public override object GetSidePanelControl()
     {
         // Sends the eight-channel command instead of the base "DLTSH".
         Registrator.SendRegComand(new RegCommand("DLTAK8"), this);
@@ -22,9 +22,9 @@ public class DialogAK8 : DialogAKSH
 
         return DialogAKSHControl;
     }
-    public override void AfterSetAsm(Registration.Planshet plt, PriborConfig cfg)
+    public override void AfterSetAsm(Registration.Planshet plt, PriborConfig cfg, Registration.Asm asm)
     {
-        base.AfterSetAsm(plt, cfg);
+        base.AfterSetAsm(plt, cfg, asm);
 
         Registrator.SendRegComand(new RegCommand("DLTAK8"), this);
     }

@@ -19,7 +19,7 @@ public class DialogAKSH : BasePlugin
     /// <summary>
     /// Метод, возвращающий экземпляр WinForms компонента, выводимого на левой панели
     /// </summary>
-    public override Control GetSidePanelControl()
+    public override object GetSidePanelControl()
     {
         Registrator.SendRegComand(new RegCommand("DLTSH"), this);
 
@@ -29,9 +29,9 @@ public class DialogAKSH : BasePlugin
 
         return DialogAKSHControl;
     }
-    public override void AfterSetAsm(Planshet plt, PriborConfig cfg)
+    public override void AfterSetAsm(Planshet plt, PriborConfig cfg, Registration.Asm asm)
     {
-        base.AfterSetAsm(plt, cfg);
+        base.AfterSetAsm(plt, cfg, asm);
 
         Registrator.SendRegComand(new RegCommand("DLTSH"), this);
     }

@@ -40,7 +40,7 @@ namespace Brideno.Plugins
             return a;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override void AfterSetAsm(Brideno.Registration.Planshet plt, PriborConfig cfg)
+        public override void AfterSetAsm(Brideno.Registration.Planshet plt, PriborConfig cfg, Registration.Asm asm)
         {
             ConfigureBoard(plt, cfg);
 
@@ -134,7 +134,7 @@ namespace Brideno.Plugins
         DialogAsmOpenCloseControl ctrl;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             
             

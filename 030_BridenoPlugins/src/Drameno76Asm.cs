@@ -126,7 +126,7 @@ namespace Brideno.Plugins
             BuildDevicesByRealPort();
         }
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             MySidePanel = new Drameno_M76_Side_Control();
             MySidePanel.Tag = Planshet.Name;

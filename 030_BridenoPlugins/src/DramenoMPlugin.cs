@@ -783,16 +783,16 @@ namespace Brideno.Plugins
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			DramenoMControl = new DramenoMControl();
 			return DramenoMControl;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override bool BeforeConnectToRegistrator(Registration.Planshet plt, PriborConfig cfg)
+		public override async System.Threading.Tasks.Task<bool> BeforeConnectToRegistrator(Registration.Planshet plt, PriborConfig cfg)
 		{
-			return base.BeforeConnectToRegistrator(plt, cfg);
+			return await base.BeforeConnectToRegistrator(plt, cfg);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -506,7 +506,7 @@ namespace Brideno.Plugins
             }
         }
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             System.Windows.Forms.Control control = base.GetSidePanelControl();
             if (DramenoMPlugin.DramenoMControl != null)

@@ -22,7 +22,7 @@ namespace Brideno.Plugins
 
         System.Nullable<int> hiddenMode;
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // A new control is built on each call, so the hidden mode is applied every time.
             DramenoAkt73ModeControl dramenoAkt73ModeControl = new DramenoAkt73ModeControl();

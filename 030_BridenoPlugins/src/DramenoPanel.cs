@@ -7,7 +7,7 @@ namespace Brideno.Plugins;
 public class DramenoPanel : BasePlugin
 {
     DramenoPanelControl pnlDrameno;
-    public override Control GetSidePanelControl()
+    public override object GetSidePanelControl()
     {
         pnlDrameno = new DramenoPanelControl();
         return pnlDrameno;

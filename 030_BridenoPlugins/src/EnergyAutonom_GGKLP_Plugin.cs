@@ -15,7 +15,7 @@ namespace Brideno.Plugins
         {
         }
 
-        public override Boolean BeforeConnectToRegistrator(Planshet plt, PriborConfig cfg)
+        public override async System.Threading.Tasks.Task<bool> BeforeConnectToRegistrator(Planshet plt, PriborConfig cfg)
         {
             // The device window is created again only when it was never opened or the user closed
             // it; otherwise the existing window is brought forward.
@@ -50,7 +50,7 @@ namespace Brideno.Plugins
             Active = this;
         }
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Each call replaces the shared static panel, so start, stop, disconnect and channel
             // events always go to the most recently created panel.

@@ -217,7 +217,7 @@ namespace Brideno.Plugins
 
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override System.Windows.Forms.Control GetControl(object param)
+		public override object GetControl(object param)
 		{
 			// A new control replaces the static one on every call, so only the latest control is
 			// reachable from static code.

@@ -95,7 +95,7 @@ namespace Brideno.Plugins
 		/// <summary>
 		/// ctrl is static, so each call replaces the panel shared by all instances.
 		/// </summary>
-		public override Control GetControl(object param)
+		public override object GetControl(object param)
 		{
 			ctrl = new KaskadAsmUviversal.Kaskad_GGK_LP_Control();
 
@@ -234,7 +234,7 @@ namespace Brideno.Plugins
 	}
 	public class IonAsmUniversal : IonPlugin
 	{
-		public override System.Windows.Forms.Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			return new IonAsmUniversalControl();
 		}

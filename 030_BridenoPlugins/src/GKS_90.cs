@@ -40,7 +40,7 @@ namespace Brideno.Plugins
             raw.DataB = tmp;
             base.RegDataReceived(raw);
          }
-        public override System.Windows.Forms.Control GetControl(object param)
+        public override object GetControl(object param)
         {
             BaseGKS.GainControl = new GKSGainControl(PriborConfig, this, true);
             BaseGKS.GainControl.AddStandardGain();

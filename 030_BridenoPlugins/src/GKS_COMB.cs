@@ -9,7 +9,7 @@ namespace Brideno.Plugins
 		/// <summary>
 		/// A new panel instance is built on each call.
 		/// </summary>
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			
             return new GKS_COMB_Control();

@@ -19,7 +19,7 @@ namespace Brideno.Plugins
         List<byte[]> headers = new List<byte[]>();
 
         //Отдает системе элемент управления для работы плагина
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             window = new GKS_ISNGKS_Control(config);
 

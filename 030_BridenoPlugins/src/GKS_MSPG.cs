@@ -22,7 +22,7 @@ namespace Brideno.Plugins
         bool m_recording;
         List<byte[]> m_frames;
 
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             m_control = new GKS_MSPG_Control(m_config);
             if (Registrator.Current != null)

@@ -36,7 +36,7 @@ namespace Brideno.Plugins
             }
             return ms.ToArray();
         }
-        public override System.Windows.Forms.Control GetControl(object param)
+        public override object GetControl(object param)
         {
             return null;
         }

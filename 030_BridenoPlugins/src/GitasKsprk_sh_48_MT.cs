@@ -10,7 +10,7 @@ namespace Brideno.Plugins
     public class GitasKsprk_sh_48_MT: GitasKsprk_sh_90
     {
         protected List<byte[]> MT_Frames = new List<byte[]>();
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             GitasControl = new GitasKsprk_sh_90_Control(this, true);
             return this.GitasControl;

@@ -11,7 +11,7 @@ namespace Brideno.Plugins
 		/// <summary>
 		/// Returns a new panel instance on every call.
 		/// </summary>
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			return new IEM36_Control();
 		}

@@ -42,7 +42,7 @@ namespace Brideno.Plugins
             PollLoop();
         }
         static bool connected = false;
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             if (sidePanelControl == null)
             {

@@ -45,7 +45,7 @@ namespace Brideno.Plugins
             return System.IO.Path.Combine(JMKDir, System.IO.Path.GetFileNameWithoutExtension(a) + @".jmk");
         }
 
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             if (Registrator.CurrentConnected) return Registrator.Current.GetGainControl() as Control;
             return base.GetControl(param);

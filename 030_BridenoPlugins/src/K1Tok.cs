@@ -10,7 +10,7 @@ namespace Brideno.Plugins
         string[] PusChannel = { "K148", "K149", "K150" };
         int tokMin = 390, tokMax = 410;
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return control = new K1TokControl { Tag = "Состояние секций" };
         }

@@ -18,7 +18,7 @@ public class KIStoMS : BasePlugin
     /// Получить объект управляющий вкладкой.
     /// </summary>
     /// <returns>Объект управляющий вкладкой.</returns>
-    public override System.Windows.Forms.Control GetSidePanelControl()
+    public override object GetSidePanelControl()
     {
         _mainControl = new KIStoMSControl { Cfg = PriborConfig };
         return _mainControl;

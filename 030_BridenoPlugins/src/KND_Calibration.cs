@@ -9,7 +9,7 @@ namespace Brideno.Plugins
     public partial class KND_Calibration : BasePlugin
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             KND_CalibrationControl control = new KND_CalibrationControl();
             control.Tag = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(90820);
@@ -20,7 +20,7 @@ namespace Brideno.Plugins
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             // With no device connected, the base control is shown instead of the device's control
             // panel.

@@ -99,7 +99,7 @@ namespace Brideno.Plugins
                 KP_310.m_Ctrl.RecordOnOff(false);
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             KP_310.m_Ctrl = new Kp310Control();
 

@@ -242,7 +242,7 @@ namespace Brideno.Plugins
             Current = this;
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             control = new Kaskad60Control();
             return control;
@@ -386,7 +386,7 @@ namespace Brideno.Plugins
         #endregion
 
         #region Кривые и сопуствующие методы
-        public override void AfterSetAsm(Planshet plt, PriborConfig cfg)
+        public override void AfterSetAsm(Planshet plt, PriborConfig cfg, Registration.Asm asm)
         {
             UpdateCurvesAndChanels(plt, cfg);
             Thread.Sleep(100);

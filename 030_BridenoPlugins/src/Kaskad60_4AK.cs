@@ -37,7 +37,7 @@ namespace Brideno.Plugins
 			Utils.Set(data.Chanels, "Крея[", val % 2);
 		}
 
-		public override Control GetAcControl(object param)
+		public override object GetAcControl(object param)
 		{
 			var module = Kaskad60.Current.SelecteModules().FirstOrDefault(m => m.Name == "КЕРС-111");
 			if (module == null)

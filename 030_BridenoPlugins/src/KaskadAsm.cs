@@ -43,7 +43,7 @@ namespace Brideno.Plugins
 			return HasDevice(a, "UVZ001");
 		}
 
-		public override void AfterSetAsm(Planshet plt, PriborConfig cfg)
+		public override void AfterSetAsm(Planshet plt, PriborConfig cfg, Registration.Asm asm)
 		{
 			// flag is true when the config name does not contain UVZ001, choosing the plain Psp530
 			// names.

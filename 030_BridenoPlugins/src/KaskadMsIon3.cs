@@ -8,7 +8,7 @@ namespace Brideno.Plugins
 		/// <summary>
 		/// Builds a new control on every call.
 		/// </summary>
-		public override System.Windows.Forms.Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			return new IonAsmUniversalControl();
 		}
@@ -19,7 +19,7 @@ namespace Brideno.Plugins
 	}
 	public class KaskadMsSgdt : BasePlugin
 	{
-		public override System.Windows.Forms.Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			return new KaskadMsSgdtControl();
 		}
@@ -36,7 +36,7 @@ namespace Brideno.Plugins
 		/// </summary>
 		public override int ToolAdress => 34816;
 
-		public override System.Windows.Forms.Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			return new KaskadMsVikizControl();
 		}

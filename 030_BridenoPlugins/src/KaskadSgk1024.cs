@@ -66,7 +66,7 @@ namespace Brideno.Plugins
             }
         }
 
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             this.sgkControl = new KaskadSGK1024Control();
             return this.sgkControl;

@@ -22,7 +22,7 @@ namespace Brideno.Plugins
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return new Kaskad_ACT_Time_Control();
         }

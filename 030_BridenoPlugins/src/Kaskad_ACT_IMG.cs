@@ -30,7 +30,7 @@ namespace Brideno.Plugins
             info.OtherFormatFiles.Add(file);
         }
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return control;
         }

@@ -209,7 +209,7 @@ namespace Brideno.Plugins
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             KronosPluginMode mode = KronosPluginMode.None;
             // Matching is case-insensitive and ignores surrounding spaces; any other argument

@@ -24,7 +24,7 @@ namespace Brideno.Plugins
             LOM2.Period = period;
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // The period is read again on every panel request, so the latest arguments are
             // applied.

@@ -375,7 +375,7 @@ namespace Brideno.Plugins
             LoadBackground();
         }
 
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             control = new LPK76Control(this);
 

@@ -42,7 +42,7 @@ namespace Brideno.Plugins
 			}
 		}
 
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			LoadSettings();
 

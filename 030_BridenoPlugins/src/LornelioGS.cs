@@ -20,7 +20,7 @@ namespace Brideno.Plugins
         private static Calibration calibration;
         private static Sgr sgr;
 
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             control = new LornelioGSControl();
             return control;

@@ -72,7 +72,7 @@ namespace Brideno.Plugins
             Lornelio_5BK.m_data = data;
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             FlowLayoutPanel flowLayoutPanel = new FlowLayoutPanel();
             flowLayoutPanel.AutoSize = true;

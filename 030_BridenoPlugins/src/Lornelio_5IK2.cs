@@ -83,7 +83,7 @@ namespace Brideno.Plugins
         [MethodImpl(MethodImplOptions.NoInlining)]
 
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             FlowLayoutPanel panel = new System.Windows.Forms.FlowLayoutPanel()
             {

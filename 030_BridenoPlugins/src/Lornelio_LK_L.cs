@@ -100,7 +100,7 @@ namespace Brideno.Plugins
 
         static LornelioLKLControl ctrl;
 
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             if (ctrl == null)
                 ctrl = new LornelioLKLControl();

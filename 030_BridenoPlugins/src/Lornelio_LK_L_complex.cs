@@ -19,7 +19,7 @@ namespace Brideno.Plugins
 
         private DateTime _startProgramTime = DateTime.Now;
 
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             c = new LornelioLKLComplexControl();
             return c;

@@ -26,7 +26,7 @@ namespace Brideno.Plugins
         /// replaces any earlier one.
         /// </summary>
         static Dictionary<int, MGDI1_OpenClose_Control> panels;
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             ctl = new MGDI1_OpenClose_Control() { Adress = Adress, Tag = ModuleName };
             ctl.StatCh = this.StatCh;

@@ -20,7 +20,7 @@ namespace Brideno.Plugins
         /// </summary>
         public static MGDI1Plugin Current;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             ctl = new MGDI1State_Control();
             return ctl;

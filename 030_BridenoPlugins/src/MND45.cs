@@ -56,7 +56,7 @@ namespace Brideno.Plugins
         private int Lo;
         private int Lc;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             Mnd45SumPrmControl control = new Mnd45SumPrmControl();
             control.Tag = @"MND";

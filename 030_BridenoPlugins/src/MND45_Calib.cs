@@ -24,7 +24,7 @@ namespace Brideno.Plugins
         static int counter;
         static Random ran;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             control = new MND45_Calib_Control();
             return control;

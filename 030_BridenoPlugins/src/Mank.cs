@@ -16,7 +16,7 @@ namespace Brideno.Plugins
 
 		private List<byte[]> records;
 
-		public override Control GetControl(object param)
+		public override object GetControl(object param)
 		{
 			label = new Label { AutoSize = true };
 			label.Text = "Разделение с 2 шлейфами";

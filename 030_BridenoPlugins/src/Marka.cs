@@ -144,7 +144,7 @@ namespace Brideno.Plugins
         public bool ShowClb;
 
         int _showIntervalLengthMinCm = 5;
-        public override System.Windows.Forms.Control GetControl(object param)
+        public override object GetControl(object param)
         {
             _control = new MarkaPluginControl(this, Planshet);
             // A stored time below the minimum is raised before it is shown, since the control's

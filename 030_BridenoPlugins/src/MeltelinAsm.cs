@@ -40,7 +40,7 @@ namespace Brideno.Plugins
 		/// </summary>
 		private static MeltelinAcGainControl acGainControl = null;
 
-		public override Control GetAcControl(object param)
+		public override object GetAcControl(object param)
 		{
 			acGainControl = new MeltelinAcGainControl(this); 
 
@@ -49,7 +49,7 @@ namespace Brideno.Plugins
 
 
 
-		public override bool BeforeConnectToRegistrator(Registration.Planshet plt, PriborConfig cfg)
+		public override async System.Threading.Tasks.Task<bool> BeforeConnectToRegistrator(Registration.Planshet plt, PriborConfig cfg)
 		{
 			base.BeforeConnectToRegistrator(plt, cfg);
 
@@ -331,7 +331,7 @@ namespace Brideno.Plugins
 
 		private static MeltelinControl sidePanel = null;
 
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			sidePanel = new MeltelinControl(this);
 
@@ -539,9 +539,9 @@ namespace Brideno.Plugins
 		}
 
 
-		public override void AfterSetAsm(Registration.Planshet plt, PriborConfig cfg)
+		public override void AfterSetAsm(Registration.Planshet plt, PriborConfig cfg, Registration.Asm asm)
 		{
-			base.AfterSetAsm(plt, cfg);
+			base.AfterSetAsm(plt, cfg, asm);
 
 			ResetAcGain();
 

@@ -30,9 +30,9 @@ namespace Brideno.Plugins
             IsCallocPoint = ItemParam != null;
         }
 
-        public override void AfterSetAsm(Registration.Planshet plt, PriborConfig cfg)
+        public override void AfterSetAsm(Registration.Planshet plt, PriborConfig cfg, Registration.Asm asm)
         {
-            base.AfterSetAsm(plt, cfg);
+            base.AfterSetAsm(plt, cfg, asm);
             IsCallocPoint = ItemParam != null;
         }
 
@@ -84,7 +84,7 @@ namespace Brideno.Plugins
                 panel.SetData(data);
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             if(ItemParam!=null)
                 return _MeltelinGGKLPControl = new MeltelinGGKLPControl(sParamItemStartName);

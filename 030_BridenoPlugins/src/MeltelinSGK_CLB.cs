@@ -104,7 +104,7 @@ namespace Brideno.Plugins
 			this.SetGain(gain, auto);
 		}
 
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			if (this.GetSelectedIK5() == null)
 			{

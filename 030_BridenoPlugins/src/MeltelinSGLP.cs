@@ -27,7 +27,7 @@ namespace Brideno.Plugins
         }
         MeltelinSGLPGainControl _SidePanel;
         string PatternStart;
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Without a matching module the base panel is returned and no gain panel is built.
             if (XasmItem == null)

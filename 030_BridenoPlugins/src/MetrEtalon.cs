@@ -91,7 +91,7 @@ namespace Brideno.Plugins
 
 
         //Кнопка на боковую панель для метрологической поверки
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             var control = new MetrEtalonControl(CurveName, Planshet.Name, _portNumber); //Создаем компонент управления интерфейсом
             control.Tag = "Метрологическая поверка эталона " + CurveName; //Тайтл

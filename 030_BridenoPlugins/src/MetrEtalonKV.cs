@@ -24,7 +24,7 @@ namespace Brideno.Plugins
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public override System.Windows.Forms.Control GetSidePanelControl()
+    public override object GetSidePanelControl()
     {
       MetrEtalonKV.control = new MetrEtalonControlKV(this.CurveName, this.Planshet.Name, this.depth)
       {

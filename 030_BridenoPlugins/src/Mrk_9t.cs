@@ -28,7 +28,7 @@ namespace Brideno.Plugins
         private ToolUniversalFormat arch;
         private bool record;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             control = new Mrk9T_Control();
             return control;

@@ -19,7 +19,7 @@ namespace Brideno.Plugins
 
         
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             ngkSgkControl = new NgkSgkControl(config);
             ngkSgkControl.HideSgk();

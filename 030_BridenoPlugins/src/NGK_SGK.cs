@@ -214,7 +214,7 @@ namespace Brideno.Plugins
             wip.SetSgkEnergy();
         }
 
-        public override Control GetControl(Object param)
+        public override object GetControl(Object param)
         {
             if (!this.fIsNGKRegistering)
             {

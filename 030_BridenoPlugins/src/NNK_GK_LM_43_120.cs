@@ -64,7 +64,7 @@ namespace Brideno.Plugins
 			lastregistredwarnbits = regwarnbits;
 		}
 
-		public override Control GetControl(object param)
+		public override object GetControl(object param)
 		{
 			FlowLayoutPanel flp = new FlowLayoutPanel();
 			// While disconnected an empty panel is returned, and the label stays null, so

@@ -21,9 +21,9 @@ namespace Brideno.Plugins
         /// Called after the assembly has been set for the planshet.
         /// Sends the board mask to the recorder.
         /// </summary>
-        public override void AfterSetAsm(Planshet plt, PriborConfig cfg)
+        public override void AfterSetAsm(Planshet plt, PriborConfig cfg, Registration.Asm asm)
         {
-            base.AfterSetAsm(plt, cfg);
+            base.AfterSetAsm(plt, cfg, asm);
             checkFile();
         }
 
@@ -65,7 +65,7 @@ namespace Brideno.Plugins
         /// <summary>
         /// Creates the voltage monitoring control for display in the sidebar.
         /// </summary>
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Each call replaces the static control, so only the newest one receives channel data.
             return v = new NadraVoltageControl();

@@ -9,13 +9,13 @@ namespace Brideno.Plugins
     {
         protected override string BaseDriver => "ASM мСГ 96 Нефть Газпром";
         public override bool SupurtPowerType => false;
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             var ctrl = base.GetSidePanelControl();
             ctrl.Tag = "MeltelinAsm_Нефть Газпром";
             return ctrl;
         }
-        public override bool BeforeConnectToRegistrator(Registration.Planshet plt, PriborConfig cfg)
+        public override async System.Threading.Tasks.Task<bool> BeforeConnectToRegistrator(Registration.Planshet plt, PriborConfig cfg)
         {
             // Always true, so connecting never performs any checks.
             return true;
@@ -31,7 +31,7 @@ namespace Brideno.Plugins
         /// it is null when no MeltelinAsm is current or no selected module has this exact name.
         /// </summary>
         private MeltelinAsmItemParam GetParam => MeltelinAsm.CurrentMeltelinAsm?.SelecteModules().FirstOrDefault(a => a.Name == fFlag);
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Without the named module selected, the default side panel is returned instead of the
             // on/off control.

@@ -28,11 +28,11 @@ namespace Brideno.Plugins
         /// </summary>
         private static Encoding enc = Encoding.GetEncoding(866);
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return base.GetSidePanelControl();
         }
-        public override System.Windows.Forms.Control GetControl(object param)
+        public override object GetControl(object param)
         {
             if (Registrator.CurrentConnected) return (Registrator.Current.RegistratorUIHelper.GetDeviceControlControl() as System.Windows.Forms.Control);
             else return (System.Windows.Forms.Control)base.GetControl(param);

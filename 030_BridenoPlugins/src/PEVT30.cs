@@ -86,7 +86,7 @@ namespace Brideno.Plugins
             this.requestTime = 500;
         }
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
 
             PEVT30.openCloseControl = new MeltelinOpenCloseControl(itemParam);

@@ -106,7 +106,7 @@ namespace Brideno.Plugins
         double depth_m;
         int currentCourse = 0;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             uc = new PosSVKControl();
             uc.Tag = "Видеосвязь";

@@ -243,7 +243,7 @@ namespace Brideno.Plugins
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // The control is static and shared by all instances of this plugin. It is rebuilt only
             // after disposal, so Tag and ChSuf come from whichever instance created it.

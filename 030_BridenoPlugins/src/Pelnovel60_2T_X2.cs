@@ -33,7 +33,7 @@ namespace Brideno.Plugins
 			return IsLoaded();
 		}
 
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			if (_sideControl != null && !_sideControl.IsDisposed)
 			{

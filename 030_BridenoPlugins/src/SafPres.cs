@@ -67,7 +67,7 @@ namespace Brideno.Plugins
 
         [System.Runtime.CompilerServices.MethodImpl(
     System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             pan = new SafPresControl();
             pan.OnAddCurves += Pan_OnAddCurves;

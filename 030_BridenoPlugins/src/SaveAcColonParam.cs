@@ -18,7 +18,7 @@ namespace Brideno.Plugins
         string TNKValueName = Properties.Resources.TNKValueName;
         string curveIK = Properties.Resources.CurveIKDefault;
 
-        public override Control GetAcControl(object param)
+        public override object GetAcControl(object param)
         {
             _Control = new SaveAcColonParamControl();
             _Control.Save_button.Click += new EventHandler(Save_button_Click);

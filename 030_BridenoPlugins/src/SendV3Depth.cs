@@ -6,7 +6,7 @@ namespace Brideno.Plugins
 {
     public class SendV3Depth : BasePlugin
     {
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             Button customControl = new Button();
             customControl.Text = "OnlineSendV3Depth";

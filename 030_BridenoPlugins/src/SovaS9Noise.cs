@@ -21,7 +21,7 @@ namespace Brideno.Plugins
         static SnmControl senCtrl;
         string currentCapFile;
         PerfCounter perfCounter = new PerfCounter();
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             senCtrl = new SnmControl();
             senCtrl.Width = 800;

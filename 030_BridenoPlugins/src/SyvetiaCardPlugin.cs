@@ -64,7 +64,7 @@ namespace Brideno.Plugins
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Each call builds a new control and overwrites the stored reference.
             _Control = new SyvetiaCardControl();

@@ -17,7 +17,7 @@ namespace Brideno.Plugins
 			if(tuneForm != null && !tuneForm.IsDisposed) tuneForm.SetData(raw);
 		}
 
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			control = new TPL76Control();
 			return control;

@@ -150,7 +150,7 @@ namespace Brideno.Plugins
             ((BasePlugin)this).SendNewPlanshet((Planshet)Planshet);
         }
 
-        public override System.Windows.Forms.Control GetAcControl(object param)
+        public override object GetAcControl(object param)
         {
             AcControl = new TSM_2_120_Gains_Control();
 
@@ -223,7 +223,7 @@ namespace Brideno.Plugins
             return;
         }
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             FullMode = _fullArgument;
 

@@ -23,7 +23,7 @@ namespace Brideno.Plugins
                 control.OnOff(on);
         }
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Argument is split on commas and each name trimmed and lower-cased, so "A, b" gives
             // "a" and "b".

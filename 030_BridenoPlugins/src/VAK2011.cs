@@ -56,7 +56,7 @@ namespace Brideno.Plugins
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override Control GetAcControl(object param)
+		public override object GetAcControl(object param)
 		{
 			var result = new VAK2011Control();
 			result.Tag = "КАРАТ ВАК-2011";
@@ -64,7 +64,7 @@ namespace Brideno.Plugins
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			return new VAK2011Control() { Tag = "КАРАТ ВАК-2011" };
 		}

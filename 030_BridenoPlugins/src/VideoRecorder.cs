@@ -205,7 +205,7 @@ namespace Brideno.Plugins
         /// Создает панель для управления процессом записи avi файла
         /// </summary>
         /// <returns></returns>
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // A new panel is created on each call and replaces the one StartRecord and StopRecord
             // use, so those methods need this to have been called first.

@@ -35,7 +35,7 @@ namespace Brideno.Plugins
         Color textColor = Color.Red;
         int textSize = 16;
 
-        public override Control GetSidePanelControl() { return control = new VideoRecorderMpegControl(); }
+        public override object GetSidePanelControl() { return control = new VideoRecorderMpegControl(); }
 
         public override void Activate(string argument, Registration.Planshet plt, PriborConfig cfg)
         {

@@ -7,7 +7,7 @@ namespace Brideno.Plugins
         private static Voda_Gaz_Control1 mUC = null;
         internal static Voda_gaz inst = null;
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Each call replaces the shared static panel, so later events go only to the newest
             // one.

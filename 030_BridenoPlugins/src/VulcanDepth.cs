@@ -13,7 +13,7 @@ namespace Brideno.Plugins
 		/// when none exists or the old one was disposed.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			bool flag = this.vdC == null || this.vdC.IsDisposed;
 			if (flag)

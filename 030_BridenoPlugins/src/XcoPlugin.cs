@@ -137,7 +137,7 @@ namespace Brideno.Plugins
         XCOControl RControl = null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             if (RControl == null || RControl.IsDisposed)
             {

@@ -52,7 +52,7 @@ namespace Brideno.Plugins
         private static Stopwatch clcTimer = new Stopwatch();
         private static ushort clcDataLen = 0;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             _Ctrl = new ZasTSH_Control();
 
@@ -253,7 +253,7 @@ namespace Brideno.Plugins
             isConnected = false;
         }
 
-        public override Control GetAcControl(object param)
+        public override object GetAcControl(object param)
         {
             return new ZazTSH42_NoiseGain_Control();
         }

@@ -113,7 +113,7 @@ namespace Brideno.Plugins
         }
 
         static Zas_TSH_OPV_Control sidePanel;
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             sidePanel = new Zas_TSH_OPV_Control();
             return sidePanel;

@@ -20,7 +20,7 @@ namespace Brideno.Plugins
             if (ArgParams.ContainsKey("key")) KeyToPick = ArgParams["key"].Trim();
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Without a "key" argument there is no channel to show, so the base panel is used.
             if (KeyToPick == null) return base.GetSidePanelControl();

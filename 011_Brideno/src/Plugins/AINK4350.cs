@@ -88,7 +88,7 @@ namespace Brideno.Plugins
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override Control GetControl(object param)
+		public override object GetControl(object param)
 		{
 			return null;
 		}

@@ -24,7 +24,7 @@ namespace Brideno.Plugins
         string ToolMneme;
         AKC_OpenCloseControl ocCnt;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return null;
         }

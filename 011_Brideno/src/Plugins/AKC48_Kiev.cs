@@ -20,7 +20,7 @@ namespace Brideno.Plugins
         /// </summary>
         /// <param name="param">список зондов</param>
         /// <returns>AK-control</returns>
-        public override Control GetAcControl(object param)
+        public override object GetAcControl(object param)
         {
             // The stored field is returned as is. The probe list in param is ignored, and no new
             // control is created here.

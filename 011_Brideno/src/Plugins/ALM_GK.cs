@@ -23,7 +23,7 @@ namespace Brideno.Plugins
         private List<byte[]> packets;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Each call builds a new control and replaces the stored reference, so only the most
             // recently returned instance is held here.

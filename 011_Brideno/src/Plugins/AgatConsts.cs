@@ -272,7 +272,7 @@ namespace Brideno.Plugins
         }
 
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
 
             Control cntr = new Control();

@@ -37,7 +37,7 @@ namespace Brideno.Plugins
             return null;
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return null;
         }

@@ -432,7 +432,7 @@ namespace Brideno.Plugins
             return GlobalObjects.AsmList[a.Mnem_Analog];
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return ctrl;
         }

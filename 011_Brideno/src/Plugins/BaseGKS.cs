@@ -463,7 +463,7 @@ namespace Brideno.Plugins
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetControl(object param = null)
+        public override object GetControl(object param = null)
         {
             // The gain control is rebuilt when none exists yet or when an open device is passed;
             // the instance is static, so it is shared by all GKS plug-ins.

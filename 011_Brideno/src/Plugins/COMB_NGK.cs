@@ -9,7 +9,7 @@ namespace Brideno.Plugins
 {
     public class COMB_NGK : BasePlugin
     {
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             COMB_NGK_Control control = new COMB_NGK_Control();
             return control;

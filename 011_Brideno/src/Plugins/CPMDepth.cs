@@ -12,7 +12,7 @@ namespace Brideno.Plugins
 	{
 		static CPMDepthControl cpmu = null;
 
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			// A null return means this plugin adds no side-panel control.
 			return null;

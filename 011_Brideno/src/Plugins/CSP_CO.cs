@@ -29,7 +29,7 @@ namespace Brideno.Plugins
         public static CSPWarningForm WarningForm;
         #endregion Public
 
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             return ctrl;
         }

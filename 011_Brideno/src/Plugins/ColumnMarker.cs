@@ -11,7 +11,7 @@ namespace Brideno.Plugins
         private ColumnMarkerControl markerControl;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // No Dock is set here, so the host decides where this control sits.
             this.markerControl = new ColumnMarkerControl();

@@ -7,7 +7,7 @@ namespace Brideno.Plugins
         /// <summary>
         /// Returns null, so no panel control is ever supplied to the host.
         /// </summary>
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             return null;
         }

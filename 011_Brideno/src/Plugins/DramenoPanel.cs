@@ -10,7 +10,7 @@ namespace Brideno.Plugins
         /// </summary>
         DramenoPanelControl panel = null;
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return panel;
         }

@@ -39,7 +39,7 @@ namespace Brideno.Plugins
             if (OutputCalibration != null) OutputCalibration.SetData(raw);
         }
 
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
              // The panel is created on the first request and the same instance is returned
              // afterwards.

@@ -243,7 +243,7 @@ namespace Brideno.Plugins
         /// <summary>
         /// Returns null, so the host receives no control from this plugin.
         /// </summary>
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             return null;
         }

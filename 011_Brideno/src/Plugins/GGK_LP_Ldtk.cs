@@ -271,7 +271,7 @@ namespace Brideno.Plugins
         /// Получить Control
         /// </summary>
         /// <returns>Control</returns>
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             // This creates a new control on every call; it is not the static instance used by
             // SendCmd and SkDataReceived.

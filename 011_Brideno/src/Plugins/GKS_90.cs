@@ -28,7 +28,7 @@ namespace Brideno.Plugins
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetControl(object param = null)
+        public override object GetControl(object param = null)
         {
             if (GainControl == null || (param!= null && param is IQDevice && ((IQDevice)param).CtrlDevice.IsOpen))
                 GainControl = new GKS.GKSGainControl(param as IQDevice);

@@ -12,7 +12,7 @@ namespace Brideno.Plugins
 		/// <summary>
 		/// Returns null, so this plugin supplies no side panel.
 		/// </summary>
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			return null;
 		}

@@ -23,7 +23,7 @@ namespace Brideno.Plugins
 
 		private List<byte[]> pendingPackets;
 
-		public override System.Windows.Forms.Control GetControl(object param)
+		public override object GetControl(object param)
 		{
 			// Always returns null, so the host receives no control for this plug-in whatever the
 			// parameter.

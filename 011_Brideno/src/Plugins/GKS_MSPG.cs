@@ -22,7 +22,7 @@ namespace Brideno.Plugins
         /// <summary>
         /// Returns null, so this plugin supplies no control of its own.
         /// </summary>
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             return null;
         }

@@ -18,7 +18,7 @@ namespace Brideno.Plugins
         private DateTime lastFrameTime = DateTime.Now;
 
 
-        public override  Control  GetControl(object param)
+        public override  object  GetControl(object param)
         {
                 return null;
         }

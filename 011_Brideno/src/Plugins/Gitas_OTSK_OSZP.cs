@@ -15,7 +15,7 @@ namespace Brideno.Plugins
  		private DateTime lastSecondSendHelper;
 
 		#region IElicomplugin Members
-		public override Control GetControl(object param)
+		public override object GetControl(object param)
 		{
 			return null;
 		}

@@ -391,7 +391,7 @@ namespace Brideno.Plugins
       return null;
     }
 
-    public override Control GetControl(object param)
+    public override object GetControl(object param)
     {
       return null;
     }

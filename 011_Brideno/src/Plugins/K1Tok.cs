@@ -13,7 +13,7 @@ namespace Brideno.Plugins
     private int _tokValue;
     private int _tokCount;
 
-    public override Control GetSidePanelControl()
+    public override object GetSidePanelControl()
     {
       return null;
     }

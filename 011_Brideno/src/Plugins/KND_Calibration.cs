@@ -12,11 +12,11 @@ namespace Brideno.Plugins
         /// <summary>
         /// Returns null, so this plugin supplies no side panel control.
         /// </summary>
-        public override System.Windows.Forms.Control GetSidePanelControl() {
+        public override object GetSidePanelControl() {
             return null;
         }
 
-        public override System.Windows.Forms.Control GetControl(object param) {
+        public override object GetControl(object param) {
             return null;
         }
 

@@ -589,7 +589,7 @@ namespace Brideno.Plugins
             }
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return Kaskad60.controlPanel;
         }
@@ -723,7 +723,7 @@ namespace Brideno.Plugins
             this.SendAsmToVulcan(this.Plt, cmd);
         }
 
-        public override void AfterSetAsm(Brideno.Registration.Planshet plt, PriborConfig cfg)
+        public override void AfterSetAsm(Brideno.Registration.Planshet plt, PriborConfig cfg, Registration.Asm asm)
         {
             try
             {

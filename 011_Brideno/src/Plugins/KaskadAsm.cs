@@ -41,7 +41,7 @@ namespace Brideno.Plugins
 
 		// Метод инициализации плагина (вызывается после конструктора)
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override void AfterSetAsm(Planshet plt, PriborConfig cfg)
+		public override void AfterSetAsm(Planshet plt, PriborConfig cfg, Registration.Asm asm)
 		{
 
 		}

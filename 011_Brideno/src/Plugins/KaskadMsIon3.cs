@@ -9,6 +9,6 @@ namespace Brideno.Plugins
         /// <summary>
         /// Returns no control, so this tool gets no side panel of its own.
         /// </summary>
-        public override Control GetSidePanelControl() { return null; }
+        public override object GetSidePanelControl() { return null; }
     }
 }

@@ -6,7 +6,7 @@ namespace Brideno.Plugins
 {
     public class KaskadMsSgdt : BasePlugin
     {
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return new KaskadMsSgdtControl();
         }

@@ -13,7 +13,7 @@ namespace Brideno.Plugins
                 return 34816;
             }
         }
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return new KaskadMsVikizControl();
         }

@@ -41,7 +41,7 @@ namespace Brideno.Plugins
         /// <summary>
         /// Returns null; the panel control is built through GetControl on Activate instead.
         /// </summary>
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return null;
         }

@@ -43,7 +43,7 @@ namespace Brideno.Plugins
         /// Returns the instrument control panel for the host form.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             return null;
         }

@@ -71,7 +71,7 @@ namespace Brideno.Plugins
         {
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return null;
         }

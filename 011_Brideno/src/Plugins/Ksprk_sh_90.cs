@@ -53,7 +53,7 @@ namespace Brideno.Plugins {
     /// </summary>
     int getResult( Spectr sp, RegistredData rd, double mhz, int diameter ) { return 0; }
 
-    public override Control GetControl( object param ) { return null; }
+    public override object GetControl( object param ) { return null; }
 
     public override void Activate( string argument, Planshet plt, PriborConfig cfg ) { }
 

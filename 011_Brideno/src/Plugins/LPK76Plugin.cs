@@ -72,7 +72,7 @@ namespace Brideno.Plugins
         /// The param argument is not read here.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             return null;
         }

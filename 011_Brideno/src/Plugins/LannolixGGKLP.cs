@@ -17,7 +17,7 @@ namespace Brideno.Plugins
         }
 
         static LannolixGGKLPControl tab;
-        public override System.Windows.Forms.Control GetControl(object param)
+        public override object GetControl(object param)
         {
             return null;
         }

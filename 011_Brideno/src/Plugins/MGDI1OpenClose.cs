@@ -14,7 +14,7 @@ namespace Brideno.Plugins
         public string ModuleName { get; set; }
         public string StatCh { get; set; }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return null;
         }

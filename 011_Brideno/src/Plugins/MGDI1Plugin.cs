@@ -20,7 +20,7 @@ namespace Brideno.Plugins
         /// Static, so it holds a single plugin reference for the whole process.
         /// </summary>
         public static MGDI1Plugin Current = null;
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return null;
         }

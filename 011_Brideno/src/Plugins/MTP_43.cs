@@ -17,7 +17,7 @@ namespace Brideno.Plugins
         /// Боковая панель приложения
         /// </summary>
         /// <returns></returns>
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Returns null even though sidePanel is declared, so the host gets no side panel from
             // this plug-in.

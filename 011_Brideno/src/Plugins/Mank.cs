@@ -19,7 +19,7 @@ namespace Brideno.Plugins
         /// Returns null, so this plugin supplies no status control of its own; lblStatus is never
         /// assigned here.
         /// </summary>
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             return null;
         }

@@ -133,7 +133,7 @@ namespace Brideno.Plugins
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override Control GetControl(object param)
+		public override object GetControl(object param)
 		{
 			if (control == null)
 			{

@@ -131,7 +131,7 @@ namespace Brideno.Plugins
         private string filename;
         public int PrevDepth;
 
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             this.plugCtrl = new MarkaGSControl((Planshet)param, this);
             return this.plugCtrl;

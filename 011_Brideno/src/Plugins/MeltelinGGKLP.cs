@@ -24,7 +24,7 @@ namespace Brideno.Plugins
 		public override void ChannelsCalculated(RegistredData data, RegData raw) {
 		}
 		//******************************************
-		public override Control GetSidePanelControl() {
+		public override object GetSidePanelControl() {
 			// Sview is static, so every plugin instance returns the same side-panel control.
 			return Sview;
 		}

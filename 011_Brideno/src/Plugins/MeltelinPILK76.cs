@@ -30,7 +30,7 @@ namespace Brideno.Plugins
         }
 
         // UI
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return this.pilk76Control;
         }

@@ -29,7 +29,7 @@ namespace Brideno.Plugins
         private ToolUniversalFormat ToolFormat;
         private bool TimeLaterStart;
 
-      public override Control GetSidePanelControl()
+      public override object GetSidePanelControl()
         {
             return null;
         }

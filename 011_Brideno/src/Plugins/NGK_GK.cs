@@ -10,7 +10,7 @@ namespace Brideno.Plugins
         /// <summary>
         /// Always returns the one control built in the constructor, whatever param is.
         /// </summary>
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             return (Control)this.Ngksgk;
         }

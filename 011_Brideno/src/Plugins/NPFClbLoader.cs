@@ -30,7 +30,7 @@ namespace Brideno.Plugins
         /// </summary>
         static NPFClbLoaderControl ctrl = null;
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return null;
         }

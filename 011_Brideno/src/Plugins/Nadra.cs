@@ -22,7 +22,7 @@ namespace Brideno.Plugins
         /// in stack traces; the same holds for every member marked this way.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override void AfterSetAsm(Brideno.Registration.Planshet plt, PriborConfig cfg)
+        public override void AfterSetAsm(Brideno.Registration.Planshet plt, PriborConfig cfg, Registration.Asm asm)
         {
         }
 
@@ -37,7 +37,7 @@ namespace Brideno.Plugins
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Returns null, so as written this plugin supplies no side panel control to the host.
             return null;

@@ -190,7 +190,7 @@ namespace Brideno.Plugins
         /// Creates a new panel on each call and keeps only the latest one in _Ctrl; it is docked to
         /// fill its container.
         /// </summary>
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             _Ctrl = new PosSVKControl(this);
             _Ctrl.Dock = System.Windows.Forms.DockStyle.Fill;

@@ -143,7 +143,7 @@ namespace Brideno.Plugins
             base.Activate(argument, plt, cfg);
         }
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // The side panel exists only in debug mode; a null return means the host shows no
             // panel.

@@ -39,7 +39,7 @@ namespace Brideno.Plugins
         protected override bool _Loaded() { return LoadedNative(); }
 
         // покажем текущие
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // The panel is created on first use, which should happen on the UI thread.
             if (X2PelnovelSTControl == null) X2PelnovelSTControl = new PelnovelSTControl();

@@ -46,7 +46,7 @@ namespace Brideno.Plugins
             openCloseControl.State = proc.ask_opencls(128);
         }
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return openCloseControl;
         }

@@ -18,7 +18,7 @@ namespace Brideno.Plugins
         {
             return null;
         }
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             return null;
         }
@@ -111,7 +111,7 @@ namespace Brideno.Plugins
             if (rd.num == 1) return MakeHeader(null);
             return MakeFrame(rd);
         }
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             if (ctrl == null)
             {

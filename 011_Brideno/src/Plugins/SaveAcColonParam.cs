@@ -26,7 +26,7 @@ namespace Brideno.Plugins
         /// <summary>
         /// Returns null, so this plug-in supplies no control through this call.
         /// </summary>
-        public override Control GetAcControl(object param)
+        public override object GetAcControl(object param)
         {
             return null;
             

@@ -252,7 +252,7 @@ namespace Brideno.Plugins
             }
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return new SovaTRControl();
         }

@@ -19,7 +19,7 @@ namespace Brideno.Plugins
         {
         }
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Returning null gives this plugin no side panel.
             return null;

@@ -9,7 +9,7 @@ namespace Brideno.Plugins
     /// The panel is built once and rebuilt only after disposal, so the print handlers are not added
     /// twice for the same panel.
     /// </summary>
-    public override Control GetControl(object param)
+    public override object GetControl(object param)
     {
       if (P8V5w7ULoDG == null || P8V5w7ULoDG.IsDisposed)
       {

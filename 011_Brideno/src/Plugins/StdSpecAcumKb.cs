@@ -38,7 +38,7 @@ namespace Brideno.Plugins
     /// <summary>
     /// Each call builds a new panel and adds the print handlers again.
     /// </summary>
-    public override Control GetControl(object param)
+    public override object GetControl(object param)
     {
       var rif = new FlowLayoutPanel()
       {

@@ -88,7 +88,7 @@ namespace Brideno.Plugins
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Returns null as written, so the host receives no side panel control from this
             // override.

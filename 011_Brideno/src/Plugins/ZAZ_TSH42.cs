@@ -34,7 +34,7 @@ namespace Brideno.Plugins
         /// Включается на выбор во вкладках пользовательских настроек
         /// </summary>
         /// <returns>Элемент управления для отображения в панели</returns>
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Returning null means this plugin offers no control for the side panel.
             return null;
@@ -67,7 +67,7 @@ namespace Brideno.Plugins
         /// Получаем компонент для выбора методики тестирования
         /// </summary>
         /// <param name="param">Для каких параметров ищется контрол</param>
-        public override Control GetAcControl(object param)
+        public override object GetAcControl(object param)
         {
             // Returning null for every param means no control is supplied, whatever parameters are
             // asked for.

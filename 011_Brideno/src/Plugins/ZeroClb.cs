@@ -35,7 +35,7 @@ namespace Brideno.Plugins
             Back.txtScenario.Text = argument;
         }
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return zeroClbControl.SidePanel;
         }

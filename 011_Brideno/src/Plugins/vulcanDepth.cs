@@ -19,7 +19,7 @@ namespace Brideno.Plugins
         /// <summary>
         /// Returns null, so no side panel control is supplied.
         /// </summary>
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return null;
         }

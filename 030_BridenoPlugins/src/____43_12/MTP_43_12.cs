@@ -9,7 +9,7 @@ namespace Brideno.Plugins.МТП_43_12
     public class MTP_43_12 : BasePlugin
     { 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Each call builds a fresh control, so callers own and dispose it.
             return new MTP_43_12_Control();

@@ -7,7 +7,7 @@ namespace Brideno.Plugins.МТП_43_12
 	    /// <summary>
 	    /// This plugin shows no side panel.
 	    /// </summary>
-	    public override Control GetSidePanelControl()
+	    public override object GetSidePanelControl()
 	    {
             return null;
 	    }
