@@ -1,15 +1,10 @@
 using Brideno;
-using Brideno.Converting;
 using Brideno.Plugins;
 using Brideno.Registration;
-using Brideno.Settings;
-using Brideno.Memory;
 using System.Windows.Forms;
 using System.IO;
-using Brideno.Native;
 using System.ComponentModel.Design;
 using System.Windows.Media.Converters;
-using Brideno.Core.Ports;
 using System.Text.Json;
 
 namespace Brideno.Plugins

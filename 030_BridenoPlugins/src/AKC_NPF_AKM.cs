@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using Brideno;
 using Brideno.Plugins;
 using Brideno.Registration;
-using Brideno.Sensors;
-using Brideno.Tools;
 using Brideno.Plugins;
 using System.Runtime.CompilerServices;
 

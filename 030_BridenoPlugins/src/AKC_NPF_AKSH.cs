@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Brideno;
 using Brideno.Plugins;
 using Brideno.Registration;
-using Brideno.Sensors;
 using Brideno.Plugins;
 using System.Xml.Serialization;
 using System.Runtime.CompilerServices;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Brideno;
 using System.Windows.Forms;
-using Brideno.UI;
 using Brideno.Registration;
 
 namespace Brideno.Plugins

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using Brideno.Design;
 
 
 namespace Brideno.Plugins

@@ -1,7 +1,3 @@
-using Brideno.Attributes;
-using Brideno.GUI.Facilities;
-using Brideno.GUI.Serialization;
-using Brideno.Modules.Controls.Graphs.GraphLayouts.STD;
 using IGN43Lib;
 using LorneLioDlt;
 using ValsaRel;

@@ -1,5 +1,4 @@
 using Brideno;
-using Brideno.Licences;
 using Brideno.Plugins;
 using Brideno.Registration;
 using System;

@@ -1,6 +1,4 @@
 using Brideno.HorizProcessors;
-using Brideno.Standard.Extensions;
-using Brideno.Windows.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -4,8 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Brideno;
-using Brideno.AdditionalCalibration;
-using Brideno.Calibration;
 using Brideno.Registration;
 using Brideno.WinForms;
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Brideno;
-using Brideno.Analysis;
 using Brideno.Registration;
 using Brideno.Dialogs;
 using System.Windows.Forms;

@@ -1,7 +1,6 @@
 using Brideno;
 using Brideno.Registration;
 using Brideno.Registrators;
-using Brideno.UI.PopUp;
 using System;
 using System.Threading.Tasks;
 using System.Threading;

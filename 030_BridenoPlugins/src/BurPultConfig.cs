@@ -1,17 +1,14 @@
-using Brideno.Lib;
 
 using AForge.Video;
 using AForge.Video.DirectShow;
 using KarZavItek;
 using System.Drawing.Imaging;
-using Brideno.Support;
 
 using System.Net.Sockets;
 
 using System.Windows.Forms;
 using Brideno.WinForms;
 using Brideno;
-using Brideno.Support.Mvc;
 namespace Brideno.Plugins {
     public class BurPultConfig {
         public decimal TenseLimit {

@@ -1,15 +1,10 @@
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Brideno.Elements;
-using Brideno.Generators;
-using Brideno.Checks;
 using System.IO;
 using Res = Brideno.PredefinedResource.Label;
 using Stream = Brideno.Elements.Stream;
 using TalleTro.Control;
-using Brideno.Wpf;
 using System.IO.MemoryMappedFiles;
-using Brideno.LoadObjects;
 
 namespace Brideno.Plugins
 {

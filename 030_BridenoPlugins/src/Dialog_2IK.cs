@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Resources;
-using Brideno.UI;
 
 namespace Brideno.Plugins
 {

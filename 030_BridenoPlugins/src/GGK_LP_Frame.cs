@@ -1,8 +1,4 @@
 using Brideno;
-using Brideno.Forms;
-using Brideno.NIR;
-using Brideno.Plugins.Standard;
-using Brideno.Plugins.Standard.Verification;
 
 
 namespace Brideno.Plugins

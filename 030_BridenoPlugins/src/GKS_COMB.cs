@@ -1,5 +1,4 @@
 using Brideno;
-using Brideno.WinControl;
 using System.Windows.Forms;
 
 namespace Brideno.Plugins

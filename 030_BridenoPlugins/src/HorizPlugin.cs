@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Brideno;
 using Brideno.Registration;
-using Brideno.GlobalUI;
 namespace Brideno.Plugins
 {
     public class HorizPlugin : BasePlugin

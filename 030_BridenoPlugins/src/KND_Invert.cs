@@ -1,4 +1,3 @@
-using Brideno.OnlineDb.Repositories;
 using System.Data.SqlClient;
 
 namespace Brideno.Plugins

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Linq;
 using Brideno;
-using Brideno.Imaging;
 using Brideno.Registrators.Forms;
 using System.ComponentModel;
 

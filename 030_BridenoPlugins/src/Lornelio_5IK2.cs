@@ -5,7 +5,6 @@ using System.Text;
 using Brideno;
 using System.Windows.Forms;
 using System.IO.Ports;
-using Brideno.Refraction;
 using Brideno.Registration;
 using IL;
 using System.IO;

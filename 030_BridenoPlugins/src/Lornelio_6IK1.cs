@@ -1,5 +1,3 @@
-using Brideno.GlobalUI;
-using Brideno.Lornelio5IK6;
 using Brideno.Registration;
 using BeldeDor;
 

@@ -1,4 +1,3 @@
-using Brideno.PriborCodes;
 using Brideno.Registration;
 using BrineNor;
 using System;

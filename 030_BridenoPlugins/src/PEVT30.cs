@@ -1,7 +1,6 @@
 using System;
 
 
-using Brideno.WinForms.Settings.Controls;
 using System.Windows.Forms;
 using Brideno.WinForms;
 using Brideno;

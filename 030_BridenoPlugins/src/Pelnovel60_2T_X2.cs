@@ -1,4 +1,3 @@
-using Brideno.Pelnovel;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using Brideno.Registration;
 using Brideno.Plugins;
-using Brideno.Plugins.Syvetia;
 
 namespace Brideno.Plugins
 {

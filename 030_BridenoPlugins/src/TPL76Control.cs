@@ -1,4 +1,3 @@
-using Brideno.Tpl.DCs.TPL76;
 using System.Windows.Forms;
 
 namespace Brideno.Plugins;

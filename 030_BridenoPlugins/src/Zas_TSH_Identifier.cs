@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Brideno.SignalLibrary;
 using IGN43Lib;
 
 namespace Brideno.Plugins

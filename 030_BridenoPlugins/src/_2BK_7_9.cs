@@ -1,8 +1,4 @@
-using Brideno.Aero;
-using Brideno.Aero.Data;
 using Brideno.Registration;
-using Brideno.RegisterModules;
-using Brideno.Windows;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows;

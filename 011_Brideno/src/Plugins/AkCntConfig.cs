@@ -3,15 +3,6 @@ using System.ComponentModel;
 
 namespace Brideno.Plugins
 {
-    /// <summary>
-    /// Time window with Start and End given as plain integers.
-    /// </summary>
-    public class AcWindow
-    {
-        public int Start { get; set; }
-
-        public int End { get; set; }
-    }
 
     /// <summary>
     /// PropertySorter orders the grid rows within each category using the PropertyOrder values.

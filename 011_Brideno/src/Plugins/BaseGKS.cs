@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using CyUSB;
 using Brideno.Registration;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using Brideno.Plugins.GKS;
 using GKS42;
 

@@ -1,6 +1,4 @@
-using Brideno.DataLoad;
 using Brideno.Registration;
-using Brideno.RemoteControl;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,5 +1,3 @@
-using Brideno.Plugins.Helper;
-using Brideno.UtilsLib;
 using System.Windows.Forms;
 
 namespace Brideno.Plugins

@@ -1,8 +1,6 @@
 using System;
 using Microsoft.Win32;
-using Brideno.Plugins.Helper;
 using System.Windows.Forms;
-using Brideno.UtilsLib;
 
 namespace Brideno.Plugins
 {

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Registration;
-using Brideno.Helpers;
 
 namespace Brideno.Plugins
 {

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using Brideno.Logic.BizLogic;
 using System.Globalization;
-using Brideno.Logic.XsdReportClasses;
 using GarteDex;
 
 namespace Brideno.Plugins

@@ -1,6 +1,5 @@
 using System.IO.Ports;
 using Brideno;
-using Brideno.Gsm;
 
 namespace Brideno.Plugins
 {

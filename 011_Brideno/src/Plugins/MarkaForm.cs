@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing;
-using Brideno.MarkaIrl;
 using GarteDex;
 using Brideno.Controls;
 using System.Runtime.CompilerServices;

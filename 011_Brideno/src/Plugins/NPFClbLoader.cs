@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Brideno;
-using Brideno.Ini;
 using Brideno.Plugins;
 using AksAsm;
 

@@ -1,5 +1,4 @@
 using System;
-using Brideno.Configuration;
 using ZedGraph;
 using System.Windows.Forms;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using Brideno.Forms;
 using Brideno.Registration;
 using System.Windows.Forms;
 

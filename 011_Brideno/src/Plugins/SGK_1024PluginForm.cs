@@ -4,9 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Net.NetworkInformation;
-using Brideno.DataManager;
 using ZedGraph;
-using Brideno.Other;
 
 namespace Brideno.Plugins
 {

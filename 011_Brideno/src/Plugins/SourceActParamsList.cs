@@ -1,9 +1,5 @@
-using Brideno.Connection;
 using Brideno.Plugins;
 using Brideno.Registration;
-using Brideno.Traces;
-using Brideno.DataBase;
-using Brideno.Utils;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System;

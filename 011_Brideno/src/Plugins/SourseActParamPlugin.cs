@@ -1,9 +1,5 @@
-using Brideno.DataBase;
-using Brideno.Connection;
 using Brideno.Plugins;
 using Brideno.Registration;
-using Brideno.Traces;
-using Brideno.Utils;
 using System;
 using System.IO;
 using System.Windows.Forms;

@@ -1,4 +1,3 @@
-using Brideno.Core;
 using System.Collections.Generic;
 
 namespace Brideno.Plugins

@@ -1,4 +1,3 @@
-using Brideno.Core;
 
 namespace Brideno.Plugins
 {

@@ -1,4 +1,3 @@
-using Brideno.Common;
 using AnomalFounder.Avi;
 
 namespace Brideno.Plugins

@@ -133,19 +133,6 @@ namespace Brideno
         }
     }
 
-    public class KaskadGlobalProvider:IKaskadAsmGlobal
-    {
-        public string LastTableCmd 
-        {
-            get { return KaskadAsmUniversal.LastTableCmd; }
-        }
-
-        public void SendCmd(ushort cmd, params ushort[] prm)
-        {
-            KaskadAsmUniversal.SendCmd(cmd, prm);
-        }
-    }
-
     public class CRCException : Exception
     {
         public CRCException(string msg)

@@ -1,4 +1,3 @@
-using Brideno.Modules.Implementation;
 using Brideno.Registration;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Threading.Tasks;
 using System.Linq;
-using Brideno.GlobalUI;
 using Brideno.Registration;
 
 namespace Brideno.Plugins.Drameno76

@@ -2,7 +2,6 @@ using Brideno;
 using System.IO;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Brideno.GlobalUI;
 
 namespace Brideno.Plugins.Drameno76
 {

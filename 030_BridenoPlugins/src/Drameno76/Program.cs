@@ -1,10 +1,6 @@
 using Brideno;
-using Brideno.Automation;
-using Brideno.Domain;
 using Brideno.Plugins;
 using Brideno.Registration;
-using Brideno.Publics.X_Forms;
-using Brideno.Winforms;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;

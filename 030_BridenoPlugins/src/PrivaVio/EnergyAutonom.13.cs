@@ -1,10 +1,5 @@
 using Brideno;
-using Brideno.Maintenance;
-using Brideno.VALMEMEX;
-using Brideno.VALMEMEX.Bsi;
-using Brideno.VALMEMEX.Maintenance;
 using Brideno.Plugins;
-using Brideno.Plugins.Maintanance;
 using System;
 using System.IO;
 using System.Threading.Tasks;

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.IO.Ports;
 using System.Threading.Tasks;
-using Brideno.Plugins.Standard;
-using PrivaVio.Properties;
 
 namespace PrivaVio
 {

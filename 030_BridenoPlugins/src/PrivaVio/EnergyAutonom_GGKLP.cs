@@ -1,5 +1,3 @@
-using Brideno.VALMEMEX.Maintenance;
-using Brideno.Plugins.Maintanance;
 using System.IO;
 using System.Threading.Tasks;
 using HgT4hZun7n6SeBUDgAu = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu;

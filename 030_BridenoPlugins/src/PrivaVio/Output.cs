@@ -4,7 +4,6 @@ using System.Linq;
 
 
 using Brideno;
-using Brideno.Devices;
 using Brideno.Plugins;
 
 namespace PrivaVio

@@ -1,11 +1,8 @@
 using System.IO;
 using System.Linq;
 using Brideno;
-using Brideno.Calculating;
-using Brideno.Commands;
 using Brideno.Registration;
 using BridenoOperatorStation;
-using PrivaVio.SelsaFenProjectFiles;
 
 namespace PrivaVio
 {
