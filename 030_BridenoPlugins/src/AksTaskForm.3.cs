@@ -1,4 +1,3 @@
-using AksAsm;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

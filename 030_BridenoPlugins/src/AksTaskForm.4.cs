@@ -5,7 +5,6 @@ using System.Diagnostics.Eventing.Reader;
 using System.Runtime.InteropServices;
 
 using Brideno;
-using AksAsm;
 using System.Threading;
 using System.Xml.Serialization;
 

@@ -6,7 +6,6 @@ using System.Data.OleDb;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using AksAsm;
 using Brideno;
 
 namespace Brideno.Plugins

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
-using MND;
 
 namespace Brideno.Plugins
 {

@@ -1,7 +1,6 @@
 
 using AForge.Video;
 using AForge.Video.DirectShow;
-using KarZavItek;
 using System.Drawing.Imaging;
 
 using System.Net.Sockets;

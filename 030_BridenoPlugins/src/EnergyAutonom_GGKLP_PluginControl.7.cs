@@ -1,4 +1,3 @@
-using EnergyAutonomGGKLP;
 using PrivaVio;
 using System;
 using System.Windows.Forms;

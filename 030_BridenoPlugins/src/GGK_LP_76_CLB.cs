@@ -16,7 +16,7 @@ namespace Brideno.Plugins
             if (raw.HasNewData && control is not null && !control.IsDisposed) control.AddData(data);
         }
 
-        public override Control? GetControl(object? param)
+        public override object? GetControl(object? param)
         {
             // Each call makes a new panel, and data goes only to the latest one.
             control = new GGK_LP_76_CalibrationControl();

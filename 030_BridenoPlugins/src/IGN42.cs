@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Brideno;
 using Brideno.WinForms;
-using IgnBase;
 
 namespace Brideno.Plugins
 {

@@ -1,7 +1,6 @@
 using System.Text;
 using Brideno;
 using HZlmAJu0eW9aK2eoGZ5;
-using IgnBase;
 
 namespace Brideno.Plugins
 {

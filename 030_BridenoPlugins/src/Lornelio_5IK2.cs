@@ -6,7 +6,6 @@ using Brideno;
 using System.Windows.Forms;
 using System.IO.Ports;
 using Brideno.Registration;
-using IL;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading;

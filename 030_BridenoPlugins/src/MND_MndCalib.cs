@@ -1,4 +1,3 @@
-using MND;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 

@@ -33,7 +33,7 @@ namespace Brideno.Plugins
        
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        override public Control GetControl(object param)
+        override public object GetControl(object param)
 		{
             control = new MarkaGSControl((Registration.Planshet)Planshet, this);
 			return control;

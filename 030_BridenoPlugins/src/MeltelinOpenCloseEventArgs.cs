@@ -1,14 +1,10 @@
 using System;
 using System.Windows.Forms;
-using IGN43NFC;
-using ELI_TOOLS;
 using System.Xml.XPath;
 using System.Management;
 using BeldeDor;
-using CopyCOM;
 using System.Xml.Schema;
 using System.Runtime.CompilerServices;
-using ElixLib1;
 
 namespace Brideno.Plugins
 {

@@ -1,5 +1,4 @@
 using Brideno.WinForms;
-using IgnBase;
 
 namespace Brideno.Plugins
 {

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Brideno;
 using Brideno.Registration;
 using ZedGraph;
+using Label = System.Windows.Forms.Label;
 
 namespace Brideno.Plugins
 {

@@ -1,6 +1,5 @@
 using Brideno;
 using Brideno.Registration;
-using BridenoMath;
 using System;
 using System.IO;
 using System.Linq;

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using ISimple.Data;
-using DVL;
 using Brideno.Registration;
-using ISimple.View;
 
 namespace Brideno.Plugins
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 using Brideno.Registration;
-using ELI4IK;
 
 namespace Brideno.Plugins
 {

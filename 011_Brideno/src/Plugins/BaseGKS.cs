@@ -9,7 +9,6 @@ using CyUSB;
 using Brideno.Registration;
 using ICSharpCode.SharpZipLib.Checksum;
 using Brideno.Plugins.GKS;
-using GKS42;
 
 namespace Brideno.Plugins
 {

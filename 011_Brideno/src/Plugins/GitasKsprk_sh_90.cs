@@ -1,6 +1,5 @@
 using System.Net.Sockets;
 using System.Windows.Forms;
-using ObjectProtoPult;
 using Brideno.Registration;
 
 namespace Brideno.Plugins {

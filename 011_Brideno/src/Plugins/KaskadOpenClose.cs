@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
 using Brideno.Registration;
-using ik2Ware;
 
 namespace Brideno.Plugins
 {

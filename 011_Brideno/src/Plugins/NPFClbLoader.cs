@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Plugins;
-using AksAsm;
 
 
 namespace Brideno.Plugins

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Brideno.Registration;
 using ZedGraph;
+using Label = System.Windows.Forms.Label;
 
 namespace Brideno.Plugins
 {

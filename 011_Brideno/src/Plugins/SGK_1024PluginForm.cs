@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Net.NetworkInformation;
 using ZedGraph;
+using Label = System.Windows.Forms.Label;
 
 namespace Brideno.Plugins
 {

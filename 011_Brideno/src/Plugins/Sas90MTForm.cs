@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Brideno.Registration;
 using ZedGraph;
+using Label = System.Windows.Forms.Label;
 
 namespace Brideno.Plugins
 {

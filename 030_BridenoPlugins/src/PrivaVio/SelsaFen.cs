@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using Brideno;
 using Brideno.Registration;
-using BridenoOperatorStation;
 
 namespace PrivaVio
 {
