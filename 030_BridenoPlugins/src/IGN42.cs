@@ -6,7 +6,7 @@ using Brideno.WinForms;
 
 namespace Brideno.Plugins
 {
-	public class IGN42 : IgnBase.IgnBase
+	public class IGN42 : IgnBase
 	{
 		public override void RegistratorConnected()
 		{

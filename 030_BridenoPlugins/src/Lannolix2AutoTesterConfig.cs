@@ -99,6 +99,11 @@ namespace Brideno.Plugins
             Items = new Lannolix2AutoTesterItems();
         }
 
+        public override XmlSerrializedObject CreateNew()
+        {
+            return new Lannolix2AutoTesterConfig();
+        }
+
         /// <summary>
         /// Ошибка приема.
         /// </summary>

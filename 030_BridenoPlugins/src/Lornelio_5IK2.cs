@@ -17,6 +17,7 @@ namespace Brideno.Plugins
         private string NameReg;
         private static bool recalculate = false;
         private static RegistredData lastData;
+        protected virtual int ZondCount => 5;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
 
@@ -52,7 +53,7 @@ namespace Brideno.Plugins
                 tmp.CalculateChanels(PriborConfig, Planshet);
                 tmp.CalculateCurves(Planshet);
 
-                for (int i = 1; i <= 5; i++)
+                for (int i = 1; i <= ZondCount; i++)
                 {
                     string str = "JL" + i.ToString();
 
@@ -133,7 +134,7 @@ namespace Brideno.Plugins
         {
             List<string> list = new List<string>();
 
-            for (int i = 1; i <= 5; i++)
+            for (int i = 1; i <= ZondCount; i++)
             {
                 list.Add(string.Format("JL{0}", i));
                 list.Add(string.Format("G{0}", i));
@@ -347,7 +348,7 @@ namespace Brideno.Plugins
 
         private void ResetRegisters()
         {
-            // All ten registers, JL1 to JL5 and G1 to G5, are set to zero before the constants are
+            // All registers, JL1 to JLn and G1 to Gn for n probes, are set to zero before the constants are
             // reloaded once.
             var regs = GetList();
 

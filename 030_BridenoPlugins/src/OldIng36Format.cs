@@ -1,4 +1,5 @@
 using Brideno.WinForms;
+using static Brideno.Plugins.IgnBase;
 
 namespace Brideno.Plugins
 {
