@@ -14,7 +14,7 @@ namespace Brideno.Plugins
     /// </summary>
     public class XCOControl : UserControl
     {
-        XCO plugin;
+        XcoPlugin plugin;
 
         public XCOControl()
         {
@@ -23,7 +23,7 @@ namespace Brideno.Plugins
 
         }
 
-        public XCOControl( XCO plugin )
+        public XCOControl( XcoPlugin plugin )
         {
                     InitializeComponent();
             this.plugin = plugin;

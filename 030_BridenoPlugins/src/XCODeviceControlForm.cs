@@ -5,7 +5,7 @@ namespace Brideno.Plugins
 {
     public class XCODeviceControlForm : Form
     {
-        XCO m_Device;
+        XcoPlugin m_Device;
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.GroupBox settingsGroupBox;
@@ -47,6 +47,11 @@ namespace Brideno.Plugins
         private System.Windows.Forms.Button channelCheckButton;
         private System.Windows.Forms.Button materialCheckButton;
         private System.Windows.Forms.GroupBox supervisorGroupBox;
+
+        public XCODeviceControlForm(XcoPlugin device) : this()
+        {
+            m_Device = device;
+        }
 
         public XCODeviceControlForm()
         {
