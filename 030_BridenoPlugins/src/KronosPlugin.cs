@@ -15,7 +15,7 @@ namespace Brideno.Plugins
         public static KronosConfig CFG;
 
         public static byte[] RequestBytes;
-        static KronosPluginControl CTRL;
+        static Kronos.KronosPluginControlWpf CTRL;
         static BackgroundWorker worker;
 
         public static BackgroundWorker Worker
@@ -217,7 +217,8 @@ namespace Brideno.Plugins
             string com = this.Argument.Trim().ToLower();
             if (com == "ksp") mode = KronosPluginMode.KSP;
             if (com == "sku") mode = KronosPluginMode.SKU;
-            KronosPluginControl ctrl = new KronosPluginControl(mode);
+            Kronos.KronosPluginControlWpf ctrl = new Kronos.KronosPluginControlWpf();
+            ctrl.SetMode(mode);
             ctrl.Tag = "Контроль сердечного ритма";
             CTRL = ctrl;
             return CTRL;

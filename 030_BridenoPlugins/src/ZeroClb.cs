@@ -71,7 +71,7 @@ namespace Brideno.Plugins
 
             if (lc == null) return;
 
-            Constant cnt = (lc.Constants).Collection.FirstOrDefault(c => c.Name.ToUpper() == KeyToPick.ToLower() );
+            Constant cnt = (lc.Constants).Collection.FirstOrDefault(c => c.Name.ToUpper() == KeyToPick.ToUpper() );
 
             // Shifts the constant by the gap between the last reading and the entered value; with
             // a reading of 2.5 and 0 entered, a constant of 10 becomes 7.5.
