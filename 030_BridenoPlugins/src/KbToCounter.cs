@@ -32,14 +32,14 @@ namespace Brideno.Plugins
                 var name = t[0].ToLower().Trim();
                 var sVal = t[1].Trim();
 
-                if (name == "Interface.Keyboard.Column")
+                if (name == "interface.keyboard.column")
                 {
                     int iVal = 0;
                     // The setting counts columns from 1 and the field stores a 0-based index, so
                     // "3" selects index 2.
                     if (int.TryParse(sVal, out iVal)) Column = iVal - 1;
                 }
-                if (name == "Interface.Keyboard.CoEff")
+                if (name == "interface.keyboard.coeff")
                 {
                     double dVal = 0.0d;
                     if (double.TryParse(sVal.NormDecimal(), out dVal)) CoEff = dVal;
