@@ -45,7 +45,7 @@ namespace Brideno.Plugins
             return new PluginMenu[1] { menu };
         }
 
-        public override void PluginMenuClick(PluginMenu m, ToolStripMenuItem menuItem)
+        public override void PluginMenuClick(PluginMenu m)
         {
             if (m == menu)
             {

@@ -34,7 +34,7 @@ namespace Brideno.Plugins
             return new PluginMenu[] { mSettings };
         }
 
-        public override void PluginMenuClick(Brideno.PluginMenu m, System.Windows.Forms.ToolStripMenuItem menuItem)
+        public override void PluginMenuClick(Brideno.PluginMenu m)
         {
             if (m == mSettings)
             {

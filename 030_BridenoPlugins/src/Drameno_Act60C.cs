@@ -36,9 +36,9 @@ namespace Brideno.Plugins
             return array;
         }
 
-        public override void PluginMenuClick(PluginMenu m, ToolStripMenuItem menuItem)
+        public override void PluginMenuClick(PluginMenu m)
         {
-            base.PluginMenuClick(m, menuItem);
+            base.PluginMenuClick(m);
             if (m.Caption == menuCaption)
             {
                 SelectAcousticParams();

@@ -40,7 +40,7 @@ namespace Brideno.Plugins
         {
         }
 
-        public override void PluginMenuClick(Brideno.PluginMenu m, ToolStripMenuItem menuItem)
+        public override void PluginMenuClick(Brideno.PluginMenu m)
         {
             if (m == miExtIndicator)
             {

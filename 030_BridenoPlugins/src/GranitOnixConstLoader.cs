@@ -340,7 +340,7 @@ namespace Brideno.Plugins
             }
         }
 
-        public override void PluginMenuClick(PluginMenu m, ToolStripMenuItem menuItem)
+        public override void PluginMenuClick(PluginMenu m)
         {
             if (m == this.menu)
             {

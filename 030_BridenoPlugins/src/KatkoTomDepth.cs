@@ -38,7 +38,7 @@ namespace Brideno.Plugins
         }
 
 
-        public override void PluginMenuClick(PluginMenu m, ToolStripMenuItem menuItem)
+        public override void PluginMenuClick(PluginMenu m)
         {
             decimal mResSpeed;
             if (m != registrationMenu)

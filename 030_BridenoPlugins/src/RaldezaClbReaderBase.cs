@@ -26,7 +26,7 @@ namespace Brideno.Plugins
         protected virtual void ReadClbs(string path) { }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override void PluginMenuClick(PluginMenu m, ToolStripMenuItem menuItem)
+        public override void PluginMenuClick(PluginMenu m)
         {
             if (m == clbMenu)
             {

@@ -29,7 +29,7 @@ namespace Brideno.Plugins
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public override void PluginMenuClick(PluginMenu m, ToolStripMenuItem menuItem)
+        public override void PluginMenuClick(PluginMenu m)
         {
             // Menus are matched by reference, so a PluginMenu equal in content but created
             // elsewhere matches neither branch and is ignored.

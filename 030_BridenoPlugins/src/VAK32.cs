@@ -165,7 +165,7 @@ namespace Brideno.Plugins
             return new PluginMenu[0];
         }
 
-        public override void PluginMenuClick(PluginMenu m, ToolStripMenuItem menuItem)
+        public override void PluginMenuClick(PluginMenu m)
         {
             if (m.Caption == GetMenuCaption())
             {

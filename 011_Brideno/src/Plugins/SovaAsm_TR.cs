@@ -244,7 +244,7 @@ namespace Brideno.Plugins
 
         public override PluginMenu[] GetPluginMenus() => new PluginMenu[] { smPluginMenu };
 
-        public override void PluginMenuClick(PluginMenu m, ToolStripMenuItem menuItem)
+        public override void PluginMenuClick(PluginMenu m)
         {
             if (m == smPluginMenu)
             {
