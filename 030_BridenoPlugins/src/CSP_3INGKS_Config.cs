@@ -1,9 +1,6 @@
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.IO;
-using Res = Brideno.PredefinedResource.Label;
-using Stream = Brideno.Elements.Stream;
-using TalleTro.Control;
 using System.IO.MemoryMappedFiles;
 
 namespace Brideno.Plugins

@@ -2,7 +2,6 @@ using System.IO;
 using System.Text;
 using Brideno;
 using Brideno.Registration;
-using IK5Wrapper.Constants;
 namespace Brideno.Plugins
 {
     public class Drameno_AC44 : DramenoFlashBase

@@ -1,5 +1,4 @@
 using Brideno.Registration;
-using TalleTro.Control;
 using System.Windows.Forms;
 using Brideno;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using TalleTro.Control;
 using System.IO;
 using System.Windows.Forms;
 using Brideno;

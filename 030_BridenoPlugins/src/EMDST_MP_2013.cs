@@ -6,8 +6,6 @@ using Brideno;
 using System.Xml.Serialization;
 using System.Timers;
 using System.Windows.Forms;
-using TalleTro.Control.Exchange;
-using TalleTro.Control.Undeground;
 
 namespace Brideno.Plugins
 {

@@ -1,7 +1,6 @@
 #pragma warning disable
 using System.Drawing;
 using System.Windows.Forms;
-using RalnoRia.Forms;
 using IGN43Lib;
 using IK5Wrapper;
 using Brideno;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Brideno.Registration;
 using Brideno.Plugins;
 using GarteDex;
-using Error = Brideno.Timer.Error;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
 

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Brideno;
-using TalleTro.Control;
 
 
 namespace Brideno.Plugins

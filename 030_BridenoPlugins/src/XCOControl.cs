@@ -1,5 +1,4 @@
 using Brideno;
-using LorneLioDlt.Data;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

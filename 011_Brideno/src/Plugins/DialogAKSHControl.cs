@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using GarteDex;
-using ecCmdIds = GarteDex.CmdIds;
 
 namespace Brideno.Plugins
 {

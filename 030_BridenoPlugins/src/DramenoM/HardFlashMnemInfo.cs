@@ -7,9 +7,7 @@ using System.Windows.Interop;
 using System.Windows.Forms;
 using System.Windows.Media.Animation;
 using System.IO;
-using Snm_Graph = SnmWpf.Graph;
 using System.Media;
-using Ext_SqlCommand = LorneLioDlt.Reader.SqlRoot.ExtMDb.SqlCommand;
 using Ext_DataSet = System.Data.DataSet;
 using System.Runtime.CompilerServices;
 

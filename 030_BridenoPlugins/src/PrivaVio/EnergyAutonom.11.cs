@@ -5,7 +5,6 @@ using System.IO.Ports;
 using System.Threading.Tasks;
 using System.Runtime.Versioning;
 using BeldeDor;
-using Trb = BeldeDor.EtTrb35m;
 
 namespace PrivaVio;
 
