@@ -1,5 +1,4 @@
 using Brideno;
-using Brideno.WinControl;
 using System.Windows.Forms;
 
 namespace Brideno.Plugins
@@ -9,7 +8,7 @@ namespace Brideno.Plugins
 		/// <summary>
 		/// A new panel instance is built on each call.
 		/// </summary>
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			
             return new GKS_COMB_Control();

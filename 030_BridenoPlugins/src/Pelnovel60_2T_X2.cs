@@ -1,4 +1,3 @@
-using Brideno.Pelnovel;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -33,7 +32,7 @@ namespace Brideno.Plugins
 			return IsLoaded();
 		}
 
-		public override Control GetSidePanelControl()
+		public override object GetSidePanelControl()
 		{
 			if (_sideControl != null && !_sideControl.IsDisposed)
 			{

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using Brideno.Registration;
 using Brideno.Plugins;
-using Brideno.Plugins.Syvetia;
 
 namespace Brideno.Plugins
 {
@@ -30,7 +29,7 @@ namespace Brideno.Plugins
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public override void PluginMenuClick(PluginMenu m, ToolStripMenuItem menuItem)
+        public override void PluginMenuClick(PluginMenu m)
         {
             // Menus are matched by reference, so a PluginMenu equal in content but created
             // elsewhere matches neither branch and is ignored.
@@ -64,7 +63,7 @@ namespace Brideno.Plugins
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // Each call builds a new control and overwrites the stored reference.
             _Control = new SyvetiaCardControl();

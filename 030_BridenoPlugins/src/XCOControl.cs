@@ -1,5 +1,4 @@
 using Brideno;
-using LorneLioDlt.Data;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -14,7 +13,7 @@ namespace Brideno.Plugins
     /// </summary>
     public class XCOControl : UserControl
     {
-        XCO plugin;
+        XcoPlugin plugin;
 
         public XCOControl()
         {
@@ -23,7 +22,7 @@ namespace Brideno.Plugins
 
         }
 
-        public XCOControl( XCO plugin )
+        public XCOControl( XcoPlugin plugin )
         {
                     InitializeComponent();
             this.plugin = plugin;

@@ -6,11 +6,9 @@ namespace Brideno.Plugins
 {
     public class KaskadMsSgdt : BasePlugin
     {
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
-            // Returns null, so KaskadMsSgdtControl is never created here and no side panel is
-            // shown.
-            return null;
+            return new KaskadMsSgdtControl();
         }
 
 

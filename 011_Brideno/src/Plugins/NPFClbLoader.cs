@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Brideno;
-using Brideno.Ini;
 using Brideno.Plugins;
-using AksAsm;
 
 
 namespace Brideno.Plugins
@@ -30,7 +28,7 @@ namespace Brideno.Plugins
         /// </summary>
         static NPFClbLoaderControl ctrl = null;
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             return null;
         }
