@@ -12,7 +12,7 @@ namespace BrineNor
   using Brideno.Standard.KIP;
   using RalnoRia;
 
-  public class SendToKIP_QUAREVAN_Window : Window, IComponentConnector
+  public partial class SendToKIP_QUAREVAN_Window : Window
   {
     public SendToKIP_QUAREVAN_Window(SendToKIP_Base kip)
     {
@@ -22,59 +22,8 @@ namespace BrineNor
 
     public SendToKIP_Base Kip { get; }
 
-    internal ComboBox FilterCombobox;
-    internal Button SelectAllButton;
-    internal Button UnSelectAllButton;
-    internal Button MakeFilesButton;
-    internal ListView IntervalsListView;
-    private bool _contentLoaded;
 
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    public void InitializeComponent()
-    {
-      if (this._contentLoaded)
-        return;
 
-      this._contentLoaded = true;
-      Uri resourceLocator = new Uri("/BrineNor;component/windows/sendtokip_quarevan.window.xaml", UriKind.Relative);
-      Application.LoadComponent((object)this, resourceLocator);
-    }
-
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    [EditorBrowsable(EditorBrowsableState.Never)]
-    void IComponentConnector.Connect(int connectionId, object target)
-    {
-      switch (connectionId)
-      {
-        case 1:
-          ((SendToKIP_QUAREVAN_Window)target).Loaded += new RoutedEventHandler(this.Window_Loaded);
-          break;
-        case 2:
-          this.FilterCombobox = (ComboBox)target;
-          this.FilterCombobox.SelectionChanged += new SelectionChangedEventHandler(this.FilterCombobox_SelectionChanged);
-          break;
-        case 3:
-          this.SelectAllButton = (Button)target;
-          this.SelectAllButton.Click += new RoutedEventHandler(this.SelectAllButton_Click);
-          break;
-        case 4:
-          this.UnSelectAllButton = (Button)target;
-          this.UnSelectAllButton.Click += new RoutedEventHandler(this.UnSelectAllButton_Click);
-          break;
-        case 5:
-          this.MakeFilesButton = (Button)target;
-          this.MakeFilesButton.Click += new RoutedEventHandler(this.MakeFilesButton_Click);
-          break;
-        case 6:
-          this.IntervalsListView = (ListView)target;
-          break;
-        default:
-          this._contentLoaded = true;
-          break;
-      }
-    }
 
     private System.Collections.Generic.List<KipIntervalItem> SelectedIntervals => IntervalsListView.SelectedItems.Cast<KipIntervalItem>().ToList();
 

@@ -10,13 +10,10 @@ namespace BrineNor
   using System.Windows.Controls;
   using System.Windows.Markup;
 
-  public class SplashWindow : Window, IComponentConnector
+  public partial class SplashWindow : Window
   {
     public SplashWindow() => this.InitializeComponent();
 
-    internal TextBlock TitleTextBlock;
-    internal TextBlock MessageTextBlock;
-    private bool _contentLoaded;
 
     private void Window_Closing(object sender, CancelEventArgs e)
     {
@@ -30,38 +27,7 @@ namespace BrineNor
       TitleTextBlock.Text = title;
     }
 
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    public void InitializeComponent()
-    {
-      if (this._contentLoaded)
-        return;
-      this._contentLoaded = true;
-      Uri resourceLocator = new Uri("/BrineNor;component/windows/splashwindow.xaml", UriKind.Relative);
-      Application.LoadComponent((object)this, resourceLocator);
-    }
 
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    [EditorBrowsable(EditorBrowsableState.Never)]
-    void IComponentConnector.Connect(int connectionId, object target)
-    {
-      switch (connectionId)
-      {
-        case 1:
-          ((SplashWindow)target).Closing += new CancelEventHandler(this.Window_Closing);
-          break;
-        case 2:
-          this.TitleTextBlock = (TextBlock)target;
-          break;
-        case 3:
-          this.MessageTextBlock = (TextBlock)target;
-          break;
-        default:
-          this._contentLoaded = true;
-          break;
-      }
-    }
 
 		/// <summary>
 		/// Окно является скрытым при загрузке первый раз

@@ -16,20 +16,8 @@ namespace BrineNor
   using System.Windows.Controls;
   using System.Windows.Markup;
 
-  public class TenseCalibrationWindow : Window, IComponentConnector
+  public partial class TenseCalibrationWindow : Window
   {
-    internal StackPanel ClbResultStackPanel;
-    internal TextBlock ResultTextBlock;
-    internal Button CalcButton;
-    internal Button SaveButton;
-    internal TextBlock TenseTextBlock;
-    internal TextBlock CurrentConstsTextBlock;
-    internal TextBlock TenseAdcTextBlock;
-    internal ListView ClbListView;
-    internal MenuItem SetADCValueButton;
-    internal MenuItem SetCurrentADCValueButton;
-    internal MenuItem SetWeightValueButton;
-    private bool _contentLoaded;
 
     List<TenseClbItem> CalibItems = new List<TenseClbItem>();
     public TenseCalibrationWindow()
@@ -223,73 +211,7 @@ namespace BrineNor
       }
     }
 
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    public void InitializeComponent()
-    {
-      if (this._contentLoaded)
-        return;
-      this._contentLoaded = true;
-      Uri resourceLocator = new Uri("/BrineNor;component/windows/tensecalibrationwindow.xaml", UriKind.Relative);
-      Application.LoadComponent((object)this, resourceLocator);
-    }
 
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    [EditorBrowsable(EditorBrowsableState.Never)]
-    void IComponentConnector.Connect(int connectionId, object target)
-    {
-      switch (connectionId)
-      {
-        case 1:
-          this.ClbResultStackPanel = (StackPanel)target;
-          break;
-        case 2:
-          this.ResultTextBlock = (TextBlock)target;
-          break;
-        case 3:
-          this.CalcButton = (Button)target;
-          this.CalcButton.Click += new RoutedEventHandler(this.CalcButton_Click);
-          break;
-        case 4:
-          this.SaveButton = (Button)target;
-          this.SaveButton.Click += new RoutedEventHandler(this.SaveButton_Click);
-          break;
-        case 5:
-          this.TenseTextBlock = (TextBlock)target;
-          break;
-        case 6:
-          this.CurrentConstsTextBlock = (TextBlock)target;
-          break;
-        case 7:
-          this.TenseAdcTextBlock = (TextBlock)target;
-          break;
-        case 8:
-          ((Button)target).Click += new RoutedEventHandler(this.AddButton_Click);
-          break;
-        case 9:
-          ((Button)target).Click += new RoutedEventHandler(this.ClearButton_Click);
-          break;
-        case 10:
-          this.ClbListView = (ListView)target;
-          break;
-        case 11:
-          this.SetADCValueButton = (MenuItem)target;
-          this.SetADCValueButton.Click += new RoutedEventHandler(this.SetADCValueButton_Click);
-          break;
-        case 12:
-          this.SetCurrentADCValueButton = (MenuItem)target;
-          this.SetCurrentADCValueButton.Click += new RoutedEventHandler(this.SetCurrentADCValueButton_Click);
-          break;
-        case 13:
-          this.SetWeightValueButton = (MenuItem)target;
-          this.SetWeightValueButton.Click += new RoutedEventHandler(this.SetWeightValueButton_Click);
-          break;
-        default:
-          this._contentLoaded = true;
-          break;
-      }
-    }
   }
 
   public class TenseClbItem

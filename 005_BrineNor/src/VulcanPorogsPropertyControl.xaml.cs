@@ -15,15 +15,8 @@ namespace BrineNor
   /// <summary>
   /// Логика взаимодействия для VulcanPorogsPropertyControl.xaml
   /// </summary>
-  public class VulcanPorogsPropertyControl : UserControl, IPropertyGridEditorControl, IComponentConnector
+  public partial class VulcanPorogsPropertyControl : UserControl, IPropertyGridEditorControl
   {
-    internal TextBox P1PTextBox;
-    internal TextBox P1MTextBox;
-    internal TextBox P2PTextBox;
-    internal TextBox P2MTextBox;
-    internal TextBox P3PTextBox;
-    internal TextBox P3MTextBox;
-    private bool _contentLoaded;
 
     public float[] Porogs { get; set; } = new float[6];
     public VulcanPorogsPropertyControl()
@@ -117,47 +110,7 @@ namespace BrineNor
       }
     }
 
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    public void InitializeComponent()
-    {
-      if (_contentLoaded)
-        return;
-      _contentLoaded = true;
-      Uri resourceLocator = new Uri("/BrineNor;component/controls/vulcanporogspropertycontrol.xaml", UriKind.Relative);
-      Application.LoadComponent(this, resourceLocator);
-    }
 
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    [EditorBrowsable(EditorBrowsableState.Never)]
-    void IComponentConnector.Connect(int connectionId, object target)
-    {
-      switch (connectionId)
-      {
-        case 1:
-          P1PTextBox = (TextBox)target;
-          break;
-        case 2:
-          P1MTextBox = (TextBox)target;
-          break;
-        case 3:
-          P2PTextBox = (TextBox)target;
-          break;
-        case 4:
-          P2MTextBox = (TextBox)target;
-          break;
-        case 5:
-          P3PTextBox = (TextBox)target;
-          break;
-        case 6:
-          P3MTextBox = (TextBox)target;
-          break;
-        default:
-          _contentLoaded = true;
-          break;
-      }
-    }
   }
 
   public class FloatToTextValueConverter : IValueConverter
