@@ -6,7 +6,6 @@ using Brideno.Registration;
 using Xceed.Wpf.Toolkit.PropertyGrid.Editors;
 using Xceed.Wpf.Toolkit.PropertyGrid;
 using Xceed.Wpf.Toolkit;
-using System.Drawing.Imaging;
 
 namespace BrineNor;
 
