@@ -1,16 +1,42 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace BrineNor
 {
     /// <summary>
-    /// A name and its shown value in a device-info list.
+    /// A name and its shown value in a device-info list. SetZeroValue makes the current value the
+    /// zero of later ones (an error counter then counts from 0 again); a value that is not a number
+    /// is shown as it comes.
     /// </summary>
     public class DeviceInfoListItem
     {
+        double Zero;
+
         public string Name { get; set; }
-        public string Value { get; set; }
+        public string RawValue { get; private set; }
+
+        public string Value
+        {
+            get
+            {
+                if (Zero != 0 && double.TryParse(RawValue, NumberStyles.Float, CultureInfo.InvariantCulture, out var v))
+                    return (v - Zero).ToString(CultureInfo.InvariantCulture);
+                return RawValue;
+            }
+        }
+
+        public void SetRawValue(string value)
+        {
+            RawValue = value;
+        }
+
+        public void SetZeroValue()
+        {
+            if (double.TryParse(RawValue, NumberStyles.Float, CultureInfo.InvariantCulture, out var v))
+                Zero = v;
+        }
 
         public override string ToString()
         {
@@ -19,8 +45,9 @@ namespace BrineNor
     }
 
     /// <summary>
-    /// Name/value rows that RegDataInfoControl and VulcanTestWindow bind to; SetData replaces them
-    /// (the caller refreshes its ItemsControl afterwards).
+    /// Name/value rows that RegDataInfoControl and VulcanTestWindow bind to. SetData updates the
+    /// rows by name, so a row keeps its zero while the device keeps sending it (the caller
+    /// refreshes its ItemsControl afterwards).
     /// </summary>
     public class DeviceInfoListItems : IEnumerable<DeviceInfoListItem>
     {
@@ -28,8 +55,15 @@ namespace BrineNor
 
         public void SetData<T>(IEnumerable<KeyValuePair<string, T>> data)
         {
+            var old = Items.ToDictionary(i => i.Name);
             Items.Clear();
-            Items.AddRange(data.Select(p => new DeviceInfoListItem { Name = p.Key, Value = p.Value?.ToString() }));
+            foreach (var p in data)
+            {
+                if (!old.TryGetValue(p.Key, out var item))
+                    item = new DeviceInfoListItem { Name = p.Key };
+                item.SetRawValue(p.Value?.ToString());
+                Items.Add(item);
+            }
         }
 
         public IEnumerator<DeviceInfoListItem> GetEnumerator() => Items.GetEnumerator();
