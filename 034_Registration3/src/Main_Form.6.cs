@@ -23,7 +23,7 @@ namespace Registration3
             random = new Random();
             startTime = DateTime.Now;
             dataTimer = new Timer();
-            ServerChatForm = new ServerChatForm();
+            ServerChatForm = new RalnoRia.ChatWindow();
             WferYKc1aV = new Dictionary<string, double>();
             lastRecordTime = DateTime.Now;
             dataRecorder = new DataRecorder();

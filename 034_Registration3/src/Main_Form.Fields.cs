@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Text;
+using Brideno;
+using Brideno.Registration;
+
+namespace Registration3
+{
+    /// <summary>
+    /// The state fields that the other Main_Form files set and read.
+    /// </summary>
+    public partial class Main_Form
+    {
+        public static RegScript RuningScript;
+        private static RegByTimeDlg regByTimeWindow;
+
+        private Random random;
+        private DateTime startTime;
+        private DateTime lastRecordTime;
+        private DateTime lastBlinkTime;
+        private DateTime RecordStartTime;
+        private System.Windows.Forms.Timer dataTimer;
+        private System.Windows.Forms.Timer receiveErrorTimer;
+        private System.Windows.Forms.Timer idleTimer;
+        private BackgroundWorker worker;
+        private RalnoRia.ChatWindow ServerChatForm;
+        private Dictionary<string, double> WferYKc1aV;
+        private DataRecorder dataRecorder;
+        private NotifyProc notifier;
+        private Queue<RegData> pendingData;
+        private bool isReady;
+        private string captionText;
+        private bool IsActive;
+        private bool errorReportShown;
+        private bool alarmPending;
+        private bool blinkState;
+        private int Bt6rCnSkog;
+        private int sequenceNumber;
+        private int exportCount;
+        private int baselineDepthCm;
+        private int ReferenceLevel;
+        private int ThresholdLevel;
+        private long lastRecordNumber;
+        private decimal depthValue;
+        private decimal yoor0DEHH6;
+        private DepthImitationMode depthImitationMode;
+        private RegData currentData;
+        private RegData RegDataSource;
+        private string filePath;
+        private string planshetLabel;
+        private FileStream outputStream;
+        private Encoding encoding = Encoding.GetEncoding(1251);
+        private RegTcpClient tcpClient;
+        private AcousticViewForm acousticViewForm;
+        private Brideno.Dialogs.Registration.BigDepth bigDepth;
+        private Brideno.Dialogs.Registrators.TalrezoDepthImit depthImitDialog;
+        private Brideno.Dialogs.Registrators.TalrezoForm talrezoForm;
+        private Brideno.Dialogs.Registration.RemoteDepthForm remoteDepthForm;
+        private Brideno.Dialogs.StayWarningForm stayWarningForm;
+        private Brideno.Dialogs.SpectrsForm SpectrsView;
+        private Brideno.Plugins.PFT_90_60_CLB_Form pftClbForm;
+        private Brideno.Plugins.AksTaskForm taskForm;
+        private ScriptingForm scriptingForm;
+    }
+}
