@@ -124,7 +124,94 @@ namespace Registration3
         // graph pane
         internal static object GetDepthScrollBar(object a) => ((GraphPaneControl)a).DepthScrollBar;
         internal static bool IsTableVisible(object a) => ((GraphPaneControl)a).TableVisible;
-        internal static void SetDepthLocked(object a, bool b) => ((GraphPaneControl)a).DepthLocked = b;
+        internal static void SetDepthLocked(object a, bool b) => ((GraphPaneControl)a).LockDepth = b;
+
+        // plug-ins
+        internal static void InvokeAfterSetAsm(object a, object b, object c) => ((IRegPlugin)a).AfterSetAsm((Planshet)b, (PriborConfig)c);
+        internal static bool CheckPlugin(object a, object b, object c) => ((IRegPlugin)a).BeforeConnectToRegistrator((Planshet)b, (PriborConfig)c);
+        internal static bool HasOscPlugin(object a) => ((IRegPlugin)a).HasOSC;
+        internal static void StartPluginRegistration(object a) => ((IRegPlugin)a).StartRegistring();
+        internal static void ca1pX90NRufcCGcufMj(object a) => ((IRegPlugin)a).StopRegistring();
+        internal static void RunDeviceControlButton(object a) => ((IRegPlugin)a).DeviceControlButton();
+        internal static object gBtOYW0HHPsoGh7mO68(object a) => ((IRegPlugin)a).GetSidePanelControl();
+
+        // side panel controls
+        internal static void xOZx8H0Qf4KixaV6M5R(object a, bool b) => ((Control)a).AutoSize = b;
+        internal static void dPQsQN08nWQ6BrXlby6(object a, AutoSizeMode b) => ((Panel)a).AutoSizeMode = b;
+        internal static void x3xDqv0VhkSTxAcKFkO(object a, object b) => ((Control)a).Tag = b;
+        internal static object Ii79mh053UJxZr1RyBg(object a) => ((Control)a).Tag;
+        internal static object W5QZvX075r1OJROZNu0(object a) => ((System.Windows.FrameworkElement)a).Tag;
+        internal static void ewI2sN0Uw3TBoaMHbjh(object a, object b) => ((System.Windows.Forms.Integration.ElementHost)a).Child = (System.Windows.UIElement)b;
+        internal static void Furnxu0uMpF58I3owdj(object a, FlowDirection b) => ((FlowLayoutPanel)a).FlowDirection = b;
+        internal static void G88q7n06ifNoML2eRx6(object a, Padding b) => ((Control)a).Padding = b;
+        internal static object YUePVVHP9ZxswYIQLUJ(object a) => ((Control)a).Controls;
+        internal static void UkBZRbHx6nWraHsEKGO(object a, object b) => ((Control.ControlCollection)a).Add((Control)b);
+        internal static int B2WZMx0e5eFiIiUVxV2(object a) => ((List<Control>)a).Count;
+        internal static void adXU3u0nShS1PaxtL31(object a, DockStyle b) => ((Control)a).Dock = b;
+        internal static void nw0MoU0Tjp7C4vbImed(object a, Point b) => ((Control)a).Location = b;
+        internal static void R2G7lA0OfthCeT0yp7f(object a) => ((GraphPaneControl)a).DisableAllSidePanels();
+        internal static void ResetTablePane(object a) => ((Control)a).Refresh();
+
+        // planshet and device config
+        internal static object a1Ymy00GxMLZgEwqyxt(object a) => ((PlanshCfgComplect)a).Planshet;
+        internal static object xVhNDK0k0UF693KlxXG(object a) => ((PlanshCfgComplect)a).PriborCfg;
+        internal static object GetPriborName(object a) => ((Planshet)a).PriborName;
+        internal static object GetDeviceSettings(object a) => ((Planshet)a).GetDeviceSettings();
+        internal static object FindCurve(object a, object b) => ((CurvesCollection)a).GetItem((string)b);
+        internal static object GetCurveName(object a) => ((Curve)a).Name;
+        internal static void SetCurveName(object a, object b) => ((Curve)a).Name = (string)b;
+        internal static object GetSaveChannel(object a) => ((Curve)a).SaveChanel;
+        internal static object GetChannels(object a) => ((PriborConfig)a).Chanels;
+        internal static object GetActualFormName(object a) => ((Planshet)a).ActualForm;
+        internal static void RefreshPlanshet(object a) => ((Planshet)a).Changed = true;
+
+        // registrator
+        internal static void SetSuspendExchange(object a, bool b) => ((Registrator)a).SuspendExchange = b;
+        internal static bool IsRegConnected(object a) => ((HorizRegistrator)a).RegConnected;
+        internal static object GetStatusText(object a) => ((Registrator)a).ReceiveStatus;
+        internal static bool CanSetDepth(object a) => ((Registrator)a).DepthSetAtStart;
+
+        // received data
+        internal static object GetDepthRecord(object a) => ((NewDataAtDepthEventArgs)a).Record;
+        internal static object GetReceivedData(object a) => ((RawDataReceivedEventArgs)a).RegData;
+        internal static bool HasNewRegData(object a) => a != null;
+        internal static int GetDepthCm(object a) => ((RegData)a).DepthCM;
+        internal static long GetDestIndex(object a) => ((OneStepRecord)a).DestIndex;
+
+        // config
+        internal static bool IsRemotingStartEnabled(object a) => ((Reg3Config)a).DoStartRemoting;
+        internal static bool IsWcfProviderStarted() => WcfDataProvider.Startred;
+        internal static void SetWcfRegistring(bool a) => WcfDataProvider.Registring = a;
+        internal static void HPLdcn5gkCppKVFkq5l(bool a) => WcfDataProvider.Registring = a;
+        internal static void SetScale(object a, int b) => ((Reg3Config)a).Scale = b;
+        internal static void SetResolution(object a, int b) => ((Reg3Config)a).Resolution = b;
+        internal static object GetServerAddress(object a) => ((Reg3Config)a).ServerAdress;
+        internal static object GetUpdateServerAddress(object a) => ((Reg3Config)a).UpdateServerAdress;
+        internal static decimal GetMmStep(object a) => ((Reg3Config)a).DistanceBetweenMM_M;
+        internal static bool IsSetDepthOnConnect(object a) => ((Reg3Config)a).SetDepthAtLoadDriver;
+        internal static bool IsRecordingEnabled(object a) => ((Reg3Config)a).RecordRawData;
+        internal static bool GetReceivePlanshetConfig(object a) => ((Reg3Config)a).ReceiveSettings;
+        internal static bool BNY1kR5BOWNkJNT5rml(object a) => ((Reg3Config)a).ReceiveSettings;
+        internal static bool GetRunMobileAppSupport(object a) => ((Reg3Config)a).RunMobileAppSuport;
+        internal static object GetLastRawDataPath(object a) => ((Reg3Config)a).LastRawDataPath;
+        internal static object GetExportFolder(object a) => ((Reg3Config)a).LastExportPath;
+        internal static object GetClbExpirationTime(object a) => ((Reg3Config)a).ClbExparationTimeD;
+        internal static ServerMode GetServerMode(object a) => ((Reg3Config)a).ServerMode;
+        internal static object GetEcnPort(object a) => ((Reg3Config)a).ComPort;
+        internal static object GetDriverPath() => RegPaths.App;
+        internal static object GetSoundsPath() => RegPaths.App;
+        internal static object GetTimeStamp(bool a) => StringExtentions.GetDateString(a);
+
+        // dialogs
+        internal static object GetSelectedItem(object a) => ((Brideno.Dialogs.OneItemSelectDlg)a).SelectedItem;
+        internal static object GetSelectedIntervalFile(object a) => ((OpenIntervalDlg)a).SelectedIntervalFile;
+        internal static void RunHostCommand(string[] a) => Reg3HostCmd.RunReg3Host(a);
+        internal static void RunProgram(bool a, string[] b) => Reg3HostCmd.RunReg3Host(a, b);
+        internal static void StartToolRunningHours(object a) => ToolRuningHours.Start((Planshet)a);
+        internal static void StopToolRunningHours() => ToolRuningHours.Stop();
+        internal static void CloseSpectrsForm(object a) => ((Form)a).Close();
+        internal static void SetRecorderFileName(object a, object b) => ((DataRecorder)a).StartRecord((string)b);
+        internal static void cx5gZD0hHYNdYLFUpWp(object a) => ((DataRecorder)a).StopRecord();
 
         // script mode
         internal static void SetScriptCanceling(object a, bool b) => ((RegScript)a).Canceling = b;
