@@ -91,7 +91,7 @@ namespace Registration3
       // The edited object is taken back from the form, so changes made in the property grid are
       // what get written.
       settings = (TalrezoSettings)GetConfigSelectedObject(form);
-      Talrezo.WriteSettingsV6(settings);
+      TalrezoExtentions.WriteSettingsV6(settings);
     }
     void OnSyncClick(object sender, EventArgs e)
     {

@@ -96,7 +96,7 @@ namespace Registration3
         [MethodImpl(MethodImplOptions.NoInlining)]
         static object CurvesToArray(object a) { return ((List<Curve>)a).ToArray(); }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static object ReadTalrezoSettings() { return Talrezo.ReadSettingsV6(); }
+        static object ReadTalrezoSettings() { return TalrezoExtentions.ReadSettingsV6(); }
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void ShowBuspControlForm() { BuspControlForm.ShowOrActivate(); }
         [MethodImpl(MethodImplOptions.NoInlining)]
