@@ -1,4 +1,4 @@
-namespace Registration3.Properties {
+namespace Registration3.Localization {
     /// <summary>
     ///   Класс ресурсов со строгой типизацией для поиска локализованных строк, и т.д.
     /// </summary>
@@ -9,14 +9,14 @@ namespace Registration3.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Loc {
+    internal class LocalizedStrings {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
         private static global::System.Globalization.CultureInfo resourceCulture;
         
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal Loc() {
+        internal LocalizedStrings() {
         }
         
         /// <summary>
@@ -26,7 +26,7 @@ namespace Registration3.Properties {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Registration3.Properties.Loc", typeof(Loc).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Registration3.Localization.LocalizedStrings", typeof(LocalizedStrings).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
