@@ -156,7 +156,7 @@ namespace Registration3
             Icon dlgIcon = SystemIcons.Information;
             switch (icon) { case NotifyIconType.Info: dlgIcon = SystemIcons.Information; break; case NotifyIconType.Warning: dlgIcon = SystemIcons.Warning; break; case NotifyIconType.Error: dlgIcon = SystemIcons.Error; break; };
 
-            notifier.Notify(title, msg, dlgIcon, time);
+            notifier.ShowMessage(title, msg, dlgIcon, time);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
