@@ -213,6 +213,29 @@ namespace Registration3
         internal static void SetRecorderFileName(object a, object b) => ((DataRecorder)a).StartRecord((string)b);
         internal static void cx5gZD0hHYNdYLFUpWp(object a) => ((DataRecorder)a).StopRecord();
 
+        // batch: planshet, config, dialogs
+        internal static void SetPlanshet2(object a) => Registration.Planshet = (Planshet)a;
+        internal static object LoadPriborConfig(object a) => PriborConfig.FromFile((string)a);
+        internal static bool ReadShowStayWarning(object a) => ((PriborConfig)a).ShowStayWarning;
+        internal static VulkanMode GetV3Mode(object a) => ((PriborConfig)a).V3Mode;
+        internal static object GetAssemblyFilter() => RegFilters.Assembly;
+        internal static object GetCalibrationFolder() => RegPaths.CalibrationsPath;
+        internal static object GetCalibrationFilter(object a) => ((XmlSerrializedObject)a).FileFilter;
+        internal static object GetEditedItems(object a) => ((RenamableItemListEditorDlg)a).Items;
+        internal static object GetCurveExpression(object a) => ((LineCurve)a).Expression;
+        internal static object GetItemText(object a) => ((ToolStripItem)a).Text;
+        internal static object CreateTempDataFile() => Path.GetTempFileName();
+        internal static object GetConverter(object a) => ((PropertyDescriptor)a).Converter;
+        internal static object ConvertFromString(object a, object b) => ((TypeConverter)a).ConvertFromString((string)b);
+        internal static object FindProperty(object a, object b, bool c) => ((PropertyDescriptorCollection)a).Find((string)b, c);
+        internal static void SetPropertyValue(object a, object b, object c) => ((PropertyDescriptor)a).SetValue(b, c);
+        internal static bool IsFeatureLicensed(BridenoLicenceFeature a) => BridenoLicence.ThisReg3HasFeature(a);
+        internal static void RefreshBigDepthControls(object a) => ((Brideno.Dialogs.Registration.BigDepth)a).UpDateControls();
+        internal static void OpenBigDepthWindow(object a) => ((Brideno.Dialogs.Registration.BigDepth)a).ShowWindow();
+        internal static void ShowSplash(object a) => ((Form)a).Show();
+        internal static void RunScriptCommand(object a, object b) => ((RegScript)a).ApplyMonitorCommand((RegScriptCmd)b);
+        internal static void LoadConstantsFromXls(object a, object b) => ((ConstantsCollection)a).LoadFromXls((string)b);
+
         // script mode
         internal static void SetScriptCanceling(object a, bool b) => ((RegScript)a).Canceling = b;
         internal static object GetNumericParams(object a) => ((RegScriptCmd)a).NumericParams;
