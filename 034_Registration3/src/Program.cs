@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using Brideno;
 using Brideno.Dialogs.Registration;
-using Brideno.PltConfigurator;
 
 namespace Registration3
 {

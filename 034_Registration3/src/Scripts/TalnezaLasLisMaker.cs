@@ -1,5 +1,4 @@
 using Brideno;
-using Brideno.PltConfigurator;
 using Brideno.WinForms;
 
 using System;
