@@ -236,6 +236,11 @@ namespace Registration3
         internal static void RunScriptCommand(object a, object b) => ((RegScript)a).ApplyMonitorCommand((RegScriptCmd)b);
         internal static void LoadConstantsFromXls(object a, object b) => ((ConstantsCollection)a).LoadFromXls((string)b);
 
+        // server client
+        internal static void SetClientName(object a, object b) => ((ClientEnterInfo)a).Name = (string)b;
+        internal static void SetClientWatcher(object a, bool b) => ((ClientEnterInfo)a).Watcher = b;
+        internal static void StartTcpClientWork(object a) => ((RegTcpClient)a).StartWork();
+
         // script mode
         internal static void SetScriptCanceling(object a, bool b) => ((RegScript)a).Canceling = b;
         internal static object GetNumericParams(object a) => ((RegScriptCmd)a).NumericParams;
