@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Brideno;
+using Brideno.Registration;
+
+namespace Registration3
+{
+    /// <summary>
+    /// The call wrappers that the other Main_Form files call and that no file held, in the form of
+    /// those in Main_Form.35: object parameters cast to the type the callers pass.
+    /// </summary>
+    public partial class Main_Form
+    {
+        // registration state
+        internal static object GetPlanshet() => Registration.Planshet;
+        internal static Registrator GetCurrentRegistrator() => Registrator.Current;
+        internal static void SetCurrentRegistrator(object a) => Registrator.Current = (Registrator)a;
+        internal static object GetPriborConfig() => Registration.PriborCfg;
+        internal static object GetPlugins() => Registration.Plugins;
+        internal static bool IsRegistering() => Registration.Registring;
+        internal static void SetRegistring2(bool a) => Registration.Registring = a;
+        internal static object GetRegByTimeWindow() => RegByTimeWindow;
+        internal static void SetRegByTimeWindow(object a) => RegByTimeWindow = (RegByTimeDlg)a;
+
+        // paths and files
+        internal static object GetAppPath() => RegPaths.App;
+        internal static object GetPlanshPath() => RegPaths.PlanshPath;
+        internal static object GetConfigPath() => RegPaths.CfgPath;
+        internal static object GetDirectoryName(object a) => Path.GetDirectoryName((string)a);
+        internal static object GetFileName(object a) => a is FileDialog ? ((FileDialog)a).FileName : Path.GetFileName((string)a);
+        internal static object GetFileNames(object a) => ((OpenFileDialog)a).FileNames;
+        internal static object GetFiles(object a) => Directory.GetFiles((string)a);
+        internal static object GetFilesInFolder(object a, object b) => Directory.GetFiles((string)a, (string)b);
+        internal static object CombinePaths(object a, object b) => Path.Combine((string)a, (string)b);
+        internal static bool FileExists(object a) => File.Exists((string)a);
+        internal static void CopyFile(object a, object b) => File.Copy((string)a, (string)b);
+        internal static void WriteFileBytes(object a, object b) => File.WriteAllBytes((string)a, (byte[])b);
+        internal static void RunFile(object a) => Process.Start((string)a);
+        internal static void RunFile(object a, object b) => Process.Start((string)a, (string)b);
+        internal static void OpenFolder(object a) => Process.Start((string)a);
+        internal static void WaitProcessExit(object a) => ((Process)a).WaitForExit();
+        internal static object GetXmlFileName(object a) => ((XmlSerrializedObject)a).FileName;
+        internal static void SetXmlFileName(object a, object b) => ((XmlSerrializedObject)a).FileName = (string)b;
+        internal static bool SaveXmlFile(object a) => ((XmlSerrializedObject)a).Save();
+
+        // dialogs and controls
+        internal static void SetFileFilter(object a, object b) => ((FileDialog)a).Filter = (string)b;
+        internal static void SetFolderPath(object a, object b) => ((FolderBrowserDialog)a).Description = (string)b;
+        internal static object GetFolderPath(object a) => ((FolderBrowserDialog)a).SelectedPath;
+        internal static void SetMultiselect(object a, bool b) => ((OpenFileDialog)a).Multiselect = b;
+        internal static void SetDialogTitle(object a, object b) => ((FileDialog)a).Title = (string)b;
+        internal static void SetDialogSize(object a, Size b) => ((Form)a).Size = b;
+        internal static void DisposeObject(object a) => ((IDisposable)a).Dispose();
+        internal static void CloseForm(object a) => ((Form)a).Close();
+        internal static void CloseMainForm(object a) => ((Form)a).Close();
+        internal static void ShowForm(object a) => ((Form)a).Show();
+        internal static DialogResult ShowDialogForm(object a) => ((Form)a).ShowDialog();
+        internal static void FocusControl(object a) => ((Control)a).Focus();
+        internal static bool IsControlDisposed2(object a) => ((Control)a).IsDisposed;
+        internal static void ActivateWindow(object a) => ((Form)a).Activate();
+        internal static void SetToolStripItemText(object a, object b) => ((ToolStripItem)a).Text = (string)b;
+        internal static void SetToolButtonChecked(object a, bool b) => ((ToolStripButton)a).Checked = b;
+        internal static bool IsMenuItemChecked(object a) => ((ToolStripMenuItem)a).Checked;
+        internal static void LoadRichText(object a, object b) => ((RichTextBox)a).LoadFile((string)b, RichTextBoxStreamType.PlainText);
+        internal static void ProcessPendingEvents() => Application.DoEvents();
+        internal static void SleepThread(int a) => Thread.Sleep(a);
+        internal static void StartBackgroundWork(object a) => ((BackgroundWorker)a).RunWorkerAsync();
+        internal static void SetExitCode(int a) => Environment.ExitCode = a;
+        internal static Color GetDarkGreenColor() => Color.DarkGreen;
+        internal static Color GetLightGreenColor() => Color.LightGreen;
+
+        // progress
+        internal static bool ShowProgress(object a, bool b) => Progress.Show((string)a, b);
+        internal static void CloseProgress() => Progress.Close();
+        internal static void SetProgressValue(int a) => Progress.SetValue(a);
+        internal static void SetProgressValueRange(decimal a, decimal b) => Progress.SetValue(a, b);
+        internal static void SetProgressInfoText(object a) => Progress.SetCaption((string)a);
+        internal static bool IsProgressCanceling() => Progress.Canceling;
+
+        // text and numbers
+        internal static int GetStringLength(object a) => ((string)a).Length;
+        internal static object ConcatFourStrings(object a, object b, object c, object d) => string.Concat((string)a, (string)b, (string)c, (string)d);
+        internal static object ConcatFilterParts(object a, object b, object c) => string.Concat((string)a, (string)b, (string)c);
+        internal static object TrimChars(object a, char[] b) => ((string)a).Trim(b);
+        internal static object ReplaceText(object a, object b, object c) => ((string)a).Replace((string)b, (string)c);
+        internal static object NormalizeDecimal(object a) => ((string)a).Replace(",", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator).Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
+        internal static int ConvertToInt(object a) => Convert.ToInt32(a);
+        internal static ushort ConvertToUInt16(object a) => Convert.ToUInt16(a);
+        internal static decimal ConvertToDecimal(object a) => Convert.ToDecimal(a);
+        internal static object ConvertToDouble(object a) => Convert.ToDouble(a);
+        internal static object ConvertToString(object a) => Convert.ToString(a);
+        internal static int ParseInt(object a) => int.Parse((string)a);
+        internal static TimeSpan SubtractDateTimes(DateTime a, DateTime b) => a - b;
+        internal static bool IsEnumDefined(Type a, object b) => Enum.IsDefined(a, b);
+        internal static object GetExceptionMessage(Exception a) => a.Message;
+        internal static void AppendToBuilder(object a, object b) => ((StringBuilder)a).Append((string)b);
+        internal static int GetBuilderLength(object a) => ((StringBuilder)a).Length;
+
+        // user settings
+        internal static void SaveUserSetting(object a, object b) => UserSettings.Set((string)a, b);
+        internal static void SetUserSetting(object a, object b) => UserSettings.Set((string)a, b);
+
+        // warnings
+        internal static object GetWarningError(object a) => ((Warning)a).Error;
+        internal static object GetWarningName(object a) => ((Warning)a).Name;
+        internal static object GetWarningMessage(object a) => ((Warning)a).Message;
+        internal static object GetWarningPlaySound(object a) => ((Warning)a).PlaySound;
+        internal static bool GetWarningOnlyWhenRegistering(object a) => ((Warning)a).OnlyWhenRegistring;
+
+        // excel
+        internal static void OpenExcelFile(object a, object b) => ((Brideno.Office.ExcelProvider)a).OpenFile((string)b);
+        internal static void SelectExcelSheet(object a, int b) => ((Brideno.Office.ExcelProvider)a).SelectSheet(b);
+        internal static object GetExcelCell(object a, int b, int c) => ((Brideno.Office.ExcelProvider)a)[b, c];
+        internal static void CloseExcelProvider(object a) => ((Brideno.Office.ExcelProvider)a).Close();
+
+        // graph pane
+        internal static object GetDepthScrollBar(object a) => ((GraphPaneControl)a).DepthScrollBar;
+        internal static bool IsTableVisible(object a) => ((GraphPaneControl)a).TableVisible;
+        internal static void SetDepthLocked(object a, bool b) => ((GraphPaneControl)a).LockDepth = b;
+
+        // plug-ins
+        internal static void InvokeAfterSetAsm(object a, object b, object c) => ((IRegPlugin)a).AfterSetAsm((Planshet)b, (PriborConfig)c);
+        internal static bool CheckPlugin(object a, object b, object c) => ((IRegPlugin)a).BeforeConnectToRegistrator((Planshet)b, (PriborConfig)c);
+        internal static bool HasOscPlugin(object a) => ((IRegPlugin)a).HasOSC;
+        internal static void StartPluginRegistration(object a) => ((IRegPlugin)a).StartRegistring();
+        internal static void ca1pX90NRufcCGcufMj(object a) => ((IRegPlugin)a).StopRegistring();
+        internal static void RunDeviceControlButton(object a) => ((IRegPlugin)a).DeviceControlButton();
+        internal static object gBtOYW0HHPsoGh7mO68(object a) => ((IRegPlugin)a).GetSidePanelControl();
+
+        // side panel controls
+        internal static void xOZx8H0Qf4KixaV6M5R(object a, bool b) => ((Control)a).AutoSize = b;
+        internal static void dPQsQN08nWQ6BrXlby6(object a, AutoSizeMode b) => ((Panel)a).AutoSizeMode = b;
+        internal static void x3xDqv0VhkSTxAcKFkO(object a, object b) => ((Control)a).Tag = b;
+        internal static object Ii79mh053UJxZr1RyBg(object a) => ((Control)a).Tag;
+        internal static object W5QZvX075r1OJROZNu0(object a) => ((System.Windows.FrameworkElement)a).Tag;
+        internal static void ewI2sN0Uw3TBoaMHbjh(object a, object b) => ((System.Windows.Forms.Integration.ElementHost)a).Child = (System.Windows.UIElement)b;
+        internal static void Furnxu0uMpF58I3owdj(object a, FlowDirection b) => ((FlowLayoutPanel)a).FlowDirection = b;
+        internal static void G88q7n06ifNoML2eRx6(object a, Padding b) => ((Control)a).Padding = b;
+        internal static object YUePVVHP9ZxswYIQLUJ(object a) => ((Control)a).Controls;
+        internal static void UkBZRbHx6nWraHsEKGO(object a, object b) => ((Control.ControlCollection)a).Add((Control)b);
+        internal static int B2WZMx0e5eFiIiUVxV2(object a) => ((List<Control>)a).Count;
+        internal static void adXU3u0nShS1PaxtL31(object a, DockStyle b) => ((Control)a).Dock = b;
+        internal static void nw0MoU0Tjp7C4vbImed(object a, Point b) => ((Control)a).Location = b;
+        internal static void R2G7lA0OfthCeT0yp7f(object a) => ((GraphPaneControl)a).DisableAllSidePanels();
+        internal static void ResetTablePane(object a) => ((Control)a).Refresh();
+
+        // planshet and device config
+        internal static object a1Ymy00GxMLZgEwqyxt(object a) => ((PlanshCfgComplect)a).Planshet;
+        internal static object xVhNDK0k0UF693KlxXG(object a) => ((PlanshCfgComplect)a).PriborCfg;
+        internal static object GetPriborName(object a) => ((Planshet)a).PriborName;
+        internal static object GetDeviceSettings(object a) => ((Planshet)a).GetDeviceSettings();
+        internal static object FindCurve(object a, object b) => ((CurvesCollection)a).GetItem((string)b);
+        internal static object GetCurveName(object a) => ((Curve)a).Name;
+        internal static void SetCurveName(object a, object b) => ((Curve)a).Name = (string)b;
+        internal static object GetSaveChannel(object a) => ((Curve)a).SaveChanel;
+        internal static object GetChannels(object a) => ((PriborConfig)a).Chanels;
+        internal static object GetActualFormName(object a) => ((Planshet)a).ActualForm;
+        internal static void RefreshPlanshet(object a) => ((Planshet)a).Changed = true;
+
+        // registrator
+        internal static void SetSuspendExchange(object a, bool b) => ((Registrator)a).SuspendExchange = b;
+        internal static bool IsRegConnected(object a) => ((HorizRegistrator)a).RegConnected;
+        internal static object GetStatusText(object a) => ((Registrator)a).ReceiveStatus;
+        internal static bool CanSetDepth(object a) => ((Registrator)a).DepthSetAtStart;
+
+        // received data
+        internal static object GetDepthRecord(object a) => ((NewDataAtDepthEventArgs)a).Record;
+        internal static object GetReceivedData(object a) => ((RawDataReceivedEventArgs)a).RegData;
+        internal static bool HasNewRegData(object a) => a != null;
+        internal static int GetDepthCm(object a) => ((RegData)a).DepthCM;
+        internal static long GetDestIndex(object a) => ((OneStepRecord)a).DestIndex;
+
+        // config
+        internal static bool IsRemotingStartEnabled(object a) => ((Reg3Config)a).DoStartRemoting;
+        internal static bool IsWcfProviderStarted() => WcfDataProvider.Startred;
+        internal static void SetWcfRegistring(bool a) => WcfDataProvider.Registring = a;
+        internal static void HPLdcn5gkCppKVFkq5l(bool a) => WcfDataProvider.Registring = a;
+        internal static void SetScale(object a, int b) => ((Reg3Config)a).Scale = b;
+        internal static void SetResolution(object a, int b) => ((Reg3Config)a).Resolution = b;
+        internal static object GetServerAddress(object a) => ((Reg3Config)a).ServerAdress;
+        internal static object GetUpdateServerAddress(object a) => ((Reg3Config)a).UpdateServerAdress;
+        internal static decimal GetMmStep(object a) => ((Reg3Config)a).DistanceBetweenMM_M;
+        internal static bool IsSetDepthOnConnect(object a) => ((Reg3Config)a).SetDepthAtLoadDriver;
+        internal static bool IsRecordingEnabled(object a) => ((Reg3Config)a).RecordRawData;
+        internal static bool GetReceivePlanshetConfig(object a) => ((Reg3Config)a).ReceiveSettings;
+        internal static bool BNY1kR5BOWNkJNT5rml(object a) => ((Reg3Config)a).ReceiveSettings;
+        internal static bool GetRunMobileAppSupport(object a) => ((Reg3Config)a).RunMobileAppSuport;
+        internal static object GetLastRawDataPath(object a) => ((Reg3Config)a).LastRawDataPath;
+        internal static object GetExportFolder(object a) => ((Reg3Config)a).LastExportPath;
+        internal static object GetClbExpirationTime(object a) => ((Reg3Config)a).ClbExparationTimeD;
+        internal static ServerMode GetServerMode(object a) => ((Reg3Config)a).ServerMode;
+        internal static object GetEcnPort(object a) => ((Reg3Config)a).ComPort;
+        internal static object GetDriverPath() => RegPaths.App;
+        internal static object GetSoundsPath() => RegPaths.App;
+        internal static object GetTimeStamp(bool a) => StringExtentions.GetDateString(a);
+
+        // dialogs
+        internal static object GetSelectedItem(object a) => ((Brideno.Dialogs.OneItemSelectDlg)a).SelectedItem;
+        internal static object GetSelectedIntervalFile(object a) => ((OpenIntervalDlg)a).SelectedIntervalFile;
+        internal static void RunHostCommand(string[] a) => Reg3HostCmd.RunReg3Host(a);
+        internal static void RunProgram(bool a, string[] b) => Reg3HostCmd.RunReg3Host(a, b);
+        internal static void StartToolRunningHours(object a) => ToolRuningHours.Start((Planshet)a);
+        internal static void StopToolRunningHours() => ToolRuningHours.Stop();
+        internal static void CloseSpectrsForm(object a) => ((Form)a).Close();
+        internal static void SetRecorderFileName(object a, object b) => ((DataRecorder)a).StartRecord((string)b);
+        internal static void cx5gZD0hHYNdYLFUpWp(object a) => ((DataRecorder)a).StopRecord();
+
+        // batch: planshet, config, dialogs
+        internal static void SetPlanshet2(object a) => Registration.Planshet = (Planshet)a;
+        internal static object LoadPriborConfig(object a) => PriborConfig.FromFile((string)a);
+        internal static bool ReadShowStayWarning(object a) => ((PriborConfig)a).ShowStayWarning;
+        internal static VulkanMode GetV3Mode(object a) => ((PriborConfig)a).V3Mode;
+        internal static object GetAssemblyFilter() => RegFilters.Assembly;
+        internal static object GetCalibrationFolder() => RegPaths.CalibrationsPath;
+        internal static object GetCalibrationFilter(object a) => ((XmlSerrializedObject)a).FileFilter;
+        internal static object GetEditedItems(object a) => ((RenamableItemListEditorDlg)a).Items;
+        internal static object GetCurveExpression(object a) => ((LineCurve)a).Expression;
+        internal static object GetItemText(object a) => ((ToolStripItem)a).Text;
+        internal static object CreateTempDataFile() => Path.GetTempFileName();
+        internal static object GetConverter(object a) => ((PropertyDescriptor)a).Converter;
+        internal static object ConvertFromString(object a, object b) => ((TypeConverter)a).ConvertFromString((string)b);
+        internal static object FindProperty(object a, object b, bool c) => ((PropertyDescriptorCollection)a).Find((string)b, c);
+        internal static void SetPropertyValue(object a, object b, object c) => ((PropertyDescriptor)a).SetValue(b, c);
+        internal static bool IsFeatureLicensed(BridenoLicenceFeature a) => BridenoLicence.ThisReg3HasFeature(a);
+        internal static void RefreshBigDepthControls(object a) => ((Brideno.Dialogs.Registration.BigDepth)a).UpDateControls();
+        internal static void OpenBigDepthWindow(object a) => ((Brideno.Dialogs.Registration.BigDepth)a).ShowWindow();
+        internal static void ShowSplash(object a) => ((Form)a).Show();
+        internal static void RunScriptCommand(object a, object b) => ((RegScript)a).ApplyMonitorCommand((RegScriptCmd)b);
+        internal static void LoadConstantsFromXls(object a, object b) => ((ConstantsCollection)a).LoadFromXls((string)b);
+
+        // server client
+        internal static void SetClientName(object a, object b) => ((ClientEnterInfo)a).Name = (string)b;
+        internal static void SetClientWatcher(object a, bool b) => ((ClientEnterInfo)a).Watcher = b;
+        internal static void StartTcpClientWork(object a) => ((RegTcpClient)a).StartWork();
+
+        // script mode
+        internal static void SetScriptCanceling(object a, bool b) => ((RegScript)a).Canceling = b;
+        internal static object GetNumericParams(object a) => ((RegScriptCmd)a).NumericParams;
+        internal static RegScriptCmdType GetCommandType(object a) => ((RegScriptCmd)a).CmdType;
+        internal static object GetSourceLine(object a) => ((RegScriptCmd)a).SourceLine;
+        internal static object ToMonitorArray(object a) => ((List<ScriptMonitor>)a).ToArray();
+        internal static void SetScriptMonitors(object a, object b) => ((ScriptingForm)a).SetMonitors((ScriptMonitor[])b);
+    }
+}
