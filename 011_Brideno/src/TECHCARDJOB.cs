@@ -1,3 +1,4 @@
+using System.ComponentModel;
 namespace Brideno
 {
     public class TechCardJob
@@ -47,5 +48,22 @@ namespace Brideno
         {
             get { return null; }
         }
+    }
+
+	/// <summary>
+	/// Тип замера
+	/// </summary>
+	public enum ZamerType
+    {
+		[Description("Общий")]
+		Common,
+		[Description("Детальный")]
+		Detail,
+		[Description("На точке")]
+		Point,
+		[Description("Отбивка уровня и ВНР")]
+		Level,
+		[Description("Детализация")]
+		Detalization
     }
 }

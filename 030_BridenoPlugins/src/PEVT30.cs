@@ -1,7 +1,6 @@
 using System;
 
 
-using Brideno.WinForms.Settings.Controls;
 using System.Windows.Forms;
 using Brideno.WinForms;
 using Brideno;
@@ -86,7 +85,7 @@ namespace Brideno.Plugins
             this.requestTime = 500;
         }
 
-        public override System.Windows.Forms.Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
 
             PEVT30.openCloseControl = new MeltelinOpenCloseControl(itemParam);

@@ -3,13 +3,12 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Brideno.HardwareInterface;
 
 namespace Brideno.Plugins
 {
     public class COMB_NGK : BasePlugin
     {
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             COMB_NGK_Control control = new COMB_NGK_Control();
             return control;

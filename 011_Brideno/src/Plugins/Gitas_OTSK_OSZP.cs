@@ -1,8 +1,6 @@
 using System;
 using Microsoft.Win32;
-using Brideno.Plugins.Helper;
 using System.Windows.Forms;
-using Brideno.UtilsLib;
 
 namespace Brideno.Plugins
 {
@@ -15,7 +13,7 @@ namespace Brideno.Plugins
  		private DateTime lastSecondSendHelper;
 
 		#region IElicomplugin Members
-		public override Control GetControl(object param)
+		public override object GetControl(object param)
 		{
 			return null;
 		}
