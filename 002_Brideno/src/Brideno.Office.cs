@@ -221,7 +221,7 @@ namespace Brideno
         }
     }
 
-    public class EPProviderCreator : IExcelProviderCreator
+    public class EPProviderCreator : Office.IExcelProviderCreator
     {
         public Office.ExcelProvider Create()
         {

@@ -42,7 +42,7 @@ namespace Brideno
         void DoEvents();
         Task DoEventsAsync();
         string GetComPort();
-        string OpenFile(string title, string filter, string initDir = null);
+        string OpenFile(string title, string filter = null, string initDir = null);
         Task<string> OpenFileAsync(string title, string filter, string initDir = null);
         string[] OpenFiles(string title, string filter);
         Task<string[]> OpenFilesAsync(string title, string filter);

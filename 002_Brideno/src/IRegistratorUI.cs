@@ -31,5 +31,23 @@ namespace Brideno
     void StopTimers();
 
     void ShowAktorGekatForm(AktorGekatMode mode, int aktorFreq);
+
+    object GetVoltageControl();
+
+    void VoltageSet();
+
+    void CloseAllWindows();
+
+    void PriborTest(object param);
+
+    void UpdateGainPorogOnTest();
+
+    void OSC(object param);
+
+    void STI();
+
+    void CreateVoltageAutoControl();
+
+    void SetOSCData(ushort[] data);
   }
 }

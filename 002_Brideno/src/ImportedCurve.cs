@@ -12,6 +12,8 @@ namespace Brideno
     /// </summary>
     public class ImportedCurve: LineCurve
     {
+        const string CurveRangLS = "Значения: ", CurveRangRS = " - ", CurveRangE = "";
+
         /// <summary>
         /// Shared by all curves and keyed by curve instance; entries stay until ClearData runs, so
         /// every imported curve stays reachable through this map.

@@ -93,6 +93,14 @@ namespace Brideno
             }
         }
 
+        /// <summary>
+        /// Mnemonics the program's own LIS files carry.
+        /// </summary>
+        public static class LibFormConsts
+        {
+            public const string BasicLevelDefinition = "BLD";
+        }
+
         public static string GetFormatName(byte viewCode)
         {
             switch (viewCode)
@@ -119,7 +127,7 @@ namespace Brideno
             public string ServiceName = "";
             public string Version = "";
             public string Date = "";
-            public ushort MaxPhisRecLen = 1024;
+            public string MaxPhisRecLen = "1024";
             public string FileType = "LO";
         }
 
@@ -148,7 +156,7 @@ namespace Brideno
             public ushort DataFrameSize;
             public float CadreStep;
             public string CadreStepUnits = "CM";
-            public string Units = "CM";
+            public byte Units = 255;
             public float NullValue = -999.25f;
             public byte DepthViewCode = 68;
             public int DataSize;
@@ -221,6 +229,8 @@ namespace Brideno
             public void Make5Columns(string c1, string c2, string c3, string c4, string c5) => MakeColumns(new[] { c1, c2, c3, c4, c5 });
 
             public void AddRow(object[] row) => Rows.Add(row);
+
+            public int RowsCount => Rows.Count;
 
             public void Add5ColumnRow(string mnem, string stat, string puni, string tuni, object value) => AddRow(new[] { mnem, stat, puni, tuni, value });
 
@@ -312,7 +322,7 @@ namespace Brideno
                 case 128:
                     Block128Data.FileName = Encoding.ASCII.GetString(r, 2, Math.Min(10, r.Length - 2)).Trim();
                     if (r.Length >= 2 + 29)
-                        Block128Data.MaxPhisRecLen = ushort.TryParse(Encoding.ASCII.GetString(r, 2 + 24, 5).Trim(), out ushort l) ? l : (ushort)1024;
+                        Block128Data.MaxPhisRecLen = Encoding.ASCII.GetString(r, 2 + 24, 5).Trim();
                     break;
                 case 34:
                     Block34Data.Add(ReadBlock34(r));
@@ -386,7 +396,6 @@ namespace Brideno
                     case 9: Block64Data.CadreStepUnits = v.ToString().Trim(); break;
                     case 12: Block64Data.NullValue = Convert.ToSingle(v); break;
                     case 13: depthOnce = Convert.ToByte(v) == 1; break;
-                    case 14: Block64Data.Units = v.ToString().Trim(); break;
                     case 15: Block64Data.DepthViewCode = Convert.ToByte(v); break;
                 }
             }

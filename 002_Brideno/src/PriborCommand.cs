@@ -129,6 +129,12 @@ namespace Brideno
 			}
 		}
 
+		/// <summary>
+		/// The name the command value goes by in ValExpression and Expression.
+		/// </summary>
+		[System.ComponentModel.Browsable(false)]
+		public string ValParam => "x";
+
 		[PropertyOrder(40)]
 		[GDisplayName("Формула для %val% (от x)")]
 		public string ValExpression

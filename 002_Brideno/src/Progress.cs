@@ -89,6 +89,14 @@ namespace Brideno
 
         public static void SetGlobalValue(int percent) => b_set_global_value?.Invoke(percent);
 
+        public static Task SetValueAsync(int percent)
+        {
+            SetValue(percent);
+            return Task.CompletedTask;
+        }
+
+        public static Task SetValueAsync(decimal curent, decimal count) => SetValueAsync(CalcPercent(curent, count));
+
         /// <summary>
         /// Also echoes the caption to the console so it appears even without a registered window.
         /// </summary>

@@ -172,5 +172,16 @@ namespace Brideno
                 return int.TryParse(s.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out value);
             return int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
         }
+
+        public static string Translate(this string s) => Translit.Translate(s);
+
+        public static bool TryParseDecHexByte(this string s, out byte value)
+        {
+            value = 0;
+            if (!TryParseDecHexInt32(s, out int v) || v < byte.MinValue || v > byte.MaxValue)
+                return false;
+            value = (byte)v;
+            return true;
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace Brideno.Registration
         {
             get
             {
-                return $"{"Файл констант солержит настройки прибора".Translate()}|*{ SerrializedObject.ProdExt}";
+                return $"{"Файл констант солержит настройки прибора".Translate()}|*{ RegExts.Const}";
             }
         }
         public override string DefaultDir

@@ -44,7 +44,7 @@ namespace Brideno.Registration
             // does.
             try
             {
-                string config = RegPaths.CfgPath + PriborName + RegPaths.CfgExt;
+                string config = RegPaths.CfgPath + PriborName + RegExts.Cfg;
                 if ( File.Exists( config ) )
                     ret = PriborConfig.FromFile( config ).GetChanelsListString();
             }
@@ -64,7 +64,7 @@ namespace Brideno.Registration
 
         public void UpdateAsmRecPoints()
         {
-            string asm_file = Path.GetDirectoryName( FileName ) + @"\" + AssemblyFile + RegPaths.AsmExt;
+            string asm_file = Path.GetDirectoryName( FileName ) + @"\" + AssemblyFile + RegExts.Assmenbly;
             if ( IsAssembly && File.Exists( asm_file ) )
             {
                 Asm asm = XmlSerrializedObject.FromFile<Asm>( asm_file );
@@ -78,7 +78,7 @@ namespace Brideno.Registration
                     if ( pribors.Length == 0 )
                         continue;
 
-                    string cnst_file = RegPaths.ConstPath + pribors[ 0 ] + RegPaths.ConstExt;
+                    string cnst_file = RegPaths.ConstPath + pribors[ 0 ] + RegExts.Const;
                     string num = this.PriborNumber.GetNumber( pribors[ 0 ] );
                     if ( !File.Exists( cnst_file ) )
                         continue;
@@ -754,7 +754,7 @@ namespace Brideno.Registration
                 // Curves with an empty ConstantSourse still build a file path and are looked up.
                 // Loaded constant files and serial numbers are cached per call, so each file is
                 // read only once.
-                string file = RegPaths.ConstPath + c.ConstantSourse + RegPaths.ConstExt;
+                string file = RegPaths.ConstPath + c.ConstantSourse + RegExts.Const;
                 if ( !cc.ContainsKey( file ) )
                 {
                     if ( File.Exists( file ) )
@@ -892,7 +892,7 @@ namespace Brideno.Registration
         {
             DeviceLengthes ret = new DeviceLengthes();
 
-            string asm_file = Path.GetDirectoryName( FileName ) + @"\" + AssemblyFile + RegPaths.AsmExt;
+            string asm_file = Path.GetDirectoryName( FileName ) + @"\" + AssemblyFile + RegExts.Assmenbly;
             if ( IsAssembly && File.Exists( asm_file ) )
             {
                 Asm asm = XmlSerrializedObject.FromFile<Asm>( asm_file );
@@ -906,7 +906,7 @@ namespace Brideno.Registration
             {
                 string name = priborsNames[ i ];
 
-                string cnst_file = RegPaths.ConstPath + name + RegPaths.ConstExt;
+                string cnst_file = RegPaths.ConstPath + name + RegExts.Const;
                 if ( !File.Exists( cnst_file ) )
                     continue;
 
@@ -918,7 +918,7 @@ namespace Brideno.Registration
                 // length of the main device is used, but only for the source named like
                 // PriborName, ignoring case. Any other source is set with length 0.
                 decimal len = 0;
-                string config = RegPaths.CfgPath + PriborName + RegPaths.CfgExt;
+                string config = RegPaths.CfgPath + PriborName + RegExts.Cfg;
                 if ( dc != null && dc.DeviceLength.HasValue )
                 {
                     len = dc.DeviceLength.Value;
