@@ -50,6 +50,16 @@ namespace Brideno
         /// Tries the name as given first, then adds a counter in parentheses before the extension:
         /// "a.txt", then "a(1).txt", "a(2).txt", until the name is free.
         /// </summary>
+        /// <summary>
+        /// MD5 of the file's bytes as hex text; equal files give equal text.
+        /// </summary>
+        public static string ComputeHash(string fileName)
+        {
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+            using (var f = File.OpenRead(fileName))
+                return BitConverter.ToString(md5.ComputeHash(f));
+        }
+
         public static string GetUniqueFileName(string fileName)
         {
             string newName = fileName;

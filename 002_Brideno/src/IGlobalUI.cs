@@ -47,7 +47,7 @@ namespace Brideno
         string[] OpenFiles(string title, string filter);
         Task<string[]> OpenFilesAsync(string title, string filter);
         object OneItemSelection(object[] items, object selectedItem, string title);
-        Task<object> OneItemSelectionAsync(object[] items, object selectedItem, string title);
+        Task<object> OneItemSelectionAsync(object[] items, object selectedItem = null, string caption = null);
         string SaveFile(string title, string filter = null, string fileName = null, string initDir = null);
         Task<string> SaveFileAsync(string title, string filter = null, string fileName = null, string initDir = null);
         string[] SelectGDTFromClipboard();

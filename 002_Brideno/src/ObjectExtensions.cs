@@ -173,6 +173,11 @@ namespace Brideno
             throw new Exception($"load error");
         }
 
+        /// <summary>
+        /// Reads an XML-serialized object from the file this names.
+        /// </summary>
+        public static T FromFile<T>(this string fileName) => XmlSerrializedObject.FromFile<T>(fileName);
+
         public static T LoadFromXml<T>(string fileName)
         {
 

@@ -89,6 +89,12 @@ namespace Brideno
 
         public static void SetGlobalValue(int percent) => b_set_global_value?.Invoke(percent);
 
+        public static Task CloseAsync()
+        {
+            Close();
+            return Task.CompletedTask;
+        }
+
         public static Task SetValueAsync(int percent)
         {
             SetValue(percent);

@@ -119,7 +119,7 @@ namespace Brideno.Standard
             return cantCopyFiles.ToArray();
         }
 
-        public static void ExportPlanshet(string pltFile, string destPath, bool doArch, bool CopyDrivers, bool createSubDir)
+        public static void ExportPlanshet(string pltFile, string destPath, bool doArch, bool CopyDrivers = false, bool createSubDir = false)
         {
             ExportPlanshet(pltFile, destPath, doArch, CopyDrivers, createSubDir, RegPaths.App);
         }
@@ -211,7 +211,7 @@ namespace Brideno.Standard
             var asmFile = Path.GetDirectoryName(plt.FileName) + sep + plt.AssemblyFile + ".asmbl";
             if (File.Exists(asmFile))
             {
-                var asm = Registration.Asm.FromFile(asmFile);
+                var asm = Registration.Asm.FromFile<Registration.Asm>(asmFile);
                 File.Copy(asmFile, plshPathFile + sep + plt.AssemblyFile + ".asmbl", true);
                 foreach (var pltAsm in asm.Available)
                     if (pltAsm is Registration.PltAsmEntry)
