@@ -203,7 +203,7 @@ namespace Brideno
 		public static string GetPortNumber(bool showWindow)
 		{
 			if (RegPaths.IsLinuxRuntime) return "/dev/ttyUSB0";
-			string portName = GlobalWin32.RegistryGetValue(RegistryRoot, RegistryKey, null) as string;
+			string portName = Microsoft.Win32.Registry.GetValue(RegistryRoot, RegistryKey, null) as string;
 			// Non-short-circuit '&', but both operands are plain bools, so the result matches
 			// '&&'.
 			if (portName == null & showWindow)

@@ -106,7 +106,7 @@ namespace Brideno
 
         private static string GetRgKey()
         {            
-            return GlobalWin32.RegistryGetValue("HKEY_CLASSES_ROOT\\gdtfile\\Shell\\Compress\\Command", "", null) as string;                     
+            return Microsoft.Win32.Registry.GetValue("HKEY_CLASSES_ROOT\\gdtfile\\Shell\\Compress\\Command", "", null) as string;                     
         }
 
         /// <summary>

@@ -339,18 +339,18 @@ namespace Brideno
         public abstract string CurrentGetReleStr { get; }
 
         /// <summary>
-        /// The rele argument uses the same integer as UserDeviceSettings.Rele. Whether a value is
-        /// valid is left to each derived recorder, through CanSwitchSupplyRele.
+        /// Each derived recorder reads the relay setting of its current configuration. Whether
+        /// switching is possible is left to it, through CanSwitchSupplyRele.
         /// </summary>
-        public abstract void SwitchPowerSupplyMode(int rele);
+        public abstract System.Threading.Tasks.Task SwitchPowerSupplyMode();
 
-        public abstract bool CanSwitchSupplyRele(int rele);
+        public abstract bool CanSwitchSupplyRele();
 
-        public abstract string GetSupplyModeName(int rele);
+        public abstract string GetSupplyModeName();
 
-        public abstract string GetSupplyReleSwitchCommandName(int rele);
+        public abstract string GetSupplyReleSwitchCommandName();
    
-        public abstract bool IsExternalPower(int rele);
+        public abstract bool IsExternalPower();
 	}
 
 

@@ -591,7 +591,7 @@ namespace Brideno
 
                 var fileName = intInfo.FileName;
                 var destIname = Path.GetDirectoryName(fileName) + "\\[Restore] " + Path.GetFileName(fileName);
-                destIname = destIname.LimitFileNameLen();
+                destIname = Utils.LimitFileNameLen(destIname);
                 var sess = dp.Session;
                 // The interval range and session come from the records actually added, not from
                 // the source interval.

@@ -4,7 +4,7 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Brideno.Registrators;
-using Properties = Brideno.Standard.Properties;
+using Brideno.Standard.Properties;
 
 namespace Brideno
 {
@@ -141,7 +141,7 @@ namespace Brideno
         {
             using (FileStream SourceFile = new FileStream(driver, FileMode.Open, FileAccess.Read))
             {
-                string errstr = Properties.ComLoc.ErrDrvLoadNoAnswer;
+                string errstr = ComLoc.ErrDrvLoadNoAnswer;
                 int Leng = (int)SourceFile.Length;
                 // Each driver byte goes out as two nibbles, low one first, and each nibble must be
                 // echoed back unchanged. A missing or wrong echo aborts the load.
@@ -215,7 +215,7 @@ namespace Brideno
             }
             catch (TimeoutException)
             {
-                throw new RegistratorException(Properties.ComLoc.ErrNoAnswerOn + cmd.ToString());
+                throw new RegistratorException(ComLoc.ErrNoAnswerOn + cmd.ToString());
             }
         }
 
@@ -232,7 +232,7 @@ namespace Brideno
                 // tries is compared after incrementing, so up to 22 bytes are read. The method
                 // succeeds only when 10 consecutive bytes equal 80.
                 if (tries++ > maxTries)
-                    throw new RegistratorException(Properties.ComLoc.ErrNoAnswerOn + "INIT_LINK");
+                    throw new RegistratorException(ComLoc.ErrNoAnswerOn + "INIT_LINK");
                 var b = Port.ReceiveByte();
                 if (b == 80)
                     answered++;
@@ -288,7 +288,7 @@ namespace Brideno
         public void Connect(string driver)
         {
             bool showProgress = Progress.Show(
-               Properties.ComLoc.ConnectingToGektor + CurrentConfig.Name,
+               ComLoc.ConnectingToGektor + CurrentConfig.Name,
                false, false);
             try
             {
@@ -319,10 +319,10 @@ namespace Brideno
                 if (ans != 0x10)
                     throw new Exception("Неверный ответ на CMD_LOAD (" + ans.ToString() + ")");
                 // синхронизировались - начинаем загрузку драйвера
-                Progress.SetCaption(Properties.ComLoc.LoadingDriver + " '" + Path.GetFileName(driver) + "' ");
+                Progress.SetCaption(ComLoc.LoadingDriver + " '" + Path.GetFileName(driver) + "' ");
                 LoadDriver(driver);
                 Thread.Sleep(200);
-                Progress.SetCaption(Properties.ComLoc.LoadingParams);
+                Progress.SetCaption(ComLoc.LoadingParams);
                 LoadParams(CurrrentParams);
                 // подтверждаем конец обмена
                 SendCmdCheck(GekCmd.CMD_EOF);
@@ -355,7 +355,7 @@ namespace Brideno
                 // scratch.
                 if (Port != null)
                     await Close(null);
-                OnTextMessage(Properties.ComLoc.ConnectingToGektor);
+                OnTextMessage(ComLoc.ConnectingToGektor);
 
                 _CurrentDriver = RegPaths.DrvPath + config.GektorDriver;
                 if (config.GektorDriver == string.Empty)
@@ -385,7 +385,7 @@ namespace Brideno
                 CurrrentParams = p.Params;
                 Connect(CurrentDriver);
 
-                OnTextMessage(Properties.ComLoc.GektorConnected);
+                OnTextMessage(ComLoc.GektorConnected);
                 _Connected = true;
                 StartExchange();
 
@@ -393,7 +393,7 @@ namespace Brideno
             catch (Exception ex)
             {
                 await Close(null);
-                OnTextMessage(Properties.ComLoc.ErrCanNotConnectToGektor + "\r\n" + ex.Message, NotifyIconType.Error);
+                OnTextMessage(ComLoc.ErrCanNotConnectToGektor + "\r\n" + ex.Message, NotifyIconType.Error);
             }
         }
         public override bool OSCSuported => true;

@@ -247,6 +247,19 @@ namespace Brideno
         public string GetCurrentTool() => PribName;
 
         /// <summary>
+        /// Real seconds per second of the recorder's counter, measured between the start
+        /// synchronization and the post-synchronization; 1 when no post-synchronization was made.
+        /// </summary>
+        public double GetSyncKoefForSec()
+        {
+            double real = (SyncDateTimeAfter - SyncDateTime).TotalSeconds;
+            int counted = TimeCurSecAfter - TimeCurSec;
+            if (!SyncError || real <= 0 || counted <= 0)
+                return 1;
+            return real / counted;
+        }
+
+        /// <summary>
         /// Length of the tool string below this tool: the items listed after it.
         /// </summary>
         public decimal GetAsmOffsetM()

@@ -93,12 +93,12 @@ namespace Brideno
                         //файл глубин задан... есть выбранные интервалы?
                         foreach (LasDepthTimeInterval itvl in depthSelector.TimeIntervals)
                         {
-                            await (r.ConvertToInterval (inf , depthSelector.Times, itvl ));
+                            r.ConvertToInterval (inf , depthSelector.Times, itvl );
                         }
                     }
                     else
                     {
-						await (r.ConvertToInterval( inf , null, null));
+						r.ConvertToInterval( inf , null, null);
                     }
 				}
             } finally

@@ -73,5 +73,12 @@ namespace Brideno
     /// newData tells whether this is a fresh time-registration sample or a redraw of existing data.
     /// </summary>
     void AddRegByTimeData(RegData rd, RegistredData data, bool newData);
+
+    /// <summary>
+    /// The main window as a picture, for the cloud station view.
+    /// </summary>
+    byte[] GetFormImageData();
+
+    PixelImageData GetFormImagePixelData();
   }
 }

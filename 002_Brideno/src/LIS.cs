@@ -257,6 +257,11 @@ namespace Brideno
         public double Depth;
         public byte[] Data;
 
+        /// <summary>
+        /// Frames the record holds; LISReader hands out one frame per record.
+        /// </summary>
+        public int FramesCount = 1;
+
         public LISRecord(double depth, byte[] data)
         {
             Depth = depth;

@@ -126,7 +126,7 @@ namespace Brideno
         /// </summary>
         /// <param name="las">Данные LAS</param>
         /// <param name="fileName">Имя выходного файла</param>
-        public static void ToExcel_EPP(LASReader las, string fileName)
+        public static void ToExcel_EPP(this LASReader las, string fileName)
         {
             bool pr = Progress.Show("Создание таблицы", false, false);
             try

@@ -69,5 +69,6 @@ namespace Brideno
     CaptureMark = 1023, // 0x000003FF
     CaptureMarkNow = 1024, // 0x00000400
     UIN = 1025, // 0x00000401
+    ReleNoCheck = 1026, // 0x00000402
   }
 }

@@ -66,12 +66,12 @@ namespace Brideno
                     throw new ArgumentException("Неверные параметры подключения Спектра");
                 }
                 BGType = initParams.BGType;
-                string driver = BGType == SpecBGType.BG3 ? config.Spectr3Driver : config.Spectr6Driver;
+                string driver = BGType == SpecBGType.BG03 ? config.Spectr3Driver : config.Spectr6Driver;
                 // Sova3 is set only for a driver file named spm14, in any letter case.
                 Sova3 = Path.GetFileNameWithoutExtension(driver).ToLower() == "spm14";
 
                 BGType = initParams.BGType;
-                BaudRate = BGType == SpecBGType.BG3 ? BG3_Speed : BG6_Speed;
+                BaudRate = BGType == SpecBGType.BG03 ? BG3_Speed : BG6_Speed;
                 _Port = new SerialPort(initParams.PortName, BaudRate);
                 Port.WriteTimeout = 3000;
                 Port.ReadTimeout = 3000;
@@ -291,7 +291,7 @@ namespace Brideno
         public RegData ReadFrame()
         {
             int channelCount;
-            if (BGType == SpecBGType.BG3)
+            if (BGType == SpecBGType.BG03)
             {
                 channelCount = 42;
             }
@@ -305,7 +305,7 @@ namespace Brideno
             // channels.
             int resultChannelCount = channelCount / 2 - addDataLenght;
 
-            if (BGType == SpecBGType.BG3)
+            if (BGType == SpecBGType.BG03)
             {
                 GetSyncByteBG3();
             }
@@ -353,7 +353,7 @@ namespace Brideno
                 MarkWasInWindow = false;
             }
 
-            if (metca != SpecMark.NoMark)
+            if (metca != SpecMark.No)
             {
                 if (metca == SpecMark.InWindow)
                 {
@@ -399,7 +399,7 @@ namespace Brideno
             result.HasData = checkResult;
             result.HasNewData = true;
             result.Mark = new MMark();
-            result.Mark.MMPresent = metca != SpecMark.NoMark;
+            result.Mark.MMPresent = metca != SpecMark.No;
             result.Mark.Window = InWindow;
             result.Mark.Error = !MarkWasInWindow;
             result.Tense = tenz;

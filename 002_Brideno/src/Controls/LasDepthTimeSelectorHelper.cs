@@ -1,5 +1,6 @@
 using Brideno;
 using System;
+using static Brideno.GlobalUI;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;

@@ -3,6 +3,13 @@ using System;
 namespace Brideno.Office{
     public abstract class ExcelProvider: IDisposable{
 
+        /// <summary>
+        /// Set by the host at start (EPProviderCreator: EPPlus); CreateProvider builds through it.
+        /// </summary>
+        public static IExcelProviderCreator ProviderCreator { get; set; }
+
+        public static ExcelProvider CreateProvider() => ProviderCreator.Create();
+
         public abstract bool SelectSheet(string sheetName);
 
 

@@ -152,7 +152,7 @@ namespace Brideno.Registration
                 string dialogQuestion = "Select file name".Loc("Укажите имя файла");
 
                 fileInitName = await GlobalUI.UI.SaveFileAsync(dialogQuestion, fileFilters, fileInitName,
-                    dirInit: InitPath);
+                    initDir: InitPath);
 
                 if (fileInitName != null)
                 {

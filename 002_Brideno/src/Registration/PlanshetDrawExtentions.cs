@@ -86,7 +86,7 @@ namespace Brideno.Registration
                     {
                         string trueDepthStr = "";
                         var data = context.Session.GetData((long)((int)(new_pos*100)));
-                        int ind = (int)(4M * UnitConvert.ScaleFactor);
+                        int ind = (int)(4M * (decimal)UnitConvert.ScaleFactor);
 
 
                         if (data != null)
@@ -103,7 +103,7 @@ namespace Brideno.Registration
                         }
 
 
-                        if (context.Session.SamplingType == SamplingType.BY_DEPTH)
+                        if (context.Session.SamplingType == SamplingType.Depth)
                         {
                             // One decimal place below 1000 m and none at or above it, to keep
                             // labels narrow.
@@ -395,7 +395,7 @@ namespace Brideno.Registration
         public static void DrawRoadGrid(Road r, SKCanvas  canvas, UnitConvert uc, int heihgtPix, PlanshColorSettings colorSettings)
         {
             decimal mainLineKm = uc.PointsToCM(heihgtPix);
-            decimal scaleFactor = Math.Round(UnitConvert.ScaleFactor);
+            decimal scaleFactor = Math.Round((decimal)UnitConvert.ScaleFactor);
 
             if (!r.Visible) return;
             SKPaint pen = CreateSkPaint(colorSettings.BorderColor, scaleFactor * 2);

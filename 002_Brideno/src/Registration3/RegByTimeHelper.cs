@@ -284,7 +284,7 @@ namespace Registration3
             TitleText = Caption + " : " + EnumTypeConverter.GetEnumName(Mode);
             // Any automatic mode ends an open recording when the mode changes; Free mode leaves it
             // running.
-            if (Mode != RegByTimeMode.Free)
+            if (Mode != RegByTimeMode.Manual)
             {
                 await Stop();
             }
@@ -311,7 +311,7 @@ namespace Registration3
 
             // In automatic modes a new movement ends the recording taken while the probe stood
             // still.
-            if (Registration.Recording && Mode != RegByTimeMode.Free)
+            if (Registration.Recording && Mode != RegByTimeMode.Manual)
             {
                 await Stop();
                 ForceHideWinow?.Invoke(this, EventArgs.Empty);
@@ -330,7 +330,7 @@ namespace Registration3
                 // Restarting rearms the reminder so it sounds the configured time after this stop.
                 BeepTimer.Start();
             }
-            if (Registration.Recording && Mode != RegByTimeMode.Free)
+            if (Registration.Recording && Mode != RegByTimeMode.Manual)
             {
                 await Start();
                 ForceShowWindow?.Invoke(this, EventArgs.Empty);
@@ -455,7 +455,7 @@ namespace Registration3
             }
             // When depth recording is in progress and the config forbids both at once, Free mode
             // refuses to start.
-            if (Mode == RegByTimeMode.Free && Registration.Recording && Reg3Config.Instance.BlockTimeAndDepthRecord)
+            if (Mode == RegByTimeMode.Manual && Registration.Recording && Reg3Config.Instance.BlockTimeAndDepthRecord)
             {
                 var msg = "Одновременная запись по глубине и по времени запрещена.\r\nЗавершите запись по глубине сначала.";
                 await GlobalUI.UI.ShowWarningMessageBoxAsync(msg, TitleText);
@@ -546,7 +546,7 @@ namespace Registration3
                     }
                     // Free and Auto write each stop to its own file at once; the one-file modes
                     // keep collecting until WriteTimeSession is called with enough stops.
-                    if (Mode == RegByTimeMode.Free || Mode == RegByTimeMode.Auto)
+                    if (Mode == RegByTimeMode.Manual || Mode == RegByTimeMode.Auto)
                     {
                         AddLogRecord("CurrentRegistred.Data.Count=" + CurrentRegistred.Data.Count);
                         long curDepthIndex = 0;
@@ -647,7 +647,7 @@ namespace Registration3
                             if (ii >= 0 && ii < interval.Data.Count)
                             {
                                 var s = interval.Data.GetData(ii);
-                                int ind = RecSession.RoundToStep(dp, indexStep);
+                                int ind = (int)RecSession.RoundToStep(dp, indexStep);
                                 s.DestIndex = ind;
                                 s.TrueDepth = interval.Depth;
                                 // The first sample of each interval carries a manual mark, so

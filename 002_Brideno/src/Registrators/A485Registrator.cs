@@ -144,7 +144,7 @@ namespace Brideno.Registrators
                 // registry.
                 if (port.Trim() == "")
                 {
-                    port = GlobalWin32.RegistryGetValue(RegistryRoot, RegistryKey, null) as string;
+                    port = Microsoft.Win32.Registry.GetValue(RegistryRoot, RegistryKey, null) as string;
                     if (port == null)
                         throw new Exception("Не удалось считать номер порта.\r\nВозможно, не установлены драйверы устройства.");
                 }

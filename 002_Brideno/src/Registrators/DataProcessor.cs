@@ -83,7 +83,7 @@ namespace Brideno.Registrators
             if (Session == null)
             {
                 Session = new RecSession(step);
-                Session.Start(fileName, reCreate: true);
+                Session.Start(fileName, resume: false);
             }
         }
 

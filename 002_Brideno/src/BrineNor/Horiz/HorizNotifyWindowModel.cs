@@ -317,7 +317,7 @@ namespace BrineNor.Horiz
             }
             TimeLeftVisible = State == HorizNotifyState.NoTask || State == HorizNotifyState.Recording;
             TaskVisible = State != HorizNotifyState.NoTask;
-            Status = State.GetEnumName();
+            Status = EnumTypeConverter.GetEnumName(State);
             StatusColor = color;
             // Only a recording task keeps the window above others.
             TopMost = State == HorizNotifyState.Recording;

@@ -1,4 +1,5 @@
 using System;
+using static Brideno.GlobalUI;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Linq;
