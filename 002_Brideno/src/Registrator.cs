@@ -588,6 +588,11 @@ public abstract class Registrator
 
     protected virtual bool SupportMMCorrection => true;
 
+    /// <summary>
+    /// The tool's power supply control the host builds for this recorder (PSUController.GetPSUControllter).
+    /// </summary>
+    public Registrators.PSUController PSUController { get; set; }
+
     public decimal SkIn1M { get => m_SkIn1M; set => m_SkIn1M = value; }
 
     public int CmBetweenMM { get => m_CmBetweenMM; set => m_CmBetweenMM = value; }

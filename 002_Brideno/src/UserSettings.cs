@@ -97,7 +97,7 @@ namespace Brideno
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static bool GetBool(string key, bool def)
+		public static bool GetBool(string key, bool def = false)
 		{
 			object obj = Get(key);
 			if (obj is bool)
