@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Brideno;
 using Brideno.Plugins;
 using Brideno.Registration;
-using Brideno.Sensors;
 using Brideno.Plugins;
 using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
@@ -34,7 +33,7 @@ namespace Brideno.Plugins
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             AKC_AKSH_Control panel = new AKC_AKSH_Control();
             panel.Adress = Adress;

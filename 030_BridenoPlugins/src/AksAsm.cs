@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Brideno;
-using Brideno.Analysis;
 using Brideno.Registration;
 using Brideno.Dialogs;
 using System.Windows.Forms;
@@ -117,7 +116,7 @@ namespace Brideno.Plugins
         public static AksAsm Current { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
         static AksAsmControl CB;
         [MethodImpl(MethodImplOptions.NoInlining)]  
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             // A new panel is created on each call, replacing the static reference.
             CB = new AksAsmControl();

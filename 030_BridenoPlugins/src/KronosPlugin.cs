@@ -15,7 +15,7 @@ namespace Brideno.Plugins
         public static KronosConfig CFG;
 
         public static byte[] RequestBytes;
-        static KronosPluginControl CTRL;
+        static Kronos.KronosPluginControlWpf CTRL;
         static BackgroundWorker worker;
 
         public static BackgroundWorker Worker
@@ -209,7 +209,7 @@ namespace Brideno.Plugins
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             KronosPluginMode mode = KronosPluginMode.None;
             // Matching is case-insensitive and ignores surrounding spaces; any other argument
@@ -217,7 +217,8 @@ namespace Brideno.Plugins
             string com = this.Argument.Trim().ToLower();
             if (com == "ksp") mode = KronosPluginMode.KSP;
             if (com == "sku") mode = KronosPluginMode.SKU;
-            KronosPluginControl ctrl = new KronosPluginControl(mode);
+            Kronos.KronosPluginControlWpf ctrl = new Kronos.KronosPluginControlWpf();
+            ctrl.SetMode(mode);
             ctrl.Tag = "Контроль сердечного ритма";
             CTRL = ctrl;
             return CTRL;

@@ -1,6 +1,5 @@
 using Brideno;
 using Brideno.Registration;
-using BridenoMath;
 using System;
 using System.IO;
 using System.Linq;
@@ -113,7 +112,7 @@ namespace Brideno.Plugins
         }
 
         static Zas_TSH_OPV_Control sidePanel;
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             sidePanel = new Zas_TSH_OPV_Control();
             return sidePanel;

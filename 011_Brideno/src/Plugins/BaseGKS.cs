@@ -7,9 +7,8 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using CyUSB;
 using Brideno.Registration;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using Brideno.Plugins.GKS;
-using GKS42;
 
 namespace Brideno.Plugins
 {
@@ -463,7 +462,7 @@ namespace Brideno.Plugins
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override Control GetControl(object param = null)
+        public override object GetControl(object param = null)
         {
             // The gain control is rebuilt when none exists yet or when an open device is passed;
             // the instance is static, so it is shared by all GKS plug-ins.
