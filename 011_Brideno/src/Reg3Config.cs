@@ -18,7 +18,7 @@ namespace Brideno
 /// </summary>
 
 [GlobalizedObject("FBThC1RVsxvkAyiyJv.ePeSG3bhM9gdKd3TGm"), TypeConverter(typeof(PropertySorter))]
-    public class Reg3Config : GlobalizedObject
+    public partial class Reg3Config : GlobalizedObject
 	{
         public Reg3Config()
         {
