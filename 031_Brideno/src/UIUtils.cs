@@ -52,7 +52,7 @@ namespace Brideno
             foreach (ColumnHeader column in listView.Columns)
             {
                 // Масштабируем ширину столбца
-                column.Width = (int)((decimal)column.Width * Registration.UnitConvert.ScaleFactor);                
+                column.Width = (int)(column.Width * Registration.UnitConvert.ScaleFactor);                
             }
         }
 

@@ -101,8 +101,8 @@ namespace Brideno.Registration
 
             // Scrollbar sizes scale with ScaleFactor. For example, a width of 16 with factor 1.5
             // becomes 24.
-            DepthScrollBar.Width = (int)((decimal)DepthScrollBar.Width * UnitConvert.ScaleFactor);
-            HorScrollBar.Height = (int)((decimal)HorScrollBar.Height * UnitConvert.ScaleFactor);
+            DepthScrollBar.Width = (int)(DepthScrollBar.Width * UnitConvert.ScaleFactor);
+            HorScrollBar.Height = (int)(HorScrollBar.Height * UnitConvert.ScaleFactor);
 
         }
 
