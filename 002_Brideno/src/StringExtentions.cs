@@ -12,7 +12,7 @@ namespace Brideno
         /// The pattern keeps tab, line feed, carriage return and the BMP ranges allowed in XML; an
         /// atomic group strips each run of other characters in one match.
         /// </summary>
-        static Regex invalidXMLChars = new Regex(@"(?i)(?>[^\x9\xA\xD\x20-\xD7FF\xE000-\xFFFD]+)", RegexOptions.Compiled);
+        static Regex invalidXMLChars = new Regex(@"(?i)(?>[^\x09\x0A\x0D\x20-\uD7FF\uE000-\uFFFD]+)", RegexOptions.Compiled);
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string GetNumericString(int num, string штука, string штук, string штуки)

@@ -1,0 +1,84 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Brideno.Dialogs.Registration;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>WinForms dialogs of 031_Brideno, opened as the program opens them (under Xvfb).</summary>
+    public class Brideno031Tests
+    {
+        static T Find<T>(Control root, string name) where T : Control
+            => (T)root.Controls.Find(name, true).Single();
+
+        /// <summary>Runs a WinForms job on its own STA thread, as the program's UI thread would.</summary>
+        static void RunUI(Action job)
+        {
+            Exception error = null;
+            var t = new Thread(() => { try { job(); } catch (Exception ex) { error = ex; } });
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            Assert.True(t.Join(60000), "the dialog did not close");
+            if (error != null) throw new Exception("UI job failed", error);
+        }
+
+        /// <summary>
+        /// The depth-shift dialog (main form, interval viewer and GlobalUIWinForms open it with
+        /// ShowDialog and read SelectedDepth): its resources lay it out, the arrow follows the
+        /// direction, and OK gives the typed metres, negative for Up.
+        /// </summary>
+        [Fact]
+        public void ShiftDepthDialogGivesTheTypedShiftSignedByDirection()
+        {
+            DialogResult upResult = DialogResult.None, downResult = DialogResult.None;
+            decimal upDepth = 0, downDepth = 0;
+            string upArrow = null, downArrow = null, boxAfterSet = null;
+            bool downCheckedAfterSet = false, controlsLaidOut = false;
+            RunUI(() =>
+            {
+                using (var dlg = new ShiftDepthDlg())
+                {
+                    dlg.Shown += (s, e) =>
+                    {
+                        var box = Find<TextBox>(dlg, "Depth_textBox");
+                        controlsLaidOut = box.Width > 0 && Find<Button>(dlg, "OK_button").Text == "OK"
+                            && dlg.ClientRectangle.Contains(Find<Button>(dlg, "OK_button").Bounds);
+                        box.Text = "2.5";
+                        Find<RadioButton>(dlg, "Up_radioButton").Checked = true;
+                        upArrow = Find<Label>(dlg, "Wing_label").Text;
+                        Find<Button>(dlg, "OK_button").PerformClick();
+                    };
+                    upResult = dlg.ShowDialog();
+                    upDepth = dlg.SelectedDepth;
+                }
+                using (var dlg = new ShiftDepthDlg())
+                {
+                    dlg.Shown += (s, e) =>
+                    {
+                        // The setter shows the magnitude and picks the direction from the sign.
+                        dlg.SelectedDepth = 1.5m;
+                        boxAfterSet = Find<TextBox>(dlg, "Depth_textBox").Text;
+                        downCheckedAfterSet = Find<RadioButton>(dlg, "Down_radioButton").Checked;
+                        downArrow = Find<Label>(dlg, "Wing_label").Text;
+                        Find<TextBox>(dlg, "Depth_textBox").Text = "0.75";
+                        Find<Button>(dlg, "OK_button").PerformClick();
+                    };
+                    downResult = dlg.ShowDialog();
+                    downDepth = dlg.SelectedDepth;
+                }
+            });
+
+            Assert.True(controlsLaidOut);
+            Assert.Equal(DialogResult.OK, upResult);
+            Assert.Equal(-2.5m, upDepth);
+            Assert.Equal("\uF0E9", upArrow);
+            Assert.Equal("1.5", boxAfterSet);
+            Assert.True(downCheckedAfterSet);
+            Assert.Equal("\uF0EA", downArrow);
+            Assert.Equal(DialogResult.OK, downResult);
+            Assert.Equal(0.75m, downDepth);
+        }
+    }
+}
