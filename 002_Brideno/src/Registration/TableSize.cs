@@ -7,5 +7,7 @@ namespace Brideno.Registration
   {
     Small,
     Large,
+    Middle,
+    Hidden,
   }
 }

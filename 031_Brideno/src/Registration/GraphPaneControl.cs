@@ -163,7 +163,7 @@ namespace Brideno.Registration
                 if (value != _TableVisible)
                 {
                     _TableVisible = value;
-                    TablePane.TableSize = (value ? TableSize.Medium : TableSize.Hidden);
+                    TablePane.TableSize = (value ? TableSize.Middle : TableSize.Hidden);
                     Render();
                     OnPropertyChanged();
                 }
@@ -530,7 +530,7 @@ namespace Brideno.Registration
             // UnitConvert in the constructor, so it does nothing until both are set.
             if (RecordSession == null || Planshet == null) return;
             HRuler.Visible = HRulerVisible;
-            TablePane.TableSize = (TableVisible ? TableSize.Medium : TableSize.Hidden);
+            TablePane.TableSize = (TableVisible ? TableSize.Middle : TableSize.Hidden);
             HRuler.StartCM = 0;
             if (HRulerVisible)
             {
@@ -789,7 +789,7 @@ namespace Brideno.Registration
             this.tablePane.SelectedCurve = null;
             this.tablePane.Size = new Size(66, 34);
             this.tablePane.TabIndex = 3;
-            this.tablePane.TableSize = TableSize.Medium;
+            this.tablePane.TableSize = TableSize.Middle;
             this.tablePane.UnitConvert = null;
             // 
             // main_garph_panel

@@ -370,7 +370,7 @@ namespace Brideno.Registration
                
                 
 			}
-			else if (r.ScaleType == ScaleType.Logariphmic)
+			else if (r.ScaleType == ScaleType.Logarithmic)
 			{
                 // шаг декады логарифмической сетки фиксирован - 4 см
                 decimal step = new decimal(4);

@@ -13,7 +13,7 @@ namespace Brideno.Controls.Registration
         private List<TableLayoutPanel> TrackTables = new List<TableLayoutPanel>();
         private Brideno.Registration.Planshet _Planshet;
         private Brideno.Registration.PlanshColorSettings _ColorSettings = new Brideno.Registration.PlanshColorSettings();
-        private Brideno.Registration.TableSize _TableSize = Brideno.Registration.TableSize.FullSize;
+        private Brideno.Registration.TableSize _TableSize = Brideno.Registration.TableSize.Large;
         private Brideno.Registration.Curve _SelectedCurve;
         public TablePaneControl2()
         {
@@ -221,7 +221,7 @@ namespace Brideno.Controls.Registration
                 return old;
             }
             cell = GetCell(cur);
-            cell.SmallMode = TableSize == Brideno.Registration.TableSize.SmallSize;
+            cell.SmallMode = TableSize == Brideno.Registration.TableSize.Small;
             table.Controls.Add(cell, col, row);
             cell.Render();
             return cell;
@@ -254,7 +254,7 @@ namespace Brideno.Controls.Registration
                 Tracks_tableLayoutPanel.Controls.Clear();               
             }
 
-            bool smallMode = TableSize == Brideno.Registration.TableSize.SmallSize;
+            bool smallMode = TableSize == Brideno.Registration.TableSize.Small;
 
             try
             {

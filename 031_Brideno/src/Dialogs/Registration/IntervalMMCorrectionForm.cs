@@ -43,7 +43,7 @@ namespace Brideno.Dialogs.Registration
 
             // The list order follows the recording direction. Calc relies on this order: each mark
             // is measured against the last valid mark before it, and k matches this order.
-            if (interval.IntervalInfo.Direction == RecDirection.Altitude)
+            if (interval.IntervalInfo.Direction == RecDirection.Up)
             {
                 MMItems = MMItems.OrderBy(i => i.Depth).ToList();
             }
@@ -59,7 +59,7 @@ namespace Brideno.Dialogs.Registration
 
         void Calc()
         {
-            decimal k = Interval.IntervalInfo.Direction == RecDirection.Altitude ? 1 : -1;
+            decimal k = Interval.IntervalInfo.Direction == RecDirection.Up ? 1 : -1;
 
             if (MMItems.Count > 0)
             {
