@@ -379,7 +379,7 @@ namespace Brideno.Registration
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void UpDatePlanshets()
+		public void UpDatePlanshets(bool save = true)
 		{
 			var ass = new AsmEntriesCollection();
 			foreach(var avl in Available)
@@ -389,13 +389,14 @@ namespace Brideno.Registration
 
 			// Selected is rebuilt from Available by name. This keeps Selected in its own order,
 			// drops names that are no longer available, and adds an entry more than once if
-			// several available entries share a name. This method then saves the file.
+			// several available entries share a name. The file is then saved unless save is false.
 			foreach(var ss in Selected)
 				foreach(var avl in Available)
 					if (ss.GetName() ==  avl.GetName())
 						ass.Add(avl);
 			Selected = ass;
-			Save();
+			if (save)
+				Save();
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

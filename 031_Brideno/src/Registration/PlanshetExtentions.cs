@@ -18,7 +18,7 @@ namespace Brideno.Registration
         public static bool SelecTracks(this Planshet plt)
         {
             TrackWithDescription[] al = plt.Roads.Select(r => new TrackWithDescription(r, plt)).ToArray();
-            ItemsSelectionDlg ed = new ItemsSelectionDlg(al){ Text = "Выберите дорожки" };
+            ItemsSelectionDlg ed = new ItemsSelectionDlg(al, false){ Text = "Выберите дорожки" };
             ed.SetSelected(al.Where(r => r.Road.Visible).ToList());
             if ( ed.ShowDialog() == DialogResult.OK )
             {
@@ -209,6 +209,33 @@ namespace Brideno.Registration
                        
                     }
                 }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Edits a copy of the curve in GlobalUI's property dialog. On OK the copy takes the curve's
+        /// place (in Curves or among the imported curves) and true is returned; a null or foreign
+        /// curve, or cancel, give false.
+        /// </summary>
+        public static async System.Threading.Tasks.Task<bool> EditCurve(this Planshet plt, Curve curve, object owner)
+        {
+            if (curve == null)
+                return false;
+            var edited = await GlobalUI.UI.EditObjectProps(curve, curve.Name, false, owner);
+            if (edited == null)
+                return false;
+            int i = plt.Curves.IndexOf(curve);
+            if (i >= 0)
+            {
+                plt.Curves[i] = edited;
+                return true;
+            }
+            i = Planshet.Imported_Curves.IndexOf(curve as LineCurve);
+            if (i >= 0 && edited is LineCurve line)
+            {
+                Planshet.Imported_Curves[i] = line;
+                return true;
             }
             return false;
         }
