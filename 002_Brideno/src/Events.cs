@@ -58,7 +58,7 @@ namespace Brideno
     /// <summary>
     /// Handlers put a newly created item into NewItem; it stays null when no handler supplies one.
     /// </summary>
-    public class TryGetNewItemEventArgs : EventArgs
+    public class TryGetNewItemEventArgs : System.ComponentModel.CancelEventArgs
     {
         object newItem;
 

@@ -15,7 +15,7 @@ namespace Brideno
         static Regex invalidXMLChars = new Regex(@"(?i)(?>[^\x09\x0A\x0D\x20-\uD7FF\uE000-\uFFFD]+)", RegexOptions.Compiled);
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string GetNumericString(int num, string штука, string штук, string штуки)
+        public static string GetNumericString(this int num, string штука, string штук, string штуки)
         {
             string ending;
             // Taking the last two digits first sends 11-14 to the many-form (e.g. 112 gives

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace Brideno.Dialogs
+namespace Brideno.Dialogs.Registration
 {
     /// <summary>
     /// Выбор интервала (файлов *.interval в RegPaths.IntervalsPath) с отбором по времени изменения.
