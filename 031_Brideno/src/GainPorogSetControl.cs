@@ -166,7 +166,7 @@ namespace Brideno
 			int ch = int.Parse(tb.Name.Substring(tb.Name.Length - 1)) + 1;
 			double p = (double)tb.Value / 100.0;
 			if (PorogGainChanged != null)
-				PorogGainChanged(this, new PorogGainChangedEventArgs(ch, p, PorogGainChangedType.POROGS));
+				PorogGainChanged(this, new PorogGainChangedEventArgs(ch, p, PorogGainChangedType.Porog));
 		}
 
 		void ChangeGain(object sender)
@@ -175,7 +175,7 @@ namespace Brideno
 			int ch = int.Parse(tb.Name.Substring(tb.Name.Length - 1)) + 1;
 			double p = (double)tb.Value / 100.0;
 			if (PorogGainChanged != null)
-				PorogGainChanged(this, new PorogGainChangedEventArgs(ch, p, PorogGainChangedType.GAINS));
+				PorogGainChanged(this, new PorogGainChangedEventArgs(ch, p, PorogGainChangedType.Gain));
 		}
 
 	}

@@ -133,7 +133,7 @@ namespace Brideno.Registration
                         if (session.RegistredByTime)
                             trueDepthStr = (ds.TrueDepth/100).ToString();
                     }
-                    if (session.SamplingType == SamplingType.DepthSampling)
+                    if (session.SamplingType == SamplingType.Depth)
                     {
                         var decCount = depth < 1000 ? 1 : 0;
                         var depthStr = Math.Round(depth, decCount).ToString();
