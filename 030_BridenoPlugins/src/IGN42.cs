@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Brideno;
 using Brideno.WinForms;
-using IgnBase;
 
 namespace Brideno.Plugins
 {
-	public class IGN42 : IgnBase.IgnBase
+	public class IGN42 : IgnBase
 	{
 		public override void RegistratorConnected()
 		{

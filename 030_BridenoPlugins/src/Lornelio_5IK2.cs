@@ -5,9 +5,7 @@ using System.Text;
 using Brideno;
 using System.Windows.Forms;
 using System.IO.Ports;
-using Brideno.Refraction;
 using Brideno.Registration;
-using IL;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -19,6 +17,7 @@ namespace Brideno.Plugins
         private string NameReg;
         private static bool recalculate = false;
         private static RegistredData lastData;
+        protected virtual int ZondCount => 5;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
 
@@ -54,7 +53,7 @@ namespace Brideno.Plugins
                 tmp.CalculateChanels(PriborConfig, Planshet);
                 tmp.CalculateCurves(Planshet);
 
-                for (int i = 1; i <= 5; i++)
+                for (int i = 1; i <= ZondCount; i++)
                 {
                     string str = "JL" + i.ToString();
 
@@ -83,7 +82,7 @@ namespace Brideno.Plugins
         [MethodImpl(MethodImplOptions.NoInlining)]
 
 
-        public override Control GetSidePanelControl()
+        public override object GetSidePanelControl()
         {
             FlowLayoutPanel panel = new System.Windows.Forms.FlowLayoutPanel()
             {
@@ -135,7 +134,7 @@ namespace Brideno.Plugins
         {
             List<string> list = new List<string>();
 
-            for (int i = 1; i <= 5; i++)
+            for (int i = 1; i <= ZondCount; i++)
             {
                 list.Add(string.Format("JL{0}", i));
                 list.Add(string.Format("G{0}", i));
@@ -349,7 +348,7 @@ namespace Brideno.Plugins
 
         private void ResetRegisters()
         {
-            // All ten registers, JL1 to JL5 and G1 to G5, are set to zero before the constants are
+            // All registers, JL1 to JLn and G1 to Gn for n probes, are set to zero before the constants are
             // reloaded once.
             var regs = GetList();
 

@@ -1,5 +1,5 @@
 using Brideno.WinForms;
-using IgnBase;
+using static Brideno.Plugins.IgnBase;
 
 namespace Brideno.Plugins
 {

@@ -37,7 +37,7 @@ namespace Brideno
                 // 96 DPI is the 100% baseline, so 144 DPI gives a ScaleFactor of 1.5; the call is
                 // wrapped in try because GetDpiForWindow is not exported on older Windows
                 // versions.
-                UnitConvert.ScaleFactor = GetDpiForWindow(handle) / 96.0m;
+                UnitConvert.ScaleFactor = GetDpiForWindow(handle) / 96.0;
             }
             catch { }
         }

@@ -1,6 +1,4 @@
-using Brideno.DataLoad;
 using Brideno.Registration;
-using Brideno.RemoteControl;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -8,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using GarteDex;
-using ecCmdIds = GarteDex.CmdIds;
 
 namespace Brideno.Plugins
 {

@@ -4,9 +4,8 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Net.NetworkInformation;
-using Brideno.DataManager;
 using ZedGraph;
-using Brideno.Other;
+using Label = System.Windows.Forms.Label;
 
 namespace Brideno.Plugins
 {
