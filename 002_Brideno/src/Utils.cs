@@ -122,6 +122,24 @@ namespace Brideno
         }
 
         /// <summary>
+        /// Удаляет резервные копии интервалов (папка RegPaths.BackUpIntervalsPath); ошибки
+        /// пропускаются, как в BackUpWorker.ClearBackUpFolders.
+        /// </summary>
+        public static void ClearBackUpIntervals()
+        {
+            try
+            {
+                if (!Directory.Exists(RegPaths.BackUpIntervalsPath))
+                    return;
+                foreach (var d in Directory.GetDirectories(RegPaths.BackUpIntervalsPath))
+                    Directory.Delete(d, true);
+                foreach (var f in Directory.GetFiles(RegPaths.BackUpIntervalsPath))
+                    File.Delete(f);
+            }
+            catch { }
+        }
+
+        /// <summary>
         /// Записывает путь к программе в реестр пользователя (Software\имя программы, ExePath).
         /// </summary>
         public static void SetExePathToRegistry()
