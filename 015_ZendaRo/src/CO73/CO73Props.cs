@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Windows.Forms;
 
 using Spectr.Model;
-using Spectr.Common;
 using Brideno;
 using Spectr.CO73.Controls;
 using ZedGraph;

@@ -7,6 +7,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using ZedGraph;
+using static Spectr.Base.GlobalMath;
 
 namespace ZendaRo.CO73
 {
