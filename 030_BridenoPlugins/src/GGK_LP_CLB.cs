@@ -39,7 +39,7 @@ namespace Brideno.Plugins
                 StringBuilder stringBuilder = new StringBuilder();
                 if (Complited)
                 {
-                    if(ClbType == GGK_LP_CLB_TYPE.BZ)
+                    if(ClbType == GGK_LP_CLB_TYPE.MZ_BZ)
                     {
                         stringBuilder.AppendLine(Brideno.Globalization.Localise.GetLocalText("PulseRate".Localised(), ((int)BZ).ToString(), "1/мин"));
                     }

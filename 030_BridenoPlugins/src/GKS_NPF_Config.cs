@@ -140,7 +140,8 @@ namespace Brideno.Plugins
         public enum GksSourсeType
         {
             NaJ,
-            CsJ
+            CsJ,
+            Mixture
         }
     }
 }
