@@ -33,7 +33,7 @@ namespace Brideno.Plugins {
         /// In MT mode only spectra whose names start with "MT" are shown. Curves are created in the
         /// constructor from this same list.
         /// </summary>
-        Spectr[] GetSpectrs() {
+        Registration.Spectr[] GetSpectrs() {
             if (plugin.IsMT) {
                 return ((Planshet)plugin.Planshet).Spectrs.Where(s => s.Name.StartsWith("MT")).ToArray();
             }            

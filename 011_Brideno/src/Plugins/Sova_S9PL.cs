@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Brideno;
-using Plugins;
 
 namespace Brideno.Plugins
 {

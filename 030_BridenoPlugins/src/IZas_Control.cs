@@ -1,0 +1,6 @@
+namespace Brideno.Plugins
+{
+    public interface IZas_Control
+    {
+    }
+}
