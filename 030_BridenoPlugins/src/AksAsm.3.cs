@@ -7,6 +7,7 @@ using System.Linq;
 
 namespace Brideno.Plugins
 {
+    using Spectr = Brideno.Registration.Spectr;
     public partial class AksAsm : BasePlugin
     {
         /// <summary>

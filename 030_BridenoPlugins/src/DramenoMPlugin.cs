@@ -9,6 +9,7 @@ using System.Windows.Forms;
 
 namespace Brideno.Plugins
 {
+	using Spectr = Brideno.Registration.Spectr;
 	public class DramenoMPlugin : BasePlugin
 	{
 		public static DramenoMPlugin Active;

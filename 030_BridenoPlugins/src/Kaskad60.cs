@@ -14,6 +14,7 @@ using RalnoRia;
 
 namespace Brideno.Plugins
 {
+    using Spectr = Brideno.Registration.Spectr;
     public class Kaskad60 : BasePlugin
     {
         private static Kaskad60Control control;

@@ -9,6 +9,7 @@ using static Brideno.LIS;
 
 namespace Brideno.Plugins
 {
+    using Spectr = Brideno.Registration.Spectr;
     public class KaskadLISWriter
     {
         /// <summary>

@@ -8,6 +8,7 @@ using Brideno.Registration;
 
 namespace Brideno.Plugins
 {
+    using Spectr = Brideno.Registration.Spectr;
     public class Marka : BasePlugin
     {
         public static Marka Active;

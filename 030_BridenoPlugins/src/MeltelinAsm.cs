@@ -11,6 +11,7 @@ using System.IO;
 
 namespace Brideno.Plugins
 {
+	using Spectr = Brideno.Registration.Spectr;
 	public class MeltelinAsm : BasePlugin
 	{
 		#region Типы управления реле

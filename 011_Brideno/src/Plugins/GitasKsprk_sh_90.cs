@@ -24,7 +24,7 @@ namespace Brideno.Plugins {
     /// <summary>
     /// Gives 0 for any spectrum, frequency and diameter.
     /// </summary>
-    int getResult( Spectr sp, RegistredData rd, double mhz, int diameter ) { return 0; }
+    int getResult( Registration.Spectr sp, RegistredData rd, double mhz, int diameter ) { return 0; }
 
     public override object GetControl( object param ) { return null; }
 
@@ -37,9 +37,9 @@ namespace Brideno.Plugins {
     /// <summary>
     /// All three zone tests reject every spectrum, so no spectrum matches any zone.
     /// </summary>
-    bool IsMZ( Spectr sp ) { return false; }
-    bool IsSZ( Spectr sp ) { return false; }
-    bool IsBZ( Spectr sp ) { return false; }
+    bool IsMZ( Registration.Spectr sp ) { return false; }
+    bool IsSZ( Registration.Spectr sp ) { return false; }
+    bool IsBZ( Registration.Spectr sp ) { return false; }
 
     public GitasKsprk_sh_90() { }
   }
