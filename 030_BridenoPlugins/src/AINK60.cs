@@ -25,7 +25,7 @@ namespace Brideno.Plugins
             {
                 // Copies the first 128 raw words into the channel array; the cast throws if DataB
                 // is not a char[].
-                chanels[i] = ((char[])raw.DataB)[i];
+                chanels[i] = ((char[])(object)raw.DataB)[i];
             }
 
             // The first 70 words are serialised to bytes so the frame can be read back as byte

@@ -75,7 +75,7 @@ namespace Brideno.Plugins
             // become negative.
             var result = new int[raw.DataB.Length];
             for (var i = 0; i < result.Length; i++)
-                result[i] = (short)((char[])raw.DataB)[i];
+                result[i] = (short)((char[])(object)raw.DataB)[i];
 
             if (acoustic1 == null || acoustic2 == null)
                 return;

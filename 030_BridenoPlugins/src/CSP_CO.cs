@@ -155,7 +155,7 @@ namespace Brideno.Plugins
             // must succeed on the same array or this throws.
             var bigData = new ushort[((ushort[])raw.DataB).Length];
             for (int i = 0; i < ((ushort[])raw.DataB).Length; i++)
-                bigData[i] = ((char[])raw.DataB)[i];
+                bigData[i] = ((char[])(object)raw.DataB)[i];
 
             // расчет суммарных каналов
             if (bigData.Length >= 5395)

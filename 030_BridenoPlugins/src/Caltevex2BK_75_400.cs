@@ -64,7 +64,7 @@ namespace Brideno.Plugins
             
 			// The raw block is read as unsigned 16-bit values from channelIndex on. Offsets 4 and
 			// 8 are never read, and the block needs at least index + 10 entries.
-			char[] array = (char[])raw.DataB;
+			char[] array = (char[])(object)raw.DataB;
 			double нагрузка1 = array[index];
 			double нагрузка2 = array[1 + index];
 			double нагрузка3 = array[2 + index];

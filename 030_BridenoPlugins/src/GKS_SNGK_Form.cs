@@ -169,7 +169,7 @@ namespace Brideno.Plugins
 
             // Byte 30 of the frame holds the line mode; frames shorter than 31 characters throw
             // here.
-            char[] AT = (char[])rd.DataB;
+            char[] AT = (char[])(object)rd.DataB;
             char Smode = AT[30];
 
             // Only mode 0 is green, yet unknown modes also read as free but in red.

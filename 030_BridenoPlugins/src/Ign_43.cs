@@ -239,6 +239,19 @@ namespace Brideno.Plugins
     {
       private Queue<byte> Q;
 
+      /// <summary>
+      /// Bit stream of the words from start up to end, each word from its highest bit down.
+      /// </summary>
+      public Bits(ushort[] data, int start, int end)
+      {
+        this.Q = new Queue<byte>();
+        for (int index = start; index < end; ++index)
+        {
+          for (int bit = 15; bit >= 0; --bit)
+            this.Q.Enqueue((byte) ((data[index] >> bit) & 1));
+        }
+      }
+
       public int GetVal(int bitCount)
       {
         int num2 = 0;

@@ -55,13 +55,13 @@ namespace Brideno.Plugins
 
             // An Unknown motor state hides the motor caption and value, and nothing here makes
             // them visible again.
-            if (motorState != KaskadMotorState.Unknown)
+            if (motorState != KaskadMotorState.X)
                 lblMotorState.Text = (EnumTypeConverter.GetEnumName(motorState));
             else
                 lblMotorCaption.Visible = lblMotorState.Visible = (false);
 
             // Cancel is enabled only while the motor reports a state other than OFF or Unknown.
-            btnCancel.Enabled = (motorState != KaskadMotorState.OFF && motorState != KaskadMotorState.Unknown);
+            btnCancel.Enabled = (motorState != KaskadMotorState.OFF && motorState != KaskadMotorState.X);
         }
 
         public void Finish()

@@ -108,7 +108,7 @@ namespace Brideno.Plugins
 				int num = i + this.startChannel;
 				if (num < raw.DataB.Length)
 				{
-					array[i] = ((char[])raw.DataB)[num];
+					array[i] = ((char[])(object)raw.DataB)[num];
 				}
 			}
 			CalcFrame(array, sinAcceScale, sinAcceNull, all2AcceNull, all2AcceScale[0], calcData);

@@ -128,7 +128,7 @@ namespace Brideno.Plugins
             for (int i = 0; i < 129; i++)
             {
                 // DataB must hold at least 129 elements, or indexing throws.
-                wr.Write((ushort)((char[])rd.DataB)[i]);
+                wr.Write((ushort)((char[])(object)rd.DataB)[i]);
             }
             return ms.ToArray();
         }

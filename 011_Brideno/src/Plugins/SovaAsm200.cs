@@ -43,7 +43,7 @@ namespace Brideno.Plugins
                 // Only the low 12 bits of the supply voltage are kept before being stored in word
                 // 11.
                 int v = (int)data.Chanels["Uпит,В"] & 0xfff;
-                ((char[])raw.DataB)[11] = (char)(v);
+                ((char[])(object)raw.DataB)[11] = (char)(v);
             }
         }
 

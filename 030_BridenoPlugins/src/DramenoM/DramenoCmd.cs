@@ -8,6 +8,14 @@ namespace DramenoM
     /// </summary>
     public class DramenoCmd
     {
+        public DramenoCmd(int code, int argSize, int adr, int val)
+        {
+            Adress = adr;
+            ArgSize = argSize;
+            Code = code;
+            Val = val;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetStringCmd()
         {
