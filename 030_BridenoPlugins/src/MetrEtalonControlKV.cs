@@ -17,6 +17,21 @@ namespace Brideno.Plugins
     public partial class MetrEtalonControlKV : UserControl
     {
         private string _curveName;
+
+        /// <summary>
+        /// Both sets of check points measure the same curve of the planshet over depth rings.
+        /// </summary>
+        public MetrEtalonControlKV(string curveName, string pltName, int ringsCount)
+        {
+            InitializeComponent();
+            CurveName = curveName;
+            foreach (MetrEtalonKVItemControl item in new[] { kvItemControl1, kvItemControl2 })
+            {
+                item.CurveName = curveName;
+                item.PltName = pltName;
+                item.RingsCount = ringsCount;
+            }
+        }
         
         public string CurveName
         {
