@@ -1,6 +1,5 @@
 using Brideno;
 using Brideno.Registration;
-using Brideno.GlobalUI;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

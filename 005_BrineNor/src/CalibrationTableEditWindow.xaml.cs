@@ -1,5 +1,4 @@
 using Brideno;
-using Brideno.GlobalUI;
 using Brideno.Registration;
 using System.Linq.Expressions;
 using System.Windows;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Brideno;
-using Brideno.GlobalUI;
 using Brideno.Registration;
 
 namespace BrineNor

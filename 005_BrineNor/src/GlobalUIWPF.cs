@@ -6,18 +6,12 @@ using System.Net.Sockets;
 using System.Windows;
 using RalnoRia;
 using Brideno;
-using Brideno.V6IO;
 
-using static Brideno.FunctionsFormWinForms;
 
 using System.Linq.Expressions;
-using Brideno.LASif0_0;
-using RalnoRia.IFR;
 using Brideno.WinForms;
 using System.Windows.Controls;
-using Brideno.MathGraph;
 using System.Threading.Tasks;
-using Brideno.HelpFunctions_some;
 using SkiaSharp;
 using Brideno.Plugins;
 using Brideno.Registration;

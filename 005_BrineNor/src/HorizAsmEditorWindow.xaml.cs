@@ -1,5 +1,4 @@
 using Brideno;
-using Brideno.GeoCloudClient.Login;
 using Brideno.Registrators.Horiz;
 using RalnoRia;
 using System;

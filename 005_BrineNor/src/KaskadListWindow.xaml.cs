@@ -8,7 +8,6 @@ using System.Windows.Controls.Primitives;
 using Brideno.Plugins;
 using Brideno;
 using Brideno.Registration;
-using Brideno.GlobalUI;
 using System.IO;
 
 namespace BrineNor

@@ -1,7 +1,5 @@
 using Brideno;
 using Brideno.Chart;
-using Brideno.Chart.ChartAxis;
-using Brideno.GlobalUI;
 using RalnoRia.Chart;
 using System;
 using System.Linq;

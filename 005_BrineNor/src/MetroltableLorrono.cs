@@ -1,6 +1,5 @@
 using Brideno;
 using Brideno.Chart;
-using Brideno.GlobalUI;
 using Brideno.Registration;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using Brideno.Registration;
 using Brideno;
-using Brideno.GlobalUI;
 
 namespace BrineNor
 {

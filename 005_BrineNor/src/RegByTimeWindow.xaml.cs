@@ -1,7 +1,5 @@
 using Brideno;
 using Brideno.Chart;
-using Brideno.Chart.ChartAxis;
-using Brideno.GlobalUI;
 using Brideno.Registration;
 using Registration3;
 using Registration3.Tools;

@@ -1,7 +1,6 @@
 using Brideno;
 using Brideno.Dialogs;
 using Brideno.Registration;
-using Brideno.SpectrumRegistration;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

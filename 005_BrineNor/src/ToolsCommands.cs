@@ -1,5 +1,3 @@
-using Brideno.GlobalUI;
-using Brideno.Dialogs.Configuration;
 using System.Windows.Input;
 
 namespace BrineNor

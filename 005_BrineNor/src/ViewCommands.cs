@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using Brideno;
-using Brideno.GlobalUI;
 
 namespace BrineNor
 {

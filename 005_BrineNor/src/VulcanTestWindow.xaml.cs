@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
 using Brideno;
-using Brideno.GlobalUI;
 using RalnoRia;
 
 namespace BrineNor;

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using RalnoRia;
-using Brideno.GlobalUI;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using Brideno;
 

@@ -1,5 +1,4 @@
 using Brideno;
-using Brideno.GlobalUI;
 using Brideno.Registrators.Horiz;
 using RalnoRia;
 using System;

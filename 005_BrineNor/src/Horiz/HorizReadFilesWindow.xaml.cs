@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Brideno;
-using Brideno.GlobalUI;
 
 namespace BrineNor.Horiz
 {

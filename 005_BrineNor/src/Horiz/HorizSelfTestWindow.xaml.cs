@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Brideno;
 using BrineNor;
 using RalnoRia;
-using Brideno.GlobalUI;
 using Brideno.Registrators.Horiz;
 using System.IO;
 using System.Text;

@@ -1,5 +1,4 @@
 using Brideno;
-using Brideno.GlobalUI;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;

@@ -1,4 +1,3 @@
-using Brideno.Serializers;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
