@@ -102,7 +102,7 @@ namespace BrineNor
             if (BuildComplited == false) return;
             // Raised before the value is written, so handlers still see the old value on the
             // objects.
-            PropertyChanged?.Invoke(this, new GridPropertyChangedEventArgs() { PropertyName = p.Name, NewaValue = val });
+            PropertyChanged?.Invoke(this, new GridPropertyChangedEventArgs() { PropertyName = p.Name, NewValue = val });
 
             foreach (var o in Objects)
             {

@@ -2,7 +2,6 @@ using Brideno;
 using Brideno.Chart;
 using Brideno.Registration;
 using Registration3;
-using Registration3.Tools;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -6,7 +6,6 @@ using Brideno.Registration.Print;
 using Brideno.Registrators;
 using Brideno.Standard;
 using BrineNor;
-using Registration3.Windows;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

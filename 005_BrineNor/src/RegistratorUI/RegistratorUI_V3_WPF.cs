@@ -1,4 +1,3 @@
-using BrineNor.V3;
 using Brideno;
 using Brideno.Controls.Registrators;
 using Brideno.Dialogs.Registrators;

@@ -1,5 +1,4 @@
 using Plugins.UI.WPF.AMK2000SKU;
-using Brideno.Plugins.AMK2000SKU;
 using Brideno;
 using Brideno.Plugins;
 
