@@ -241,6 +241,11 @@ namespace Registration3
         internal static void SetClientWatcher(object a, bool b) => ((ClientEnterInfo)a).Watcher = b;
         internal static void StartTcpClientWork(object a) => ((RegTcpClient)a).StartWork();
 
+        // las
+        internal static object GetWellInfo(object a) => ((LasParams)a).WellInfo;
+        internal static object GetCurveInfo(object a) => ((LasParams)a).CurvesInfo;
+        internal static void ChangeInfoValue(object a, object b, object c) => ((LasInfoCollection)a).ChangeVal((string)b, (string)c);
+
         // script mode
         internal static void SetScriptCanceling(object a, bool b) => ((RegScript)a).Canceling = b;
         internal static object GetNumericParams(object a) => ((RegScriptCmd)a).NumericParams;
