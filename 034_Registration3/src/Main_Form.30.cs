@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace Registration3
@@ -34,18 +35,20 @@ namespace Registration3
 
         private void OnLoadAsync(object sender, EventArgs e)
         {
-            OnLoadStateMachine stateMachine = default;
+            AsyncHandlerState stateMachine = default;
             stateMachine.MethodBuilder = AsyncVoidMethodBuilder.Create();
             stateMachine.Form = this;
+            stateMachine.Run = () => { OnFormLoad(sender, e); return Task.FromResult(0); };
             stateMachine.State = -1;
             stateMachine.MethodBuilder.Start(ref stateMachine);
         }
 
         private void OnClosingAsync(object sender, EventArgs e)
         {
-            OnClosingStateMachine stateMachine = default;
+            AsyncHandlerState stateMachine = default;
             stateMachine.MethodBuilder = AsyncVoidMethodBuilder.Create();
             stateMachine.Form = this;
+            stateMachine.Run = () => MainForm.MainWindowHelper.OnClosing();
             stateMachine.State = -1;
             stateMachine.MethodBuilder.Start(ref stateMachine);
         }
