@@ -246,6 +246,15 @@ namespace Registration3
         internal static object GetCurveInfo(object a) => ((LasParams)a).CurvesInfo;
         internal static void ChangeInfoValue(object a, object b, object c) => ((LasInfoCollection)a).ChangeVal((string)b, (string)c);
 
+        // more
+        internal static object GetCurveConstants(object a) => ((LineCurve)a).Constants;
+        internal static object GetRawDataFileFilter() => RegFilters.RD;
+        internal static object GetGektorDriver(object a) => ((PriborConfig)a).GektorDriver;
+        internal static object GetChatMessage(object a) => ((ChatMessageEventArgs)a).Message;
+        internal static void SetSpectrsPlugins(object a, object b) => ((Brideno.Dialogs.SpectrsForm)a).SetPluginControl((IRegPlugin[])b);
+        internal static decimal GetMillimeterSkIn1M(object a) => ((Reg3Config)a).SkIn1Unit;
+        internal static decimal GetDefaultSkIn1M(object a) => ((Reg3Config)a).SkIn1M;
+
         // script mode
         internal static void SetScriptCanceling(object a, bool b) => ((RegScript)a).Canceling = b;
         internal static object GetNumericParams(object a) => ((RegScriptCmd)a).NumericParams;
