@@ -250,7 +250,7 @@ namespace Registration3
         internal static object GetCurveConstants(object a) => ((LineCurve)a).Constants;
         internal static object GetRawDataFileFilter() => RegFilters.RD;
         internal static object GetGektorDriver(object a) => ((PriborConfig)a).GektorDriver;
-        internal static object GetChatMessage(object a) => ((ChatMessageEventArgs)a).Message;
+        internal static object GetChatMessage(object a) => ((Brideno.GeoCloudClient.ChatMessageEventArgs)a).Message;
         internal static void SetSpectrsPlugins(object a, object b) => ((Brideno.Dialogs.SpectrsForm)a).SetPluginControl((IRegPlugin[])b);
         internal static decimal GetMillimeterSkIn1M(object a) => ((Reg3Config)a).SkIn1Unit;
         internal static decimal GetDefaultSkIn1M(object a) => ((Reg3Config)a).SkIn1M;
