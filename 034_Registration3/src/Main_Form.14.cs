@@ -129,13 +129,13 @@ namespace Registration3
         private void ShowWellInfoDialog()
         {
             // The dialog edits a clone, so cancelling leaves the current well details untouched.
-            WellInfoForm frm = new WellInfoForm(GetCurrentWellInfo().CloneXml() as WellInfo) { Owner = this };
+            Brideno.Dialogs.Registration.WellInfoDlg frm = new Brideno.Dialogs.Registration.WellInfoDlg(GetCurrentWellInfo().CloneXml() as WellInfo) { Owner = this };
             if (frm.ShowDialog() != DialogResult.OK)
                 return;
-            if (frm.SelectedWellInfo != null)
+            if (frm.WellInfo != null)
             {
-                SaveWellInfo(frm.SelectedWellInfo);
-                SetCurrentWellInfo(frm.SelectedWellInfo);
+                SaveWellInfo(frm.WellInfo);
+                SetCurrentWellInfo(frm.WellInfo);
                 statusWellInfo.Text = GetGisGoalType(GetCurrentWellInfo());
             }
             // Listeners are notified even when the dialog returns no well details.
