@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -31,14 +32,27 @@ namespace Brideno
         /// <param name="prm">параметры запуска</param>
         public static void RunReg3Host(params string[] prm)
         {
+            RunReg3Host(false, prm);
         }
 
+        public static string Reg3HostApp { get; set; } = "Reg3Host.exe";
+
         /// <summary>
-        /// The wait flag and arguments are accepted but no process is launched, so the call returns
-        /// at once.
+        /// Starts the host from the program folder (nothing when it is not there), each argument
+        /// quoted; with wait set, returns after the host has exited.
         /// </summary>
         public static void RunReg3Host(bool wait, params string[] prm)
         {
+            var process = new System.Diagnostics.Process();
+            process.StartInfo.FileName = Path.Combine(RegPaths.App, Reg3HostApp);
+            if (!File.Exists(process.StartInfo.FileName))
+                return;
+            process.StartInfo.UseShellExecute = false;
+            foreach (string s in prm)
+                process.StartInfo.Arguments += " \"" + s + "\"";
+            process.Start();
+            if (wait)
+                process.WaitForExit();
         }
 
         public static Form GetForm(string[] args)
