@@ -206,7 +206,12 @@ namespace Registration3
         internal static object GetSelectedItem(object a) => ((Brideno.Dialogs.OneItemSelectDlg)a).SelectedItem;
         internal static object GetSelectedIntervalFile(object a) => ((OpenIntervalDlg)a).SelectedIntervalFile;
         internal static void RunHostCommand(string[] a) => Reg3HostCmd.RunReg3Host(a);
-        internal static void RunProgram(bool a, string[] b) => Reg3HostCmd.RunReg3Host(a, b);
+        internal static void RunProgram(bool a, string[] b)
+        {
+            var process = Process.Start(b[0], string.Join(" ", b.Skip(1).Select(x => "\"" + x + "\"")));
+            if (a)
+                process.WaitForExit();
+        }
         internal static void StartToolRunningHours(object a) => ToolRuningHours.Start((Planshet)a);
         internal static void StopToolRunningHours() => ToolRuningHours.Stop();
         internal static void CloseSpectrsForm(object a) => ((Form)a).Close();
