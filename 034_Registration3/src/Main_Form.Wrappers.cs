@@ -27,7 +27,7 @@ namespace Registration3
         internal static object GetPlugins() => Registration.Plugins;
         internal static bool IsRegistering() => Registration.Registring;
         internal static void SetRegistring2(bool a) => Registration.Registring = a;
-        internal static object GetRegByTimeWindow() => RegByTimeWindow;
+        internal static RegByTimeDlg GetRegByTimeWindow() => RegByTimeWindow;
         internal static void SetRegByTimeWindow(object a) => RegByTimeWindow = (RegByTimeDlg)a;
 
         // paths and files
@@ -259,6 +259,11 @@ namespace Registration3
         internal static void SetSpectrsPlugins(object a, object b) => ((Brideno.Dialogs.SpectrsForm)a).SetPluginControl((IRegPlugin[])b);
         internal static decimal GetMillimeterSkIn1M(object a) => ((Reg3Config)a).SkIn1Unit;
         internal static decimal GetDefaultSkIn1M(object a) => ((Reg3Config)a).SkIn1M;
+
+        // the shorter forms the files call
+        static bool IsRegistratorConnected() => Registrator.CurrentConnected;
+        internal static object ConcatStrings(object a, object b) => string.Concat((string)a, (string)b);
+        internal static void ShowNotification(object title, object message, NotifyIconType iconType) => ShowNotification(title, message, iconType, iconType == NotifyIconType.Error ? 10000 : 5000);
 
         // script mode
         internal static void SetScriptCanceling(object a, bool b) => ((RegScript)a).Canceling = b;

@@ -22,7 +22,7 @@ namespace Registration3
 		{
 			if (Registrator.Current is TcpClientRegistrator && IsRegistratorConnected(Registrator.Current))
 				(Registrator.Current as TcpClientRegistrator).OpenChatForm();
-			else if (IsClientConnected())
+			else if (IsClientConnected)
 				OpenServerChatForm();
 		}
 		#endregion
