@@ -2,7 +2,7 @@ using Brideno;
 using Brideno.Entities;
 using Brideno.Registration;
 using Brideno.Registrators;
-using Brideno.Utils;
+using static Brideno.Utils;
 using System;
 using System.Text.Json;
 using System.Windows.Forms;

@@ -154,7 +154,7 @@ namespace Registration3
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object InvokeOnControl(object a, object b, object c) => ((Control)a).Invoke((Delegate)b, (object[])c);
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetDefaultSession() => GetRegByTimeWindow();
+        internal static RegByTimeDlg GetDefaultSession() => GetRegByTimeWindow();
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetStabTimeSec(object a, int value) => ((RegByTimeDlg)a).StabTimeSec = value;
         /// <summary>

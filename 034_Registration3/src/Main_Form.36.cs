@@ -68,7 +68,7 @@ namespace Registration3
       }
 
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-      internal static object GetGisGoalType(object wellInfo)
+      internal static string GetGisGoalType(object wellInfo)
       {
          return ((Brideno.WellInfo)wellInfo).GisGoalType;
       }

@@ -35,7 +35,7 @@ namespace Registration3
         [MethodImpl(MethodImplOptions.NoInlining)]
         static object BuildIntervalFileName(object a, object b) { return FileNameFormatter.GetName((IntervalInfo)a, (string)b); }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static object LimitFileNameLength(object a) { return Utils.LimitFileNameLen((string)a); }
+        static string LimitFileNameLength(object a) { return Utils.LimitFileNameLen((string)a); }
         /// <summary>
         /// The four arguments map in order to the plugin, the file name, the interval and the
         /// session. A null plugin fails when the method is called, not when it is cast.
@@ -194,7 +194,7 @@ namespace Registration3
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool GetRecordIntervalRd(object a) { return ((Reg3Config)a).RecordIntervalRD; }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static object GetPlanshetUserFormat(object a) { return ((Planshet)a).UserFormat; }
+        static UserFormat GetPlanshetUserFormat(object a) { return ((Planshet)a).UserFormat; }
         [MethodImpl(MethodImplOptions.NoInlining)]
         static UserDataRocordMode GetUserFormatRecMode(object a) { return ((UserFormat)a).RecMode; }
         [MethodImpl(MethodImplOptions.NoInlining)]
