@@ -50,12 +50,12 @@ namespace Registration3
                 {
                     decimal depthv = frm.SelectedDepth;
                     RegCommand command;
-                    if (Reg3Config.Instance.ImDepthSpeed != 0 && depthImitationMode != DepthImitationMode.none)
+                    if (Reg3Config.Instance.ImDepthSpeed != 0 && depthImitationMode != DepthImitationMode.Off)
                         depthValue = Convert.ToDecimal(Convert.ToInt32(depthv * 100));
 
                     // The depth command goes to the device only when it is connected and imitation
                     // is off, so in imitation mode the device depth is never changed from here.
-                    if (GetCurrentRegistrator() != null && IsRegistratorConnected(GetCurrentRegistrator()) && depthImitationMode == DepthImitationMode.none)
+                    if (GetCurrentRegistrator() != null && IsRegistratorConnected(GetCurrentRegistrator()) && depthImitationMode == DepthImitationMode.Off)
                     {
                         if (frm.DepthByMM)
                             command = new RegCommand(RegCommandType.LoadDepth, depthv);

@@ -148,12 +148,12 @@ namespace Registration3
             // depthValue by one configured step, up or down by the imitation mode.
             if (DecimalEquals(GetDepthSpeed(GetConfigInstance()), Decimal.Zero) && a.HasNewData)
             {
-                if (this.depthImitationMode == Main_Form.DepthImitationMode.Up)
+                if (this.depthImitationMode == DepthImitationMode.Up)
                 {
                     this.depthValue = Subtract(this.depthValue, ToDecimal(GetConfigStep(GetConfigInstance())));
                     this.SetDepthCm(a, (int)this.depthValue);
                 }
-                if (this.depthImitationMode == Main_Form.DepthImitationMode.Down)
+                if (this.depthImitationMode == DepthImitationMode.Down)
                 {
                     this.depthValue = Add2(this.depthValue, (decimal)GetConfigStep(Brideno.Reg3Config.Instance));
                     this.SetDepthCm(a, ConvertToInt(this.depthValue));

@@ -261,6 +261,8 @@ namespace Registration3
         internal static decimal GetDefaultSkIn1M(object a) => ((Reg3Config)a).SkIn1M;
 
         // the shorter forms the files call
+        void SetWcfRawData(object a) => WcfDataProvider.SetRawData((RegData)a);
+        void AddRecorderData(object a, object b) => ((DataRecorder)a).AddData((RegData)b);
         static bool IsRegistratorConnected() => Registrator.CurrentConnected;
         internal static object ConcatStrings(object a, object b) => string.Concat((string)a, (string)b);
         internal static void ShowNotification(object title, object message, NotifyIconType iconType) => ShowNotification(title, message, iconType, iconType == NotifyIconType.Error ? 10000 : 5000);
