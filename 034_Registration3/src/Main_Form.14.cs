@@ -50,12 +50,12 @@ namespace Registration3
                 {
                     decimal depthv = frm.SelectedDepth;
                     RegCommand command;
-                    if (Reg3Config.Instance.ImDepthSpeed != 0 && depthImitationMode != DepthImitationMode.none)
+                    if (Reg3Config.Instance.ImDepthSpeed != 0 && depthImitationMode != DepthImitationMode.Off)
                         depthValue = Convert.ToDecimal(Convert.ToInt32(depthv * 100));
 
                     // The depth command goes to the device only when it is connected and imitation
                     // is off, so in imitation mode the device depth is never changed from here.
-                    if (GetCurrentRegistrator() != null && IsRegistratorConnected(GetCurrentRegistrator()) && depthImitationMode == DepthImitationMode.none)
+                    if (GetCurrentRegistrator() != null && IsRegistratorConnected(GetCurrentRegistrator()) && depthImitationMode == DepthImitationMode.Off)
                     {
                         if (frm.DepthByMM)
                             command = new RegCommand(RegCommandType.LoadDepth, depthv);
@@ -129,13 +129,13 @@ namespace Registration3
         private void ShowWellInfoDialog()
         {
             // The dialog edits a clone, so cancelling leaves the current well details untouched.
-            WellInfoForm frm = new WellInfoForm(GetCurrentWellInfo().CloneXml() as WellInfo) { Owner = this };
+            Brideno.Dialogs.Registration.WellInfoDlg frm = new Brideno.Dialogs.Registration.WellInfoDlg(GetCurrentWellInfo().CloneXml() as WellInfo) { Owner = this };
             if (frm.ShowDialog() != DialogResult.OK)
                 return;
-            if (frm.SelectedWellInfo != null)
+            if (frm.WellInfo != null)
             {
-                SaveWellInfo(frm.SelectedWellInfo);
-                SetCurrentWellInfo(frm.SelectedWellInfo);
+                SaveWellInfo(frm.WellInfo);
+                SetCurrentWellInfo(frm.WellInfo);
                 statusWellInfo.Text = GetGisGoalType(GetCurrentWellInfo());
             }
             // Listeners are notified even when the dialog returns no well details.
