@@ -280,6 +280,8 @@ namespace Brideno.Registrators
             return GetWriteCmdBytes(u, i, manual, CurMode, AktorFreq);
         }
 
+        public byte[] GetWriteCmdBytes(int u, int i) => GetWriteCmdBytes(u, i, false);
+
         /// <summary>
         /// True only for a CRC-valid reply. Any exception gives false, and a bad CRC also flushes
         /// the buffers.
