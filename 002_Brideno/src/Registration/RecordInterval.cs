@@ -268,7 +268,7 @@ namespace Brideno.Registration
 					{
 						Progress.SetCaption(Localization.GetString(29730));
 					}
-					IntervalInfo = Brideno.Registration.IntervalInfo.Load(buffer);
+					IntervalInfo = Brideno.Registration.IntervalInfo.Load(new System.IO.MemoryStream(buffer));
 					IntervalInfo.FileName = fileName;
 					IntervalInfo.Planshet.Roads.OrderRoads();
 					if (!onlyInfo)

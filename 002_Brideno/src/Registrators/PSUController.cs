@@ -112,6 +112,25 @@ namespace Brideno.Registrators
 
         protected virtual Task OnTimerTick() => Task.CompletedTask;
 
+        /// <summary>
+        /// Keeps the last AC (Aktor) setting in the recorder's device settings file.
+        /// </summary>
+        protected void SaveAktorState(int u, int i) => SaveState(Reg?.UserDeviceSettings?.AktorState, u, i);
+
+        /// <summary>
+        /// Keeps the last DC (Gekat) setting in the recorder's device settings file.
+        /// </summary>
+        protected void SaveDCState(int u, int i) => SaveState(Reg?.UserDeviceSettings?.GekatState, u, i);
+
+        void SaveState(UIState state, int u, int i)
+        {
+            if (state == null)
+                return;
+            state.U = u;
+            state.I = i;
+            Reg.UserDeviceSettings.Save(Reg.UserDeviceSettings.FileName);
+        }
+
         protected static string Loc(string eng, string rus) => StringExtentions.Loc(eng, rus);
 
         /// <summary>
