@@ -577,7 +577,7 @@ namespace Brideno.Registration
                     if (i >= 0 && i < arr.Length)
                     {
                         float v = arr[i];
-                        double mks = c * ac.Delta + ac.WaveStartMks;
+                        double mks = c * (double)ac.Delta + ac.WaveStartMks;
                         info = StringExtentions.Loc("Cursor", "Курсор", null) + ": [" + Math.Round(mks, 1).ToString() + " " + ac.WaveUnits + ", " + Math.Round(v, 0).ToString() + " ацп]";
                     }
                 }
@@ -595,7 +595,7 @@ namespace Brideno.Registration
                     Math.Round(acg.Data.AP, 0), Math.Round(acg.Data.AK, 0), apSuffix, akSuffix, "ацп");
 
                 // The whole-wave flag, when set, overrides this window-based check just below.
-                zc.IsWarningVisible = acg.Data.IsExeedMaxAcp(Reg3Config.Instance.AcousticAdcWarningForWholeWave);
+                zc.IsWarningVisible = acg.Data.IsExeedMaxAcp;
             }
 
             if (acg?.WaveData != null
@@ -863,8 +863,8 @@ namespace Brideno.Registration
                     {
                         // Converts µs to sample positions. Example: T1 300, WaveStartMks 100 and
                         // Delta 4 give position 50.
-                        double v1 = (wr.Wave_T1 - a.WaveStartMks) / a.Delta;
-                        double v2 = (wr.Wave_T2 - a.WaveStartMks) / a.Delta;
+                        double v1 = (wr.Wave_T1 - a.WaveStartMks) / (double)a.Delta;
+                        double v2 = (wr.Wave_T2 - a.WaveStartMks) / (double)a.Delta;
 
                         c.SetWindowsSelection(v1, v2);
                     }
