@@ -428,16 +428,14 @@ namespace Brideno
 		}
 
 		/// <summary>
-		/// Copies depth fields from the struct; Mark keeps the reference it is given.
+		/// Takes the depth in centimetres from the recorder's depth struct (VulcanRegistrator passes
+		/// v3.CurrentDepth); the struct carries no speed, mark or last-mark depth, so those stay as set.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetDepth(DepthStruct ds)
 		{
-			DepthCM = ds.DepthCM;
-			TrueDepth = ds.TrueDepth;
-			Speed = ds.Speed;
-			Mark = ds.Mark;
-			LastMMDepth = ds.LastMMDepth;
+			DepthCM = ds.CM;
+			TrueDepth = ds.CM;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
