@@ -597,7 +597,7 @@ namespace Brideno
         /// </summary>
         /// <param name="config">Объект конфигурации</param>
         /// <param name="param">Универсальный параметр подключения</param>
-        public override void Connect(PriborConfig config, object param)
+        public override async System.Threading.Tasks.Task Connect(PriborConfig config, object param)
         {
         }
 
@@ -655,7 +655,7 @@ namespace Brideno
         /// Закрытие регистратора
         /// </summary>
         /// <param name="param"></param>
-        public override void Close(object param)
+        public override async System.Threading.Tasks.Task Close(object param)
         {
         }
 
