@@ -121,6 +121,17 @@ namespace Brideno
 			return null;
 		}
 
+		// The rest of IRegistratorUI: this WinForms helper has no voltage control or extra
+		// windows of its own, as in the core's RegistratorUI_Base.
+		public virtual object GetVoltageControl() { return null; }
+		public virtual void VoltageSet() { }
+		public virtual void CloseAllWindows() { }
+		public virtual void PriborTest(object param) { }
+		public virtual void UpdateGainPorogOnTest() { }
+		public virtual void OSC(object param) { }
+		public virtual void STI() { }
+		public virtual void CreateVoltageAutoControl() { }
+
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void CloseDeviceControl()
