@@ -131,6 +131,7 @@ namespace Brideno
 		public virtual void OSC(object param) { }
 		public virtual void STI() { }
 		public virtual void CreateVoltageAutoControl() { }
+		public virtual void SetOSCData(ushort[] data) { }
 
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
