@@ -6,55 +6,6 @@ using Brideno.Registration;
 
 namespace Brideno
 {
-    public class KipIntervalItem
-    {
-        bool _IsAllData;
-        Brideno.Registration.IntervalInfo _Info;
-        string _name = null;
-        string _FileName = null;
-
-        public void ViewInterval()
-        {
-            // Opens the file given at construction; the record read back is held only in a local
-            // and is not passed on.
-            RecordInterval ri = new RecordInterval(_FileName, false);
-        }
-
-        public KipIntervalItem(string fileName)
-        {
-            _FileName = fileName;
-        }
-
-        public Brideno.Registration.RecordInterval GetInterval()
-        {
-            return new Brideno.Registration.RecordInterval(_FileName, false);
-        }
-        [Browsable(false)]
-        public Brideno.Registration.IntervalInfo Info
-        {
-            get { return _Info; }
-            set { _Info = value; }
-        }
-        public string Name
-        {
-            get { return _name; }
-            set { _name = value; }
-        }
-        [Browsable(false)]
-        public string FileName
-        {
-            get { return _FileName; }
-            set { _FileName = value; }
-        }
-        /// <summary>
-        /// Returns Name, which stays null until set, so a list bound to these items shows an empty
-        /// entry for any item only built from a file name.
-        /// </summary>
-        public override string ToString()
-        {
-            return Name;
-        }
-    }
 
     public class WellEntryTypeConverter : StringConverter
     {

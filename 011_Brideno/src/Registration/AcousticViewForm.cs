@@ -169,7 +169,7 @@ namespace Brideno.Registration
         {
         }
 
-        private void scope1_CursorValueChanged(object sender, ZedGraphCursorSetEventArgs e)
+        private void scope1_CursorValueChanged(object sender, EventArgs e)
         {
 
         }
