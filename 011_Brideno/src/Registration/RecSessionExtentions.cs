@@ -13,7 +13,7 @@ namespace Brideno.Registration
 	{
 		public static void ClearImported(this RecSession s)
 		{
-			ItemsSelectionDlg itemsSelectionDlg = new ItemsSelectionDlg(Planshet.Imported_Curves, isChecked: true);
+			ItemsSelectionDlg itemsSelectionDlg = new ItemsSelectionDlg(Planshet.Imported_Curves, true);
 			itemsSelectionDlg.Text = "Какие каротажные кривые удалить?";
 			if (itemsSelectionDlg.ShowDialog() == DialogResult.OK)
 			{
@@ -40,7 +40,7 @@ namespace Brideno.Registration
 				RecordInterval recordInterval = new RecordInterval(openFileDialog.FileName, false);
 				try
 				{
-					ItemsSelectionDlg itemsSelectionDlg = new ItemsSelectionDlg(recordInterval.IntervalInfo.Planshet.LineCurves, isChecked: false);
+					ItemsSelectionDlg itemsSelectionDlg = new ItemsSelectionDlg(recordInterval.IntervalInfo.Planshet.LineCurves, false);
 					if (itemsSelectionDlg.ShowDialog() == DialogResult.OK)
 					{
 						foreach (object selectedItem in itemsSelectionDlg.SelectedItems)
@@ -97,7 +97,7 @@ namespace Brideno.Registration
 			lASReader.Load(openFileDialog.FileName, false);
 			// The operator picks curves by mnemonic, so the selected items are strings passed
 			// straight to the LAS import.
-			ItemsSelectionDlg itemsSelectionDlg = new ItemsSelectionDlg(lASReader.LasParams.CurvesInfo.Select((LasInfo c) => c.MNEM).ToArray(), isChecked: false);
+			ItemsSelectionDlg itemsSelectionDlg = new ItemsSelectionDlg(lASReader.LasParams.CurvesInfo.Select((LasInfo c) => c.MNEM).ToArray(), false);
 			if (itemsSelectionDlg.ShowDialog() == DialogResult.OK)
 			{
 				s.ImportFromLas(plt, openFileDialog.FileName, itemsSelectionDlg.SelectedItems.Cast<string>().ToArray());
@@ -135,7 +135,7 @@ namespace Brideno.Registration
 				return;
 			}
 			ItemsSelectionDlg dlg = new ItemsSelectionDlg((from sp in plt.Spectrs
-			select sp.Name).ToArray(), isChecked: true);
+			select sp.Name).ToArray(), true);
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{
 				s.SaveSpectrsToTXT(saveFileDialog.FileName, dlg.SelectedItems.Cast<string>().ToList());
