@@ -84,7 +84,7 @@ namespace Brideno
             base.OSC(param);
             try
             {
-                Gektor.OnTextMessage(Brideno.WinForms.Properties.ComLoc.OSCDriverLoading);
+                Gektor.OnTextMessage(Brideno.Standard.Properties.ComLoc.OSCDriverLoading);
                 Gektor.SuspendExchange = true;
                 Thread.Sleep(500);
                 base.OSC(param);
@@ -119,7 +119,7 @@ namespace Brideno
         {
             try
             {
-                Gektor.OnTextMessage(Brideno.WinForms.Properties.ComLoc.OSCDriverRusuming);
+                Gektor.OnTextMessage(Brideno.Standard.Properties.ComLoc.OSCDriverRusuming);
                 Gektor.SuspendExchange = true;
                 Thread.Sleep(500);
                 Gektor.Connect(Gektor.CurrentDriver);

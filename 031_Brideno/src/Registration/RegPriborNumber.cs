@@ -297,7 +297,7 @@ namespace Brideno.Registration
             ConfigForm ctrl = new ConfigForm(v);
 
 
-            ctrl.Text = Brideno.WinForms.Properties.ComLoc.Settings + " '" + v?.ToString()  + "'";
+            ctrl.Text = Brideno.Standard.Properties.ComLoc.Settings + " '" + v?.ToString()  + "'";
 
             DialogResult ok = svc.ShowDialog(ctrl);
             return ok == DialogResult.OK;    
