@@ -93,6 +93,14 @@ namespace Brideno
             }
         }
 
+        /// <summary>
+        /// Mnemonics the program's own LIS files carry.
+        /// </summary>
+        public static class LibFormConsts
+        {
+            public const string BasicLevelDefinition = "BLD";
+        }
+
         public static string GetFormatName(byte viewCode)
         {
             switch (viewCode)
@@ -119,7 +127,7 @@ namespace Brideno
             public string ServiceName = "";
             public string Version = "";
             public string Date = "";
-            public ushort MaxPhisRecLen = 1024;
+            public string MaxPhisRecLen = "1024";
             public string FileType = "LO";
         }
 
@@ -148,7 +156,7 @@ namespace Brideno
             public ushort DataFrameSize;
             public float CadreStep;
             public string CadreStepUnits = "CM";
-            public string Units = "CM";
+            public byte Units = 255;
             public float NullValue = -999.25f;
             public byte DepthViewCode = 68;
             public int DataSize;
@@ -222,6 +230,8 @@ namespace Brideno
 
             public void AddRow(object[] row) => Rows.Add(row);
 
+            public int RowsCount => Rows.Count;
+
             public void Add5ColumnRow(string mnem, string stat, string puni, string tuni, object value) => AddRow(new[] { mnem, stat, puni, tuni, value });
 
             /// <summary>
@@ -246,6 +256,11 @@ namespace Brideno
     {
         public double Depth;
         public byte[] Data;
+
+        /// <summary>
+        /// Frames the record holds; LISReader hands out one frame per record.
+        /// </summary>
+        public int FramesCount = 1;
 
         public LISRecord(double depth, byte[] data)
         {
@@ -312,7 +327,7 @@ namespace Brideno
                 case 128:
                     Block128Data.FileName = Encoding.ASCII.GetString(r, 2, Math.Min(10, r.Length - 2)).Trim();
                     if (r.Length >= 2 + 29)
-                        Block128Data.MaxPhisRecLen = ushort.TryParse(Encoding.ASCII.GetString(r, 2 + 24, 5).Trim(), out ushort l) ? l : (ushort)1024;
+                        Block128Data.MaxPhisRecLen = Encoding.ASCII.GetString(r, 2 + 24, 5).Trim();
                     break;
                 case 34:
                     Block34Data.Add(ReadBlock34(r));
@@ -386,7 +401,6 @@ namespace Brideno
                     case 9: Block64Data.CadreStepUnits = v.ToString().Trim(); break;
                     case 12: Block64Data.NullValue = Convert.ToSingle(v); break;
                     case 13: depthOnce = Convert.ToByte(v) == 1; break;
-                    case 14: Block64Data.Units = v.ToString().Trim(); break;
                     case 15: Block64Data.DepthViewCode = Convert.ToByte(v); break;
                 }
             }

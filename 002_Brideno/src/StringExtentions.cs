@@ -12,7 +12,7 @@ namespace Brideno
         /// The pattern keeps tab, line feed, carriage return and the BMP ranges allowed in XML; an
         /// atomic group strips each run of other characters in one match.
         /// </summary>
-        static Regex invalidXMLChars = new Regex(@"(?i)(?>[^\x09\x0A\x0D\x20-\uD7FF\uE000-\uFFFD]+)", RegexOptions.Compiled);
+        static Regex invalidXMLChars = new Regex(@"(?i)(?>[^\u0009\u000A\u000D\u0020-\uD7FF\uE000-\uFFFD]+)", RegexOptions.Compiled);
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string GetNumericString(this int num, string штука, string штук, string штуки)
@@ -171,6 +171,17 @@ namespace Brideno
             if (s.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
                 return int.TryParse(s.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out value);
             return int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
+        }
+
+        public static string Translate(this string s) => Translit.Translate(s);
+
+        public static bool TryParseDecHexByte(this string s, out byte value)
+        {
+            value = 0;
+            if (!TryParseDecHexInt32(s, out int v) || v < byte.MinValue || v > byte.MaxValue)
+                return false;
+            value = (byte)v;
+            return true;
         }
     }
 }

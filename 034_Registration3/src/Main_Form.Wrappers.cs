@@ -27,7 +27,7 @@ namespace Registration3
         internal static object GetPlugins() => Registration.Plugins;
         internal static bool IsRegistering() => Registration.Registring;
         internal static void SetRegistring2(bool a) => Registration.Registring = a;
-        internal static object GetRegByTimeWindow() => RegByTimeWindow;
+        internal static RegByTimeDlg GetRegByTimeWindow() => RegByTimeWindow;
         internal static void SetRegByTimeWindow(object a) => RegByTimeWindow = (RegByTimeDlg)a;
 
         // paths and files
@@ -206,7 +206,12 @@ namespace Registration3
         internal static object GetSelectedItem(object a) => ((Brideno.Dialogs.OneItemSelectDlg)a).SelectedItem;
         internal static object GetSelectedIntervalFile(object a) => ((OpenIntervalDlg)a).SelectedIntervalFile;
         internal static void RunHostCommand(string[] a) => Reg3HostCmd.RunReg3Host(a);
-        internal static void RunProgram(bool a, string[] b) => Reg3HostCmd.RunReg3Host(a, b);
+        internal static void RunProgram(bool a, string[] b)
+        {
+            var process = Process.Start(b[0], string.Join(" ", b.Skip(1).Select(x => "\"" + x + "\"")));
+            if (a)
+                process.WaitForExit();
+        }
         internal static void StartToolRunningHours(object a) => ToolRuningHours.Start((Planshet)a);
         internal static void StopToolRunningHours() => ToolRuningHours.Stop();
         internal static void CloseSpectrsForm(object a) => ((Form)a).Close();
@@ -240,6 +245,27 @@ namespace Registration3
         internal static void SetClientName(object a, object b) => ((ClientEnterInfo)a).Name = (string)b;
         internal static void SetClientWatcher(object a, bool b) => ((ClientEnterInfo)a).Watcher = b;
         internal static void StartTcpClientWork(object a) => ((RegTcpClient)a).StartWork();
+
+        // las
+        internal static object GetWellInfo(object a) => ((LasParams)a).WellInfo;
+        internal static object GetCurveInfo(object a) => ((LasParams)a).CurvesInfo;
+        internal static void ChangeInfoValue(object a, object b, object c) => ((LasInfoCollection)a).ChangeVal((string)b, (string)c);
+
+        // more
+        internal static object GetCurveConstants(object a) => ((LineCurve)a).Constants;
+        internal static object GetRawDataFileFilter() => RegFilters.RD;
+        internal static object GetGektorDriver(object a) => ((PriborConfig)a).GektorDriver;
+        internal static object GetChatMessage(object a) => ((Brideno.GeoCloudClient.ChatMessageEventArgs)a).Message;
+        internal static void SetSpectrsPlugins(object a, object b) => ((Brideno.Dialogs.SpectrsForm)a).SetPluginControl((IRegPlugin[])b);
+        internal static decimal GetMillimeterSkIn1M(object a) => ((Reg3Config)a).SkIn1Unit;
+        internal static decimal GetDefaultSkIn1M(object a) => ((Reg3Config)a).SkIn1M;
+
+        // the shorter forms the files call
+        void SetWcfRawData(object a) => WcfDataProvider.SetRawData((RegData)a);
+        void AddRecorderData(object a, object b) => ((DataRecorder)a).AddData((RegData)b);
+        static bool IsRegistratorConnected() => Registrator.CurrentConnected;
+        internal static object ConcatStrings(object a, object b) => string.Concat((string)a, (string)b);
+        internal static void ShowNotification(object title, object message, NotifyIconType iconType) => ShowNotification(title, message, iconType, iconType == NotifyIconType.Error ? 10000 : 5000);
 
         // script mode
         internal static void SetScriptCanceling(object a, bool b) => ((RegScript)a).Canceling = b;
