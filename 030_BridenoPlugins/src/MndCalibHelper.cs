@@ -175,7 +175,7 @@ namespace Brideno.Plugins
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void AddValue(decimal val, bool bg)
         {
-            string question = Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127504);
+            string question = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127504);
             values.Add(val);
             // The reading is truncated to int for the per-second report only, while the decimal
             // value is kept for the sums.
@@ -192,25 +192,25 @@ namespace Brideno.Plugins
                 // Each accepted background run appends its sum, including runs the operator
                 // chooses to repeat. The later average therefore covers all of them.
                 fonSums.Add(fonSum);
-                AddReport(Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127548) + Name + Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(5938) + values.Sum().ToString() + Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(52192));
+                AddReport(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127548) + Name + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(5938) + values.Sum().ToString() + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(52192));
                 if (MessageBox.Show(question, Name, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     // When a repeat is requested, only the readings are cleared. Earlier
                     // background sums are kept for averaging and FonComplited stays false.
                     this.values.Clear();
                     this.Working = true;
-                    AddReport(Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127560));
+                    AddReport(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127560));
                     return;
                 }
                 // FonComplited is set only when the operator declines a repeat. It is never reset
                 // here, so it stays true across later runs.
                 this.FonComplited = true;
-                AddReport(Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127612));
+                AddReport(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127612));
                 // The average is reported only when there is more than one background run, since
                 // with one run it equals the sum already shown.
                 if (fonSums.Count > 1)
                 {
-                    AddReport(Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127664) + fonSums.Average().ToString(Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(8262)) + Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(52192));
+                    AddReport(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127664) + fonSums.Average().ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(8262)) + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(52192));
                 }
                 AddReport("");
                 return;
@@ -221,23 +221,23 @@ namespace Brideno.Plugins
             // run needs at least one finished background run first; on an empty list Average
             // throws InvalidOperationException.
             decimal diff = sum - fonSums.Average();
-            AddReport(Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127714) + Name + Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(5938) + sum.ToString() + Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(52192));
+            AddReport(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127714) + Name + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(5938) + sum.ToString() + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(52192));
             // Sensitivity is the background-corrected sum divided by the reference parameter, so a
             // Param of zero throws DivideByZeroException. For example, a sum of 5200, a background
             // average of 200 and a Param of 5000 give (5200 - 200) / 5000 = 1.00, which is inside
             // the band.
             decimal sens = diff / this.Param;
-            AddReport(Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127728) + Name + Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(5938) + sens.ToString(Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(69164)));
+            AddReport(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127728) + Name + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(5938) + sens.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(69164)));
             // The band is inclusive. A value of exactly 0.97 or 1.03 raises no warning; anything
             // outside [MinSens, MaxSens] does.
             if (sens < MinSens || sens > MaxSens)
             {
-                MessageBox.Show(SensErrComm + Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127766), Name, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
+                MessageBox.Show(SensErrComm + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127766), Name, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
             }
             if (Mode == MndDevType.T_VP3)
             {
                 decimal sum_tmp = sens * 81250M;
-                AddReport(Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127864) + sum_tmp.ToString(Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(8262)));
+                AddReport(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127864) + sum_tmp.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(8262)));
             }
             AddReport("");
             // Subclasses can override RepeatSens to skip the repeat prompt. The run then ends with
@@ -270,11 +270,11 @@ namespace Brideno.Plugins
         {
             if (a)
             {
-                return (string)Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127878);
+                return (string)HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127878);
             }
             else
             {
-                return (string)Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127914);
+                return (string)HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127914);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -333,8 +333,8 @@ namespace Brideno.Plugins
             this.values.Clear();
             this.reportValues.Clear();
             this.AddReport(StringExtentions.GetDateString(false));
-            this.AddReport(Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127924) + Num);
-            this.AddReport(Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127958) + FonMode_msg(fon) + Brideno.HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(442) + Name);
+            this.AddReport(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127924) + Num);
+            this.AddReport(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(127958) + FonMode_msg(fon) + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(442) + Name);
             this.values.Clear();
             this.Working = true;
         }
