@@ -1,10 +1,7 @@
 using Brideno;
 using Brideno.Chart;
-using Brideno.Chart.ChartAxis;
-using Brideno.GlobalUI;
 using Brideno.Registration;
 using Registration3;
-using Registration3.Tools;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
