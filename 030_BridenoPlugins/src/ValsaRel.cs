@@ -19,7 +19,7 @@ namespace Brideno.Plugins
         /// later StartRegistring replaces the calibration for all.
         /// </summary>
         static InsCalibration get;
-        static InsResult result = null;
+        static InsResult result;
         string argsargs = "";
         string arg = "";
 
