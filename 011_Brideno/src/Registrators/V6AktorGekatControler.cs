@@ -11,7 +11,7 @@ namespace Brideno.Registrators
     public class V6AktorGekatControler : AktorGekatControlerBase
     {
         V6Registrator v6reg;
-        public override void Connect()
+        public override async System.Threading.Tasks.Task ConnectAsync()
         {
             _Connected = true;
             if (Registrator.CurrentConnected && Registrator.Current is V6Registrator)
