@@ -65,7 +65,7 @@ namespace Brideno.Plugins
                         ReadCriteries();
                         Akt73_Started = true;
                         Progress.Close();
-                        SentTextMessage(((XmlSerrializedObject)Planshet).Name, "Registration started in non-populated mode. Checking time is " + samples.ToString());
+                        SentTextMessage(((XmlSerrializedObject)Planshet).Name, "Registration started in non-populated mode. Checking time is " + samples.ToString(), NotifyIconType.Info);
                     }
                     New_Data_Started = false;
                 }

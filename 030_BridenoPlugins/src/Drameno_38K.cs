@@ -27,7 +27,7 @@ public class Drameno_38K : DramenoFlashBase
 			Drameno38Reader drameno38Reader = readers[i];
 			stringBuilder.AppendLine(drameno38Reader.Report());
 		}
-		SentTextMessage("Отчет об обнаружении ошибок", stringBuilder.ToString());
+		SentTextMessage("Отчет об обнаружении ошибок", stringBuilder.ToString(), NotifyIconType.Info);
 	}
 
 	public override string SplashMessage

@@ -86,7 +86,7 @@ public override void RegistratorDisconnected()
         {
             try
             {
-                 SentTextMessage("TCPRegParamSend", "Установка соединения...");
+                 SentTextMessage("TCPRegParamSend", "Установка соединения...", NotifyIconType.Info);
                 Application.DoEvents();
                 HostName = Reg3Config.Instance.RegistrTCPAdress;
                 base.StartRegistring();
@@ -102,7 +102,7 @@ public override void RegistratorDisconnected()
                 // The curve description (command 3) is sent once per connection, before any value
                 // packets (command 2).
                 SendCurvesInfo();
-                SentTextMessage("TCPRegParamSend", "Соединение установлено");
+                SentTextMessage("TCPRegParamSend", "Соединение установлено", NotifyIconType.Info);
             }
             catch (SocketException se)
             {
