@@ -28,7 +28,7 @@ namespace Brideno.Plugins
         private void SendCmd(string cmd)
         {
             this.OFF_button.Enabled = false;
-            Registrator.SendRegComand(new RegCommand(cmd));
+            Registrator.SendRegComand(new RegCommand(cmd), this);
             this.OFF_button.Enabled = true;
         }
 

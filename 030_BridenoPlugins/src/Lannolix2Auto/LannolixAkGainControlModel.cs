@@ -278,7 +278,7 @@ namespace Brideno.Plugins.Lannolix2Auto
 				{
 					regCommand = new RegCommand($"VulcanComandB 0xC6 0x2 0x0 0x0 0x00 0x1 0xF 0x2 0x01 0x3 {text} 0x4 {text2} 0x5 0x00 0xFF 0x03");
 				}
-				Registrator.Current.PerformComand(regCommand);
+				Registrator.Current.PerformComand(regCommand, null);
 			}
 			if (!TwoKU)
 			{
@@ -293,7 +293,7 @@ namespace Brideno.Plugins.Lannolix2Auto
 				// command.
 				System.Threading.Thread.Sleep(500);
 				RegCommand regCommand2 = new RegCommand($"VulcanComandB 0xC6 0x2 0x0 0x0 0x06 0x1 0x6B 0x02 {text} 0x03 0x00 0xFF 0x02");
-				Registrator.Current.PerformComand(regCommand2);
+				Registrator.Current.PerformComand(regCommand2, null);
 			}
 			UpdateAcousticViewForm();
 			LastCmdTime = DateTime.Now;
@@ -345,13 +345,13 @@ namespace Brideno.Plugins.Lannolix2Auto
 				}
 				string text = "0x" + (num | 0x30).ToString("X1");
 				RegCommand regCommand = new RegCommand($"VulcanComandB 0xC6 0x2 0x0 0x0 0x06 0x1 0x6B 0x02 {text} 0x03 0x00 0xFF 0x02");
-				Registrator.Current.PerformComand(regCommand);
+				Registrator.Current.PerformComand(regCommand, null);
 			}
 			else
 			{
 				string tmp = num.ToString("X1");
 				RegCommand regCommand2 = new RegCommand($"VulcanComandB 0xC6 0x2 0x0 0x0 0x06 0x1 0x6B 0x02 {tmp} 0x03 0x00 0xFF 0x02");
-				Registrator.Current.PerformComand(regCommand2);
+				Registrator.Current.PerformComand(regCommand2, null);
 			}
 			if (Plugin != null)
 			{

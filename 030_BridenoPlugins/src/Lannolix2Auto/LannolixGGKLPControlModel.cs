@@ -274,7 +274,7 @@ namespace Brideno.Plugins.Lannolix2Auto
 		{
 			if (Registrator.CurrentConnected)
 			{
-				Registrator.Current.PerformComand(new RegCommand(cmd));
+				Registrator.Current.PerformComand(new RegCommand(cmd), null);
 			}
 		}
 
