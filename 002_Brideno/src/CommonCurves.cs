@@ -28,6 +28,12 @@ namespace Brideno
         }
         private ChanelInfoCollection _Channels;
         
+        /// <summary>
+        /// The common curves are drawn on the first track instead of a track of their own.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public bool OnFirstTrack { get; set; }
+
         public CommonCurves()
         {
             CurvesList = new Registration.CommonCurvesCollection();
@@ -76,7 +82,7 @@ namespace Brideno
             {
                 // Every curve gets the same index, one past the sheet's last track. For example,
                 // with 3 tracks each curve gets Road 3, which is the sheet's next free track.
-                cur.Road = plt.Roads.Count;
+                cur.Road = Current.OnFirstTrack ? 1 : plt.Roads.Count;
             }
         }
     }

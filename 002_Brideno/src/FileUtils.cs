@@ -60,6 +60,13 @@ namespace Brideno
                 return BitConverter.ToString(md5.ComputeHash(f));
         }
 
+        /// <summary>
+        /// Copies the file, showing the copy progress for files larger than 1 MB.
+        /// </summary>
+        public static void CopyFileProgress(string from, string to) => Registration.QualityMaskExtentions.CopyFileProgress(from, to);
+
+        public static System.Threading.Tasks.Task CopyFileProgressAsync(string from, string to) => System.Threading.Tasks.Task.Run(() => CopyFileProgress(from, to));
+
         public static string GetUniqueFileName(string fileName)
         {
             string newName = fileName;

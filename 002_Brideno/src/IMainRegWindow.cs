@@ -80,5 +80,12 @@ namespace Brideno
     byte[] GetFormImageData();
 
     PixelImageData GetFormImagePixelData();
+
+    bool IsDisposed { get; }
+
+    /// <summary>
+    /// Runs the delegate on the window's UI thread.
+    /// </summary>
+    object Invoke(System.Delegate method);
   }
 }

@@ -89,6 +89,8 @@ namespace Brideno
 
         public static void SetGlobalValue(int percent) => b_set_global_value?.Invoke(percent);
 
+        public static void SetGlobalValue(decimal curent, decimal count) => SetGlobalValue(CalcPercent(curent, count));
+
         public static Task CloseAsync()
         {
             Close();

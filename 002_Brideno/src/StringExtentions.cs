@@ -14,6 +14,8 @@ namespace Brideno
         /// </summary>
         static Regex invalidXMLChars = new Regex(@"(?i)(?>[^\u0009\u000A\u000D\u0020-\uD7FF\uE000-\uFFFD]+)", RegexOptions.Compiled);
 
+        public static string LimitFileNameLen(this string fileName) => Utils.LimitFileNameLen(fileName);
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string GetNumericString(this int num, string штука, string штук, string штуки)
         {

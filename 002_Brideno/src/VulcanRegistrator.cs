@@ -73,7 +73,7 @@ namespace Brideno
 		public byte[] ReadSN()
 		{
 			byte[] SnArr = new byte[22];
-			(v3 as V3x64).vendor_request(0xa2, 0, 0, 22, SnArr, V3x64.TransferDirection.In);
+			(v3 as V3x64).vendor_request(0xa2, 0, 0, 22, SnArr, V3x64.TransferDirection.DIR_FROM_DEVICE);
 
 			return SnArr;
 		}

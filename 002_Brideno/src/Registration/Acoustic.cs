@@ -833,6 +833,27 @@ namespace Brideno.Registration
             return gdtWriter;
         }
 
+        /// <summary>
+        /// One drawn row: the samples from StartViewMks to EndViewMks spread over fieldCount
+        /// pixels, each coloured through the palette. Pixels outside the wave stay 0.
+        /// </summary>
+        public uint[] AccArrayToIntArray(ushort[] acc, int fieldCount)
+        {
+            var result = new uint[Math.Max(fieldCount, 0)];
+            if (acc == null || acc.Length == 0 || Delta == 0)
+                return result;
+            var colors = Palett.Colors;
+            decimal startIndex = (StartViewMks - WaveStartMks) / Delta;
+            decimal endIndex = (EndViewMks - WaveStartMks) / Delta;
+            for (int x = 0; x < result.Length; x++)
+            {
+                int index = (int)(startIndex + (endIndex - startIndex) * x / result.Length);
+                if (index >= 0 && index < acc.Length)
+                    result[x] = colors[acc[index]];
+            }
+            return result;
+        }
+
         public ushort[] Interpol(ushort[] d, int koef)
         {
             // Linear interpolation that gives koef points per input interval. The final input

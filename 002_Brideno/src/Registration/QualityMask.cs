@@ -69,6 +69,15 @@ namespace Brideno.Registration
         [XmlIgnore()]
         public byte[] MaskImageCashe { get; set; }
 
+        //
+        // Summary:
+        //     The PNG bytes of the mask image in the current color (made and cached on first call)
+        public byte[] GetMaskImagePngData()
+        {
+            if (MaskImageCashe == null) this.GetMaskImage();
+            return MaskImageCashe;
+        }
+
         private static void AddItemsIfEnough(List<QualityMask> Masks, string Name, List<int> Items)
         {
             // A section becomes a mask only with a name and exactly 16 rows. With any other row

@@ -335,6 +335,13 @@ namespace Brideno.Registration
 			WriteInterval(s, info, fileName, true, false);
 		}
 
+		// Writes on the caller's thread, like Progress.ShowAsync, so the progress window stays on the UI thread.
+		public static System.Threading.Tasks.Task WriteIntervalAsync(RecSession s, IntervalInfo info, string fileName)
+		{
+			WriteInterval(s, info, fileName);
+			return System.Threading.Tasks.Task.CompletedTask;
+		}
+
 		public static void WriteInterval(RecSession s, IntervalInfo info, string fileName, bool showProgress, bool recoverMisses)
 		{
 			info.FileName = fileName;

@@ -145,11 +145,11 @@ namespace Brideno.Registrators
             // arrives.
             if (pipe == 6)
             {
-                vendor_request(GetNewEP(pipe), 0, 0, len, buf, TransferDirection.OUT);
+                vendor_request(GetNewEP(pipe), 0, 0, len, buf, TransferDirection.DIR_TO_DEVICE);
                 System.Threading.Thread.Sleep(100);
             }
 
-            vendor_request(GetNewEP(pipe), 0, 0, len, buf, TransferDirection.IN);
+            vendor_request(GetNewEP(pipe), 0, 0, len, buf, TransferDirection.DIR_FROM_DEVICE);
 
             if (pipe == 6)
             {
@@ -157,7 +157,7 @@ namespace Brideno.Registrators
                 {
                     Console.WriteLine($"vendor_request for pipe 6 Try Count {tryCount}");
                     System.Threading.Thread.Sleep(100);
-                    vendor_request(GetNewEP(pipe), 0, 0, len, buf, TransferDirection.IN);
+                    vendor_request(GetNewEP(pipe), 0, 0, len, buf, TransferDirection.DIR_FROM_DEVICE);
                     if (buf[buf.Length - 1] == 0xAA)
                     {
                         break;
@@ -170,7 +170,7 @@ namespace Brideno.Registrators
 
         protected override void Bulk_out(int pipe, byte[] buf)
         {
-            vendor_request(GetNewEP(pipe), 0, 0, buf.Length, buf, TransferDirection.OUT);
+            vendor_request(GetNewEP(pipe), 0, 0, buf.Length, buf, TransferDirection.DIR_TO_DEVICE);
         }
     }
 }

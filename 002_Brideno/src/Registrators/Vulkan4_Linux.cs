@@ -70,18 +70,18 @@ namespace Brideno.Registrators
 
             if (pipe == 6)
             {
-                vendor_request(GetNewEP(pipe), 0, 0, len, buf, TransferDirection.OUT);
+                vendor_request(GetNewEP(pipe), 0, 0, len, buf, TransferDirection.DIR_TO_DEVICE);
                 System.Threading.Thread.Sleep(100);
             }
 
-            vendor_request(GetNewEP(pipe), 0, 0, len, buf, TransferDirection.IN);
+            vendor_request(GetNewEP(pipe), 0, 0, len, buf, TransferDirection.DIR_FROM_DEVICE);
 
             if (pipe == 6)
             {
                 for (int tryCount = 0; tryCount < 10; tryCount++)
                 {
                     System.Threading.Thread.Sleep(100);
-                    vendor_request(GetNewEP(pipe), 0, 0, len, buf, TransferDirection.IN);
+                    vendor_request(GetNewEP(pipe), 0, 0, len, buf, TransferDirection.DIR_FROM_DEVICE);
                     if (buf[buf.Length - 1] == 0xAA)
                     {
                         break;
@@ -98,7 +98,7 @@ namespace Brideno.Registrators
         /// </summary>
         public override void vendor_request(byte request, ushort value, ushort index, int len, byte[] buf, TransferDirection dir, string actionName)
         {
-            int iDir = dir == TransferDirection.IN ? 1 : 0;
+            int iDir = dir == TransferDirection.DIR_FROM_DEVICE ? 1 : 0;
             fx2_vendor_request(DeviceHandle, request, value, index, (ushort)len, buf, (byte)iDir);
         }
 
