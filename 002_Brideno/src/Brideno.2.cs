@@ -294,6 +294,33 @@ namespace Brideno
                 v6CableMode_ = value;
             }
         }
+
+        /// <summary>
+        /// Gains and thresholds kept per driver B file, since loading a driver zeroes them in the device.
+        /// </summary>
+        [Browsable(false)]
+        public GainPorogStates GainPorogStates { get; set; } = new GainPorogStates();
+
+        public void SaveGainPorogsDrvState(string drv)
+        {
+            GainPorogStates.SetState(drv, (float[])Porogs.Clone(), (float[])Gains.Clone());
+            if (!string.IsNullOrEmpty(FileName))
+                Save(FileName);
+        }
+
+        public GainPorogState LoadStatesFromXml(string drv) => GainPorogStates.GetState(drv);
+
+        /// <summary>
+        /// Puts the values saved for the driver back into Porogs and Gains; nothing changes when none were saved.
+        /// </summary>
+        public void RestoreGainPorogsDrvState(string drv)
+        {
+            GainPorogState st = LoadStatesFromXml(drv);
+            if (st == null)
+                return;
+            st.Porogs.CopyTo(Porogs, 0);
+            st.Gains.CopyTo(Gains, 0);
+        }
     }
 	
 

@@ -118,6 +118,12 @@ namespace Brideno
 
         }
 
+        public static Task SetInfoTextAsync(string txt)
+        {
+            SetInfoText(txt);
+            return Task.CompletedTask;
+        }
+
         public static void SetInfoText(string txt)
         {
             if (b_set_info_text == null)

@@ -19,6 +19,11 @@ namespace Brideno
         public static bool IsWinForms { get; set; }
 
         /// <summary>
+        /// The program's title for message boxes; each host sets its own at start.
+        /// </summary>
+        public static string Reg3VerTitle { get; set; }
+
+        /// <summary>
         /// True when running on Linux (Mono), where serial ports and drivers have other names.
         /// </summary>
         public static bool IsLinuxRuntime => Environment.OSVersion.Platform == PlatformID.Unix;

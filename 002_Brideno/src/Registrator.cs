@@ -129,6 +129,8 @@ public abstract class Registrator
     /// Device-control commands also update the last command per group. When no current registrator
     /// is connected, nothing is sent and global listeners are not told.
     /// </summary>
+    public static bool SendRegComand(RegCommand cmd) => SendRegComand(cmd, null);
+
     public static bool SendRegComand(RegCommand cmd, object sender)
     {
         if (!CurrentConnected)
@@ -900,6 +902,17 @@ public abstract class Registrator
 
     public virtual void Exchange(object param)
     {
+    }
+
+    public void PerformComand(RegCommand command) => PerformComand(command, null);
+
+    /// <summary>
+    /// Runs the command on the caller's thread; the recorders' command paths answer their events there.
+    /// </summary>
+    public System.Threading.Tasks.Task PerformComandAsync(RegCommand command)
+    {
+        PerformComand(command, null);
+        return System.Threading.Tasks.Task.CompletedTask;
     }
 
     public virtual void PerformComand(RegCommand command, object param)

@@ -1656,7 +1656,7 @@ namespace Brideno
 		public override PriborCommandCollecton GetCommandsCollection()
 		{
             var cc = CurrentConfig.VulcanCommands
-                .Where(c => c.Visibility == PriborCommandVisibility.General || c.Visibility == PriborCommandVisibility.V6Only).ToArray();
+                .Where(c => c.Visibility == PriborCommandVisibility.Always || c.Visibility == PriborCommandVisibility.V6Only).ToArray();
 
 			PriborCommandCollecton mm = new PriborCommandCollecton();
 			mm.AddRange(cc);

@@ -20,6 +20,8 @@ namespace Brideno
 		public int CurrentI = 0;
 		public int CurrentRevers = 0;
 		private bool OSCOn;
+		// The oscillogram of the last received frame (channel B), which the gain auto-setting watches.
+		private ushort[] xp => LastReceivedDataFrame?.DataB;
 		private bool CancelWait;
 		public string CurrentDriverA = "";
 		public string CurrentDriverB = "";
@@ -73,7 +75,7 @@ namespace Brideno
 		public byte[] ReadSN()
 		{
 			byte[] SnArr = new byte[22];
-			(v3 as V3x64).vendor_request(0xa2, 0, 0, 22, SnArr, V3x64.TransferDirection.DIR_FROM_DEVICE);
+			(v3 as V3x64).vendor_request(0xa2, 0, 0, 22, SnArr, V3x64.TransferDirection.DIR_FROM_DEVICE, "ReadSN");
 
 			return SnArr;
 		}
@@ -502,7 +504,7 @@ namespace Brideno
 					}
 				}
 			}
-			this.Registrator.SendParam((int)(mks | (mks << 8)), 0xA6, mks);
+			Registrator.SendParam((int)(mks | (mks << 8)), 0xA6, mks);
 			return portDone;
 		}
 
@@ -632,12 +634,12 @@ namespace Brideno
 
 				for (int i = 1; i <= this.CurrentGain.Length; i++)
 				{
-					this.Registrator.SendRegComand(new RegCommand(RegCommandType.Gain, i, (decimal)this.CurrentGain[i - 1]), this);
+					Registrator.SendRegComand(new RegCommand(RegCommandType.Gain, i, (decimal)this.CurrentGain[i - 1]), this);
 				}
 
 				for (int i = 1; i <= this.CurrentPorog.Length; i++)
 				{
-					this.Registrator.SendRegComand(new RegCommand(RegCommandType.Porog, i, (decimal)this.CurrentPorog[i - 1]), this);
+					Registrator.SendRegComand(new RegCommand(RegCommandType.Porog, i, (decimal)this.CurrentPorog[i - 1]), this);
 				}
 			}
 			finally
@@ -929,8 +931,8 @@ namespace Brideno
 						}
 						rd1.Counter = counter_1;
 						rd1.Rele = cur_rele;
-						rd1.U = CurrentU = LastU;
-						rd1.I = CurrentI = LastI;
+						rd1.U = (short)(CurrentU = LastU);
+						rd1.I = (short)(CurrentI = LastI);
 						rd1.IsOscData = this.OSCOn;
 
 						SendData(rd1);
@@ -968,12 +970,12 @@ namespace Brideno
 
 			for (int i = 1; i <= gains.Length; i++)
 			{
-				this.Registrator.SendRegComand(new RegCommand(RegCommandType.Gain, i, (decimal)gains[i - 1]));
+				Registrator.SendRegComand(new RegCommand(RegCommandType.Gain, i, (decimal)gains[i - 1]));
 			}
 
 			for (int i = 1; i <= porogs.Length; i++)
 			{
-				this.Registrator.SendRegComand(new RegCommand(RegCommandType.Porog, i, (decimal)porogs[i - 1]));
+				Registrator.SendRegComand(new RegCommand(RegCommandType.Porog, i, (decimal)porogs[i - 1]));
 			}
 		}
 
@@ -1919,19 +1921,19 @@ namespace Brideno
 		public override bool IsExternalPower()
 		{
 			int rele = CurrentConfig.Rele;
-			return (CurrentConfig.PowerMode == PowerMode.Power_12_48V) &&
+			return (CurrentConfig.PowerMode == ToolPowerMode.DC) &&
 				GetV3ReleIntExtMode(rele) == ReleIntExtMode.Ext;
 		}
 
 		public virtual bool IsExternalPowerMode()
 		{
-			return (this.CurrentConfig.PowerMode == PowerMode.Power_12_48V && GetV3ReleIntExtMode(CurrentConfig.Rele) == ReleIntExtMode.Ext);
+			return (this.CurrentConfig.PowerMode == ToolPowerMode.DC && GetV3ReleIntExtMode(CurrentConfig.Rele) == ReleIntExtMode.Ext);
 		}
 
 		public override bool CanSwitchSupplyRele()
 		{
 			int rele = CurrentConfig.Rele;
-			return (CurrentConfig.PowerMode == PowerMode.Power_12_48V) &&
+			return (CurrentConfig.PowerMode == ToolPowerMode.DC) &&
 				GetV3ReleIntExtMode(rele) != ReleIntExtMode.None;
 		}
 

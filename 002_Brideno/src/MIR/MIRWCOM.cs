@@ -118,6 +118,14 @@ namespace Brideno.MIR
 	}
 
 	[Serializable]
+	/// <summary>
+	/// Values of MIRPacket.CommState: 1 to 3 pick the channel group (ToDoubleFrame), 0 marks a packet without one.
+	/// </summary>
+	public static class CommState
+	{
+		public const int Invalid = 0;
+	}
+
 	public class MIRPacket:IMSerrializable
 	{
 		public ushort[] RawData;

@@ -48,6 +48,13 @@ namespace Brideno.Registration
       set { registredByTime = value; }
     }
 
+    /// <summary>
+    /// A time session is ByTime; a depth session that ended at its top (smallest depth) was
+    /// recorded going up, any other going down.
+    /// </summary>
+    [Browsable(false)]
+    public RecDirection Direction => RegistredByTime ? RecDirection.ByTime : (MinIndex != MaxIndex && LastDepth <= MinIndex ? RecDirection.Up : RecDirection.Down);
+
     public bool HasData(long depth)
     {
       return recordIndexers.ContainsKey(depth);

@@ -23,11 +23,11 @@ namespace Brideno.Registrators
 		/// <summary>
 		/// Polarity switching is offered only in DC mode (Freq 0).
 		/// </summary>
-		public override bool CanSwitchPowerMode => Freq == 0 && Reg?.CanSwitchSupplyRele() == true;
+		public override bool CanSwitchPowerMode => Freq == 0 && V6?.CanSwitchSupplyRele() == true;
 
-		public override string PowerModeName => Freq == 0 ? Reg?.GetSupplyModeName() : "";
+		public override string PowerModeName => Freq == 0 ? V6?.GetSupplyModeName() : "";
 
-		public override string PowerModeSwitchCommandName => Freq == 0 ? Reg?.GetSupplyReleSwitchCommandName() : "";
+		public override string PowerModeSwitchCommandName => Freq == 0 ? V6?.GetSupplyReleSwitchCommandName() : "";
 
 		public override async Task SwitchPower() {
 			if (Freq == 0 && CanSwitchPowerMode && Reg is VulcanRegistrator v) {
@@ -48,6 +48,11 @@ namespace Brideno.Registrators
 		public override bool TryConnectOnTimer => false;
 
 		public V6Registrator V6 { get; }
+
+		/// <summary>
+		/// The frequency the Kairos reports (kairos_f).
+		/// </summary>
+		public int ReceivedFreq { get; private set; }
 
 		public override async Task SetUI(decimal u, decimal i) {
 			V6.SendCommandToV6($"set_uif; u={u}; i={i};f={Freq};");

@@ -10,7 +10,7 @@ namespace Brideno.Registrators
     /// setting voltage and current, the last readings, and switching the power mode. Freq is 0 for
     /// DC, else the AC frequency in Hz.
     /// </summary>
-    public abstract partial class PSUController
+    public abstract partial class PSUController : System.ComponentModel.INotifyPropertyChanged
     {
         protected PSUController()
         {
@@ -79,7 +79,11 @@ namespace Brideno.Registrators
         /// </summary>
         public event EventHandler PowerModeChanged;
 
-        protected void OnPowerModeChanged() => PowerModeChanged?.Invoke(this, EventArgs.Empty);
+        protected void RaisePowerModeChanged() => PowerModeChanged?.Invoke(this, EventArgs.Empty);
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        protected void OnPropertyChanged(string propertyName) => PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
 
         Timer timer;
         int inTick;
