@@ -24,7 +24,7 @@ namespace Brideno
 				Talrezo.CurrentTalrezo.Settings.SK = sk;
 				Talrezo.CurrentTalrezo.WriteSettings();
 				//Запись в Ясон Не памятное значение СК.
-				if (Talrezo.CurrentTalrezo.Settings.SignalSource == TalrezoSignalSource.Stored)
+				if (Talrezo.CurrentTalrezo.Settings.SignalSource == TalrezoSignalSourceType.Internal)
 					setIn1 = false;
 			}
 			if (setIn1)

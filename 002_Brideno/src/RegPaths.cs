@@ -24,6 +24,11 @@ namespace Brideno
         public static string Reg3VerTitle { get; set; }
 
         /// <summary>
+        /// The version of the running program.
+        /// </summary>
+        public static string GetSofwareVersion() => (System.Reflection.Assembly.GetEntryAssembly() ?? typeof(RegPaths).Assembly).GetName().Version.ToString();
+
+        /// <summary>
         /// True when running on Linux (Mono), where serial ports and drivers have other names.
         /// </summary>
         public static bool IsLinuxRuntime => Environment.OSVersion.Platform == PlatformID.Unix;

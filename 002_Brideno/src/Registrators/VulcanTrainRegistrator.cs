@@ -224,15 +224,15 @@ namespace Brideno.Registrators
                 bool mmNow = false;
                 decimal VT = (decimal)Reg3Config.Instance.V3TrainImmSpeed;
 
-                // Calendar mode reverses the direction of travel and zero mode stops it.
+                // DepthMinus reverses the direction of travel and Off stops it.
                 switch (this.CurrentDepth.Mode)
                 {
-                    case (int)ImmMode.standart:
+                    case (int)ImmMode.DepthPlus:
                         break;
-                    case (int)ImmMode.calendar:
+                    case (int)ImmMode.DepthMinus:
                         VT = -VT;
                         break;
-                    case (int)ImmMode.zero:
+                    case (int)ImmMode.Off:
                         VT = 0;
                         break;
 
@@ -528,7 +528,7 @@ namespace Brideno.Registrators
         protected override Vulkan3Base GetVulkan3Base(VulkanMode mode)
         {
             // cm per sk is 100 / SkIn1M.
-            TrainModel = new Vulkan3TrainModel((float)(100 / VulcanTrainRegistrator.SkIn1M));
+            TrainModel = new Vulkan3TrainModel((float)(100 / SkIn1M));
             return TrainModel;
         }
     }

@@ -53,6 +53,11 @@ namespace Brideno.Standard.KIP
         }
 
         /// <summary>
+        /// The file of the same name in basePath, for a stored path that no longer exists.
+        /// </summary>
+        protected static string GetRelativeFileName(string basePath, string file) => Path.Combine(basePath, Path.GetFileName(file));
+
+        /// <summary>
         /// Copies each interval file, keeping its path below basePath, into outputPath.
         /// </summary>
         public virtual void MakeData(string basePath, string outputPath, List<string> intervals)
