@@ -164,11 +164,11 @@ namespace Brideno
                     // reading there.
                     if (header && line.StartsWith("/ENDMETADATA"))
                         header = false;
-                    if (line.ToLower().StartsWith("/METADATA"))
+                    if (line.ToUpper().StartsWith("/METADATA"))
                         header = true;
                     // "/END" in any case ends the text header; the binary records start right
                     // after this line's "\r\n".
-                    if (line.ToLower().StartsWith("/END"))
+                    if (line.ToUpper().StartsWith("/END"))
                     {
                         break;
                     }
