@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using Brideno;
 using Xunit;
 
@@ -88,6 +90,43 @@ namespace Tests
             var back = new LASReader();
             back.Load(file);
             Assert.Equal(new[] { 100.2f, 100.1f, 100f }, back.DataArray.Select(r => r[0]).ToArray());
+        }
+
+        /// <summary>A calibration file with one frame: serial 123 of 5 March 2024, constant K_GK 1.5, table SRC 10/20 against PHIS1..2 0/100.</summary>
+        static void WriteCls(string file)
+        {
+            var enc = Encoding.GetEncoding(866);
+            using (var f = File.Create(file))
+            {
+                foreach (var line in new[] { "Tool: Code=GK Name=Gamma", "/METADATA", "SEQUENCE..7902=0:Sequence", "SM_LOT_SN..7902=0:Serial",
+                    "DM_DATE_DDMMYY..6508=:Date", "K_GK..6804=0:K", "SRC..6804=0:Source 1", "SRC..6804=0:Source 2",
+                    "PHIS1..6804=0:Value 1", "PHIS2..6804=0:Value 2", "/ENDMETADATA" })
+                {
+                    var b = enc.GetBytes(line + "\r\n");
+                    f.Write(b, 0, b.Length);
+                }
+                var w = new BinaryWriter(f);
+                w.Write((short)123);
+                w.Write((short)123);
+                w.Write(enc.GetBytes("05-03-24"));
+                foreach (var v in new[] { 1.5f, 10f, 20f, 0f, 100f })
+                    w.Write(v);
+            }
+        }
+
+        [Fact]
+        public void ClsFrameIsReadByMnemonic()
+        {
+            var file = Path.Combine(TempDir(), "GK.cls");
+            WriteCls(file);
+            var cls = new CLS(file);
+            Assert.Equal("GK", cls.Tool);
+            var frame = Assert.Single(cls.DataFrames);
+            Assert.Equal(123, frame.GetSN());
+            Assert.Equal(new DateTime(2024, 3, 5), frame.GetDate());
+            Assert.True(frame.TryGetValue("K_GK", out var k));
+            Assert.Equal(1.5, k);
+            Assert.Equal(new[] { 10d, 20d }, frame.GetAllValues("SRC"));
         }
     }
 }

@@ -164,8 +164,12 @@ namespace Brideno
                     // reading there.
                     if (header && line.StartsWith("/ENDMETADATA"))
                         header = false;
+                    // The mark line itself is not an element.
                     if (line.ToUpper().StartsWith("/METADATA"))
+                    {
                         header = true;
+                        continue;
+                    }
                     // "/END" in any case ends the text header; the binary records start right
                     // after this line's "\r\n".
                     if (line.ToUpper().StartsWith("/END"))
