@@ -164,11 +164,15 @@ namespace Brideno
                     // reading there.
                     if (header && line.StartsWith("/ENDMETADATA"))
                         header = false;
-                    if (line.ToLower().StartsWith("/METADATA"))
+                    // The mark line itself is not an element.
+                    if (line.ToUpper().StartsWith("/METADATA"))
+                    {
                         header = true;
+                        continue;
+                    }
                     // "/END" in any case ends the text header; the binary records start right
                     // after this line's "\r\n".
-                    if (line.ToLower().StartsWith("/END"))
+                    if (line.ToUpper().StartsWith("/END"))
                     {
                         break;
                     }

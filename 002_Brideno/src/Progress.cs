@@ -89,6 +89,8 @@ namespace Brideno
 
         public static void SetGlobalValue(int percent) => b_set_global_value?.Invoke(percent);
 
+        public static void SetGlobalValue(decimal curent, decimal count) => SetGlobalValue(CalcPercent(curent, count));
+
         public static Task CloseAsync()
         {
             Close();
@@ -114,6 +116,12 @@ namespace Brideno
 
             b_set_caption(caption);
 
+        }
+
+        public static Task SetInfoTextAsync(string txt)
+        {
+            SetInfoText(txt);
+            return Task.CompletedTask;
         }
 
         public static void SetInfoText(string txt)
