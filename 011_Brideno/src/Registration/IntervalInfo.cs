@@ -118,30 +118,39 @@ namespace Brideno.Registration
 
 
         /// <summary>
-        /// Only the entries of additionalGDTInfo whose section is WELL are collected. The method
-        /// returns null, not an empty collection, when the list is null or has no WELL entries, so
+        /// The additional GDT entries are the well's (the HRZ reader fills them from the well
+        /// conditions). The method returns null, not an empty collection, when there are none, so
         /// callers must check for null.
         /// </summary>
         public LasInfoCollection GetWellInfo()
         {
             LasInfoCollection col = new LasInfoCollection();
-            col.SWELL = new LasInfo();
-            col.SWELL.SectionName = LASINFOSection.WELL;
             if (additionalGDTInfo != null)
-            {
-                foreach (var item in additionalGDTInfo)
-                {
-                    if (item.SectionName==LASINFOSection.WELL )
-                    {
-                        col.SWELL.Add(item);
-                    }
-                }
-            }
-            if (col.SWELL.Count == 0)
+                col.AddRange(additionalGDTInfo);
+            if (col.Count == 0)
                 return null;
             return col;
 
         }
+
+        /// <summary>
+        /// Mnemonic of a tool of the assembly (by its name), as the recording was made; null when none is known.
+        /// </summary>
+        public string GetMnemonic(string priborName) => Mnemonics?.Find(m => m.MNEM == priborName)?.DATA;
+
+        public void SetMnemonic(string priborName, string mnemonic)
+        {
+            if (Mnemonics == null)
+                Mnemonics = new List<LasInfo>();
+            var item = Mnemonics.Find(m => m.MNEM == priborName);
+            if (item == null)
+                Mnemonics.Add(new LasInfo(priborName, mnemonic));
+            else
+                item.DATA = mnemonic;
+        }
+
+        [Browsable(false)]
+        public List<LasInfo> Mnemonics { get; set; }
 
         public LasInfoCollection GetCurveInfo()
         {
@@ -240,14 +249,14 @@ namespace Brideno.Registration
         public string DeviceName
         {
             // Shows null in the grid when no planshet is attached.
-            get => planshet != null ? planshet.DeviceName : null;
+            get => planshet != null ? planshet.PriborName : null;
             // The setter writes through to the planshet. If Planshet has not been set yet, for
             // example when an element is read before it, the value is silently dropped. Keep
             // Planshet declared above this property.
             set
             {
                 if (planshet != null)
-                    planshet.DeviceName = value;
+                    planshet.PriborName = value;
             }
         }
 
@@ -256,13 +265,13 @@ namespace Brideno.Registration
         [ReadOnly(true)]
         public PriborNumber Device_Number
         {
-            get => planshet != null ? planshet.Device_Number : null;
+            get => planshet != null ? planshet.PriborNumber : null;
             // This follows the same write-through rule as DeviceName: with no planshet, the value
             // is lost.
             set
             {
                 if (planshet != null)
-                    planshet.Device_Number = value;
+                    planshet.PriborNumber = value;
             }
         }
 
