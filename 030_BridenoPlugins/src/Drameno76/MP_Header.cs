@@ -38,4 +38,13 @@ namespace Brideno.Plugins.Drameno76
    public byte CmdReply;
    public byte Reserved;
   }
+
+  /// <summary>
+  /// Status of a module packet: module data, or a part of the flash memory dump.
+  /// </summary>
+  public enum MP_Header_STAT : byte
+  {
+   VALID,
+   FLASH
+  }
 }

@@ -11,6 +11,22 @@ public class Kvit
 {
     private byte _значение;
 
+    /// <summary>
+    /// Reads the acknowledgement byte: its bits 0 to 6 are the flags below, in the order they are
+    /// declared.
+    /// </summary>
+    public Kvit(byte value)
+    {
+        Value = value;
+        SumErr = (value & 0x01) != 0;
+        ReqCodeErr = (value & 0x02) != 0;
+        SumBsiErr = (value & 0x04) != 0;
+        AnsBsiErr = (value & 0x08) != 0;
+        NoAnsBsi = (value & 0x10) != 0;
+        IsContinue = (value & 0x20) != 0;
+        ToBeContinue = (value & 0x40) != 0;
+    }
+
     public byte Value
     {
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -158,4 +158,13 @@ namespace Brideno.Plugins.Meltelin.AKP90_XD
             return ms.ToArray();
         }
     }
+
+    /// <summary>
+    /// Work mode of a task as the tool takes it (a 16-bit word); it answers a stop with zero.
+    /// </summary>
+    public enum WorkMode : ushort
+    {
+        wmStop,
+        wmWait
+    }
 }
