@@ -428,6 +428,17 @@ namespace Brideno.Plugins.Drameno76
 
 		private partial class DataWord
 		{
+			/// <summary>
+			/// One table entry, 8 bytes like the mnemonic records of the Drameno-M flash: 4 name
+			/// bytes, then the index and the value as 16-bit words.
+			/// </summary>
+			public DataWord(BinaryReader br)
+			{
+				this.NameData = br.ReadBytes(4);
+				this.Index = br.ReadUInt16();
+				this.Value = br.ReadUInt16();
+			}
+
 			public string Name
 			{
 				[MethodImpl(MethodImplOptions.NoInlining)]
