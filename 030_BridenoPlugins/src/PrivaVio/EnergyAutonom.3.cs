@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using Brideno;
-using static PrivaVio.VALMEMEX_INS;
 
 namespace PrivaVio
 {
