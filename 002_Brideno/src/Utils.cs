@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Windows.Forms;
+using Brideno.Registration;
 
 namespace Brideno
 {
@@ -153,5 +155,31 @@ namespace Brideno
             {
             }
         }
+        public static void ActivateWindow(Form form) => UIUtils.ActivateWindow(form);
+        public static void CopyFileProgress(string from, string to) => UIUtils.CopyFileProgress(from, to);
+        public static void ShowNotFocused(Form f) => UIUtils.ShowNotFocused(f);
+        public static void SetScaelFactor(IntPtr handle) => UIUtils.SetScaelFactor(handle);
+        public static void ApplyScaleToColumns(ListView listView) => UIUtils.ApplyScaleToColumns(listView);
+        public static void SaveValue(NumericUpDown control, string key) => UIUtils.SaveValue(control, key);
+        public static void LoadValue(NumericUpDown control, string key) => UIUtils.LoadValue(control, key);
+
+        public static void CopyGDTToClipboard(List<string> list) => GlobalUI.UI.CopyGDTToClipboard(list);
+
+        public static void Unzip(string zipFile, string dest) => Standard.Export.Unzip(zipFile, dest);
+
+        /// <summary>
+        /// Unpacks into the cache folder, then copies the unpacked files into the working folder.
+        /// </summary>
+        public static void Unzip(string zipFile, string cachePath, string workingPath)
+        {
+            Standard.Export.Unzip(zipFile, cachePath);
+            foreach (string file in System.IO.Directory.GetFiles(cachePath, "*", System.IO.SearchOption.AllDirectories))
+            {
+                string dest = System.IO.Path.Combine(workingPath, file.Substring(cachePath.Length).TrimStart('\\', '/'));
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(dest));
+                System.IO.File.Copy(file, dest, true);
+            }
+        }
+
     }
 }
