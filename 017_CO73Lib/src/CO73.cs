@@ -83,7 +83,7 @@ namespace CO73Lib
 
         }
 
-        public override Control GetControl(object param)
+        public override object GetControl(object param)
         {
             // Each call replaces the stored panel, and only the newest panel receives data.
             CO73_Control = new CO73_Control();
