@@ -46,7 +46,7 @@ namespace Brideno.Plugins.Drameno76
         {
             // Fields are read strictly in flash order; reordering any read shifts every later
             // value.
-            Date = CmPoints.ReadDate(br);
+            Date = ReadDate(br);
             // The stored count is kept as read, but the loop below always reads 9 points
             // regardless of it.
             Count = br.ReadUInt16();

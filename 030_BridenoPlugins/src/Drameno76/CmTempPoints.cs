@@ -42,7 +42,7 @@ namespace Brideno.Plugins.Drameno76
         {
             // Record layout is date, two floats, two ushorts; field order here must match flash
             // exactly.
-            Date = CmPoints.ReadDate(br);
+            Date = ReadDate(br);
             // BinaryReader reads little-endian, so the floats and ushorts must be stored that way
             // in flash.
             t_degc_max = br.ReadSingle();
