@@ -87,7 +87,7 @@ namespace Brideno.Plugins
         /// Обработка события изменения свойст элемента коллекции
         /// </summary>
         /// <param name="e">Параметры события</param>
-        public void SomePropertyChanged(PropertyValueChangedEventArgs e)
+        public void SomePropertyChanged()
         { }
 
         /// <summary>

@@ -58,7 +58,7 @@ namespace Brideno.Plugins
             return item;
         }
 
-        public void SomePropertyChanged(PropertyValueChangedEventArgs e)
+        public void SomePropertyChanged()
         {
         }
 
