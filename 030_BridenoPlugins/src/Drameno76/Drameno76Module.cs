@@ -42,6 +42,15 @@ namespace Brideno.Plugins.Drameno76
         {
         }
 
+        /// <summary>
+        /// The form with the raw record, for modules that read its words; the others get the
+        /// channels alone.
+        /// </summary>
+        public virtual void SetChannels(RegData rd, Dictionary<string, double> ch)
+        {
+            SetChannels(ch);
+        }
+
         protected DateTime ReadDate(BinaryReader br)
         {
             byte day = br.ReadByte();
