@@ -79,7 +79,7 @@ namespace Brideno.Plugins.Drameno76
 				// The progress window is closed before the message box so the prompt is not left
 				// behind it.
 				if (showpr) Progress.Close();
-				await UI.ShowMessageBoxAsync("Калибровка записана, отключите питание прибора", "DramenoM_AKT73");
+				await GlobalUI.UI.ShowMessageBoxAsync("Калибровка записана, отключите питание прибора", "DramenoM_AKT73");
 			}
 			finally
 			{
