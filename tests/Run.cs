@@ -1,6 +1,9 @@
 using System.Diagnostics;
 using System.IO;
 
+// Mono crashes now and then when test classes load types in parallel: run them one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>Starts a program of bin/ the way its users do, under Mono.</summary>
