@@ -1,4 +1,5 @@
 using Brideno;
+using static Brideno.GlobalUI;
 using Brideno.Registration;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using System;
+using static Brideno.GlobalUI;
 using System.IO;
 using System.Linq;
 using System.Windows;

@@ -1,4 +1,5 @@
 using Brideno;
+using static Brideno.GlobalUI;
 using Brideno.Registrators.Horiz;
 using BrineNor.Horiz;
 using System;

@@ -1,4 +1,5 @@
 using Brideno;
+using static Brideno.GlobalUI;
 using Brideno.Chart;
 using Brideno.Registration;
 using System;

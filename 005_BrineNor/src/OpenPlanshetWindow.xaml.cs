@@ -1,4 +1,5 @@
 using System;
+using static Brideno.GlobalUI;
 using System.Windows;
 using System.Windows.Input;
 using System.IO;

@@ -29,53 +29,53 @@ namespace BrineNor
         /// </summary>
         public static void RegisterPropertyGridEditrors()
         {
-            PropertyGrid.RegisterCustomEditor(new global::CustumEditorDefenition
+            Xceed.Wpf.Toolkit.PropertyGrid.PropertyGrid.RegisterCustomEditor(new global::CustumEditorDefenition
             {
                 PropertyType = typeof(CurveConstants),
                 EditorType = typeof(ConstantsPropertyGridEditor),
             });
 
-            PropertyGrid.RegisterCustomEditor(new global::CustumEditorDefenition
+            Xceed.Wpf.Toolkit.PropertyGrid.PropertyGrid.RegisterCustomEditor(new global::CustumEditorDefenition
             {
                 PropertyType = typeof(QualityMask),
                 EditorType = typeof(QualityMaskPropertyGridEditror),
             });
-            PropertyGrid.RegisterCustomEditor(new global::CustumEditorDefenition
+            Xceed.Wpf.Toolkit.PropertyGrid.PropertyGrid.RegisterCustomEditor(new global::CustumEditorDefenition
             {
                 PropertyType = typeof(CurveClb),
                 EditorType = typeof(CalibrationTablePropertyGridEditor),
             });
-            PropertyGrid.RegisterCustomEditor(new global::CustumEditorDefenition
+            Xceed.Wpf.Toolkit.PropertyGrid.PropertyGrid.RegisterCustomEditor(new global::CustumEditorDefenition
             {
                 PropertyType = typeof(ScanViewPalett),
                 EditorType = typeof(ScanViewPalletEditorWpf),
             });
 
-            PropertyGrid.RegisterCustomEditor(new global::CustumEditorDefenition
+            Xceed.Wpf.Toolkit.PropertyGrid.PropertyGrid.RegisterCustomEditor(new global::CustumEditorDefenition
             {
                 PropertyTypeInterface = typeof(IItemsCollection),
                 EditorType = typeof(IItemsCollectionPropertyGridEditor),
             });
 
-            PropertyGrid.RegisterCustomEditor(new global::CustumEditorDefenition
+            Xceed.Wpf.Toolkit.PropertyGrid.PropertyGrid.RegisterCustomEditor(new global::CustumEditorDefenition
             {
                 EditorName = "LongStringEditor",
                 EditorType = typeof(Xceed.Wpf.Toolkit.PropertyGrid.Implementation.Editors.LongStringEditor),
             });
 
-            PropertyGrid.RegisterCustomEditor(new CustumEditorDefenition
+            Xceed.Wpf.Toolkit.PropertyGrid.PropertyGrid.RegisterCustomEditor(new CustumEditorDefenition
             {
                 EditorName = "CSharpCodeEditor",
                 EditorType = typeof(CSharpCodeEditor),
             });
 
-            PropertyGrid.RegisterCustomEditor(new CustumEditorDefenition
+            Xceed.Wpf.Toolkit.PropertyGrid.PropertyGrid.RegisterCustomEditor(new CustumEditorDefenition
             {
                 EditorName = "GisGolasRefersListPropertyGridEditor",
                 EditorType = typeof(GisGolasRefersListPropertyGridEditor),
             });
 
-            PropertyGrid.RegisterCustomEditor(new CustumEditorDefenition
+            Xceed.Wpf.Toolkit.PropertyGrid.PropertyGrid.RegisterCustomEditor(new CustumEditorDefenition
             {
                 EditorName = "CurveRefersEditor",
                 EditorType = typeof(CurveRefersEditor),

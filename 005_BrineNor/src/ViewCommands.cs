@@ -1,4 +1,5 @@
 using System;
+using static Brideno.GlobalUI;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;

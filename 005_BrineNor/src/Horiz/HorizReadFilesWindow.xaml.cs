@@ -1,4 +1,5 @@
 using Brideno.Registrators.Horiz;
+using static Brideno.GlobalUI;
 using RalnoRia;
 using System;
 using System.Collections.Generic; 

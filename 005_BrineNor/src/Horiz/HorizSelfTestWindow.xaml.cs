@@ -1,4 +1,5 @@
 using System;
+using static Brideno.GlobalUI;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

@@ -1,4 +1,5 @@
 using Brideno;
+using static Brideno.GlobalUI;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
