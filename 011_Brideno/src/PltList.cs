@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Text;
 
@@ -37,6 +39,14 @@ namespace Brideno
                     PltList.Items.Add(value);
                 }
             }
+        }
+        /// <summary>
+        /// A planshet file is listed when "Plt.lst" holds its name, with or without extension.
+        /// </summary>
+        public static bool PltExist(string file)
+        {
+            return Items.Any(i => string.Equals(i.Trim(), Path.GetFileName(file), StringComparison.OrdinalIgnoreCase)
+                || string.Equals(i.Trim(), Path.GetFileNameWithoutExtension(file), StringComparison.OrdinalIgnoreCase));
         }
     }
 }
