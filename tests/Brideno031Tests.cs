@@ -1,8 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Brideno;
+using Brideno.Dialogs;
 using Brideno.Dialogs.Registration;
+using Brideno.Registration;
 using Xunit;
 
 namespace Tests
@@ -79,6 +83,48 @@ namespace Tests
             Assert.Equal("\uF0EA", downArrow);
             Assert.Equal(DialogResult.OK, downResult);
             Assert.Equal(0.75m, downDepth);
+        }
+
+        /// <summary>
+        /// The constants manager (main form and planshet editor open it on the planshet): a
+        /// planshet whose curves name no instrument has them pointed at its own instrument, whose
+        /// missing constants file is created; otherwise one tab per named instrument, case folded.
+        /// </summary>
+        [Fact]
+        public void ConstantManagerOpensATabPerInstrumentAndCreatesMissingConstants()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "c031_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string bak = RegPaths.ExecutablePath;
+            // The program joins its folders with backslashes; on Linux they land in dir as names.
+            RegPaths.ExecutablePath = Path.Combine(dir, "app", "Registration3.exe");
+            try
+            {
+                var plain = new Planshet { PriborName = "Vulkan" };
+                plain.Curves.Add(new LineCurve());
+                var named = new Planshet { PriborName = "Vulkan" };
+                foreach (var src in new[] { "ak", "AK", "gk" })
+                    named.Curves.Add(new LineCurve { ConstantSourse = src });
+                string[] plainTabs = null, namedTabs = null;
+                RunUI(() =>
+                {
+                    using (var f = new ConstantManager(plain))
+                        plainTabs = Find<TabControl>(f, "modules_tabControl").TabPages.Cast<TabPage>().Select(t => t.Text).ToArray();
+                    using (var f = new ConstantManager(named))
+                        namedTabs = Find<TabControl>(f, "modules_tabControl").TabPages.Cast<TabPage>().Select(t => t.Text).ToArray();
+                });
+
+                Assert.Equal(new[] { "VULKAN" }, plainTabs);
+                Assert.Equal("Vulkan", plain.LineCurves.Single().ConstantSourse);
+                Assert.True(File.Exists(RegPaths.ConstPath + "VULKAN.constants"));
+                Assert.Equal(new[] { "AK", "GK" }, namedTabs);
+                Assert.True(File.Exists(RegPaths.ConstPath + "AK.constants"));
+            }
+            finally
+            {
+                RegPaths.ExecutablePath = bak;
+                Directory.Delete(dir, true);
+            }
         }
     }
 }

@@ -156,7 +156,7 @@ namespace Brideno.WinForms
             {
                 title = StringExtentions.Loc("Select items", "Выбор элементов");
             }
-            var dlg = new Dialogs.ItemsSelectionDlg(items, false) { Text = title };
+            var dlg = new ItemsSelectionDlg(items, false) { Text = title };
             dlg.SetSelected(selected);
             if (dlg.ShowDialog() == DialogResult.OK)
             {
@@ -174,7 +174,7 @@ namespace Brideno.WinForms
             {
                 title = StringExtentions.Loc("Select items", "Выбор элементов");
             }
-            var dlg = new Dialogs.ItemsSelectionDlg(items, selected) { Text = title };
+            var dlg = new ItemsSelectionDlg(items, selected) { Text = title };
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 return dlg.SelectedItems.ToArray();
@@ -316,7 +316,7 @@ namespace Brideno.WinForms
         public virtual async Task<T> EditObjectProps<T>(T o, string title = null, bool showCategories = false, object owner = null)
         {
             PropertySort s = showCategories ? PropertySort.Categorized : PropertySort.NoSort;
-            var f = new Brideno.Dialogs.ConfigForm(o.CloneXml(), false, s);
+            var f = new ConfigForm(o.CloneXml(), false, s);
             f.Text = title == null ? o.ToString() : title;
             T ret = default;
             if (f.ShowDialog() == DialogResult.OK)
