@@ -85,7 +85,7 @@ namespace Brideno
             SearchIntervals();
             // FillIntervals is called only from SelectedItemChanged and later events, so the
             // intervals must be loaded before the filter is set.
-            TimeFilter_CombpBox.Selected = IntervalTimeFilter.Day;
+            TimeFilter_CombpBox.Selected = IntervalTimeFilter.LastDay;
             LasWritingParams = new LasWritingParams();
             IntervalInfo_propertyGrid.ViewForeColor = System.Drawing.Color.FromArgb(128, 1, 1, 1);
             Folder_label.Text = KipPath;

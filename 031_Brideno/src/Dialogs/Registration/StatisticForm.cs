@@ -60,20 +60,20 @@ namespace Brideno.Dialogs.Registration
             // recalculates.
             switch (Helper.Situation)
             {
-                case StatisticWindowHelper.CursoSituation.WaitFrom:
+                case StatisticWindowHelper.CursoSituation.ReadyFoFirstDepth:
                     // Получили начало отрезка
                     From_numericUpDown.Value = e.DepthM;
 
                     // Bold marks which bound was just taken from the cursor.
                     From_numericUpDown.Font=From_label.Font = BoldFont;
-                    Helper.Situation = StatisticWindowHelper.CursoSituation.WaitTo;
+                    Helper.Situation = StatisticWindowHelper.CursoSituation.ReadyFoLastDepth;
                     break;
-                case StatisticWindowHelper.CursoSituation.WaitTo:
+                case StatisticWindowHelper.CursoSituation.ReadyFoLastDepth:
                     // Получили конец отрезка
                     To_numericUpDown.Value = e.DepthM;
                     To_numericUpDown.Font = To_label.Font = BoldFont;
                     FillValues();
-                    Helper.Situation = StatisticWindowHelper.CursoSituation.WaitFrom;
+                    Helper.Situation = StatisticWindowHelper.CursoSituation.ReadyFoFirstDepth;
                     break;
             }
 
