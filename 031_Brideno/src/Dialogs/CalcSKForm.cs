@@ -26,7 +26,7 @@ namespace Brideno.Dialogs
                 CurrentSk = Talrezo.CurrentTalrezo.Settings.SK;
             }
 
-            Current_label.Text = Loc("Current value: ", "Текущее значение: ", "Cari kəmiyyət: ") + CurrentSk.ToString("0.00");
+            Current_label.Text = StringExtentions.Loc("Current value: ", "Текущее значение: ", "Cari kəmiyyət: ") + CurrentSk.ToString("0.00");
             Calc();
         }
 
@@ -102,7 +102,7 @@ namespace Brideno.Dialogs
         private void Calc()
         {
             Apply_button.Enabled = Result != null;
-            var st = Loc("New value: ", "Новое значение: ", "Yeni kəmiyyət: ");
+            var st = StringExtentions.Loc("New value: ", "Новое значение: ", "Yeni kəmiyyət: ");
             var val = Result == null ? "?" : Result.Value.ToString("0.00");
             Result_label.Text = st + val;
         }

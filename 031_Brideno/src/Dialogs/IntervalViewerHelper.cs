@@ -56,7 +56,7 @@ namespace Brideno.Dialogs
         }
 
         #region === Свойства ===
-        public string Caption => Loc("Interval viewer", "Просмотр интервалов", "İntervallara baxış") + " - " + Path.GetFileNameWithoutExtension(FileName);
+        public string Caption => StringExtentions.Loc("Interval viewer", "Просмотр интервалов", "İntervallara baxış") + " - " + Path.GetFileNameWithoutExtension(FileName);
 
         public IAcousticViewWindow AcousticViewWindow { get; set; }
         public ISpectrsWindow SpectrsWindow { get; set; }
@@ -292,7 +292,7 @@ namespace Brideno.Dialogs
         /// </summary>
         public void OpenFile(string fileName)
         {
-            bool showProgress = Progress.Show(Loc("Loading", "Загрузка интервала", "İntervalın yüklənməsi"), false, false);
+            bool showProgress = Progress.Show(StringExtentions.Loc("Loading", "Загрузка интервала", "İntervalın yüklənməsi"), false, false);
             try
             {
                 var gph = this.GraphPanel;
