@@ -10,7 +10,7 @@ namespace ConstSaver
 		/// <summary>
 		/// RegPaths.App is concatenated directly, so it must end with a path separator.
 		/// </summary>
-		static string BK_FOLDER = RegPaths.App + @"Consts_OLD\";
+		static string BK_FOLDER => RegPaths.App + @"Consts_OLD\";
 		static void Main(string[] args)
 		{
 			RegPaths.ExecutablePath = System.Windows.Forms.Application.ExecutablePath;
@@ -80,7 +80,7 @@ namespace ConstSaver
 		{
 			Console.WriteLine("Combining file: " + file);
 			string f = Brideno.RegPaths.ConstPath + Path.GetFileName(file);
-			Brideno.Export.CombineConst(file, f);
+			Brideno.Standard.Export.CombineConst(file, f);
 		}
 
 		private static void RestoreConsts()

@@ -81,20 +81,7 @@ namespace Brideno.Standard
                 // are kept. This runs even when onlyConsts is false, and its exceptions are not
                 // caught.
                 if (Path.GetExtension(item).ToLower() == ".constants".ToLower())
-                {
-                    var cur = Registration.ConstantsCollection.FromFile(item);
-                    Registration.ConstantsCollection constansts = null;
-                    if (File.Exists(newPath))
-                        constansts = Registration.ConstantsCollection.FromFile(newPath);
-                    else
-                        constansts = new Registration.ConstantsCollection();
-                    foreach (var dev in cur.Collection)
-                          {                       
-                              foreach (var curve in dev.Collection)
-                                constansts.SetCurveConstants(dev.Number, curve, dev.DeviceLength, dev.Date);
-                          }
-                    constansts.Save(newPath);
-                }
+                    CombineConst(item, newPath);
                 else if (!onlyConsts)
                 {
                     Directory.CreateDirectory(Path.GetDirectoryName(newPath));
@@ -117,6 +104,22 @@ namespace Brideno.Standard
             }
             if(showMsg) await GlobalUI.UI.ShowMessageBoxAsync("Импорт выполнен\r\nСкопировано файлов: " + count, "ImportSettings");
             return cantCopyFiles.ToArray();
+        }
+
+        public static void CombineConst(string item, string newPath)
+        {
+            var cur = Registration.ConstantsCollection.FromFile(item);
+            Registration.ConstantsCollection constansts = null;
+            if (File.Exists(newPath))
+                constansts = Registration.ConstantsCollection.FromFile(newPath);
+            else
+                constansts = new Registration.ConstantsCollection();
+            foreach (var dev in cur.Collection)
+                  {                       
+                      foreach (var curve in dev.Collection)
+                        constansts.SetCurveConstants(dev.Number, curve, dev.DeviceLength, dev.Date);
+                  }
+            constansts.Save(newPath);
         }
 
         public static void ExportPlanshet(string pltFile, string destPath, bool doArch, bool CopyDrivers = false, bool createSubDir = false)
