@@ -9,6 +9,7 @@ namespace WsConstSync
 	{
 		static void Main(string[] args)
 		{
+			RegPaths.ExecutablePath = System.Windows.Forms.Application.ExecutablePath;
 			// The same log file is appended for both outcomes.
 			string logfile = RegPaths.App + "WsConstSync.log";
 

@@ -110,5 +110,13 @@ namespace Brideno
 
             return null;
         }
+
+        /// <summary>
+        /// Updates the device constants of the planshet from the web-service export; returns the
+        /// report (updated devices, then failed ones).
+        /// </summary>
+        public static string UpdateWS(string planshetFile) => Registration.ConstatntsExtentions.UpdateConstsWs(Registration.Planshet.FromFile(planshetFile));
+
+        public static string UpdateWS() => UpdateWS(RegPaths.PlanshPath + "IxveRex");
     }
 }
