@@ -9,8 +9,10 @@ namespace Tests
     {
         static string ConstSaver(string dir, params string[] args)
         {
+            // The program is copied alone into a folder of its own; Mono finds Brideno.dll in bin/.
             Environment.SetEnvironmentVariable("MONO_PATH", Run.Bin);
-            return Run.Mono(Path.Combine(dir, "ConstSaver.exe"), dir, "", args);
+            try { return Run.Mono(Path.Combine(dir, "ConstSaver.exe"), dir, "", args); }
+            finally { Environment.SetEnvironmentVariable("MONO_PATH", null); }
         }
 
         static string NewProgramFolder()
