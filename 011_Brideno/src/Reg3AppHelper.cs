@@ -77,7 +77,7 @@ namespace Brideno
             var langFilePath = Path.Combine(RegPaths.App, "ForceLang.ini");
             bool forceLang = false;
 
-            if (File.Exists(langFilePath) && lng == Language.ForceLang)
+            if (File.Exists(langFilePath) && lng == Language.Default)
             {
                 try
                 {
@@ -91,10 +91,10 @@ namespace Brideno
             {
                 switch (Reg3Config.Instance.Language)
                 {
-                    case Language.RussianRegistratorControl:
+                    case Language.English:
                         cultureStr = "en-US";
                         break;
-                    case Language.RussianBrideno:
+                    case Language.Russian:
                         cultureStr = "ru-RU";
                         break;
                     case Language.Azerbaijani:
