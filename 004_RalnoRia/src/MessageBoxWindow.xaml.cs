@@ -60,6 +60,16 @@ namespace RalnoRia
 			Message(owner, msg, owner.Title, IconImage.Info);
 		}
 
+		public static void InfoMessage(Window owner, string msg, string title)
+		{
+			Message(owner, msg, title, IconImage.Info);
+		}
+
+		public static void InfoMessage(string msg, string title)
+		{
+			Message(null, msg, title, IconImage.Info);
+		}
+
 		public static void WarningMessage(Window owner, string msg)
 		{
 			Message(owner, msg, owner.Title, IconImage.Warning);
