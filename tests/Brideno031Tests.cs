@@ -126,5 +126,39 @@ namespace Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        /// <summary>
+        /// The planshet editor (main form's planshet menu): the grid shows the planshet it was
+        /// given, Apply hands that planshet to the redraw handler, and OK closes a changed
+        /// planshet without the save prompt.
+        /// </summary>
+        [Fact]
+        public void PlanshetEditorAppliesAndClosesWithOkWithoutPrompt()
+        {
+            var plt = new Planshet { PriborName = "Vulkan" };
+            plt.Curves.Add(new LineCurve());
+            object shown = null;
+            Planshet applied = null;
+            DialogResult result = DialogResult.None;
+            RunUI(() =>
+            {
+                using (var f = new Registration3.PlanshEditor_Form(plt))
+                {
+                    f.RenderPlanshet += (s, e) => applied = e.PlanshToApply;
+                    f.Shown += (s, e) =>
+                    {
+                        shown = Find<PropertyGrid>(f, "propertyGrid").SelectedObject;
+                        Find<Button>(f, "Apply_button").PerformClick();
+                        plt.Changed = true;
+                        Find<Button>(f, "OK_button").PerformClick();
+                    };
+                    result = f.ShowDialog();
+                }
+            });
+
+            Assert.Same(plt, shown);
+            Assert.Same(plt, applied);
+            Assert.Equal(DialogResult.OK, result);
+        }
     }
 }
