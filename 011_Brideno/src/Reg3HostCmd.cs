@@ -55,9 +55,57 @@ namespace Brideno
                 process.WaitForExit();
         }
 
+        /// <summary>
+        /// The WinForms editor for the file named on the command line (the last argument that is
+        /// an existing file, as in Reg3HostWpf); null when there is none or no editor knows its
+        /// extension.
+        /// </summary>
         public static Form GetForm(string[] args)
         {
-            // Always returns null, so callers must check for null before using the form.
+            string fileName = null;
+            foreach (var arg in args)
+            {
+                if (File.Exists(arg))
+                    fileName = arg;
+            }
+
+            if (fileName == null)
+                return null;
+
+            var extension = Path.GetExtension(fileName).Trim().ToLower();
+            if (extension == ".planshet")
+            {
+                var planshet = Registration.Planshet.FromFile(fileName);
+                var form = new Registration3.PlanshEditor_Form(planshet) { Text = planshet.Name };
+                // The editor leaves saving to its caller, which saves on OK.
+                form.FormClosed += (s, e) => { if (form.DialogResult == DialogResult.OK) planshet.Save(); };
+                return form;
+            }
+            if (extension == ".pcfg")
+            {
+                var cfg = PriborConfig.FromFile(fileName);
+                var form = new ConfigForm(cfg) { Text = cfg.Name };
+                form.FormClosed += (s, e) => { if (form.DialogResult == DialogResult.OK) ((PriborConfig)form.SelectedObject).Save(); };
+                return form;
+            }
+            if (extension == ".constants")
+            {
+                var consts = Registration.ConstantsCollection.FromFile(fileName);
+                // The control is laid out taller than most screens: it scrolls inside the window.
+                var control = new Controls.Registration.ConstantManagerControl(consts, null) { Dock = DockStyle.Fill, AutoScroll = true };
+                var form = new Form { Text = consts.Name, Width = 560, Height = 800 };
+                form.Controls.Add(control);
+                form.FormClosing += (s, e) =>
+                {
+                    if (control.OnClosing())
+                        e.Cancel = true;
+                    else if (consts.Changed && MessageBox.Show(StringExtentions.Loc("Metrology has changed.\r\n Save changes?", "Константы или калибровки были изменены.\r\nСохранить изменения?"), form.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                        consts.Save();
+                };
+                return form;
+            }
+
+            MessageBox.Show(StringExtentions.Loc("Unknown file type: ", "Неизвестный тип файла: ") + fileName, "Reg3Host", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             return null;
         }
     }
