@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Net.NetworkInformation;
+using Brideno.Controls;
 using ZedGraph;
 using Label = System.Windows.Forms.Label;
 

@@ -25,6 +25,8 @@ namespace Brideno.Plugins
 
 		public override string ModuleName => null;
 
+		public override string Mnemonic => null;
+
 		public Sova_OSN()
 		{
 		}

@@ -6,6 +6,7 @@ namespace Brideno.Plugins
 {
     public class Sova_S9PL:SovaAsmProc
     {
+        public override string Mnemonic => null;
         public override void ReadHeaderData(int dataCode, int headData) { }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void FillChannels(Dictionary<int, string> ch) { }
@@ -23,6 +24,7 @@ namespace Brideno.Plugins
 
     public class Sova_C9UV : SovaAsmProc
     {
+        public override string Mnemonic => null;
         public override string ModuleName
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -46,6 +48,7 @@ namespace Brideno.Plugins
 
     public class Sova_C9U : SovaAsmProc
     {
+        public override string Mnemonic => null;
         public override string ModuleName
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

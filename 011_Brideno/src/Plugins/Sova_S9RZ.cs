@@ -22,6 +22,8 @@ namespace Brideno.Plugins
 
 		public override string ModuleName => null;
 
+		public override string Mnemonic => null;
+
 		public Sova_S9RZ()
 		{
 		}

@@ -15,6 +15,8 @@ namespace Brideno.Plugins
 
 		public override string ModuleName => null;
 
+		public override string Mnemonic => null;
+
 		public Sova_STI()
 		{
 		}
