@@ -83,7 +83,7 @@ namespace Brideno.Plugins
                         if (Closing) {
                             Opening = false;
                             Closing = false;
-                            SendCmd(0x00);
+                            SendCmd(CancelCode);
                         }
                     break;
                     case 1:
@@ -104,6 +104,7 @@ namespace Brideno.Plugins
 
         public abstract int OpenCode { get; }
         public abstract int CloseCode { get; }
+        public virtual int CancelCode { get { return 0x00; } }
 
         /// <summary>
         /// When true, commands go straight to the output channel and the Opening/Closing flags are
@@ -168,7 +169,7 @@ namespace Brideno.Plugins
                     Opening = Closing = false;
                     return;
                 }
-                ushort oneTimeCmd = (ushort)0x00;
+                ushort oneTimeCmd = (ushort)CancelCode;
                 SetPriborParams(new object[] {new object[] {ModuleName, new object[] {1, 0, oneTimeCmd}}});
             }
             finally {
