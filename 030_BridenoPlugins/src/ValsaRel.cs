@@ -80,7 +80,7 @@ namespace Brideno.Plugins
 
             try
             {
-                get = new ValsaRel.InsCalibration(path);
+                get = new global::ValsaRel.InsCalibration(path);
             }
             catch (Exception ex)
             {
