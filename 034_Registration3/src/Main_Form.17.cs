@@ -3,20 +3,12 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using BrineNor;
-using BrineNor.Dialogs;
-using BrineNor.Registration;
-using BrineNor.ResProviders;
 using Brideno;
 using Brideno.Dialogs;
 using Brideno.Dialogs.Registration;
-using Brideno.DadlCommon;
-using Brideno.DBLib;
 using Brideno.Registration;
 using Brideno.Properties;
-using Brideno.Utilites;
 using Brideno.WinForms;
-using LogSpace;
-using TestRegSpace;
 using Registration3.Localization;
 
 namespace Registration3

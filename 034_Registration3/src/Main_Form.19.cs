@@ -5,23 +5,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Controls;
-using Brideno.Controls.WinForms;
 using Brideno.Controls.Registration;
 using Brideno.Dialogs;
-using R = global::Registration3.R;
 using Brideno.Dialogs.Registration;
-using Brideno.Messaging;
 using Brideno.Plugins;
 using Brideno.Registration;
-using Brideno.Registration.Controls;
-using Brideno.Registration.Dialogs;
-using Brideno.Registration.Forms;
-using Brideno.Registration.Plugins;
-using Brideno.Registration.Reports;
-using Brideno.Tools;
-using Brideno.Tools.Licensing;
-using BrineNor.Reporting.E2000Reports;
-using Messages;
 
 namespace Registration3
 {
@@ -47,7 +35,7 @@ namespace Registration3
             }
             // The separator and add entry are always last, after the road items.
             roadsMenuItem.DropDownItems.Add(new ToolStripSeparator());
-            ToolStripMenuItem addItem = new ToolStripMenuItem(R.X1782);
+            ToolStripMenuItem addItem = new ToolStripMenuItem((string)LookupString(1782));
             addItem.Click += OnRenderItemClick;
             roadsMenuItem.DropDownItems.Add(addItem);
         }

@@ -1,6 +1,5 @@
 using Brideno;
 using Brideno.Plugins;
-using Brideno.Plugins.BRSR_Rm35_BsTree;
 using Brideno.Dialogs;
 using Brideno.Dialogs.Registration;
 using Brideno.Registration;

@@ -1,5 +1,4 @@
 using Brideno;
-using Brideno.Primitives;
 using Brideno.Registration;
 using Brideno.WinForms;
 using RalnoRia;

@@ -11,7 +11,6 @@ using Brideno;
 using Brideno.Plugins;
 using Brideno.Registration;
 using Brideno.Dialogs;
-using Brideno.Routines;
 using Brideno.WinForms;
 using BrineNor;
 

@@ -1,5 +1,4 @@
 using Brideno;
-using Brideno.Entities;
 using Brideno.Registration;
 using Brideno.Registrators;
 using static Brideno.Utils;

@@ -8,17 +8,13 @@ using System.Windows.Forms;
 using System.Windows.Forms.Layout;
 using Brideno;
 using Brideno.Dialogs;
-using Brideno.Dialogs.Acoustic;
 using Brideno.Dialogs.Registration;
 using Brideno.Dialogs.Registrators;
 using Brideno.Registration;
 using Brideno.Registration.Print;
 using Brideno.Registrators;
-using EIUtilsWPF;
-using Brideno.Registrators.IM;
 using Brideno.WinForms;
 using System.Collections.Generic;
-using Brideno.Dialogs.Experiment;
 using BrineNor;
 using System.Text.Json;
 

@@ -6,17 +6,11 @@ using Brideno;
 using Brideno.Registration;
 using BrineNor;
 using System.IO;
-using Brideno.PlanshetAppletCommands;
-using Brideno.BulletinWindow;
-using Brideno.MessageWindow;
 
 using System.Collections.Concurrent;
-using Brideno.EventAgregation;
 using Brideno.Dialogs;
 using System.Text.Json;
 using System.Reflection.Emit;
-using Brideno.OATI_Core;
-using Brideno.PlanshetCommands;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 

@@ -7,7 +7,6 @@ using Brideno;
 using Brideno.Controls.Registration;
 using Brideno.Dialogs.Registrators;
 using Brideno.Registration;
-using Brideno.Specific;
 
 namespace Registration3
 {

@@ -7,9 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Registration;
-using Brideno.Serializers;
 using System.Text.Json;
-using Brideno.RegWin.Log;
 namespace Registration3
 {
     public abstract partial class TestActions

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Brideno;
 using Brideno.Office;
 using Brideno.Registration;
-using IniFiles;
 using System.Runtime.CompilerServices;
 
 namespace Registration3

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Forms;
 using Brideno;
-using Brideno.AbstractSerializable;
 using Brideno.Registration;
 using Thumb = System.UInt16;
 

@@ -1,10 +1,8 @@
 using Brideno;
-using Brideno.Mosts;
 using Brideno.Plugins;
 using Brideno.Registration;
 using Brideno.Registrators.Horiz;
 using Brideno.RemoteDesktop;
-using Brideno.Tools;
 using System;
 using System.Collections.Generic;
 using System.IO;
