@@ -1,5 +1,6 @@
 using Brideno;
 using Brideno.Dialogs.Registrators;
+using Brideno.GeoCloudClient;
 using System;
 using System.ComponentModel;
 using System.IO;

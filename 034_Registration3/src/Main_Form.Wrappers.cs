@@ -274,5 +274,34 @@ namespace Registration3
         internal static object GetSourceLine(object a) => ((RegScriptCmd)a).SourceLine;
         internal static object ToMonitorArray(object a) => ((List<ScriptMonitor>)a).ToArray();
         internal static void SetScriptMonitors(object a, object b) => ((ScriptingForm)a).SetMonitors((ScriptMonitor[])b);
+
+        // IMainRegWindow: the main window as a picture, for the cloud station view (CloudClient),
+        // as the WPF main window gives it.
+        Bitmap CaptureWindow()
+        {
+            Bitmap bmp = new Bitmap(Width, Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            DrawToBitmap(bmp, new Rectangle(0, 0, Width, Height));
+            return bmp;
+        }
+
+        public byte[] GetFormImageData()
+        {
+            MemoryStream ms = new MemoryStream();
+            using (Bitmap bmp = CaptureWindow())
+                bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
+            return ms.ToArray();
+        }
+
+        public PixelImageData GetFormImagePixelData()
+        {
+            using (Bitmap bmp = CaptureWindow())
+            {
+                int[,] data = new int[bmp.Width, bmp.Height];
+                for (int x = 0; x < bmp.Width; x++)
+                    for (int y = 0; y < bmp.Height; y++)
+                        data[x, y] = bmp.GetPixel(x, y).ToArgb();
+                return new PixelImageData() { Data = data, Width = Width, Height = Height };
+            }
+        }
     }
 }

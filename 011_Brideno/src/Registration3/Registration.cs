@@ -236,7 +236,7 @@ namespace Registration3
 
 				WcfDataProvider.Plt = value;
 				MainForm.UpdateBigDepth();
-				GeoCloudClient.CloudClient.Instance.CurrentPlanshet = value;
+				Brideno.GeoCloudClient.CloudClient.Instance.CurrentPlanshet = value;
 				_stopWatch.Stop();
 			}
 		}
