@@ -11,7 +11,7 @@ namespace Registration3
         /// </summary>
         private static class MainForm
         {
-            public static BrineNor.MainWindowHelper MainWindowHelper => BrineNor.MainWindowHelper.Instaince;
+            public static global::Registration3.MainWindowHelper MainWindowHelper => global::Registration3.MainWindowHelper.Instaince;
         }
 
         /// <summary>

@@ -63,5 +63,6 @@ namespace Registration3
         private Brideno.Plugins.PFT_90_60_CLB_Form pftClbForm;
         private Brideno.Plugins.AksTaskForm taskForm;
         private ScriptingForm scriptingForm;
+        private Brideno.Dialogs.ActiveProgressIndicator progressIndicator;
     }
 }

@@ -515,7 +515,7 @@ namespace Registration3
       tauProcessor.Process(data, PriborCfg);
 
       if (r.HasNewData && Recording && Planshet.UserFormat.Enabled &&
-          Planshet.UserFormat.RecMode == UserDataRocordMode.ALL)
+          Planshet.UserFormat.RecMode == UserDataRocordMode.EveryFrame)
         UserFormatExtentions.AddFrameToCurrentFile(Planshet.UserFormat, data);
 
       foreach (var plugin in Plugins)
