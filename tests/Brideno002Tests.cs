@@ -115,18 +115,25 @@ namespace Tests
         }
 
         [Fact]
-        public void ClsFrameIsReadByMnemonic()
+        public void ClsCalibrationBecomesModuleConstants()
         {
-            var file = Path.Combine(TempDir(), "GK.cls");
-            WriteCls(file);
-            var cls = new CLS(file);
-            Assert.Equal("GK", cls.Tool);
-            var frame = Assert.Single(cls.DataFrames);
-            Assert.Equal(123, frame.GetSN());
-            Assert.Equal(new DateTime(2024, 3, 5), frame.GetDate());
-            Assert.True(frame.TryGetValue("K_GK", out var k));
-            Assert.Equal(1.5, k);
-            Assert.Equal(new[] { 10d, 20d }, frame.GetAllValues("SRC"));
+            RegPaths.ExecutablePath = Path.Combine(TempDir(), "Registration3.exe");
+            Directory.CreateDirectory(CLStoCONSTConverter.ProfilesPath);
+            File.WriteAllLines(Path.Combine(CLStoCONSTConverter.ProfilesPath, "GK.txt"), new[]
+            {
+                "GKMOD",
+                "MODE=CONST; CLS_CONST=K_GK; CURVE=GR; REG_CONST=k;",
+                "MODE=TABLE; CLS_CONST=SRC; CURVE=NGR; PHIS_CONST=PHIS; TABLE_SIZE=2;",
+            });
+            WriteCls(Path.Combine(RegPaths.ConstPath, "GK.cls"));
+
+            CLStoCONSTConverter.Convert();
+
+            var col = Brideno.Registration.ConstantsCollection.FromFile(RegPaths.ConstPath + "GKMOD.constants");
+            Assert.Equal(1.5, col.GetCurveConstants("123", "GR").GetConstant("k").Value);
+            var table = col.GetCurveConstants("123", "NGR").Calibration.CalibrationInfo;
+            Assert.Equal(new[] { 10d, 20d }, table.Select(e => e.SourseValue));
+            Assert.Equal(new[] { 0d, 100d }, table.Select(e => e.PhisValue));
         }
     }
 }
