@@ -197,7 +197,7 @@ namespace Brideno.Plugins
                 col.Set(v.Name, v.Data);
 
             string tempName = Path.GetTempFileName();
-            r.IntervalInfo.RTFHeader = Brideno.Registration.Print.RegPrinter.GetRTFHEader(r.IntervalInfo);
+            r.IntervalInfo.RTFHeader = r.IntervalInfo.GetRTFHEader();
             File.WriteAllText(d.SelectedFile + "_nnn.txt", r.IntervalInfo.RTFHeader, Encoding.GetEncoding(1251));
             // The interval is saved to a temporary file and closed first, and only then copied
             // over the original. That way the file is never overwritten while it is still open.
