@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Windows.Forms;
 
 namespace Brideno
 {
@@ -152,15 +153,39 @@ namespace Brideno
         /// </summary>
         public class Block64
         {
+            public byte RecordType;
+            public byte DatumSpec;
             public byte UpDown = 255;
             public ushort DataFrameSize;
             public float CadreStep;
             public string CadreStepUnits = "CM";
             public byte Units = 255;
+            public string DepthUnits = "CM";
+            public int SourcePoint;
+            public string SourcePointUnits = "CM";
+            public byte MaxCadre;
             public float NullValue = -999.25f;
+            /// <summary>
+            /// 1: the depth is written once at the start of each data record.
+            /// </summary>
+            public byte DepthMode = 1;
             public byte DepthViewCode = 68;
-            public int DataSize;
+            public byte DatumSubType = 1;
             public Block64Datum01[] Datum01 = new Block64Datum01[0];
+
+            /// <summary>
+            /// Bytes of one frame: the sizes of all channels.
+            /// </summary>
+            public int DataSize
+            {
+                get
+                {
+                    int size = 0;
+                    foreach (var d in Datum01)
+                        size += d.Data_Size;
+                    return size;
+                }
+            }
         }
 
         /// <summary>
@@ -198,7 +223,7 @@ namespace Brideno
             public byte Type = 34;
             public List<Block34Component> Components = new List<Block34Component>();
 
-            public string TableName
+            public string Name
             {
                 get
                 {
@@ -206,6 +231,45 @@ namespace Brideno
                         if (c.Type == 73)
                             return c.ToString();
                     return "";
+                }
+            }
+
+            /// <summary>
+            /// The cell mnemonics of the first row.
+            /// </summary>
+            public List<string> ColumnHeaders
+            {
+                get
+                {
+                    var list = new List<string>();
+                    int rows = 0;
+                    foreach (var c in Components)
+                    {
+                        if (c.Type == 69 && ++rows > 1)
+                            break;
+                        if (rows == 1)
+                            list.Add(c.Mnemonic.Trim());
+                    }
+                    return list;
+                }
+            }
+
+            /// <summary>
+            /// One item a row, its cells as subitems.
+            /// </summary>
+            public List<ListViewItem> ListViewItems
+            {
+                get
+                {
+                    var list = new List<ListViewItem>();
+                    foreach (var c in Components)
+                    {
+                        if (c.Type == 69)
+                            list.Add(new ListViewItem(c.ToString()));
+                        else if (c.Type == 0 && list.Count > 0)
+                            list[list.Count - 1].SubItems.Add(c.ToString());
+                    }
+                    return list;
                 }
             }
         }
@@ -289,6 +353,31 @@ namespace Brideno
         public List<Block34Datum> Block34Data { get; } = new List<Block34Datum>();
 
         /// <summary>
+        /// Code page of the file's text fields.
+        /// </summary>
+        public int CodePage { get; set; } = 866;
+
+        /// <summary>
+        /// Frames read by Scan.
+        /// </summary>
+        public int FramesCount => frames.Count;
+
+        /// <summary>
+        /// Logical records read by Scan.
+        /// </summary>
+        public int RecordsCount { get; private set; }
+
+        /// <summary>
+        /// Scan reads the whole file at once and holds no handle open, so there is nothing left
+        /// to close.
+        /// </summary>
+        public void CloseFile()
+        {
+        }
+
+        Encoding Text => Encoding.GetEncoding(CodePage);
+
+        /// <summary>
         /// Joins the physical records (2-byte length, 2-byte attributes; bit 0x0001 says the
         /// logical record goes on in the next one) into logical records and reads them.
         /// </summary>
@@ -297,6 +386,7 @@ namespace Brideno
             frames.Clear();
             depths.Clear();
             Block34Data.Clear();
+            RecordsCount = 0;
             byte[] file = File.ReadAllBytes(fileName);
             var record = new List<byte>();
             int pos = 0;
@@ -322,12 +412,19 @@ namespace Brideno
         {
             if (r.Length < 2)
                 return;
+            RecordsCount++;
             switch (r[0])
             {
                 case 128:
-                    Block128Data.FileName = Encoding.ASCII.GetString(r, 2, Math.Min(10, r.Length - 2)).Trim();
-                    if (r.Length >= 2 + 29)
-                        Block128Data.MaxPhisRecLen = Encoding.ASCII.GetString(r, 2 + 24, 5).Trim();
+                    Block128Data.FileName = Text.GetString(r, 2, Math.Min(10, r.Length - 2)).Trim();
+                    if (r.Length >= 2 + 58)
+                    {
+                        Block128Data.ServiceName = Text.GetString(r, 2 + 12, 6).Trim();
+                        Block128Data.Version = Text.GetString(r, 2 + 18, 8).Trim();
+                        Block128Data.Date = Text.GetString(r, 2 + 26, 8).Trim();
+                        Block128Data.MaxPhisRecLen = Text.GetString(r, 2 + 35, 5).Trim();
+                        Block128Data.FileType = Text.GetString(r, 2 + 42, 2).Trim();
+                    }
                     break;
                 case 34:
                     Block34Data.Add(ReadBlock34(r));
@@ -341,7 +438,7 @@ namespace Brideno
             }
         }
 
-        static Block34Datum ReadBlock34(byte[] r)
+        Block34Datum ReadBlock34(byte[] r)
         {
             var d = new Block34Datum { Type = r[0] };
             int p = 2;
@@ -352,8 +449,8 @@ namespace Brideno
                     Type = r[p],
                     ReprCode = r[p + 1],
                     Category = r[p + 3],
-                    Mnemonic = Encoding.ASCII.GetString(r, p + 4, 4),
-                    Units = Encoding.ASCII.GetString(r, p + 8, 4),
+                    Mnemonic = Text.GetString(r, p + 4, 4),
+                    Units = Text.GetString(r, p + 8, 4),
                 };
                 int size = r[p + 2];
                 p += 12;
@@ -366,7 +463,7 @@ namespace Brideno
             return d;
         }
 
-        static object ReadValue(byte[] r, int p, int size, byte code)
+        object ReadValue(byte[] r, int p, int size, byte code)
         {
             switch (code)
             {
@@ -375,13 +472,15 @@ namespace Brideno
                 case 79 when size == 2: return (short)((r[p] << 8) | r[p + 1]);
                 case 66 when size == 1: return r[p];
                 case 56 when size == 1: return (sbyte)r[p];
-                default: return Encoding.ASCII.GetString(r, p, size);
+                default: return Text.GetString(r, p, size);
             }
         }
 
         void ReadBlock64(byte[] r)
         {
             int p = 2;
+            // LIS-79: without entry 13 every frame carries its own depth.
+            Block64Data.DepthMode = 0;
             while (p + 3 <= r.Length)
             {
                 byte type = r[p], size = r[p + 1], code = r[p + 2];
@@ -395,38 +494,40 @@ namespace Brideno
                 p += size;
                 switch (type)
                 {
-                    case 1: Block64Data.UpDown = Convert.ToByte(v); break;
-                    case 2: Block64Data.DataFrameSize = Convert.ToUInt16(v); break;
+                    case 1: Block64Data.RecordType = Convert.ToByte(v); break;
+                    case 2: Block64Data.DatumSpec = Convert.ToByte(v); break;
+                    case 3: Block64Data.DataFrameSize = Convert.ToUInt16(v); break;
+                    case 4: Block64Data.UpDown = Convert.ToByte(v); break;
+                    case 5: Block64Data.Units = Convert.ToByte(v); break;
+                    case 6: Block64Data.SourcePoint = Convert.ToInt32(v); break;
+                    case 7: Block64Data.SourcePointUnits = v.ToString().Trim(); break;
                     case 8: Block64Data.CadreStep = Convert.ToSingle(v); break;
                     case 9: Block64Data.CadreStepUnits = v.ToString().Trim(); break;
+                    case 11: Block64Data.MaxCadre = Convert.ToByte(v); break;
                     case 12: Block64Data.NullValue = Convert.ToSingle(v); break;
-                    case 13: depthOnce = Convert.ToByte(v) == 1; break;
+                    case 13: Block64Data.DepthMode = Convert.ToByte(v); break;
+                    case 14: Block64Data.DepthUnits = v.ToString().Trim(); break;
                     case 15: Block64Data.DepthViewCode = Convert.ToByte(v); break;
+                    case 16: Block64Data.DatumSubType = Convert.ToByte(v); break;
                 }
             }
             var list = new List<Block64Datum01>();
             for (; p + 40 <= r.Length; p += 40)
                 list.Add(new Block64Datum01
                 {
-                    Mnemonic = Encoding.ASCII.GetString(r, p, 4).Trim(),
-                    WorkID = Encoding.ASCII.GetString(r, p + 4, 6),
-                    WorkNumber = Encoding.ASCII.GetString(r, p + 10, 8),
-                    Units = Encoding.ASCII.GetString(r, p + 18, 4).Trim(),
+                    Mnemonic = Text.GetString(r, p, 4).Trim(),
+                    WorkID = Text.GetString(r, p + 4, 6),
+                    WorkNumber = Text.GetString(r, p + 10, 8),
+                    Units = Text.GetString(r, p + 18, 4).Trim(),
                     APICrvClass = r[p + 24],
-                    Data_Size = (ushort)((r[p + 30] << 8) | r[p + 31]),
-                    DataCount = r[p + 35],
-                    ViewCode = r[p + 36],
+                    Data_Size = (ushort)((r[p + 28] << 8) | r[p + 29]),
+                    DataCount = r[p + 33],
+                    ViewCode = r[p + 34],
                 });
             Block64Data.Datum01 = list.ToArray();
-            int frame = 0;
-            foreach (var d in list)
-                frame += d.Data_Size;
-            Block64Data.DataSize = frame;
             if (Block64Data.DataFrameSize == 0)
-                Block64Data.DataFrameSize = (ushort)frame;
+                Block64Data.DataFrameSize = (ushort)Block64Data.DataSize;
         }
-
-        bool depthOnce;
 
         /// <summary>
         /// A data record holds whole frames. With depth recorded once per record the first
@@ -441,7 +542,7 @@ namespace Brideno
             int p = 2;
             double depth = 0;
             int depthSize = GetLISValueSize(Block64Data.DepthViewCode);
-            if (depthOnce && p + depthSize <= r.Length)
+            if (Block64Data.DepthMode == 1 && p + depthSize <= r.Length)
             {
                 depth = Convert.ToDouble(ReadValue(r, p, depthSize, Block64Data.DepthViewCode));
                 p += depthSize;
@@ -452,7 +553,7 @@ namespace Brideno
                 byte[] f = new byte[frame];
                 Array.Copy(r, p, f, 0, frame);
                 frames.Add(f);
-                if (depthOnce)
+                if (Block64Data.DepthMode == 1)
                 {
                     depths.Add(depth);
                     depth += step;
@@ -508,7 +609,7 @@ namespace Brideno
         {
             foreach (var d in Block34Data)
             {
-                if (d.TableName != tableName)
+                if (d.Name != tableName)
                     continue;
                 int col = -1;
                 bool inRow = false;

@@ -822,12 +822,12 @@ namespace LISConverter
                         case 3:
                             // Sample count per frame for this channel, using integer division. For
                             // example, Begin 0, End 100 and Delta 2 give 100 / 2 + 1 = 51 values.
-                            int szData = (reader.Params.End - reader.Params.Begin)/reader.Params.Delta+1;
-                            GD.Header.AddChanel(reader.Params.Caption, GDFDataType.Float, szData);
-                            GD.Header.SetAkkParams(reader.Params.Begin, reader.Params.End, reader.Params.Delta);
+                            int szData = (int)((reader.Params.End - reader.Params.Begin)/reader.Params.Delta+1);
+                            GD.Header.AddChanel(reader.Params.Caption, GDFDataType.FLOAT, szData);
+                            GD.Header.SetAkkParams((int)reader.Params.Begin, (int)reader.Params.End, (int)reader.Params.Delta);
                             break;
                         case 5:
-                            GD.Header.AddChanel(reader.Params.Caption, GDFDataType.Float, 270);
+                            GD.Header.AddChanel(reader.Params.Caption, GDFDataType.FLOAT, 270);
                             break;
                         default:
                             throw new ArgumentException("Формат не поддерживается: " + reader.Params.Format);
@@ -1015,6 +1015,27 @@ namespace LISConverter
          }
 
         /// <summary>
+        /// Список GDT-файлов в буфере обмена (формат "WINLOG", строки в кодировке 1251, "\0" в конце);
+        /// null, когда его там нет. Utils.GetGDTFromClipboard ядра читает буфер через WinForms UI,
+        /// который в Brideno.dll пока не собран.
+        /// </summary>
+        private static List<string> GetGDTFromClipboard()
+        {
+            DataFormats.Format format = DataFormats.GetFormat("WINLOG");
+            if (!Clipboard.ContainsData(format.Name))
+                return null;
+            List<string> list = new List<string>();
+            StreamReader reader = new StreamReader((MemoryStream)Clipboard.GetData(format.Name), System.Text.Encoding.GetEncoding(1251));
+            while (!reader.EndOfStream)
+            {
+                string gdt = reader.ReadLine();
+                if (gdt != "\0")
+                    list.Add(gdt);
+            }
+            return list.Count > 0 ? list : null;
+        }
+
+        /// <summary>
         /// Определяет действие при нажатии строки "вставить из буфера".
         /// 
         /// </summary>
@@ -1023,7 +1044,7 @@ namespace LISConverter
         private void Paste_From_Clipboarf_ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Main_tabControl.SelectedTab = GDT2LIStabPage;
-            List<string> files = Utils.GetGDTFromClipboard();
+            List<string> files = GetGDTFromClipboard();
             // A null result means the clipboard held no GDT file list.
             if (files != null)
             {
