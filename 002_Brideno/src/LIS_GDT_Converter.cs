@@ -494,9 +494,9 @@ namespace Brideno
 
             foreach (string FileName in list)
             {
-                // Existence is checked on the ".arr" data file, so the list holds base names
-                // without that extension.
-                if (!File.Exists(FileName + ".arr"))
+                // Existence is checked on the ".gpd" data file that GDTReader reads, so the list
+                // holds base names without that extension.
+                if (!File.Exists(FileName + ".gpd"))
                 {
                     if (GlobalUI.UI.ShowQuestionMessageBox("Не найден файл с данными ( " + FileName + ")\r\n" +
                         "Продолжить", "GDT2LIS", true))
