@@ -98,6 +98,7 @@ namespace Tests
             string bak = RegPaths.ExecutablePath;
             // The program joins its folders with backslashes; on Linux they land in dir as names.
             RegPaths.ExecutablePath = Path.Combine(dir, "app", "Registration3.exe");
+            RegPaths.CreateRegistrationPaths();
             try
             {
                 var plain = new Planshet { PriborName = "Vulkan" };
