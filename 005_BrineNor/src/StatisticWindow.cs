@@ -92,14 +92,14 @@ namespace BrineNor
             if (!IsLoaded) return;
             switch (Helper.Situation)
             {
-                case StatisticWindowHelper.CursoSituation.WaitFrom:
+                case StatisticWindowHelper.CursoSituation.ReadyFoFirstDepth:
                     DepthFrom = e.DepthM;
-                    Helper.Situation = StatisticWindowHelper.CursoSituation.WaitTo;
+                    Helper.Situation = StatisticWindowHelper.CursoSituation.ReadyFoLastDepth;
                     break;
-                case StatisticWindowHelper.CursoSituation.WaitTo:
+                case StatisticWindowHelper.CursoSituation.ReadyFoLastDepth:
                     DepthTo = e.DepthM;
                     FillValues();
-                    Helper.Situation = StatisticWindowHelper.CursoSituation.WaitFrom;
+                    Helper.Situation = StatisticWindowHelper.CursoSituation.ReadyFoFirstDepth;
                     break;
             }
             // Brings the window back to the front after the click on the plot.

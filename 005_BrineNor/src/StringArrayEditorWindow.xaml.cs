@@ -46,6 +46,8 @@ namespace BrineNor
         }
 
 
+        public List<string> SelectedStrings => List.Select(i => i.Value).ToList();
+
         private void OkButton_Click(object sender, RoutedEventArgs e)
         {
             DialogResult = true;
