@@ -691,7 +691,7 @@ namespace BrineNor
          SplashWindow.ShowMessage(title, text, timeMs, this);
       }
 
-      public async Task LoadPlanshet(Planshet plt)
+      public async void LoadPlanshet(Planshet plt)
       {
          await MainWindowHelper.LoadPlanshet(plt);
       }
@@ -1017,7 +1017,7 @@ namespace BrineNor
          MainWindowHelper.UpdateBigDepth();
       }
 
-      public async Task ResetSidePanel()
+      public async void ResetSidePanel()
       {
          await Registration.LoadPlugins();
          SetSidePanel();
