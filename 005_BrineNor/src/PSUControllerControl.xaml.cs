@@ -151,7 +151,7 @@ namespace BrineNor
 
         private void PowerModeSwitchButton_Click(object sender, RoutedEventArgs e)
         {
-            if (MessageBoxWindow.Question(this, $"Вы уверены, что хотите сменить источник питания?", "Выбор источника") == true)
+            if (MessageBoxWindow.Question(Window.GetWindow(this), $"Вы уверены, что хотите сменить источник питания?", "Выбор источника") == true)
             {
                 PSU?.SwitchPower();                
             }
