@@ -747,8 +747,8 @@ namespace ZendaRo.CO73
         Category("1. Цикл измерения"), TypeConverter(typeof(UsConverter))]
         public UInt16 GenPulse
         {
-            // Derived from the cycle only: 25 for Hz125 and 100 for every other cycle.
-            get { return (UInt16)(Cycle == ToolCycle.Hz125 ? 25 : 100); }
+            // Derived from the cycle only: 25 for Hz10K and 100 for every other cycle.
+            get { return (UInt16)(Cycle == ToolCycle.Hz10K ? 25 : 100); }
         }
 
         private ushort win0 = 100;
@@ -1311,10 +1311,10 @@ namespace ZendaRo.CO73
         private string GetRegsCmd()
         {
             StringBuilder sb = new StringBuilder();
-            // The cycle is sent as a code: Hz125 gives 100, Hz400 gives 2500 and any other cycle
+            // The cycle is sent as a code: Hz10K gives 100, Hz400 gives 2500 and any other cycle
             // gives 1000.
             sb.Append("11").Append(" ")
-                .Append(Cycle == ToolCycle.Hz125 ? 100 : Cycle == ToolCycle.Hz400 ? 2500 : 1000).Append(" ")
+                .Append(Cycle == ToolCycle.Hz10K ? 100 : Cycle == ToolCycle.Hz400 ? 2500 : 1000).Append(" ")
                .Append(PulseWidth).Append(" ")
                 .Append(TimeInit).Append(" ")
                 .Append(TimeTwice).Append(" ")

@@ -270,7 +270,7 @@ namespace ZendaRo.KSP_GK
             if (ch == null)
                 tw = 4;
             else
-                tw = (ch.ProcessingType == ProcessingType.Filter) ? ((ch.TauValue * 4) / 1000 + 4) : 4;
+                tw = (ch.ProcessingType == ProcessingType.Tau) ? ((ch.TauValue * 4) / 1000 + 4) : 4;
             _state = fsm.Idle;
             _stateCounter = 0;
             _stateIdx = 0;

@@ -20,9 +20,6 @@ namespace ZendaRo.KSP_GK
         public PorogData(Plugin plg)
         {
             _plugin = plg;
-            // EPPlus requires a licence context to be set before any package is created, so it is
-            // set here in the constructor.
-            ExcelPackage.LicenseContext = LicenseContext.Commercial;
         }
 
         #region Сохранение в файл шаблона

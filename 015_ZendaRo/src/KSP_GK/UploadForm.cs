@@ -827,18 +827,18 @@ namespace ZendaRo.KSP_GK
                 chart.Fill.Color = Color.White;
 
                 chart.Border.LineStyle = OfficeOpenXml.Drawing.eLineStyle.Solid;
-                chart.Border.Width = 2.0;
+                chart.Border.Width = 2;
                 chart.Border.Fill.Color = Color.Black;
 
                 chart.XAxis.Title.Text = "Значения высокого, ед.ЦАП";
                 chart.XAxis.Border.Fill.Color = Color.Black;
                 chart.XAxis.Border.LineStyle = OfficeOpenXml.Drawing.eLineStyle.Solid;
-                chart.XAxis.Border.Width = 1.0;
+                chart.XAxis.Border.Width = 1;
 
                 chart.YAxis.Title.Text = "Счет, имп.";
                 chart.YAxis.Border.Fill.Color = Color.Black;
                 chart.YAxis.Border.LineStyle = OfficeOpenXml.Drawing.eLineStyle.Solid;
-                chart.YAxis.Border.Width = 1.0;
+                chart.YAxis.Border.Width = 1;
 
                 // address_y holds the voltage row and address_x holds the counts row. Series.Add
                 // takes the values first and the x range second, so counts are plotted against
@@ -848,7 +848,7 @@ namespace ZendaRo.KSP_GK
 
                 var serie = chart.Series.Add(address_x.Address, address_y.Address);
                 serie.Border.Fill.Color = Color.Red;
-                serie.Border.Width = 1.0;
+                serie.Border.Width = 1;
 
                 // The chart is anchored just below the table. The jump of 18 rows further down
                 // leaves room for its 300-pixel height.
@@ -932,18 +932,18 @@ namespace ZendaRo.KSP_GK
                 chart.Fill.Color = Color.White;
 
                 chart.Border.LineStyle = OfficeOpenXml.Drawing.eLineStyle.Solid;
-                chart.Border.Width = 2.0;
+                chart.Border.Width = 2;
                 chart.Border.Fill.Color = Color.Black;
 
                 chart.XAxis.Title.Text = "Значения порога, ед.ЦАП";
                 chart.XAxis.Border.Fill.Color = Color.Black;
                 chart.XAxis.Border.LineStyle = OfficeOpenXml.Drawing.eLineStyle.Solid;
-                chart.XAxis.Border.Width = 1.0;
+                chart.XAxis.Border.Width = 1;
 
                 chart.YAxis.Title.Text = "Счет, имп.";
                 chart.YAxis.Border.Fill.Color = Color.Black;
                 chart.YAxis.Border.LineStyle = OfficeOpenXml.Drawing.eLineStyle.Solid;
-                chart.YAxis.Border.Width = 1.0;
+                chart.YAxis.Border.Width = 1;
 
                 // Both series share the threshold row as x. These addresses stop one column before
                 // the last written value.
@@ -951,13 +951,13 @@ namespace ZendaRo.KSP_GK
                 ExcelAddress address_y1 = new OfficeOpenXml.ExcelAddress(start_row + 1, 4, start_row + 1, 3 + counts_col_num);
                 ExcelAddress address_y2 = new OfficeOpenXml.ExcelAddress(start_row + 2, 4, start_row + 2, 3 + counts_col_num);
 
-                ExcelScatterChartSerie serie1 = chart.Series.Add(address_y1.Address, address_y.Address);
-                ExcelScatterChartSerie serie2 = chart.Series.Add(address_y2.Address, address_y.Address);
+                ExcelScatterChartSerie serie1 = (ExcelScatterChartSerie)chart.Series.Add(address_y1.Address, address_y.Address);
+                ExcelScatterChartSerie serie2 = (ExcelScatterChartSerie)chart.Series.Add(address_y2.Address, address_y.Address);
 
                 serie1.Border.Fill.Color = Color.Red;
-                serie1.Border.Width = 1.0;
+                serie1.Border.Width = 1;
                 serie2.Border.Fill.Color = Color.Blue;
-                serie2.Border.Width = 1.0;
+                serie2.Border.Width = 1;
 
                 chart.SetPosition(start_row + 2, 5, 0, 5);
                 chart.SetSize(820, 300);
