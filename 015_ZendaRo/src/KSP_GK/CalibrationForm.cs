@@ -21,7 +21,7 @@ namespace ZendaRo.KSP_GK
             Size = new System.Drawing.Size(640, 480);
 
             var upload = new Button { Text = "Выгрузка в Excel...", Dock = DockStyle.Top, Height = 28 };
-            upload.Click += (s, e) => new UploadForm { Plugin = _plugin }.Show(this);
+            upload.Click += (s, e) => new UploadForm { Plugin = _plugin, avg_hv = _plugin.v_y, avg_porog_int = _plugin.p_y, avg_porog_diff = _plugin.p_dy }.Show(this);
 
             _porogCali.SetPlugin(_plugin);
             _porogCali.StartCali += () => upload.Enabled = false;
