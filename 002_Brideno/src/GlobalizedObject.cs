@@ -41,6 +41,20 @@ namespace Brideno
 			}
 		}
 
+		/// <summary>Brideno.Plugins.dll from the program's folder; null when it is not there.</summary>
+		public static Assembly BridenoPluginsAssembly
+		{
+			get
+			{
+				string path = Path.Combine(RegPaths.App, "Brideno.Plugins.dll");
+				if (_BridenoPluginsAssembly == null && File.Exists(path))
+					_BridenoPluginsAssembly = Assembly.LoadFile(path);
+				return _BridenoPluginsAssembly;
+			}
+		}
+
+		private static Assembly _BridenoPluginsAssembly;
+
 		/// <summary>
 		/// A property with no DynamicPropertyFilterAttribute is always visible; with one or more,
 		/// it is visible if any filter matches.

@@ -71,7 +71,7 @@ namespace Brideno
         /// error text. LAS files come first so Onix conversion can run on them after the progress
         /// window closes.
         /// </summary>
-        public static string CreateFiles(List<RecordInterval> intervals, string p, LasWritingParams prms)
+        public static string CreateFiles(this List<RecordInterval> intervals, string p, LasWritingParams prms)
         {
             // cancel tells whether this call opened the progress window, so only then does finally
             // close it.

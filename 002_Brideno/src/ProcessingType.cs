@@ -32,5 +32,6 @@ namespace Brideno
     [Description("Угол")] Inkl = 17,
     [Description("Счетчик")] Counter = 15,
     [Description("Скоростное усреднение")] Sk_Osr = 16,
+    [Description("Комплексная")] Complex = 18,
   }
 }

@@ -15,6 +15,7 @@ namespace Brideno
         public string DepthWarnindsList { get; set; } = "";
         public bool TenseWarning { get; set; }
         public bool ShowCommentAtStopRecord { get; set; }
+        public bool HeaderLightStyle { get; set; }
 
         public LASCurveDescPosiotion LASCurveDescPos { get; set; }
         public string LasMarkMnemonic { get; set; } = "MARK";

@@ -14,6 +14,15 @@ namespace Brideno
             this.InitializeComponent();
         }
 
+        /// <summary>Lists the GDT paths read from the clipboard, all picked; OK hands on the picked ones.</summary>
+        public PasteGDTDialog(List<string> sections) : this()
+        {
+            this.sections = sections ?? new List<string>();
+            foreach (string s in this.sections)
+                this.listView.Items.Add(new ListViewItem(new[] { System.IO.Path.GetFileName(s), s }) { Selected = true });
+            this.okButton.Click += (o, e) => this._FileNames = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<ListViewItem>(this.listView.SelectedItems), i => i.SubItems[1].Text));
+        }
+
         public string FileName
         {
             get

@@ -27,6 +27,7 @@ namespace Brideno
             Items = new List<string>();
             fileEncoding = Encoding.GetEncoding(1251);
         }
+        public static void Load() => CreateList(RegPaths.PlanshPath);
         public static void CreateList(string path)
         {
             // Reads "Plt.lst" in the given folder as Windows-1251. Missing file or folder throws

@@ -266,7 +266,7 @@ namespace Brideno.Plugins
         void btnWellInfo_Click(object a, EventArgs b)
         {
             // The dialog edits an XML clone, so cancelling leaves CurrentWellInfo untouched.
-            var f = new Brideno.Dialogs.WellInfoForm(Brideno.ObjectExtensions.CloneXml(CurrentWellInfo) as WellInfo);
+            var f = new Brideno.Dialogs.Registration.WellInfoDlg(Brideno.ObjectExtensions.CloneXml(CurrentWellInfo) as WellInfo);
             if (f.ShowDialog() != DialogResult.OK) return;
 
             if (f.WellInfo == null) return;

@@ -477,11 +477,11 @@ namespace Brideno
                     KipIntervalItem item = li.Tag as KipIntervalItem;
                     // The dialog edits a clone, so cancelling leaves the item's well info
                     // untouched.
-                    Dialogs.WellInfoForm d = new Dialogs.WellInfoForm(item.Info.Well.CloneXml() as WellInfo);
+                    Dialogs.Registration.WellInfoDlg d = new Dialogs.Registration.WellInfoDlg(item.Info.Well.CloneXml() as WellInfo);
                     if (d.ShowDialog() == DialogResult.OK)
                     {
                         Registration.RecordInterval interval = new Registration.RecordInterval(item.FileName, false);
-                        interval.IntervalInfo.Well = d.SelectedWellInfo;
+                        interval.IntervalInfo.Well = d.WellInfo;
                         // The file is saved to a temporary path and copied over the original only
                         // after the interval is closed, so the original is never written while it
                         // is still open here.

@@ -433,6 +433,19 @@ namespace Brideno.Registration
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		/// <summary>
+		/// Names each selected section whose set PositionIndex (0-based) is not its place in
+		/// Selected; empty when all fit.
+		/// </summary>
+		public string CheckPositions()
+		{
+			var err = "";
+			for (int i = 0; i < Selected.Count; i++)
+				if (Selected[i] is PltAsmEntry pe && pe.PositionIndex >= 0 && pe.PositionIndex != i)
+					err += string.Format("{0}: положение {1}, а задано {2}\r\n", pe.GetName(), i, pe.PositionIndex);
+			return err;
+		}
+
 		public Planshet CreatePlanshet()
 		{
 			return CreatePlanshet(null);

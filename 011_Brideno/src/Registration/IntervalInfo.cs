@@ -468,6 +468,23 @@ namespace Brideno.Registration
             set => lannolixMtVersion=value;
         }
 
+        /// <summary>
+        /// Identifies the record to the cloud; given once and kept in the interval's file.
+        /// </summary>
+        [Browsable(false)]
+        public Guid Guid { get; set; } = Guid.NewGuid();
+
+        /// <summary>
+        /// Puts the program version into the registrator info, replacing any earlier one.
+        /// </summary>
+        public void SetSofwareVersion(string version)
+        {
+            if (RegistratorInfo == null)
+                RegistratorInfo = new LasInfoCollection();
+            RegistratorInfo.RemoveAll(i => i.MNEM == "Версия ПО");
+            RegistratorInfo.Add(new LasInfo("Версия ПО", version));
+        }
+
         [Browsable(false)]
         public List<string> OtherFormatFiles
         {

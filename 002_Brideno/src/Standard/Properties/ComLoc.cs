@@ -33,5 +33,6 @@ namespace Brideno.Standard.Properties
         public static string KMStepSet => "Шаг КМ установлен";
         public static string MMDistanceSet => "Расстояние между ММ установлено";
         public static string TurnOffAktor => "Выключите Актор";
+        public static string Settings => "Настройки";
     }
 }
