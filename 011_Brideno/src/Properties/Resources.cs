@@ -11,6 +11,8 @@ namespace Brideno.Properties
         internal static global::System.Resources.ResourceManager ResourceManager { get { return null; } }
         internal static global::System.Globalization.CultureInfo Culture { get { return null; } set { } }
         internal static global::System.Drawing.Bitmap Image1 { get { return null; } }
+        internal static global::System.Drawing.Bitmap icon_display_status_background_invalid { get { return null; } }
+        internal static global::System.Drawing.Icon ApplicationIcon { get { return null; } }
         internal static global::System.Drawing.Bitmap Image2 { get { return null; } }
         internal static global::System.Drawing.Bitmap arrow_none { get { return null; } }
         internal static global::System.Drawing.Bitmap Image3 { get { return null; } }

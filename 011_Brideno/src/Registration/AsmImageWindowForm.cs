@@ -21,7 +21,7 @@ namespace Brideno.Registration
 		{
 			// Required for Windows Form Designer support
 			InitializeComponent();
-            Icon = Resources.ApplicationIcon;
+            Icon = Properties.Resources.ApplicationIcon;
             pBox.Image = image;
             // Label shows the slider value padded to three digits, e.g. 63 becomes "063"; the
             // slider range 0..127 always fits.
