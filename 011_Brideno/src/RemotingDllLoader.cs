@@ -45,4 +45,9 @@ namespace Brideno
         }
 
     }
+
+	// Interface of the legacy algorithm libraries that LoadDll loads; no member of it is called here.
+	public interface IKarotazhNewInterface
+	{
+	}
 }
