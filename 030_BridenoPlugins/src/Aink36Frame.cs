@@ -25,5 +25,10 @@ namespace Brideno.Plugins
             specSize = 21; SpecCount = 3; FrameSize = 77; DepthAdr = 72; MMAdr = 76;  startInFrame = 4;
             MakeData(prm);
         }
+        public Aink36Frame(int[] source, int depth)
+        {
+            specSize = 21; SpecCount = 3; FrameSize = 77; DepthAdr = 72; MMAdr = 76;  startInFrame = 4;
+            MakeData(source, depth);
+        }
     }
 }

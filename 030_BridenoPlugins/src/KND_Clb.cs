@@ -174,7 +174,7 @@ namespace Brideno.Plugins
 
 		internal static object GetDateText(bool arg)
 		{
-			return arg.GetDateString();
+			return StringExtentions.GetDateString(arg);
 		}
 
 		internal static object GetString(int arg)
