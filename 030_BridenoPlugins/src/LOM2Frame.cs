@@ -56,6 +56,21 @@ namespace Brideno.Plugins
             return "Frequency:" + FIELD + ",Bandwidth:" + QMC + ",State:" + State + ",StateStr:" + StateStr;
         }
 
+        /// <summary>
+        /// One line received from the tool: date, time, frequency, bandwidth and state, separated
+        /// by spaces or commas.
+        /// </summary>
+        public LOM2Frame(string s)
+        {
+            text = s;
+            receivetime = DateTime.Now;
+            var p = s.Split(new[] { ' ', ',', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            valid = p.Length >= 5 && ParserTime(p[0], p[1])
+                && double.TryParse(p[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out center_frequency)
+                && double.TryParse(p[3], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out bandwidth3db)
+                && int.TryParse(p[4], out state);
+        }
+
         private bool ParserTime(string s, string t)
         {
             // The date is read as month-day-year with a two-digit year. For example, "3-7-24" with
