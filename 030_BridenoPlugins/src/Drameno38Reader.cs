@@ -197,7 +197,7 @@ namespace Brideno.Plugins
 
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        protected void SetCnt(ConstantsCollection col, string curve, string[] cntNames, double[] vals)
+        protected void SetCnt(ConstantsCollection col, string curve, string[] cntNames, params double[] vals)
         {
             CurveConstants curveConstants = new CurveConstants(curve);
             for (int i = 0; i < cntNames.Length; i++)
