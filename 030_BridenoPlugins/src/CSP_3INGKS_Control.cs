@@ -14,6 +14,13 @@ namespace Brideno.Plugins
             InitializeComponent();
         }
 
+        public CSP_3INGKS_Control(CSP_3INGKS_Config config) : this()
+        {
+            Config = config;
+            UpdateGUI();
+            lockUpdate = false;
+        }
+
         /// <summary>
         /// Codes other than 0..2 give an empty text; GetErrColor shows them in black.
         /// </summary>
