@@ -105,7 +105,7 @@ namespace Brideno.Plugins
                 _azimuthShift = numbers[number++];
                 _minGravity = numbers[number++];
                 _stConfig = true;
-                SentTextMessage("Config", "USBL " + Path.GetFileName(path).ToUpper() + " был загружен", NotifyIconType.Information);
+                SentTextMessage("Config", "USBL " + Path.GetFileName(path).ToUpper() + " был загружен", NotifyIconType.Info);
             }
             catch (Exception ex)
             {
