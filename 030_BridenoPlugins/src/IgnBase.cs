@@ -48,7 +48,7 @@ namespace Brideno.Plugins
         {
             base.RegistratorConnected();
 
-            Registrator.Current.LastCommandNameChanged += new EventHandler<EventArgs>(X3QYpGy9In);
+            Registrator.Current.LastCommandNameChanged += new EventHandler<EventArgs>(registrator_LastCommandNameChanged);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -181,7 +181,7 @@ namespace Brideno.Plugins
       int num1 = (int) raw.DataB[40 + offset] >> 8 & 31;
       int num2 = (int) raw.DataB[40 + offset] & (int) byte.MaxValue;
       this.theTime.SetData((byte) num1, (byte) num2);
-      return Utils.Loc("GmtTime") + this.theTime.GetTime();
+      return StringExtentions.Loc("GmtTime") + this.theTime.GetTime();
     }
 
     public virtual int FrameSize
