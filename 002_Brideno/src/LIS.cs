@@ -283,6 +283,8 @@ namespace Brideno
             public string[] Columns = new string[0];
             public List<object[]> Rows = new List<object[]>();
 
+            public Block34Table() { }
+
             public Block34Table(string name)
             {
                 Name = name;
