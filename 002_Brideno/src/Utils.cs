@@ -165,6 +165,47 @@ namespace Brideno
 
         public static void CopyGDTToClipboard(List<string> list) => GlobalUI.UI.CopyGDTToClipboard(list);
 
+        /// <summary>
+        /// Reads back what CopyGDTToClipboard wrote. Returns null when the format is absent or when
+        /// no lines other than the "\0" terminator are found, so callers never receive an empty
+        /// list.
+        /// </summary>
+        public static List<string> GetGDTFromClipboard()
+        {
+            System.Windows.Forms.DataFormats.Format format = System.Windows.Forms.DataFormats.GetFormat("WINLOG");
+            if (System.Windows.Forms.Clipboard.ContainsData(format.Name))
+            {
+                List<string> list = new List<string>();
+                // The cast assumes the clipboard data was stored as a MemoryStream, as
+                // CopyGDTToClipboard does. Any other object stored under "WINLOG" makes this cast
+                // throw.
+                StreamReader reader = new System.IO.StreamReader((System.IO.MemoryStream)System.Windows.Forms.Clipboard.GetData(format.Name), System.Text.Encoding.GetEncoding(1251));
+
+                while (!reader.EndOfStream)
+                {
+                    string gdt = reader.ReadLine();
+                    // Skips only a line consisting exactly of "\0". Blank lines in the copied data
+                    // are kept.
+                    if (gdt != "\0")
+                    {
+                        list.Add(gdt);
+                    }
+                }
+                if (list.Count > 0)
+                {
+                    return list;
+                }
+                else
+                {
+                    return null;
+                }
+            }
+            else
+            {
+                return null;
+            }
+        }
+
         public static void Unzip(string zipFile, string dest) => Standard.Export.Unzip(zipFile, dest);
 
         /// <summary>

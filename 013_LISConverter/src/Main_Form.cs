@@ -1015,27 +1015,6 @@ namespace LISConverter
          }
 
         /// <summary>
-        /// Список GDT-файлов в буфере обмена (формат "WINLOG", строки в кодировке 1251, "\0" в конце);
-        /// null, когда его там нет. Utils.GetGDTFromClipboard ядра читает буфер через WinForms UI,
-        /// который в Brideno.dll пока не собран.
-        /// </summary>
-        private static List<string> GetGDTFromClipboard()
-        {
-            DataFormats.Format format = DataFormats.GetFormat("WINLOG");
-            if (!Clipboard.ContainsData(format.Name))
-                return null;
-            List<string> list = new List<string>();
-            StreamReader reader = new StreamReader((MemoryStream)Clipboard.GetData(format.Name), System.Text.Encoding.GetEncoding(1251));
-            while (!reader.EndOfStream)
-            {
-                string gdt = reader.ReadLine();
-                if (gdt != "\0")
-                    list.Add(gdt);
-            }
-            return list.Count > 0 ? list : null;
-        }
-
-        /// <summary>
         /// Определяет действие при нажатии строки "вставить из буфера".
         /// 
         /// </summary>
@@ -1044,7 +1023,7 @@ namespace LISConverter
         private void Paste_From_Clipboarf_ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Main_tabControl.SelectedTab = GDT2LIStabPage;
-            List<string> files = GetGDTFromClipboard();
+            List<string> files = Utils.GetGDTFromClipboard();
             // A null result means the clipboard held no GDT file list.
             if (files != null)
             {

@@ -7,8 +7,6 @@ namespace Brideno
     // PluginCreator; built in Brideno.dll once those build.
     public partial class Utils
     {
-        public static List<string> GetGDTFromClipboard() => WinForms.GlobalUIWinForms.GetGDTFromClipboard();
-
         public static IRegPlugin CreateRegPlugin(string prm, Planshet plt, PriborConfig cfg) => PluginCreator.CreateRegPlugin(prm, plt, cfg);
     }
 }

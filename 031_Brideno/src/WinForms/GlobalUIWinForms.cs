@@ -371,46 +371,7 @@ namespace Brideno.WinForms
             return null;
         }
 
-        /// <summary>
-        /// Reads back what CopyGDTToClipboard wrote. Returns null when the format is absent or when
-        /// no lines other than the "\0" terminator are found, so callers never receive an empty
-        /// list.
-        /// </summary>
-        public static List<string> GetGDTFromClipboard()
-        {
-            DataFormats.Format format = DataFormats.GetFormat("WINLOG");
-            if (Clipboard.ContainsData(format.Name))
-            {
-                List<string> list = new List<string>();
-                // The cast assumes the clipboard data was stored as a MemoryStream, as
-                // CopyGDTToClipboard does. Any other object stored under "WINLOG" makes this cast
-                // throw.
-                StreamReader reader = new StreamReader((MemoryStream)Clipboard.GetData(format.Name), Encoding.GetEncoding(1251));
-
-                while (!reader.EndOfStream)
-                {
-                    string gdt = reader.ReadLine();
-                    // Skips only a line consisting exactly of "\0". Blank lines in the copied data
-                    // are kept.
-                    if (gdt != "\0")
-                    {
-                        list.Add(gdt);
-                    }
-                }
-                if (list.Count > 0)
-                {
-                    return list;
-                }
-                else
-                {
-                    return null;
-                }
-            }
-            else
-            {
-                return null;
-            }
-        }
+        public static List<string> GetGDTFromClipboard() => Utils.GetGDTFromClipboard();
         public virtual string[] SelectGDTFromClipboard()
         {
             // The dialog receives null when the clipboard holds no usable lines.
