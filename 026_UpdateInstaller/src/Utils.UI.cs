@@ -3,8 +3,7 @@ using Brideno.Registration;
 
 namespace Brideno
 {
-    // Brideno.Utils members whose work is done by 031's WinForms.GlobalUIWinForms and 002's
-    // PluginCreator; built in Brideno.dll once those build.
+    // Brideno.Utils members whose work is done by 002's PluginCreator.
     public partial class Utils
     {
         public static IRegPlugin CreateRegPlugin(string prm, Planshet plt, PriborConfig cfg) => PluginCreator.CreateRegPlugin(prm, plt, cfg);
