@@ -312,7 +312,19 @@ namespace Brideno
         Calibration,
         Registration,
         Utils,
-        Develop
+        Develop,
+        Configuration,
+        Development,
+        Device,
+        Drv2,
+        Format,
+        Measure,
+        Mode,
+        Prm,
+        Service,
+        Settings,
+        SettingsCommon,
+        referens
     }
 
     public enum PluginReturnDataType
