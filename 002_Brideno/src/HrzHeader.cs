@@ -40,9 +40,9 @@ namespace Brideno
         public int Gain1 { get; set; }
         public int Gain2 { get; set; }
         public float Kb { get; set; }
-        public ushort AI { get; set; }
-        public ushort AUBat { get; set; }
-        public ushort AUSurf { get; set; }
+        public int AI { get; set; }
+        public int AUBat { get; set; }
+        public int AUSurf { get; set; }
         public bool NoClb { get; set; }
         public bool SyncError { get; set; }
         public string RegFirmwareVer { get; set; } = "";
@@ -157,9 +157,9 @@ namespace Brideno
                 RegDuration, TimeStartSec, TimeStopSec, TimeCurSec, TimeCurSecAfter, Decim, DataBOffset, Gain1, Gain2 })
                 w.Write(v);
             w.Write(Kb);
-            w.Write(AI);
-            w.Write(AUBat);
-            w.Write(AUSurf);
+            w.Write((ushort)AI);
+            w.Write((ushort)AUBat);
+            w.Write((ushort)AUSurf);
             w.Write(NoClb);
             w.Write(SyncError);
             WriteStr(w, RegFirmwareVer, 16);

@@ -17,6 +17,7 @@ namespace HorizTaskTester
         static int RecTimeMin = 2;
         static void Main(string[] args)
         {
+            RegPaths.ExecutablePath = Application.ExecutablePath;
             string usage = "'task' для постановки задания\r\n" +
                   "'check' для чтения файлов'\r\n" +
                   "'cicle' для циклической проверки'";

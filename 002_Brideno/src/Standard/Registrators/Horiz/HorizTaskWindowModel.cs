@@ -453,7 +453,7 @@ namespace Brideno.Standard.Registrators.Horiz
                     {
                         try
                         {
-                            await this.Horiz.MakeTask(hrz_task);
+                            await Task.Run(() => this.Horiz.MakeTask(hrz_task));
                             break;
                         }
                         catch
