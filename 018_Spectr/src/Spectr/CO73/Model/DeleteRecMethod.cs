@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using Spectr.Domain.Im;
-using Spectr.Domain.Приборы.Модель.Данные;
-using Spectr.Domain.Регистратор;
 using Spectr.Model;
 
 namespace Spectr.CO73.Model

@@ -1,5 +1,4 @@
 using System;
-using Spectr.Domain.Im;
 using Spectr.Model;
 
 namespace Spectr.CO73.Model

@@ -5,11 +5,9 @@ using System.Windows.Forms;
 
 using Spectr.Base;
 using Spectr.Model;
-using Spectr.CO73.Models.Settings;
 
-using Data = Garrivio.Model.Data;
+using Data = Spectr.Model.Data;
 using Spectr.CO73.Model;
-using Spectr.Model.Loaders;
 using Spectr.CO73.Controls.View;
 
 namespace Spectr.CO73.ViewModels.Models

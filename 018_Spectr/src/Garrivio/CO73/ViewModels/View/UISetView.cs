@@ -7,7 +7,7 @@ using Spectr.Model;
 using Spectr.CO73.Model;
 using Spectr.CO73.Controls.View;
 
-using Data = Garrivio.Model.Data;
+using Data = Spectr.Model.Data;
 
 namespace Spectr.CO73.ViewModels.View
 {
