@@ -2,7 +2,7 @@ namespace ValsaRel
 {
     internal interface IAccelCalibrationData
     {
-        DeviceCalibrationData AccelValues { get; set; }
+        DeviceCalibrationValues AccelValues { get; set; }
 
         /// <summary>
         /// Gives how many entries of each temperature polynomial array are valid.

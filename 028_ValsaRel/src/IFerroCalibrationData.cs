@@ -2,7 +2,7 @@ namespace ValsaRel
 {
     internal interface IFerroCalibrationData
     {
-        DeviceCalibrationData FerroValues { get; set; }
+        DeviceCalibrationValues FerroValues { get; set; }
 
         /// <summary>
         /// Gives how many entries of each temperature polynomial array are valid.

@@ -1,0 +1,10 @@
+namespace ValsaRel
+{
+    /// <summary>
+    /// The tool's EEPROM image, as IEepromDataBuilder builds it and IEepromDataParser reads it.
+    /// No file names a member of it.
+    /// </summary>
+    internal class EepromData
+    {
+    }
+}
