@@ -94,6 +94,17 @@ namespace Brideno.Office
         }
 
         /// <summary>
+        /// Выбор страницы в книге по имени; false, если такой страницы нет
+        /// </summary>
+        public override bool SelectSheet(string sheetName)
+        {
+            if (!book.TryGetWorksheet(sheetName, out IXLWorksheet res))
+                return false;
+            this.sheet = res;
+            return true;
+        }
+
+        /// <summary>
         /// Задать массив ячеек
         /// </summary>
         /// <param name="p1"></param>
@@ -119,7 +130,9 @@ namespace Brideno.Office
 
             // The range from p1 to p2 is filled from the flat array in the order built above, so
             // its cell count should match W * H.
-            this.sheet.Range(GetAdrByPos(p1), GetAdrByPos(p2)).Value = arr;
+            var cells = this.sheet.Range(GetAdrByPos(p1), GetAdrByPos(p2)).Cells().ToArray();
+            for (int k = 0; k < cells.Length && k < arr.Length; k++)
+                cells[k].Value = XLCellValue.FromObject(arr[k]);
         }
 
         /// <summary>
