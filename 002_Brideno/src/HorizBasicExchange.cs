@@ -23,13 +23,13 @@ namespace Brideno
             // Any previous connection is closed before a new one replaces it.
             if (HorizRegistrator != null)
             {
-                await HorizRegistrator.Close();
+                await HorizRegistrator.Close(null);
             }
             HorizRegistrator = new HorizRegistrator()
             {
                 BasicExchangeMode = true
             };
-            await HorizRegistrator.Connect(new PriborConfig());
+            await HorizRegistrator.Connect(new PriborConfig(), null);
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Brideno
         {
             if (HorizRegistrator != null)
             {
-                await HorizRegistrator.Close();
+                await HorizRegistrator.Close(null);
             }
         }
 

@@ -110,6 +110,11 @@ namespace Brideno.UpdateService
         Remoting,
 
         [Description("WCF через HTTP")]
-        WcfOverHttp
+        WcfOverHttp,
+
+        /// <summary>
+        /// The web API client (UpdateCheckerWebAli).
+        /// </summary>
+        ALI
     }
 }

@@ -39,7 +39,7 @@ namespace Brideno.Registration.Print
         {
             // Every file in the PrintImages folder is deleted, including ones this instance did
             // not write.
-            string dir = Path.Combine(AppConfigurator.BrideNo, "PrintImages");
+            string dir = Path.Combine(RegPaths.RegistrationDataPath, "PrintImages");
             if (!Directory.Exists(dir))
             {
                 Directory.CreateDirectory(dir);
@@ -60,7 +60,7 @@ namespace Brideno.Registration.Print
         /// </summary>
         public void Add(Bitmap img)
         {
-            string dir = Path.Combine(AppConfigurator.BrideNo, "PrintImages");
+            string dir = Path.Combine(RegPaths.RegistrationDataPath, "PrintImages");
             // The file name is the strip's top row plus its index, for example "300_2.png".
             string path = Path.Combine(dir, TotalVertSize + "_" + fileNames.Count + ".png");
             fileNames.Add(path);
