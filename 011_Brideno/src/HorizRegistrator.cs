@@ -157,7 +157,7 @@ namespace Brideno
         /// </summary>
         public static List<HorizDeviceSettings> GetAllSettings()
         {
-            return null;
+            return HorizDeviceSettings.GetAllSettings();
         }
         /// <summary>
         /// Возвращает данные по всем регистраторам
