@@ -1,6 +1,5 @@
 using Brideno;
 using Brideno.Dialogs;
-using Brideno.Dialogs.Registration;
 using Brideno.Registration.Print;
 using System;
 using System.Collections.Generic;
@@ -67,7 +66,7 @@ namespace Brideno.Registration
 									}
 								}
 								string str = "Из интервала " + Path.GetFileNameWithoutExtension(openFileDialog.FileName) + " № ";
-								s.ImportCurve(plt, lineCurve.Name + "_imp", str, dictionary, lineCurve, false);
+								s.ImportCurve(plt, lineCurve.Name + "_imp", str, dictionary, lineCurve, isDerivative: false);
 							}
 						}
 					}
@@ -151,7 +150,7 @@ namespace Brideno.Registration
 		}
 
 		
-		public static async void SaveCurvesToLAS(this RecSession s, Planshet plt, IntervalInfo info)
+		public static void SaveCurvesToLAS(this RecSession s, Planshet plt, IntervalInfo info)
 		{
 			// Work on a clone so the dialog's curve selection and LAS writing parameters do not
 			// alter the live planshet.
@@ -165,7 +164,7 @@ namespace Brideno.Registration
 			// Step is kept in centimetres; dividing by 100 gives metres for the dialog, so a step
 			// of 10 shows as 0.1.
 			saveFileInfoDialogs.Step = (decimal)s.Step / 100m;
-			if (!await saveFileInfoDialogs.ShowDialogs(clone))
+			if (!saveFileInfoDialogs.ShowDialogs(clone))
 			{
 				return;
 			}
@@ -179,7 +178,7 @@ namespace Brideno.Registration
 					list.Add(selectedCurve as LineCurve);
 				}
 			}
-			s.SaveCurvesToLAS(saveFileInfoDialogs.diap, list.ToArray(), saveFileInfoDialogs.FileName, false, info, clone.LasWritingParams);
+			s.SaveCurvesToLAS(saveFileInfoDialogs.diap, list.ToArray(), saveFileInfoDialogs.FileName, writePilot: false, info, clone.LasWritingParams);
 		}
 
 		
@@ -190,21 +189,21 @@ namespace Brideno.Registration
 		}
 
 		
-		public static async void SaveCurvesToGdt(this RecSession s, Planshet plt, IntervalInfo info)
+		public static void SaveCurvesToGdt(this RecSession s, Planshet plt, IntervalInfo info)
 		{
 			SaveFileInfoDialogs saveFileInfoDialogs = new SaveFileInfoDialogs();
 			saveFileInfoDialogs.Step = (decimal)s.Step / 100m;
 			saveFileInfoDialogs.LineCurvesOnly = false;
 			saveFileInfoDialogs.ShowSaveFileDlg = false;
 			saveFileInfoDialogs.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
-			if (await saveFileInfoDialogs.ShowDialogs(plt))
+			if (saveFileInfoDialogs.ShowDialogs(plt))
 			{
 				s.SaveCurvesToGdt(saveFileInfoDialogs.diap, saveFileInfoDialogs.SelectedCurves.ToArray(), info);
 			}
 		}
 
 		
-		public static async void SaveCurvesToLIS(this RecSession s, Planshet plt, IntervalInfo info)
+		public static void SaveCurvesToLIS(this RecSession s, Planshet plt, IntervalInfo info)
 		{
 			
 			SaveFileInfoDialogs dialog = new SaveFileInfoDialogs();
@@ -214,14 +213,14 @@ namespace Brideno.Registration
 			dialog.LineCurvesOnly = false;
 			dialog.Step = (decimal)s.Step / 100m;
 			dialog.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
-			if (await dialog.ShowDialogs(plt))
+			if (dialog.ShowDialogs(plt))
 			{
 				s.SaveCurvesToLIS(dialog.diap, dialog.SelectedCurves.ToArray(), dialog.FileName, info);
 			}
 		}
 
 		
-		public static async void SaveCurvesToExcel(this RecSession s, Planshet planshet)
+		public static void SaveCurvesToExcel(this RecSession s, Planshet planshet)
 		{
 			// Export goes through a temporary LAS file: the selected curves are written as LAS,
 			// read back with code page 1251, then converted to xlsx.
@@ -233,7 +232,7 @@ namespace Brideno.Registration
 			dialog.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
 			dialog.Step = (decimal)s.Step / 100m;
 			dialog.Format = "Excel file (*.xlsx)|*.xlsx";
-			if (!await dialog.ShowDialogs(przModel))
+			if (!dialog.ShowDialogs(przModel))
 			{
 				return;
 			}
@@ -251,7 +250,7 @@ namespace Brideno.Registration
 						list.Add(selectedCurve as LineCurve);
 					}
 				}
-				s.SaveCurvesToLAS(dialog.diap, list.ToArray(), text, false, info, przModel.LasWritingParams);
+				s.SaveCurvesToLAS(dialog.diap, list.ToArray(), text, writePilot: false, info, przModel.LasWritingParams);
 				LASReader lASReader = new LASReader();
 				lASReader.LasReadCodePage = 1251;
 				lASReader.Load(text, false);
