@@ -24,19 +24,13 @@ namespace Brideno
             // svc may be null when the host offers no editor service.
             IWindowsFormsEditorService svc = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
 
-            // The dialog opens for these two exact instance types even without an editor service;
-            // any other instance needs svc.
-            if (context.Instance.GetType().Equals(typeof(TableCollection)) ||
-                context.Instance.GetType().Equals(typeof(DiagramListCollection)) ||
-                svc != null)
+            // The dialog edits an XML clone, so Cancel leaves the property unchanged; OK gives the
+            // edited clone back as the new value.
+            if (svc != null && value is IItemsCollection)
             {
-                // The edited value must expose a public ItemType property holding a Type, or this
-                // throws.
-                Type t = (Type)value.GetType().GetProperty("ItemType").GetValue(value, null);
-                dlgListEditor dlg = new dlgListEditor(value, t.GUID);
-                // On OK the owning instance is returned instead of the collection, so the grid
-                // sees a changed reference; cancel returns the original value.
-                return (dlg.ShowDialog() == DialogResult.OK) ? context.Instance : value;
+                var col = value.CloneXml() as IItemsCollection;
+                dlgListEditor dlg = new dlgListEditor(col) { Text = context.PropertyDescriptor?.DisplayName };
+                return (dlg.ShowDialog() == DialogResult.OK) ? col : value;
             }
             return value;
         }
@@ -51,56 +45,6 @@ namespace Brideno
             return UITypeEditorEditStyle.Modal;
         }
 
-    }
-
-    /// <summary>
-    /// Конвертер для ограниченных строковых свойств
-    /// </summary>
-    public class LimitStringTypeConverter : StringConverter
-    {
-        public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
-        {
-            object o = null;
-            // For ResObject owners every string input converts to null instead of passing through.
-            if (context != null && context.Instance is ResObject && value is string)
-            {
-                return o;
-            }
-            return base.ConvertFrom(context, culture, value);
-        }
-
-    }
-
-    /// <summary>
-    /// Конвертер для строки ввода ObjectPropertyGrid. Выводит кнопку ... для редактирования текста
-    /// </summary>
-    public class LargeStringTypeConverter : StringConverter
-    {
-        public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
-        {
-            if (destinationType == typeof(string))
-            {
-                // Null shows as an empty string so the grid never shows "null".
-                if (value == null)
-                    return "";
-                else return (((string)value).Length > 0) ? Local.StringConvert.Js(value, '.', '.') : "";
-            }
-            else
-                return base.ConvertTo(context, culture, value, destinationType);
-        }
-    }
-
-    /// <summary>
-    /// Атрибут редактора для Rich Text Format объекта.
-    /// </summary>
-    public class RtfEditorAttribute : Attribute
-    {
-        /// <summary>
-        /// Marker attribute with no data; only its presence on a member matters.
-        /// </summary>
-        public RtfEditorAttribute()
-        {
-        }
     }
 
     /// <summary>
@@ -134,10 +78,6 @@ namespace Brideno
                 if (mCaption == null)
                     mCaption = "";
                 InputBox dlg = new InputBox();
-                // The form and its input controls take fonts from the shared setup, so the dialog
-                // matches the rest of the UI.
-                dlg.Font = Common.Setup[ControlTypeEnum.Form].Font;
-                dlg.label1.Font = dlg.txtInputString.Font = Common.Setup[ControlTypeEnum.Default].Font;
 
                 dlg.Text = mCaption;
                 dlg.txtInputString.Text = (string)value;

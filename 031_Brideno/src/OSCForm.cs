@@ -520,7 +520,7 @@ namespace Brideno
       get { return GraphControl.GraphPane; }
     }
 
-    protected double AcpConst { get; set; }
+    protected virtual double AcpConst { get; set; }
 
     public void SetData(ushort[] data)
     {

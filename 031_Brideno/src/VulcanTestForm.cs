@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using Telbetec.Controls;
-using Telbetec.Controls.Calibrations;
 using Brideno.Controls.Registrators;
 using Brideno.Registration;
 

@@ -40,7 +40,7 @@ namespace Brideno.Dialogs.Registrators
 
 		public void SetFreq(int freq)
 		{
-			AktorGekat.SetFreq(freq);
+			AktorGekat.AktorFreq = freq;
 			AktorControl.SetFreq(freq);
 		}
 
