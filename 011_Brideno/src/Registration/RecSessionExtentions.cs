@@ -5,13 +5,15 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
+using Brideno.Dialogs.Registration;
 using System.Windows.Forms;
 
 namespace Brideno.Registration
 {
 	public static class RecSessionExtentions
 	{
-		public static void ClearImported(this RecSession s)
+		public static async Task ClearImported(this RecSession s)
 		{
 			ItemsSelectionDlg itemsSelectionDlg = new ItemsSelectionDlg(Planshet.Imported_Curves, true);
 			itemsSelectionDlg.Text = "Какие каротажные кривые удалить?";
@@ -29,7 +31,7 @@ namespace Brideno.Registration
 			}
 		}
 
-		public static void ImportFromInterval(this RecSession s, Planshet plt)
+		public static async Task ImportFromInterval(this RecSession s, Planshet plt)
 		{
 			
 			OpenFileDialog openFileDialog = new OpenFileDialog();
@@ -66,7 +68,7 @@ namespace Brideno.Registration
 									}
 								}
 								string str = "Из интервала " + Path.GetFileNameWithoutExtension(openFileDialog.FileName) + " № ";
-								s.ImportCurve(plt, lineCurve.Name + "_imp", str, dictionary, lineCurve, isDerivative: false);
+								s.ImportCurve(plt, lineCurve.Name + "_imp", str, dictionary, lineCurve, false);
 							}
 						}
 					}
@@ -81,7 +83,7 @@ namespace Brideno.Registration
 		}
 
 		
-		public static void ImportFromLAS(this RecSession s, Planshet plt)
+		public static async Task ImportFromLAS(this RecSession s, Planshet plt)
 		{
 			OpenFileDialog openFileDialog = new OpenFileDialog();
 			openFileDialog.InitialDirectory = Reg3Config.Instance.LasSaveFolder;
@@ -105,7 +107,7 @@ namespace Brideno.Registration
 		}
 
 		
-		public static void ImportFromGDT(this RecSession s, Planshet plt)
+		public static async Task ImportFromGDT(this RecSession s, Planshet plt)
 		{
 			PasteGDTDialog pasteGDTDialog = new PasteGDTDialog(Utils.GetGDTFromClipboard());
 			if (pasteGDTDialog.ShowDialog() != DialogResult.OK)
@@ -143,14 +145,14 @@ namespace Brideno.Registration
 		}
 
 		
-		public static void SaveCurvesToLAS(this RecSession s, Planshet plt)
+		public static async Task SaveCurvesToLAS(this RecSession s, Planshet plt)
 		{
 			IntervalInfo info = new IntervalInfo(plt, new DepthDiapason(s.MinIndex, s.MaxIndex), s, WellInfo.CurrentWellInfo);
-			s.SaveCurvesToLAS(plt, info);
+			await s.SaveCurvesToLAS(plt, info);
 		}
 
 		
-		public static void SaveCurvesToLAS(this RecSession s, Planshet plt, IntervalInfo info)
+		public static async Task SaveCurvesToLAS(this RecSession s, Planshet plt, IntervalInfo info)
 		{
 			// Work on a clone so the dialog's curve selection and LAS writing parameters do not
 			// alter the live planshet.
@@ -164,7 +166,7 @@ namespace Brideno.Registration
 			// Step is kept in centimetres; dividing by 100 gives metres for the dialog, so a step
 			// of 10 shows as 0.1.
 			saveFileInfoDialogs.Step = (decimal)s.Step / 100m;
-			if (!saveFileInfoDialogs.ShowDialogs(clone))
+			if (!await saveFileInfoDialogs.ShowDialogs(clone))
 			{
 				return;
 			}
@@ -178,32 +180,32 @@ namespace Brideno.Registration
 					list.Add(selectedCurve as LineCurve);
 				}
 			}
-			s.SaveCurvesToLAS(saveFileInfoDialogs.diap, list.ToArray(), saveFileInfoDialogs.FileName, writePilot: false, info, clone.LasWritingParams);
+			s.SaveCurvesToLAS(saveFileInfoDialogs.diap, list.ToArray(), saveFileInfoDialogs.FileName, false, info, clone.LasWritingParams);
 		}
 
 		
-		public static void SaveCurvesToGdt(this RecSession s, Planshet plt)
+		public static async Task SaveCurvesToGdt(this RecSession s, Planshet plt)
 		{
 			// A null interval info is passed on as is to the GDT writer.
-			s.SaveCurvesToGdt(plt, null);
+			await s.SaveCurvesToGdt(plt, null);
 		}
 
 		
-		public static void SaveCurvesToGdt(this RecSession s, Planshet plt, IntervalInfo info)
+		public static async Task SaveCurvesToGdt(this RecSession s, Planshet plt, IntervalInfo info)
 		{
 			SaveFileInfoDialogs saveFileInfoDialogs = new SaveFileInfoDialogs();
 			saveFileInfoDialogs.Step = (decimal)s.Step / 100m;
 			saveFileInfoDialogs.LineCurvesOnly = false;
 			saveFileInfoDialogs.ShowSaveFileDlg = false;
 			saveFileInfoDialogs.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
-			if (saveFileInfoDialogs.ShowDialogs(plt))
+			if (await saveFileInfoDialogs.ShowDialogs(plt))
 			{
 				s.SaveCurvesToGdt(saveFileInfoDialogs.diap, saveFileInfoDialogs.SelectedCurves.ToArray(), info);
 			}
 		}
 
 		
-		public static void SaveCurvesToLIS(this RecSession s, Planshet plt, IntervalInfo info)
+		public static async Task SaveCurvesToLIS(this RecSession s, Planshet plt, IntervalInfo info)
 		{
 			
 			SaveFileInfoDialogs dialog = new SaveFileInfoDialogs();
@@ -213,14 +215,14 @@ namespace Brideno.Registration
 			dialog.LineCurvesOnly = false;
 			dialog.Step = (decimal)s.Step / 100m;
 			dialog.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
-			if (dialog.ShowDialogs(plt))
+			if (await dialog.ShowDialogs(plt))
 			{
 				s.SaveCurvesToLIS(dialog.diap, dialog.SelectedCurves.ToArray(), dialog.FileName, info);
 			}
 		}
 
 		
-		public static void SaveCurvesToExcel(this RecSession s, Planshet planshet)
+		public static async Task SaveCurvesToExcel(this RecSession s, Planshet planshet)
 		{
 			// Export goes through a temporary LAS file: the selected curves are written as LAS,
 			// read back with code page 1251, then converted to xlsx.
@@ -232,7 +234,7 @@ namespace Brideno.Registration
 			dialog.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
 			dialog.Step = (decimal)s.Step / 100m;
 			dialog.Format = "Excel file (*.xlsx)|*.xlsx";
-			if (!dialog.ShowDialogs(przModel))
+			if (!await dialog.ShowDialogs(przModel))
 			{
 				return;
 			}
@@ -250,7 +252,7 @@ namespace Brideno.Registration
 						list.Add(selectedCurve as LineCurve);
 					}
 				}
-				s.SaveCurvesToLAS(dialog.diap, list.ToArray(), text, writePilot: false, info, przModel.LasWritingParams);
+				s.SaveCurvesToLAS(dialog.diap, list.ToArray(), text, false, info, przModel.LasWritingParams);
 				LASReader lASReader = new LASReader();
 				lASReader.LasReadCodePage = 1251;
 				lASReader.Load(text, false);
@@ -273,7 +275,7 @@ namespace Brideno.Registration
 		}
 
 		
-		public static void SaveToBMP(this RecSession s, Planshet plt, int scale)
+		public static async Task SaveToBMP(this RecSession s, Planshet plt, int scale)
 		{
 			SaveFileDialog saveFileDialog = new SaveFileDialog();
 			saveFileDialog.Filter = "BMP files (*.bmp)|*.bmp";

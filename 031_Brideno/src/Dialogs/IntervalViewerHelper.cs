@@ -246,7 +246,7 @@ namespace Brideno.Dialogs
                 }
                 catch (Exception ex)
                 {
-                    MessageBoxWindow.WarningMessage(OwnerWindow, "Не удалось загрузить библиотеку " + cfg.Libs[i] + "\r\n" + ex.Message);
+                    MessageBoxWindow.WarningMessage(OwnerWindow as System.Windows.Window, "Не удалось загрузить библиотеку " + cfg.Libs[i] + "\r\n" + ex.Message);
                     Logger.LogError(ex, "Загрузка библиотеки");
                 }
             }
@@ -442,7 +442,7 @@ namespace Brideno.Dialogs
                     Progress.Close();
                 if (res.Length == 0)
                     res = "Не указаны диапазоны значений";
-                MessageBoxWindow.InfoMessage(OwnerWindow, res, "Оценка качества");
+                MessageBoxWindow.InfoMessage(OwnerWindow as System.Windows.Window, res, "Оценка качества");
             }
             finally
             {
@@ -537,7 +537,7 @@ namespace Brideno.Dialogs
                 txt += key + ":   " + res[key].ToString("0.00") + "%" + Environment.NewLine;
             }
 
-            MessageBoxWindow.InfoMessage(OwnerWindow, txt, "Сравнение записей");
+            MessageBoxWindow.InfoMessage(OwnerWindow as System.Windows.Window, txt, "Сравнение записей");
 
             //Попутно сохраняем в протокол
             if (cur.RepeatCompareFile != null && cur.RepeatCompareProtocolFile != null)
@@ -611,7 +611,7 @@ namespace Brideno.Dialogs
             {
                 string msg = "Вы уверены, что хотите сместить все кривые по глубине на " + dlg.SelectedDepth + " м?";
                 // A null answer counts as No.
-                if (!MessageBoxWindow.Question(OwnerWindow, msg, "Предупреждение", MessageBoxWindow.IconImage.Question).GetValueOrDefault())
+                if (!MessageBoxWindow.Question(OwnerWindow as System.Windows.Window, msg, "Предупреждение", MessageBoxWindow.IconImage.Question).GetValueOrDefault())
                     return;
                 ShiftCurvesDepth(dlg.SelectedDepth);
             }
@@ -682,7 +682,7 @@ namespace Brideno.Dialogs
                 Interval.IntervalInfo.EventsCollection.Add("[" + StringExtentions.GetDateString(false) + "]: Произведена коррекция глубины по ММ");
                 GraphPanel.Render();
                 string msg = "Произведена коррекция глубины по ММ\r\nДля сохранения изменений нажмите меню Файл - Сохранить";
-                MessageBoxWindow.InfoMessage(OwnerWindow, msg, "Коррекция глубины");
+                MessageBoxWindow.InfoMessage(OwnerWindow as System.Windows.Window, msg, "Коррекция глубины");
             }
         }
 
