@@ -255,7 +255,7 @@ namespace Brideno
                     Dictionary<string, double> parserParams = new Dictionary<string, double>();
                     // The expression sees the raw channel value as the variable "u".
                     parserParams.Add("u", res);
-                    res = (int)parser.Parse(cfg.UGetExpr, parserParams, true);
+                    res = (int)parser.Parse(cfg.UGetExpr, parserParams);
                 }
             }
             catch (Exception e)
@@ -282,7 +282,7 @@ namespace Brideno
                 Dictionary<string, double> parserParams = new Dictionary<string, double>();
                 parserParams.Add("u", PriborChU);
                 string Expr = cfg.UGetExpr.NormalizeDecimal();
-                return (int)parser.Parse(Expr, parserParams, true);
+                return (int)parser.Parse(Expr, parserParams);
             }
             catch
             {

@@ -26,11 +26,11 @@ namespace Brideno
                 isAllowUIInFavor = v.UIEnabled;
             }
 
-            this.DC_groupBox.Visible = powerMode == ToolPowerMode.DC_Power && isAllowUIInFavor;
+            this.DC_groupBox.Visible = powerMode == ToolPowerMode.DC && isAllowUIInFavor;
             voltage_ManageControl1.SetUI(u, i);
-            v3PowerModeSwitchControl1.Visible = showPowerSupplySwitch && powerMode == ToolPowerMode.DC_Power;
-            talrezoPowerControl1.Visible = powerMode == ToolPowerMode.AC_Power && !Reg3Config.Instance.V3ACPowerOnBluetooth;
-            v3ACPowerBluetoothControl.Visible = powerMode == ToolPowerMode.AC_Power && Reg3Config.Instance.V3ACPowerOnBluetooth;
+            v3PowerModeSwitchControl1.Visible = showPowerSupplySwitch && powerMode == ToolPowerMode.DC;
+            talrezoPowerControl1.Visible = powerMode != ToolPowerMode.DC && !Reg3Config.Instance.V3ACPowerOnBluetooth;
+            v3ACPowerBluetoothControl.Visible = powerMode != ToolPowerMode.DC && Reg3Config.Instance.V3ACPowerOnBluetooth;
 
         }
 

@@ -106,11 +106,11 @@ namespace Brideno
                 if (e.Type == PorogGainChangedType.Gain)
                 {
                     // Payload order is channel number, then value.
-                    cmd = new RegCommand(RegCommandType.SetSingleGain, new decimal[] { e.Num, e.Value });
+                    cmd = new RegCommand(RegCommandType.SetSingleGain, new decimal[] { e.Num, (decimal)e.Value });
                 }
                 else
                 {
-                    cmd = new RegCommand(RegCommandType.SetSinglePorog, new decimal[] { e.Num, e.Value });
+                    cmd = new RegCommand(RegCommandType.SetSinglePorog, new decimal[] { e.Num, (decimal)e.Value });
 
                 }
                 // Passing this as sender lets OnGlobalRegCmd ignore the echo of this command.
@@ -236,17 +236,17 @@ namespace Brideno
         {
             get
             {
-                // Combo item order must match these cases. No selection (-1) falls back to ImmAsH.
+                // Combo item order must match these cases. No selection (-1) falls back to DepthPlus.
                 switch (ImmMode_comboBox.SelectedIndex)
                 {
                     case 0:
-                        return ImmMode.ImmAsH;
+                        return ImmMode.DepthPlus;
                     case 1:
-                        return ImmMode.Contact;
+                        return ImmMode.DepthMinus;
                     case 2:
-                        return ImmMode.Immersive;
+                        return ImmMode.Off;
                     default:
-                        return ImmMode.ImmAsH;
+                        return ImmMode.DepthPlus;
                 }
             }
         }
@@ -254,7 +254,7 @@ namespace Brideno
         private void ImmMode_comboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             // The enum's numeric value is what goes into the command.
-            RegCommand cmmd = new RegCommand(RegCommandType.SetMode, new decimal[] { (int)this.ImmMode });
+            RegCommand cmmd = new RegCommand(RegCommandType.ImmMode, new decimal[] { (int)this.ImmMode });
             if (RegCommandSent != null)
                 RegCommandSent.Invoke(this, new RegCmdEventArgs(cmmd));
         }

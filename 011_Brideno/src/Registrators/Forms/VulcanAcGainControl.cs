@@ -48,18 +48,15 @@ private void hScrollBar_ValueChanged(object sender, EventArgs e)
         {
             // Fires on every position change, including ones made by SetCurrentGain and OnGainCmd,
             // not just user drags.
-            if (this.OnDataChanged != null)
-            {
-                this.OnDataChanged(this, new DataChangeEventArgs(Gain));
-            }
+            SendGain(Gain);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 public override void OnGainCmd(RegCommand cmd)
         {
-            // Only the sign of DFrac matters: each command moves one step, and zero counts as a
+            // Only the sign of the command's value matters: each command moves one step, and zero counts as a
             // step up.
-            decimal frac = (cmd.DFrac < 0) ? -1 : 1;
+            decimal frac = (((decimal[])cmd.Param)[0] < 0) ? -1 : 1;
             int val = (int)Gain + (int)(frac) + 30;
 
             // A step past either end is ignored, so the gain stays within -50..0.
