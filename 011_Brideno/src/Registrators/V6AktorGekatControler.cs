@@ -25,17 +25,16 @@ namespace Brideno.Registrators
 
         private void V6reg_Closed(object sender, EventArgs e)
         {
-            SendClose(e);
-            _Connected = false;
+            Close();
         }
 
         private string P
         {
             get
             {
-                if (CurMode == AktorGekatMode.Auto)
+                if (CurMode == AktorGekatMode.Aktor)
                     return "u";
-                if (CurMode == AktorGekatMode.Manual)
+                if (CurMode == AktorGekatMode.Gekat)
                     return "m";
                 return null;
             }
@@ -54,10 +53,10 @@ namespace Brideno.Registrators
                 // All four mode-prefixed values must parse, because && stops at the first failure.
                 // If P is null, string concatenation turns null into "", so the keys become "set",
                 // "max" and so on.
-                if (msg.TryGetIntParam(P + "set", out U)
-                    && msg.TryGetIntParam(P + "max", out I)
-                    && msg.TryGetIntParam(P + "a", out a)
-                    && msg.TryGetIntParam(P + "digIn", out DI))
+                if (msg.TryGetIntParam(P + "set", ref U)
+                    && msg.TryGetIntParam(P + "max", ref I)
+                    && msg.TryGetIntParam(P + "a", ref a)
+                    && msg.TryGetIntParam(P + "digIn", ref DI))
                 {
                     ev.DataReceived = true;
                     ev.CurrrentU = U;
@@ -68,9 +67,9 @@ namespace Brideno.Registrators
                     // Holds the values defined by AktorFreq. A reported frequency outside them
                     // leaves ev.AktorFreq unassigned.
                     freqs = ((AktorFreq[])Enum.GetValues(typeof(AktorFreq))).Cast<int>().ToList();
-                    if (CurMode == AktorGekatMode.Auto)
+                    if (CurMode == AktorGekatMode.Aktor)
                     {
-                        if (msg.TryGetIntParam(P + "b38", out freq))
+                        if (msg.TryGetIntParam(P + "b38", ref freq))
                         {
                             if (freqs.Contains(freq))
                             {
@@ -81,20 +80,20 @@ namespace Brideno.Registrators
                 }
 
                 // This block runs independently of the one above and can overwrite the U/I it
-                // stored. Manual mode takes the values only when b38 is 0. Auto mode takes them
+                // stored. Gekat (manual) mode takes the values only when b38 is 0. Aktor (auto) mode takes them
                 // only when b38 equals the current AktorFreq.
-                if (msg.TryGetIntParam("uset", out U)
-                    && msg.TryGetIntParam("iset", out I)
-                    && msg.TryGetIntParam("b38", out freq))
+                if (msg.TryGetIntParam("uset", ref U)
+                    && msg.TryGetIntParam("iset", ref I)
+                    && msg.TryGetIntParam("b38", ref freq))
                 {
                     ev.DataReceived = true;
                     ev.Mode = CurMode;
-                    if (CurMode == AktorGekatMode.Manual && freq == 0)
+                    if (CurMode == AktorGekatMode.Gekat && freq == 0)
                     {
                         ev.CurrrentU = U;
                         ev.CurrrentI = I;
                     }
-                    if (CurMode == AktorGekatMode.Auto && freq == AktorFreq)
+                    if (CurMode == AktorGekatMode.Aktor && freq == AktorFreq)
                     {
                         ev.CurrrentU = U;
                         ev.CurrrentI = I;
@@ -104,7 +103,7 @@ namespace Brideno.Registrators
 
                 // Sent for every status message. DataReceived stays false when neither parameter
                 // set parsed.
-                SendDataReceived(ev);
+                LastFrame = ev;
             }
         }
 
@@ -117,11 +116,11 @@ namespace Brideno.Registrators
         {
             if (v6reg != null && v6reg.Connected)
             {
-                // Nothing is sent in a mode other than Auto or Manual.
+                // Nothing is sent in a mode other than Aktor (auto, by frequency) or Gekat (manual).
                 if (P != null)
                 {
                     int freq = 0;
-                    if (CurMode == AktorGekatMode.Auto)
+                    if (CurMode == AktorGekatMode.Aktor)
                         freq = AktorFreq;
                     // With u=500, i=20 this builds "akgctl 1 m20 500".
                     string msg = string.Format("akgctl 1 m{1} {0}", u, i, freq);

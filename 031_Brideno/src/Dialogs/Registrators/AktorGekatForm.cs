@@ -94,7 +94,7 @@ namespace Brideno.Dialogs.Registrators
 			}
 			else
 			{
-				if(Reg3Config.Instance.V3ExtPowerMode == V3ExtPowerMode.Сommonpower)
+				if(Reg3Config.Instance.V3ExtPowerMode == V3ExtPowerMode.Aktor_Gekat)
 					AktorGekat = new AktorGekatControler485();
 				else
 					AktorGekat = new AktorGekatControler485Kairos();
