@@ -39,6 +39,38 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// An interval of one line curve "GK" over 10..20 m (steps of 10 cm), value = depth in m,
+        /// written as the recorder writes it.
+        /// </summary>
+        static string WriteInterval()
+        {
+            var plt = new Planshet { Name = "gk" };
+            plt.Curves.Add(new LineCurve { Name = "GK" });
+            var store = TempFile("session.dat");
+            var session = new RecSession(10);
+            session.Start(store, false);
+            for (long d = 1000; d <= 2000; d += 10)
+            {
+                var rec = new OneStepRecord(d);
+                rec.CurvesData["GK"] = d / 100.0;
+                session.AddRecord(rec);
+            }
+            var file = TempFile("well.interval");
+            RecordInterval.WriteInterval(session, new IntervalInfo(plt, new DepthDiapason(1000, 2000), session), file, false, false);
+            session.Close();
+            return file;
+        }
+
+        [Fact]
+        public void IntervalFileReadsBack()
+        {
+            var interval = new RecordInterval(WriteInterval(), false);
+            Assert.Equal("gk", interval.IntervalInfo.Planshet.Name);
+            Assert.Equal(15.0, interval.Session.GetValue("GK", 1500));
+            interval.Close();
+        }
+
         [Fact]
         public void GetFormGivesNoFormWhenNoArgumentIsAnExistingFile()
         {

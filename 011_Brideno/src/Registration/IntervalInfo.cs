@@ -98,6 +98,7 @@ namespace Brideno.Registration
             this.diapason = diap;
             this.planshet = plt;
             this.direction =s.Direction;
+            this.step = s.Step;
             this.startDateTime = DateTime.Now;
             modified = true;
 		}
@@ -111,6 +112,7 @@ namespace Brideno.Registration
             this.diapason = diap;
             this.planshet = plt;
             this.direction = s.Direction;
+            this.step = s.Step;
             this.startDateTime = DateTime.Now;
             Well = well;
             modified = true;
