@@ -30,6 +30,11 @@ namespace Brideno
         public int ResolutionScaled => (int)(Resolution * UnitConvert.ScaleFactor);
 
         public V3ExtPowerMode V3ExtPowerMode { get; set; }
+
+        /// <summary>
+        /// Протокол службы обновлений (WCFClientCreator_FW).
+        /// </summary>
+        public UpdateService.UpdateBindingType UpdateBindingType { get; set; } = UpdateService.UpdateBindingType.WcfOverHttp;
         public bool UseCommonA485 { get; set; }
         public bool V6AktorManual { get; set; }
         public V6DepthSensorType V6DepthSensorType { get; set; }

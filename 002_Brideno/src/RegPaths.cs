@@ -34,6 +34,18 @@ namespace Brideno
         public static bool IsLinuxRuntime => Environment.OSVersion.Platform == PlatformID.Unix;
 
         /// <summary>
+        /// True on .NET Core / .NET 5+, where .NET Framework remoting and WCF hosting are absent.
+        /// </summary>
+        public static bool IsDotNetCore
+        {
+            get
+            {
+                var fw = System.Runtime.InteropServices.RuntimeInformation.FrameworkDescription;
+                return fw.StartsWith(".NET") && !fw.StartsWith(".NET Framework");
+            }
+        }
+
+        /// <summary>
         /// Folder name fragments, each ending in a backslash so they can be appended directly. The
         /// getters below build their paths from literals and do not use these constants, so
         /// changing a constant does not move a folder.

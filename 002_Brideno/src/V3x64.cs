@@ -12,6 +12,16 @@ namespace Brideno
 {
     public class V3x64 : Vulkan3Base
     {
+        /// <summary>
+        /// Строки защиты прошивок драйвера Вулкана-3, заданные при запуске программы (Reg3AppHelper.DoStartActions).
+        /// </summary>
+        public static string[] Protection { get; private set; }
+
+        public static void SetProtection(string p1, string p2, string p3)
+        {
+            Protection = new[] { p1, p2, p3 };
+        }
+
 
         CyUSBEndPoint curEndpt;
 

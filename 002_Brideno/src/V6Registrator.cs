@@ -25,6 +25,16 @@ namespace Brideno
 	/// </summary>
 	public class V6Registrator : VulcanRegistrator
 	{			
+		/// <summary>
+		/// Строки защиты прошивок Вулкана-6, заданные при запуске программы (Reg3AppHelper.DoStartActions).
+		/// </summary>
+		public new static string[] Protection { get; private set; }
+
+		public new static void SetProtection(string p1, string p2, string p3)
+		{
+			Protection = new[] { p1, p2, p3 };
+		}
+
 		#region Программы резервного старта
 
 		StopWatchReporter reporter = new StopWatchReporter();                      

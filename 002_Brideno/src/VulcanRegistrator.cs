@@ -11,6 +11,16 @@ namespace Brideno
 {
 	public class VulcanRegistrator : VulcanRegistratorBase
 	{
+		/// <summary>
+		/// Строки защиты прошивок Вулкана, заданные при запуске программы (Reg3AppHelper.DoStartActions).
+		/// </summary>
+		public static string[] Protection { get; private set; }
+
+		public static void SetProtection(string p1, string p2, string p3)
+		{
+			Protection = new[] { p1, p2, p3 };
+		}
+
 		private Vulkan3Base v3;
 		public bool NeenToGetDataB = false;
 		public DepthSource DepthSource;

@@ -110,6 +110,9 @@ namespace Brideno.UpdateService
         Remoting,
 
         [Description("WCF через HTTP")]
-        WcfOverHttp
+        WcfOverHttp,
+
+        [Description("Веб-служба")]
+        ALI
     }
 }

@@ -16,7 +16,7 @@ namespace Brideno.UpdateService
             IUpdateChecker updater = null;
             switch (Brideno.Reg3Config.Instance.UpdateBindingType)
             {
-                case UpdateBindingType.BasicHttp:
+                case UpdateBindingType.WcfOverHttp:
                     updater = CreateCheckerWcf(adr);
                     break;
                 case UpdateBindingType.ALI:
