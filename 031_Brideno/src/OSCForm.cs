@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using ZedGraph;
 using Label = System.Windows.Forms.Label;
+using Brideno.Standard.Properties;
 
 namespace Brideno
 {
@@ -400,14 +401,14 @@ namespace Brideno
       GraphPane.YAxis.MinorGrid.IsVisible = true;
       GraphPane.YAxis.MinorGrid.DashOn = 2000;
       GraphPane.YAxis.MinorGrid.Color = Color.FromArgb(128,210, 210, 230);
-      GraphPane.AxisChanged += new EventHandler<EventArgs>(GraphPane_AxisChanged);
+      GraphControl.ZoomEvent += (s, oldState, newState) => GraphPane_AxisChanged(s, EventArgs.Empty);
       // создаем курсоры
       Cursor1 = new LineObj(Color.Green, 0, -100, 0, 100);
-      Cursor1.PenWidth = 2;
+      Cursor1.Line.Width = 2;
       Cursor1.IsVisible = false;
       Cursor1.IsClippedToChartRect = true;
       Cursor2 = new LineObj(Color.Red, 0, -100, 0, 100);
-      Cursor2.PenWidth = 2;
+      Cursor2.Line.Width = 2;
       Cursor2.IsVisible = false;
       Cursor2.IsClippedToChartRect = true;
 

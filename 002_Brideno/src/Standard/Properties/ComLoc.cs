@@ -34,5 +34,9 @@ namespace Brideno.Standard.Properties
         public static string MMDistanceSet => "Расстояние между ММ установлено";
         public static string TurnOffAktor => "Выключите Актор";
         public static string Settings => "Настройки";
+        public static string Voltage => "Напряжение";
+        public static string Threshold => "Порог";
+        public static string Time => "Время";
+        public static string Mks => "мкс";
     }
 }
