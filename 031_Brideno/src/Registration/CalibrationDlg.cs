@@ -165,7 +165,7 @@ namespace Brideno.Registration
                             if (r.CurvesData.ContainsKey(clb.Name))
                                 value = r.CurvesData[clb.Name];
                             break;
-                        case ClbDataSourceType.CurveParameter:
+                        case ClbDataSourceType.AdditionalExpression:
                             // Curve parameters are looked up under a lower-cased key: name "GR"
                             // with channel "Ch1" reads "@gr_ch1".
                             var key = "@" + clb.Name.ToLower() + "_" + clb.DataChannel.ToLower();
