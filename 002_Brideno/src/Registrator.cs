@@ -517,7 +517,7 @@ public abstract class Registrator
         }
     }
 
-    protected void OnTextMessage(string msg)
+    protected internal void OnTextMessage(string msg)
     {
         OnTextMessage(msg, NotifyIconType.Info);
     }

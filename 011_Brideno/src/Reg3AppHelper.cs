@@ -55,7 +55,10 @@ namespace Brideno
         {
             string dllPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path);
             Directory.CreateDirectory(dllPath);
-            SetDllDirectory(dllPath);
+            // kernel32 is Windows only; under Mono on Linux native libraries are found through the
+            // loader's own search path.
+            if (!RegPaths.IsLinuxRuntime)
+                SetDllDirectory(dllPath);
             AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
             {
                 string dllName = new AssemblyName(args.Name).Name + ".dll";

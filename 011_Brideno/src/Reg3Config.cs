@@ -504,7 +504,7 @@ namespace Brideno
 			set { scrollig = value; }
 		}
 		
-		private Brideno.Registration.PlanshColorSettings colorSettings;
+		private Brideno.Registration.PlanshColorSettings colorSettings = new Brideno.Registration.PlanshColorSettings();
         [GDisplayName("Раскраска планшета")]
         [GlobalizedCategory("View")]
         public Brideno.Registration.PlanshColorSettings ColorSettings

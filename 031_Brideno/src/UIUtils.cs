@@ -318,7 +318,7 @@ namespace Brideno
                 control.Minimum = value;
             control.Value = value;
         }
-        public static void ActivateWindow(Form form)
+        public static void ActivateWindow(this Form form)
         {
             if (form.TopMost)
                 return;

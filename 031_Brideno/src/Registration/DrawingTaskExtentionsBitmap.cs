@@ -93,6 +93,14 @@ namespace Brideno.Registration
         {
             using (Graphics g = Graphics.FromImage(bmp))
             {
+                // gdi32 is Windows only: under Mono on Linux the same polylines go through GDI+.
+                if (RegPaths.IsLinuxRuntime)
+                {
+                    using (var pen = new Pen(task.Color, task.Width))
+                        foreach (var points in task.Points.Where(p => p.Length > 1))
+                            g.DrawLines(pen, points);
+                    return;
+                }
                 IntPtr hdc = g.GetHdc();
                 try
                 {
