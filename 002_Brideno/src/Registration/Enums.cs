@@ -112,9 +112,7 @@ namespace Brideno.UpdateService
         [Description("WCF через HTTP")]
         WcfOverHttp,
 
-        /// <summary>
-        /// The web API client (UpdateCheckerWebAli).
-        /// </summary>
+        [Description("Веб-служба")]
         ALI
     }
 }
