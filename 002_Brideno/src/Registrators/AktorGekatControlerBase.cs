@@ -17,6 +17,19 @@ namespace Brideno.Registrators
 
         public AktorGekatDataFrame LastFrame { get; protected set; }
 
+        /// <summary>
+        /// Puts the connected unit's last read voltage and current into the record's channels
+        /// (k_aktor_u, k_aktor_i, which the depth window reads); leaves them untouched otherwise.
+        /// </summary>
+        public static void SetUIChannels(RegistredData d)
+        {
+            var frame = CurrentController != null && CurrentController.Connected ? CurrentController.LastFrame : null;
+            if (frame == null)
+                return;
+            d.Chanels["k_aktor_u"] = frame.CurrrentU;
+            d.Chanels["k_aktor_i"] = frame.CurrrentI;
+        }
+
         protected int LastSetU;
         protected int LastSetI;
 

@@ -460,7 +460,7 @@ namespace Brideno.Registration
         {
             this.RecordSession = session;
             // A speed of zero counts as Reverse.
-            var dir = odr.Speed > 0 ? RecDirection.Forward : RecDirection.Reverse;
+            var dir = odr.Speed > 0 ? RecDirection.Down : RecDirection.Up;
             var destIndex = odr.DestIndex;
             var maxOfsset = Planshet.MinVisibleRecordPointCm;
             // Both the shallowest visible sensor offset and the deepest offset must lie in the
@@ -597,7 +597,7 @@ namespace Brideno.Registration
         }
         public void JumpToDepth(long depth)
         {
-            JumpToDepth(depth, RecDirection.Forward);
+            JumpToDepth(depth, RecDirection.Down);
         }
         public void JumpToDepth(long depth, RecDirection dir)
         {
@@ -605,7 +605,7 @@ namespace Brideno.Registration
             // Limits are recomputed first so a stale range does not clip the new position.
             CalcDScrollBarMaxMin();
             decimal mul = 0.25m;
-            if (dir == RecDirection.Forward)
+            if (dir == RecDirection.Down)
             {
                 depth += Planshet.MaxRecordPointCm;
                 mul = (decimal)(100 - Scrollig) / 100;

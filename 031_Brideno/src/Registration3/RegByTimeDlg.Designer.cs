@@ -49,7 +49,7 @@ namespace Registration3
             this.RecTime_toolStripLabel = new System.Windows.Forms.ToolStripLabel();
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
             this.Clock_timer = new System.Windows.Forms.Timer(this.components);
-            this.Graph_Control = new ZedGraph.ZedGraphControl();
+            this.Graph_Control = new ZedGraph.ZedGraphCursorControl();
             this.RegType_enumCombpBox = new Brideno.Controls.EnumCombpBox();
             this.toolStripContainer.BottomToolStripPanel.SuspendLayout();
             this.toolStripContainer.ContentPanel.SuspendLayout();
@@ -377,7 +377,7 @@ namespace Registration3
 
         #endregion
 
-        private ZedGraph.ZedGraphControl Graph_Control;
+        private ZedGraph.ZedGraphCursorControl Graph_Control;
         private System.Windows.Forms.ToolStripContainer toolStripContainer;
         private System.Windows.Forms.CheckedListBox Curves_checkedListBox;
         private System.Windows.Forms.ToolStrip StartStop_toolStrip;

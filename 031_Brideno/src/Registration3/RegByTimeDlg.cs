@@ -17,7 +17,7 @@ namespace Registration3
         long _CurrentDepth; 
         OneStepRecord LastRecord; 
         bool _TimeRegistring;
-        Registration.Planshet _Planshet;
+        Brideno.Registration.Planshet _Planshet;
         PriborConfig _Cfg;
 
         public long CurrentDepth 
@@ -46,7 +46,7 @@ namespace Registration3
         }
 
 
-        public Registration.Planshet Planshet
+        public Brideno.Registration.Planshet Planshet
         {
             get { return _Planshet; }
             set { _Planshet = value; }
@@ -87,7 +87,7 @@ namespace Registration3
 
         private long StopDepth { get; set; }
 
-        Registration.RecSession TimeRecordSession = new Registration.RecSession(ImmStep);
+        Brideno.Registration.RecSession TimeRecordSession = new Brideno.Registration.RecSession(ImmStep);
 
         MovementDetector MovementDetector = new MovementDetector();
 
@@ -95,7 +95,7 @@ namespace Registration3
 
         bool SuspendDataReceive = false;
 
-        public RegByTimeDlg(Registration.Planshet plt, PriborConfig cfg, IRegistration registration)
+        public RegByTimeDlg(Brideno.Registration.Planshet plt, PriborConfig cfg, IRegistration registration)
         {
             InitializeComponent();
             Status_toolStripLabel.Text = "";
@@ -139,7 +139,7 @@ namespace Registration3
             SkTimer.Interval = 1000;
             SkTimer.Start();
 
-            foreach (Registration.LineCurve i in plt.LineCurves)
+            foreach (Brideno.Registration.LineCurve i in plt.LineCurves)
             {
                 RollingPointPairList pts = new RollingPointPairList(10000);
                 LineItem li = Graph_Control.GraphPane.AddCurve(i.Name, pts, i.LineColor, SymbolType.None);
@@ -190,7 +190,7 @@ namespace Registration3
             Text = Caption + " : " + EnumTypeConverter.GetEnumName(Mode);
             // Only the time-based mode lets the user start and stop by hand. In the other modes
             // any running record is stopped, and the movement detector takes over.
-            if (Mode == RegByTimeMode.TimeSkImmediately)
+            if (Mode == RegByTimeMode.Manual)
             {
                 StartStop_toolStrip.Enabled = true;
             }
@@ -222,7 +222,7 @@ namespace Registration3
             }
             if (((IRegistration)Registration).Recording)
             {
-                if (Mode != RegByTimeMode.TimeSkImmediately)
+                if (Mode != RegByTimeMode.Manual)
                 {
                     Stop();
                     Hide();
@@ -246,7 +246,7 @@ namespace Registration3
             {
                 // In the MotoSk modes this window records only while the tool stands still, and
                 // shows itself for that time.
-                if (Mode != RegByTimeMode.TimeSkImmediately)
+                if (Mode != RegByTimeMode.Manual)
                 {
                     Start();
                     Show();
@@ -434,7 +434,7 @@ namespace Registration3
 
             // With the main depth recording active, time recording may be blocked by
             // configuration.
-            if ((Mode == RegByTimeMode.TimeSkImmediately) && Registration.Recording)
+            if ((Mode == RegByTimeMode.Manual) && Registration.Recording)
             {
                 if (Reg3Config.Instance.BlockTimeAndDepthRecord)
                 {
@@ -449,7 +449,7 @@ namespace Registration3
             CurrentRegistred = new RegistredOnPoint();
             // The range starts as a zero-length span at the current depth. Stop widens it when
             // stretching is on.
-            CurrentRegistred.Diapason = new Registration.DepthDiapason(this.CurrentDepth, this.CurrentDepth);
+            CurrentRegistred.Diapason = new Brideno.Registration.DepthDiapason(this.CurrentDepth, this.CurrentDepth);
             MovementDetector.StabTimeSec = Cfg.StabTime;
             StartWritingIntervalRd();
         }
@@ -525,7 +525,7 @@ namespace Registration3
                 {
                     if (Intervals.Count > 0)
                     {
-                        Intervals[Intervals.Count - 1].Diapason = new Registration.DepthDiapason(
+                        Intervals[Intervals.Count - 1].Diapason = new Brideno.Registration.DepthDiapason(
                             this.CurrentDepth,
                             PrevIntervalDepth);
                     }
@@ -533,7 +533,7 @@ namespace Registration3
                     // previous stop. The current interval gets a range of the same length laid
                     // past the larger of the two depths. With current 1200 and previous 1000, it
                     // is 1200..1400.
-                    CurrentRegistred.Diapason = new Registration.DepthDiapason(
+                    CurrentRegistred.Diapason = new Brideno.Registration.DepthDiapason(
                         this.CurrentDepth,
                         Math.Max(this.CurrentDepth, PrevIntervalDepth) + Math.Abs(this.CurrentDepth - PrevIntervalDepth));
                     
@@ -546,13 +546,13 @@ namespace Registration3
                 // An empty recording adds nothing and keeps the same RegistredOnPoint.
                 if (CurrentRegistred.Count > 0)
                 {
-                    if (Mode == RegByTimeMode.MotoSkAverage)
+                    if (Mode == RegByTimeMode.AutoOneFileAvg)
                     {
                         OneStepRecord avgRecord = CurrentRegistred.GetAvgRecord();
                         avgRecord.TrueDepth = StopDepth;
                         AddRecToTimeSession(avgRecord);
                     }
-                    else if (Mode == RegByTimeMode.MotoSkByIntervals)
+                    else if (Mode == RegByTimeMode.AutoOneFile)
                     {
                         CurrentRegistred.SetDepth(StopDepth);
                         Intervals.Add(CurrentRegistred);
@@ -562,7 +562,7 @@ namespace Registration3
                     // In these modes the session is written on every Stop. The averaging and
                     // interval modes only collect data here, and their file is written by
                     // WriteTimeSession elsewhere, for example in RealClose.
-                    if ((Mode == RegByTimeMode.TimeSkImmediately) || (Mode == RegByTimeMode.MotoSkByPoints))
+                    if ((Mode == RegByTimeMode.Manual) || (Mode == RegByTimeMode.Auto))
                     {
                         AddLogRecord("CurrentRegistred.Data.Count=" + CurrentRegistred.Data.Count.ToString());
                         // Destination indexes restart at 0 on each Stop and go up by ImmStep, so
@@ -611,14 +611,14 @@ namespace Registration3
             AddLogRecord("WriteTimeSession");
             // Averaging and interval modes need at least two points or intervals before a file is
             // written. Below that, data stays buffered for the next call.
-            if (Mode == RegByTimeMode.MotoSkAverage)
+            if (Mode == RegByTimeMode.AutoOneFileAvg)
             {
                 if (TimeRecordSession.Count < 2)
                 {
                     return;
                 }
             }
-            else if (Mode == RegByTimeMode.MotoSkByIntervals)
+            else if (Mode == RegByTimeMode.AutoOneFile)
             {
                 if (Intervals.Count < 2)
                 {
@@ -707,11 +707,11 @@ namespace Registration3
             {
                 return;
             }
-            Registration.DepthDiapason range = new Registration.DepthDiapason(
+            Brideno.Registration.DepthDiapason range = new Brideno.Registration.DepthDiapason(
                                                                 TimeRecordSession.MinIndex, 
                                                                 TimeRecordSession.MaxIndex, 
                                                                 TimeRecordSession.Step);
-            Registration.IntervalInfo t = new Registration.IntervalInfo(Planshet, 
+            Brideno.Registration.IntervalInfo t = new Brideno.Registration.IntervalInfo(Planshet, 
                                                                         range,
                                                                         TimeRecordSession,
                                                                         WellInfo.CurrentWellInfo);
@@ -721,7 +721,7 @@ namespace Registration3
             }
             t.RegistredByTime = true;
             string name = Brideno.FileNameFormatter.GetName(t, Reg3Config.Instance.FileNameMask);
-            if (Mode == RegByTimeMode.MotoSkAverage)
+            if (Mode == RegByTimeMode.AutoOneFileAvg)
             {
                 t.ReplaceDepthToTrueDepth = true;
                 name = "[" + StringExtentions.GetDateString(true) + "] " + Planshet.Name + " [по времени, усреднение ]";
@@ -773,7 +773,7 @@ namespace Registration3
                 ApplyRegMode();
                 Reg3Config.Save();
             }
-            Stretch_checkBox.Visible = Mode == RegByTimeMode.MotoSkByIntervals;
+            Stretch_checkBox.Visible = Mode == RegByTimeMode.AutoOneFile;
         }
 
         private void RegOnPointDlg_FormClosed(object sender, FormClosedEventArgs e)
@@ -890,7 +890,7 @@ namespace Registration3
             if (TableRecords.Count > 0)
             {
                 StringBuilder sb = new StringBuilder();
-                List<Registration.LineCurve> lc = new List<Registration.LineCurve>();
+                List<Brideno.Registration.LineCurve> lc = new List<Brideno.Registration.LineCurve>();
                 foreach (var i in Curves_checkedListBox.CheckedItems)
                 {
                     var x = i as CurveChecketItem;
@@ -900,7 +900,7 @@ namespace Registration3
                     }
                 }
                 sb.AppendFormat(" {0 ,5:S}", "Depth");
-                foreach (Registration.LineCurve i in lc)
+                foreach (Brideno.Registration.LineCurve i in lc)
                 {
                     sb.AppendFormat(" {0 ,12:S}", i.Mnemonic);
                 }
@@ -909,7 +909,7 @@ namespace Registration3
                 {
                     // DestIndex is in hundredths, so 12345 prints as 123.450.
                     sb.AppendFormat("{0 ,6:F3}", (double)i.DestIndex / 100);
-                    foreach (Registration.LineCurve curve in lc)
+                    foreach (Brideno.Registration.LineCurve curve in lc)
                     {
                         // Curves missing from a record end up at 0, because TryGetValue sets its
                         // out value to the default on failure.
@@ -991,7 +991,7 @@ namespace Registration3
             // Stretching places samples on a 10-unit grid, and otherwise 100. Replacing the
             // session drops any records not yet written.
             ImmStep = Stretch_checkBox.Checked ? 10 : 100;
-            TimeRecordSession = new Registration.RecSession(ImmStep);
+            TimeRecordSession = new Brideno.Registration.RecSession(ImmStep);
             Reg3Config.Save();
         }
 

@@ -60,11 +60,10 @@ namespace Brideno.Registration.Print
 
         private void PrintButton_Click(object sender, EventArgs e)
         {
-            ((MainForm)RegPrinter.MainForm).WaitingPrintDraw.Reset();
-            // Diapason writes straight into printer.diapasons[0], so that list must already hold
+                        // Diapason writes straight into printer.diapasons[0], so that list must already hold
             // an entry. decimal.ToInt32 drops any fractional part.
-            this.Diapason.End = decimal.ToInt32(To_numericUpDown.Value);
-            this.Diapason.Start = decimal.ToInt32(From_numericUpDown.Value);
+            this.Diapason.Down = decimal.ToInt32(To_numericUpDown.Value);
+            this.Diapason.Up = decimal.ToInt32(From_numericUpDown.Value);
 
             // If PrintStart returns false, the dialog stays open and the stop and message buttons
             // are enabled. If it returns true, setting DialogResult closes a modal dialog.
@@ -89,8 +88,8 @@ namespace Brideno.Registration.Print
             int end = maximum;
             if (printer.diapasons.Count > 0)
             {
-                start = printer.diapasons[0].Start;
-                end = printer.diapasons[0].End;
+                start = (int)printer.diapasons[0].Up;
+                end = (int)printer.diapasons[0].Down;
             }
             // Values are clamped because setting NumericUpDown.Value outside Minimum..Maximum
             // throws. For example, with bounds 0..100, a stored range of -5..150 becomes 0..100.

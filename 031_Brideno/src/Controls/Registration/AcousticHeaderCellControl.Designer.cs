@@ -16,7 +16,7 @@ namespace Brideno.Controls.Registration
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.GraphControl = new ZedGraph.ZedGraphControl();
+            this.GraphControl = new ZedGraph.ZedGraphCursorControl();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
             this.Name_label1 = new Brideno.MyLabel();
             this.Marks_panel = new System.Windows.Forms.Panel();
@@ -141,7 +141,7 @@ namespace Brideno.Controls.Registration
             this.ResumeLayout(false);
         }
 
-        private ZedGraph.ZedGraphControl GraphControl;
+        private ZedGraph.ZedGraphCursorControl GraphControl;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
         private System.Windows.Forms.Panel Marks_panel;
         private System.Windows.Forms.Label RightMark_label;

@@ -149,7 +149,7 @@ namespace Brideno.Controls.Registration
                 int oldTrack = cell.Curve.Road;
                 int index = Planshet.Curves.IndexOf(cell.Curve);
                 
-                bool res = await Planshet.EditCurve(cell.Curve);
+                bool res = await Brideno.Registration.PlanshetExtentions.EditCurve(Planshet, cell.Curve, this);
                 if (res)
                 {
                     // тестовое решение для зачислнных кривых

@@ -1,0 +1,125 @@
+// Stands in for the cursor API of the extended ZedGraph control that the code was written against
+// (CurrentCursor, CursorEnabled, CursorModiferKeys, CursorRemoveOnDBClick, CursorWasSet,
+// CursorRemoved, UpdateCurves) and its named curves (Curves, AddCurve, DrawCurve); the ZedGraph
+// 5.2.1 package's ZedGraphControl lacks them.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ZedGraph
+{
+    /// <summary>A cursor set on the graph: a vertical line at Location.X.</summary>
+    public class ZedGraphCursor
+    {
+        public ZedGraphCursor(PointPair location) { Location = location; }
+        public PointPair Location { get; set; }
+    }
+
+    public class ZedGraphCursorSetEventArgs : EventArgs
+    {
+        public ZedGraphCursorSetEventArgs(ZedGraphCursor cursor) { Cursor = cursor; }
+        public ZedGraphCursor Cursor { get; }
+    }
+
+    /// <summary>
+    /// ZedGraphControl with a user cursor: a click (with CursorModiferKeys held) sets it, a double
+    /// click removes it when CursorRemoveOnDBClick.
+    /// </summary>
+    public class ZedGraphCursorControl : ZedGraphControl
+    {
+        public ZedGraphCursor CurrentCursor { get; set; }
+        public bool CursorEnabled { get; set; }
+        public Keys CursorModiferKeys { get; set; } = Keys.None;
+        public bool CursorRemoveOnDBClick { get; set; }
+
+        /// <summary>Wheel zoom along X / Y (the package zooms with the wheel when either is on).</summary>
+        public bool IsEnableHWhellZoom
+        {
+            get { return IsEnableWheelZoom && IsEnableHZoom; }
+            set { IsEnableHZoom = value; IsEnableWheelZoom = value || IsEnableVZoom; }
+        }
+        public bool IsEnableVWhellZoom
+        {
+            get { return IsEnableWheelZoom && IsEnableVZoom; }
+            set { IsEnableVZoom = value; IsEnableWheelZoom = value || IsEnableHZoom; }
+        }
+        // Selection settings the designers set; this stand-in draws no selections.
+        public bool SelectionsEnabled { get; set; }
+        public int SelectionIndex { get; set; } = -1;
+        public bool NextSelectionEveryTime { get; set; }
+
+        public event EventHandler<ZedGraphCursorSetEventArgs> CursorWasSet;
+        public event EventHandler<EventArgs> CursorRemoved;
+
+        /// <summary>Curves added by name with AddCurve.</summary>
+        public Dictionary<string, LineItem> Curves { get; } = new Dictionary<string, LineItem>();
+
+        /// <summary>Adds a line of length points (x = 0..length-1, y = 0) to the pane under a name.</summary>
+        public LineItem AddCurve(string name, int length, Color color)
+        {
+            PointPairList points = new PointPairList();
+            for (int i = 0; i < length; i++)
+                points.Add(i, 0);
+            LineItem line = GraphPane.AddCurve(name, points, color, SymbolType.None);
+            Curves[name] = line;
+            return line;
+        }
+
+        /// <summary>Puts values into the named curve's points (y of point i = values[i]).</summary>
+        public void DrawCurve(string name, float[] values)
+        {
+            if (!Curves.TryGetValue(name, out LineItem line))
+                return;
+            PointPairList points = new PointPairList();
+            for (int i = 0; i < values.Length; i++)
+                points.Add(i, values[i]);
+            line.Points = points;
+        }
+
+        /// <summary>Recomputes the axes from the curves and redraws.</summary>
+        public void UpdateCurves()
+        {
+            AxisChange();
+            Invalidate();
+        }
+
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            base.OnMouseClick(e);
+            if (!CursorEnabled || e.Button != MouseButtons.Left || ModifierKeys != CursorModiferKeys)
+                return;
+            GraphPane pane = MasterPane.FindChartRect(e.Location);
+            if (pane == null)
+                return;
+            pane.ReverseTransform(e.Location, out double x, out double y);
+            CurrentCursor = new ZedGraphCursor(new PointPair(x, y));
+            Invalidate();
+            CursorWasSet?.Invoke(this, new ZedGraphCursorSetEventArgs(CurrentCursor));
+        }
+
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            if (!CursorRemoveOnDBClick || CurrentCursor == null)
+                return;
+            CurrentCursor = null;
+            Invalidate();
+            CursorRemoved?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (CurrentCursor == null)
+                return;
+            foreach (GraphPane pane in MasterPane.PaneList)
+            {
+                float x = pane.XAxis.Scale.Transform(CurrentCursor.Location.X);
+                RectangleF r = pane.Chart.Rect;
+                if (x >= r.Left && x <= r.Right)
+                    e.Graphics.DrawLine(Pens.Red, x, r.Top, x, r.Bottom);
+            }
+        }
+    }
+}
