@@ -244,6 +244,7 @@ namespace Brideno
 
 namespace Brideno
 {
+#if REPEATS // MMark, DepthStruct, V3Exception: repeats; built from 002_Brideno/src/MMark.cs, Brideno.2.cs, vulkan3.cs
 	[Serializable]
 	public class MMark
 	{
@@ -404,4 +405,5 @@ namespace Brideno
 	{
 	}
 
+#endif
 }
