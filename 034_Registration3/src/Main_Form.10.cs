@@ -75,12 +75,12 @@ namespace Registration3
         {
             var regPlugins = ((IRegPlugin[])GetPlugins()).SelectMany(x => x.Menus);
 
-            FillMenuItems(this.PlanshetMenu2, regPlugins.Where(x => x.Category == PluginMenuCategories.Prib).ToArray());
-            FillMenuItems(this.IntervalsMenu, regPlugins.Where(x => x.Category == PluginMenuCategories.Math).ToArray());
-            FillMenuItems(this.ExportMenu2, regPlugins.Where(x => x.Category == PluginMenuCategories.Batch).ToArray());
-            FillMenuItems(this.pRii5DTEN4, regPlugins.Where(x => x.Category == PluginMenuCategories.Rab).ToArray());
-            FillMenuItems(this.ToolsMenu, regPlugins.Where(x => x.Category == PluginMenuCategories.Rsm).ToArray());
-            FillMenuItems(this.HelpMenu, regPlugins.Where(x => x.Category == PluginMenuCategories.Analysis).ToArray());
+            FillMenuItems(this.PlanshetMenu2, regPlugins.Where(x => x.Category == PluginMenuCategory.Planshet).ToArray());
+            FillMenuItems(this.IntervalsMenu, regPlugins.Where(x => x.Category == PluginMenuCategory.Registration).ToArray());
+            FillMenuItems(this.ExportMenu2, regPlugins.Where(x => x.Category == PluginMenuCategory.File).ToArray());
+            FillMenuItems(this.pRii5DTEN4, regPlugins.Where(x => x.Category == PluginMenuCategory.Registrator).ToArray());
+            FillMenuItems(this.ToolsMenu, regPlugins.Where(x => x.Category == PluginMenuCategory.Utils).ToArray());
+            FillMenuItems(this.HelpMenu, regPlugins.Where(x => x.Category == PluginMenuCategory.Development).ToArray());
         }
 
         private void FillMenuItems(ToolStripMenuItem parent, PluginMenu[] menus)
