@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Registration;
@@ -51,6 +52,21 @@ namespace Tests
                         if (c.R > 200 && c.G < 80 && c.B < 80) red++;
                     }
                 Assert.True(red > 50, "red curve pixels: " + red);
+            }
+        }
+
+        [Fact]
+        public void AcousticPaletteDialogGivesItsIntervalsBackSortedByValue()
+        {
+            using (var dlg = new Registration3.AcousticPalletDialog())
+            {
+                var set = new PalettIntervals();
+                set.Add(new AcPalettInterval(300, Color.Red));
+                set.Add(new AcPalettInterval(100, Color.Blue));
+                dlg.Intervals = set;
+                var got = dlg.Intervals;
+                Assert.Equal(new[] { 100, 300 }, got.Select(i => i.Value).ToArray());
+                Assert.Equal(Color.Blue.ToArgb(), got[0].Color.ToArgb());
             }
         }
     }
