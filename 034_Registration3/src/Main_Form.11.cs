@@ -57,13 +57,13 @@ namespace Registration3
             // Saved print settings are reused only when present; otherwise the printer keeps its
             // own defaults.
             if (Reg3Config.Instance.PrintSettings != null)
-                Printer.PrintSettings = Reg3Config.Instance.PrintSettings;
+                Printer.Settings = Reg3Config.Instance.PrintSettings;
             RegPrinterDialog PrinterDialog = new RegPrinterDialog(Printer);
             if (PrinterDialog.ShowDialog() != DialogResult.OK)
                 return;
             // Settings are stored and saved only when the dialog is confirmed, before printing
             // starts.
-            Brideno.Reg3Config.Instance.PrintSettings = PrinterDialog.Printer.PrintSettings;
+            Brideno.Reg3Config.Instance.PrintSettings = PrinterDialog.Printer.Settings;
             SaveReg3Config();
             PrintDepthDiapason(PrinterDialog.Printer, GetPrinterDialogDiapason(PrinterDialog), GetScale(Reg3Config.Instance));
         }

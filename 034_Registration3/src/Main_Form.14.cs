@@ -237,7 +237,7 @@ namespace Registration3
                 OpenOutputFile();
 
             if (GetPlanshetUserFormat(GetPlanshet()).Enabled
-                && GetUserFormatRecMode(GetPlanshetUserFormat(GetPlanshet())) == UserDataRocordMode.ByDepth)
+                && GetUserFormatRecMode(GetPlanshetUserFormat(GetPlanshet())) == UserDataRocordMode.EveryFrame)
                 OpenUserFormatFile(GetPlanshetUserFormat(GetPlanshet()), GetXmlObjectName(GetPlanshet()));
 
             depthText = "";

@@ -129,7 +129,7 @@ namespace Registration3
             }
 
             if (IsUserFormatEnabled(GetPlanshetUserFormat(Registration.Planshet))
-                && GetUserFormatRecMode(GetPlanshetUserFormat(Registration.Planshet)) == UserDataRocordMode.SingleFile)
+                && GetUserFormatRecMode(GetPlanshetUserFormat(Registration.Planshet)) == UserDataRocordMode.EveryFrame)
             {
                 CloseUserFormatFile(GetPlanshetUserFormat(GetPlanshet()));
             }

@@ -112,7 +112,7 @@ namespace Registration3
 				dataTimer.Interval = 40;
 				dataTimer.Start();
 				graphPane.CursorWasSet += new EventHandler<Brideno.Registration.SetCursorEventArgs>(UpdateCursorReadout);
-				graphPane.CursorRemoved += new EventHandler<EventArgs>(OnCursorRemoved);
+				graphPane.CursorRemoved += new EventHandler<EventArgs>(ClearStatusText);
 				statusLabel4.Text = ""; //статус положения курсора
 				depthStatusLabel.Text = "";
 				detailStatusLabel.Text = "";
@@ -127,7 +127,7 @@ namespace Registration3
 				//подключение беспроводного прибора заряда
 				if (Reg3Config.Instance.V3ACPowerOnBluetooth)
 				{
-					Brideno.Registrators.BluetoothACPower.TryConnect();
+					_ = Brideno.Registrators.BluetoothACPower.TryConnectAsync();
 				}
 
 				BuildPluginMenus();
@@ -188,7 +188,7 @@ namespace Registration3
 				if (ReadFreeDiskSpace() < backUpSize)
 				{
 					diskFreeSpace = string.Format((string)LookupString(6386), backUpSize / 1024);
-					ShowNotification(LookupString(5018), diskFreeSpace, NotifyIconType.Information, 8000);
+					ShowNotification(LookupString(5018), diskFreeSpace, NotifyIconType.Info, 8000);
 				}
 			}
 			catch { }

@@ -103,7 +103,7 @@ namespace Registration3
                 if (ss[0].StartsWith((string)Resources2.Strings.FqYXV7RdmY(3736)))
                 {
                     // This rule copies the current simulated counter into the channel.
-                    fake_img[counter_index - 1] = Bt6rCnSkog;
+                    fake_img[counter_index - 1] = (ushort)Bt6rCnSkog;
                     continue;
                 }
 
