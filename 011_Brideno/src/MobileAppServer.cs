@@ -69,6 +69,18 @@ namespace Brideno
             }
         }
 
+        /// <summary>Кадр регистратора: текущая глубина и время (значения кривых приходят с записью).</summary>
+        public static void SetData(RegData data)
+        {
+            if (data == null)
+                return;
+            lock (sync)
+            {
+                depth = data.TrueDepth;
+                time = data.Time;
+            }
+        }
+
         static string GetState()
         {
             lock (sync)

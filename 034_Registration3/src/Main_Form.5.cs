@@ -18,7 +18,7 @@ namespace Registration3
         private void OnNewDataAtDepth(object a, NewDataAtDepthEventArgs b)
         {
             SetMobileAppStepData(b.Record);
-            RemotingRegData.CurrentData = (RegData)GetDepthRecord(b);
+            RemotingRegData.CurrentData = (OneStepRecord)GetDepthRecord(b);
             this.ExportCurvesToFile((OneStepRecord)GetDepthRecord(b));
             if (GetServerMode(GetConfigInstance()) == ServerMode.VRDServer)
                 this.SendToTcpClient(new TCPCurvesData((OneStepRecord)GetDepthRecord(b)));

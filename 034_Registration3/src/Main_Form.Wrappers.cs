@@ -303,5 +303,10 @@ namespace Registration3
                 return new PixelImageData() { Data = data, Width = Width, Height = Height };
             }
         }
+
+        // mobile app support (Reg3Config.RunMobileAppSuport)
+        internal static void StartMobileAppServer(object form) => MobileAppServer.Start();
+        internal static void SetMobileAppData(object data) => MobileAppServer.SetData(data as RegData);
+        internal static void SetMobileAppStepData(object record) => MobileAppServer.SetData((OneStepRecord)record);
     }
 }
