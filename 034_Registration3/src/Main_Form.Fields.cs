@@ -26,6 +26,11 @@ namespace Registration3
         private System.Windows.Forms.Timer idleTimer;
         private BackgroundWorker worker;
         private RalnoRia.ChatWindow ServerChatForm;
+        private ChanelsViewDlg ChanelsViewDlg;
+
+        /// <summary>The planshet and device configuration of the registration, as the form's own.</summary>
+        private Planshet Planshet => Registration.Planshet;
+        private PriborConfig PriborConfig => Registration.PriborCfg;
         private Dictionary<string, double> WferYKc1aV;
         private DataRecorder dataRecorder;
         private NotifyProc notifier;
