@@ -127,7 +127,7 @@ namespace Registration3
         internal static void SetDepthLocked(object a, bool b) => ((GraphPaneControl)a).LockDepth = b;
 
         // plug-ins
-        internal static void InvokeAfterSetAsm(object a, object b, object c) => ((IRegPlugin)a).AfterSetAsm((Planshet)b, (PriborConfig)c);
+        internal static void InvokeAfterSetAsm(object a, object b, object c) => ((IRegPlugin)a).AfterSetAsm((Planshet)b, (PriborConfig)c, null);
         internal static bool CheckPlugin(object a, object b, object c) => ((IRegPlugin)a).BeforeConnectToRegistrator((Planshet)b, (PriborConfig)c);
         internal static bool HasOscPlugin(object a) => ((IRegPlugin)a).HasOSC;
         internal static void StartPluginRegistration(object a) => ((IRegPlugin)a).StartRegistring();
@@ -234,7 +234,7 @@ namespace Registration3
         internal static object ConvertFromString(object a, object b) => ((TypeConverter)a).ConvertFromString((string)b);
         internal static object FindProperty(object a, object b, bool c) => ((PropertyDescriptorCollection)a).Find((string)b, c);
         internal static void SetPropertyValue(object a, object b, object c) => ((PropertyDescriptor)a).SetValue(b, c);
-        internal static bool IsFeatureLicensed(BridenoLicenceFeature a) => BridenoLicence.ThisReg3HasFeature(a);
+        internal static bool IsFeatureLicensed(BridenoLicenceFeature a) => BridenoLicence.LicenceHasFeature(a);
         internal static void RefreshBigDepthControls(object a) => ((Brideno.Dialogs.Registration.BigDepth)a).UpDateControls();
         internal static void OpenBigDepthWindow(object a) => ((Brideno.Dialogs.Registration.BigDepth)a).ShowWindow();
         internal static void ShowSplash(object a) => ((Form)a).Show();
@@ -308,5 +308,13 @@ namespace Registration3
         internal static void StartMobileAppServer(object form) => MobileAppServer.Start();
         internal static void SetMobileAppData(object data) => MobileAppServer.SetData(data as RegData);
         internal static void SetMobileAppStepData(object record) => MobileAppServer.SetData((OneStepRecord)record);
+
+        // LAS files, session and registrator commands
+        internal static object GetLasParams(object reader) => ((LASReader)reader).LasParams;
+        internal static void SaveLasFile(object reader, object fileName, object reporter) => ((LASReader)reader).WriteLAS((string)fileName, (ProgressReporter)reporter);
+        internal static void RecalculateSession(object session, object planshet) => ((RecSession)session).ReCalculateAll((Planshet)planshet);
+        internal static bool SelectTracks(object planshet) => ((Planshet)planshet).SelecTracks();
+        internal static void TestPribor(object registrator, object param) => ((Registrator)registrator).PriborTest(param);
+        internal static void SendOsc(object registrator, object param) => _ = ((Registrator)registrator).OSC(param);
     }
 }
