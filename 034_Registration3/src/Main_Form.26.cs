@@ -60,7 +60,7 @@ namespace Registration3
 						int i2 = 0;
 						while (i2 < plsh.Length)
 						{
-							Export.ExportPlanshet(plsh[i2], dlg2.SelectedPath, false, true, false);
+							Brideno.Standard.Export.ExportPlanshet(plsh[i2], dlg2.SelectedPath, false, true, false);
 							// Reports progress after each file so the bar reflects completed
 							// exports.
 							SetProgressValueRange(i2, plsh.Length);

@@ -214,7 +214,7 @@ namespace Registration3
         private void SubscribeRegistratorEvents()
         {
             GetCurrentRegistrator().ReceiveStatusChanged += OnReceiveStatusChanged;
-            GetCurrentRegistrator().TextMessage += OnTextMessage;
+            GetCurrentRegistrator().TextMessage += OnServerTextMessage;
             GetCurrentRegistrator().DataReceived += OnDataReceived;
             GetCurrentRegistrator().TestDataReceived += OnDataReceived2;
             GetCurrentRegistrator().Disconnected += RefreshMenuState;

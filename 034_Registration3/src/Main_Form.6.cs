@@ -100,7 +100,7 @@ namespace Registration3
             // Server messages can arrive off the UI thread, so the call is marshalled through
             // Invoke with caption, message and icon in the order the target expects. Invoke blocks
             // the sender until the UI thread has run it and throws if the window handle is gone.
-            Invoke(chartState, new object[] { e.Caption, e.Message, e.Icon });
+            Invoke(chartState, new object[] { e.Title, e.Message, e.Icon });
         }
 
         #region Вывод графических данных

@@ -62,7 +62,7 @@ namespace Registration3
 
                 // The chart state is created before background work starts and before the
                 // resolution list is filled.
-                chartState = new ChartState(ye9bv6HURS);
+                chartState = new ChartState(ShowServerMessage);
                 ApplyCustomReg3Settings();
                 StartBackgroundWork(dataWorker);
 

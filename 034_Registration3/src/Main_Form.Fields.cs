@@ -27,6 +27,9 @@ namespace Registration3
         private BackgroundWorker worker;
         private RalnoRia.ChatWindow ServerChatForm;
         private ChanelsViewDlg ChanelsViewDlg;
+        /// <summary>Shows a text message (caption, text, icon) on the UI thread; OnServerTextMessage invokes it.</summary>
+        private delegate void ChartState(string caption, string message, NotifyIconType icon);
+        private ChartState chartState;
 
         /// <summary>The planshet and device configuration of the registration, as the form's own.</summary>
         private Planshet Planshet => Registration.Planshet;

@@ -316,5 +316,10 @@ namespace Registration3
         internal static bool SelectTracks(object planshet) => ((Planshet)planshet).SelecTracks();
         internal static void TestPribor(object registrator, object param) => ((Registrator)registrator).PriborTest(param);
         internal static void SendOsc(object registrator, object param) => _ = ((Registrator)registrator).OSC(param);
+        internal static object ReadRegData(object stream) => RegData.Deserialize((Stream)stream);
+        internal static object ReadStepRecord(object stream) => OneStepRecord.Deserialize((Stream)stream);
+        internal static void ClearSpectrStatistics(object spectr) => ((Spectr)spectr).ClearStatisics();
+        internal static void RaiseStartRegistration(object registrator) => ((Registrator)registrator).OnStartRegistration();
+        internal static void ExportPlanshetToFolder(object pltFile, object destPath, bool doArch, bool copyDrivers, bool createSubDir) => Brideno.Standard.Export.ExportPlanshet((string)pltFile, (string)destPath, doArch, copyDrivers, createSubDir);
     }
 }
