@@ -54,14 +54,14 @@ namespace Registration3
                         channels[6] = 0;
                         connectParams = new GektorConnectParams(comPort, channels, ((Reg3Config)GetConfigInstance()).GektorAcpChannelsNumbers);
                         break;
-                    case RegistratorType.Vulcan:
+                    case RegistratorType.Vulcan3:
                         SetCurrentRegistrator(new VulcanRegistrator());
                         break;
                     case RegistratorType.Spectr:
                         SetCurrentRegistrator(new SpectrRegistrator());
                         connectParams = new SpectrInitParams(SpecBGType.Standard, comPort);
                         break;
-                    case RegistratorType.SpectrBG:
+                    case RegistratorType.Spectr6:
                         Registrator.Current = new SpectrRegistrator();
                         connectParams = new SpectrInitParams(SpecBGType.Extended, comPort);
                         break;
@@ -82,7 +82,7 @@ namespace Registration3
                         SetDeviceCode(GetCurrentRegistrator(), 20);
                         connectParams = openFileDialog.FileName;
                         break;
-                    case RegistratorType.TcpClient:
+                    case RegistratorType.Server:
                         Registrator.Current = new TcpClientRegistrator();
                         connectParams = GetServerAddress(GetConfigInstance());
                         break;
@@ -90,26 +90,26 @@ namespace Registration3
                         Registrator.Current = new ECNRegistrator();
                         connectParams = new ECNParams((string)GetEcnPort(Reg3Config.Instance));
                         break;
-                    case RegistratorType.A485:
+                    case RegistratorType.Lannolix2Test:
                         Registrator.Current = new A485Registrator();
                         break;
                     case RegistratorType.Horiz:
                         Registrator.Current = new HorizRegistrator();
                         break;
-                    case RegistratorType.VulcanTrain:
+                    case RegistratorType.Vulcan3Train:
                         SetCurrentRegistrator(new VulcanTrainRegistrator());
                         break;
-                    case RegistratorType.V6:
+                    case RegistratorType.Vulcan6:
                         SetCurrentRegistrator(new V6Registrator());
                         (GetCurrentRegistrator() as V6Registrator).V6MessageReceived += OnV6MessageReceived;
                         break;
                     case RegistratorType.HorizMini:
                         SetCurrentRegistrator(new HorizRegistratorMini());
                         break;
-                    case RegistratorType.V7:
+                    case RegistratorType.Vulcan7:
                         SetCurrentRegistrator(new V7Registrator());
                         break;
-                    case RegistratorType.V8:
+                    case RegistratorType.Vulcan8:
                         Registrator.Current = new V8Registrator();
                         (GetCurrentRegistrator() as V6Registrator).V6MessageReceived += OnV6MessageReceived;
                         break;
@@ -188,7 +188,7 @@ namespace Registration3
                     SetRemotingActive(true);
                 // The registrator menu appears only for the V6 type, and only when the device
                 // configuration allows it.
-                SetItemVisible(registratorMenuItem, GetRegistratorType(GetConfigInstance()) == RegistratorType.V6 && IsRegistratorMenuAvailable(priborConfig));
+                SetItemVisible(registratorMenuItem, GetRegistratorType(GetConfigInstance()) == RegistratorType.Vulcan6 && IsRegistratorMenuAvailable(priborConfig));
             }
             finally
             {
