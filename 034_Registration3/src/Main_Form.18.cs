@@ -63,7 +63,7 @@ namespace Registration3
 
         private void ShowStatistics(object sender, EventArgs e)
         {
-            StatisticForm dlg = new StatisticForm((Planshet)Planshet.Current, (RecSession)RecSession.Current);
+            StatisticForm dlg = new StatisticForm(Registration.Planshet, Registration.Session);
             // The statistics dialog and the graph follow each other's cursor through these two
             // subscriptions.
             F7hivriswE.CursorWasSet += dlg.OnCursor;
@@ -238,12 +238,12 @@ namespace Registration3
 
         private void SelectRoadsToOrder(object sender, EventArgs e)
         {
-            Planshet pl = (Planshet)Planshet.Current;
+            Planshet pl = Registration.Planshet;
             OneItemSelectDlg dlg = new OneItemSelectDlg((from int i in GetCurveIndices() select (object) i).ToArray());
             SetControlText(dlg, LocalizeText2(LookupString(11500), LookupString(11532), Resources2.Strings.FqYXV7RdmY(11562)));
             if (dlg.ShowDialog() != DialogResult.OK)
                 return;
-            Int32 sod = (Int32)dlg.SelectedObject;
+            Int32 sod = (Int32)dlg.SelectedItem;
             foreach (var c in pl.Curves)
             {
                 // A track is removed from the 1-based track index sod: curves on that track or
@@ -255,8 +255,8 @@ namespace Registration3
             }
             // The collection is zero-based while the selected track number is one-based, hence sod
             // - 1.
-            RemoveRoadAt(pl.RoadsCollection, sod - 1);
-            pl.RoadsCollection.OrderRoads();
+            RemoveRoadAt(pl.Roads, sod - 1);
+            pl.Roads.OrderRoads();
             RenderGraphPane(F7hivriswE);
             RenderTablePane(GetTablePane(F7hivriswE), true);
         }

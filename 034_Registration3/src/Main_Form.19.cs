@@ -26,7 +26,7 @@ namespace Registration3
             roadsMenuItem.DropDownItems.Clear();
             foreach (Road road in planshet.Roads)
             {
-                ToolStripMenuItem item = new ToolStripMenuItem(planshet.GetRoadName(road));
+                ToolStripMenuItem item = new ToolStripMenuItem(planshet.GetTrackDescription(road));
                 // Tag holds the road, which OnRoadItemClick reads back.
                 item.Tag = road;
                 item.Checked = road.Visible;
@@ -68,7 +68,7 @@ namespace Registration3
                 {
                     int j = i;
 
-                    return curve.Number == j;
+                    return curve.Road == j;
                 }) == 0)
                 {
                     indices.Add(i);
@@ -97,11 +97,11 @@ namespace Registration3
 
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                int position = (int)dlg.Object;
+                int position = (int)dlg.SelectedItem;
                 Road road = new Road();
 
                 // A new road starts with length 4.
-                road.Length = 4;
+                road.RoadWidth = 4;
 
                 // Positions are 1-based and the list is 0-based; position Count + 1 appends.
                 planshet.Roads.Insert(position - 1, road);
@@ -110,9 +110,9 @@ namespace Registration3
                     // Curves at or after the insert position move one number up so they stay on
                     // the same road, now shifted right. Example: inserting at 2 turns curve
                     // numbers 2 and 3 into 3 and 4, while 1 is kept.
-                    if (curve.Number >= position)
+                    if (curve.Road >= position)
                     {
-                        curve.Number++;
+                        curve.Road++;
                     }
                 }
 

@@ -181,7 +181,7 @@ namespace Registration3
 					return;
 				string fileName = wf.SelectedItem.ToString() + Resources2.Strings.Get(8570);
 				string outFile = GetConstPath() + fileName;
-				string inFile = Registration.Reg3Cfg.ServerConstFolder + Resources2.Strings.Get(5874) + fileName;
+				string inFile = Reg3Config.Instance.ServerConstFolder + Resources2.Strings.Get(5874) + fileName;
 				// Checked first so a missing server file is reported through the catch message
 				// instead of a copy exception.
 				if (!File.Exists(inFile))

@@ -318,8 +318,12 @@ namespace Registration3
         internal static void SendOsc(object registrator, object param) => _ = ((Registrator)registrator).OSC(param);
         internal static object ReadRegData(object stream) => RegData.Deserialize((Stream)stream);
         internal static object ReadStepRecord(object stream) => OneStepRecord.Deserialize((Stream)stream);
-        internal static void ClearSpectrStatistics(object spectr) => ((Spectr)spectr).ClearStatisics();
+        internal static void ClearSpectrStatistics(object spectr) => ((Brideno.Registration.Spectr)spectr).ClearStatisics();
         internal static void RaiseStartRegistration(object registrator) => ((Registrator)registrator).OnStartRegistration();
         internal static void ExportPlanshetToFolder(object pltFile, object destPath, bool doArch, bool copyDrivers, bool createSubDir) => Brideno.Standard.Export.ExportPlanshet((string)pltFile, (string)destPath, doArch, copyDrivers, createSubDir);
+        internal static void RenderTablePane(object a, bool rebuild) => ((Brideno.Controls.Registration.TablePaneControl2)a).Render(rebuild);
+        internal static void RemoveRoadAt(object roads, int index) => ((RoadsCollection)roads).RemoveAt(index);
+        internal static void SortRoads(object roads) => ((RoadsCollection)roads).OrderRoads();
+        internal static bool IsRoadAbove(object road) => ((Road)road).Above;
     }
 }
