@@ -68,7 +68,7 @@ namespace Registration3
                     // truncates, so 123.456 m gives 12345, not the rounded value used for
                     // imitation.
                     long depth = (long)(frm.SelectedDepth * 100);
-                    if (GetGoToDepthFlag(frm) && GetBrowsableDepth(F7hivriswE).DepthInDiapason(depth))
+                    if (GetGoToDepthFlag(frm) && ((DepthDiapason)GetBrowsableDepth(F7hivriswE)).DepthInDiapason(depth))
                         JumpGraphToDepth(F7hivriswE, depth);
                 }
             }
@@ -227,7 +227,7 @@ namespace Registration3
                 RunRegByTimeDialog(new RegByTimeDlg(GetPlanshet(), Registration.PriborCfg.CloneXml() as PriborConfig));
             ApplyRegByTimeMode(GetDefaultSession());
 
-            IRegPlugin[] plugins = GetPlugins();
+            IRegPlugin[] plugins = (IRegPlugin[])GetPlugins();
             for (int i = 0; i < plugins.Length; i++)
                 StartPluginRecord(plugins[i]);
 

@@ -96,7 +96,7 @@ namespace Registration3
                     intervalInfo.EventsCollection = Registrator
                         .Current
                         .EventsCollection
-                        .Select(p => p.EventCode)
+                        .Select(p => p.ToString())
                         .ToList();
             }
 
@@ -270,7 +270,7 @@ namespace Registration3
                 // The user format is written only in the default record mode; other modes are not
                 // written here.
                 if (planshet.UserFormat.Enabled
-                    && planshet.UserFormat.UserDataRecordMode == default(UserDataRocordMode))
+                    && planshet.UserFormat.RecMode == default(UserDataRocordMode))
                 {
                     string userFormatFile = string.Concat(
                         GetRecordedDataPath(),

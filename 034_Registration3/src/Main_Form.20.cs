@@ -143,10 +143,10 @@ namespace Registration3
 								Dlg.SetCaption((string)GetFileNameOnly(currDir));
 								// The position is taken before the counter goes up. With 10
 								// folders the third one shows 20%.
-								Dlg.SetPos(processed * 100 / directories.Length);
+								Dlg.SetValue(processed * 100 / directories.Length);
 								processed++;
 
-								if (Dlg.Cancel())
+								if (Dlg.CancelationPending)
 									break;
 							}
 							catch (Exception ex)
@@ -209,10 +209,10 @@ namespace Registration3
 						string folder = folders[i];
 						progressDlg.SetCaption((string)GetFileNameOnly(folder));
 						// j starts at 0, so the first folder shows 0%.
-						progressDlg.SetPos(j++ * 100 / folders.Length);
+						progressDlg.SetValue(j++ * 100 / folders.Length);
 						CopyMatchingFiles(folder, string.Concat(GetPlanshPath(), GetPlanshetNameFromPath(folder)));
 
-						if (progressDlg.Cancel())
+						if (progressDlg.CancelationPending)
 							return;
 					}
 				}

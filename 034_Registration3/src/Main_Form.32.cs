@@ -189,7 +189,7 @@ namespace Registration3
                 {
                     // The calibration update runs only when the licence exists and includes the
                     // SyncRestart feature.
-                    if (Brideno.BridenoLicence.ThisReg3HasLicence() && Brideno.BridenoLicence.ThisReg3HasFeature(Brideno.BridenoLicenceFeature.SyncRestart))
+                    if (Brideno.BridenoLicence.ThisReg3HasLicence() && Brideno.BridenoLicence.LicenceHasFeature(Brideno.BridenoLicenceFeature.SyncRestart))
                     {
                         PlanshetConfigs.UpdateFromComputerMainUnitToCalib();
                     }
