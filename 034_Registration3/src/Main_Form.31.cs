@@ -214,12 +214,12 @@ namespace Registration3
         {
             this.formsMenu.DropDownItems.Clear();
             Planshet planshet = Registration.Planshet as Planshet;
-            PlanshetForms planshetForms = planshet.Forms as PlanshetForms;
+            PlanshetForms planshetForms = PlanshetForms.Load(planshet);
             foreach (PlanshetForm planshetForm in planshetForms.Forms)
             {
-                ToolStripMenuItem toolStripMenuItem3 = new ToolStripMenuItem(planshetForm.Text);
+                ToolStripMenuItem toolStripMenuItem3 = new ToolStripMenuItem(planshetForm.Name);
                 toolStripMenuItem3.Tag = planshetForm;
-                toolStripMenuItem3.Checked = planshet.CurrentForm == planshetForm.Text;
+                toolStripMenuItem3.Checked = planshet.CurrentForm == planshetForm.Name;
                 toolStripMenuItem3.Click += OpenPlanshetFormFromMenu;
                 this.formsMenu.DropDownItems.Add(toolStripMenuItem3);
             }
@@ -239,13 +239,13 @@ namespace Registration3
         private void OnDeleteFormClicked(object a, EventArgs b)
         {
             Planshet planshet = Registration.Planshet as Planshet;
-            PlanshetForms planshetForms = planshet.Forms as PlanshetForms;
-            OneItemSelectDlg selectDlg = new OneItemSelectDlg(planshetForms.Forms.Select((PlanshetForm f) => f.Text).ToArray());
+            PlanshetForms planshetForms = PlanshetForms.Load(planshet);
+            OneItemSelectDlg selectDlg = new OneItemSelectDlg(planshetForms.Forms.Select((PlanshetForm f) => f.Name).ToArray());
             selectDlg.Text = Resources2.Strings.FqYXV7RdmY(21414);
             if (selectDlg.ShowDialog() == DialogResult.OK)
             {
                 // Forms are matched by text; with duplicate names only the first match is removed.
-                PlanshetForm form = planshetForms.Forms.FirstOrDefault((PlanshetForm f) => f.Text == selectDlg._0U6zGCa6y2);
+                PlanshetForm form = planshetForms.Forms.FirstOrDefault((PlanshetForm f) => f.Name == (string)selectDlg.SelectedItem);
                 if (form != null)
                 {
                     planshetForms.Forms.Remove(form);
@@ -263,10 +263,10 @@ namespace Registration3
             GetStringDlg getStringDlg = new GetStringDlg();
             getStringDlg.Text = (string)LocalizeText2(Resources2.Strings.FqYXV7RdmY(21472), Resources2.Strings.FqYXV7RdmY(21508), null);
             // An empty name is ignored and nothing is added or saved.
-            if (getStringDlg.ShowDialog() == DialogResult.OK && getStringDlg.Data.Length > 0)
+            if (getStringDlg.ShowDialog() == DialogResult.OK && getStringDlg.Selected.Length > 0)
             {
-                object forms = planshet.Forms;
-                (forms as PlanshetForms).AddNewForm(getStringDlg.Data, planshet);
+                object forms = PlanshetForms.Load(planshet);
+                (forms as PlanshetForms).AddNewForm(getStringDlg.Selected, planshet);
                 (forms as PlanshetForms).Save(planshet);
             }
         }
