@@ -257,7 +257,7 @@ namespace Registration3
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void WriteExceptionToLog(object a, object b) { Utils.WriteExceptionLog((Exception)a, (string)b); }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static object GetRtfHeader(object a) { return RegPrinter.GetRTFHEader((IntervalInfo)a); }
+        static object GetRtfHeader(object a) { return RegPrinterExtentions.GetRTFHEader((IntervalInfo)a); }
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void CallPluginAfterWriteInterval(object a, object b, object c, object d) { ((IRegPluginBase)a).AfterWriteInterval((string)b, (IntervalInfo)c, (RecSession)d); }
         [MethodImpl(MethodImplOptions.NoInlining)]

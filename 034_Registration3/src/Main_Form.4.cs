@@ -194,7 +194,7 @@ namespace Registration3
       if (HasNewRegData(e.Data))
         RegDataSource = e.Data as RegData;
       // Only stationary mode relays measurements to the server, and only when they carry new data.
-      if (Brideno.Reg3Config.Instance.ServerMode == ServerMode.Stationary)
+      if (Brideno.Reg3Config.Instance.ServerMode == ServerMode.RegData)
       {
         if (HasNewRegData(e.Data))
           SendToTcpClient(e.Data);

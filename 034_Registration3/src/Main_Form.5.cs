@@ -20,7 +20,7 @@ namespace Registration3
             SetMobileAppStepData(b.Record);
             RemotingRegData.CurrentData = (OneStepRecord)GetDepthRecord(b);
             this.ExportCurvesToFile((OneStepRecord)GetDepthRecord(b));
-            if (GetServerMode(GetConfigInstance()) == ServerMode.VRDServer)
+            if (GetServerMode(GetConfigInstance()) == ServerMode.CurvesData)
                 this.SendToTcpClient(new TCPCurvesData((OneStepRecord)GetDepthRecord(b)));
             // Only the first record after recording starts stores its destination index; IsActive
             // stays set, so later records leave lastRecordNumber unchanged.
@@ -65,7 +65,7 @@ namespace Registration3
                 // channel, but only for curves with a save channel and data in this record;
                 // warnings below are evaluated against that table.
                 if (GetStringLength(GetSaveChannel(lineCurve)) > 0 && a.CurvesData.ContainsKey(((Brideno.Registration.Curve)lineCurve).Name))
-                    Utils.Set<double>((IDictionary<string, double>)this.WferYKc1aV, ((Brideno.Registration.Curve)lineCurve).SaveChanel, (double)a.CurvesData[(string)GetCurveName(lineCurve)]);
+                    Utils.Set<double>((IDictionary<string, double>)this.WferYKc1aV, ((Brideno.Registration.LineCurve)lineCurve).SaveChanel, (double)a.CurvesData[(string)GetCurveName(lineCurve)]);
             }
             List<string> stringList = new List<string>();
             foreach (Warning warning in ((List<Warning>)((Brideno.Registration.Planshet)GetPlanshet()).Warnings))
@@ -151,12 +151,12 @@ namespace Registration3
                 if (this.depthImitationMode == DepthImitationMode.Up)
                 {
                     this.depthValue = Subtract(this.depthValue, ToDecimal(GetConfigStep(GetConfigInstance())));
-                    this.SetDepthCm(a, (int)this.depthValue);
+                    SetDepthCm(a, (int)this.depthValue);
                 }
                 if (this.depthImitationMode == DepthImitationMode.Down)
                 {
                     this.depthValue = Add2(this.depthValue, (decimal)GetConfigStep(Brideno.Reg3Config.Instance));
-                    this.SetDepthCm(a, ConvertToInt(this.depthValue));
+                    SetDepthCm(a, ConvertToInt(this.depthValue));
                 }
             }
             DepthUnits depthUnits = GetConfigDepthUnits(Brideno.Reg3Config.Instance);
@@ -165,11 +165,11 @@ namespace Registration3
             // a non-zero held speed overrides its speed.
             if (!IsToolButtonChecked(this.ClearButton))
             {
-                this.SetDepthCm(a, ConvertToInt(this.depthValue));
+                SetDepthCm(a, ConvertToInt(this.depthValue));
                 if (DecimalNotEquals(this.yoor0DEHH6, Decimal.Zero))
-                    this.SetSpeed(a, (double)ConvertToDouble(this.yoor0DEHH6));
+                    SetSpeed(a, (double)ConvertToDouble(this.yoor0DEHH6));
             }
-            this.ReceiveRegData(a);
+            ReceiveRegData(a);
             // The depth label shows the current depth with the clear button checked, otherwise the
             // immediate depth, followed by the depth in metres and the lowercase unit name.
             SetToolStripItemText(this.depthStatusLabel, ConcatStrings(new string[]
@@ -226,14 +226,14 @@ namespace Registration3
             // Commands are dropped silently when no registrator is connected.
             if (!Registrator.CurrentConnected)
                 return;
-            this.InvokePerformCommand(GetCurrentRegistrator(), GetCommand(b), (Exception)null);
+            InvokePerformCommand(GetCurrentRegistrator(), GetCommand(b), (Exception)null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnRefreshTick2(object a, EventArgs b)
         {
             // Marks the planshet as changed on every tick so it is serialized again.
-            this.SetSerializedChanged(GetPlanshet(), true);
+            SetSerializedChanged(GetPlanshet(), true);
         }
     }
 }

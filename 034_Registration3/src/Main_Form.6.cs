@@ -63,7 +63,7 @@ namespace Registration3
             // The cursor readout is always updated first; the wave view is redrawn only while that
             // window is open, so a closed or disposed view is skipped instead of drawn into.
             if (acousticViewForm == null || acousticViewForm.IsDisposed) return;
-            acousticViewForm.DrawWaves((long)e.NewSample, F7hivriswE.Session);
+            acousticViewForm.DrawWaves((long)e.NewSample, F7hivriswE.RecordSession);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -132,13 +132,13 @@ namespace Registration3
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetPlanshet(Planshet plt)
         {
-            F7hivriswE.CurrentPlanshet = plt;
+            F7hivriswE.Planshet = plt;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetRegistring(bool registring)
         {
-            F7hivriswE.Registrating = registring;
+            F7hivriswE.Registring = registring;
         }
 
 
@@ -223,7 +223,7 @@ namespace Registration3
         public void SetRegByTimeStabTime(int time)
         {
             if (RegByTimeWindow != null)
-                RegByTimeWindow.SetTimeToStableValue(time);
+                RegByTimeWindow.StabTimeSec = time;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -231,7 +231,7 @@ namespace Registration3
         {
             // The dialog can be disposed while the static field still points to it, so disposal is
             // checked before Registring is read.
-            return RegByTimeWindow != null && !RegByTimeWindow.IsDisposed && RegByTimeWindow.Registring;
+            return RegByTimeWindow != null && !RegByTimeWindow.IsDisposed && RegByTimeWindow.TimeRegistring;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

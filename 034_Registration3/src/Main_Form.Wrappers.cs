@@ -160,7 +160,7 @@ namespace Registration3
         internal static object FindCurve(object a, object b) => ((CurvesCollection)a).GetItem((string)b);
         internal static object GetCurveName(object a) => ((Curve)a).Name;
         internal static void SetCurveName(object a, object b) => ((Curve)a).Name = (string)b;
-        internal static object GetSaveChannel(object a) => ((Curve)a).SaveChanel;
+        internal static object GetSaveChannel(object a) => ((LineCurve)a).SaveChanel;
         internal static object GetChannels(object a) => ((PriborConfig)a).Chanels;
         internal static object GetActualFormName(object a) => ((Planshet)a).ActualForm;
         internal static void RefreshPlanshet(object a) => ((Planshet)a).Changed = true;
