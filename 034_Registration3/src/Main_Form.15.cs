@@ -63,10 +63,10 @@ namespace Registration3
                 foreach (CurveConstants curveConstants in (List<CurveConstants>)GetDeviceConstantsCollection(device))
                 {
                     CurveFilterContext filter = new CurveFilterContext();
-                    filter.Constants = curveConstants;
-                    if (((IEnumerable<Curve>)GetPlanshetCurves(planshet)).Count(filter.IsMatch) == 0)
+                    filter.CurveConstants = curveConstants;
+                    if (((IEnumerable<Curve>)GetPlanshetCurves(planshet)).Count(filter.Matches) == 0)
                     {
-                        missingCurves = string.Concat(missingCurves, Resources2.Strings.GetString(9376), filter.Constants.Name, (string)LookupString(9382));
+                        missingCurves = string.Concat(missingCurves, Resources2.Strings.GetString(9376), filter.CurveConstants.Name, (string)LookupString(9382));
                     }
                 }
             }

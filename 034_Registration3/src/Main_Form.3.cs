@@ -72,7 +72,7 @@ namespace Registration3
 
         private void HandleScriptClose(RegScriptCmd cmd)
         {
-            bool closeScript = cmd.StringParams.FirstOrDefault(DelegateCache.Converters.ct) != null;
+            bool closeScript = cmd.StringParams.FirstOrDefault(DelegateCache.Converters.ContainsKeyword) != null;
             string message = (string)LookupString(4364);
             Exception error;
             // The error is built before the connection checks, but it is thrown only when the
@@ -121,7 +121,7 @@ namespace Registration3
             {
                 PlanshetEntryState entryState = new PlanshetEntryState();
                 entryState.EntryName = names[i];
-                AsmEntry entry = asm.Available.FirstOrDefault(entryState.bZ3Mw4O79E);
+                AsmEntry entry = asm.Available.FirstOrDefault(entryState.Matches);
                 if (entry == null)
                     throw new Exception(LookupString(4422) + entryState.EntryName);
                 asm.Selected.Add(entry);

@@ -110,7 +110,7 @@ namespace Registration3
 
                 Brideno.Registration.Planshet planshet = (Brideno.Registration.Planshet)LoadPlanshetFromFile(planshetFile);
                 Brideno.HorizDeviceSettings settings = (Brideno.HorizDeviceSettings)GetDeviceSettings(planshet);
-                IEnumerator<Brideno.INIRecord> records = ((IEnumerable<Brideno.INIRecord>)group.Records).Where(DelegateCache.Converters.FilterRecord).GetEnumerator();
+                IEnumerator<Brideno.INIRecord> records = ((IEnumerable<Brideno.INIRecord>)group.Records).Where(DelegateCache.Converters.HasValue).GetEnumerator();
                 try
                 {
                     while (MoveNextItem(records))

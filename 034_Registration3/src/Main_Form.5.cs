@@ -209,7 +209,7 @@ namespace Registration3
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnFormLoad2(object a, EventArgs b)
         {
-            this.F7hivriswE.UnitConvert = new Brideno.Registration.UnitConvert(((Brideno.Reg3Config)GetConfigInstance()).Scale, (double)GetResolutionScaled(Brideno.Reg3Config.Instance));
+            this.F7hivriswE.UnitConvert = new Brideno.Registration.UnitConvert(((Brideno.Reg3Config)GetConfigInstance()).Scale, GetResolutionScaled(Brideno.Reg3Config.Instance));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -140,7 +140,7 @@ namespace Registration3
             if (cf.ShowDialog() != DialogResult.OK)
                 return;
             CommonCurvesExtentions.Current = cf.SelectedObject as CommonCurves;
-            CommonCurvesExtentions.Current.Save(GetCurvesFileName());
+            CommonCurvesExtentions.Current.Save((string)GetCurvesFileName());
             SetPlanshet2(Registration.Planshet);
         }
 

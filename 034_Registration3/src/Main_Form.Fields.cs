@@ -31,6 +31,12 @@ namespace Registration3
         private delegate void ChartState(string caption, string message, NotifyIconType icon);
         private ChartState chartState;
 
+        private sealed partial class DelegateCache
+        {
+            /// <summary>The one instance whose methods the form passes as filters and converters.</summary>
+            internal static readonly DelegateCache Converters = new DelegateCache();
+        }
+
         /// <summary>The planshet and device configuration of the registration, as the form's own.</summary>
         private Planshet Planshet => Registration.Planshet;
         private PriborConfig PriborConfig => Registration.PriborCfg;

@@ -192,7 +192,7 @@ namespace Registration3
             // The spectrum window is created only when at least one spectrum passes the cached
             // filter; with none, the previous window stays closed and nothing subscribes to
             // RawDataReceived.
-            if (planshet.Spectrs.Where(DelegateCache.Converters.dg).Count() > 0)
+            if (planshet.Spectrs.Where(s => s.Visible).Count() > 0)
             {
                 SpectrsView = new SpectrsForm(planshet);
                 Registration.RawDataReceived += SpectrsView.OnDataReceive;

@@ -31,9 +31,9 @@ namespace Registration3
         internal static void SetRegByTimeWindow(object a) => RegByTimeWindow = (RegByTimeDlg)a;
 
         // paths and files
-        internal static object GetAppPath() => RegPaths.App;
+        internal static string GetAppPath() => RegPaths.App;
         internal static object GetPlanshPath() => RegPaths.PlanshPath;
-        internal static object GetConfigPath() => RegPaths.CfgPath;
+        internal static string GetConfigPath() => RegPaths.CfgPath;
         internal static object GetDirectoryName(object a) => Path.GetDirectoryName((string)a);
         internal static object GetFileName(object a) => a is FileDialog ? ((FileDialog)a).FileName : Path.GetFileName((string)a);
         internal static object GetFileNames(object a) => ((OpenFileDialog)a).FileNames;
