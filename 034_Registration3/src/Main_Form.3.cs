@@ -185,9 +185,9 @@ namespace Registration3
             PriborConfig config = (PriborConfig)GetPriborConfig();
             if (cmd.StringParams.Length == 0)
                 throw new NotEnoughParamsException();
-            RiUMkaGhqStAbQNang commandState = new RiUMkaGhqStAbQNang();
+            CommandFilter commandState = new CommandFilter();
             commandState.CommandName = cmd.StringParams[0];
-            PriborCommand priborCommand = ((IEnumerable<PriborCommand>)GetVulcanCommands(config)).FirstOrDefault(commandState.tqSMe3AQ0V);
+            PriborCommand priborCommand = ((IEnumerable<PriborCommand>)GetVulcanCommands(config)).FirstOrDefault(commandState.Matches);
             if (priborCommand == null)
                 throw new Exception(LookupString(4548) + commandState.CommandName);
             // Only the first numeric parameter is used as the command value; without one, the

@@ -325,5 +325,8 @@ namespace Registration3
         internal static void RemoveRoadAt(object roads, int index) => ((RoadsCollection)roads).RemoveAt(index);
         internal static void SortRoads(object roads) => ((RoadsCollection)roads).OrderRoads();
         internal static bool IsRoadAbove(object road) => ((Road)road).Above;
+        internal static object GetVulcanCommands(object config) => ((PriborConfig)config).VulcanCommands;
+        internal static void SetCommandValue(object command, double value) => ((PriborCommand)command).Value = value;
+        internal static void SendRegCommand(object command, object param) => Registrator.Current.PerformComand((RegCommand)command, param);
     }
 }
