@@ -124,7 +124,7 @@ namespace Registration3
         // graph pane
         internal static object GetDepthScrollBar(object a) => ((GraphPaneControl)a).DepthScrollBar;
         internal static bool IsTableVisible(object a) => ((GraphPaneControl)a).TableVisible;
-        internal static void SetDepthLocked(object a, bool b) => ((GraphPaneControl)a).LockDepth = b;
+        internal static void SetDepthLocked(object a, bool b) => ((GraphPaneControl)a).SetDepthScrollBarEnabled(!b);
 
         // plug-ins
         internal static void InvokeAfterSetAsm(object a, object b, object c) => ((IRegPlugin)a).AfterSetAsm((Planshet)b, (PriborConfig)c, null);
@@ -156,13 +156,13 @@ namespace Registration3
         internal static object a1Ymy00GxMLZgEwqyxt(object a) => ((PlanshCfgComplect)a).Planshet;
         internal static object xVhNDK0k0UF693KlxXG(object a) => ((PlanshCfgComplect)a).PriborCfg;
         internal static object GetPriborName(object a) => ((Planshet)a).PriborName;
-        internal static object GetDeviceSettings(object a) => ((Planshet)a).GetDeviceSettings();
+        internal static object GetDeviceSettings(object a) => ((Planshet)a).HorizDeviceSettings;
         internal static object FindCurve(object a, object b) => ((CurvesCollection)a).GetItem((string)b);
         internal static object GetCurveName(object a) => ((Curve)a).Name;
         internal static void SetCurveName(object a, object b) => ((Curve)a).Name = (string)b;
         internal static object GetSaveChannel(object a) => ((LineCurve)a).SaveChanel;
         internal static object GetChannels(object a) => ((PriborConfig)a).Chanels;
-        internal static object GetActualFormName(object a) => ((Planshet)a).ActualForm;
+        internal static object GetActualFormName(object a) => ((Planshet)a).CurrentForm;
         internal static void RefreshPlanshet(object a) => ((Planshet)a).Changed = true;
 
         // registrator
