@@ -15,7 +15,7 @@ namespace Registration3
         {
             // Only a modified layout prompts; if the user declines, neither the layout nor its
             // form state is saved.
-            if (!Registration.Planshet.IsModified)
+            if (!Registration.Planshet.Changed)
                 return;
 
             string msg = Lang.g(nameof(Resources.PlanshetIsModifedDuringMeasurement)) + Registration.Planshet.FileName + Lang.g(nameof(Resources.PlanshetIsModifed_Q));
@@ -55,7 +55,7 @@ namespace Registration3
             try
             {
                 if (Registrator.Current != null)
-                    Registrator.Current.StopMeasurment(null);
+                    Registrator.Current.OnStopRegistring(null);
             }
             catch
             {

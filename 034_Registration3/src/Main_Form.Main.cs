@@ -183,7 +183,7 @@ namespace Registration3
                 SetControlEnabled(F7hivriswE.DepthScrollBar, false);
             SetToolStripItemText(statusLabel2, LocalizeText2(LookupString(9098), LookupString(9120), LookupString(9140)));
             statusLabel2.ForeColor = GetRedColor();
-            foreach (Spectr spectr in planshet.Spectrs)
+            foreach (Brideno.Registration.Spectr spectr in planshet.Spectrs)
                 ClearSpectrStatistics(spectr);
             // The old spectrum window is closed before a new one is built, so two windows never
             // show the same planshet.
