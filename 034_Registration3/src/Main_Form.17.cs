@@ -216,7 +216,7 @@ namespace Registration3
         {
             OpenIntervalDlg dlg = new OpenIntervalDlg();
             if (dlg.ShowDialog() == DialogResult.OK)
-                RunHostCommand(new string[] { "-open", dlg.SelectedIntervalFile });
+                RunHostCommand(new string[] { "-open", dlg.SelectedFile });
         }
 
         private void UpdateChannelMenuItems(object sender, EventArgs e)

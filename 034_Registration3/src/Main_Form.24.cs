@@ -70,7 +70,7 @@ namespace Registration3
 			bool progressShown = ShowProgress(LookupString(0), false);
 			try
 			{
-				string[] array = openIntervalDlg.FileNames;
+				string[] array = openIntervalDlg.SelectedFiles;
 				for (int i = 0; i < array.Length; i++)
 				{
 					string text = array[i];
@@ -79,7 +79,7 @@ namespace Registration3
 					Planshet.Decode_ConstFile(text, text2);
 					// The post-increment passes the count before this file, so the value lags one
 					// step behind the files already decoded.
-					SetProgressValueRange(processed++, openIntervalDlg.FileNames.Length);
+					SetProgressValueRange(processed++, openIntervalDlg.SelectedFiles.Length);
 				}
 			}
 			finally

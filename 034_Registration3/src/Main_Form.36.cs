@@ -797,13 +797,13 @@ namespace Registration3
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       internal static void SetDepthDiapasonDialog(object diapasonDialog, object diapason)
       {
-         ((DepthDiapasonDlg)diapasonDialog).Diapason = (DepthDiapason)diapason;
+         ((Brideno.Dialogs.Registration.DepthDiapasonDlg)diapasonDialog).Diapason = (DepthDiapason)diapason;
       }
 
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       internal static object GetDepthDiapasonDialog(object diapasonDialog)
       {
-         return ((DepthDiapasonDlg)diapasonDialog).Diapason;
+         return ((Brideno.Dialogs.Registration.DepthDiapasonDlg)diapasonDialog).Diapason;
       }
 
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

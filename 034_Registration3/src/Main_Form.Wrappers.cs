@@ -204,7 +204,7 @@ namespace Registration3
 
         // dialogs
         internal static object GetSelectedItem(object a) => ((Brideno.Dialogs.OneItemSelectDlg)a).SelectedItem;
-        internal static object GetSelectedIntervalFile(object a) => ((OpenIntervalDlg)a).SelectedIntervalFile;
+        internal static object GetSelectedIntervalFile(object a) => ((Brideno.Dialogs.Registration.OpenIntervalDlg)a).SelectedFile;
         internal static void RunHostCommand(string[] a) => Reg3HostCmd.RunReg3Host(a);
         internal static void RunProgram(bool a, string[] b)
         {
@@ -328,5 +328,7 @@ namespace Registration3
         internal static object GetVulcanCommands(object config) => ((PriborConfig)config).VulcanCommands;
         internal static void SetCommandValue(object command, double value) => ((PriborCommand)command).Value = value;
         internal static void SendRegCommand(object command, object param) => Registrator.Current.PerformComand((RegCommand)command, param);
+        internal static void SetDialogValue(object dialog, object value) => ((GetStringDlg)dialog).Selected = (string)value;
+        internal static object GetDialogValue(object dialog) => ((GetStringDlg)dialog).Selected;
     }
 }

@@ -24,7 +24,7 @@ namespace Registration3
 		{
 			// The dialog starts with the depth range currently held by the session, from its
 			// minimum to its maximum index.
-			DepthDiapasonDlg dlg = new DepthDiapasonDlg();
+			Brideno.Dialogs.Registration.DepthDiapasonDlg dlg = new Brideno.Dialogs.Registration.DepthDiapasonDlg();
 			SetDepthDiapasonDialog(dlg, new DepthDiapason(GetMinIndex(GetSession()), GetMaxIndex(GetSession())));
 			if (dlg.ShowDialog() != DialogResult.OK)
 				return;
