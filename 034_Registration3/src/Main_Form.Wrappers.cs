@@ -330,5 +330,8 @@ namespace Registration3
         internal static void SendRegCommand(object command, object param) => Registrator.Current.PerformComand((RegCommand)command, param);
         internal static void SetDialogValue(object dialog, object value) => ((GetStringDlg)dialog).Selected = (string)value;
         internal static object GetDialogValue(object dialog) => ((GetStringDlg)dialog).Selected;
+        internal static object ParseCurveConstants(object text) => CurveConstants.FromStringList((string)text);
+        internal static void StoreCurveConstants(object constants, object num, object curve) => ((ConstantsCollection)constants).SetCurveConstants((string)num, (CurveConstants)curve);
+        internal static object FindByName(object collection, object name) => ((DeviceConstantsCollection)collection).GetItem((string)name);
     }
 }
