@@ -26,8 +26,8 @@ namespace Registration3
 
             foreach (Brideno.Registration.Planshet.ClbDate data in Planshet.ClbDatesFull)
             {
-                string s = data.Name + @"№ корр.:\t" + data.Num + "\t" + data.DateTime.ToShortDateString() + "\n";
-                DateTime date = data.DateTime;
+                string s = data.Name + @"№ корр.:\t" + data.Num + "\t" + data.Date.ToShortDateString() + "\n";
+                DateTime date = data.Date;
                 // Days left before the calibration expires: the expiry period is added to the
                 // calibration date, then the current time is subtracted. With a 365-day period and
                 // a calibration 360 days old, about 5 days remain, so the entry goes into the

@@ -255,7 +255,7 @@ namespace Registration3
         /// converted to int, which drops or rounds the fraction.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static decimal GetUiScaleFactor() => UIUtils.ScaleFactor;
+        internal static decimal GetUiScaleFactor() => (decimal)UnitConvert.ScaleFactor;
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetItemWidth(object a, int b) => ((ToolStripItem)a).Width = b;
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -273,7 +273,7 @@ namespace Registration3
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetCloudClientInstance() => CloudClient.Instance;
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetCloudClientMainForm(object a, object b) => ((CloudClient)a).MainForm = (Form)b;
+        internal static void SetCloudClientMainForm(object a, object b) => ((CloudClient)a).MainForm = (IMainRegWindow)b;
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool GetRememberWindowState(object a) => ((Reg3Config)a).RememberWindowState;
         [MethodImpl(MethodImplOptions.NoInlining)]
