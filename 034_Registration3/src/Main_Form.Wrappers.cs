@@ -333,5 +333,7 @@ namespace Registration3
         internal static object ParseCurveConstants(object text) => CurveConstants.FromStringList((string)text);
         internal static void StoreCurveConstants(object constants, object num, object curve) => ((ConstantsCollection)constants).SetCurveConstants((string)num, (CurveConstants)curve);
         internal static object FindByName(object collection, object name) => ((DeviceConstantsCollection)collection).GetItem((string)name);
+        internal static object GetCursorPosition(object graph) => ((MainGraphicsControl)graph).CursorPosition;
+        internal static int GetCursorDepth2(object cursor) => ((DepthCursor)cursor).Depth;
     }
 }
