@@ -72,7 +72,7 @@ namespace Registration3
 
         private void HandleScriptClose(RegScriptCmd cmd)
         {
-            bool closeScript = cmd.StringParams.FirstOrDefault(DelegateCache.Converters.ct) != null;
+            bool closeScript = cmd.StringParams.FirstOrDefault(DelegateCache.Converters.ContainsKeyword) != null;
             string message = (string)LookupString(4364);
             Exception error;
             // The error is built before the connection checks, but it is thrown only when the
@@ -121,7 +121,7 @@ namespace Registration3
             {
                 PlanshetEntryState entryState = new PlanshetEntryState();
                 entryState.EntryName = names[i];
-                AsmEntry entry = asm.Available.FirstOrDefault(entryState.bZ3Mw4O79E);
+                AsmEntry entry = asm.Available.FirstOrDefault(entryState.Matches);
                 if (entry == null)
                     throw new Exception(LookupString(4422) + entryState.EntryName);
                 asm.Selected.Add(entry);
@@ -185,9 +185,9 @@ namespace Registration3
             PriborConfig config = (PriborConfig)GetPriborConfig();
             if (cmd.StringParams.Length == 0)
                 throw new NotEnoughParamsException();
-            RiUMkaGhqStAbQNang commandState = new RiUMkaGhqStAbQNang();
+            CommandFilter commandState = new CommandFilter();
             commandState.CommandName = cmd.StringParams[0];
-            PriborCommand priborCommand = ((IEnumerable<PriborCommand>)GetVulcanCommands(config)).FirstOrDefault(commandState.tqSMe3AQ0V);
+            PriborCommand priborCommand = ((IEnumerable<PriborCommand>)GetVulcanCommands(config)).FirstOrDefault(commandState.Matches);
             if (priborCommand == null)
                 throw new Exception(LookupString(4548) + commandState.CommandName);
             // Only the first numeric parameter is used as the command value; without one, the

@@ -26,6 +26,20 @@ namespace Registration3
         private System.Windows.Forms.Timer idleTimer;
         private BackgroundWorker worker;
         private RalnoRia.ChatWindow ServerChatForm;
+        private ChanelsViewDlg ChanelsViewDlg;
+        /// <summary>Shows a text message (caption, text, icon) on the UI thread; OnServerTextMessage invokes it.</summary>
+        private delegate void ChartState(string caption, string message, NotifyIconType icon);
+        private ChartState chartState;
+
+        private sealed partial class DelegateCache
+        {
+            /// <summary>The one instance whose methods the form passes as filters and converters.</summary>
+            internal static readonly DelegateCache Converters = new DelegateCache();
+        }
+
+        /// <summary>The planshet and device configuration of the registration, as the form's own.</summary>
+        private Planshet Planshet => Registration.Planshet;
+        private PriborConfig PriborConfig => Registration.PriborCfg;
         private Dictionary<string, double> WferYKc1aV;
         private DataRecorder dataRecorder;
         private NotifyProc notifier;

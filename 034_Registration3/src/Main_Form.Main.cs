@@ -183,7 +183,7 @@ namespace Registration3
                 SetControlEnabled(F7hivriswE.DepthScrollBar, false);
             SetToolStripItemText(statusLabel2, LocalizeText2(LookupString(9098), LookupString(9120), LookupString(9140)));
             statusLabel2.ForeColor = GetRedColor();
-            foreach (Spectr spectr in planshet.Spectrs)
+            foreach (Brideno.Registration.Spectr spectr in planshet.Spectrs)
                 ClearSpectrStatistics(spectr);
             // The old spectrum window is closed before a new one is built, so two windows never
             // show the same planshet.
@@ -192,7 +192,7 @@ namespace Registration3
             // The spectrum window is created only when at least one spectrum passes the cached
             // filter; with none, the previous window stays closed and nothing subscribes to
             // RawDataReceived.
-            if (planshet.Spectrs.Where(DelegateCache.Converters.dg).Count() > 0)
+            if (planshet.Spectrs.Where(s => s.Visible).Count() > 0)
             {
                 SpectrsView = new SpectrsForm(planshet);
                 Registration.RawDataReceived += SpectrsView.OnDataReceive;

@@ -31,9 +31,9 @@ namespace Registration3
         internal static void SetRegByTimeWindow(object a) => RegByTimeWindow = (RegByTimeDlg)a;
 
         // paths and files
-        internal static object GetAppPath() => RegPaths.App;
+        internal static string GetAppPath() => RegPaths.App;
         internal static object GetPlanshPath() => RegPaths.PlanshPath;
-        internal static object GetConfigPath() => RegPaths.CfgPath;
+        internal static string GetConfigPath() => RegPaths.CfgPath;
         internal static object GetDirectoryName(object a) => Path.GetDirectoryName((string)a);
         internal static object GetFileName(object a) => a is FileDialog ? ((FileDialog)a).FileName : Path.GetFileName((string)a);
         internal static object GetFileNames(object a) => ((OpenFileDialog)a).FileNames;
@@ -124,10 +124,10 @@ namespace Registration3
         // graph pane
         internal static object GetDepthScrollBar(object a) => ((GraphPaneControl)a).DepthScrollBar;
         internal static bool IsTableVisible(object a) => ((GraphPaneControl)a).TableVisible;
-        internal static void SetDepthLocked(object a, bool b) => ((GraphPaneControl)a).LockDepth = b;
+        internal static void SetDepthLocked(object a, bool b) => ((GraphPaneControl)a).SetDepthScrollBarEnabled(!b);
 
         // plug-ins
-        internal static void InvokeAfterSetAsm(object a, object b, object c) => ((IRegPlugin)a).AfterSetAsm((Planshet)b, (PriborConfig)c);
+        internal static void InvokeAfterSetAsm(object a, object b, object c) => ((IRegPlugin)a).AfterSetAsm((Planshet)b, (PriborConfig)c, null);
         internal static bool CheckPlugin(object a, object b, object c) => ((IRegPlugin)a).BeforeConnectToRegistrator((Planshet)b, (PriborConfig)c);
         internal static bool HasOscPlugin(object a) => ((IRegPlugin)a).HasOSC;
         internal static void StartPluginRegistration(object a) => ((IRegPlugin)a).StartRegistring();
@@ -156,13 +156,13 @@ namespace Registration3
         internal static object a1Ymy00GxMLZgEwqyxt(object a) => ((PlanshCfgComplect)a).Planshet;
         internal static object xVhNDK0k0UF693KlxXG(object a) => ((PlanshCfgComplect)a).PriborCfg;
         internal static object GetPriborName(object a) => ((Planshet)a).PriborName;
-        internal static object GetDeviceSettings(object a) => ((Planshet)a).GetDeviceSettings();
+        internal static object GetDeviceSettings(object a) => ((Planshet)a).HorizDeviceSettings;
         internal static object FindCurve(object a, object b) => ((CurvesCollection)a).GetItem((string)b);
         internal static object GetCurveName(object a) => ((Curve)a).Name;
         internal static void SetCurveName(object a, object b) => ((Curve)a).Name = (string)b;
-        internal static object GetSaveChannel(object a) => ((Curve)a).SaveChanel;
+        internal static object GetSaveChannel(object a) => ((LineCurve)a).SaveChanel;
         internal static object GetChannels(object a) => ((PriborConfig)a).Chanels;
-        internal static object GetActualFormName(object a) => ((Planshet)a).ActualForm;
+        internal static object GetActualFormName(object a) => ((Planshet)a).CurrentForm;
         internal static void RefreshPlanshet(object a) => ((Planshet)a).Changed = true;
 
         // registrator
@@ -204,7 +204,7 @@ namespace Registration3
 
         // dialogs
         internal static object GetSelectedItem(object a) => ((Brideno.Dialogs.OneItemSelectDlg)a).SelectedItem;
-        internal static object GetSelectedIntervalFile(object a) => ((OpenIntervalDlg)a).SelectedIntervalFile;
+        internal static object GetSelectedIntervalFile(object a) => ((Brideno.Dialogs.Registration.OpenIntervalDlg)a).SelectedFile;
         internal static void RunHostCommand(string[] a) => Reg3HostCmd.RunReg3Host(a);
         internal static void RunProgram(bool a, string[] b)
         {
@@ -234,7 +234,7 @@ namespace Registration3
         internal static object ConvertFromString(object a, object b) => ((TypeConverter)a).ConvertFromString((string)b);
         internal static object FindProperty(object a, object b, bool c) => ((PropertyDescriptorCollection)a).Find((string)b, c);
         internal static void SetPropertyValue(object a, object b, object c) => ((PropertyDescriptor)a).SetValue(b, c);
-        internal static bool IsFeatureLicensed(BridenoLicenceFeature a) => BridenoLicence.ThisReg3HasFeature(a);
+        internal static bool IsFeatureLicensed(BridenoLicenceFeature a) => BridenoLicence.LicenceHasFeature(a);
         internal static void RefreshBigDepthControls(object a) => ((Brideno.Dialogs.Registration.BigDepth)a).UpDateControls();
         internal static void OpenBigDepthWindow(object a) => ((Brideno.Dialogs.Registration.BigDepth)a).ShowWindow();
         internal static void ShowSplash(object a) => ((Form)a).Show();
@@ -303,5 +303,37 @@ namespace Registration3
                 return new PixelImageData() { Data = data, Width = Width, Height = Height };
             }
         }
+
+        // mobile app support (Reg3Config.RunMobileAppSuport)
+        internal static void StartMobileAppServer(object form) => MobileAppServer.Start();
+        internal static void SetMobileAppData(object data) => MobileAppServer.SetData(data as RegData);
+        internal static void SetMobileAppStepData(object record) => MobileAppServer.SetData((OneStepRecord)record);
+
+        // LAS files, session and registrator commands
+        internal static object GetLasParams(object reader) => ((LASReader)reader).LasParams;
+        internal static void SaveLasFile(object reader, object fileName, object reporter) => ((LASReader)reader).WriteLAS((string)fileName, (ProgressReporter)reporter);
+        internal static void RecalculateSession(object session, object planshet) => ((RecSession)session).ReCalculateAll((Planshet)planshet);
+        internal static bool SelectTracks(object planshet) => ((Planshet)planshet).SelecTracks();
+        internal static void TestPribor(object registrator, object param) => ((Registrator)registrator).PriborTest(param);
+        internal static void SendOsc(object registrator, object param) => _ = ((Registrator)registrator).OSC(param);
+        internal static object ReadRegData(object stream) => RegData.Deserialize((Stream)stream);
+        internal static object ReadStepRecord(object stream) => OneStepRecord.Deserialize((Stream)stream);
+        internal static void ClearSpectrStatistics(object spectr) => ((Brideno.Registration.Spectr)spectr).ClearStatisics();
+        internal static void RaiseStartRegistration(object registrator) => ((Registrator)registrator).OnStartRegistration();
+        internal static void ExportPlanshetToFolder(object pltFile, object destPath, bool doArch, bool copyDrivers, bool createSubDir) => Brideno.Standard.Export.ExportPlanshet((string)pltFile, (string)destPath, doArch, copyDrivers, createSubDir);
+        internal static void RenderTablePane(object a, bool rebuild) => ((Brideno.Controls.Registration.TablePaneControl2)a).Render(rebuild);
+        internal static void RemoveRoadAt(object roads, int index) => ((RoadsCollection)roads).RemoveAt(index);
+        internal static void SortRoads(object roads) => ((RoadsCollection)roads).OrderRoads();
+        internal static bool IsRoadAbove(object road) => ((Road)road).Above;
+        internal static object GetVulcanCommands(object config) => ((PriborConfig)config).VulcanCommands;
+        internal static void SetCommandValue(object command, double value) => ((PriborCommand)command).Value = value;
+        internal static void SendRegCommand(object command, object param) => Registrator.Current.PerformComand((RegCommand)command, param);
+        internal static void SetDialogValue(object dialog, object value) => ((GetStringDlg)dialog).Selected = (string)value;
+        internal static object GetDialogValue(object dialog) => ((GetStringDlg)dialog).Selected;
+        internal static object ParseCurveConstants(object text) => CurveConstants.FromStringList((string)text);
+        internal static void StoreCurveConstants(object constants, object num, object curve) => ((ConstantsCollection)constants).SetCurveConstants((string)num, (CurveConstants)curve);
+        internal static object FindByName(object collection, object name) => ((DeviceConstantsCollection)collection).GetItem((string)name);
+        internal static object GetCursorPosition(object graph) => ((MainGraphicsControl)graph).CursorPosition;
+        internal static int GetCursorDepth2(object cursor) => ((DepthCursor)cursor).Depth;
     }
 }
