@@ -70,6 +70,36 @@ namespace RalnoRia
 			Message(null, msg, title, IconImage.Info);
 		}
 
+		public static bool? Question(string msg, string title, IconImage icon = IconImage.Question, bool isCancelVisible = false)
+		{
+			return Question(null, msg, title, icon, isCancelVisible);
+		}
+
+		public static void Message(string msg, string title)
+		{
+			Message(null, msg, title, IconImage.Info);
+		}
+
+		public static void WarningMessage(Window owner, string msg, string title)
+		{
+			Message(owner, msg, title, IconImage.Warning);
+		}
+
+		public static void WarningMessage(string msg, string title)
+		{
+			Message(null, msg, title, IconImage.Warning);
+		}
+
+		public static void ErrorMessage(Window owner, string msg, string title)
+		{
+			Message(owner, msg, title, IconImage.Error);
+		}
+
+		public static void ErrorMessage(string msg, string title)
+		{
+			Message(null, msg, title, IconImage.Error);
+		}
+
 		public static void WarningMessage(Window owner, string msg)
 		{
 			Message(owner, msg, owner.Title, IconImage.Warning);

@@ -40,7 +40,7 @@ namespace BrineNor
 
   public AcGraphInfo AcGraphInfo { get; set; } = new AcGraphInfo();
 
-  ChartCursor MainCursor = new ChartCursor() { ClickModiferKey = ChartCursorModiferKey.LeftControl, SetOnClick = true, Color = SKColors.Black };
+  ChartCursor MainCursor = new ChartCursor() { ClickModiferKey = ChartCursorModiferKey.Ctrl, SetOnClick = true, Color = SKColors.Black };
 
   public AcousticControl(Acoustic acoustic)
   {
@@ -87,12 +87,12 @@ namespace BrineNor
   public bool SelectionsEnabled { get => MainChart.SelectionsEnabled; set => MainChart.SelectionsEnabled = value; }
 
 
-  public (double start, double end)? GetWindowSelection()
+  public (double, double)? GetWindowSelection()
   {
    var sel = MainChart.Selections.FirstOrDefault(s => s.Name == "Win");
    return sel == null ? null : ((sel.Start, sel.End));
   }
-  public (double start, double end)? GetAnalizeSelection()
+  public (double, double)? GetAnalizeSelection()
   {
    var sel = MainChart.Selections.FirstOrDefault(s => s.Name == "Analize");
    return sel == null ? null : ((sel.Start, sel.End));

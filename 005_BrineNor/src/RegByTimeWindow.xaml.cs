@@ -97,7 +97,7 @@ namespace BrineNor
             Chart.XScale.Min = DateTime.Now.ToOADate();
             Chart.XScale.Max = DateTime.Now.AddMinutes(1).ToOADate();
             // The cursor is placed by clicking with Left Shift held.
-            ChartCursor = new ChartCursor() { ClickModiferKey = ChartCursorModiferKey.LeftShift, SetOnClick = true };
+            ChartCursor = new ChartCursor() { ClickModiferKey = ChartCursorModiferKey.Shift, SetOnClick = true };
             Chart.CursorPositionChanged += Chart_CursorPositionChanged;
             Chart.CursorPositionRemoved += Chart_CursorPositionRemoved;
             Chart.ChartCursors.Add(ChartCursor);

@@ -17,7 +17,7 @@ namespace Brideno.Registrators.Horiz
         {
             Detals = "Регистратор=" + f.Reg_I.ToString("0") + "мА, Адаптер=" + f.I.ToString("0") + "мА";
             // Passes when tool and adapter current differ by no more than 5 mA.
-            return (Math.Abs(f.Reg_I - f.I) <= 5);
+            return (Math.Abs(f.Reg_I - (double)f.I) <= 5);
         }
     }
 
@@ -35,7 +35,7 @@ namespace Brideno.Registrators.Horiz
         {
             Detals = "Регистратор=" + f.Reg_Usurf.ToString("0.00") + "В, Адаптер=" + f.U.ToString("0.00") + "В";
             // Tolerance 0.5 V between tool and adapter surface voltage.
-            return (Math.Abs(f.Reg_Usurf - f.U) <= 0.5);
+            return (Math.Abs(f.Reg_Usurf - (double)f.U) <= 0.5);
         }
     }
 
@@ -92,7 +92,7 @@ namespace Brideno.Registrators.Horiz
         {
             Detals = "Регистратор=" + f.Reg_Ubat.ToString("0.00") + "В, Адаптер=" + f.U.ToString("0.00") + "В";
             // Battery voltage tolerance is 0.6 V.
-            return (Math.Abs(f.Reg_Ubat - f.U) <= 0.6);
+            return (Math.Abs(f.Reg_Ubat - (double)f.U) <= 0.6);
         }
     }
 
