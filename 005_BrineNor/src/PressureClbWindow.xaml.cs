@@ -215,7 +215,7 @@ namespace BrineNor
         /// </summary>
         private void Params_Button_Click(object sender, RoutedEventArgs e)
         {
-            var cloneProfile = this.Profile.CloneXml();
+            var cloneProfile = this.Profile.CloneXml<PressureClbProfile>();
             var win = new PressureClbProfileWindow(cloneProfile) { Owner = this };
             var res = win.ShowDialog();
             if (res == true)

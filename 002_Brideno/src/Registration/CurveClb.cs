@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -115,6 +116,20 @@ namespace Brideno.Registration
 			_CalibrationInfo = list.ToArray();
 		}
         #endregion
+        /// <summary>
+        /// The table as text, one "source physical" pair a line, the form FromStringList reads back.
+        /// </summary>
+        public string ToStringList()
+        {
+            return string.Join("\r\n", CalibrationInfo.Select(e => e.SourseValue.ToString() + " " + e.PhisValue.ToString()));
+        }
+
+        public static CurveClb FromStringList(string name, string text)
+        {
+            var clb = new CurveClb(name, 0);
+            clb.EntriesFromTable(text ?? "", ' ');
+            return clb;
+        }
         #region +++ Constructors +++
         public CurveClb()
 		{

@@ -27,9 +27,17 @@ namespace Brideno.Registration
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ReferEntry LoadReferEntry()
         {
+            return LoadReferEntry(RegPaths.ReferPath);
+        }
+
+        /// <summary>
+        /// The entry of this name from the given folder (well refers or curve refers).
+        /// </summary>
+        public ReferEntry LoadReferEntry(string path)
+        {
             // Rereads the reference entries on each call and returns null when no entry matches
             // the name regardless of case.
-            return ReferEntry.GetEntries(RegPaths.ReferPath).Values.FirstOrDefault(a => a.Name.Equals(Name,
+            return ReferEntry.GetEntries(path).Values.FirstOrDefault(a => a.Name.Equals(Name,
                  StringComparison.OrdinalIgnoreCase));
         }
 
