@@ -128,6 +128,8 @@ namespace Brideno
       }
     }
 
+    public static string Cls => CLS.FileFilter;
+
     public static string Interval
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get

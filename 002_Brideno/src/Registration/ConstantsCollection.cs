@@ -71,6 +71,28 @@ namespace Brideno.Registration
             return null;
         }
     
+        /// <summary>
+        /// A new device entry of number num dated now; with a planshet, it starts with a copy of
+        /// the constants of each of the planshet's line curves.
+        /// </summary>
+        public DeviceConstants GetNewConstans(string num, Planshet plt)
+        {
+            var dc = new DeviceConstants(num) { Date = DateTime.Now };
+            if (plt != null)
+                foreach (LineCurve c in plt.LineCurves)
+                    dc.Collection.Add(ObjectExtensions.CloneXml(c.Constants) as CurveConstants);
+            return dc;
+        }
+
+        /// <summary>
+        /// Orders the device entries by number: numerically where both are numbers, else as text.
+        /// </summary>
+        public void SortByNymbers()
+        {
+            Collection.Sort((a, b) =>
+                long.TryParse(a.Number, out var x) && long.TryParse(b.Number, out var y) ? x.CompareTo(y) : string.Compare(a.Number, b.Number, StringComparison.OrdinalIgnoreCase));
+        }
+
         public void SetCurveConstants(string num, CurveConstants cc)
         {
             SetCurveConstants( num, cc,null,null);

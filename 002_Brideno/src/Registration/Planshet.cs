@@ -189,6 +189,20 @@ namespace Brideno.Registration
             set { methodsList = value; }
         }
 
+        /// <summary>
+        /// The kinds of method a planshet's curve list takes (the types its DataTypeSupported
+        /// accepts), each with a new item, for the editor's "add" choice.
+        /// </summary>
+        public List<NewItemVariant> GetNewPlanshetMethodVariants()
+        {
+            return new List<NewItemVariant>()
+            {
+                new NewItemVariant() { Name = "Curve".Loc("Кривая"), NewItem = new LineCurve() },
+                new NewItemVariant() { Name = "Acoustic".Loc("Акустика"), NewItem = new Acoustic() },
+                new NewItemVariant() { Name = "Spectrum".Loc("Спектр"), NewItem = new Spectr() },
+            };
+        }
+
         //   !------   Все спектральные кривые  --------!
         [Browsable( false )]
         public List<Spectr> Spectrs
@@ -694,6 +708,14 @@ namespace Brideno.Registration
         public static Planshet FromFile( string fileName )
         {
             return XmlSerrializedObject.FromFile<Planshet>( fileName );
+        }
+
+        /// <summary>
+        /// The planshet's methods (its curve names) in one line, as the planshet list shows them.
+        /// </summary>
+        public string GetMethodsDescription()
+        {
+            return string.Join( ", ", Curves.Select( c => c.Name ) );
         }
 
         public string GetTrackDescription( Road r )
