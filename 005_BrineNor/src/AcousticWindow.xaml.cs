@@ -448,7 +448,7 @@ namespace BrineNor
                 }         
                 else
                 {
-                    int? vol = Model.SelectedVoltageFromList;
+                    var vol = Model.SelectedVoltageFromList;
                 }
                 await PSU.SetUI(Model.UtoSet, Model.ItoSet);
             }

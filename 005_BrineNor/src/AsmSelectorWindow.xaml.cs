@@ -276,7 +276,7 @@ namespace BrineNor
 
         private void AsmImageButton_Click(object sender, RoutedEventArgs e)
         {
-            AsmImageWindowForm form = new AsmImageWindowForm(Asm.GetAsmImage(Asm.AsnImageYCoef));
+            AsmImageWindowForm form = new AsmImageWindowForm(new System.Drawing.Bitmap(new System.IO.MemoryStream(Asm.GetAsmImage(Asm.AsnImageYCoef))));
             form.ShowDialog();
         }
     }

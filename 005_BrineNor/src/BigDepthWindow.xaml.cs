@@ -181,7 +181,7 @@ namespace BrineNor
                 {
                     IsCurve = true,
                     Name = curve.Name,
-                    Color = curve.LineColor.Convert(),
+                    Color = SystemColorToSolidBrushConverter.ColorToColor(curve.LineColor),
                     Caption = capt
                 });
             }

@@ -235,7 +235,7 @@ namespace BrineNor
                         }
                         break;
 
-                    case ClbDataSourceType.Movie:
+                    case ClbDataSourceType.AdditionalExpression:
                         {
                             // These values are stored under "@<curve name>_<channel>" in lower
                             // case.
@@ -247,7 +247,7 @@ namespace BrineNor
                         }
                         break;
 
-                    case ClbDataSourceType.Raw:
+                    case ClbDataSourceType.DataChannel:
                         if (r.Chanels.ContainsKey(clb.DataChannel.ToLower()))
                         {
                             value = r.Chanels[clb.DataChannel.ToLower()];

@@ -40,6 +40,11 @@ namespace Brideno.Registrators
 
         public decimal CurrentI { get; protected set; }
 
+        /// <summary>
+        /// The supply counts as on while it reports an output voltage.
+        /// </summary>
+        public bool IsPowerOn => CurrentU > 0;
+
         public AktorGekatStabMode StabMode { get; protected set; }
 
         public bool Stabilazing { get; protected set; }
