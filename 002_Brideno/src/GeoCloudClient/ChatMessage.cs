@@ -7,6 +7,10 @@ namespace Brideno.GeoCloudClient
     /// </summary>
     public class ChatMessage
     {
+        /// <summary>
+        /// Tells one message from another (the chat history leaves out the message just shown).
+        /// </summary>
+        public string Id { get; set; } = Guid.NewGuid().ToString();
         public string SenderLogin { get; set; }
         public string SenderName { get; set; }
         public string ReceiverLogin { get; set; }
