@@ -392,7 +392,7 @@ namespace BrineNor
         {
             this.RecordSession = session;
 
-            RecDirection dir = odr.Speed>0 ? RecDirection.Forvard : RecDirection.Backvard;   
+            RecDirection dir = odr.Speed>0 ? RecDirection.Down : RecDirection.Up;   
             var depth = odr.DestIndex;
            
             int minVisDepthPoint = Planshet.MinVisibleRecordPointCm;
@@ -557,7 +557,7 @@ namespace BrineNor
 
         public void JumpToDepth(long depth)
         {
-            JumpToDepth(depth, RecDirection.Forvard);
+            JumpToDepth(depth, RecDirection.Down);
         }
 
         /// <summary>
@@ -570,7 +570,7 @@ namespace BrineNor
             CalcDScrollBarMaxMin();
 
             decimal offs = (decimal)0.25;
-            if (dir==RecDirection.Forvard)
+            if (dir==RecDirection.Down)
             {
                 depth = depth + Planshet.MaxRecordPointCm;
                 offs = (decimal)(100 - Scrollig) / 100;
@@ -1025,7 +1025,7 @@ namespace BrineNor
                     {
                         paint.IsStroke = true;
                         paint.Color = SKColors.Black;
-                        paint.StrokeWidth = (float)(2.0M * UnitConvert.ScaleFactor);
+                        paint.StrokeWidth = (float)(2.0 * UnitConvert.ScaleFactor);
                         paint.PathEffect = SKPathEffect.CreateDash(new float[] { 10, 10 }, 0);
                         bmpCanvas.DrawLine(X, 0, X, MainBitmap.Height, paint);
                     }

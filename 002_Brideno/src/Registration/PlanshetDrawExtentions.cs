@@ -18,7 +18,7 @@ namespace Brideno.Registration
             canvas.DrawText(text, x, text_y, font, paint);
         }
 
-        public static void DrawDepthBitmap(SKBitmap bmp , decimal heightCM, decimal widthCm, PlanshetDrawingContext context, DepthDiapason diap)
+        public static void DrawDepthBitmap(this SKBitmap bmp , decimal heightCM, decimal widthCm, PlanshetDrawingContext context, DepthDiapason diap)
         {
             RenderDepthCanvas(heightCM, bmp, context.UnitConvert, Reg3Config.Instance.ColorSettings);
             DrawDepthMarks(heightCM, bmp, context, Reg3Config.Instance.ColorSettings);
@@ -392,7 +392,7 @@ namespace Brideno.Registration
             if (currRoad.Above) lastAboveRoadPosition += cvs.Length * dy;
         }
 
-        public static void DrawRoadGrid(Road r, SKCanvas  canvas, UnitConvert uc, int heihgtPix, PlanshColorSettings colorSettings)
+        public static void DrawRoadGrid(this Road r, SKCanvas  canvas, UnitConvert uc, int heihgtPix, PlanshColorSettings colorSettings)
         {
             decimal mainLineKm = uc.PointsToCM(heihgtPix);
             decimal scaleFactor = Math.Round((decimal)UnitConvert.ScaleFactor);
