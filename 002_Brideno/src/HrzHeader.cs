@@ -270,6 +270,44 @@ namespace Brideno
             return i < 0 ? 0 : Asm.Items.Skip(i + 1).Sum(a => a.LengthM);
         }
 
+        /// <summary>
+        /// The header's values by group (tool, recorder, task, times), as the header viewer lists
+        /// them.
+        /// </summary>
+        public List<GroupedValueItems> GetValuesList()
+        {
+            GroupedValueItems G(string group, params (string, object)[] values) =>
+                new GroupedValueItems(group, values.Select(v => new KeyValuePair<string, string>(v.Item1, v.Item2?.ToString() ?? "")));
+            return new List<GroupedValueItems>
+            {
+                G("Прибор", ("Имя", PribName), ("Тип", PribType), ("Зав. №", PribSN), ("Зав. № 1", PribSN1), ("Зав. № 2", PribSN2), ("Параметр", PribParam), ("Команда", PribCmd)),
+                G("Регистратор", ("Зав. №", RegSN), ("Версия", RegVer), ("Прошивка", RegFirmwareVer), ("Частота", RegFreq), ("Размер блока", BlockSize), ("Децимация", Decim), ("Усиление 1", Gain1), ("Усиление 2", Gain2), ("Kb", Kb), ("Без калибровки", NoClb)),
+                G("Задание", ("Месторождение", Field), ("Скважина", Hole), ("Файл", FileName), ("№ каротажа", NLogging), ("Длительность, с", RegDuration)),
+                G("Время", ("Синхронизация", SyncDateTime), ("Старт (задано)", RTC_time_to_start), ("Стоп (задано)", RTC_time_to_stop), ("Старт", RTC_time_started), ("Стоп", RTC_time_stopped), ("Постсинхронизация", SyncDateTimeAfter), ("Ошибка синхронизации", SyncError)),
+            };
+        }
+
         public override string ToString() => PribName + " " + PribSN;
+    }
+}
+
+namespace Brideno
+{
+    /// <summary>
+    /// One group of named values, shown as the group name over its "name: value" lines.
+    /// </summary>
+    public class GroupedValueItems
+    {
+        public GroupedValueItems(string group, IEnumerable<KeyValuePair<string, string>> items)
+        {
+            Group = group;
+            Items = items.ToList();
+        }
+
+        public string Group { get; }
+
+        public List<KeyValuePair<string, string>> Items { get; }
+
+        public override string ToString() => Group + Environment.NewLine + string.Join(Environment.NewLine, Items.Select(i => "    " + i.Key + ": " + i.Value));
     }
 }
