@@ -100,7 +100,7 @@ namespace Brideno
         {
             File.WriteAllText(fileName, System.Text.Json.JsonSerializer.Serialize(o));
         }
-        public static T LoadFromJson<T>(this string fileName)
+        public static T LoadFromJson<T>(string fileName)
         {
             return System.Text.Json.JsonSerializer.Deserialize<T>(File.ReadAllText(fileName));
         }
