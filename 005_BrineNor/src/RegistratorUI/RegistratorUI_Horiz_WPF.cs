@@ -46,7 +46,7 @@ namespace BrineNor.RegistratorUI
             rc.SetCommands(commands, Registrator.LastCommands, Registrator.DeviceCommandValues);
             rc.DeviceControlCommand += (sender, e) =>
             {
-               Registrator.SendRegComand(new RegCommand(RegCommandType.ProborCommand) { Param = e.Command }, this);
+               Registrator.SendRegComand(new RegCommand(RegCommandType.DeviceControl) { Param = e.Command }, this);
             };
 
             return rc;
