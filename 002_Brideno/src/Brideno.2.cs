@@ -111,6 +111,12 @@ namespace Brideno
             kronosState_ = new UIState();
         }
 
+        /// <summary>
+        /// The DataB channels marked as favourite in the device test window.
+        /// </summary>
+        [Browsable(false)]
+        public System.Collections.Generic.List<int> FavoriteDataBChannels { get; set; } = new System.Collections.Generic.List<int>();
+
         public UIState AktorState
         {
             get { return aktorState_; }

@@ -131,10 +131,10 @@ public partial class VulcanTestWindow : Window, INotifyPropertyChanged
         // A null Depth means the dialog was cancelled, and nothing is sent. The stand flag comes
         // from the dialog result.
         var result = await UI.GetDepth(stand, this);
-        if (result.Depth != null)
+        if (result.depth != null)
         {
-            stand = result.stand;
-            var depth = result.Depth.Value;
+            stand = result.manual;
+            var depth = result.depth.Value;
             var comm = new RegCommand(stand ? RegCommandType.RcDepthStand : RegCommandType.RcDepth, depth);
             // The command goes straight to this device rather than through the global broadcast.
             Vulcan.PerformComand(comm, null);
@@ -207,9 +207,9 @@ public partial class VulcanTestWindow : Window, INotifyPropertyChanged
     {
         RegCommand command;
         if (e.Type == PorogGainChangedType.Gain)
-            command = new RegCommand(RegCommandType.RcGain, e.Num, e.Value);
+            command = new RegCommand(RegCommandType.RcGain, e.Num, (decimal)e.Value);
         else
-            command = new RegCommand(RegCommandType.RcPorog, e.Num, e.Value);
+            command = new RegCommand(RegCommandType.RcPorog, e.Num, (decimal)e.Value);
         Registrator.SendRegComand(command, this);
     }
 
@@ -248,7 +248,7 @@ public partial class VulcanTestWindow : Window, INotifyPropertyChanged
         var data = e.Data;
         this.ReleTextBlock.UpdateTextBinding();
         KaControl.UpdateData(data.DataA, Vulcan.CurrentConfig);
-        var ev = new RawDataReceivedEventArgs(data, new RegistredData(data, Vulcan.CurrentConfig));
+        var ev = new RawDataReceivedEventArgs(data, new RegistredData(data, Vulcan.CurrentConfig, null));
         if (data.HasNewData)
         {
             var list1 = Vulcan.CurrentConfig.NumberDecoderCollection.GetNumbers(ev);
