@@ -40,7 +40,7 @@ namespace BrineNor
 
   public AcGraphInfo AcGraphInfo { get; set; } = new AcGraphInfo();
 
-  ChartCursor MainCursor = new ChartCursor() { ClickModiferKey = ChartCursorModiferKey.LeftControl, SetOnClick = true, Color = SKColors.Black };
+  ChartCursor MainCursor = new ChartCursor() { ClickModiferKey = ChartCursorModiferKey.Ctrl, SetOnClick = true, Color = SKColors.Black };
 
   public AcousticControl(Acoustic acoustic)
   {
@@ -55,7 +55,7 @@ namespace BrineNor
    MainChart.SelectionChanged += Chart_SelectionChanged;
    // X values are sample indices. The label turns an index into time and truncates it to int, e.g.
    // index 100, Delta 0.5, WaveStartMks 20 gives "70" plus WaveUnits.
-   MainChart.XScaleValueToText = val => ((int)(val * acoustic.Delta + acoustic.WaveStartMks)).ToString() + acoustic.WaveUnits;
+   MainChart.XScaleValueToText = val => ((int)(val * (double)acoustic.Delta + (double)acoustic.WaveStartMks)).ToString() + acoustic.WaveUnits;
 
 
    MainChart.ChartCursors.Add(MainCursor);
@@ -87,12 +87,12 @@ namespace BrineNor
   public bool SelectionsEnabled { get => MainChart.SelectionsEnabled; set => MainChart.SelectionsEnabled = value; }
 
 
-  public (double start, double end)? GetWindowSelection()
+  public (double, double)? GetWindowSelection()
   {
    var sel = MainChart.Selections.FirstOrDefault(s => s.Name == "Win");
    return sel == null ? null : ((sel.Start, sel.End));
   }
-  public (double start, double end)? GetAnalizeSelection()
+  public (double, double)? GetAnalizeSelection()
   {
    var sel = MainChart.Selections.FirstOrDefault(s => s.Name == "Analize");
    return sel == null ? null : ((sel.Start, sel.End));
