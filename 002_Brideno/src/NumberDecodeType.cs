@@ -14,5 +14,6 @@ namespace Brideno
     [Description("Сова (Кедр)")] Sova3_Drameno,
     [Description("Сова Расх (Кедр)")] Sova3_DramenoRas,
     [Description("Сова-Осн")] Sova3Osn,
+    [Description("Имя")] Name,
   }
 }

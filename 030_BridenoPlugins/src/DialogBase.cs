@@ -134,6 +134,14 @@ namespace Brideno.Plugins
                 as DialogBase.DataBitExtractDelegate;
         }
         /// <summary>
+        /// The default ignores all pointers and returns 1.
+        /// </summary>
+        protected virtual unsafe int GetData(ushort num, ushort tip, double* pDepthData, ushort* pDataAns, double* pResData, ushort* resCnt)
+        {
+            return 1;
+        }
+
+        /// <summary>
         /// Функция инициализации работы библиотеки
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]

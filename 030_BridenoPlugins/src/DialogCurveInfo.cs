@@ -26,6 +26,11 @@ namespace Brideno.Plugins
         }
 
         /// <summary>
+        /// A curve named after its channel, on the first track.
+        /// </summary>
+        public DialogCurveInfo(int pos, string ch) : this(pos, ch, ch, "", ch, 1) { }
+
+        /// <summary>
         /// Позиция в паспортах
         /// </summary>
         public int Position { get; set; }
