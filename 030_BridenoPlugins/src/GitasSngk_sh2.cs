@@ -55,6 +55,8 @@ namespace Brideno.Plugins
             return ms.ToArray();
         }
 
+        protected override byte[] GetFrame(RegData rd) { return null; }
+
         public GitasSngk_sh2()
         {
         }
