@@ -151,11 +151,9 @@ namespace Brideno.Plugins
 
         public override void RegDataReceived(RegData raw)
         {
-            // DataB is read as ushort[] for the length and as char[] for the values, so both casts
-            // must succeed on the same array or this throws.
             var bigData = new ushort[((ushort[])raw.DataB).Length];
             for (int i = 0; i < ((ushort[])raw.DataB).Length; i++)
-                bigData[i] = ((char[])(object)raw.DataB)[i];
+                bigData[i] = ((ushort[])raw.DataB)[i];
 
             // расчет суммарных каналов
             if (bigData.Length >= 5395)

@@ -183,16 +183,6 @@ namespace PrivaVio
                 semaphoreSlim.Release();
             }
         }
-        public async Task ReadTechBlock()
-        {
-            ReadBlockResult readBlockResult = await this.ReadBlock(0);
-            if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
-            {
-                semaphoreSlim.Wait();
-                YAQjsdJkjJ.ReceiveTimeout = 1000;
-                semaphoreSlim.Release();
-            }
-        }
         public async Task ReadErrBlocks()
         {
             // These are the two highest block numbers, read highest first.

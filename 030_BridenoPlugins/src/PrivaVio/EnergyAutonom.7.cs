@@ -44,7 +44,7 @@ namespace PrivaVio
 			await ReadZone3(Path.Combine(path, mnem + ""));
 		}
 
-		private async Task ReadTechBlock()
+		public async Task ReadTechBlock()
 		{
 			// Without memory settings there is no tech block offset, so nothing is read from
 			// flash.

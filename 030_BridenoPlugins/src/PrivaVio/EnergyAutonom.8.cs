@@ -15,13 +15,6 @@ namespace PrivaVio
             return bupTime.Time;
         }
 
-        private async Task ReadToolID()
-        {
-            var ans = await SendComandGetAns(BsiCommand.READ_ID, ToolAdr, BUP_BsiAdr);
-            ToolID = new ToolID();
-            ToolID.Read(ans.Data);
-        }
-
         /// <summary>
         /// Sends the combined send-last-data/start-measure command to the tool at adr and returns
         /// its reply payload; if the send or read throws, the exception propagates after the

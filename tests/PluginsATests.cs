@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Brideno;
+using Brideno.Plugins;
+using Brideno.Registration;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Plug-ins A–K as the program makes them: PluginCreator creates the class a config string
+    /// names from Brideno.Plugins.dll, and the registration loop hands it data frames.
+    /// </summary>
+    public class PluginsATests
+    {
+        static PluginsATests()
+        {
+            RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
+        }
+
+        static IRegPlugin Create(string prm)
+        {
+            return PluginCreator.CreateRegPlugin(prm, new Planshet { PriborName = "Test" }, new PriborConfig());
+        }
+
+        [Fact]
+        public void Amk2000SkuPutsEachAcousticFrameIntoItsSlot()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.AMK2000SKU : 0");
+            RegData raw = new RegData(new ushort[0], new ushort[1600]);
+            raw.DataB[5] = 77;
+            raw.DataB[88] = 3;       // frame 3; its 12-bit samples start in the high byte of word 88
+            raw.DataB[89] = 0x0201;  // bytes 0x01, 0x02: samples 0x100 and 0x002
+
+            plugin.RegDataReceived(raw);
+
+            Assert.Equal(20100, raw.DataB.Length);
+            Assert.Equal(77, raw.DataB[5]);
+            Assert.Equal(3, raw.DataB[88]);
+            Assert.Equal((2048 - 0x100) * 4, raw.DataB[6099]);
+            Assert.Equal((2048 - 2) * 4, raw.DataB[6100]);
+            Assert.Equal(2048 * 4, raw.DataB[6101]);
+            Assert.Equal(0, raw.DataB[8099]);
+        }
+
+        [Fact]
+        public void CspCoSumsTheSpectrumChannels()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.CSP_CO : 0");
+            RegData raw = new RegData(new ushort[0], new ushort[5395]);
+            raw.DataB[160] = 5;
+            raw.DataB[3241] = 7;
+            raw.DataB[1183] = 9;
+
+            plugin.RegDataReceived(raw);
+
+            Assert.Equal(12, raw.DataB[3241]);
+            Assert.Equal(9, raw.DataB[4264]);
+        }
+
+        [Fact]
+        public void DramenoDriverThresholdsComeFromStableFrames()
+        {
+            var calc = new DrvParamsCalc();
+            var frames = new List<ushort[]>();
+            for (int f = 0; f < calc.HistorySize; f++)
+            {
+                var d = new ushort[48];
+                d[12] = 1;                                        // dibit mode
+                for (int i = 0; i < 4; i++) { d[33 + i] = 130; d[38 + i] = 100; d[44 + i] = 128; }
+                frames.Add(d);
+            }
+
+            Assert.Equal(new[] { 105, 115, 125, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 }, calc.Calc(frames));
+
+            frames[1][40] = 160;                                  // one unstable centre word
+            Assert.Null(calc.Calc(frames));
+        }
+    }
+}
