@@ -146,6 +146,15 @@ namespace Brideno.Plugins
 
         public partial class ConstLoadItem : ConstLoadItemBase
         {
+            public ConstLoadItem(string name, int offset, int count, string[] constNames)
+            {
+                CurveName = name;
+                Offset = offset;
+                Count = count;
+                if (constNames != null)
+                    ConstNames = constNames;
+            }
+
             public override void Load(FileStream fs)
             {
                 fs.Position = Offset;

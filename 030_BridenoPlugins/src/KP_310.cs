@@ -360,7 +360,7 @@ namespace Brideno.Plugins
 
         private void AddVideoPacket(KP310VideoPacket vp)
         {
-            // Video packets pile up until a FrameSync service packet arrives. At that point they
+            // Video packets pile up until a VIDEO_EOF service packet arrives. At that point they
             // are joined into one frame buffer.
             if (vp.PkType == KP310VideoPacket.PacketType.Video)
                 VideoData.Add(vp);
@@ -370,7 +370,7 @@ namespace Brideno.Plugins
 
             switch (vp.SrvPacketType)
             {
-                case KP310VideoPacket.ServicePacketType.FrameSync:
+                case KP310VideoPacket.ServicePacketType.VIDEO_EOF:
 
                     MemoryStream ms2 = new MemoryStream();
 
@@ -379,7 +379,7 @@ namespace Brideno.Plugins
                         fr.Write(ms2);
                     }
 
-                    // Nothing is passed on if no video packets arrived since the last FrameSync.
+                    // Nothing is passed on if no video packets arrived since the last VIDEO_EOF.
                     if (ms2.Length > 0)
                     {
                         StartAvi(ms2.ToArray());
