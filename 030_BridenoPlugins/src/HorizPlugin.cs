@@ -13,7 +13,7 @@ namespace Brideno.Plugins
         /// </summary>
         public override async System.Threading.Tasks.Task<bool> BeforeConnectToRegistrator(Planshet plt, PriborConfig cfg)
         {
-            if (Reg3Config.Instance.RegType != RegistratorType.Horizontal)
+            if (Reg3Config.Instance.RegType != RegistratorType.Horiz)
             {
                 await UI.ShowWarningMessageBoxAsync("Необходимо указать тип регистратора 'Горизонталь' в меню 'Регистратор'", "Горизонталь");
                 return false;

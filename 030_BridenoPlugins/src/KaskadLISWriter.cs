@@ -108,9 +108,9 @@ namespace Brideno.Plugins
 
         /// <summary>
         /// The template file supplies the Block34 header tables. Only the NUMB entry named by mnem
-        /// gets the tool number.
+        /// gets the tool number; without mnem none does.
         /// </summary>
-        public void WriteLIS_PNGE(string fileName, string template, RecSession s, IntervalInfo info, string mnem)
+        public void WriteLIS_PNGE(string fileName, string template, RecSession s, IntervalInfo info, string mnem = "")
         {
             string tempFile = Path.GetTempFileName();
             bool showDialog = Progress.Show("Создание LIS", false, false);
@@ -378,14 +378,14 @@ namespace Brideno.Plugins
             int compIn34Block = d.ColumnHeaders.Count;
             for (int i = 0; i < d.Components.Count; i += compIn34Block)
             {
-                if (d.Components[i].Component.ToString().Trim().ToUpper() == mnem.Trim().ToUpper())
+                if (d.Components[i].Value.ToString().Trim().ToUpper() == mnem.Trim().ToUpper())
                 {
                     for (int j = 1; j < compIn34Block; j++)
                     {
                         LIS.Block34Component cmp = d.Components[i + j];
                         if (cmp.Mnemonic.Trim().ToUpper() == compName.Trim().ToUpper())
                         {
-                            cmp.Component = val;
+                            cmp.Value = val;
                         }
                     }
                 }
@@ -504,8 +504,8 @@ namespace Brideno.Plugins
                     // DownM and UpM are written as the bottom and top interval bounds.
                     t8e.Add5ColumnRow("BLI ", "ALLO", "M   ", "M   ", (float)(float)info.Diapason.DownM);
                     t8e.Add5ColumnRow("TLI ", "ALLO", "M   ", "M   ", (float)(float)info.Diapason.UpM);
-                    // This writes 1 for the Input direction and 0 for anything else.
-                    t8e.Add5ColumnRow("DIRL", "ALLO", "    ", "    ", (ushort)((info.Direction == RecDirection.Input) ? 1 : 0));
+                    // This writes 1 for the Down (into the well) direction and 0 for anything else.
+                    t8e.Add5ColumnRow("DIRL", "ALLO", "    ", "    ", (ushort)((info.Direction == RecDirection.Down) ? 1 : 0));
                     t8e.Add5ColumnRow("SPEE", "ALLO", "M/HR", "M/HR", (float)Math.Abs(info.AvgSpeed));
                     foreach (Acoustic ak in info.Planshet.Acoustics)
                     {
