@@ -77,5 +77,48 @@ namespace Tests
             frames[1][40] = 160;                                  // one unstable centre word
             Assert.Null(calc.Calc(frames));
         }
+            [Fact]
+        public void Avak11UnpacksTheInterleavedWavePair()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.AVAK11 : shift=100");
+            RegData raw = new RegData(new ushort[0], new ushort[0x440]);
+            raw.DataB[7] = 42;
+            raw.DataB[32] = 15;                  // block header: block present
+            raw.DataB[33] = 0x2000 + 5;          // sample 0 of wave 0
+            raw.DataB[34] = 0x2000 + 6;          // sample 0 of wave 1
+            raw.DataB[35] = 0x2000 + 7;          // sample 1 of wave 0
+
+            plugin.RegDataReceived(raw);
+
+            Assert.Equal(100 + 15 * 1000, raw.DataB.Length);
+            Assert.Equal(42, raw.DataB[7]);
+            Assert.Equal(5, raw.DataB[99]);
+            Assert.Equal(7, raw.DataB[100]);
+            Assert.Equal(6, raw.DataB[1099]);
+        }
+
+        [Fact]
+        public void AvakBitsDropsEverySeventeenthBit()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.AvakBits : 1");
+            var bits = new List<int>();
+            foreach (int word in new[] { 0xABCD, 0x1234 })
+            {
+                for (int j = 15; j >= 0; j--) bits.Add((word >> j) & 1);
+                bits.Add(1);                                      // the bit the tool inserts
+            }
+            var data = new ushort[32 + 3];
+            data[0] = 9;
+            for (int b = 0; b < bits.Count; b++)
+                data[32 + b / 16] |= (ushort)(bits[b] << (15 - b % 16));
+            RegData raw = new RegData(new ushort[0], data);
+
+            plugin.RegDataReceived(raw);
+
+            Assert.Equal(34, raw.DataB.Length);
+            Assert.Equal(9, raw.DataB[0]);
+            Assert.Equal(0xABCD, raw.DataB[32]);
+            Assert.Equal(0x1234, raw.DataB[33]);
+        }
     }
 }
