@@ -120,5 +120,23 @@ namespace Tests
             Assert.Equal(0xABCD, raw.DataB[32]);
             Assert.Equal(0x1234, raw.DataB[33]);
         }
+            [Fact]
+        public void Inm42TurnsTheAxesIntoAngles()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.INM42 : 0");
+            var words = new ushort[14];
+            byte[] one = BitConverter.GetBytes(1f);            // az = 1 g, ax = ay = 0
+            words[6] = BitConverter.ToUInt16(one, 0);
+            words[7] = BitConverter.ToUInt16(one, 2);
+            RegData raw = new RegData(new ushort[0], words) { HasNewData = true };
+            var data = new RegistredData();
+
+            plugin.ChannelsCalculated(data, raw);
+
+            Assert.Equal(1, data.Chanels["accZ"], 3);
+            Assert.Equal(90, data.Chanels["Pitch"], 2);
+            Assert.Equal(90, data.Chanels["Roll"], 2);
+            Assert.Equal(17670 / 52.56 + 20, data.Chanels["Temperature"], 2);
+        }
     }
 }
