@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Brideno;
 using Brideno.Plugins;
 using Brideno.Registration;
@@ -137,6 +138,20 @@ namespace Tests
             Assert.Equal(90, data.Chanels["Pitch"], 2);
             Assert.Equal(90, data.Chanels["Roll"], 2);
             Assert.Equal(17670 / 52.56 + 20, data.Chanels["Temperature"], 2);
+        }
+            [Fact]
+        public void Kaskad60_4AkRegroupsTheSamplesBySensor()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.Kaskad60_4AK : RecordStep=5;RecordWidth=2;RecordRate=4");
+            var words = new ushort[13];
+            words[4] = 2 * 4 * 2 + 4;                             // block length header
+            for (int i = 0; i < 8; i++)
+                words[5 + i] = (ushort)(0x2000 + i + 1);
+            RegData raw = new RegData(new ushort[0], words);
+
+            plugin.RegDataReceived(raw);
+
+            Assert.Equal(new ushort[] { 1, 3, 2, 4, 5, 7, 6, 8 }, raw.DataB.Skip(5).ToArray());
         }
     }
 }

@@ -82,8 +82,11 @@ namespace Brideno.Plugins
 						{
 							for (int l = 0; l < SensRate / 2; l++)
 							{
-								if (!sensor.ContainsKey(l + j))
-									sensor.Add(l + j, new List<ushort>());
+								// Each half j holds SensRate / 2 sensors, so the four sensors are
+								// keyed 0..3.
+								int s = l + j * (SensRate / 2);
+								if (!sensor.ContainsKey(s))
+									sensor.Add(s, new List<ushort>());
 								// Once the buffer runs out, reading stops, but the lists keep
 								// their keys.
 								if (count >= data_length)
@@ -91,7 +94,7 @@ namespace Brideno.Plugins
 								// The 0x2000 offset is removed before regrouping. Smaller raw
 								// values wrap around in ushort.
 								ushort val = (ushort)(regdata[count] - 0x2000);
-								sensor[l + j].Add(val);
+								sensor[s].Add(val);
 								count++;
 							}
 						}
