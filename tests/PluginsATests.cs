@@ -153,5 +153,27 @@ namespace Tests
 
             Assert.Equal(new ushort[] { 1, 3, 2, 4, 5, 7, 6, 8 }, raw.DataB.Skip(5).ToArray());
         }
+            [Fact]
+        public void CobraDatInklWritesTheInclinationTableByStep()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.Cobra_DAT_INKL : stepm=0.5");
+            plugin.StartRecord();
+            foreach (var (depth, az, zen) in new[] { (1100L, 40.0, 2.5), (1000L, 30.0, 1.5), (1050L, 35.0, 2.0) })
+            {
+                var rec = new OneStepRecord(depth);
+                rec.CurvesData["Азимут"] = az;
+                rec.CurvesData["Зенит"] = zen;
+                plugin.CurvesCalculated(rec);
+            }
+
+            plugin.StopRecord();
+
+            string well = WellInfo.CurrentWellInfo.Well.NormalizeFileName();
+            if (string.IsNullOrWhiteSpace(well)) well = "NoName";
+            string dat = Path.Combine(RegPaths.RecordedDataPath, "Cobra_DAT", well, well + " inklo", "INKLD.dat");
+            string[] lines = File.ReadAllLines(dat, System.Text.Encoding.GetEncoding(866));
+            Assert.Equal(new[] { " 10.0    30   1.5", "  0.5    35   2.0", "  0.5    40   2.5", "    0     0     0" }, lines.Skip(1).ToArray());
+            Assert.True(File.Exists(Path.ChangeExtension(dat, ".sfp")));
+        }
     }
 }
