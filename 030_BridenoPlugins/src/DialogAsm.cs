@@ -80,7 +80,7 @@ namespace Brideno.Plugins
             {
                 if (Registrator.Current is VulcanRegistrator)
                 {
-                    ((Registrator.Current as VulcanRegistrator).UIChanged += OnUIChanged);
+                    (Registrator.Current as VulcanRegistrator).UIChanged += OnUIChanged;
                 }
             }
             
@@ -394,7 +394,7 @@ namespace Brideno.Plugins
             }
             else
             {
-                fx = VulkanMode.Normal;
+                fx = VulkanMode.Standard;
             }
             fs.V3Mode = fx;
             cfg.V3DriverB = loc ? "LorneLioA4.bsy" : "V3Public.bsy";
