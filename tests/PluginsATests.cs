@@ -175,5 +175,20 @@ namespace Tests
             Assert.Equal(new[] { " 10.0    30   1.5", "  0.5    35   2.0", "  0.5    40   2.5", "    0     0     0" }, lines.Skip(1).ToArray());
             Assert.True(File.Exists(Path.ChangeExtension(dat, ".sfp")));
         }
+            [Fact]
+        public void Igo90IpSplitsTheInterleavedChannels()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.Igo90IP : 0");
+            RegData raw = new RegData(new ushort[0], new ushort[512]);
+            raw.DataB[3 + 10 * 5 + 2] = 77;                      // channel 2, sample 10
+            raw.DataB[3 + 53 * 5 + 4] = 88;                      // channel 4, last sample
+
+            plugin.RegDataReceived(raw);
+
+            Assert.Equal(1500, raw.DataB.Length);
+            Assert.Equal(77, raw.DataB[1000 + 200 + 10 - 1]);
+            Assert.Equal(88, raw.DataB[1000 + 400 + 53 - 1]);
+            Assert.Equal(77, raw.DataB[55]);
+        }
     }
 }

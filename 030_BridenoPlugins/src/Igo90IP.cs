@@ -5,7 +5,7 @@ using Brideno.Registration;
 
 namespace Brideno.Plugins
 {
-    public class Igo90IP : PriborDevice
+    public class Igo90IP : MIDK_134
     {
         public virtual int ChannelSize
         {
