@@ -190,5 +190,20 @@ namespace Tests
             Assert.Equal(88, raw.DataB[1000 + 400 + 53 - 1]);
             Assert.Equal(77, raw.DataB[55]);
         }
+            [Fact]
+        public void CaltevexAkshLaysOutItsWavesAndKeepsTheLineCurves()
+        {
+            var plt = new Planshet { PriborName = "Test" };
+            plt.Curves.Add(new LineCurve { Name = "GK", Road = 1 });
+            plt.Save(Path.Combine(Path.GetTempPath(), "CaltevexTest.plt"));
+
+            var plugin = (BasePlugin)PluginCreator.CreateRegPlugin("Brideno : Plugins.Caltevex_AKSH : 0", plt, new PriborConfig());
+
+            var waves = plugin.Planshet.Curves.OfType<Acoustic>().ToList();
+            var mode = new Caltevex_AKSH_Mode();
+            Assert.Equal(mode.Names, waves.Select(w => w.Name).ToArray());
+            Assert.Equal(34 + mode.Size + 1, waves[1].WaveStartChannel);
+            Assert.Equal(mode.Names.Length + 1, plugin.Planshet.Curves.OfType<LineCurve>().Single(c => c.Name == "GK").Road);
+        }
     }
 }
