@@ -96,7 +96,7 @@ namespace Brideno
            
         }
 
-        public static void SaveAsJson(object o, string fileName)
+        public static void SaveAsJson(this object o, string fileName)
         {
             File.WriteAllText(fileName, System.Text.Json.JsonSerializer.Serialize(o));
         }
@@ -109,7 +109,7 @@ namespace Brideno
         /// Returns default(T), or a new instance when createNewIfFail is set, if the file is
         /// missing or cannot be parsed; parse errors are swallowed.
         /// </summary>
-        public static T TryLoadFromJson<T>(string fileName, bool createNewIfFail = false)
+        public static T TryLoadFromJson<T>(this string fileName, bool createNewIfFail = false)
         {
             if (File.Exists(fileName))
             {
