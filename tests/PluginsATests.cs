@@ -205,5 +205,18 @@ namespace Tests
             Assert.Equal(34 + mode.Size + 1, waves[1].WaveStartChannel);
             Assert.Equal(mode.Names.Length + 1, plugin.Planshet.Curves.OfType<LineCurve>().Single(c => c.Name == "GK").Road);
         }
+            [Fact]
+        public void AkshNwGivesEachReceiverItsOwnWaveChannels()
+        {
+            var plt = new Planshet { PriborName = "Test" };
+            plt.Save(Path.Combine(Path.GetTempPath(), "AkshNwTest.plt"));
+
+            var plugin = (BasePlugin)PluginCreator.CreateRegPlugin("Brideno : Plugins.AKSH_NW : 0", plt, new PriborConfig());
+
+            var waves = plugin.Planshet.Curves.OfType<Acoustic>().ToList();
+            Assert.Equal(new AKSH_NW_Settings().WavesCount, waves.Count);
+            Assert.Equal(new[] { 1001, 4001, 7001, 10001 }, waves.Select(w => w.WaveStartChannel).ToArray());
+            Assert.Equal(waves.Count + 1, plugin.Planshet.Roads.Count);
+        }
     }
 }
