@@ -218,5 +218,25 @@ namespace Tests
             Assert.Equal(new[] { 1001, 4001, 7001, 10001 }, waves.Select(w => w.WaveStartChannel).ToArray());
             Assert.Equal(waves.Count + 1, plugin.Planshet.Roads.Count);
         }
+            [Fact]
+        public void FlashZonesRecorderTagsTheIntervalWithItsZones()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.FlashZonesRecorder : Glub");
+            var data = new RegistredData();
+            data.Chanels["glub"] = 1234;
+            data.Chanels["k_z"] = 0.127;
+            plugin.ChannelsCalculated(data, new RegData(new ushort[0], new ushort[0]));   // not recording yet
+            plugin.StartRecord();
+            plugin.ChannelsCalculated(data, new RegData(new ushort[0], new ushort[0]));
+            var info = new IntervalInfo { Tag = new List<BinaryTag>() };
+
+            plugin.WritingInterval("x", info, null);
+
+            var tag = Assert.Single(info.Tag);
+            Assert.Equal("MT_ZONES", tag.Name);
+            Assert.Equal(16, tag.Data.Length);
+            Assert.Equal(13, BitConverter.ToInt32(tag.Data, 0));
+            Assert.Equal(1234, BitConverter.ToInt32(tag.Data, 4));
+        }
     }
 }

@@ -14,6 +14,18 @@ namespace Brideno.Plugins
     public class FlashZonesRecorder : BasePlugin
     {
         public const string ZonesTagName = "MT_ZONES";
+
+        /// <summary>
+        /// The zone channel FlashDataRestorer reads back ("k_z"), the tag it looks for, and the
+        /// error texts AMK2000SKU shows for the same failure.
+        /// </summary>
+        static class Constants
+        {
+            public const string FlashZonesChName = "k_z";
+            public const string FlashZonesTagName = ZonesTagName;
+            public const string ErrTimeChannelMessage = "Не удалось сохранить данные по зонам\r\n";
+            public const string ErrMes = "FlashZonesRecorder";
+        }
         bool isExportEnable;
 
         List<DepthMT> depthFZList = new List<DepthMT>();
@@ -41,7 +53,7 @@ namespace Brideno.Plugins
             // The zone is stored as an integer scaled by 100 and rounded, so 0.127 becomes 13;
             // readers divide by 100.
             var RecZone = (int)Math.Round(audioAts.Chanels[Constants.FlashZonesChName] * 100);
-            depthFZList.Add(new DepthMT(pathDepth, RecZone, audioAts.Time));
+            depthFZList.Add(new DepthMT(RecZone, pathDepth, audioAts.Time));
         }
         public override void WritingInterval(string fileName, IntervalInfo info, RecSession session)
         {
