@@ -3,14 +3,14 @@ using Control = System.Windows.Controls.Control;
 
 namespace Brideno.Plugins.Common
 {
-	public class PluginsUtils
+	public static class PluginsUtils
 	{
 
 		/// <summary>
 		/// WinForms controls are returned as is. A WPF Control is wrapped in an auto-sized
 		/// ElementHost. Anything else gives null.
 		/// </summary>
-		public static System.Windows.Forms.Control MakeWinformsControl(object control)
+		public static System.Windows.Forms.Control MakeWinformsControl(this object control)
 		{
 			if (control is System.Windows.Forms.Control c)
 				return c;
