@@ -13,11 +13,14 @@ namespace Brideno.Plugins
         protected bool Closing;
         
         /// <summary>
-        /// Sends the code through the active Kaskad assembly plug-in.
+        /// Writes the code to output channel 0x20 of the device; a true result from
+        /// OutputSetChannel is treated as failure and throws with the device's last error.
         /// </summary>
         public static void SendCmd(int cmd)
         {
-            KaskadAsmGlobal.Kaskad?.SendCmd((ushort)cmd);
+            
+            if (ArmControl.OutputSetChannel(ArmControl.Device, 0x20, cmd))
+                throw new Exception(ArmControl.LastError);
         }
         
         public virtual string ModuleName
@@ -64,7 +67,7 @@ namespace Brideno.Plugins
         
         /// <summary>
         /// Stops an open or close once the level state reports its end position. Code 2 ends a
-        /// close and code 1 ends an open. Each finished
+        /// close and code 1 ends an open. A null state maps to -1 and stops nothing. Each finished
         /// move sends 0x00 once, because the flags are cleared first.
         /// </summary>
         public override void ChannelsCalculated(RegistredData data, RegData raw)
@@ -74,7 +77,7 @@ namespace Brideno.Plugins
             if (ISKZ(data)) {
                 KaskadLevState levState = GetLevState(data);
                 GetControl().SetSate(levState, GetMotorState(data), ISKZ(data), ISErr(data));
-                switch ((int)levState)
+                switch (levState == null ? -1 : levState.Code)
                 {
                     case 2:
                         if (Closing) {
@@ -95,7 +98,7 @@ namespace Brideno.Plugins
         }
         
         public abstract KaskadLevState GetLevState(RegistredData data);
-        public virtual KaskadMotorState GetMotorState(RegistredData data) { return KaskadMotorState.NoState; }
+        public virtual KaskadMotorState GetMotorState(RegistredData data) { return null; }
         public abstract bool ISErr(RegistredData data);
         public virtual bool ISKZ(RegistredData data) { return true; }
 
@@ -105,7 +108,7 @@ namespace Brideno.Plugins
 
         /// <summary>
         /// When true, commands go straight to the output channel and the Opening/Closing flags are
-        /// tracked. When false, a one-time command goes through ChangeModuleCmd and the flags stay
+        /// tracked. When false, a one-time command goes through SetPriborParams and the flags stay
         /// unchanged, so ChannelsCalculated never auto-stops.
         /// </summary>
         protected virtual bool PermanentCmd { get { return true; } }
@@ -123,7 +126,7 @@ namespace Brideno.Plugins
                 // Narrowed to ushort for the one-time parameter; codes above 0xFFFF would lose
                 // their high bits.
                 ushort oneTimeCmd = (ushort)OpenCode;
-                ChangeModuleCmd(ModuleName, oneTimeCmd, null);
+                SetPriborParams(new object[] {new object[] {ModuleName, new object[] {1, 0, oneTimeCmd}}});
             }
             finally {
                 // Runs even when SendCmd throws, so the panel is re-enabled whether or not the
@@ -134,7 +137,8 @@ namespace Brideno.Plugins
 
         protected void ChangeModuleCmd(string name, int cmd, string additionalCmdPrm)
         {
-            KaskadAsmUniversal.ActivePlugin?.ChangeModuleCmd(name, cmd, additionalCmdPrm);
+            ushort oneTimeCmd = (ushort)cmd;
+            SetPriborParams(new object[] {new object[] {name, new object[] {1, 0, oneTimeCmd}}});
         }
         
         public virtual void DoClose()
@@ -148,7 +152,7 @@ namespace Brideno.Plugins
                     return;
                 }
                 ushort oneTimeCmd = (ushort)CloseCode;
-                ChangeModuleCmd(ModuleName, oneTimeCmd, null);
+                SetPriborParams(new object[] {new object[] {ModuleName, new object[] {1, 0, oneTimeCmd}}});
             }
             finally {
                 GetControl().Enabled = true;
@@ -166,7 +170,7 @@ namespace Brideno.Plugins
                     return;
                 }
                 ushort oneTimeCmd = (ushort)CancelCode;
-                ChangeModuleCmd(ModuleName, oneTimeCmd, null);
+                SetPriborParams(new object[] {new object[] {ModuleName, new object[] {1, 0, oneTimeCmd}}});
             }
             finally {
                 GetControl().Enabled = true;
