@@ -341,8 +341,8 @@ namespace Brideno
 
         /// <summary>
         /// Parses Argument like "a=1; B=2" into lowercased keys and values. Pieces without exactly
-        /// one '=' are skipped, and a repeated key keeps its last value. Keys are looked up
-        /// ignoring case, as the plug-ins ask for them in upper or mixed case.
+        /// one '=' are skipped, and a repeated key keeps its last value. Keys are looked up without
+        /// regard to case, as the plug-ins name them ("Bina", "ADDRESS", "PltBdName").
         /// </summary>
         public Dictionary<string, string> ArgParams
         {
