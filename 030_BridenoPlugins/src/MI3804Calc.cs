@@ -128,6 +128,14 @@ namespace Brideno.Plugins
             return x * x;
         }
 
+        private double GetCell(double[,,] table, int i, int j, int k) => table[i, j, k];
+
+        private void SetCell(double[,,] table, int i, int j, int k, double value) => table[i, j, k] = value;
+
+        private int GetIntCell(int[,,] table, int i, int j, int k) => table[i, j, k];
+
+        private void SetIntCell(int[,,] table, int i, int j, int k, int value) => table[i, j, k] = value;
+
         private double Atan(double x)
         {
             return Math.Atan(x);

@@ -8,6 +8,7 @@ namespace Brideno.Plugins {
     BG = 0,
     MND = 1,
     NNK = 2,
-    Alm = 3
+    Alm = 3,
+    T_VP3 = 4
   }
 }
