@@ -178,7 +178,7 @@ public static extern int _controlfp(int value, uint mask);
                 // The native call takes readings 16 to 19 first, then 0 to 15, and the backup line
                 // above uses that same order. The twenty results are written straight into the
                 // fields that ChannelsCalculated later publishes.
-                mWrapper.Calculate(chr[16], chr[17], chr[18], chr[19], chr[0], chr[1], chr[2], chr[3], chr[4], chr[5], chr[6], chr[7], chr[8], chr[9], chr[10], chr[11], chr[12], chr[13], chr[14], chr[15], ref temperature, ref d14_temp, ref c_depth, ref kk_pr_r, ref kk_pr_u, ref kk_alpha, ref kk_beta, ref kk_gamma, ref azimuth, ref roll, ref tang, ref sen, ref hirls, ref keyel, ref horv, ref keyv, ref s_pl, ref dhh, ref doy, ref extra);
+                mWrapper.Calculate(chr[16], chr[17], chr[18], chr[19], chr[0], chr[1], chr[2], chr[3], chr[4], chr[5], chr[6], chr[7], chr[8], chr[9], chr[10], chr[11], chr[12], chr[13], chr[14], chr[15], out temperature, out d14_temp, out c_depth, out kk_pr_r, out kk_pr_u, out kk_alpha, out kk_beta, out kk_gamma, out azimuth, out roll, out tang, out sen, out hirls, out keyel, out horv, out keyv, out s_pl, out dhh, out doy, out extra);
                 // Restores the saved control word. If Calculate throws, this line is skipped and
                 // the restore never happens.
                 _controlfp(num5, uint.MaxValue);
