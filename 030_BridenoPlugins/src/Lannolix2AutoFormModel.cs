@@ -104,9 +104,9 @@ namespace Brideno.Plugins
 
         public Lannolix2AutoFormModel()
         {
-            // The Vulcan power mode picks the base controller; every other mode uses the Kairos
+            // The Aktor/Gekat power mode picks the base controller; every other mode uses the Kairos
             // one.
-            this.AktorGekat = Brideno.Reg3Config.Instance.V3ExtPowerMode == Brideno.V3ExtPowerMode.Vulkan ? new Brideno.Registrators.AktorGekatControler485() : new Brideno.Registrators.AktorGekatControler485Kairos();
+            this.AktorGekat = Brideno.Reg3Config.Instance.V3ExtPowerMode == Brideno.V3ExtPowerMode.Aktor_Gekat ? new Brideno.Registrators.AktorGekatControler485() : new Brideno.Registrators.AktorGekatControler485Kairos();
             LogFile = Brideno.RegPaths.RecordedDataPath + "[" + Brideno.StringExtentions.GetDateString(true) + "] " + "LANNOLIX LOG.txt";
             InitSpd();
             LoadConfig();
@@ -717,7 +717,7 @@ namespace Brideno.Plugins
 
             var motorOn = prms.IsMotorOn(rd);
 
-            return "Сост. рычагов: " + state.GetEnumName() + "\r\n" + "Мотор " + (motorOn ? "подключен" : "отключен");
+            return "Сост. рычагов: " + EnumTypeConverter.GetEnumName(state) + "\r\n" + "Мотор " + (motorOn ? "подключен" : "отключен");
         }
 
 
@@ -1147,7 +1147,7 @@ namespace Brideno.Plugins
             var file = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Lannolix2AutoStatus.Planshet.FileName), Lannolix2AutoStatus.Planshet.AssemblyFile + ".asmbl");
             if (System.IO.File.Exists(file))
             {
-                var asm = Brideno.Registration.Asm.FromFile(file);
+                var asm = Brideno.Registration.Asm.FromFile<Brideno.Registration.Asm>(file);
 
                 int MtFrameSize = 600;
 
@@ -1259,7 +1259,7 @@ namespace Brideno.Plugins
                             {
                                 var name = variblePriborNames[i];
                                 var chanInfo = deviceChan[i];
-                                numCol.Add(new Brideno.DeviceNumberDecoder() { ModuleName = name, DecodeType = Brideno.NumberDecodeType.Register2, ChannelNumber = chanInfo.ChanelName.ToLower() });
+                                numCol.Add(new Brideno.DeviceNumberDecoder() { ModuleName = name, DecodeType = Brideno.NumberDecodeType.Channel, ChannelNumber = chanInfo.ChanelName.ToLower() });
                             }
                         }
 
@@ -1728,7 +1728,7 @@ namespace Brideno.Plugins
         private string GetOpenCloseStateString(RegData rd, OpenCloseParams prms, DateTime startTime)
         {
 
-            var state = prms.GetState(rd).GetEnumName();
+            var state = EnumTypeConverter.GetEnumName(prms.GetState(rd));
             if (prms.ReceiveErr(rd))
             {
                 state = "";

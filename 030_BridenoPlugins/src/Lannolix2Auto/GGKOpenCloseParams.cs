@@ -81,7 +81,7 @@ namespace Brideno.Plugins.Lannolix2Auto
     {
       get
       {
-        if (Action == Common.Action.Open)
+        if (Action == OpenCloseAction.Открытие)
           return cmdMotorOnOpen;
         else
           return cmdMotorOnClose;

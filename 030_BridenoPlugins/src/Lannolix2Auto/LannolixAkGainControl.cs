@@ -7,7 +7,7 @@ using Brideno.Registration;
 
 namespace Brideno.Plugins.Lannolix2Auto
 {
-    public class LannolixAkGainControl : UserControl
+    public class LannolixAkGainControl : UserControl, ILannolixAkGainControl
     {
         private const string HexFormat = "";
         private const string KuCommandFormat = "";
@@ -33,6 +33,17 @@ namespace Brideno.Plugins.Lannolix2Auto
         bool doNotSetKorr = true;
 
         DateTime lastCommandSentTime;
+
+        public LannolixAkGainControl() : this(null, false)
+        {
+        }
+
+        public void Init(Lannolix2AutoStatus plugin, bool twoKuSupported)
+        {
+            this.twoKuSupported = twoKuSupported;
+            ckbLannolix2AcOnOff.Visible = twoKuSupported;
+            this.plugin = plugin;
+        }
 
         public LannolixAkGainControl(Lannolix2AutoStatus plugin, bool twoKuSupported)
         {
@@ -172,12 +183,12 @@ namespace Brideno.Plugins.Lannolix2Auto
         }
 
         /// <summary>
-        /// Waves 2 and 3 of the parent view follow the AKgc state; nothing happens when the parent
-        /// is not an AcousticViewForm.
+        /// Waves 2 and 3 of the active acoustic window follow the AKgc state; nothing happens when
+        /// no acoustic window is open.
         /// </summary>
         void UpdateAcousticWaves()
         {
-            AcousticViewForm view = this.Parent as AcousticViewForm;
+            IAcousticViewWindow view = GlobalUI.ActiveAcousticWindow;
             if (view != null)
             {
                 view.SetWaveOnOff(2, AkGainOn);
