@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Security.Permissions;
 using System.Windows.Forms;
-using LorneLioDLT.SKResult;
 
 namespace Brideno.Plugins
 {

@@ -11,25 +11,25 @@ namespace Brideno.Plugins
         public float APikPos;
         // Import calibration DLL
         [DllImport("CalSgkAm.dll", CallingConvention = CallingConvention.Cdecl)]
-        private extern unsafe static int CalcClbKoefGksAm(string ClbFile, int Num, float* mAClbrACoef, float* mAClbrBCoef, float* APikPos, float* matrix, float* clbrLowSpector, float* clbrHighSpector);
+        private extern unsafe static int CalcClbKoefGksAm(string ClbFile, int Num, ref float mAClbrACoef, ref float mAClbrBCoef, ref float APikPos, float[] matrix, float[] clbrLowSpector, float[] clbrHighSpector);
         
 		[DllImport("CalSgkAm.dll", CallingConvention = CallingConvention.Cdecl)]
-        private extern unsafe static int CalcClbKoefSgaAm(string ClbFile, int Num, float* mAClbrACoef, float* mAClbrBCoef, float* APikPos, float* matrix, float* clbrLowSpector, float* clbrHighSpector);
+        private extern unsafe static int CalcClbKoefSgaAm(string ClbFile, int Num, ref float mAClbrACoef, ref float mAClbrBCoef, ref float APikPos, float[] matrix, float[] clbrLowSpector, float[] clbrHighSpector);
 		
 		[DllImport("CalSgkAm.dll", CallingConvention = CallingConvention.Cdecl)]
-        private extern unsafe static int CalcClbKoefGKSEAm(string ClbFile, int Num, float* mAClbrACoef, float* mAClbrBCoef, float* APikPos, float* matrix, float* clbrLowSpector, float* clbrHighSpector);
+        private extern unsafe static int CalcClbKoefGKSEAm(string ClbFile, int Num, ref float mAClbrACoef, ref float mAClbrBCoef, ref float APikPos, float[] matrix, float[] clbrLowSpector, float[] clbrHighSpector);
         
         [DllImport("CalSgkAm.dll", CallingConvention = CallingConvention.Cdecl)]
-        private extern unsafe static void LowSpectorPreparationAm(ushort* SoftLast, ushort* FullLast, ushort* Result);
+        private extern unsafe static void LowSpectorPreparationAm(ushort[] SoftLast, ushort[] FullLast, ushort[] Result);
 
         [DllImport("CalSgkAm.dll", CallingConvention = CallingConvention.Cdecl)]
-        private extern unsafe static void SpectorsShiftAm(float* FFullSpector, float* FShiftedFullSpector, float* FSoftSpector, float* FShiftedSoftSpector);
+        private extern unsafe static void SpectorsShiftAm(float[] FFullSpector, float[] FShiftedFullSpector, float[] FSoftSpector, float[] FShiftedSoftSpector);
         
         [DllImport("CalSgkAm.dll", CallingConvention = CallingConvention.Cdecl)]
-        private extern unsafe static void CalcFrameAm(float* FullSpector, float* mAClbrMatrix, float mACoefSpector, float mAClbrACoef, float mAClbrBCoef, float* Numbers);
+        private extern unsafe static void CalcFrameAm(float[] FullSpector, float[] mAClbrMatrix, float mACoefSpector, float mAClbrACoef, float mAClbrBCoef, float[] Numbers);
 
         [DllImport("CalSgkAm.dll", CallingConvention = CallingConvention.Cdecl)]
-        private extern unsafe static void ReturnCommandToToolAm(float* mAClbrLowSpector, float *mAClbrHighSpector, float* SoftSpector, float* FullSpector, float* PAso, float *APikPos, ushort *Command);
+        private extern unsafe static void ReturnCommandToToolAm(float[] mAClbrLowSpector, float[] mAClbrHighSpector, float[] SoftSpector, float[] FullSpector, ref float PAso, ref float APikPos, ref ushort Command);
 
         // Constructor
         [MethodImpl(MethodImplOptions.NoInlining)]
