@@ -125,7 +125,7 @@ namespace Brideno.Plugins
                     }
                     if (dtOp != null && dtOs != null)
                     {
-                        SentTextMessage(@"Передача данных из прибора", $@"Прибор пройден в течение {dtOp} дня отработано{dtOs} часов", NotifyIconType.INFO);
+                        SentTextMessage(@"Передача данных из прибора", $@"Прибор пройден в течение {dtOp} дня отработано{dtOs} часов", NotifyIconType.Info);
                     }
                 }
             }
