@@ -19,7 +19,7 @@ namespace Brideno.Plugins
         static SerialPort port;
         public static bool PortOpened;
         static BackgroundWorker worker;        
-        static List < double > avg_data;
+        static List < double > avg_data = new List<double>();
         static int pos_value;
         static int counter;
         static Random ran;

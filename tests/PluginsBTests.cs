@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using Brideno;
+using Brideno.Plugins;
+using Brideno.Registration;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Plug-ins (030 L–Z, 011 Plugins) made as the program makes them: PluginCreator creates the
+    /// class a planshet's config string names, then the recorder's frames are handed to it.
+    /// </summary>
+    public class PluginsBTests
+    {
+        static PluginsBTests()
+        {
+            RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
+        }
+
+        static IRegPlugin Create(string prm)
+        {
+            return PluginCreator.CreateRegPlugin(prm, new Planshet { PriborName = "Test" }, new PriborConfig());
+        }
+
+        [Fact]
+        public void Lannolix2AutoStatusRunsFramesThroughTheDetectedTableUnlessSuspended()
+        {
+            // The string Lannolix2AutoFormModel puts first in the planshet's library list.
+            var status = (Lannolix2AutoStatus)Create("Brideno : Plugins.Lannolix2AutoStatus : 0");
+            status.Table = new Lannolix2AutoTablesData { new MakAsmAutoEntry { StartWord = 20 } };
+
+            // The acoustic module clears its word StartWord+4 unless word 16 marks a dual-channel frame.
+            RegData raw = new RegData(new ushort[0], new ushort[64]);
+            raw.DataB[24] = 7;
+            status.SuspendPlugins = true;
+            status.RegDataReceived(raw);
+            Assert.Equal(7, raw.DataB[24]);
+
+            status.SuspendPlugins = false;
+            status.RegDataReceived(raw);
+            Assert.Equal(0, raw.DataB[24]);
+
+            // The table goes with the interval, where the flash restorer reads it back.
+            var info = new IntervalInfo();
+            status.WritingInterval("x.interval", info, null);
+            Assert.Same(status.Table, info.AsmAutoDetectTable);
+        }
+
+        [Fact]
+        public void Lannolix2AutoStatusTellsTelemetryReplyStateFromWordZero()
+        {
+            Assert.True(Lannolix2AutoStatus.ReceiveOK(new RegData(new ushort[0], new ushort[] { 0xD000 })));
+            Assert.True(Lannolix2AutoStatus.IsNormalData(new RegData(new ushort[0], new ushort[] { 0xD000 })));
+            Assert.False(Lannolix2AutoStatus.ReceiveOK(new RegData(new ushort[0], new ushort[] { 0xD100 })));
+            Assert.False(Lannolix2AutoStatus.IsTableData(new RegData(new ushort[0], new ushort[] { 0xD200 | 0x01 })));
+        }
+
+        [Fact]
+        public void Lpk76WidensTheFrameTo2048WordsAndPutsTheBackgroundPulseAt1000()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.LPK76Plugin : 0");
+            ushort[] data = new ushort[1200];
+            data[5] = 55;
+            data[1100] = 9;
+            RegData raw = new RegData(new ushort[0], data);
+
+            plugin.RegDataReceived(raw);
+
+            Assert.Equal(2048, raw.DataB.Length);
+            Assert.Equal(55, raw.DataB[5]);
+            // No background pulse measured yet: its 512 words are zero.
+            Assert.Equal(0, raw.DataB[1100]);
+        }
+
+        [Fact]
+        public void XcoSumsTheTwoSpectrumSlicesIntoTheThirdBlock()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.XcoPlugin : 0");
+            ushort[] data = new ushort[2200];
+            data[97] = 3;
+            data[1633] = 4;
+            RegData raw = new RegData(new ushort[0], data);
+
+            plugin.RegDataReceived(raw);
+
+            Assert.Equal(4096, raw.DataB.Length);
+            Assert.Equal(7, raw.DataB[3000]);
+            Assert.Equal(3, raw.DataB[97]);
+        }
+
+        [Fact]
+        public void Vak2011MovesBothWavesWithoutTheirMeanBehindTheShift()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.VAK2011 : 0");
+            ushort[] data = new ushort[2081];
+            data[0] = 11;
+            // Default settings: 64-point waves written 16 points after 1000 and 3000.
+            for (int i = 0; i < 64; i++)
+            {
+                data[33 + i] = (ushort)(i % 2 == 0 ? 10 : 20);
+                data[1057 + i] = 100;
+            }
+            RegData raw = new RegData(new ushort[0], data);
+
+            plugin.RegDataReceived(raw);
+
+            Assert.Equal(5000, raw.DataB.Length);
+            Assert.Equal(11, raw.DataB[0]);
+            Assert.Equal(-5, (short)raw.DataB[1016]);
+            Assert.Equal(5, (short)raw.DataB[1017]);
+            Assert.Equal(0, (short)raw.DataB[3016]);
+        }
+    }
+}
