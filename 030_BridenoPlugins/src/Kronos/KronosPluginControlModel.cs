@@ -497,7 +497,7 @@ namespace Brideno.Plugins.Kronos
 				actorFreq = ((VulcanRegistrator)Registrator.Current).CurrentConfig.GetActorFreq();
 			}
 			// The return value is discarded.
-			global::Brideno.Registrators.AktorGekatControler485.GetWriteCmdBytes(num, num2, false, global::Brideno.Registrators.AktorGekatMode.Normal, actorFreq);
+			global::Brideno.Registrators.AktorGekatControler485.GetWriteCmdBytes(num, num2, false, global::Brideno.Registrators.AktorGekatMode.Kronos, actorFreq);
 			Registrator.SendRegComand(new RegCommand(RegCommandType.WriteGekatParamW, new decimal[2] { num, num2 }), this);
 			// Waits 500 ms after the parameter command before the request bytes are rebuilt.
 			System.Threading.Thread.Sleep(500);
