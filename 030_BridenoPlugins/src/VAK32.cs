@@ -108,11 +108,11 @@ namespace Brideno.Plugins
             {
                 byte[] cmd = VAK32Prm.ToArray(lastDepthCm, false, this.HeadCode, modeNum, vkNum);
                 byte[] cmd2 = ToIndexedCmd(cmd);
-                // The three-byte header is placed in front of the indexed command before it is
-                // sent as an ACP_READ_STRB command.
+                // The three-byte header (request 0xC6, value 2, index 0) is placed in front of the
+                // indexed command, the layout the Vulcan's VulcanComandB takes.
                 List<decimal> cmd3 = new List<decimal> { 0xc6, 0x02, 0x00 };
                 cmd3.AddRange(cmd2.Select(x => (decimal)x));
-                RegCommand perform_cmd = new RegCommand(RegCommandType.ACP_READ_STRB, cmd3.ToArray());
+                RegCommand perform_cmd = new RegCommand(RegCommandType.VulcanComandB, cmd3.ToArray());
                 reg.PerformComand(perform_cmd, null);
             }
         }
