@@ -399,13 +399,13 @@ namespace Brideno.Plugins
                 }
                 if (Config.PowerType == OpenClosePowerType.Vulcan)
                 {
-                    if (comand.CommandType == RegCommandType.RegistratorCommand && comand.Param is decimal[])
+                    if (comand.CommandType == RegCommandType.UI && comand.Param is decimal[])
                     {
 
                         var par = comand.Param as decimal[];
 
-                        // In Vulcan power mode the first parameter of a recorder command is the
-                        // voltage; non-zero shows the voltage/current panel.
+                        // In Vulcan power mode the first parameter of a UI command is the voltage;
+                        // non-zero shows the voltage/current panel.
                         UIPanelVisible = (int)par[0] != 0;
                     }
                 }
@@ -437,7 +437,7 @@ namespace Brideno.Plugins
                     MTBGW.ReportProgress(0, logStr + "Установка порога 1+");
                     // Sets the +1 threshold before the gains are tuned; the step messages and
                     // commands are sent through ReportProgress so the UI thread performs them.
-                    MTBGW.ReportProgress(0, new RegCommand(RegCommandType.V3PlusOneThreshold, 1, 0.25M));
+                    MTBGW.ReportProgress(0, new RegCommand(RegCommandType.Porog, 1, 0.25M));
                     Thread.Sleep(500);
                     WaitNewData(MTBGW, 100, 10, 2);
 
@@ -461,7 +461,7 @@ namespace Brideno.Plugins
                         foreach (var g in TuneGains)
                         {
                             MTBGW.ReportProgress(0, logStr + "Установка усиления: " + g.ToString());
-                            MTBGW.ReportProgress(0, new RegCommand(RegCommandType.SetV3Gains, 1, (decimal)g));
+                            MTBGW.ReportProgress(0, new RegCommand(RegCommandType.Gain, 1, (decimal)g));
                             Thread.Sleep(500);
                             WaitNewData(MTBGW, 200, 10, 2);
                             if (TestLine(30, MTBGW, "", g, logStr))
@@ -1439,7 +1439,7 @@ namespace Brideno.Plugins
             var isV6 = Registrator.Current is V6Registrator;
             if (prms.PowerType == OpenClosePowerType.Vulcan)
             {
-                this.OpenClose_BGW.ReportProgress(0, new RegCommand(RegCommandType.RegistratorCommand, (decimal)u, (decimal)i));
+                this.OpenClose_BGW.ReportProgress(0, new RegCommand(RegCommandType.UI, (decimal)u, (decimal)i));
             }
             else if (prms.PowerType == OpenClosePowerType.Ext && !isV6)
             {
@@ -1520,11 +1520,11 @@ namespace Brideno.Plugins
                 if (isV6)
                 {
                    
-                    OpenClose_BGW.ReportProgress(0, new RegCommand(RegCommandType.V6Power, rele64));
+                    OpenClose_BGW.ReportProgress(0, new RegCommand(RegCommandType.Rele64, rele64));
                 }
                 else
                 {
-                    OpenClose_BGW.ReportProgress(0, new RegCommand(RegCommandType.V3Relay, rele, 30, 30));
+                    OpenClose_BGW.ReportProgress(0, new RegCommand(RegCommandType.ReleUI, rele, 30, 30));
 
                 }
 
@@ -1591,11 +1591,11 @@ namespace Brideno.Plugins
                 if (isV6)
                 {
                 
-                    OpenClose_BGW.ReportProgress(0, new RegCommand(RegCommandType.V6Power, (long)0x11802064111L));
+                    OpenClose_BGW.ReportProgress(0, new RegCommand(RegCommandType.Rele64, (long)0x11802064111L));
                 }
                 else
                 {
-                    OpenClose_BGW.ReportProgress(0, new RegCommand(RegCommandType.V3Relay, 0x82201, 30, 30));
+                    OpenClose_BGW.ReportProgress(0, new RegCommand(RegCommandType.ReleUI, 0x82201, 30, 30));
                 }
 
                 System.Threading.Thread.Sleep(500);
