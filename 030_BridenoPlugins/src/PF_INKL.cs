@@ -294,7 +294,7 @@ namespace Brideno.Plugins
         {            
             var x = PriborConfig.VulcanCommands.Where(cmd => cmd.CommandName == "IDLE").FirstOrDefault();
             if (x != null)
-                Registrator.SendRegComand(new RegCommand(RegCommandType.SendSerial) { Param = x }, this);
+                Registrator.SendRegComand(new RegCommand(RegCommandType.DeviceControl) { Param = x }, this);
 
         }
         public override void RegDataReceived(RegData raw)
