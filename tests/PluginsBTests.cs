@@ -111,5 +111,28 @@ namespace Tests
             Assert.Equal(5, (short)raw.DataB[1017]);
             Assert.Equal(0, (short)raw.DataB[3016]);
         }
+
+        [Fact]
+        public void PfInklUnpacksTheTwelveBitReadingsOfEachBlock()
+        {
+            // Block length from the argument ("Bina", as the plug-in names it).
+            IRegPlugin plugin = Create("Brideno : Plugins.PF_INKL : Bina=81");
+            ushort[] data = new ushort[81];
+            data[0] = 0xB000;
+            data[5] = 0x1234;
+            data[6] = 0x5678;
+            data[53] = 77;
+            RegData raw = new RegData(new ushort[0], data);
+
+            plugin.RegDataReceived(raw);
+
+            // Two readings per three bytes, each scaled to reading * 4 + 6000: 0x123, 0x456, 0x780.
+            Assert.Equal(0xB000, raw.DataB[0]);
+            Assert.Equal(0x123 * 4 + 6000, raw.DataB[5]);
+            Assert.Equal(0x456 * 4 + 6000, raw.DataB[6]);
+            Assert.Equal(0x780 * 4 + 6000, raw.DataB[7]);
+            // The ten words after the packed part follow the 64 readings.
+            Assert.Equal(77, raw.DataB[69]);
+        }
     }
 }

@@ -341,14 +341,15 @@ namespace Brideno
 
         /// <summary>
         /// Parses Argument like "a=1; B=2" into lowercased keys and values. Pieces without exactly
-        /// one '=' are skipped, and a repeated key keeps its last value.
+        /// one '=' are skipped, and a repeated key keeps its last value. Keys are looked up without
+        /// regard to case, as the plug-ins name them ("Bina", "ADDRESS", "PltBdName").
         /// </summary>
         public Dictionary<string, string> ArgParams
         {
             get
             {
                 var spl = Argument.Trim().ToLower().Split(';').Where(s => s.Split('=').Length == 2);
-                var res = new Dictionary<string, string>();
+                var res = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
                 foreach (var pv in spl)
                 {
                     var sp = pv.Split('=');

@@ -309,7 +309,7 @@ namespace Brideno.Plugins
             if (ComandLenght == 0)
                 return;
             // Only frames whose first word has 0xB0 in its high byte are processed.
-            if (((char[])(object)raw.DataB)[0] >> 8 != 0xb0)
+            if (raw.DataB[0] >> 8 != 0xb0)
                 return;
             // A frame carries MessageLenght blocks of ComandLenght words each. The last 2 words of
             // each block are left untouched.
