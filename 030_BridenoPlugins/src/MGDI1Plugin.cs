@@ -33,7 +33,7 @@ namespace Brideno.Plugins
             // The second-to-last element of the raw data is compared with the value from the
             // previous reply. ReceiveOK is true only when the two are equal, and the stored value
             // then moves on.
-            int V = ((char[])(object)raw.DataB)[raw.DataB.Length - 2];
+            int V = raw.DataB[raw.DataB.Length - 2];
             ReceiveOK = (V == OK_THRESHOLD);
             OK_THRESHOLD = V;
         }

@@ -85,7 +85,7 @@ namespace Brideno.Plugins.Lannolix2Auto
                 bool isOwnDevice = (int)data.Chanels["UsingAcDelta"] - 176 + ((int)data.Chanels["DeviceCode"] - 160) == 0;
                 // Takes the high byte of the 17th char of DataB; 254 there marks the frame as
                 // AKgc. DataB must hold at least 17 chars or this throws.
-                bool isAKgc = ((char[])(object)rd.DataB)[16] >> 8 == 254;
+                bool isAKgc = rd.DataB[16] >> 8 == 254;
                 bool enable = false;
 
                 if (isOwnDevice)
