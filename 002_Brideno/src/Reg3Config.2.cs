@@ -47,10 +47,5 @@ namespace Brideno
         public string GeoCloudServerAdress { get; set; } = "http://127.0.0.1/";
         public string GeoCloudLogin { get; set; } = "";
         public string GeoCloudPass { get; set; } = "";
-
-        /// <summary>
-        /// Protocol of the update service client (WCFClientCreator_FW).
-        /// </summary>
-        public UpdateService.UpdateBindingType UpdateBindingType { get; set; }
     }
 }
