@@ -77,6 +77,14 @@ namespace ZedGraph
             line.Points = points;
         }
 
+        /// <summary>A point of the control in the coordinates of the graph pane under it (else the main pane).</summary>
+        public PointD CalcCursorPoint(Point p)
+        {
+            GraphPane pane = MasterPane.FindChartRect(p) ?? GraphPane;
+            pane.ReverseTransform(p, out double x, out double y);
+            return new PointD(x, y);
+        }
+
         /// <summary>Recomputes the axes from the curves and redraws.</summary>
         public void UpdateCurves()
         {
