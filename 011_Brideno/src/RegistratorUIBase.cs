@@ -24,9 +24,9 @@ namespace Brideno
 		[MethodImpl(MethodImplOptions.NoInlining)]
         public void ShowAktorGekatForm(AktorGekatMode mode, int aktorFreq)
         {
-			// The mode argument is ignored; the form always opens in RetranslateRequest mode with
-			// the given frequency.
-			AktorGekatForm.ShowAktorGekatForm(AktorGekatMode.RetranslateRequest, aktorFreq);
+			// The mode argument is ignored; the form always opens on the Aktor tab with the given
+			// frequency, as in RegistratorUIBase_WinForms.
+			AktorGekatForm.ShowAktorGekatForm(AktorGekatMode.Aktor, aktorFreq);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

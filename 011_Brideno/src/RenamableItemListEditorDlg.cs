@@ -355,6 +355,7 @@ namespace Brideno
   }
 
 
+#if REPEATS // StringArrayConverter, PorogsGainsArrayConvertor: repeats; built from 002_Brideno/src/ReleTypeConverter.cs, PorogsGainsArrayConvertor.cs
   public class StringArrayConverter : ArrayConverter
   {
     public override object ConvertTo(ITypeDescriptorContext context,
@@ -497,4 +498,5 @@ namespace Brideno
       return base.ConvertTo(context, culture, value, destinationType);
     }
   }
+#endif
 }

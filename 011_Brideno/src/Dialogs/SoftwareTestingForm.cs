@@ -51,7 +51,7 @@ namespace Brideno.Dialogs
 		}
 	}
 	[System.Xml.Serialization.XmlInclude(typeof(MyFileInfo))]
-	public class SoftTestTemplate : Serialization.XmlSerrializedObject
+	public class SoftTestTemplate : XmlSerrializedObject
 	{
 		/// <summary>
 		/// Starting with an empty list means a new template has no entries rather than a null list.
