@@ -34,7 +34,7 @@ namespace Brideno
 
 		public double GetValue(string curveName)
 		{
-			var response = myFrame[curveName];
+			var response = myFrame.CurvesData[curveName];
 			return Convert.ToDouble(response);
 		}
 
@@ -44,12 +44,12 @@ namespace Brideno
 		/// </summary>
 		public float[] GetSpectr(string spName)
 		{
-			return (float[]) myFrame.SpectrParams[spName];
+			return (float[]) myFrame.FloatArray[spName];
 		}
 
 		public ushort[] GetAc(string waveName)
 		{
-			return (ushort[])myFrame.WaveParams[waveName];
+			return (ushort[])myFrame.AcData[waveName];
 		}
 
 		public OneStepRecord Data
@@ -73,7 +73,7 @@ namespace Brideno
 		{
 			get
 			{
-				return myFrame.FlagMM;
+				return myFrame.MM.MMPresent;
 			}
 		}
 

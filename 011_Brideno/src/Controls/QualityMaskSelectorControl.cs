@@ -84,7 +84,7 @@ namespace Brideno.Controls
                     QualityMask qm = (QualityMask)Maskalist.Items[e.Index];
                     // The list is OwnerDrawFixed, so this image is the only thing shown for an
                     // item; it is scaled into the fixed-height row bounds.
-                    e.Graphics.DrawImage(qm.image, e.Bounds);
+                    e.Graphics.DrawImage(qm.GetMaskImage(), e.Bounds);
                 }
             }
         }
