@@ -59,11 +59,11 @@ namespace Registration3
                         break;
                     case RegistratorType.Spectr:
                         SetCurrentRegistrator(new SpectrRegistrator());
-                        connectParams = new SpectrInitParams(SpecBGType.Standard, comPort);
+                        connectParams = new SpectrInitParams(SpecBGType.BG03, comPort);
                         break;
                     case RegistratorType.Spectr6:
                         Registrator.Current = new SpectrRegistrator();
-                        connectParams = new SpectrInitParams(SpecBGType.Extended, comPort);
+                        connectParams = new SpectrInitParams(SpecBGType.BG06, comPort);
                         break;
                     case RegistratorType.File:
                         openFileDialog = new OpenFileDialog();

@@ -335,5 +335,12 @@ namespace Registration3
         internal static object FindByName(object collection, object name) => ((DeviceConstantsCollection)collection).GetItem((string)name);
         internal static object GetCursorPosition(object graph) => ((MainGraphicsControl)graph).CursorPosition;
         internal static int GetCursorDepth2(object cursor) => ((DepthCursor)cursor).Depth;
+
+        /// <summary>Commands of the acoustic window go to the connected registrator (as the WPF window sends them).</summary>
+        private void AcousticWindowOnRegCommandSent(object sender, RegCmdEventArgs e)
+        {
+            if (Registrator.CurrentConnected)
+                Registrator.Current.PerformComand(e.Command, null);
+        }
     }
 }
