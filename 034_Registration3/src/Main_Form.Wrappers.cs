@@ -238,6 +238,15 @@ namespace Registration3
         internal static void RefreshBigDepthControls(object a) => ((Brideno.Dialogs.Registration.BigDepth)a).UpDateControls();
         internal static void OpenBigDepthWindow(object a) => ((Brideno.Dialogs.Registration.BigDepth)a).ShowWindow();
         internal static void ShowSplash(object a) => ((Form)a).Show();
+        /// <summary>Shows the form and closes it after the given time.</summary>
+        internal static void ShowSplash(object a, int timeMs)
+        {
+            Form form = (Form)a;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = timeMs };
+            timer.Tick += (s, e) => { timer.Dispose(); form.Close(); };
+            form.Show();
+            timer.Start();
+        }
         internal static void RunScriptCommand(object a, object b) => ((RegScript)a).ApplyMonitorCommand((RegScriptCmd)b);
         internal static void LoadConstantsFromXls(object a, object b) => ((ConstantsCollection)a).LoadFromXls((string)b);
 
@@ -342,5 +351,7 @@ namespace Registration3
             if (Registrator.CurrentConnected)
                 Registrator.Current.PerformComand(e.Command, null);
         }
+        internal static object ReadWellParam(object wellInfo, object mnem) => ((WellInfo)wellInfo).GetParam((string)mnem);
+        internal static object ReadWellParamName(object wellInfo, object name) => ((WellInfo)wellInfo).GetParamName((string)name);
     }
 }
