@@ -353,5 +353,9 @@ namespace Registration3
         }
         internal static object ReadWellParam(object wellInfo, object mnem) => ((WellInfo)wellInfo).GetParam((string)mnem);
         internal static object ReadWellParamName(object wellInfo, object name) => ((WellInfo)wellInfo).GetParamName((string)name);
+        internal static object GetGroupName(object group) => ((INIGroup)group).Name;
+        internal static object GetFormName(object form) => ((PlanshetForm)form).Name;
+        internal static void ApplyPlanshetForm(object form, object planshet) => ((PlanshetForm)form).Apply((Planshet)planshet);
+        internal static object GetRecordName(object record) => ((INIRecord)record).Name;
     }
 }
