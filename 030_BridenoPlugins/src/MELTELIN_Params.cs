@@ -77,7 +77,7 @@ namespace Brideno.Plugins
 
         public string CollectionName
         {
-            get { return "MeltelinAsmItemParam".LL(); }
+            get { return "MeltelinAsmItemParam".Loc(); }
         }
         public IItemsCollection Clone()
         {

@@ -17,8 +17,8 @@ namespace Brideno.Plugins
 		#region Типы управления реле
 
 		public static MeltelinPowerType[] PowerTypes = new MeltelinPowerType[]{
-			 new MeltelinPowerType("Зарядку Li-ion аккумуляторов;", 402926152, "Power Btt=5V,Bin0=1,Bin1=0",ToolPowerMode.Сеть),
-			 new MeltelinPowerType("Внешнее GPS питание;", 402663937, "Power Btt=5V,Bin0=1,Bin1=1",ToolPowerMode.БАтарейки),
+			 new MeltelinPowerType("Зарядку Li-ion аккумуляторов;", 402926152, "Power Btt=5V,Bin0=1,Bin1=0",ToolPowerMode.AC_50HZ),
+			 new MeltelinPowerType("Внешнее GPS питание;", 402663937, "Power Btt=5V,Bin0=1,Bin1=1",ToolPowerMode.DC),
 		};
 
 		public MeltelinPowerType CurrentMeltelinPowerType
@@ -43,7 +43,7 @@ namespace Brideno.Plugins
 
 		public override object GetAcControl(object param)
 		{
-			acGainControl = new MeltelinAcGainControl(this); 
+			acGainControl = new MeltelinAcGainControl { MeltelinAsm = this };
 
 			return acGainControl;
 		}
@@ -54,7 +54,7 @@ namespace Brideno.Plugins
 		{
 			base.BeforeConnectToRegistrator(plt, cfg);
 
-			MeltelinSelectPowerModeForm pwrSelForm = new MeltelinSelectPowerModeForm(CurrentMeltelinPowerType, true);
+			LornelioSelectPowerModeForm pwrSelForm = new LornelioSelectPowerModeForm(CurrentMeltelinPowerType, true);
 
 			// Connection goes ahead only when the operator confirms with a selection. Cancelling
 			// aborts the connect.
@@ -289,7 +289,7 @@ namespace Brideno.Plugins
 			cfg.Chanels.Clear();
 			cfg.Chanels.AddRange(chanels);
 
-			cfg.V3Mode = VulkanMode.Пассивный;
+			cfg.V3Mode = VulkanMode.Standard;
 
 			string driver = this.BaseDriver + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(140396);
 			if (framesize > 256)
@@ -302,14 +302,14 @@ namespace Brideno.Plugins
 			// own AcDriver. The last three switch V3Mode to active.
 			if (hasAc)//если ведется запись акустики........
 			{
-				cfg.V3Mode = VulkanMode.Активный;
+				cfg.V3Mode = VulkanMode.Acoustic;
 				driver = this.BaseDriver + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(140422);
 			}
 
 			if (acDriver != null)
 			{
 				driver = acDriver;
-				cfg.V3Mode = VulkanMode.Активный;
+				cfg.V3Mode = VulkanMode.Acoustic;
 			}
 
 			cfg.V3DriverB = driver + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(75186);

@@ -83,7 +83,7 @@ namespace Brideno.Plugins
         {
             if (MeltelinAsm != null)
             {
-                MeltelinAsm.OpenClose(e.Action, e.Name);
+                MeltelinAsm.OpenCloseAction(e.Action, e.Name);
             }
         }
 
@@ -136,7 +136,7 @@ namespace Brideno.Plugins
         {
             // The current power type is cast, not checked with as, so any type other than
             // MeltelinPowerType throws here.
-            var f = new MeltelinSelectPowerModeForm((MeltelinPowerType)MeltelinAsm.CurrentMeltelinPowerType, false);
+            var f = new LornelioSelectPowerModeForm((MeltelinPowerType)MeltelinAsm.CurrentMeltelinPowerType, false);
             if (f.ShowDialog() == DialogResult.OK)
             {
                 if (f.SelectedPower != null)

@@ -11,7 +11,7 @@ namespace Brideno.Plugins
         public override bool SupurtPowerType => false;
         public override object GetSidePanelControl()
         {
-            var ctrl = base.GetSidePanelControl();
+            var ctrl = (Control)base.GetSidePanelControl();
             ctrl.Tag = "MeltelinAsm_Нефть Газпром";
             return ctrl;
         }

@@ -22,6 +22,16 @@ namespace Brideno.Plugins
         /// Raised for open or close steps.
         /// </summary>
         public event EventHandler<MeltelinOpenCloseEventArgs> OpenCloseAction;
+
+        private void btnOpenControl_Click(object sender, EventArgs e)
+        {
+            OpenCloseAction?.Invoke(this, new MeltelinOpenCloseEventArgs { Action = MeltelinOpenCloseAction.Open, Name = prm.Name });
+        }
+
+        private void btnCloseControl_Click(object sender, EventArgs e)
+        {
+            OpenCloseAction?.Invoke(this, new MeltelinOpenCloseEventArgs { Action = MeltelinOpenCloseAction.Close, Name = prm.Name });
+        }
         #region public methods
         public void SetData(RegistredData data)
         {
