@@ -15,34 +15,34 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override object GetSidePanelControl()
 		{
-			bool flag = this.vdC == null || this.vdC.IsDisposed;
+			bool flag = vdC == null || vdC.IsDisposed;
 			if (flag)
 			{
 				VulcanDepthControl vulcanDepthControl = new VulcanDepthControl();
 				vulcanDepthControl.Tag = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(36220);
-				this.vdC = vulcanDepthControl;
+				vdC = vulcanDepthControl;
 			}
-			return this.vdC;
+			return vdC;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void RegDataReceived(RegData raw)
 		{
 			// Packets arriving before the panel is shown, or after it is disposed, are dropped.
-			bool flag = this.vdC != null && !this.vdC.IsDisposed;
+			bool flag = vdC != null && !vdC.IsDisposed;
 			if (flag)
 			{
-				this.vdC.UpdateData(raw);
+				vdC.UpdateData(raw);
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void ChannelsCalculated(RegistredData data, RegData raw)
 		{
-			bool flag = this.vdC != null && !this.vdC.IsDisposed;
+			bool flag = vdC != null && !vdC.IsDisposed;
 			if (flag)
 			{
-				this.vdC.UpdateData(raw);
+				vdC.UpdateData(raw);
 			}
 		}
 

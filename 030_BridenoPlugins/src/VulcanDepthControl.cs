@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Registration;
+using Telbetec.Controls;
 
 namespace Brideno.Plugins;
 
