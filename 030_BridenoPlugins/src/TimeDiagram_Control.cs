@@ -59,7 +59,7 @@ namespace Brideno.Plugins
             mainGraphicsControl.RecSession = session;
             mainGraphicsControl.Render(mainGraphicsControl.UnitConvert.DepthToCM(step));
             tablePaneControl21.Planshet = pltout;
-            tablePaneControl21.TableSize = TableSize.S;
+            tablePaneControl21.TableSize = TableSize.Small;
             tablePaneControl21.Render();
 
 
@@ -183,7 +183,6 @@ namespace Brideno.Plugins
             this.mainGraphicsControl.CurveCaptureEnabled = true;
             this.mainGraphicsControl.DepthControl = null;
             this.mainGraphicsControl.DepthPosition = 0;
-            this.mainGraphicsControl.DTODControl = null;
             this.mainGraphicsControl.Graphics = null;
             this.mainGraphicsControl.HQ = true;
             this.mainGraphicsControl.Image = null;
@@ -211,7 +210,7 @@ namespace Brideno.Plugins
             this.tablePaneControl21.Name = "tablePaneControl21";
             this.tablePaneControl21.Planshet = null;
             this.tablePaneControl21.SelectedCurve = null;
-            this.tablePaneControl21.TableSize = Brideno.Registration.TableSize.M;
+            this.tablePaneControl21.TableSize = Brideno.Registration.TableSize.Middle;
             tablePaneControl21_UnitConvert.Resolution = 32;
             tablePaneControl21_UnitConvert.Scale = 100;
             this.tablePaneControl21.UnitConvert = tablePaneControl21_UnitConvert;
