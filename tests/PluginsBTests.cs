@@ -134,5 +134,26 @@ namespace Tests
             // The ten words after the packed part follow the 64 readings.
             Assert.Equal(77, raw.DataB[69]);
         }
+
+        [Fact]
+        public void SovaS9NoiseAppendsTheAmplitudeSpectrumOfTheNoiseSamples()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.SovaS9NoiseBrideno : 0");
+            ushort[] data = new ushort[2144];
+            // 2048 offset-binary samples from word 35: a tone of amplitude 1000 in bin 64.
+            for (int i = 0; i < 2048; i++)
+                data[35 + i] = (ushort)(32768 + Math.Round(1000 * Math.Cos(2 * Math.PI * 64 * i / 2048)));
+            RegData raw = new RegData(new ushort[0], data);
+
+            plugin.RegDataReceived(raw);
+
+            // Bins 1..2047 follow word 3000, amplitude (scaled 1/n) times 100: half the tone's
+            // amplitude in its bin, nothing elsewhere.
+            Assert.Equal(6000, raw.DataB.Length);
+            Assert.InRange(raw.DataB[3064], 49990, 50010);
+            Assert.InRange(raw.DataB[3100], 0, 10);
+            // The samples are handed on as signed values.
+            Assert.Equal(1000, (short)raw.DataB[35]);
+        }
     }
 }
