@@ -13,7 +13,7 @@ namespace Brideno.Plugins
 	{
 		private IContainer components;
 
-		public ZedGraphControl Circle_GraphControl;
+		public ZedGraphCursorControl Circle_GraphControl;
 
 		private Button CircleAuto_button;
 
@@ -49,7 +49,7 @@ namespace Brideno.Plugins
 
 		private TrackBar Vozb_trackBar;
 
-		private ZedGraphControl Wave_GraphControl;
+		private ZedGraphCursorControl Wave_GraphControl;
 
 		private DataGridView dataGridView;
 
@@ -85,8 +85,8 @@ namespace Brideno.Plugins
 			this.CircleMinus_button = new System.Windows.Forms.Button();
 			this.CirclePlus_button = new System.Windows.Forms.Button();
 			this.CircleAuto_button = new System.Windows.Forms.Button();
-			this.Wave_GraphControl = new ZedGraph.ZedGraphControl();
-			this.Circle_GraphControl = new ZedGraph.ZedGraphControl();
+			this.Wave_GraphControl = new ZedGraph.ZedGraphCursorControl();
+			this.Circle_GraphControl = new ZedGraph.ZedGraphCursorControl();
 			this.Klap_groupBox.SuspendLayout();
 			this.Vozb_groupBox.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)this.Vozb_trackBar).BeginInit();

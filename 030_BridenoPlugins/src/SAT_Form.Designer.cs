@@ -3,7 +3,7 @@ namespace Brideno.Plugins
     partial class SAT_Form
     {
         private System.ComponentModel.IContainer components = null;
-        private ZedGraph.ZedGraphControl ZedGraphControl;
+        private ZedGraph.ZedGraphCursorControl ZedGraphControl;
         private System.Windows.Forms.NumericUpDown numReference;
         private System.Windows.Forms.Label lblReference;
         private System.Windows.Forms.NumericUpDown numRatio;
@@ -24,7 +24,7 @@ namespace Brideno.Plugins
             this.lblRatio = new System.Windows.Forms.Label();
             this.chkManual = new System.Windows.Forms.CheckBox();
             this.containerPanel = new System.Windows.Forms.Panel();
-            this.ZedGraphControl = new ZedGraph.ZedGraphControl();
+            this.ZedGraphControl = new ZedGraph.ZedGraphCursorControl();
             ((System.ComponentModel.ISupportInitialize)(this.numReference)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.numRatio)).BeginInit();
             this.containerPanel.SuspendLayout();

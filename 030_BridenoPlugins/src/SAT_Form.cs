@@ -40,12 +40,12 @@ namespace Brideno.Plugins
             // 원점에 해당하는 좌표값 x, y 선 추가
             LineObj zeroLineX = new LineObj(-10000, 0, 10000, 0);
             LineObj zeroLineY = new LineObj(0, -10000, 0, 10000);
-            zeroLineY.Color = System.Drawing.Color.Black;
-            zeroLineX.Color = System.Drawing.Color.Black;
+            zeroLineY.Line.Color = System.Drawing.Color.Black;
+            zeroLineX.Line.Color = System.Drawing.Color.Black;
             zeroLineY.IsClippedToChartRect = true;
             zeroLineX.IsClippedToChartRect = true;
-            zeroLineY.PenWidth = 2;
-            zeroLineX.PenWidth = 2;
+            zeroLineY.Line.Width = 2;
+            zeroLineX.Line.Width = 2;
             ZedGraphControl.GraphPane.GraphObjList.Add(zeroLineX);
             ZedGraphControl.GraphPane.GraphObjList.Add(zeroLineY);
 

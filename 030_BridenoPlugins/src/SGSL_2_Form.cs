@@ -65,7 +65,7 @@ namespace Brideno.Plugins
         private bool gainJustSet;
         private System.ComponentModel.IContainer components;
         protected System.Windows.Forms.GroupBox groupBox2;
-        protected ZedGraph.ZedGraphControl GraphControl;
+        protected ZedGraph.ZedGraphCursorControl GraphControl;
         protected System.Windows.Forms.GroupBox groupBox3;
         protected System.Windows.Forms.Button SetNakopl_button;
         protected System.Windows.Forms.NumericUpDown Nakopl_numericUpDown;
@@ -630,7 +630,7 @@ namespace Brideno.Plugins
             this.label7 = new System.Windows.Forms.Label();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.Gain_label = new System.Windows.Forms.Label();
-            this.GraphControl = new ZedGraph.ZedGraphControl();
+            this.GraphControl = new ZedGraph.ZedGraphCursorControl();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.label3 = new System.Windows.Forms.Label();
             this.GainStep_numericUpDown = new System.Windows.Forms.NumericUpDown();

@@ -25,7 +25,7 @@ namespace Brideno.Plugins.Prof
 		private PointPairList dermisSpacingCircle;
 		#endregion Variables globales
 
-		public ZedGraph.ZedGraphControl GraphControl;
+		public ZedGraph.ZedGraphCursorControl GraphControl;
 		private System.Windows.Forms.GroupBox groupBox2;
 		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.NumericUpDown RotationAngle;
@@ -313,7 +313,7 @@ namespace Brideno.Plugins.Prof
 			label3 = new System.Windows.Forms.Label();
 			RotationAngle = new System.Windows.Forms.NumericUpDown();
 			label1 = new System.Windows.Forms.Label();
-			GraphControl = new ZedGraph.ZedGraphControl();
+			GraphControl = new ZedGraph.ZedGraphCursorControl();
 			groupBox3 = new System.Windows.Forms.GroupBox();
 			DermisSpacing = new System.Windows.Forms.NumericUpDown();
 			DermisAngle = new System.Windows.Forms.NumericUpDown();
