@@ -25,5 +25,18 @@ namespace Brideno.Registrators
             }
             return null;
         }
+
+        /// <summary>
+        /// The supply controller when the tool is powered by the actor supply (AC 200/300/400 Hz,
+        /// or Kairos as 50 Hz); else null.
+        /// </summary>
+        public static PSUController GetPSUControllter_AC_200_300_400(Registrator reg, PriborConfig cfg)
+            => cfg.IsActorPower() ? GetPSUControllter(reg, cfg) : null;
+
+        /// <summary>
+        /// The supply controller when the tool is powered by DC; else null.
+        /// </summary>
+        public static PSUController GetPSUControllter_DC(Registrator reg, PriborConfig cfg)
+            => cfg.PowerMode == ToolPowerMode.DC ? GetPSUControllter(reg, cfg) : null;
     }
 }
