@@ -51,9 +51,9 @@ namespace BrineNor.RegistratorUI
       private void Gc_PorogGainChanged(object sender, PorogGainChangedEventArgs e)
       {
          RegCommand cmd;
-         // Every type other than AcPorog is sent as AcGain; the parameters are channel number,
+         // Every type other than Porog is sent as AcGain; the parameters are channel number,
          // then value, for example {2, 15.5}.
-         if(e.Type == PorogGainChangedType.AcPorog)
+         if(e.Type == PorogGainChangedType.Porog)
          {
             cmd = new RegCommand(RegCommandType.AcPorog, new decimal[] { (decimal)e.Num, (decimal)e.Value });
          }
