@@ -811,6 +811,13 @@ namespace Brideno.Registration
 			}
 		}
 
+        /// <summary>
+        /// The curve has a source-type refer ("тип источника"), which the fast curve editors show
+        /// in a column of their own.
+        /// </summary>
+        [Browsable(false)]
+        public bool HasIstRefer => ReferInfo?.GetData("тип источника") != null;
+
         [Browsable(false)]
         public double Count_Start { get { return (double)this.CountStart; } }
 
