@@ -238,5 +238,21 @@ namespace Tests
             Assert.Equal(13, BitConverter.ToInt32(tag.Data, 0));
             Assert.Equal(1234, BitConverter.ToInt32(tag.Data, 4));
         }
+            [Fact]
+        public void Akc8CmUnpacksItsSixBitChannels()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.AKC8CM : 0");
+            RegData raw = new RegData(new ushort[0], new ushort[1100]);
+            raw.DataB[90] = 0x0420;                               // channel 1: samples 1, 2
+            raw.DataB[209] = 0xFC00;                              // channel 2: sample 63
+
+            plugin.RegDataReceived(raw);
+
+            Assert.Equal(6000, raw.DataB.Length);
+            Assert.Equal(1, raw.DataB[3000]);
+            Assert.Equal(2, raw.DataB[3001]);
+            Assert.Equal(0, raw.DataB[3002]);
+            Assert.Equal(63, raw.DataB[3300]);
+        }
     }
 }

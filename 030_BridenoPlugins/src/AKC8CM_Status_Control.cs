@@ -8,6 +8,11 @@ namespace Brideno.Plugins
 {
     public partial class AKC8CM_Status_Control : UserControl
     {
+        public AKC8CM_Status_Control()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Rows are reused while the entry count is unchanged; only a different count rebuilds
         /// them, so captions are rewritten on every call.
