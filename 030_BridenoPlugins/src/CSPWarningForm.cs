@@ -16,6 +16,11 @@ namespace Brideno.Plugins
         /// </summary>
         public event EventHandler<EventArgs> OFFPressed;
 
+        public CSPWarningForm()
+        {
+            InitializeComponent();
+        }
+
         private void BtnOFF_Click(object sender, EventArgs e)
         {
             OFFPressed?.Invoke(this, EventArgs.Empty);

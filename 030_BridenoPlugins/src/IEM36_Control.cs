@@ -28,6 +28,11 @@ namespace Brideno.Plugins
         /// </summary>
         DateTime moveStarted;
 
+        public IEM36_Control()
+        {
+            InitializeComponent();
+        }
+
         private System.ComponentModel.IContainer components;
         private FlowLayoutPanel flowLayoutPanel1;
         private Label label5;
