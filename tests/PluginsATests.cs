@@ -254,5 +254,20 @@ namespace Tests
             Assert.Equal(0, raw.DataB[3002]);
             Assert.Equal(63, raw.DataB[3300]);
         }
+            [Fact]
+        public void Ign42SumsItsSpectrumWindow()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.IGN42 : 0");
+            var words = new ushort[65];
+            for (int i = 1; i < words.Length; i++)
+                words[i] = 0x0201;                                // every channel byte pair: 1, 2
+            plugin.RegDataReceived(new RegData(new ushort[0], words) { HasNewData = true });
+            var data = new RegistredData();
+
+            plugin.ChannelsCalculated(data, new RegData(new ushort[0], words));
+
+            Assert.Equal(24 * 2 + 23 * 1, data.Chanels["sum2000"]);   // channels 7..53
+            Assert.Equal(24 * 2 + 23 * 1, data.Chanels["doze"]);
+        }
     }
 }

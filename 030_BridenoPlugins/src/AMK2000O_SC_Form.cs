@@ -18,7 +18,7 @@ namespace Brideno.Plugins
 		private bool dataChanged;
 		private RegistredData registredData;
 		private IContainer components;
-		protected ZedGraphControl GraphControl;
+		protected ZedGraphCursorControl GraphControl;
 		protected System.Windows.Forms.Label label1;
 		protected NumericUpDown McsPePoint_numericUpDown;
 		public GainPorogSetControl GainPorogControl;
@@ -264,7 +264,7 @@ namespace Brideno.Plugins
 			ComponentResourceManager manager = new ComponentResourceManager(typeof(AMK2000O_SC_Form));
 			this.label1 = new System.Windows.Forms.Label();
 			this.McsPePoint_numericUpDown = new NumericUpDown();
-			this.GraphControl = new ZedGraphControl();
+			this.GraphControl = new ZedGraphCursorControl();
 			this.GainPorogControl = new GainPorogSetControl();
 			this.worker = new BackgroundWorker();
 			((ISupportInitialize) this.McsPePoint_numericUpDown).BeginInit();

@@ -41,7 +41,7 @@ namespace Brideno.Plugins {
             this.Auto_checkBox = new System.Windows.Forms.CheckBox();
             this.button6 = new System.Windows.Forms.Button();
             this.label30 = new System.Windows.Forms.Label();
-            this.zedGraphControl = new ZedGraph.ZedGraphControl();
+            this.zedGraphControl = new ZedGraph.ZedGraphCursorControl();
             this.groupBox_Find = new System.Windows.Forms.GroupBox();
             this.button2 = new System.Windows.Forms.Button();
             this.Find3_button = new System.Windows.Forms.Button();
@@ -359,7 +359,7 @@ namespace Brideno.Plugins {
 
         #endregion
 
-        private ZedGraph.ZedGraphControl zedGraphControl;
+        private ZedGraph.ZedGraphCursorControl zedGraphControl;
         private System.Windows.Forms.Panel tableLayoutPanel2;
         private System.Windows.Forms.GroupBox groupBox_NOM;
         private System.Windows.Forms.Button button5;

@@ -44,8 +44,8 @@ namespace Brideno.Plugins
 				{
 					if (i % 9 != 0)
 					{
-						list.Add(((char[])(object)raw.DataB)[i + 1] & 0xFF);
-						list.Add((((char[])(object)raw.DataB)[i + 1] >> 8) & 0xFF);
+						list.Add(raw.DataB[i + 1] & 0xFF);
+						list.Add((raw.DataB[i + 1] >> 8) & 0xFF);
 					}
 				}
 				// 112 bytes / 2 = 56 = SpecSize. Changing the skip rule or the loop length breaks

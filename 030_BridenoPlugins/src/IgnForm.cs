@@ -7,7 +7,7 @@ namespace Brideno.Plugins
 {
 	public class IgnForm : Form
 	{
-		public ZedGraphControl Graph
+		public ZedGraphCursorControl Graph
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
@@ -120,7 +120,7 @@ namespace Brideno.Plugins
 			this.lblVals = new System.Windows.Forms.Label();
 			this.lbRadiation = new System.Windows.Forms.Label();
 			this.pInput = new System.Windows.Forms.Panel();
-			this.zedGraphControl1 = new ZedGraph.ZedGraphControl();
+			this.zedGraphControl1 = new ZedGraph.ZedGraphCursorControl();
 			this.SuspendLayout();
 			// 
 			// lblStatus
@@ -183,7 +183,7 @@ namespace Brideno.Plugins
 
 		private bool allowClose = false;
 		private System.ComponentModel.IContainer components = null;
-		private ZedGraph.ZedGraphControl zedGraphControl1;
+		private ZedGraph.ZedGraphCursorControl zedGraphControl1;
 		private System.Windows.Forms.Label lblStatus;
 		private System.Windows.Forms.Label lblVals;
 		private System.Windows.Forms.Label lbRadiation;
