@@ -238,6 +238,15 @@ namespace Registration3
         internal static void RefreshBigDepthControls(object a) => ((Brideno.Dialogs.Registration.BigDepth)a).UpDateControls();
         internal static void OpenBigDepthWindow(object a) => ((Brideno.Dialogs.Registration.BigDepth)a).ShowWindow();
         internal static void ShowSplash(object a) => ((Form)a).Show();
+        /// <summary>Shows the form and closes it after the given time.</summary>
+        internal static void ShowSplash(object a, int timeMs)
+        {
+            Form form = (Form)a;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = timeMs };
+            timer.Tick += (s, e) => { timer.Dispose(); form.Close(); };
+            form.Show();
+            timer.Start();
+        }
         internal static void RunScriptCommand(object a, object b) => ((RegScript)a).ApplyMonitorCommand((RegScriptCmd)b);
         internal static void LoadConstantsFromXls(object a, object b) => ((ConstantsCollection)a).LoadFromXls((string)b);
 
@@ -335,5 +344,18 @@ namespace Registration3
         internal static object FindByName(object collection, object name) => ((DeviceConstantsCollection)collection).GetItem((string)name);
         internal static object GetCursorPosition(object graph) => ((MainGraphicsControl)graph).CursorPosition;
         internal static int GetCursorDepth2(object cursor) => ((DepthCursor)cursor).Depth;
+
+        /// <summary>Commands of the acoustic window go to the connected registrator (as the WPF window sends them).</summary>
+        private void AcousticWindowOnRegCommandSent(object sender, RegCmdEventArgs e)
+        {
+            if (Registrator.CurrentConnected)
+                Registrator.Current.PerformComand(e.Command, null);
+        }
+        internal static object ReadWellParam(object wellInfo, object mnem) => ((WellInfo)wellInfo).GetParam((string)mnem);
+        internal static object ReadWellParamName(object wellInfo, object name) => ((WellInfo)wellInfo).GetParamName((string)name);
+        internal static object GetGroupName(object group) => ((INIGroup)group).Name;
+        internal static object GetFormName(object form) => ((PlanshetForm)form).Name;
+        internal static void ApplyPlanshetForm(object form, object planshet) => ((PlanshetForm)form).Apply((Planshet)planshet);
+        internal static object GetRecordName(object record) => ((INIRecord)record).Name;
     }
 }
