@@ -238,5 +238,36 @@ namespace Tests
             Assert.Equal(13, BitConverter.ToInt32(tag.Data, 0));
             Assert.Equal(1234, BitConverter.ToInt32(tag.Data, 4));
         }
+            [Fact]
+        public void Akc8CmUnpacksItsSixBitChannels()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.AKC8CM : 0");
+            RegData raw = new RegData(new ushort[0], new ushort[1100]);
+            raw.DataB[90] = 0x0420;                               // channel 1: samples 1, 2
+            raw.DataB[209] = 0xFC00;                              // channel 2: sample 63
+
+            plugin.RegDataReceived(raw);
+
+            Assert.Equal(6000, raw.DataB.Length);
+            Assert.Equal(1, raw.DataB[3000]);
+            Assert.Equal(2, raw.DataB[3001]);
+            Assert.Equal(0, raw.DataB[3002]);
+            Assert.Equal(63, raw.DataB[3300]);
+        }
+            [Fact]
+        public void Ign42SumsItsSpectrumWindow()
+        {
+            IRegPlugin plugin = Create("Brideno : Plugins.IGN42 : 0");
+            var words = new ushort[65];
+            for (int i = 1; i < words.Length; i++)
+                words[i] = 0x0201;                                // every channel byte pair: 1, 2
+            plugin.RegDataReceived(new RegData(new ushort[0], words) { HasNewData = true });
+            var data = new RegistredData();
+
+            plugin.ChannelsCalculated(data, new RegData(new ushort[0], words));
+
+            Assert.Equal(24 * 2 + 23 * 1, data.Chanels["sum2000"]);   // channels 7..53
+            Assert.Equal(24 * 2 + 23 * 1, data.Chanels["doze"]);
+        }
     }
 }
