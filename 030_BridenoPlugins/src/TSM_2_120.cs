@@ -89,7 +89,7 @@ namespace Brideno.Plugins
             }
 
 
-            ((Reg3Config)Reg3Config.Instance).RegByTimeMode = FullMode ? RegByTimeMode.RegByIndx : RegByTimeMode.RegByIndx1Only;
+            ((Reg3Config)Reg3Config.Instance).RegByTimeMode = FullMode ? RegByTimeMode.Auto : RegByTimeMode.AutoOneFile;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace Brideno.Plugins
 			this.TSM_2_120 = plugin;
 			// The CheckedChanged handler is already wired, so this can fire it and also set
 			// RegByTimeStretchToDepth to true when the config is Mode2.
-			checkBoxByTime.Checked = (Reg3Config.Instance.RegByTimeMode == RegByTimeMode.Mode2);
+			checkBoxByTime.Checked = (Reg3Config.Instance.RegByTimeMode == RegByTimeMode.AutoOneFile);
 			if (Registrator.CurrentConnected && Registrator.Current is VulcanRegistrator)
 			{
 				// The preamp is sent the leading value 4 and the configured noise gain, only when
@@ -80,11 +80,11 @@ namespace Brideno.Plugins
 			if (!checkBoxByTime.Checked)
 			{
 				// Unchecking leaves RegByTimeStretchToDepth unchanged.
-				Reg3Config.Instance.RegByTimeMode = RegByTimeMode.None;
+				Reg3Config.Instance.RegByTimeMode = RegByTimeMode.Manual;
 			}
 			else
 			{
-				Reg3Config.Instance.RegByTimeMode = RegByTimeMode.Mode2;
+				Reg3Config.Instance.RegByTimeMode = RegByTimeMode.AutoOneFile;
 				Reg3Config.Instance.RegByTimeStretchToDepth = true;
 			}
         }

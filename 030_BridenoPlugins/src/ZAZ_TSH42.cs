@@ -271,7 +271,7 @@ namespace Brideno.Plugins
                 if (TimeDiagram.Active != null)
                     TimeDiagram.Active.OnOff(false);
 
-                Reg3Config.Instance.RegByTimeMode = RegByTimeMode.Inactive;
+                Reg3Config.Instance.RegByTimeMode = RegByTimeMode.Manual;
 
                 a = "DEPTH_FORM_NAME";
             }
@@ -282,7 +282,7 @@ namespace Brideno.Plugins
                 if (!_IsMoving && TimeDiagram.Active != null)
                     TimeDiagram.Active.OnOff(true);
 
-                Reg3Config.Instance.RegByTimeMode = RegByTimeMode.waitTime;
+                Reg3Config.Instance.RegByTimeMode = RegByTimeMode.AutoOneFile;
 
                 Reg3Config.Instance.RegByTimeStretchToDepth = true;
 

@@ -2,7 +2,7 @@ using System;
 
 namespace Brideno.Controls.Registrators
 {
-  partial class V3GainPorogTrackControl : System.Windows.Forms.UserControl
+  public partial class V3GainPorogTrackControl : System.Windows.Forms.UserControl
   {
     /// <summary> 
     /// Обязательная переменная конструктора.
