@@ -14,8 +14,51 @@ namespace Brideno.Plugins
     public abstract  class GitasBase : BasePlugin
     {
 
+        /// <summary>
+        /// While a record runs, keeps each reading's frame; with WiriteOnCounter also the seconds
+        /// since the record started and the depth in metres, written after the frames.
+        /// </summary>
         public override void RegDataReceived(RegData raw)
         {
+            if (Frames == null) return;
+            var frame = GetFrame(raw);
+            if (frame == null) return;
+            Frames.Add(frame);
+            frameIndex++;
+            if (WiriteOnCounter)
+            {
+                TimeCounter.Add((float)(DateTime.Now - StartTime).TotalSeconds);
+                DepthCounter.Add((float)raw.Depth_M);
+            }
+        }
+
+        protected List<float> TimeCounter, DepthCounter;
+
+        /// <summary>
+        /// The planshet's line curves as GetConsts reads them: a curve's Condition is its constant
+        /// values joined by ';'. This core keeps no coordinate defaults, so Coordinates is empty.
+        /// </summary>
+        protected class GitasDevice
+        {
+            public class Item { public string Name; public object Condition; public string Default; }
+            public List<Item> Curves = new List<Item>();
+            public List<Item> Coordinates = new List<Item>();
+        }
+
+        protected GitasDevice device
+        {
+            get
+            {
+                var d = new GitasDevice();
+                if (Planshet != null)
+                    foreach (var c in Planshet.Curves.OfType<LineCurve>())
+                        d.Curves.Add(new GitasDevice.Item
+                        {
+                            Name = c.Name,
+                            Condition = c.Constants == null ? null : string.Join(";", c.Constants.Collection.Select(k => k.Value.ToString(CultureInfo.InvariantCulture)))
+                        });
+                return d;
+            }
         }
 
         private bool IsTraceable = false;
@@ -83,6 +126,10 @@ namespace Brideno.Plugins
         public override void StartRecord()
         {
             frameIndex = 0;
+            Frames = new List<byte[]>();
+            TimeCounter = new List<float>();
+            DepthCounter = new List<float>();
+            StartTime = DateTime.Now;
         }
 
         public override void WritingInterval(string fileName, IntervalInfo info, RecSession session)
@@ -97,14 +144,14 @@ namespace Brideno.Plugins
             if ((!string.IsNullOrEmpty(fileName)) && !fileName.EndsWith(s, StringComparison.CurrentCultureIgnoreCase))
                 fileName += s;
             var fi = new FileInfo(fileName);
-            StartDepth = info.DepthStart;
-            EndDepth = info.DepthEnd;
+            StartDepth = info.Diapason.Up;
+            EndDepth = info.Diapason.Down;
             Step = info.Step;
-            StartTime = info.StartTime;
-            EndtTime = info.EndTime;
+            StartTime = info.StartDateTime;
+            EndtTime = info.EndDateTime;
             // For example, 50 ticks per second gives a Speed of 10.
             Speed = (float)(tickPerSecound / 5.0);
-            var name_others = $"{fi.DirectoryName}\\{info.DepthStart} - {info.DepthEnd} {Path.GetFileNameWithoutExtension(name)} {fi.Name}";
+            var name_others = $"{fi.DirectoryName}\\{info.Diapason.Up} - {info.Diapason.Down} {Path.GetFileNameWithoutExtension(name)} {fi.Name}";
             // FileMode.Create overwrites an existing file with the same depth-range name.
             using (var fs = new BinaryWriter(new FileStream(name_others + MainFileExt, FileMode.Create, FileAccess.Write, FileShare.ReadWrite)))
             {
@@ -167,7 +214,7 @@ namespace Brideno.Plugins
         public override void StopRecord()
         {        
             if (Frames == null) return;
-            var name = WriteSpecFile(FileUtils.GetTempFile(), Frames);
+            name = WriteSpecFile(Path.GetTempFileName(), Frames);
         }
     }
 }

@@ -5,7 +5,7 @@ using Brideno.Registration;
 namespace Brideno.Plugins {
   public class GitasKsprk_sh_90 : GitasBase {
     public Ksprk_sh_90_Config Config;
-    protected GitasKsprk_sh_90_Control GitasControl;
+    protected internal GitasKsprk_sh_90_Control GitasControl;
     /// <summary>
     /// Derived classes may override this; this class names no settings file.
     /// </summary>

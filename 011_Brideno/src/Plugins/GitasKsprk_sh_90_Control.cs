@@ -7,7 +7,7 @@ namespace Brideno.Plugins
 
     /// <summary>
     /// Settings panel bound to one GitasKsprk_sh_90 instance; the constructor registers itself on
-    /// that instance through plugincontrol.
+    /// that instance through GitasControl.
     /// </summary>
     public class GitasKsprk_sh_90_Control : UserControl
     {
@@ -57,7 +57,7 @@ namespace Brideno.Plugins
             // The control is handed to the plugin only after InitializeComponent and LoadValues,
             // so the plugin never reaches this control before its inputs exist and hold loaded
             // values.
-            plugin.plugincontrol = this;
+            plugin.GitasControl = this;
             // Apply-instantly is forced on for the UpdateGains call below, whatever the caller
             // asked for.
             this.checkBoxApplyInstantly.Checked = true;
