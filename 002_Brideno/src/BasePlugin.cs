@@ -98,6 +98,19 @@ namespace Brideno
         }
 
         /// <summary>
+        /// The old API's plug-in window, shown by OLD_OnStart.
+        /// </summary>
+        public PluginForm OLD_MainForm { get; set; }
+
+        /// <summary>
+        /// The old API's device command: sent to the connected recorder as a Param command.
+        /// </summary>
+        public void OLD_Send_Command(int adr, int gektorCmd, int vulcanCmd)
+        {
+            Registrator.SendParam(vulcanCmd, adr, gektorCmd);
+        }
+
+        /// <summary>
         /// Entry point for legacy native calls. The five ints are addresses packed into
         /// PluginParams, and the command type is read from the block at pParam.
         /// </summary>

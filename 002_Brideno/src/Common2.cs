@@ -576,6 +576,14 @@ namespace Brideno.Plugins
         /// Команда_в_прибор
         /// </summary>
         Команда_в_прибор,
+        /// <summary>
+        /// Закрытие окна плагина
+        /// </summary>
+        Close,
+        /// <summary>
+        /// Фильтр прошивки
+        /// </summary>
+        FwFilter,
     }
 }
 

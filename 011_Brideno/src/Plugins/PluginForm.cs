@@ -44,7 +44,7 @@ namespace Brideno.Plugins
 				{
 					// BeginInvoke on a multicast delegate with more than one subscriber throws;
 					// this expects a single handler.
-					this.paramSet.BeginInvoke(this, new SpecPrmSetEventArgs(SpecPrm.Close), null, null);
+					this.paramSet.BeginInvoke(this, new SpecPrmSetEventArgs(SpecParamType.Close), null, null);
 				}
 			}
 			e.Cancel = true;

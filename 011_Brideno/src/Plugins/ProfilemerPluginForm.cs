@@ -36,11 +36,11 @@ namespace Brideno.Plugins
         }
 
         /// <summary>
-        /// This getter returns null, so callers must check for null before reading button states.
+        /// No calibration button is pressed in this form.
         /// </summary>
         public ClbButonsState ButtonsState
         {
-            get { return null; }
+            get { return ClbButonsState.None; }
         }
    
         #region Save
