@@ -143,6 +143,12 @@ namespace DramenoM
 
         public int PartialBufferIndex { get; set; }
 
+        public bool PartialBufferStarted { get; set; }
+
+        public List<int> PartsReceived { get; set; }
+
+        public Brideno.Plugins.FpsStat FpsStat { get; } = new Brideno.Plugins.FpsStat();
+
         public int FrameCountPerBlock { get; set; }
 
         public int FrameCounter { get; set; }

@@ -45,8 +45,8 @@ namespace Brideno.Plugins
         {
             if (Planshet.Acoustics.Count != 2) return;
             SendClearAllData();
-            if (AcousticViewForm.ActiveWindow != null)
-                AcousticViewForm.ActiveWindow.RealClose();
+            if (GlobalUI.ActiveAcousticWindow != null)
+                GlobalUI.ActiveAcousticWindow.RealClose();
             Acoustic first = Planshet.Acoustics[0];
             Acoustic second = Planshet.Acoustics[1];
             int startChannel = first.WaveStartChannel;

@@ -556,9 +556,9 @@ namespace Brideno.Plugins
 		public void ApplyMode(DramenoShModeDesc mode)
 		{
 			SendClearAllData();
-			if (AcousticViewForm.ActiveWindow != null)
+			if (GlobalUI.ActiveAcousticWindow != null)
 			{
-				AcousticViewForm.ActiveWindow.RealClose();
+				GlobalUI.ActiveAcousticWindow.RealClose();
 			}
 			// For example, AcTime 2 and AcDelta 4 give 2*1000/4 = 500 points. A zero AcDelta or
 			// NoisePoints throws here.

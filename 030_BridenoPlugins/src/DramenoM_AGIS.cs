@@ -508,7 +508,7 @@ namespace Brideno.Plugins
 
         public override object GetSidePanelControl()
         {
-            System.Windows.Forms.Control control = base.GetSidePanelControl();
+            System.Windows.Forms.Control control = (System.Windows.Forms.Control)base.GetSidePanelControl();
             if (DramenoMPlugin.DramenoMControl != null)
             {
                 DramenoMPlugin.DramenoMControl.SmToolType = ShmToolType;

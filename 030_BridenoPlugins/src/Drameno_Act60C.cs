@@ -227,9 +227,9 @@ namespace Brideno.Plugins
             if (base.Planshet.Acoustics.Count == 2)
             {
                 SendClearAllData();
-                if (AcousticViewForm.ActiveWindow != null)
+                if (GlobalUI.ActiveAcousticWindow != null)
                 {
-                    AcousticViewForm.ActiveWindow.RealClose();
+                    GlobalUI.ActiveAcousticWindow.RealClose();
                 }
 
                 var acoustic = base.Planshet.Acoustics[0];

@@ -85,6 +85,37 @@ namespace Brideno.Plugins.Drameno76
    }
 
    /// <summary>
+   /// Reads one module packet from the reader's position: the 12-byte header, the 4-byte time,
+   /// the data and a trailing CRC16; Length is the whole packet length in bytes, so the data
+   /// holds Length - 18 bytes. The CRC covers every byte before it.
+   /// </summary>
+   [MethodImpl(MethodImplOptions.NoInlining)] public ModPacket(BinaryReader br)
+   {
+    object stream = GetBaseStream(br);
+    long start = GetPosition(stream);
+    Header = new MP_Header
+    {
+     Length = MP_Header.ReadUInt16(br),
+     Address = MP_Header.ReadByte(br),
+     Type = MP_Header.ReadByte(br),
+     Stat = (MP_Header_STAT)MP_Header.ReadByte(br),
+     PollPeriod = MP_Header.ReadByte(br),
+     PacketSize = MP_Header.ReadUInt16(br),
+     PartsNum = MP_Header.ReadByte(br),
+     PartCurr = MP_Header.ReadByte(br),
+     CmdReply = MP_Header.ReadByte(br),
+     Reserved = MP_Header.ReadByte(br)
+    };
+    Time = br.ReadUInt32();
+    Data = (byte[])ReadBytes(br, Header.Length - MP_Header.Size - 6);
+    ushort crc = br.ReadUInt16();
+    long end = GetPosition(stream);
+    SetPosition(stream, start);
+    Arr = (byte[])ReadBytes(br, (int)(end - start));
+    CRC_OK = ComputeCrc16(Arr, Arr.Length - 2) == crc;
+   }
+
+   /// <summary>
    /// These helpers take untyped arguments and cast them, so passing any other type throws
    /// InvalidCastException.
    /// </summary>

@@ -323,8 +323,8 @@ namespace DramenoM
             }
             DepthDiapason diapason = new DepthDiapason((long)top, (long)bottom);
             LasWritingParams writingParams = new LasWritingParams();
-            writingParams.AddMarkCurve = AddCurveParam.None;
-            writingParams.AddSpeedCurve = AddCurveParam.None;
+            writingParams.AddMarkCurve = AddCurveParam.No;
+            writingParams.AddSpeedCurve = AddCurveParam.No;
             writingParams.RepeataValues = true;
             List<LineCurve> curves = new List<LineCurve>();
             curves.Add(new LineCurve() { Name = "Time", Unit = "с" });
