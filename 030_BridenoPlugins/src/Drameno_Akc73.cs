@@ -147,7 +147,7 @@ namespace Brideno.Plugins
         protected override bool ISData(RegData rd)
         {
             // Low byte of element 39: 0 marks signal data and 1 marks calibration data.
-            return (((char[])(object)rd.DataB)[39] & 255) == 0;
+            return (rd.DataB[39] & 255) == 0;
         }
         /// <summary>
         /// проверка принимаются ли калибровки
@@ -157,7 +157,7 @@ namespace Brideno.Plugins
         protected override bool IsClb(RegData rd)
         {
 
-            return (((char[])(object)rd.DataB)[39] & 255) == 1;
+            return (rd.DataB[39] & 255) == 1;
         }
 
         public Drameno_Akc73()
