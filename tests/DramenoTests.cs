@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Brideno;
@@ -25,9 +26,10 @@ namespace Tests
             return PluginCreator.CreateRegPlugin(prm, new Planshet { PriborName = "Test" }, new PriborConfig());
         }
 
-        // A codeword of the frame code: its generator polynomial prod (x - a^i), i = 0..31, over
-        // GF(2^8) with 0x11D, byte i holding the coefficient of x^i.
-        static byte[] GeneratorCodeword()
+        // Reed-Solomon parity for a 255-byte frame of the telemetry code: generator prod (x - a^i),
+        // i = 0..31, over GF(2^8) with 0x11D; byte i is the coefficient of x^i, bytes 0..31 the
+        // parity (the remainder of the frame with its parity zeroed, divided by the generator).
+        static byte[] Encode(byte[] frame)
         {
             Func<int, int, int> mul = (a, b) =>
             {
@@ -44,15 +46,22 @@ namespace Tests
                 for (int k = 0; k < g.Length; k++) { n[k + 1] ^= g[k]; n[k] ^= mul(g[k], root); }
                 g = n;
             }
-            var frame = new byte[255];
-            for (int k = 0; k < g.Length; k++) frame[k] = (byte)g[k];
+            int[] p = frame.Select(v => (int)v).ToArray();
+            for (int i = 0; i < 32; i++) p[i] = 0;
+            for (int d = 254; d >= 32; d--)
+                for (int k = 0, c = p[d]; k <= 32 && c != 0; k++)
+                    p[d - 32 + k] ^= mul(c, g[k]);
+            for (int i = 0; i < 32; i++) frame[i] = (byte)p[i];
             return frame;
         }
 
         [Fact]
         public void Drameno255FrameCorrectsWrongBytesBeforeReadingItsFields()
         {
-            byte[] sent = GeneratorCodeword();
+            var payload = new byte[255];
+            payload[32] = 255;                                    // no block header in this frame
+            for (int i = 33; i < 255; i++) payload[i] = (byte)(i * 7);
+            byte[] sent = Encode(payload);
             byte[] got = (byte[])sent.Clone();
             foreach (int i in new[] { 3, 32, 100, 200, 254 })
                 got[i] ^= 0x5A;
@@ -62,7 +71,7 @@ namespace Tests
             Assert.False(frame.CantDecodeRS);
             Assert.Equal(5, frame.RecoverBytesCount);
             Assert.Equal(sent, frame.Body);
-            Assert.Equal(1, frame.O);
+            Assert.False(frame.HasHeader);
 
             byte[] lost = (byte[])sent.Clone();
             for (int i = 0; i < 40; i++)
@@ -86,6 +95,49 @@ namespace Tests
             Assert.Equal(7, raw.DataB[53]);
             Assert.Equal(0x0605, raw.DataB[54]);
             Assert.Equal(0x0807, raw.DataB[55]);
+        }
+
+        [Fact]
+        public void DramenoMRegistersAToolFromItsFlashFrameAfterCorrection()
+        {
+            var plugin = (DramenoMPlugin)Create("Brideno : Plugins.DramenoMPlugin : 0");
+
+            // The tool's flash block: HardLength, type, number, date, name, code, dec. number,
+            // 28 spare bytes, length, tech size, data size, frequency (85 bytes, no mnemonics).
+            var flash = new MemoryStream();
+            var w = new BinaryWriter(flash);
+            w.Write((ushort)93); w.Write((ushort)ToolType.Ign43);
+            w.Write(System.Text.Encoding.ASCII.GetBytes("SN-0042".PadRight(12, '\0')));
+            w.Write((byte)13); w.Write((byte)12); w.Write((ushort)2026);
+            w.Write(System.Text.Encoding.ASCII.GetBytes("IGN-43".PadRight(16, '\0')));
+            w.Write(new byte[6 + 6 + 28]); w.Write((ushort)1500); w.Write((ushort)0); w.Write(0u); w.Write((byte)1);
+            // The block frame: address 7, state 0x82 (flash, small header), size, 8 header bytes,
+            // the flash block and a CRC16 stored high byte first.
+            var hd = new List<byte> { 7, 0x82 };
+            hd.AddRange(BitConverter.GetBytes((ushort)(12 + flash.Length + 2)));
+            hd.AddRange(new byte[8]);
+            hd.AddRange(flash.ToArray());
+            ushort crc = DramenoHDFrame.crc16(hd.ToArray(), hd.Count);
+            hd.Add((byte)(crc >> 8)); hd.Add((byte)crc);
+
+            var frame = new byte[255];
+            frame[32] = 45;                                       // the block starts after the info bytes
+            hd.CopyTo(frame, 45);
+            Encode(frame);
+            frame[50] ^= 0x33; frame[70] ^= 0xFF; frame[3] ^= 1;  // damaged on the way
+
+            var b = new ushort[200];
+            b[28] = 130;                                          // 256 bytes follow from word 34
+            for (int i = 0; i < 255; i++)
+                b[34 + i / 2] |= (ushort)(frame[i] << (i % 2 * 8));
+            var raw = new RegData(new ushort[0], b) { HasNewData = true };
+
+            plugin.ExtractRegData(raw);
+
+            HardFlash tool = DramenoMPlugin.Tools[7];
+            Assert.Equal("SN-0042", tool.DeviceNumber);
+            Assert.Equal("IGN-43", tool.Name);
+            Assert.Equal((int)ToolType.Ign43, tool.DeviceType);
         }
     }
 }
