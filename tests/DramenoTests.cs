@@ -139,5 +139,41 @@ namespace Tests
             Assert.Equal("IGN-43", tool.Name);
             Assert.Equal((int)ToolType.Ign43, tool.DeviceType);
         }
+
+        [Fact]
+        public void Drameno76AsmReadsTheSegmentHeaderAndCorrectsItsBlocks()
+        {
+            var plugin = (Drameno76Asm)Create("Brideno : Plugins.Drameno76Asm : 0");
+
+            // 8 + 6 leading bytes, the 22-byte segment header (one segment of 283 bytes, counter
+            // 77, 32 parity bytes per block), then one 255-byte block.
+            var ms = new MemoryStream();
+            var w = new BinaryWriter(ms);
+            w.Write(new byte[14]);
+            var head = new MemoryStream();
+            var hw = new BinaryWriter(head);
+            hw.Write((ushort)283); hw.Write((byte)1); hw.Write((byte)0); hw.Write((byte)77); hw.Write((byte)1);
+            hw.Write(0u); hw.Write((byte)0); hw.Write((byte)0); hw.Write((ushort)0); hw.Write((ushort)0);
+            hw.Write((byte)0); hw.Write((byte)0); hw.Write((byte)0); hw.Write((byte)0);
+            w.Write(head.ToArray());
+            w.Write(Brideno.Plugins.Drameno76.DramenoM76CRC.crc16(head.ToArray(), 20));
+            var block = new byte[255];
+            for (int i = 32; i < 255; i++) block[i] = (byte)(i * 3);
+            Encode(block);
+            block[40] ^= 0x11; block[41] ^= 0x22; block[200] ^= 0x80;
+            w.Write(block);
+            w.Write((byte)0);
+            byte[] bytes = ms.ToArray();
+
+            var b = new ushort[32 + bytes.Length / 2];
+            for (int i = 0; i < bytes.Length / 2; i++)
+                b[32 + i] = BitConverter.ToUInt16(bytes, 2 * i);
+            var raw = new RegData(new ushort[0], b) { HasNewData = true };
+
+            plugin.ExtractRegData(raw);
+
+            Assert.Equal(77, raw.DataB[0]);
+            Assert.Equal(3, plugin.RecoverBytesCount);
+        }
     }
 }
