@@ -58,6 +58,39 @@ namespace Tests
         }
 
         [Fact]
+        public void KaMmnk50WritesThePlanshetCurveConstantsAndTheCounters()
+        {
+            var plt = new Planshet { PriborName = "Test" };
+            var gk = new LineCurve { Name = "ГК" };
+            gk.Constants.SetConstant("a", 1.5);
+            gk.Constants.SetConstant("b", 2.5);
+            plt.Curves.Add(gk);
+            var plugin = (BasePlugin)PluginCreator.CreateRegPlugin("Brideno : Plugins.KA_MMNK_50 : 0", plt, new PriborConfig());
+            string dir = Path.Combine(Path.GetTempPath(), "mmnk" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+
+            plugin.StartRecord();
+            var raw = new RegData(new ushort[0], new ushort[600]);
+            raw.DataB[32] = 9;
+            raw.Mark = new MMark { MMPresent = true };
+            plugin.RegDataReceived(raw);
+            plugin.StopRecord();
+            plugin.WritingInterval(Path.Combine(dir, "rec"), new IntervalInfo { Diapason = new DepthDiapason(0L, 50L) }, null);
+
+            string file = Directory.GetFiles(dir).Concat(Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(dir) + "*"))
+                .Single(f => f.EndsWith(".IAD") && f.Contains("0 - 50"));
+            byte[] bytes = File.ReadAllBytes(file);
+            File.Delete(file);
+
+            Assert.Equal(270 + 1164 + 4 + 4, bytes.Length);                  // header, one frame, time and depth counters
+            Assert.Equal(0f, BitConverter.ToSingle(bytes, 148));                 // no "Т внутр" curve
+            Assert.Equal(1.5f, BitConverter.ToSingle(bytes, 164));
+            Assert.Equal(2.5f, BitConverter.ToSingle(bytes, 168));
+            Assert.Equal(1, BitConverter.ToUInt16(bytes, 270 + 4));             // depth mark
+            Assert.Equal(9, BitConverter.ToUInt16(bytes, 270 + 32));
+        }
+
+        [Fact]
         public void Tsm2120SwitchesTheTimeModeByItsChannelSet()
         {
             var plugin = Create("Brideno : Plugins.TSM_2_120 : 0");
