@@ -15,5 +15,6 @@ namespace Brideno
     [Description("Сова Расх (Кедр)")] Sova3_DramenoRas,
     [Description("Сова-Осн")] Sova3Osn,
     [Description("Имя")] Name,
+    [Description("Поиск ТР")] TRFinder,
   }
 }

@@ -1,4 +1,4 @@
-using Brideno.Plugins.KaskadAsmUviversal;
+﻿using Brideno.Plugins.KaskadAsmUviversal;
 using Brideno.Registration;
 using Brideno.Registrators;
 using Registration3;
@@ -69,8 +69,9 @@ namespace Brideno.Plugins
             asm.UpDatePlanshets(true);
             var plt = asm.CreatePlanshet(Planshet);
             SendNewPlanshet(plt);
-            PriborConfig = Registration3.Registration.Instance.PriborCfg;
-            Planshet = Registration3.Registration.Instance.Planshet;
+            // The host sets the new planshet on every plug-in and reloads the tool config from it.
+            Planshet = WcfDataProvider.Plt ?? Planshet;
+            PriborConfig = null;
             AfterSetAsm(Planshet, PriborConfig, asm);
         }
 
@@ -96,7 +97,7 @@ namespace Brideno.Plugins
                     {
                         newPlt.KaskadItemParam = prm;
                         newPlt.Save(Path.Combine(Path.GetDirectoryName(plt.FileName), newName + ".planshet"));
-                        var asm = Registration.Asm.FromFile(asmFile);
+                        var asm = XmlSerrializedObject.FromFile<Registration.Asm>(asmFile);
                         var entry = asm.Available.FirstOrDefault(i => i.GetName().Equals(plt.Name, StringComparison.OrdinalIgnoreCase)).CloneXml() as Registration.PltAsmEntry;
                         entry.Planshet = newPlt;
                         asm.Available.Add(entry);
@@ -182,7 +183,7 @@ namespace Brideno.Plugins
                 Command = new PluginCommand(async () =>
                 {
                     await OpenParamsWindow();
-                }, () => !Registration3.Registration.Instance.Recording)
+                }, () => !WcfDataProvider.Recording)
             };
             var mModNums = new PluginMenu()
             {
@@ -503,7 +504,7 @@ namespace Brideno.Plugins
 
             if (System.IO.File.Exists(asmFile))
             {
-                var asm = Registration.Asm.FromFile(asmFile);
+                var asm = XmlSerrializedObject.FromFile<Registration.Asm>(asmFile);
                 asm.Selected.Clear();
                 foreach (var i in asm.Available.Where(p => p is Registration.PltAsmEntry).Select(p => p as Registration.PltAsmEntry))
                 {
@@ -680,7 +681,7 @@ namespace Brideno.Plugins
             }
             if (sb.Length > 0)
             {
-                SentTextMessage("Чтение CLS", sb.ToString(), NotifyIconType.Выполнено);
+                SentTextMessage("Чтение CLS", sb.ToString(), NotifyIconType.Info);
             }
         }
         private void RdToTExt(string path)
@@ -1221,7 +1222,7 @@ namespace Brideno.Plugins
                 var asmFile = Path.Combine(Path.GetDirectoryName(plt.FileName), plt.AssemblyFile + ".asmbl");
                 if (System.IO.File.Exists(asmFile))
                 {
-                    return CurrentAsm = Registration.Asm.FromFile(asmFile);
+                    return CurrentAsm = XmlSerrializedObject.FromFile<Registration.Asm>(asmFile);
                 }
             }
             else
@@ -1231,7 +1232,7 @@ namespace Brideno.Plugins
                     Directory.GetFiles(Path.Combine(RegPaths.PlanshPath, projDir), "*.asmbl").FirstOrDefault();
                 if (asmFile != null && System.IO.File.Exists(asmFile))
                 {
-                    var asm = Registration.Asm.FromFile(asmFile);
+                    var asm = XmlSerrializedObject.FromFile<Registration.Asm>(asmFile);
                     var selectedStr = asm.Available.Where(a => a is Registration.PltAsmEntry)
                         .Select(a => a as Registration.PltAsmEntry)
                         .FirstOrDefault(a => a.Planshet.Name.ToUpper() == Planshet.Name.ToUpper());
@@ -1571,7 +1572,7 @@ namespace Brideno.Plugins
             {
                 cfg.ErrorsChannels = errCh;
             }
-            cfg.V3Mode = (HasAvak || HasAcoustic || driverName!=null) ? VulkanMode.v3Mode : VulkanMode.v1Mode;
+            cfg.V3Mode = (HasAvak || HasAcoustic || driverName!=null) ? VulkanMode.Acoustic : VulkanMode.Standard;
             // The driver choice is ordered so the last matching rule wins. The base driver is the
             // 256-word one, or the 1024-word one above 256 words. An AVAK driver replaces it, the
             // AVAK with 2ВК driver comes next, and an explicit AcDriver from any module overrides

@@ -119,6 +119,15 @@ namespace Brideno.Plugins
 			get { return readMnem; }
 			set { readMnem = value; }
 		}
+		bool saveNum = true;
+		[GlobalizedCategory( "Идентификация" )]
+		[TypeConverter( typeof( BooleanTypeConverter ) )]
+		[GDisplayName( "Сохранять номер модуля" )]
+		public bool SaveModuleNum
+		{
+			get { return saveNum; }
+			set { saveNum = value; }
+		}
 		public override string ToString()
 		{
 			return Name;

@@ -363,6 +363,55 @@ namespace Brideno.Plugins
             set => this.enabled = value;
         }
 
+        [GlobalizedCategory("Идентификация")]
+        [GDisplayName("Канал с серийным номером")]
+        [Description("Номер читается из канала, команда идентификации не посылается")]
+        public string SerialNumChannelName { get; set; }
+
+        [GDisplayName("Каналы ошибок акустики")]
+        public string AcAcErrCh { get; set; }
+
+        [GDisplayName("Сдвигать каналы цифровой акустики")]
+        [TypeConverter(typeof(BooleanTypeConverter))]
+        public bool ShiftChForDigitalAcoustic { get; set; }
+
+        [Browsable(false)]
+        public int AcGainCode { get; set; }
+
+        [GlobalizedCategory("Калибровка")]
+        [TypeConverter(typeof(IntHexTypeConverter))]
+        [GDisplayName("Команда чтения калибровки")]
+        public int ReadClbCommand { get; set; }
+
+        [GlobalizedCategory("Калибровка")]
+        [GDisplayName("Размер калибровки, слов")]
+        public int ClbSizeWords { get; set; }
+
+        /// <summary>
+        /// Calibration request in the same form as the identification request: "cmd_prm
+        /// Freq,ReadClbCommand,ClbSizeWords,IdTime, 0 0 0 0".
+        /// </summary>
+        public string GetReadClbCommand()
+        {
+            return "cmd_prm " + this.Freq.ToString("D") + "," + this.ReadClbCommand.ToString("X") + ","
+                + this.ClbSizeWords.ToString("D") + "," + this.IdTime.ToString("D") + ", 0 0 0 0";
+        }
+
+        /// <summary>
+        /// Adds the calibration words read from the tool as a new record of the CLS file, marked
+        /// with the module number, and writes the file back. The file gives the record layout.
+        /// </summary>
+        public void ReadClb(ushort[] clb, string fileName, int num)
+        {
+            var cls = new CLS(fileName);
+            var bytes = new byte[Math.Max(clb.Length * 2, cls.FrameSizeBytes)];
+            Buffer.BlockCopy(clb, 0, bytes, 0, clb.Length * 2);
+            var frame = new CLSDataFrame(new MemoryStream(bytes), cls.DataHeaders);
+            frame.SetSN(num);
+            cls.DataFrames.Add(frame);
+            cls.Write(fileName);
+        }
+
         /// <summary>
         /// Builds "Freq,code,WordCount,time," for the data request, followed by each extra request
         /// item's own string. Returns "0" for AVAK or analog acoustic modules, or when RequestCode
@@ -377,7 +426,8 @@ namespace Brideno.Plugins
             }
             if (this.IsAcoustic)
             {
-                return "0";
+                // The analog acoustic entry carries only its gain code (SetAcGain), 0 by default.
+                return this.AcGainCode.ToString();
             }
             if (this.RequestCode == 0)
             {
