@@ -22,6 +22,11 @@ namespace Brideno.Plugins
         private bool ReadingIds;
         protected RegData LastData;
         public static string LastTableCmd;
+        /// <summary>
+        /// The assembly plug-in's own "key = value" arguments; the open/close plug-ins look up
+        /// their channel names in it (z motor, l levers, e errors).
+        /// </summary>
+        public static Dictionary<string, string> MDic => ActivePlugin?.ArgParams ?? new Dictionary<string, string>();
 
         public async System.Threading.Tasks.Task UpdateAsm(string acCmd)
         {

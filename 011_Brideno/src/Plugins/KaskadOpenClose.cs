@@ -13,14 +13,12 @@ namespace Brideno.Plugins
         protected bool Closing;
         
         /// <summary>
-        /// Writes the code to output channel 0x20 of the device; a true result from
-        /// OutputSetChannel is treated as failure and throws with the device's last error.
+        /// Sends the code as a one-time command with the Kaskad assembly table; without an active
+        /// Kaskad assembly plug-in nothing is sent.
         /// </summary>
         public static void SendCmd(int cmd)
         {
-            
-            if (ArmControl.OutputSetChannel(ArmControl.Device, 0x20, cmd))
-                throw new Exception(ArmControl.LastError);
+            KaskadAsmGlobal.Kaskad?.SendCmd((ushort)cmd);
         }
         
         public virtual string ModuleName
@@ -67,7 +65,7 @@ namespace Brideno.Plugins
         
         /// <summary>
         /// Stops an open or close once the level state reports its end position. Code 2 ends a
-        /// close and code 1 ends an open. A null state maps to -1 and stops nothing. Each finished
+        /// close and code 1 ends an open. Each finished
         /// move sends 0x00 once, because the flags are cleared first.
         /// </summary>
         public override void ChannelsCalculated(RegistredData data, RegData raw)
@@ -77,7 +75,7 @@ namespace Brideno.Plugins
             if (ISKZ(data)) {
                 KaskadLevState levState = GetLevState(data);
                 GetControl().SetSate(levState, GetMotorState(data), ISKZ(data), ISErr(data));
-                switch (levState == null ? -1 : levState.Code)
+                switch ((int)levState)
                 {
                     case 2:
                         if (Closing) {
@@ -98,7 +96,7 @@ namespace Brideno.Plugins
         }
         
         public abstract KaskadLevState GetLevState(RegistredData data);
-        public virtual KaskadMotorState GetMotorState(RegistredData data) { return null; }
+        public virtual KaskadMotorState GetMotorState(RegistredData data) { return KaskadMotorState.NoState; }
         public abstract bool ISErr(RegistredData data);
         public virtual bool ISKZ(RegistredData data) { return true; }
 
@@ -108,7 +106,7 @@ namespace Brideno.Plugins
 
         /// <summary>
         /// When true, commands go straight to the output channel and the Opening/Closing flags are
-        /// tracked. When false, a one-time command goes through SetPriborParams and the flags stay
+        /// tracked. When false, a one-time command goes to the module through the Kaskad assembly plug-in and the flags stay
         /// unchanged, so ChannelsCalculated never auto-stops.
         /// </summary>
         protected virtual bool PermanentCmd { get { return true; } }
@@ -126,7 +124,7 @@ namespace Brideno.Plugins
                 // Narrowed to ushort for the one-time parameter; codes above 0xFFFF would lose
                 // their high bits.
                 ushort oneTimeCmd = (ushort)OpenCode;
-                SetPriborParams(new object[] {new object[] {ModuleName, new object[] {1, 0, oneTimeCmd}}});
+                KaskadAsmUniversal.ActivePlugin?.ChangeModuleCmd(ModuleName, oneTimeCmd, null);
             }
             finally {
                 // Runs even when SendCmd throws, so the panel is re-enabled whether or not the
@@ -138,7 +136,7 @@ namespace Brideno.Plugins
         protected void ChangeModuleCmd(string name, int cmd, string additionalCmdPrm)
         {
             ushort oneTimeCmd = (ushort)cmd;
-            SetPriborParams(new object[] {new object[] {name, new object[] {1, 0, oneTimeCmd}}});
+            KaskadAsmUniversal.ActivePlugin?.ChangeModuleCmd(name, oneTimeCmd, additionalCmdPrm);
         }
         
         public virtual void DoClose()
@@ -152,7 +150,7 @@ namespace Brideno.Plugins
                     return;
                 }
                 ushort oneTimeCmd = (ushort)CloseCode;
-                SetPriborParams(new object[] {new object[] {ModuleName, new object[] {1, 0, oneTimeCmd}}});
+                KaskadAsmUniversal.ActivePlugin?.ChangeModuleCmd(ModuleName, oneTimeCmd, null);
             }
             finally {
                 GetControl().Enabled = true;
@@ -170,7 +168,7 @@ namespace Brideno.Plugins
                     return;
                 }
                 ushort oneTimeCmd = (ushort)CancelCode;
-                SetPriborParams(new object[] {new object[] {ModuleName, new object[] {1, 0, oneTimeCmd}}});
+                KaskadAsmUniversal.ActivePlugin?.ChangeModuleCmd(ModuleName, oneTimeCmd, null);
             }
             finally {
                 GetControl().Enabled = true;
