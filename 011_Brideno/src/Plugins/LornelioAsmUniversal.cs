@@ -17,11 +17,11 @@ namespace Brideno.Plugins
 			}
 		}
 
-		protected override string BaseLib
+		protected override string[] BaseLib
 		{
 			get
 			{
-				return "Cc612p36";
+				return new[] { "Cc612p36" };
 			}
 		}
 
