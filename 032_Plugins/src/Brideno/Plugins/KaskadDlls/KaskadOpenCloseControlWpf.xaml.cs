@@ -45,7 +45,7 @@ namespace Brideno.Plugins.KaskadDlls
         public bool IsDisposed { get { return !IsLoaded; } }
         /// <summary>
         /// On error both states show "--" and open and close are disabled. Otherwise a button is
-        /// enabled only when the valve is not already in, or unable to reach, that button's target
+        /// enabled only when the levers are not already at, or moving to, that button's target
         /// position.
         /// </summary>
         public void SetSate(KaskadLevState levState, KaskadMotorState motorState, bool kz, bool err)
@@ -66,15 +66,15 @@ namespace Brideno.Plugins.KaskadDlls
             else
             {
                 Err_label.Visibility = System.Windows.Visibility.Hidden;
-                Open_button.IsEnabled = levState != KaskadLevState.IsOpenned && levState != KaskadLevState.NotEnoughAir;
-                Close_button.IsEnabled = levState != KaskadLevState.IsClosed && levState != KaskadLevState.NotEnoughWater;
+                Open_button.IsEnabled = levState != KaskadLevState.Open && levState != KaskadLevState.Opening;
+                Close_button.IsEnabled = levState != KaskadLevState.Close && levState != KaskadLevState.Closing;
 
                 var LevStateEnumString = EnumTypeConverter.GetEnumName(levState);
                 LevState = LevStateEnumString;
 
                 KZ_label.Visibility = kz ? Visibility.Visible : Visibility.Hidden;
 
-                if (motorState != KaskadMotorState.Default)
+                if (motorState != KaskadMotorState.X)
                 {
                     MotorState = EnumTypeConverter.GetEnumName(motorState);
                 }
