@@ -113,7 +113,7 @@ namespace Brideno.Plugins
                     WaveStartChannel = start,
                     WaveStartMks = w.StartWave,
 
-                    ValueType = pack ? ArrayValueType.Pack8To5 : ArrayValueType.Int16,
+                    ValueType = pack ? ArrayValueType.Pack8to5Meltelin : ArrayValueType.TwoBytesSig,
                     Delta = w.Delta,
                     WaveLengthChannel = sapWaveSize,
                     Name = w.Name,
@@ -227,7 +227,7 @@ namespace Brideno.Plugins
             }
             catch (Exception ex)
             {
-                ex.LogError();
+                Logger.LogError(ex, ex.Message);
             }
 
             return res;

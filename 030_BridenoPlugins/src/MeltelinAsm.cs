@@ -784,6 +784,38 @@ namespace Brideno.Plugins
 			this.PriborConfig.DeviceCicle = cicle;
 			SendCycle(cicle);
 		}
+
+		/// <summary>
+		/// Sets a module's request code, answer size in bytes and poll times (normal and high
+		/// speed) and saves the parameters; an unknown name changes nothing.
+		/// </summary>
+		public void ChangeItemParams(string name, int byteCount, int time, int timeHiSpeed, int requestCode)
+		{
+			MeltelinAsmItemParam p = this.MeltelinParams.AsmItemParams.GetItem(name) as MeltelinAsmItemParam;
+			if (p == null)
+				return;
+			p.ByteCount = byteCount;
+			p.Time = time;
+			p.TimeHiSpeed = timeHiSpeed;
+			p.RequestCode = requestCode;
+			this.MeltelinParams.Save();
+		}
+
+		/// <summary>
+		/// Rebuilds the assembly planshet from its modules and applies it again, as after a new
+		/// assembly is chosen.
+		/// </summary>
+		public void RebuildAsm()
+		{
+			Registration.Asm asm = CurrentAsm(this.Planshet);
+			if (asm == null)
+				return;
+			asm.UpDatePlanshets(true);
+			SendNewPlanshet(asm.CreatePlanshet(this.Planshet));
+			this.Planshet = WcfDataProvider.Plt ?? this.Planshet;
+			this.PriborConfig = null;
+			AfterSetAsm(this.Planshet, this.PriborConfig, asm);
+		}
 		#endregion
 
 
