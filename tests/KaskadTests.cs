@@ -68,5 +68,20 @@ namespace Tests
             plugin.ChangeModuleCmd("ннк", 0x50DD, "5&");
             Assert.Equal("cmd_prm  0,50DD,32,100,5&", KaskadAsmUniversal.LastTableCmd);
         }
+    
+        [Fact]
+        public void LkLComplexSetsTheFeuCommandsWithinTheirRange()
+        {
+            var cfg = new PriborConfig();
+            cfg.VulcanCommands.Add(new PriborCommand { CommandName = "ДисФЭУ1", MinValue = 900, MaxValue = 1800 });
+            cfg.VulcanCommands.Add(new PriborCommand { CommandName = "ДисФЭУ2", MinValue = 900, MaxValue = 1800 });
+            var plugin = (Lornelio_LK_L_complex)PluginCreator.CreateRegPlugin("Brideno : Plugins.Lornelio_LK_L_complex : 0",
+                new Planshet { PriborName = "Test" }, cfg);
+
+            plugin.SetFEU(1350.7, 2000);
+
+            Assert.Equal(1350m, cfg.VulcanCommands[0].LastValue);
+            Assert.Null(cfg.VulcanCommands[1].LastValue);   // 2000 is out of range
+        }
     }
 }
