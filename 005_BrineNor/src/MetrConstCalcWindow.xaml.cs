@@ -11,6 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Xceed.Wpf.Toolkit;
 using Brideno.Office;
+using CalibItem = Brideno.Dialogs.TenseCalibrationForm.CalibItem;
 
 namespace BrineNor
 {

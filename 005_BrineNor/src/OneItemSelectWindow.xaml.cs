@@ -25,7 +25,7 @@ namespace BrineNor
             return default(T);
         }
 
-        public OneItemSelectWindow(IEnumerable items, int selectedIndex)
+        public OneItemSelectWindow(IEnumerable items, int selectedIndex = 0)
         {
             InitializeComponent();
             MainComboBox.ItemsSource = items;

@@ -40,12 +40,12 @@ namespace BrineNor
 
         public bool StretcVisible
         {
-            get { return SelectedMode.Value == RegByTimeMode.FillingStretching; }
+            get { return SelectedMode.Value == RegByTimeMode.AutoOneFile; }
         }
 
         public bool StartStopEnabled
         {
-            get { return SelectedMode.Value == RegByTimeMode.BalanceSolid; }
+            get { return SelectedMode.Value == RegByTimeMode.Manual; }
         }
 
         public EnumItem<RegByTimeMode> SelectedMode

@@ -77,6 +77,35 @@ namespace Brideno.Registration
             new Process { StartInfo = { FileName = fileName } }.Start();
         }
 
+        /// <summary>
+        /// Writes these constants into the metrology file of a curve the operator picks, under the
+        /// tool number he picks (the instrument's own number preselected); the date may be null.
+        /// </summary>
+        public void ExportToMetrology(Planshet planshet, DateTime? date)
+        {
+            var curveDlg = new Brideno.Dialogs.OneItemSelectDlg(planshet.LineCurves.ToArray()) { Text = "Выберите кривую" };
+            if (curveDlg.ShowDialog() != System.Windows.Forms.DialogResult.OK || !(curveDlg.SelectedItem is LineCurve curve))
+                return;
+            string source = curve.ConstantSourse.Length == 0 ? planshet.PriborName : curve.ConstantSourse;
+            string path = RegPaths.ConstPath + source + ".constants";
+            var consts = new ConstantsCollection() { FileName = path };
+            if (File.Exists(path))
+                consts = ConstantsCollection.FromFile(path);
+            else
+                consts.Save(path);
+            var numbers = consts.Collection.Select(c => c.Number).ToList();
+            var number = planshet.PriborNumber.GetNumber(source);
+            if (!numbers.Contains(number))
+                numbers.Add(number);
+            var numberDlg = new Brideno.Dialogs.OneItemSelectDlg(numbers.ToArray()) { Text = "Выберите номер прибора" };
+            numberDlg.SelectedItem = number;
+            if (numberDlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                return;
+            CurveConstants.Name = curve.Name;
+            consts.SetCurveConstants(numberDlg.SelectedItem.ToString(), CurveConstants, null, date);
+            consts.Save();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString() => 
             this.Expression;

@@ -12,7 +12,7 @@ namespace Brideno.Dialogs
         /// <summary>
         /// One calibration row. Null means the cell is empty or unparsable.
         /// </summary>
-        class CalibItem
+        public class CalibItem
         {
             public double? SourceX { get; set; }
             public double? SourceY { get; set; }
