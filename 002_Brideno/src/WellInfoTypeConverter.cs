@@ -23,8 +23,16 @@ namespace Brideno {
 		}
 	}
 
-    public class KipIntervalItem
+    public class KipIntervalItem : INotifyPropertyChanged
     {
+        public event PropertyChangedEventHandler PropertyChanged;
+        public void OnPropertyChanged(string propertyName) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+
+        /// <summary>
+        /// Ticked in the KIP list; the list raises the change notice itself.
+        /// </summary>
+        public bool IsSelected { get; set; }
+
         bool _IsAllData;
         Brideno.Registration.IntervalInfo _Info;
         string _name = null;
@@ -37,9 +45,15 @@ namespace Brideno {
             RecordInterval ri = new RecordInterval(_FileName, false);
         }
 
+        /// <summary>
+        /// Reads the interval's info from the file; an unreadable file throws.
+        /// </summary>
         public KipIntervalItem(string fileName)
         {
             _FileName = fileName;
+            var ri = new RecordInterval(fileName, true, false);
+            _Info = ri.IntervalInfo;
+            ri.Close();
         }
 
         public Brideno.Registration.RecordInterval GetInterval()

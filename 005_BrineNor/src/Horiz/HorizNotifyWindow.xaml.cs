@@ -52,7 +52,7 @@ namespace BrineNor.Horiz
             Model.UpdateTime();
             Model.UpdateState();
 
-            // Ticks every second to refresh the time and, while the state is Early, to restore and
+            // Ticks every second to refresh the time and, while the task waits, to restore and
             // bring the window forward.
             Timer = new DispatcherTimer();
             Timer.Tick += Timer_Tick;
@@ -66,7 +66,7 @@ namespace BrineNor.Horiz
         {
             Model.UpdateTime();
 
-            if (Model.State == HorizNotifyState.Early)
+            if (Model.State == HorizNotifyState.Waiting)
             {
                 this.WindowState = WindowState.Normal;
                 this.Activate();
@@ -77,14 +77,14 @@ namespace BrineNor.Horiz
 
 
         /// <summary>
-        /// While the task is Early or Today, closing only minimises the window so the reminder is
+        /// While the task waits or records, closing only minimises the window so the reminder is
         /// not lost; Exit sets RealClose to bypass this.
         /// </summary>
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             if (this.RealClose) return;
 
-            if (Model.State == HorizNotifyState.Early || Model.State == HorizNotifyState.Today)
+            if (Model.State == HorizNotifyState.Waiting || Model.State == HorizNotifyState.Recording)
             {
                 e.Cancel = true;
                 this.WindowState = WindowState.Minimized;
@@ -109,7 +109,7 @@ namespace BrineNor.Horiz
         private void ExitMenuItem_Click(object sender, RoutedEventArgs e)
         {
             // Exiting during an active reminder needs confirmation; otherwise it closes at once.
-            if (Model.State == HorizNotifyState.Early || Model.State == HorizNotifyState.Today)
+            if (Model.State == HorizNotifyState.Waiting || Model.State == HorizNotifyState.Recording)
             {
                 if (!MessageBoxWindow.Question(Brideno.StringExtentions.Loc("Do you really want to close the reminder window?", "Вы уверены, что хотите закрыть окно напоминания?"), Brideno.StringExtentions.Loc("Confirmation", "Подтверждение")).GetValueOrDefault())
                     return;

@@ -22,11 +22,11 @@ namespace Brideno.Standard.KIP
         /// <summary>
         /// The newest interval first; a file that cannot be read is left out.
         /// </summary>
-        public void Scan()
+        public System.Threading.Tasks.Task Scan()
         {
             FoundIntervals.Clear();
             if (!Directory.Exists(RegPaths.RegistrationDataPath))
-                return;
+                return System.Threading.Tasks.Task.CompletedTask;
             var items = new List<KipIntervalItem>();
             foreach (var f in Directory.GetFiles(RegPaths.RegistrationDataPath, "*" + RegExts.Interval, SearchOption.AllDirectories))
             {
@@ -42,6 +42,7 @@ namespace Brideno.Standard.KIP
                 }
             }
             FoundIntervals.AddRange(items.OrderByDescending(i => i.Info.StartDateTime));
+            return System.Threading.Tasks.Task.CompletedTask;
         }
 
         /// <summary>
