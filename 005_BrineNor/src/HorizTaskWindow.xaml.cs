@@ -65,7 +65,8 @@ namespace BrineNor
                 var win = new HorizAsmEditorWindow(asm, selectedSettings.Name);
                 if (win.ShowDialogGetOwner() == true)
                 {
-                    asm.Save();                    
+                    asm.Save();
+                    Model.AsmChanged();
                 }
             }
         }

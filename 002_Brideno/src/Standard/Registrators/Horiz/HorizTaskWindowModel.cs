@@ -122,6 +122,13 @@ namespace Brideno.Standard.Registrators.Horiz
 
         public ObservableCollection<int> VisiblePeriods { get; set; } = new ObservableCollection<int>();
 
+        /// <summary>
+        /// The saved assembly's items, which the task writes into its header.
+        /// </summary>
+        public List<HorizAsmItem> AsmItems => HorizAsm.Load().Items;
+
+        public void AsmChanged() => OnPropertyChanged(nameof(AsmItems));
+
         HorizDeviceSettings _SelectedSettings;
         public HorizDeviceSettings SelectedSettings
         {
