@@ -73,7 +73,13 @@ namespace Brideno
         /// Blocks shorter than FileBlockSize are dropped and rd is left untouched. The first 17
         /// bytes form the header and the rest is the frame.
         /// </summary>
-        public void MakeRegData(RegData rd, byte[] buf, float frameTimeS, byte byteCounter)
+        public void MakeRegData(RegData rd, byte[] buf, float frameTimeS, byte byteCounter) => MakeRegData(rd, buf, frameTimeS, Cicle, byteCounter);
+
+        /// <summary>
+        /// As above, with the frame cycle of the task (the file header's RegFreq, ms) for the
+        /// processor instead of the settings' Cicle.
+        /// </summary>
+        public void MakeRegData(RegData rd, byte[] buf, float frameTimeS, int frameCicleFromTask, byte byteCounter)
         {
             if (buf.Length < FileBlockSize)
                 return;
@@ -87,7 +93,7 @@ namespace Brideno
             if (CurrentProcessor == null)
             {
                 CurrentProcessor = HorizDataProcessor.Create(ProcessingClass);
-                CurrentProcessor.Init(this, Cicle);
+                CurrentProcessor.Init(this, frameCicleFromTask);
             }
 
             if (CurrentProcessor != null)
