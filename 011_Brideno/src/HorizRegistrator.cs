@@ -723,8 +723,9 @@ namespace Brideno
         /// Запись в переходник имени\номера файла
         /// </summary>
         /// <param name="hrz">структура с тремя обязательными полями</param>
-        public void DoPostSync(HrzFileInfo hrz)
+        public System.Threading.Tasks.Task DoPostSync(HrzFileInfo hrz)
         {
+            return System.Threading.Tasks.Task.CompletedTask;
         }
         /// <summary>
         /// Получение строки типа с заводом
@@ -779,8 +780,9 @@ namespace Brideno
         /// </summary>
         /// <param name="hrz"></param>
         /// <param name="saveFileName"></param>
-        public void ReadFileFromReg(HrzFileInfo hrz, string saveFileName)
+        public System.Threading.Tasks.Task ReadFileFromReg(HrzFileInfo hrz, string saveFileName)
         {
+            return System.Threading.Tasks.Task.CompletedTask;
         }
         public void SetTAskOld(HrzHeader h)
         {
@@ -802,15 +804,25 @@ namespace Brideno
         /// <summary>
         /// Размечта флешки 
         /// </summary>
-        public void Refat()
+        public System.Threading.Tasks.Task Refat()
         {
+            return System.Threading.Tasks.Task.CompletedTask;
         }
 
         /// <summary>
         /// Стирание памяти
         /// </summary>
-        public void FormatMemory()
+        public System.Threading.Tasks.Task FormatMemory()
         {
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Прямое чтение HRZ из памяти регистратора (обмен с прибором, как у соседних методов)
+        /// </summary>
+        public System.Threading.Tasks.Task DirectReadHrz()
+        {
+            return System.Threading.Tasks.Task.CompletedTask;
         }
 
         /// <summary>
