@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Registration;
@@ -46,7 +47,8 @@ namespace Tests
         static string WriteInterval()
         {
             var plt = new Planshet { Name = "gk" };
-            plt.Curves.Add(new LineCurve { Name = "GK" });
+            plt.Roads.Add(new Road("1", 0, 6));
+            plt.Curves.Add(new LineCurve { Name = "GK", Road = 1, ValueCost = 5 });
             var store = TempFile("session.dat");
             var session = new RecSession(10);
             session.Start(store, false);
@@ -62,13 +64,28 @@ namespace Tests
             return file;
         }
 
-        [Fact]
-        public void IntervalFileReadsBack()
+        static T Find<T>(Control parent) where T : Control
         {
-            var interval = new RecordInterval(WriteInterval(), false);
-            Assert.Equal("gk", interval.IntervalInfo.Planshet.Name);
-            Assert.Equal(15.0, interval.Session.GetValue("GK", 1500));
-            interval.Close();
+            foreach (Control c in parent.Controls)
+            {
+                var found = c as T ?? Find<T>(c);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void GetFormOpensAnIntervalFileInTheIntervalViewer()
+        {
+            using (var form = Reg3HostCmd.GetForm(new[] { WriteInterval() }))
+            {
+                var viewer = Assert.IsType<Brideno.Dialogs.IntervalViewerDlg>(form);
+                Assert.EndsWith(" - well", viewer.Text);
+                var pane = Find<GraphPaneControl>(viewer);
+                Assert.Equal(new[] { "GK" }, pane.Planshet.LineCurves.Select(c => c.Name));
+                Assert.Equal(15.0, pane.RecordSession.GetValue("GK", 1500));
+            }
         }
 
         [Fact]

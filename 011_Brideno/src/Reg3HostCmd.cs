@@ -73,6 +73,8 @@ namespace Brideno
                 return null;
 
             var extension = Path.GetExtension(fileName).Trim().ToLower();
+            if (extension == ".interval")
+                return new Dialogs.IntervalViewerDlg(fileName);
             if (extension == ".planshet")
             {
                 var planshet = Registration.Planshet.FromFile(fileName);

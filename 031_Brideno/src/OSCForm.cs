@@ -32,7 +32,7 @@ namespace Brideno
     private System.Windows.Forms.Label label4;
     private System.Windows.Forms.Label label3;
     private System.Windows.Forms.Label label2;
-    protected ZedGraphControl GraphControl;
+    protected ZedGraphCursorControl GraphControl;
     protected GroupBox MinMax_groupBox;
     protected NumericUpDown McsPePoint_numericUpDown;
     protected Label label1;
@@ -104,7 +104,7 @@ namespace Brideno
       this.Ch1_button = new System.Windows.Forms.Button();
       this.exchangeIndicator = new Brideno.Controls.ExchangeIndicator();
       this.GainPorogControl = new Brideno.GainPorogSetControl();
-      this.GraphControl = new ZedGraph.ZedGraphControl();
+      this.GraphControl = new ZedGraph.ZedGraphCursorControl();
       this.timer1 = new System.Windows.Forms.Timer(this.components);
       this.label9 = new System.Windows.Forms.Label();
       this.MinMax_groupBox.SuspendLayout();

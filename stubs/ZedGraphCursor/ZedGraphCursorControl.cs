@@ -77,6 +77,13 @@ namespace ZedGraph
             line.Points = points;
         }
 
+        /// <summary>The graph coordinates of a point of the control (e.g. the mouse position).</summary>
+        public PointD CalcCursorPoint(Point p)
+        {
+            GraphPane.ReverseTransform(p, out double x, out double y);
+            return new PointD(x, y);
+        }
+
         /// <summary>Recomputes the axes from the curves and redraws.</summary>
         public void UpdateCurves()
         {

@@ -414,7 +414,7 @@ namespace Brideno.Registration
             base.Dispose( disposing );
         }
 
-        private ZedGraph.ZedGraphControl GraphControl;
+        private ZedGraph.ZedGraphCursorControl GraphControl;
         private System.Windows.Forms.NumericUpDown ClbStep_numericUpDown;
         private System.Windows.Forms.NumericUpDown Time_numericUpDown;
         private System.Windows.Forms.Label label1;
@@ -472,7 +472,7 @@ namespace Brideno.Registration
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.Repeat_label = new System.Windows.Forms.Label();
             this.RepeatCount_comboBox = new System.Windows.Forms.ComboBox();
-            this.GraphControl = new ZedGraph.ZedGraphControl();
+            this.GraphControl = new ZedGraph.ZedGraphCursorControl();
             ((System.ComponentModel.ISupportInitialize)(this.ClbStep_numericUpDown)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.Time_numericUpDown)).BeginInit();
             this.groupBox1.SuspendLayout();

@@ -31,7 +31,7 @@ namespace Brideno.Registration
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ViewClbGrapthsDlg));
 			this.Curves_checkedListBox = new System.Windows.Forms.CheckedListBox();
 			this.label1 = new System.Windows.Forms.Label();
-			this.GraphControl = new ZedGraph.ZedGraphControl();
+			this.GraphControl = new ZedGraph.ZedGraphCursorControl();
 			this.SuspendLayout();
 			// 
 			// Curves_checkedListBox
@@ -82,7 +82,7 @@ namespace Brideno.Registration
 
         #endregion
 
-        private ZedGraph.ZedGraphControl GraphControl;
+        private ZedGraph.ZedGraphCursorControl GraphControl;
         private System.Windows.Forms.CheckedListBox Curves_checkedListBox;
         private System.Windows.Forms.Label label1;
     }

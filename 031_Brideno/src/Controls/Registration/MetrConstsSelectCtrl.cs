@@ -25,7 +25,7 @@ namespace Brideno.Controls.Registration
         private IContainer components;
         private ListBox Expressions_listBox;
         private RichTextBox Consts_richTextBox;
-        private ZedGraphControl GraphControl;
+        private ZedGraphCursorControl GraphControl;
         private Label label1;
         private Label label2;
         private ContextMenuStrip Expr_contextMenuStrip;
@@ -301,7 +301,7 @@ namespace Brideno.Controls.Registration
             this.Consts_richTextBox = new RichTextBox();
             this.label1 = new Label();
             this.label2 = new Label();
-            this.GraphControl = new ZedGraphControl();
+            this.GraphControl = new ZedGraphCursorControl();
             this.Expr_contextMenuStrip.SuspendLayout();
             this.SuspendLayout();
             // 

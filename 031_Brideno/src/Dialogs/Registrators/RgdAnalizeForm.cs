@@ -29,7 +29,7 @@ namespace Brideno.Dialogs.Registrators
 		private ColumnHeader Dir_columnHeader;
 		private ContextMenuStrip contextMenuStrip1;
 		private ToolStripMenuItem очиститьToolStripMenuItem;
-		private ZedGraph.ZedGraphControl zedGraphControl;
+		private ZedGraph.ZedGraphCursorControl zedGraphControl;
 		private Label Status_label;
 		private RgdSet MainSet = new RgdSet("Выше перфорации");
 		private RgdSet ZumpfSet = new RgdSet("Зумпф");
@@ -503,7 +503,7 @@ namespace Brideno.Dialogs.Registrators
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.очиститьToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.Add_button = new System.Windows.Forms.Button();
-            this.zedGraphControl = new ZedGraph.ZedGraphControl();
+            this.zedGraphControl = new ZedGraph.ZedGraphCursorControl();
             this.Status_label = new System.Windows.Forms.Label();
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
