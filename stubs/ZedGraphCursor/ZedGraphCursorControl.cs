@@ -77,10 +77,11 @@ namespace ZedGraph
             line.Points = points;
         }
 
-        /// <summary>The graph coordinates of a point of the control (e.g. the mouse position).</summary>
+        /// <summary>A point of the control in the coordinates of the graph pane under it (else the main pane).</summary>
         public PointD CalcCursorPoint(Point p)
         {
-            GraphPane.ReverseTransform(p, out double x, out double y);
+            GraphPane pane = MasterPane.FindChartRect(p) ?? GraphPane;
+            pane.ReverseTransform(p, out double x, out double y);
             return new PointD(x, y);
         }
 
