@@ -260,7 +260,8 @@ namespace Brideno
         Acoustic,
         [Description("Работа с А485")]
         A485,
-        EnergyAutonom
+        EnergyAutonom,
+        SyncRestart
     }
 
     /// <summary>

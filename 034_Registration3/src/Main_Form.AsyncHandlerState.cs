@@ -7,11 +7,54 @@ namespace Registration3
     public partial class Main_Form
     {
         /// <summary>
-        /// The main window helper the form shares with the WPF window.
+        /// The main window helper: the part of the WPF window's MainWindowHelper (BrineNor, which needs
+        /// an instance Registration) that this form calls, through the static Registration.
         /// </summary>
         private static class MainForm
         {
-            public static global::Registration3.MainWindowHelper MainWindowHelper => global::Registration3.MainWindowHelper.Instaince;
+            public static readonly FormWindowHelper MainWindowHelper = new FormWindowHelper();
+        }
+
+        internal class FormWindowHelper
+        {
+            public Brideno.IMainRegWindow MainRegWindow { get; set; }
+
+            public void Init1()
+            {
+                // Raises process priority for data acquisition, then registers paths and creates the
+                // working folders.
+                System.Diagnostics.Process.GetCurrentProcess().PriorityClass = System.Diagnostics.ProcessPriorityClass.High;
+                Brideno.Utils.SetExePathToRegistry();
+                Brideno.RegPaths.CreateRegistrationPaths();
+
+                Registration.NewDataAtDepth += Brideno.GeoCloudClient.CloudClient.Instance.OnData;
+                Registration.DataCalcByTimer += Brideno.GeoCloudClient.CloudClient.Instance.OnData;
+            }
+
+            public async Task OnClosing()
+            {
+                await Brideno.Progress.ShowAsync(Brideno.StringExtentions.Loc("Stopping", "Остановка программы"), true, false);
+                try
+                {
+                    // Closes the recorder first, then clears backup intervals; failures closing
+                    // Talrezo are ignored so shutdown continues.
+                    if (Brideno.Registrator.CurrentConnected)
+                        await Brideno.Registrator.Current.Close(null);
+                    Brideno.Utils.ClearBackUpIntervals();
+                    try
+                    {
+                        if (Brideno.Registrators.Talrezo.TalrezoConnected)
+                            Brideno.Registrators.Talrezo.CurrentTalrezo.Close();
+                    }
+                    catch
+                    {
+                    }
+                }
+                finally
+                {
+                    Brideno.Progress.Close();
+                }
+            }
         }
 
         /// <summary>

@@ -128,7 +128,7 @@ namespace Registration3
 
         // plug-ins
         internal static void InvokeAfterSetAsm(object a, object b, object c) => ((IRegPlugin)a).AfterSetAsm((Planshet)b, (PriborConfig)c, null);
-        internal static bool CheckPlugin(object a, object b, object c) => ((IRegPlugin)a).BeforeConnectToRegistrator((Planshet)b, (PriborConfig)c);
+        internal static bool CheckPlugin(object a, object b, object c) => ((IRegPlugin)a).BeforeConnectToRegistrator((Planshet)b, (PriborConfig)c).GetAwaiter().GetResult();
         internal static bool HasOscPlugin(object a) => ((IRegPlugin)a).HasOSC;
         internal static void StartPluginRegistration(object a) => ((IRegPlugin)a).StartRegistring();
         internal static void ca1pX90NRufcCGcufMj(object a) => ((IRegPlugin)a).StopRegistring();
