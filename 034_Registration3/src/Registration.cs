@@ -218,6 +218,19 @@ namespace Registration3
             m_Notify.ShowMessage(title, msg, icon, time);
         }
 
+        public static void ShowNotifyMessage(string title, string msg, NotifyIconType icon, int time)
+        {
+            MainForm.ShowNotifyMessage(title, msg, icon, time);
+        }
+
+        public static void ShowNotifyMessage(string title, string msg, NotifyIconType icon)
+        {
+            int time = 5000;
+            if (icon == NotifyIconType.Error)
+                time = 10000;
+            ShowNotifyMessage(title, msg, icon, time);
+        }
+
         public static void ShowNotifyMessage(string title, string msg, Icon icon)
         {
             int time = 5000;
@@ -237,9 +250,7 @@ namespace Registration3
             set
             {
                 m_MainForm = value;
-                m_Notify.NotifyIcon = m_MainForm.notifyIcon1;
                 m_Notify.MainForm = m_MainForm;
-                m_DelayProcessor.NotifyProc = m_Notify;
             }
         }
 
@@ -266,6 +277,31 @@ namespace Registration3
         public static Planshet Planshet
         {
             get { return m_Planshet; }
+            set { SetPlanshet(value); }
+        }
+
+        /// <summary>
+        /// Takes a new planshet: the plugins and the main form get it, the config cache is reset so
+        /// PriborCfg reloads the device file; on a new name the plugins are reloaded.
+        /// </summary>
+        public static void SetPlanshet(Planshet value)
+        {
+            bool changed = m_Planshet == null || value.Name != m_Planshet.Name;
+            if (value != m_Planshet)
+                planshet_PriborNumberChanged(value, EventArgs.Empty);
+            foreach (var plugin in Plugins)
+                if (plugin is BasePlugin)
+                    (plugin as BasePlugin).Planshet = value;
+            m_Planshet = value;
+            Reg3Config.Instance.LastPlanshet = value.FileName;
+            m_priborCfg = null;
+            if (MainForm != null)
+                MainForm.SetPlanshet(value);
+            if (changed)
+            {
+                LoadPlugins();
+                PlanshetChanged?.Invoke(value, EventArgs.Empty);
+            }
         }
 
         /// <summary>
@@ -846,11 +882,9 @@ namespace Registration3
                     // when something was reported, so the label keeps refreshing between reports.
                     if (ts.TotalSeconds > 1)
                     {
-                        MainForm.ReceiveError_toolStripLabel.Text = h2.Length > 0 ? message : "";
-
                         // The label colour alternates with the clock's second, which makes it
                         // blink across calls.
-                        MainForm.ReceiveError_toolStripLabel.ForeColor = DateTime.Now.Second % 2 == 0 ? Color.Red : Color.IndianRed;
+                        MainForm.SetReceiveErrorState(h2.Length > 0 ? message : "", DateTime.Now.Second % 2 == 0);
 
                         if (h2.Length > 0)
                         {
