@@ -168,7 +168,7 @@ namespace Registration3
             // HorizRegistrator.
             if (Brideno.Registrator.CurrentConnected && Brideno.Registrator.Current is HorizRegistrator)
             {
-                (Brideno.Registrator.Current as HorizRegistrator).SyncTime(true);
+                (Brideno.Registrator.Current as HorizRegistrator).SyncTime();
             }
         }
 
@@ -315,7 +315,7 @@ namespace Registration3
             {
                 Brideno.UpdateService.UpdateLoader ul = new Brideno.UpdateService.UpdateLoader((string)GetUpdateServerAddress(GetConfigInstance()));
                 decimal maxversion = 0;
-                filename = ul.GetHorizFirmware(decimal.MinusOne, -1, "", ref maxversion);
+                filename = ul.GetHorizFirmware(decimal.MinusOne, -1, "", out maxversion);
             }
             // The device check comes after the file lookup, so the server is queried even when no
             // suitable device is connected.

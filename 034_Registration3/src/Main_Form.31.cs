@@ -80,15 +80,15 @@ namespace Registration3
                 try
                 {
                     HorizRegistrator horizRegistrator = Registrator.Current as HorizRegistrator;
-                    decimal version = horizRegistrator.Version;
+                    decimal version = horizRegistrator.GetCurentFirmwareVer();
                     UpdateLoader updateLoader = new UpdateLoader(Resources2.Strings.FqYXV7RdmY(20638));
                     decimal num = 0m;
                     int b2 = 0;
                     string text = "";
-                    if (horizRegistrator.CurrentModuleState != null && horizRegistrator.CurrentModuleState.Version != null)
+                    if (horizRegistrator.CurrentModuleState != null && horizRegistrator.CurrentModuleState.Calibrations != null)
                     {
-                        b2 = horizRegistrator.CurrentModuleState.Version.Firmware;
-                        text = horizRegistrator.CurrentModuleState.Calibrations.Modification;
+                        b2 = horizRegistrator.CurrentModuleState.Calibrations.RegSN;
+                        text = horizRegistrator.CurrentModuleState.Calibrations.SDCardID;
                     }
                     // A firmware number of 255 stops the update before the update service is asked
                     // for anything.
@@ -98,7 +98,7 @@ namespace Registration3
                     }
                     // CurrentModuleState is read here without the null check made just above, so a
                     // connected device with no module state throws and the error box reports it.
-                    string text2 = horizRegistrator.CurrentModuleState.Calibrations.Is150 ? updateLoader.GetHorizFirmware150(version, b2, text, ref num) : updateLoader.GetHorizFirmware(version, b2, text, ref num);
+                    string text2 = horizRegistrator.CurrentModuleState.Calibrations.IsAR150 ? updateLoader.GetHorizFirmware150(version, b2, text, out num) : updateLoader.GetHorizFirmware(version, b2, text, out num);
                     // The service must return both a firmware path and a positive version; a zero
                     // version counts as nothing found even when a path came back.
                     if (text2 == null || !(num > 0m))
@@ -134,7 +134,7 @@ namespace Registration3
                     // skipped when the module state or its calibrations are missing.
                     if (horizRegistrator.CurrentModuleState != null && horizRegistrator.CurrentModuleState.Calibrations != null)
                     {
-                        updateLoader.ReportHorizFirmware(version, horizRegistrator.Version, horizRegistrator.CurrentModuleState.Calibrations.Firmware, horizRegistrator.CurrentModuleState.Calibrations.Modification);
+                        updateLoader.SaveHorizUpdateStat(version, horizRegistrator.GetCurentFirmwareVer(), horizRegistrator.CurrentModuleState.Calibrations.RegSN, horizRegistrator.CurrentModuleState.Calibrations.SDCardID);
                     }
                     // Progress is closed here and again in finally; flag is not cleared, so Close
                     // can run twice on one path.
@@ -189,19 +189,17 @@ namespace Registration3
         private void OnDeviceSettingsClicked(object a, EventArgs b)
         {
             Planshet planshet = Registration.Planshet as Planshet;
-            HorizDeviceSettings horizDeviceSettings = (HorizDeviceSettings)planshet.GetDeviceSettings();
-            // With no stored settings, fresh defaults are created and then filled from the
-            // planshet settings.
+            HorizDeviceSettings horizDeviceSettings = planshet.HorizDeviceSettings;
+            // With no stored settings, fresh defaults are created.
             if (horizDeviceSettings == null)
             {
                 horizDeviceSettings = new HorizDeviceSettings();
             }
-            horizDeviceSettings.Init(planshet.Settings);
             ConfigForm configForm = new ConfigForm(CloneObjectXml(horizDeviceSettings), false, PropertySort.Categorized);
             configForm.Text = Resources2.Strings.FqYXV7RdmY(21236);
             if (configForm.ShowDialog() == DialogResult.OK)
             {
-                planshet.SetDeviceSettings(configForm.SelectedObject as HorizDeviceSettings);
+                planshet.HorizDeviceSettings = configForm.SelectedObject as HorizDeviceSettings;
                 planshet.Save();
             }
         }

@@ -54,6 +54,7 @@ namespace Registration3
         private int sequenceNumber;
         private int exportCount;
         private int baselineDepthCm;
+        private int depthCm;
         private int ReferenceLevel;
         private int ThresholdLevel;
         private long lastRecordNumber;

@@ -357,5 +357,16 @@ namespace Registration3
         internal static object GetFormName(object form) => ((PlanshetForm)form).Name;
         internal static void ApplyPlanshetForm(object form, object planshet) => ((PlanshetForm)form).Apply((Planshet)planshet);
         internal static object GetRecordName(object record) => ((INIRecord)record).Name;
+        internal static void SetPlanshetCurves(object planshet, object curves) { ((Planshet)planshet).Curves = (CurvesCollection)curves; ((Planshet)planshet).Save(); }
+        internal static void SaveSessionCurves(object session, object planshet) => ((RecSession)session).ReCalculateAll((Planshet)planshet);
+        internal static void SetGraphicsCursor(object graph, int depth) => ((MainGraphicsControl)graph).SetCursor(depth);
+        internal static void AttachPlugins(object registrator, object plugins) => ((Registrator)registrator).Plugins = (IRegPlugin[])plugins;
+        internal static object GetChannelInfos(object planshet) => ((Planshet)planshet).Channels;
+        internal static void SaveIntervalToLas(object interval, object fileName) { var ri = (RecordInterval)interval; ri.SaveToLas((string)fileName, true, ri.IntervalInfo.Planshet.LasWritingParams); ri.Close(); }
+        internal static object GetChannelExpression(object channel) => ((ChanelInfo)channel).ChanelSource;
+        internal static object GetReportParams() => Brideno.Registration.KIP.ReportParams.GetParams();
+        internal static object GetChargeModes() => Brideno.Registrators.Horiz.HorizChargeModes.GetModes();
+        internal static void SaveChargeModes(object modes) => Brideno.Registrators.Horiz.HorizChargeModes.SaveModes((Brideno.Registrators.Horiz.HorizChargeModes)modes);
+        internal static void LoadFirmware(object horiz, object fileName) => ((HorizRegistrator)horiz).LoadFirmwareFull((string)fileName);
     }
 }
