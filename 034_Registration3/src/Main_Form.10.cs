@@ -73,7 +73,7 @@ namespace Registration3
 
         private void BuildPluginMenus()
         {
-            var regPlugins = ((IRegPlugin[])GetPlugins()).SelectMany(x => x.Menus);
+            var regPlugins = ((IRegPlugin[])GetPlugins()).SelectMany(x => x.GetPluginMenus());
 
             FillMenuItems(this.PlanshetMenu2, regPlugins.Where(x => x.Category == PluginMenuCategory.Planshet).ToArray());
             FillMenuItems(this.IntervalsMenu, regPlugins.Where(x => x.Category == PluginMenuCategory.Registration).ToArray());

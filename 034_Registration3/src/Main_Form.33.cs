@@ -129,8 +129,8 @@ namespace Registration3
                 Registrator.Current.RegistratorUIHelper = new RegistratorUIBase(Registrator.Current);
                 SetRecordStepCm(GetCurrentRegistrator(), GetSessionStep(GetSession()));
                 // The marks-per-metre value comes from a separate setting when depth is kept in
-                // millimetres.
-                Registrator.Current.SkIn1M = GetConfigDepthUnits(GetConfigInstance()) == DepthUnits.millimeters ? GetMillimeterSkIn1M(GetConfigInstance()) : GetDefaultSkIn1M(GetConfigInstance());
+                // feet.
+                Registrator.Current.SkIn1M = GetConfigDepthUnits(GetConfigInstance()) == DepthUnits.Ft ? GetMillimeterSkIn1M(GetConfigInstance()) : GetDefaultSkIn1M(GetConfigInstance());
                 SetMmCorrectionEnabled(GetCurrentRegistrator(), GetMmDepthCorrect(GetConfigInstance()));
                 // The mark step is scaled by 100. For example, a step of 0.5 gives 50 and a step
                 // of 10 gives 1000.

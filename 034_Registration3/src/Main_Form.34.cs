@@ -133,7 +133,7 @@ namespace Registration3
             foreach (IRegPlugin p in plugins)
             {
                 ctr = null;
-                System.Windows.Controls.UserControl control = p.GetSidePanelControlWpf();
+                System.Windows.Controls.UserControl control = p.GetSidePanelControlWpf() as System.Windows.Controls.UserControl;
 
                 if (control != null)
                 {

@@ -364,7 +364,7 @@ namespace Registration3
         /// registration starts.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetRegistrationMainForm(object a) => Registration.MainForm = (IMainRegWindow)a;
+        internal static void SetRegistrationMainForm(object a) => Registration.MainForm = (Main_Form)a;
         /// <summary>
         /// The record session and planshet both feed DrawData, so set them before drawing resumes.
         /// </summary>

@@ -539,7 +539,7 @@ namespace Registration3
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       internal static void RaisePluginMenuClick(object plugin, object pluginMenu, object menuItem)
       {
-         ((IRegPlugin)plugin).PluginMenuClick((PluginMenu)pluginMenu, (ToolStripMenuItem)menuItem);
+         ((IRegPlugin)plugin).PluginMenuClick((PluginMenu)pluginMenu);
       }
 
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

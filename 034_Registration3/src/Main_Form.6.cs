@@ -14,7 +14,7 @@ namespace Registration3
 
     public partial class Main_Form : Form, IMainRegWindow
     {
-        public string WindowCaption { [MethodImpl(MethodImplOptions.NoInlining)] get { return localData.GetWindowCaption(); } }
+        public string WindowCaption { [MethodImpl(MethodImplOptions.NoInlining)] get { return RegPaths.Reg3VerTitle; } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Main_Form()
@@ -58,12 +58,12 @@ namespace Registration3
             // keep the fraction exactly; a sample of 1234 shows as 12.34 in the shared
             // signal-processing format.
             statusLabel4.Text = sizes.sample_label + ": " +
-                ((decimal)e.NewSample / 100).ToString(Brideno.Specific.OTMR4.SigProc2.FloatFormat) + sizes.time_unit + ", " +
+                ((decimal)e.Depth / 100).ToString(Brideno.Specific.OTMR4.SigProc2.FloatFormat) + sizes.time_unit + ", " +
                 Reg3Config.Instance.DepthUnits;
             // The cursor readout is always updated first; the wave view is redrawn only while that
             // window is open, so a closed or disposed view is skipped instead of drawn into.
             if (acousticViewForm == null || acousticViewForm.IsDisposed) return;
-            acousticViewForm.DrawWaves((long)e.NewSample, F7hivriswE.RecordSession);
+            acousticViewForm.DrawWaves((long)e.Depth, F7hivriswE.RecordSession);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -73,7 +73,7 @@ namespace Registration3
             // Substring(3) must match that layout or Convert.ToDecimal throws. When no item equals
             // the configured gain, the selection is left as it was.
             for (int i = 0; i < channelCombo.Items.Count; i++)
-                if (Convert.ToDecimal(channelCombo.Items[i].ToString().Substring(3)) == Reg3Config.Instance.GraphPaneGain) channelCombo.SelectedIndex = i;
+                if (Convert.ToDecimal(channelCombo.Items[i].ToString().Substring(3)) == Reg3Config.Instance.Scale) channelCombo.SelectedIndex = i;
 
             // Each scale menu item keeps its scale value in Tag; exactly the items whose value
             // equals the configured scale are checked, and every other item is unchecked so a

@@ -55,6 +55,7 @@ namespace Registration3
         private int exportCount;
         private int baselineDepthCm;
         private int depthCm;
+        private Brideno.Dialogs.Registration.MMKoefCorrectionForm koefCorrectionForm;
         private int ReferenceLevel;
         private int ThresholdLevel;
         private long lastRecordNumber;
