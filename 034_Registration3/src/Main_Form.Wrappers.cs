@@ -368,5 +368,8 @@ namespace Registration3
         internal static object GetChargeModes() => Brideno.Registrators.Horiz.HorizChargeModes.GetModes();
         internal static void SaveChargeModes(object modes) => Brideno.Registrators.Horiz.HorizChargeModes.SaveModes((Brideno.Registrators.Horiz.HorizChargeModes)modes);
         internal static void LoadFirmware(object horiz, object fileName) => ((HorizRegistrator)horiz).LoadFirmwareFull((string)fileName);
+        internal static bool IsMirReady(object mir) => ((Brideno.MIR.MIRWCOM)mir).OpenMIR();
+        internal static void ImportMirData(object mir, object path) => ((Brideno.MIR.MIRWCOM)mir).ConvertToRegdata((string)path);
+        internal static DateTime GetRtcTimeStopped(object header) => ((HrzHeader)header).RTC_time_stopped;
     }
 }

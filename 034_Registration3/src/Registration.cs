@@ -662,7 +662,7 @@ namespace Registration3
 
             if (r.HasNewData && Recording && Planshet.UserFormat.Enabled)
             {
-                if (Planshet.UserFormat.RecMode == UserDataRocordMode.Manual)
+                if (Planshet.UserFormat.RecMode == UserDataRocordMode.EveryFrame)
                     Planshet.UserFormat.AddFrameToCurrentFile(registredData);
             }
 
