@@ -371,5 +371,17 @@ namespace Registration3
         internal static bool IsMirReady(object mir) => ((Brideno.MIR.MIRWCOM)mir).OpenMIR();
         internal static void ImportMirData(object mir, object path) => ((Brideno.MIR.MIRWCOM)mir).ConvertToRegdata((string)path);
         internal static DateTime GetRtcTimeStopped(object header) => ((HrzHeader)header).RTC_time_stopped;
+        internal static object GetSelfTests() => Brideno.Registrators.Horiz.HorizSelfTestEntry.GetTests();
+        /// <summary>Runs one self test and waits for it, letting the UI run meanwhile (the test awaits delays and DoEvents on this thread).</summary>
+        internal static object RunSelfTest(object item, object horiz, object control)
+        {
+            var task = ((Brideno.Registrators.Horiz.HorizSelfTestEntry)item).RunTest((HorizRegistrator)horiz, (Brideno.Registrators.Horiz.ISelfTextItemControl)control);
+            while (!task.IsCompleted)
+                Application.DoEvents();
+            return task.GetAwaiter().GetResult();
+        }
+        internal static bool IsSelfTestResultOk(object item) => ((Brideno.Registrators.Horiz.HorizSelfTestEntry)item).ResultOK;
+        internal static object GetSelfTestDescription(object item) => ((Brideno.Registrators.Horiz.HorizSelfTestEntry)item).Desc;
+        internal static void ReadFileFromRegistrator(object horiz, object hrz, object fileName) => ((HorizRegistrator)horiz).ReadFileFromReg((HrzFileInfo)hrz, (string)fileName);
     }
 }
