@@ -29,7 +29,7 @@ namespace Registration3
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ImportDeviceConfig(string name, string path) {
-            var cfg = name.FromOldConfig(); var pubFName = string.Concat((string)LookupString(12488),
+            var cfg = PriborConfigExtentions.FromOldConfig(name); var pubFName = string.Concat((string)LookupString(12488),
               Path.GetFileNameWithoutExtension(name), (string)LookupString(12506));
             string sCode = string.Empty;
             // The description file is optional; without it the config is saved with no description

@@ -57,7 +57,7 @@ namespace Registration3
 					sw.Write(pribor.Name);
 					// Assigning Rtf parses the project text, so this is the line expected to throw
 					// when the text is not valid RTF.
-					rtb.Rtf = pribor.Project;
+					rtb.Rtf = pribor.Desciption;
 					ApplyReportFormat(rtb, GetReportFormat());
 					sw.Write(rtb.Rtf);
 				}
@@ -67,7 +67,7 @@ namespace Registration3
 				using (var sw = new System.IO.StreamWriter(text))
 				{
 					sw.Write(pribor.Name);
-					sw.Write(pribor.Project);
+					sw.Write(pribor.Desciption);
 				}
 			}
 

@@ -383,5 +383,9 @@ namespace Registration3
         internal static bool IsSelfTestResultOk(object item) => ((Brideno.Registrators.Horiz.HorizSelfTestEntry)item).ResultOK;
         internal static object GetSelfTestDescription(object item) => ((Brideno.Registrators.Horiz.HorizSelfTestEntry)item).Desc;
         internal static void ReadFileFromRegistrator(object horiz, object hrz, object fileName) => ((HorizRegistrator)horiz).ReadFileFromReg((HrzFileInfo)hrz, (string)fileName);
+        internal static object GetV3Driver(object config) => ((PriborConfig)config).V3DriverB;
+        internal static object GetCurrentResearchMethod(object research) => ((Research)research).CurrentMethod;
+        internal static object CheckResearchWarnings(object method, object record) => ((ResearchMethod)method).CheckWarnings((OneStepRecord)record);
+        internal static void SetPriborDescription(object config, object text) => ((PriborConfig)config).Desciption = (string)text;
     }
 }
