@@ -16,6 +16,7 @@ namespace Brideno
         public bool TenseWarning { get; set; }
         public bool ShowCommentAtStopRecord { get; set; }
         public bool HeaderLightStyle { get; set; }
+        public bool SuggestClearDataOnStart { get; set; }
 
         public LASCurveDescPosiotion LASCurveDescPos { get; set; }
         public string LasMarkMnemonic { get; set; } = "MARK";
