@@ -31,5 +31,37 @@ namespace Tests
             Assert.Equal(0xBB3D, CRC.GetCRC16(check, check.Length));
             Assert.Equal(CRC.GetCRC16(check, 4), CRC.CRC16(new ushort[] { 0x131, 0x232, 0x333, 0x434 }));
         }
+        // Every program reads its settings through Reg3Config.Instance from Reg3Config.xml and the
+        // settings dialog writes them back with NewConfig and Save.
+        [Fact]
+        public void Reg3ConfigSavedSettingsAreReadBackAfterReload()
+        {
+            string old = Reg3Config.FileName;
+            string file = System.IO.Path.GetTempFileName();
+            System.IO.File.Copy(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Reg3Config.xml"), file, true);
+            try
+            {
+                Reg3Config.FileName = file;
+                Reg3Config.Reload();
+                Assert.Equal(RegistratorType.Gektor, Reg3Config.Instance.RegType);
+
+                Reg3Config cfg = Reg3Config.GetClone();
+                cfg.RegType = RegistratorType.File;
+                cfg.AutoWriteTimeLasInterval = 7;
+                Assert.Equal(RegistratorType.Gektor, Reg3Config.Instance.RegType);
+                Reg3Config.NewConfig(cfg);
+                Reg3Config.Save();
+                Reg3Config.Reload();
+
+                Assert.Equal(RegistratorType.File, Reg3Config.Instance.RegType);
+                Assert.Equal(7, Reg3Config.Instance.AutoWriteTimeLasInterval);
+            }
+            finally
+            {
+                Reg3Config.FileName = old;
+                Reg3Config.Reload();
+                System.IO.File.Delete(file);
+            }
+        }
     }
 }
