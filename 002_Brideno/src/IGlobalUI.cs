@@ -107,4 +107,12 @@ namespace Brideno
     {
         object RegistryGetValue(string keyName, string valueName, object defaultValue);
     }
+
+    /// <summary>
+    /// The registry access the running host hands in (GlobalWin32Provider).
+    /// </summary>
+    public static class GlobalWin32
+    {
+        public static IGlobalWin32 Win32 { get; set; }
+    }
 }

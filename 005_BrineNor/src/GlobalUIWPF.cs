@@ -243,7 +243,7 @@ namespace BrineNor
             return null;
         }
 
-        public override async Task<(decimal? Depth, bool mm)> GetDepth(bool mm, object owner = null)
+        public override async Task<(decimal? depth, bool manual)> GetDepth(bool mm, object owner = null)
         {
             await Task.FromResult(0);
 
