@@ -583,7 +583,10 @@ namespace Brideno
             return size == 0 ? 1 : d.Data_Size / size;
         }
 
-        public List<LISRecord> GetData(string mnemonic)
+        /// <summary>
+        /// The byte offset of the channel within one frame.
+        /// </summary>
+        public int GetMnemonicPosition(string mnemonic)
         {
             var datum = GetDatum(mnemonic);
             int offset = 0;
@@ -593,6 +596,13 @@ namespace Brideno
                     break;
                 offset += d.Data_Size;
             }
+            return offset;
+        }
+
+        public List<LISRecord> GetData(string mnemonic)
+        {
+            var datum = GetDatum(mnemonic);
+            int offset = GetMnemonicPosition(mnemonic);
             var list = new List<LISRecord>(frames.Count);
             for (int i = 0; i < frames.Count; i++)
             {

@@ -177,6 +177,10 @@ namespace Brideno
 
         public Dictionary<string, float[]> FloatArray { get => _FloatArray; set => _FloatArray = value; }
         public Dictionary<string, double> Chanels { get => _Chanels; set => _Chanels = value; }
+        /// <summary>
+        /// A device setting as the frame reports it among its channels; 0 when the frame has no such channel.
+        /// </summary>
+        public decimal GetUserSettingDecimal(string key) => Chanels != null && Chanels.TryGetValue(key, out double v) ? (decimal)v : 0M;
 
         public decimal DepthM
         {

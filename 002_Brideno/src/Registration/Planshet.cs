@@ -378,6 +378,16 @@ namespace Brideno.Registration
             set;
         }
 
+        /// <summary>
+        /// Начало запроса A485 (байты перед кодом прибора), которое Lannolix2Auto485 дополняет кодом прибора.
+        /// </summary>
+        [Browsable( false )]
+        public string Lannolix2PortName
+        {
+            get;
+            set;
+        } = "";
+
         [Browsable( false )]
         public List<ClbDate> ClbDatesFull
         {
