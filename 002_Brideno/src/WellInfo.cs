@@ -424,14 +424,6 @@ namespace Brideno
                 _operator = value;
             }
         }
-
-        /// <summary>
-        /// Подрядчик (первое поле заголовка файла NGK_SGK)
-        /// </summary>
-        [GDisplayName("Contractor", "Подрядчик", null)]
-        [GlobalizedCategory(" Main", " Основные")]
-        [PropertyOrder(55)]
-        public string Contractor { get; set; } = "";
         
         /// <summary>
         /// Забой (для программы "Забой скважины").

@@ -15,72 +15,72 @@ namespace Brideno.Plugins
 			// already had.
 			switch (n)
 			{
-				case "–ê–ò–†-13":
+				case "АИР-13":
 					{
 						DargData(21, 0);
 						break;
 					}
-				case "–ê–ò–†-9":
+				case "АИР-9":
 					{
 						DargData(19, 0);
 						break;
 					}
-				case "–ê–ò–†-12B":
+				case "АИР-12B":
 					{
 						DargData(25, 0);
 						break;
 					}
-				case "–¢–†–ò–í–û–ö–ê":
+				case "ТРИВОКА":
 					{
 						DargData(20, 0);
 						break;
 					}
-				case "–ê–ò–†-8B":
+				case "АИР-8B":
 					{
 						DargData(32, 48);
 						break;
 					}
-				case "–ê–ò–†-10":
+				case "АИР-10":
 					{
 						DargData(20, 0);
 						break;
 					}
-				case "–°–¢–ê–ù–¶–ò–Ø-10":
+				case "СТАНЦИЯ-10":
 					{
 						DargData(0x03, 0);
 						break;
 					}
-				case "–ú–ê–ì–ò–°-2 –ì–ê–ó":
+				case "МАГИС-2 ГАЗ":
 					{
 						DargData(5, 12);
 						break;
 					}
-				case "–ú–ê–ì–ò–°-4–ñ –ì–ö–ú":
+				case "МАГИС-4Ж ГКМ":
 					{
 						DargData(33, 48);
 						break;
 					}
-				case "–ú–ê–ì–ò–°-2Pro-05":
+				case "МАГИС-2Pro-05":
 					{
 						DargData(24, 0);
 						break;
 					}
-				case "–≠–†–£–î–ò–¢-5 (E5-0)":
+				case "ЭРУДИТ-5 (E5-0)":
 					{
 						DargData(23, 0);
 						break;
 					}
-				case "–ú–ê–ì–ò–°-2–º-22 –ö–û–î":
+				case "МАГИС-2м-22 КОД":
 					{
 						DargData(65, 21);
 						break;
 					}
-				case "–ê–ò–† 31 –ê31.1–ê–î–ù–û":
+				case "АИР 31 А31.1АДНО":
 					{
 						DargData(0x1E, 66);
 						break;
 					}
-				case "–ú–ê–ì–ò–°-2–º –ì–ê–ö-0,2-3":
+				case "МАГИС-2м ГАК-0,2-3":
 					{
 						DargData(64, 20);
 						break;

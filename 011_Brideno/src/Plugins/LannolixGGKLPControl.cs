@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace Brideno.Plugins
 {
-    public class LannolixGGKLPControl : UserControl
+    public class LannolixGGKLPControl : UserControl, ILannolixGGKLPControl
     {
         private IContainer components;
         private GroupBox grpZones;
