@@ -54,6 +54,8 @@ namespace Registration3
         private int sequenceNumber;
         private int exportCount;
         private int baselineDepthCm;
+        private int depthCm;
+        private Brideno.Dialogs.Registration.MMKoefCorrectionForm koefCorrectionForm;
         private int ReferenceLevel;
         private int ThresholdLevel;
         private long lastRecordNumber;

@@ -128,7 +128,7 @@ namespace Registration3
 
         // plug-ins
         internal static void InvokeAfterSetAsm(object a, object b, object c) => ((IRegPlugin)a).AfterSetAsm((Planshet)b, (PriborConfig)c, null);
-        internal static bool CheckPlugin(object a, object b, object c) => ((IRegPlugin)a).BeforeConnectToRegistrator((Planshet)b, (PriborConfig)c);
+        internal static bool CheckPlugin(object a, object b, object c) => ((IRegPlugin)a).BeforeConnectToRegistrator((Planshet)b, (PriborConfig)c).GetAwaiter().GetResult();
         internal static bool HasOscPlugin(object a) => ((IRegPlugin)a).HasOSC;
         internal static void StartPluginRegistration(object a) => ((IRegPlugin)a).StartRegistring();
         internal static void ca1pX90NRufcCGcufMj(object a) => ((IRegPlugin)a).StopRegistring();
@@ -357,5 +357,35 @@ namespace Registration3
         internal static object GetFormName(object form) => ((PlanshetForm)form).Name;
         internal static void ApplyPlanshetForm(object form, object planshet) => ((PlanshetForm)form).Apply((Planshet)planshet);
         internal static object GetRecordName(object record) => ((INIRecord)record).Name;
+        internal static void SetPlanshetCurves(object planshet, object curves) { ((Planshet)planshet).Curves = (CurvesCollection)curves; ((Planshet)planshet).Save(); }
+        internal static void SaveSessionCurves(object session, object planshet) => ((RecSession)session).ReCalculateAll((Planshet)planshet);
+        internal static void SetGraphicsCursor(object graph, int depth) => ((MainGraphicsControl)graph).SetCursor(depth);
+        internal static void AttachPlugins(object registrator, object plugins) => ((Registrator)registrator).Plugins = (IRegPlugin[])plugins;
+        internal static object GetChannelInfos(object planshet) => ((Planshet)planshet).Channels;
+        internal static void SaveIntervalToLas(object interval, object fileName) { var ri = (RecordInterval)interval; ri.SaveToLas((string)fileName, true, ri.IntervalInfo.Planshet.LasWritingParams); ri.Close(); }
+        internal static object GetChannelExpression(object channel) => ((ChanelInfo)channel).ChanelSource;
+        internal static object GetReportParams() => Brideno.Registration.KIP.ReportParams.GetParams();
+        internal static object GetChargeModes() => Brideno.Registrators.Horiz.HorizChargeModes.GetModes();
+        internal static void SaveChargeModes(object modes) => Brideno.Registrators.Horiz.HorizChargeModes.SaveModes((Brideno.Registrators.Horiz.HorizChargeModes)modes);
+        internal static void LoadFirmware(object horiz, object fileName) => ((HorizRegistrator)horiz).LoadFirmwareFull((string)fileName);
+        internal static bool IsMirReady(object mir) => ((Brideno.MIR.MIRWCOM)mir).OpenMIR();
+        internal static void ImportMirData(object mir, object path) => ((Brideno.MIR.MIRWCOM)mir).ConvertToRegdata((string)path);
+        internal static DateTime GetRtcTimeStopped(object header) => ((HrzHeader)header).RTC_time_stopped;
+        internal static object GetSelfTests() => Brideno.Registrators.Horiz.HorizSelfTestEntry.GetTests();
+        /// <summary>Runs one self test and waits for it, letting the UI run meanwhile (the test awaits delays and DoEvents on this thread).</summary>
+        internal static object RunSelfTest(object item, object horiz, object control)
+        {
+            var task = ((Brideno.Registrators.Horiz.HorizSelfTestEntry)item).RunTest((HorizRegistrator)horiz, (Brideno.Registrators.Horiz.ISelfTextItemControl)control);
+            while (!task.IsCompleted)
+                Application.DoEvents();
+            return task.GetAwaiter().GetResult();
+        }
+        internal static bool IsSelfTestResultOk(object item) => ((Brideno.Registrators.Horiz.HorizSelfTestEntry)item).ResultOK;
+        internal static object GetSelfTestDescription(object item) => ((Brideno.Registrators.Horiz.HorizSelfTestEntry)item).Desc;
+        internal static void ReadFileFromRegistrator(object horiz, object hrz, object fileName) => ((HorizRegistrator)horiz).ReadFileFromReg((HrzFileInfo)hrz, (string)fileName);
+        internal static object GetV3Driver(object config) => ((PriborConfig)config).V3DriverB;
+        internal static object GetCurrentResearchMethod(object research) => ((Research)research).CurrentMethod;
+        internal static object CheckResearchWarnings(object method, object record) => ((ResearchMethod)method).CheckWarnings((OneStepRecord)record);
+        internal static void SetPriborDescription(object config, object text) => ((PriborConfig)config).Desciption = (string)text;
     }
 }
