@@ -49,5 +49,21 @@ namespace Tests
 
             Assert.Equal(0.8m.ToString(), info.Well.ReferInfo.CustomVaribles.Get("#83640").Data);
         }
+        [Fact]
+        public void HorizPluginWritesTheWholeToolAsTheIntervalsOneModule()
+        {
+            var plt = new Planshet { PriborName = "Test", Name = "HZ-1" };
+            plt.HorizDeviceSettings = new HorizDeviceSettings { Name = "HZ-1", DeviceLengthM = 3.5m };
+            IRegPlugin plugin = PluginCreator.CreateRegPlugin("Brideno : Plugins.HorizPlugin : 0", plt, new PriborConfig());
+
+            var info = new IntervalInfo { Planshet = new Planshet(), DeviceLengthes = new DeviceLengthes() };
+            info.DeviceLengthes.Modules.Add(new DeviceLength("A", 1m));
+            info.DeviceLengthes.Modules.Add(new DeviceLength("B", 2m));
+            plugin.WritingInterval("x.interval", info, null);
+
+            Assert.Equal("HZ-1", info.DeviceName);
+            DeviceLength module = Assert.Single(info.DeviceLengthes.Modules);
+            Assert.Equal(3.5m, module.Length);
+        }
     }
 }

@@ -8,5 +8,6 @@ namespace Brideno
     Adap,
     Reg,
     Dev,
+    Success,
   }
 }

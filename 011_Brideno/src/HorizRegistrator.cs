@@ -192,6 +192,10 @@ namespace Brideno
             set { }
         }
         /// <summary>
+        /// Окна горизонтального регистратора (null, пока программа не дала помощника UI)
+        /// </summary>
+        public RegistratorUI_Horiz_Base HorizUI => RegistratorUIHelper as RegistratorUI_Horiz_Base;
+        /// <summary>
         /// Является ли прибор подключенным к компьютеру
         /// </summary>
         public bool DeviceConnected
@@ -876,7 +880,7 @@ namespace Brideno
         {
         }
 
-        private void WriteLog(string actionName, byte[] data, HorizRegistrator.LogEventType et)
+        private void WriteLog(string actionName, byte[] data, HorizLogEventType et)
         {
         }
         /// <summary>
@@ -884,7 +888,7 @@ namespace Brideno
         /// </summary>
         /// <param name="actionName"></param>
         /// <param name="et"></param>
-        public void AddLogData(string actionName, LogEventType et)
+        public void AddLogData(string actionName, HorizLogEventType et)
         {
         }
         /// <summary>
@@ -893,7 +897,7 @@ namespace Brideno
         /// <param name="actionName"></param>
         /// <param name="data"></param>
         /// <param name="et"></param>
-        public void AddLogData(string actionName, string data, LogEventType et)
+        public void AddLogData(string actionName, string data, HorizLogEventType et)
         {
         }
 
@@ -1073,21 +1077,6 @@ namespace Brideno
         /// <summary>
         /// Лог работы с регистратором
         /// </summary>
-        public enum LogEventType
-        {
-            /// <summary>
-            /// Событие адаптера 
-            /// </summary>
-            Adap = 0,
-            /// <summary>
-            /// Событие регистратора
-            /// </summary>
-            Reg = 1,
-            /// <summary>
-            /// Событие режима зарядки
-            /// </summary>
-            Dev = 2
-        }
 
         #endregion
 

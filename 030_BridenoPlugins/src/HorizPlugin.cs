@@ -15,7 +15,7 @@ namespace Brideno.Plugins
         {
             if (Reg3Config.Instance.RegType != RegistratorType.Horiz)
             {
-                await UI.ShowWarningMessageBoxAsync("Необходимо указать тип регистратора 'Горизонталь' в меню 'Регистратор'", "Горизонталь");
+                await GlobalUI.UI.ShowWarningMessageBoxAsync("Необходимо указать тип регистратора 'Горизонталь' в меню 'Регистратор'", "Горизонталь");
                 return false;
             }
 
