@@ -390,7 +390,7 @@ namespace Brideno.Plugins
             VulkanMode fx;
             if(loc)
             {
-                fx = VulkanMode.Loc;
+                fx = VulkanMode.Acoustic;
             }
             else
             {
