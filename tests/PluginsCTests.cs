@@ -65,5 +65,22 @@ namespace Tests
             DeviceLength module = Assert.Single(info.DeviceLengthes.Modules);
             Assert.Equal(3.5m, module.Length);
         }
+        [Fact]
+        public void DialogAsmShowsAnOpenClosePanelForEachRelayOrOpeningModuleOfItsAssembly()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "PluginsCTests.DialogAsm");
+            Directory.CreateDirectory(dir);
+            var asm = new Asm();
+            asm.Selected.Add(new PltAsmEntry { Planshet = new Planshet { Name = "M1" }, Adress = 3, AdditionalParams = "Rele=1" });
+            asm.Selected.Add(new PltAsmEntry { Planshet = new Planshet { Name = "M2" }, Adress = 4, AdditionalParams = "Open=1" });
+            asm.Selected.Add(new PltAsmEntry { Planshet = new Planshet { Name = "M3" }, Adress = 5 });
+            asm.SaveCopy(Path.Combine(dir, "a.asm"));
+            var plt = new Planshet { PriborName = "Test", FileName = Path.Combine(dir, "x.planshet"), AssemblyFile = "a", IsAssembly = true };
+            IRegPlugin plugin = PluginCreator.CreateRegPlugin("Brideno : Plugins.DialogAsm : 0", plt, new PriborConfig());
+
+            // The module parameters are read by their mixed-case names (Rele, Open).
+            var panel = Assert.IsType<DialogAsmOpenCloseControl>(plugin.GetSidePanelControl());
+            Assert.Equal(2, panel.Controls[0].Controls.Count);
+        }
     }
 }

@@ -143,8 +143,9 @@ namespace Brideno.Registration
         /// <returns></returns>
         public int GetIntParam(string name, int def)
         {
-            // Re-parses AdditionalParams on every call; the name must be lower-case to match.
+            // Re-parses AdditionalParams on every call; names are matched lower-cased, as parsed.
             var Params = GetIntParams();
+            name = name.ToLower();
 
             if (!Params.ContainsKey(name))
                 return def;
