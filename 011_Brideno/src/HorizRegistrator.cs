@@ -192,6 +192,10 @@ namespace Brideno
             set { }
         }
         /// <summary>
+        /// Окна горизонтального регистратора (null, пока программа не дала помощника UI)
+        /// </summary>
+        public RegistratorUI_Horiz_Base HorizUI => RegistratorUIHelper as RegistratorUI_Horiz_Base;
+        /// <summary>
         /// Является ли прибор подключенным к компьютеру
         /// </summary>
         public bool DeviceConnected
@@ -888,7 +892,7 @@ namespace Brideno
         {
         }
 
-        private void WriteLog(string actionName, byte[] data, HorizRegistrator.LogEventType et)
+        private void WriteLog(string actionName, byte[] data, HorizLogEventType et)
         {
         }
         /// <summary>
@@ -896,7 +900,7 @@ namespace Brideno
         /// </summary>
         /// <param name="actionName"></param>
         /// <param name="et"></param>
-        public void AddLogData(string actionName, LogEventType et)
+        public void AddLogData(string actionName, HorizLogEventType et)
         {
         }
         /// <summary>
@@ -905,7 +909,7 @@ namespace Brideno
         /// <param name="actionName"></param>
         /// <param name="data"></param>
         /// <param name="et"></param>
-        public void AddLogData(string actionName, string data, LogEventType et)
+        public void AddLogData(string actionName, string data, HorizLogEventType et)
         {
         }
 
@@ -1085,21 +1089,6 @@ namespace Brideno
         /// <summary>
         /// Лог работы с регистратором
         /// </summary>
-        public enum LogEventType
-        {
-            /// <summary>
-            /// Событие адаптера 
-            /// </summary>
-            Adap = 0,
-            /// <summary>
-            /// Событие регистратора
-            /// </summary>
-            Reg = 1,
-            /// <summary>
-            /// Событие режима зарядки
-            /// </summary>
-            Dev = 2
-        }
 
         #endregion
 
