@@ -186,15 +186,15 @@ namespace Registration3
                     StartRecordTime = DateTime.Now;
 
                     if (RegOnPoint == null || RegOnPoint.IsDisposed)
-                        RegOnPoint = new RegByTimeDlg(Planshet, Utils.CloneXml(PriborCfg) as PriborConfig);
+                        RegOnPoint = new RegByTimeDlg(Planshet, Utils.CloneXml(PriborCfg) as PriborConfig, Instance);
                     RegOnPoint.ApplyRegMode();
                 }
 
                 if (!value && value != m_bRecording)
                 {
-                    // In DISCRET mode, stopping recording leaves the time dialog running and does
+                    // In manual mode, stopping recording leaves the time dialog running and does
                     // not write its session.
-                    if (Reg3Config.Instance.RegByTimeMode != RegByTimeMode.DISCRET)
+                    if (Reg3Config.Instance.RegByTimeMode != RegByTimeMode.Manual)
                     {
                         if (RegOnPoint != null && !RegOnPoint.IsDisposed)
                         {
@@ -539,7 +539,7 @@ namespace Registration3
         {
 
             if (RegOnPoint == null || RegOnPoint.IsDisposed)
-                RegOnPoint = new RegByTimeDlg(Planshet, PriborCfg);
+                RegOnPoint = new RegByTimeDlg(Planshet, PriborCfg, Instance);
 
 
             RegOnPoint.Show();
