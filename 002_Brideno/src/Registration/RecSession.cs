@@ -129,6 +129,22 @@ namespace Brideno.Registration
       }
     }
 
+    /// <summary>
+    /// Записи сессии по возрастанию глубины; запись читается (через RecordIndexer) при обращении к ней.
+    /// </summary>
+    public IReadOnlyList<OneStepRecord> Recs => new SessionRecords(this);
+
+    class SessionRecords : IReadOnlyList<OneStepRecord>
+    {
+      readonly RecSession s;
+      readonly long[] depths;
+      public SessionRecords(RecSession s) { this.s = s; depths = s.recordIndexers.Keys.Where(k => s.extistIndexes[k]).OrderBy(k => k).ToArray(); }
+      public int Count => depths.Length;
+      public OneStepRecord this[int i] => s.GetData(depths[i]);
+      public IEnumerator<OneStepRecord> GetEnumerator() => depths.Select(d => s.GetData(d)).GetEnumerator();
+      System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
     public int Count
     {
       get { return recordIndexers.Count; }

@@ -114,10 +114,25 @@ namespace Brideno.Registration
         public void DrawWaves(long depth, RecSession s)
         {
             if (s == null) return;
-            if (s.Count == 0) return;
+            var recs = s.Recs; // taken once: the list is built from the session's index
+            if (recs == null) return;
+            if (recs.Count == 0) return;
 
-            // Steps back 40 records before the requested depth, clamped to the first record.
-            DrawWaves(s.GetData(Math.Max(s.MinIndex, depth - 40L * s.Step)));
+            var left = 0;
+            for (int i = 0; i < recs.Count; i++)
+            {
+                if (recs[i].DestIndex >= depth)
+                {
+                    left = i;
+                    break;
+                }
+            }
+            // Steps back 40 records before the first record at or below the requested depth,
+            // clamped to 0. If no record reaches the depth, left stays 0.
+            left -= 40;
+            if (left < 0)
+                left = 0;
+            DrawWaves(recs[left]);
         }
 
         public void DrawWaves(OneStepRecord r)
@@ -168,7 +183,7 @@ namespace Brideno.Registration
         {
         }
 
-        private void scope1_CursorValueChanged(object sender, EventArgs e)
+        private void scope1_CursorValueChanged(object sender, ZedGraphCursorSetEventArgs e)
         {
 
         }
@@ -293,6 +308,34 @@ namespace Brideno.Registration
         private void menuItemReset_Click(object sender, EventArgs e)
         {
         }
+
+#if ORIGINAL_PROTOCOL // not wired by the designer; needs what the repo has nowhere: QuestionForm, a power-on command
+        // (RegCommand.PoweROn: no registrator handles one), RegCmdEventArgs(handler)/.Planshet/.PlanshetInfo, Planshet.PlanshetPathDB
+        private void buttonPowerOn_Click(object sender, EventArgs e)
+        {
+            QuestionForm questionForm = new QuestionForm();
+            questionForm.Value = "Очистить индикацию, сигнализацию неисправности датчика и вернуть шпортику электрическое питание?";
+            questionForm.Text = "Внимание!";
+            questionForm.StartPosition = FormStartPosition.Manual;
+            System.Drawing.Rectangle workingArea = Screen.GetWorkingArea(this);
+            // Places the dialog in the bottom-right corner of the working area of the screen
+            // holding this form.
+            questionForm.Location = new Point(workingArea.Right - questionForm.Size.Width,
+                                               workingArea.Bottom - questionForm.Size.Height);
+            if (questionForm.ShowDialog() == DialogResult.Yes)
+            {
+
+                RegCmdEventArgs reg = new RegCmdEventArgs(RegCommandSent);
+                reg.Command = RegCommand.PoweROn;
+                // Planshet must be set, or this line throws before the command is raised.
+                reg.Planshet = Planshet.PlanshetPathDB;
+                reg.PlanshetInfo = Planshet;
+                // The event starts with an empty delegate, so raising it with no subscribers does
+                // nothing.
+                RegCommandSent(this, reg);
+            }
+        }
+#endif
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
@@ -819,6 +862,534 @@ namespace Brideno.Registration
         private System.Windows.Forms.FlowLayoutPanel flowLayoutPanel1;
         private System.Windows.Forms.ComboBox comboBoxMode;
         private System.Windows.Forms.Button buttonIndication;
+
+#if REPEATS // CalcAcParamsData: an older repeat; built from 002_Brideno/src/CalcAcParamsData.cs (the one AcousticWindowModel, SaveAcColonParam and AK_Correct use)
+        public class CalcAcParamsData
+        {
+            private Acoustic Acoustic { get; set; }
+            public int Start { get; set; }
+            public int End { get; set; }
+            public float[] Data { get; set; }
+            public float[] DataInterpol { get; set; }
+            public int MaxAcp { get; set; }
+            private int porog;
+
+            public CalcAcParamsData(Acoustic ac, float[] data, int start, int end, int maxAcp, int porog)
+            {
+                Acoustic = ac;
+                Start = start;
+                End = end;
+                // DataInterpol is four times longer than Data, yet CalcParams indexes DataInterpol
+                // with Start/End bounds taken against Data.Length, so both arrays must be read
+                // with the same sample indices.
+                DataInterpol = Interpol(data, 4);
+                Data = data;
+                MaxAcp = maxAcp;
+                this.porog = porog;
+            }
+
+            public bool CalcOK
+            {
+                get
+                {
+                    // For side channels a zero TA means no threshold crossing was found. Other
+                    // channels always report success.
+                    if (Acoustic == Acoustic.Left || Acoustic == Acoustic.Right)
+                    {
+                        return TA != 0;
+                    }
+                    return true;
+                }
+            }
+
+            public double AP { get; set; }
+            public double AK { get; set; }
+            public double TA { get; set; }
+            public double TAMS
+            {
+                // Converts sample ticks to milliseconds at 65.62 ticks per ms. For example, TA
+                // 656.2 gives 10000.
+                get { return TA * (1000 / 65.62); }
+            }
+            public double T { get; set; }
+            public double TL { get; set; }
+            public double TMS
+            {
+                get { return T * (1000 / 65.62); }
+            }
+            public double TLMS
+            {
+                get { return TL * (1000 / 65.62); }
+            }
+
+            /// <summary>
+            /// Returns the index of the maximum as a double, not the value. If start &gt;= end the
+            /// result is 0.
+            /// </summary>
+            public double CalcMax(int start, int end)
+            {
+                double dmax = double.MinValue;
+                int indx = 0;
+                for (int i = start; i < end; i++)
+                {
+                    if (DataInterpol[i] > dmax)
+                    {
+                        dmax = DataInterpol[i];
+                        indx = i;
+                    }
+
+                }
+                return indx;
+
+
+            }
+
+            public void CalcParams()
+            {
+                if (Acoustic == Acoustic.Left || Acoustic == Acoustic.Right)
+                {
+                    CalcParamsPorog(porog);
+                    return;
+                }
+                #region AK TA T TL AP
+                int i1, i2, i3;
+                i1 = Start;
+                // i3 is bounded by Data.Length - 1 rather than DataInterpol.Length, so the scan
+                // stays in the first quarter of the interpolated buffer.
+                i3 = Math.Min(End, Data.Length - 1);
+                i2 = (int)CalcMax(i1, i3);
+                double d1 = DataInterpol[i1];
+                double d2 = DataInterpol[i2];
+                double d3 = DataInterpol[i3];
+
+                // i1 walks forward from Start to the first local peak above MaxAcp/10. It reads i1
+                // - 1, so Start must be at least 1, and it reads i1 + 1, so End must stay inside
+                // the array.
+                for (; i1 < End; i1++)
+                {
+                    // MaxAcp / 10 is integer division. For example, MaxAcp 4095 gives a threshold
+                    // of 409.
+                    if (DataInterpol[i1] > DataInterpol[i1 - 1] && DataInterpol[i1] > DataInterpol[i1 + 1] && DataInterpol[i1] > MaxAcp / 10)
+                    {
+                        d1 = DataInterpol[i1];
+                        break;
+                    }
+                }
+                // Scans back from the right bound toward the main peak i2 for the last local peak
+                // above the same threshold.
+                for (; i3 > i2; i3--)
+                {
+                    if (DataInterpol[i3] > DataInterpol[i3 - 1] && DataInterpol[i3] > DataInterpol[i3 + 1] && DataInterpol[i3] > MaxAcp / 10)
+                    {
+                        d3 = DataInterpol[i3];
+                        break;
+                    }
+                }
+                for (i1 = Start; i1 < End; i1++)
+                {
+                    if ((d1 / 2) < DataInterpol[i1])
+                    {
+                        break;
+                    }
+                }
+                // This loop compares against d1/2, not d3/2, so i3 ends at the first point left of
+                // i2 that lies above half of the first peak.
+                for (i3 = i2; i3 > Start; i3--)
+                {
+                    if ((d1 / 2) < DataInterpol[i3])
+                    {
+                        break;
+                    }
+                }
+
+                double Ad1 = d1;
+                double Ad2 = d2;
+                double Ad3 = d3;
+
+                // Example with Start=100, i2=160, End=300: (160 + 230)/2 = 195, then 195 + 60 =
+                // 255, then 255/2 = 127.5.
+                TA = (((Start + (i2 - Start)) + (i2 + End) / 2.0) / 2.0 + (i2 - Start)) / 2.0;
+
+                // Converts ADC counts to millivolts at the probe. The scale is a 1.65 V reference
+                // over a 12-bit range of 4096, times a gain of 62, so 4096 counts give 102.3.
+                Ad1 *= 1.65 / 4096.0 * 62.0;
+                Ad2 *= 1.65 / 4096.0 * 62.0;
+                Ad3 *= 1.65 / 4096.0 * 62.0;
+                // Ad1 becomes the mean of the first and last peaks.
+                Ad1 += Ad3; Ad1 /= 2;
+                // T and TL are only clamped here and are never computed in this path, so they hold
+                // whatever earlier calls left.
+                if (TL > 5.3)
+                {
+                    TL = 5.3;
+                }
+                if (T > 7.63)
+                {
+                    T = 7.63;
+                }
+
+
+                double AltGas = 48.247;
+                // Math.Log is the natural logarithm, not log10, so these dB-style figures scale by
+                // ln. The first AP value is used only as the divisor on the next line.
+                AP = Math.Round(20 * Math.Log(Ad1 / 1000.0 / 1.03 / (0.1 / (0.09 + TLMS * 2.38))) + AltGas + 6 - 12, 1);
+                AP = Math.Round(20 * Math.Log(Ad2 / 1000.0 / AP) + AltGas + 3 - 4, 1);
+                AK = Math.Round(20 * Math.Log((Ad3 / 1000.0) / 1.03 / (0.4 / (0.52 + 1.38 * (TLMS + TAMS)))) + AltGas + 6.5 - 2.4, 1);
+                #endregion
+            }
+
+            public void CalcParamsPorog(int porog)
+            {
+                // Everything is zeroed first, so a side channel with no samples above porog keeps
+                // T, TA and TL at 0 and CalcOK reports false.
+                T = 0; TA = 0; TL = 0; AP = 0; AK = 0;
+                if (Acoustic == Acoustic.Left || Acoustic == Acoustic.Right)
+                {
+                    double pta = 0, ta = 0;
+                    {
+                        double pt = 0, t = 0;
+                        for (int i = Start; i < End; i++)
+                        {
+                            if (Data[i] > porog)
+                            {
+                                t += i;
+                                pt += Data[i] - porog;
+                            }
+                        }
+                        // T is the sum of indices above the threshold divided by the window
+                        // length, not their mean index. A sample at index 150 alone in a 100-wide
+                        // window gives T = 1.5.
+                        T = t / (End - Start);
+                    }
+                    {
+                        double pt = 0, t = 0;
+                        for (int i = Start; i < End; i++)
+                        {
+                            if (Data[i] > porog)
+                            {
+                                t += i;
+                                pt += (Data[i] - porog);
+                                pta += (Data[i] - porog) * i;
+                                // ta is the amplitude-weighted centroid of the excess over porog,
+                                // but only TA, the index sum over the window, is stored.
+                                ta = pta / pt;
+                            }
+                        }
+                        TA = t / (End - Start);
+                    }
+                    {
+                        int t2 = porog;
+                        bool find1 = false, find2 = false;
+                        int n = 0;
+                        // The threshold rises by one each pass. The loop is capped at 10000 passes
+                        // per sample of window width.
+                        while (n < (End - Start)* 10000)
+                        {
+                            double pt = 0, t = 0;
+                            for (int i = Start; i < End; i++)
+                            {
+                                if (Data[i] > t2)
+                                {
+                                    t += i;
+                                    pt += Data[i] - t2;
+                                }
+                            }
+
+                            // t is a sum of non-negative indices, so these negative comparisons
+                            // are never true when Start is non-negative.
+                            if (((t / (End - Start)) == -1 || (t / (End - Start)) == -2 || (t / (End - Start)) == -3) && !find1)
+                            {
+                                double kk = 0, mm = 0;
+                                for (int i = (int)T; i < End; i++)
+                                {
+                                    if (Data[i] <= t2)
+                                    {
+                                        kk = i;
+                                        break;
+                                    }
+                                }
+                                for (int i = (int)T; i > Start; i--)
+                                {
+                                    if (Data[i] <= t2)
+                                    {
+                                        mm = i;
+                                        break;
+                                    }
+                                }
+                                double w = 12000, rr;
+                                for (int i = (int)mm; i < kk; i++)
+                                {
+                                    rr = Math.Abs(i - T);
+                                    if (rr <= w)
+                                    {
+                                        w = rr;
+                                        TA = i;
+                                    }
+                                }
+                                find1 = true;
+                            }
+                            if (find1 && ((t / (End - Start)) == -1 || (t / (End - Start)) == -2 || (t / (End - Start)) == -3))
+                            {
+                                TL = t2;
+                                find2 = true; ;
+                            }
+                            // Exits only if all five parameters equal 1 at once.
+                            if (1 == AP && 1 == AK && 1 == TL && 1 == TA && 1 == T)
+                                return;
+                            t2++;
+                            n++;
+                        }
+                    }
+                    return;
+                }
+
+                #region AP
+                {
+                    int indx = 0;
+
+                    for (int i = Start; i < End; i++)
+                    {
+
+                        // indx begins at 0, so Data[0] is the starting reference and index 0 is
+                        // reported when nothing in the window beats it.
+                        if (Data[i] >= porog && Data[i] > Data[indx])
+                        {
+                            indx = i;
+                        }
+                    }
+                    AP = indx;
+                }
+                #endregion
+                #region AK
+                {
+                    // Searches backward from End + (End - Start), a window-width beyond End, so
+                    // Data must hold at least 2*End - Start + 1 samples.
+                    int indx = End + (End - Start);
+                    for (int i = indx; i > End; --i)
+                    {
+                        if (Data[i] >= porog)
+                        {
+                            indx = i;
+                            break;
+                        }
+                    }
+                    AK = indx;
+                }
+                #endregion
+                #region TA
+                {
+                    int indx = -1;
+                    for (int i = Start; i < End; ++i)
+                    {
+                        if (Data[i] > porog)
+                        {
+                            indx = i;
+                            break;
+                        }
+                    }
+
+                    // Stays -1 when no sample exceeds porog.
+                    TA = indx;
+                }
+                #endregion
+                #region T
+                {
+                    int indx = End + (End - Start);
+                    for (int i = indx; i > End; --i)
+                    {
+                        if (Data[i] > porog)
+                        {
+                            indx = i;
+                            break;
+                        }
+                    }
+
+                    T = indx;
+                }
+                #endregion
+                #region TL
+                {
+                    double[] ff = new double[End - Start];
+                    {
+                        int n = 0;
+                        for (int i = Start; i < End; i++)
+                        {
+                            ff[n++] = Data[i];
+                        }
+                    }
+                    List<int> l = new List<int>();
+                    int ind = 0;
+                    {
+                        // Collects positions where the signal falls on the next sample. The first
+                        // and last entries of l are skipped below.
+                        for (int i = 1; i < ff.Length - 1; ++i)
+                        {
+                            if (ff[i] > ff[i + 1])
+                            {
+                                l.Add(i + this.Start);
+                            }
+                        }
+                        for (int n = 1; n < l.Count - 1; ++n)
+                        {
+                            // Accepts a falling point whose value lies within 50% of porog. For
+                            // example, porog 200 accepts values from 100 to 300. A porog of 0
+                            // divides by zero and gives NaN or infinity, so nothing matches.
+                            if (1.0 - ((float)Math.Abs(Data[l[n]] - porog) / porog) > 0.5)
+                            {
+                                ind = l[n];
+                                break;
+                            }
+                        }
+                    }
+                    TL = ind;
+                }
+                #endregion
+                if (1 == AP && 1 == AK && 1 == TL && 1 == TA && 1 == T)
+                {
+                    return;
+                }
+                // Repeats with porog lowered by one until every parameter is non-zero. TA reaching
+                // -1 counts as non-zero, and a window that never yields a TL keeps lowering porog
+                // without a floor.
+                while (AP == 0 || AK == 0 || TL == 0 || TA == 0 || T == 0)
+                {
+                    #region AP
+                    {
+                        int indx = 0;
+
+                        for (int i = Start; i < End; i++)
+                        {
+
+                            if (Data[i] >= porog && Data[i] > Data[indx])
+                            {
+                                indx = i;
+                            }
+                        }
+                        AP = indx;
+                    }
+                    #endregion
+                    #region AK
+                    {
+                        int indx = End + (End - Start);
+                        for (int i = indx; i > End; --i)
+                        {
+                            if (Data[i] >= porog)
+                            {
+                                indx = i;
+                                break;
+                            }
+                        }
+                        AK = indx;
+                    }
+                    #endregion
+                    #region TA
+                    {
+                        int indx = -1;
+                        for (int i = Start; i < End; ++i)
+                        {
+                            if (Data[i] > porog)
+                            {
+                                indx = i;
+                                break;
+                            }
+                        }
+
+                        TA = indx;
+                    }
+                    #endregion
+                    #region T
+                    {
+                        int indx = End + (End - Start);
+                        for (int i = indx; i > End; --i)
+                        {
+                            if (Data[i] > porog)
+                            {
+                                indx = i;
+                                break;
+                            }
+                        }
+
+                        T = indx;
+                    }
+                    #endregion
+                    #region TL                    
+                    {
+                        #region переделанный
+                        {
+                            double[] ff = new double[End - Start];
+                            {
+                                int n = 0;
+                                for (int i = Start; i < End; i++)
+                                {
+                                    ff[n++] = Data[i];
+                                }
+                            }
+                            List<int> l = new List<int>();
+                            int ind = 0;
+                            {
+                                for (int i = 1; i < ff.Length - 1; ++i)
+                                {
+                                    if (ff[i] > ff[i + 1])
+                                    {
+                                        l.Add(i + this.Start);
+                                    }
+                                }
+                                for (int n = 1; n < l.Count - 1; ++n)
+                                {
+                                    if (1.0 - ((float)Math.Abs(Data[l[n]] - porog) / porog) >= 0.5)
+                                    {
+                                        // The repeat pass shifts TL five samples earlier and uses
+                                        // >= where the first pass uses >.
+                                        ind = l[n] - 5;
+                                        break;
+                                    }
+                                }
+                            }
+                            TL = ind;
+                        }
+                        #endregion
+
+                    }
+                    #endregion
+
+                    porog -= 1;
+                }
+            }
+
+
+            /// <summary>
+            /// Linear upsampling by koef: each source step i fills res[i*koef .. i*koef+koef-1]
+            /// with values blended from d[i] to d[i+1]. Example with koef 4, d[i]=100 and
+            /// d[i+1]=200: the slots get 100, 125, 150, 175. The last koef slots stay 0 because
+            /// there is no d[i+1] for the final sample.
+            /// </summary>
+            public static float[] Interpol(float[] d, int koef)
+            {
+                float[] res = new float[d.Length * koef];
+
+                for (int k = 0; k < res.Length; k++)
+                    res[k] = 0;
+
+                for (int i = 0; i + 1 < d.Length; i++)
+                {
+                    float dist = 1.0F / koef;
+                    float start = d[i];
+                    float end = d[i + 1];
+
+                    // A float step of 1/koef can accumulate error for koef values that are not
+                    // powers of two, but the (int)(j*koef) cast keeps the index inside the block
+                    // of koef slots for sample i.
+                    for (float j = 0; j < 1; j += dist)
+                    {
+                        // Each blended value is rounded through Convert.ToUInt16, so fractions are
+                        // lost and a negative or above-65535 blend throws OverflowException.
+                        res[i * koef + (int)(j * koef)] = Convert.ToUInt16(start * (1 - j) + end * j);
+                    }
+                }
+                return res;
+            }
+        }
+#endif
 
         public class AcGraphInfo
         {
