@@ -14,6 +14,7 @@ namespace Brideno
         public Planshet Planshet { get => _planshet; set => _planshet = value; }
         public PriborConfig PriborCfg { get => _priborCfg; set => _priborCfg = value; }
 
+#if ORIGINAL_PROTOCOL
         public static PlanshCfgComplect Deserialize(Stream s)
         {
             PlanshCfgComplect res = new PlanshCfgComplect();
@@ -39,6 +40,7 @@ namespace Brideno
             _priborCfg.Serrialize(s);
         }
 
+#endif
         public PlanshCfgComplect() { }
         public PlanshCfgComplect(Planshet plt, PriborConfig cfg)
         {

@@ -2,6 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -23,12 +24,17 @@ namespace Brideno.Registrators
         /// true for all of them.
         /// </summary>
         public static bool CheckHasp;
+#if ORIGINAL_PROTOCOL
         private ServerChatForm _serverChatForm;
+#endif
         private AdditionalRegistratorData _additionalRegistratorData;
+#if ORIGINAL_PROTOCOL
         private TCPTestForm _testForm;
         private TCPClient _tcpClient;
+#endif
         private PlanshCfgComplect _planshCfgComplect;
 
+#if ORIGINAL_PROTOCOL
         /// <summary>
         /// Chat text is shown only when the chat form exists and is visible and the message carries
         /// exactly one parameter; anything else is dropped without notice.
@@ -39,6 +45,7 @@ namespace Brideno.Registrators
                 _serverChatForm.AddChatMessageFromOperator(e.Params[0]);
         }
 
+#endif
         public void OpenChatForm()
         {
             
@@ -72,7 +79,7 @@ namespace Brideno.Registrators
         {
         }
 
-        public override void Close(object param)
+        public override async Task Close(object param)
         {
         }
 
@@ -124,7 +131,7 @@ namespace Brideno.Registrators
         {
         }
 
-        public override void Connect(PriborConfig config, object param)
+        public override async Task Connect(PriborConfig config, object param)
         {
         }
 
@@ -139,7 +146,7 @@ namespace Brideno.Registrators
         {
         }
 
-        public override void OSC(object param)
+        public override async Task OSC(object param)
         {
         }
 
