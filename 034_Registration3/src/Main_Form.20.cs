@@ -154,7 +154,7 @@ namespace Registration3
 								// A failed folder is reported and does not advance the progress
 								// counter. Its Cancel check is also skipped, so cancelling takes
 								// effect on the next successful folder.
-								ShowWarningMessageBox("Не удалось скопировать данные автоматической регистрации из директории " + currDir + ". " + ex.GetErrorMessage(), WindowCaption);
+								ShowWarningMessageBox("Не удалось скопировать данные автоматической регистрации из директории " + currDir + ". " + GetExceptionMessage(ex), WindowCaption);
 							}
 						}
 					}

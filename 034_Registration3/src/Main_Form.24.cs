@@ -49,7 +49,7 @@ namespace Registration3
 						foreach (CurveConstants curveConstants in DeviceConstants2.Collection)
 						{
 							streamWriter.WriteLine((string)LookupString(13476) + curveConstants.Name + (string)LookupString(8604));
-							streamWriter.WriteLine(curveConstants.IntConstants);
+							streamWriter.WriteLine(curveConstants.ToStringList());
 						}
 					}
 				}

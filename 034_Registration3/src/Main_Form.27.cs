@@ -64,13 +64,13 @@ namespace Registration3
                     // Aggregate without a seed throws InvalidOperationException when there are no
                     // channels. The exception is not caught, so the handler fails before the
                     // export is finished.
-                    var ret = ((IEnumerable<ChanelInfo>)GetChannels(pribor)).Select(x => x.Id).Aggregate((left, right) => left + ";" + right);
+                    var ret = ((IEnumerable<ChanelInfo>)GetChannels(pribor)).Select(x => x.ChanelName).Aggregate((left, right) => left + ";" + right);
                     sw.WriteLine(ret);
                     sw.WriteLine(LookupString(14608));
-                    // Each curve becomes "Id,LenghtAbs" and the curves are joined with ';', for
+                    // Each curve becomes "Name,RecordPoint" and the curves are joined with ';', for
                     // example "1,250;2,300". An empty curve list throws just as the channel list
                     // does.
-                    var planshet_lc = planshet.LineCurves.Select(x => $"{x.Id},{x.LenghtAbs}").Aggregate((left, right) => left + ";" + right);
+                    var planshet_lc = planshet.LineCurves.Select(x => $"{x.Name},{x.RecordPoint}").Aggregate((left, right) => left + ";" + right);
                     sw.WriteLine(planshet_lc);
                 }
             }
@@ -193,7 +193,7 @@ namespace Registration3
             var nameDialog = new GetStringDlg();
             SetControlText(nameDialog, LocalizeText2(LookupString(15336), LookupString(15376), LookupString(15428)));
             SetDialogSize(nameDialog, new Size(200, 110));
-            nameDialog.Exit_button.Visible = true;
+            ((Control)nameDialog.CancelButton).Visible = true;
             SetDialogValue(nameDialog, GetXmlObjectName(GetPlanshet()));
             var result = nameDialog.ShowDialog();
             if (result != DialogResult.OK) return;

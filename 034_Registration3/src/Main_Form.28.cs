@@ -123,7 +123,7 @@ namespace Registration3
 			{
 				var dlgFiles = new OneItemSelectDlg(Directory.GetFiles(GetConfigPath(), Resources2.Strings.Get(16418))
 					.Select(f => Path.GetFileNameWithoutExtension(f)).ToArray());
-				dlgFiles.ConfigControl(ConstMessages.Msgselplfol);
+				SetControlText(dlgFiles, ConstMessages.Msgselplfol);
 				dlgFiles.SelectedItem = Registration.PriborCfg.Name;
 				if (dlgFiles.ShowDialog() != DialogResult.OK)
 					return;
@@ -137,8 +137,8 @@ namespace Registration3
 				Brideno.Registration.ConstantsCollection source = Brideno.Registration.ConstantsCollection.FromFile(sourcePath);
 
 				var dlgDevices = new OneItemSelectDlg(((IEnumerable<Brideno.Registration.DeviceConstants>)source.Collection)
-					.Select(d => d.TypeName).ToArray());
-				dlgDevices.ConfigControl(Resources2.Strings.Get(16474));
+					.Select(d => d.Number).ToArray());
+				SetControlText(dlgDevices, Resources2.Strings.Get(16474));
 				dlgDevices.SelectedItem = Registration.Planshet.PriborNumber.ToString();
 				if (dlgDevices.ShowDialog() != DialogResult.OK)
 					return;
@@ -175,7 +175,7 @@ namespace Registration3
 			{
 				var wf = new OneItemSelectDlg(Directory.GetFiles(Brideno.RegPaths.CfgPath, Resources2.Strings.Get(16418))
 					.Select(f => Path.GetFileNameWithoutExtension(f)).ToArray());
-				wf.ConfigControl(ConstMessages.Msgselplfol);
+				SetControlText(wf, ConstMessages.Msgselplfol);
 				wf.SelectedItem = Registration.PriborCfg.Name;
 				if (wf.ShowDialog() != DialogResult.OK)
 					return;

@@ -66,7 +66,7 @@ namespace Registration3
             // number, nothing is restored.
             if (!double.TryParse((string)NormalizeDecimal(getStringDlg.Selected), out time))
                 return;
-            RestoreFromFile(new RegByTimeRDResore((Brideno.Registration.Planshet)GetPlanshet(), (PriborConfig)GetPriborConfig()), openFileDialog1.FileName, time);
+            RestoreFromFile(new RegByTimeRDResore((Brideno.Registration.Planshet)GetPlanshet(), (PriborConfig)GetPriborConfig(), Registration.Instance), openFileDialog1.FileName, time);
         }
         #endregion
         #region WinFormsMethods

@@ -77,9 +77,10 @@ namespace Registration3
                             return;
                         ((Reg3Config)GetConfigInstance()).LastRawDataPath = (string)GetDirectoryName(openFileDialog.FileName);
                         SetCurrentRegistrator(new FileRegistrator());
-                        // The file source gets device code 20 here. The generic SetDeviceCode call
-                        // further down then overwrites it with the configured device's code.
-                        SetDeviceCode(GetCurrentRegistrator(), 20);
+                        // The file source gets a data interval of 20 here. The generic
+                        // SetDataReceiveInterval call further down then overwrites it with the
+                        // configured device's interval.
+                        SetDataReceiveInterval(GetCurrentRegistrator(), 20);
                         connectParams = openFileDialog.FileName;
                         break;
                     case RegistratorType.Server:
@@ -139,8 +140,8 @@ namespace Registration3
                 // connecting reach the form and the plugins.
                 SubscribeRegistratorEvents();
                 GetPriborName(GetPlanshet());
-                SetDeviceCode(GetCurrentRegistrator(), GetDeviceCode(GetPriborConfig()));
-                // Registration.PriborCfg is passed here, while the device code above was read
+                SetDataReceiveInterval(GetCurrentRegistrator(), GetDataReceiveInterval(GetPriborConfig()));
+                // Registration.PriborCfg is passed here, while the interval above was read
                 // through GetPriborConfig.
                 GetCurrentRegistrator().Connect(Registration.PriborCfg, connectParams);
                 UpdateAfterConnect();
