@@ -141,7 +141,7 @@ namespace Registration3
 
 		private void OnSaveClick(object sender, EventArgs e)
 		{
-			Save();
+			SavePlanshet();
 		}
 
 		private void OnImportCalibrationClick(object sender, EventArgs e)

@@ -226,9 +226,9 @@ namespace Registration3
 		{
 			string folder = (string)ConcatStrings(GetDirectoryName(GetDirectoryName(RegPaths.App)), LookupString(14240));
 			ExportPlanshetToFolder(GetXmlFileName(GetPlanshet()), folder, false, true, false);
-			// The folder is opened only when the current plot sheet has data; the export above
+			// The folder is opened only when the current plot sheet has a file; the export above
 			// runs either way.
-			if (GetPlanshetData(GetPlanshet()) == null)
+			if (GetXmlFileName(GetPlanshet()) == null)
 			{
 				return;
 			}

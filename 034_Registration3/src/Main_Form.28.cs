@@ -82,7 +82,7 @@ namespace Registration3
 			bool progressShown = ShowProgress(ConstMessages.crpsmsg167, false);
 			try
 			{
-				var files = Directory.GetFiles(Registration.Reg3Cfg.InitPath, Resources2.Strings.Get(16280));
+				var files = Directory.GetFiles(Reg3Config.Instance.ServerConstFolder, Resources2.Strings.Get(16280));
 				for (int i = 0; i < files.Length; i++)
 				{
 					// Reports the index before the copy, so the bar reads i of n while file i is
@@ -143,7 +143,7 @@ namespace Registration3
 				if (dlgDevices.ShowDialog() != DialogResult.OK)
 					return;
 				string deviceName = dlgDevices.SelectedItem.ToString();
-				string targetPath = Registration.Reg3Cfg.InitPath + Resources2.Strings.Get(5874) + fileName;
+				string targetPath = Reg3Config.Instance.ServerConstFolder + Resources2.Strings.Get(5874) + fileName;
 				if (!File.Exists(targetPath))
 					throw new Exception(Resources2.Strings.Get(16600));
 

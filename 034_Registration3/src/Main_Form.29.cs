@@ -39,7 +39,7 @@ namespace Registration3
                         UniversalRestorer[] rs = CreateRestorers();
                         foreach (UniversalRestorer r in rs)
                         {
-                            r.SelectFiles(o.SelectedFiles);
+                            r.SetFiles(o.SelectedFiles);
                         }
                         foreach (UniversalRestorer r in rs)
                         {

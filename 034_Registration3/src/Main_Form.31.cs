@@ -169,7 +169,7 @@ namespace Registration3
 
         private void OnDisconnectClicked(object a, EventArgs b)
         {
-            Registrator.Disconnect();
+            OnDisconnectClick(a, b);
         }
 
         private void OnReaderFormClicked(object a, EventArgs b)
@@ -179,7 +179,7 @@ namespace Registration3
 
         private void OnRefreshClicked(object a, EventArgs b)
         {
-            Registrator.Refresh();
+            ConnectRegistrator();
         }
 
         /// <summary>

@@ -33,9 +33,29 @@ namespace Registration3
 
         // session and panes
         internal static void CloseSession() => Registration.Session.Close();
-        internal static void ResetAll() => Registration.ClearData();
         internal static void ExportData() => _ = Registration.Session.SaveCurvesToLAS(Registration.Planshet);
         internal static void RefreshPanes(IntPtr a) => Control.FromHandle(a)?.Refresh();
+        internal static void RefreshData() => Registration.ReCalculateAll();
+        /// <summary>The layout is not reloaded under a running registration.</summary>
+        internal static bool CanReloadPlanshet() => !Registration.Registring;
+        /// <summary>The planshet's picture saved as PNG; the next recorded interval keeps the file among its other formats.</summary>
+        internal static object GetPlanshetLabelText(object a, object b)
+        {
+            string fileName = Path.Combine(Path.GetTempPath(), ((Planshet)a).Name + ".png");
+            using (var image = ((Planshet)a).GetPicture())
+                image.Save(fileName, System.Drawing.Imaging.ImageFormat.Png);
+            return fileName;
+        }
+        internal static void ApplyCurveValue(object a, decimal b) => ((Curve)a).RecordPoint = b;
+
+        // device report: written to a temporary RTF file in one font, then opened
+        internal static string GetReportFilePath() => Path.ChangeExtension(Path.GetTempFileName(), ".rtf");
+        internal static object GetReportFormat() => new System.Drawing.Font("Arial", 10);
+        internal static void ApplyReportFormat(object a, object b)
+        {
+            ((RichTextBox)a).SelectAll();
+            ((RichTextBox)a).SelectionFont = (System.Drawing.Font)b;
+        }
 
         // update download: nothing is downloaded while registering; an update already unpacked
         // in the Update folder is installed without a new download.
