@@ -144,7 +144,7 @@ namespace Registration3
                 // Registration.PriborCfg is passed here, while the interval above was read
                 // through GetPriborConfig.
                 GetCurrentRegistrator().Connect(Registration.PriborCfg, connectParams);
-                UpdateAfterConnect();
+                UpdateStatusText();
                 if (IsAutoStartEnabled(GetConfigInstance()))
                     RunAutoStart();
                 // This handler is attached only after Connect, so any planshet configuration
@@ -246,11 +246,11 @@ namespace Registration3
             if (!(sender is MMRaisedData))
                 return;
             MMRaisedData mmRaisedData = sender as MMRaisedData;
-            // A depth is added only for a mark that has been processed, is not filtered out by
-            // IsMarkSkipped, and is actually present.
+            // A depth is added only for a mark that has been processed, has no error, and is
+            // actually present.
             if (!mmRaisedData.Mark.MMProc)
                 return;
-            if (IsMarkSkipped(mmRaisedData.Mark))
+            if (mmRaisedData.Mark.Error)
                 return;
             if (mmRaisedData.Mark.MMPresent)
                 Registration.M_Marks.Add(mmRaisedData.Depth);

@@ -229,16 +229,6 @@ namespace Registration3
       }
 
       /// <summary>
-      /// The token is passed through unchanged. It has meaning only to the module resolver, so do
-      /// not compute or alter it here.
-      /// </summary>
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-      internal static RuntimeTypeHandle ResolveTypeHandle(int token)
-      {
-         return ModuleLoading.ModuleResolver.GetRuntimeTypeHandle(token);
-      }
-
-      /// <summary>
       /// A default (empty) handle yields null rather than throwing. Callers must check the result
       /// before using it.
       /// </summary>

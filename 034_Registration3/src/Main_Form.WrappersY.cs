@@ -73,6 +73,11 @@ namespace Registration3
         internal static bool CanView(object a) => ((Registrator)a).DeviceTestSuported;
         internal static bool CanExport(object a) => ((Registrator)a).DeviceControlSuported;
 
+        internal static void ReloadAcousticForm(object a) => ((AcousticViewForm)a).Init();
+        internal static void SetRemotingActive(bool a) => WcfDataProvider.Connected = a;
+        /// <summary>The V6 registrator menu holds the device's Vulcan commands; without any it stays hidden.</summary>
+        internal static bool IsRegistratorMenuAvailable(object a) => ((PriborConfig)a).VulcanCommands?.Count > 0;
+
         // horizontal registrator service menu
         internal static void ResetRegistrator(object a) => _ = ((HorizRegistrator)a).FormatMemory();
         internal static void CheckRegistratorStatus(object a) => ((HorizRegistrator)a).ReadRegState();
