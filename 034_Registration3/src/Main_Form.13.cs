@@ -217,15 +217,15 @@ namespace Registration3
     }
     void OnAktorModeTwoClick(object sender, EventArgs e)
     {
-      ShowAktorGekatDialog(AktorGekatMode.Настройка, GetActorFrequency(GetPriborConfig()));
+      ShowAktorGekatDialog(AktorGekatMode.Aktor, GetActorFrequency(GetPriborConfig()));
     }
     void OnAktorFormClick(object sender, EventArgs e)
     {
-      AktorGekatForm.ShowAktorGekatForm(AktorGekatMode.Контроль, ((PriborConfig)GetPriborConfig()).GetActorFreq());
+      AktorGekatForm.ShowAktorGekatForm(AktorGekatMode.Aktor, ((PriborConfig)GetPriborConfig()).GetActorFreq());
     }
     void OnAktorModeThreeClick(object sender, EventArgs e)
     {
-      ShowAktorGekatDialog(AktorGekatMode.Проверка, GetActorFrequency(Registration.PriborCfg));
+      ShowAktorGekatDialog(AktorGekatMode.Kronos, GetActorFrequency(Registration.PriborCfg));
     }
     void OnRegistratorUpdate(object sender, EventArgs e)
     {

@@ -148,7 +148,7 @@ namespace Registration3
             // held open.
             if (outputStream != null)
                 outputStream.Close();
-            filePath = CreateOutputFileName();
+            filePath = (string)CreateTempFileName();
             // FileMode.Create overwrites a file that already has the generated name.
             outputStream = new FileStream(filePath, FileMode.Create);
         }

@@ -110,7 +110,7 @@ namespace Registration3
             // are finalized.
             SetRegistrationRecording(false);
 
-            if (((Reg3Config)GetConfigInstance()).RegByTimeMode != RegByTimeMode.None
+            if (((Reg3Config)GetConfigInstance()).RegByTimeMode != RegByTimeMode.Manual
                 && GetDefaultSession() != null
                 && !IsControlDisposed(GetRegByTimeWindow()))
             {

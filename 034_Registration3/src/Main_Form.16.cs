@@ -210,9 +210,9 @@ namespace Registration3
 
                 if (GetWriteToGdt(Reg3Config.Instance))
                 {
-                    // Curves with a zero Denominator are left out of the export.
+                    // Curves with a zero scale factor (ValueCost, "Цена деления") are left out of the export.
                     Curve[] curves = planshet.Curves
-                        .Where(x => x.Denominator != 0)
+                        .Where(x => x.ValueCost != 0)
                         .ToArray();
 
                     if (GetWriteGdtToIntervalFolder(Reg3Config.Instance))
@@ -247,7 +247,7 @@ namespace Registration3
                     SaveCurvesToLasFile(
                         session,
                         depthDiapason,
-                        planshet.LineCurves.Where(x => x.Denominator != 0).ToArray(),
+                        planshet.LineCurves.Where(x => x.ValueCost != 0).ToArray(),
                         lasFile,
                         false,
                         intervalInfo,

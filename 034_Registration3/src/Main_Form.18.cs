@@ -54,7 +54,7 @@ namespace Registration3
             // configured frequency instead of setting the voltage directly.
             if (((PriborConfig)GetPriborConfig()).IsActorPower())
             {
-                ShowAktorGekatDialog(AktorGekatMode.Power, ((PriborConfig)GetPriborConfig()).GetActorFreq());
+                ShowAktorGekatDialog(AktorGekatMode.Aktor, ((PriborConfig)GetPriborConfig()).GetActorFreq());
                 return;
             }
             if (Registrator.Current != null)
