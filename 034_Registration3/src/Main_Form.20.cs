@@ -248,7 +248,7 @@ namespace Registration3
 			if (File.Exists(string.Concat(GetConstPath(), priborName, LookupString(8570))))
 			{
 				foreach (var curve in planshet.LineCurves)
-					SetCurveConstantSource(curve, priborName);
+					curve.ConstantSourse = priborName;
 			}
 
 			// With an explicit save path, the result is always true and no device config import is

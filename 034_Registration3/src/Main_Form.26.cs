@@ -31,7 +31,7 @@ namespace Registration3
 				FolderBrowserDialog dlg2 = new FolderBrowserDialog();
 				try
 				{
-					Util.SetDlgPos2(dlg, 350);
+					dlg.Width = 350;
 					dlg.Text = (string)LookupString(14016);
 					string[] defpls = planshets;
 					for (int i = 0; i < defpls.Length; i++)

@@ -144,7 +144,7 @@ namespace Registration3
 
         void OnGraphPaneResetClick(object sender, EventArgs e)
         {
-            zgp.Reset();
+            zgp.EnableAllSidePanels();
         }
 
         void OnDisableSidePanelsClick(object sender, EventArgs e)

@@ -31,6 +31,9 @@ namespace Registration3
         internal static void SetDialogDevice(object a, object b) => ((CalibrationSettingsDlg)a).Planshet = (Planshet)b;
         internal static void RestoreFromFile(object a, object b, double c) => ((RegByTimeRDResore)a).Restore((string)b, c);
 
+        /// <summary>The settings menu's checkable option: its state is kept among the user settings under the item's name.</summary>
+        internal static void SetOptionEnabled(bool a) => UserSettings.Set("Option", a);
+
         // session and panes
         internal static void CloseSession() => Registration.Session.Close();
         internal static void ExportData() => _ = Registration.Session.SaveCurvesToLAS(Registration.Planshet);
