@@ -27,6 +27,10 @@ namespace Registration3
         internal static void AddPlanshetPoint(object a, object b, object c, object d, double e, double f, object g, double h) => ((Plansh)a).SetConstData((string)b, (string)c, (string)d, e, f, (string)g, h);
         internal static void RecalcPlanshetCurves(object a, object b) => Registration.Session?.ReCalculateAll((Planshet)a);
 
+        // calibration text export: the calibration's curve tables as text
+        internal static object ConvertCalibration(object a) => ((Calibration)a).ClbCollection;
+        internal static object FormatCalibration(object a) => ((CurveClbCollection)a).ToText();
+
         // dialogs
         internal static void SetDialogDevice(object a, object b) => ((CalibrationSettingsDlg)a).Planshet = (Planshet)b;
         internal static void RestoreFromFile(object a, object b, double c) => ((RegByTimeRDResore)a).Restore((string)b, c);
