@@ -58,7 +58,8 @@ namespace Brideno
             cfgData.Name = hrzFileInfo.Settings.Name;
             cfgData.Chanels = hrzFileInfo.Planshet.Channels;
 
-            var cfgOnDisk = PriborConfig.FromFile(Path.Combine(RegPaths.CfgPath, hrzFileInfo.Planshet.PriborName + ".xml"));
+            var cfgFile = Path.Combine(RegPaths.CfgPath, hrzFileInfo.Planshet.PriborName + ".xml");
+            var cfgOnDisk = File.Exists(cfgFile) ? PriborConfig.FromFile(cfgFile) : null;
             if (cfgOnDisk != null)
             {
                 cfgData.MacroFunctions = cfgOnDisk.MacroFunctions;

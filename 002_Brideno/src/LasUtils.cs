@@ -56,7 +56,8 @@ namespace Brideno
                 las.LasParams.OtherInfo.Add(item.GetCloneWithData(wi.ReferInfo.Varibles));
             }
 
-            //секция [Другая информация]
+            //секция [Другая информация] (custom variables stay null until some are set)
+            if (wi.ReferInfo.CustomVaribles != null)
             foreach (var item in wi.ReferInfo.CustomVaribles)
             {
                 las.LasParams.OtherInfo.Add(new LasInfo(item.Name, item.Data));

@@ -453,7 +453,7 @@ namespace Brideno
 			_DataA = data_a;
 			_DataB = data_b;
 			_Time = DateTime.Now;
-			_Mark = null;
+			_Mark = new MMark();
 			_Tense = 0.0;
 			_HasData = false;
 			_HasNewData = false;

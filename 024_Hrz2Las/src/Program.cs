@@ -23,6 +23,7 @@ namespace Hrz2Las
         {
             // Runs before pathReport is built on RegPaths.App, so the report location is resolved
             // only after registration paths are created.
+            RegPaths.ExecutablePath = Application.ExecutablePath;
             RegPaths.CreateRegistrationPaths();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);

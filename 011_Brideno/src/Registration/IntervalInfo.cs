@@ -104,10 +104,13 @@ namespace Brideno.Registration
 		}
 
         /// <summary>
-        /// Same as the three-argument constructor, plus the well data.
+        /// Same as the three-argument constructor, plus the well data and empty registrator info
+        /// and tool lengths for the writer to fill.
         /// </summary>
         public IntervalInfo(Planshet plt, DepthDiapason diap, RecSession s,WellInfo well)
         {
+            registratorInfo = new LasInfoCollection();
+            deviceLengthes = new DeviceLengthes();
             trueDiapason = diap;
             this.diapason = diap;
             this.planshet = plt;
@@ -121,16 +124,13 @@ namespace Brideno.Registration
 
         /// <summary>
         /// The additional GDT entries are the well's (the HRZ reader fills them from the well
-        /// conditions). The method returns null, not an empty collection, when there are none, so
-        /// callers must check for null.
+        /// conditions); an empty collection when there are none.
         /// </summary>
         public LasInfoCollection GetWellInfo()
         {
             LasInfoCollection col = new LasInfoCollection();
             if (additionalGDTInfo != null)
                 col.AddRange(additionalGDTInfo);
-            if (col.Count == 0)
-                return null;
             return col;
 
         }
