@@ -47,6 +47,58 @@ namespace Brideno
 
     }
 
+#if REPEATS
+    /// <summary>
+    /// Конвертер для ограниченных строковых свойств
+    /// </summary>
+    public class LimitStringTypeConverter : StringConverter
+    {
+        public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+        {
+            object o = null;
+            // For ResObject owners every string input converts to null instead of passing through.
+            if (context != null && context.Instance is ResObject && value is string)
+            {
+                return o;
+            }
+            return base.ConvertFrom(context, culture, value);
+        }
+
+    }
+
+    /// <summary>
+    /// Конвертер для строки ввода ObjectPropertyGrid. Выводит кнопку ... для редактирования текста
+    /// </summary>
+    public class LargeStringTypeConverter : StringConverter
+    {
+        public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
+        {
+            if (destinationType == typeof(string))
+            {
+                // Null shows as an empty string so the grid never shows "null".
+                if (value == null)
+                    return "";
+                else return (((string)value).Length > 0) ? Local.StringConvert.Js(value, '.', '.') : "";
+            }
+            else
+                return base.ConvertTo(context, culture, value, destinationType);
+        }
+    }
+
+    /// <summary>
+    /// Атрибут редактора для Rich Text Format объекта.
+    /// </summary>
+    public class RtfEditorAttribute : Attribute
+    {
+        /// <summary>
+        /// Marker attribute with no data; only its presence on a member matters.
+        /// </summary>
+        public RtfEditorAttribute()
+        {
+        }
+    }
+
+#endif
     /// <summary>
     /// Редактор короткой строки команды прибора ККМ
     /// </summary>
