@@ -94,7 +94,7 @@ namespace Registration3
         private void OnRegByTimeClick(object sender, EventArgs e)
         {
             if (GetDefaultSession() == null || GetDefaultSession().IsDisposed)
-                RunRegByTimeDialog(new RegByTimeDlg(GetPlanshet(), Registration.PriborCfg.CloneXml() as PriborConfig));
+                RunRegByTimeDialog(new RegByTimeDlg((Planshet)GetPlanshet(), Registration.PriborCfg.CloneXml() as PriborConfig, Registration.Instance));
             ShowControl(GetRegByTimeWindow());
             StartNewActivation(GetRegByTimeWindow());
             BringWindowToFront(GetDefaultSession());
@@ -224,7 +224,7 @@ namespace Registration3
             // The time session is created here if missing or disposed, so ApplyRegByTimeMode
             // always gets a session.
             if (GetRegByTimeWindow() == null || GetDefaultSession().IsDisposed)
-                RunRegByTimeDialog(new RegByTimeDlg(GetPlanshet(), Registration.PriborCfg.CloneXml() as PriborConfig));
+                RunRegByTimeDialog(new RegByTimeDlg((Planshet)GetPlanshet(), Registration.PriborCfg.CloneXml() as PriborConfig, Registration.Instance));
             ApplyRegByTimeMode(GetDefaultSession());
 
             IRegPlugin[] plugins = (IRegPlugin[])GetPlugins();

@@ -61,13 +61,13 @@ namespace Registration3
         {
             if (!Registrator.CurrentConnected || !(Registrator.Current is HorizRegistrator))
                 throw new Exception((string)LookupString(4312));
-            HorizSidePanelControl panel = HorizPlugin.Control;
+            IHorizSidePanel panel = HorizPlugin.Control;
             if (panel == null)
                 return;
             if (powerOn)
-                InvokePowerOnClick(panel.PowerControl, this, EventArgs.Empty);
+                panel.PowerOn();
             else
-                panel.PowerControl.PowerOff_button_Click(this, EventArgs.Empty);
+                panel.PowerOff();
         }
 
         private void HandleScriptClose(RegScriptCmd cmd)
@@ -101,7 +101,7 @@ namespace Registration3
                 return;
             int first = (int)cmd.NumericParams[0];
             int second = (int)cmd.NumericParams[1];
-            SetDialogTask(new HorizTaskDlg(first, second, false), false);
+            SetDialogTask(new Brideno.Registrators.Horiz.HorizTaskDlg(first, second, false), false);
         }
 
         private void LoadAssemblyPlugins(RegScriptCmd cmd)

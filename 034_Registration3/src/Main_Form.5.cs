@@ -131,8 +131,9 @@ namespace Registration3
                 this.SetWcfRawData(GetReceivedData(b));
             RemotingRegData.CurrentSourceRegData = (RegData)GetReceivedData(b);
             // Raw data is published to remoting before this check, so listeners see every packet;
-            // recording and writing go on only for new data or in controller mode.
-            if (!HasNewRegData(GetReceivedData(b)) && GetV3Mode(GetPriborConfig()) != VulkanMode.VulkanController)
+            // recording and writing go on only for new data (VulkanMode has no controller mode,
+            // so no mode lets other data through).
+            if (!HasNewRegData(GetReceivedData(b)))
                 return;
             if (this.IsDataRecording(this.dataRecorder))
                 this.AddRecorderData(this.dataRecorder, b.Data);

@@ -125,7 +125,7 @@ namespace Registration3
             SetAcWinsParams(Registration.Planshet, frm.SelectedObject as CalcAcWinsParams);
             // Keeps the open acoustic view's base value in step with the settings just saved.
             if (acousticViewForm != null)
-                acousticViewForm.Base_numericUpDown.Value = Convert.ToDecimal(((CalcAcWinsParams)GetAcWinsParams(Registration.Planshet)).Base);
+                acousticViewForm.SetBase(Convert.ToDecimal(((CalcAcWinsParams)GetAcWinsParams(Registration.Planshet)).Base));
             Registration.Planshet.Save();
         }
 

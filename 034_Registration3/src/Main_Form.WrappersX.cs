@@ -18,5 +18,22 @@ namespace Registration3
         // The registrator type is read from Reg3Config by ConnectRegistrator, which connects the
         // registrator of that type.
         void ApplyRegistratorType(int regType) => ConnectRegistrator();
+
+        // Script "hrz_write_clb": the four values are the recorder's calibration coefficients
+        // (HorizRegistrator.WriteClb); the last flag has no counterpart there.
+        static void WriteBlockToRegistrator(HorizRegistrator horiz, int i, int bat, int surf, int sn, bool flag) => horiz.WriteClb(i, bat, surf, sn);
+
+        // Script "hrz_set_task": the task that the dialog's model builds is sent without showing
+        // the dialog; the flag is SetTask's showMessages (false: silent, unchecked).
+        static void SetDialogTask(Brideno.Registrators.Horiz.HorizTaskDlg dlg, bool showMessages) =>
+            System.Threading.Tasks.Task.Run(() => dlg.Model.SetTask(showMessages)).Wait();
+    
+        // Texts of the acoustic cursor readout (UpdateCursorReadout): "sample: 12.34 us, <depth units>".
+        // No resource of the program holds them.
+        static class sizes
+        {
+            internal static string sample_label => "Sample".Loc("Отсчёт");
+            internal static string time_unit => " us".Loc(" мкс");
+        }
     }
 }

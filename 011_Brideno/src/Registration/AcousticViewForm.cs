@@ -37,6 +37,7 @@ namespace Brideno.Registration
         public bool IsExeedMaxAcp(float[] wave) => Model.IsExeedMaxAcp(wave);
         public void ReCalcData(OneStepRecord r) => Model.ReCalcData(r);
         public void SetPorog(int p) => Model.Porog = p;
+        public void SetBase(decimal b) => Model.Base = b;
         private bool scopesUpdating;
         private bool recordingActive;
         private bool registringActive;
