@@ -82,7 +82,7 @@ namespace Registration3
 			bool progressShown = ShowProgress(ConstMessages.crpsmsg167, false);
 			try
 			{
-				var files = Directory.GetFiles(Registration.Reg3Cfg.InitPath, Resources2.Strings.Get(16280));
+				var files = Directory.GetFiles(Reg3Config.Instance.ServerConstFolder, Resources2.Strings.Get(16280));
 				for (int i = 0; i < files.Length; i++)
 				{
 					// Reports the index before the copy, so the bar reads i of n while file i is
@@ -123,7 +123,7 @@ namespace Registration3
 			{
 				var dlgFiles = new OneItemSelectDlg(Directory.GetFiles(GetConfigPath(), Resources2.Strings.Get(16418))
 					.Select(f => Path.GetFileNameWithoutExtension(f)).ToArray());
-				dlgFiles.ConfigControl(ConstMessages.Msgselplfol);
+				SetControlText(dlgFiles, ConstMessages.Msgselplfol);
 				dlgFiles.SelectedItem = Registration.PriborCfg.Name;
 				if (dlgFiles.ShowDialog() != DialogResult.OK)
 					return;
@@ -137,13 +137,13 @@ namespace Registration3
 				Brideno.Registration.ConstantsCollection source = Brideno.Registration.ConstantsCollection.FromFile(sourcePath);
 
 				var dlgDevices = new OneItemSelectDlg(((IEnumerable<Brideno.Registration.DeviceConstants>)source.Collection)
-					.Select(d => d.TypeName).ToArray());
-				dlgDevices.ConfigControl(Resources2.Strings.Get(16474));
+					.Select(d => d.Number).ToArray());
+				SetControlText(dlgDevices, Resources2.Strings.Get(16474));
 				dlgDevices.SelectedItem = Registration.Planshet.PriborNumber.ToString();
 				if (dlgDevices.ShowDialog() != DialogResult.OK)
 					return;
 				string deviceName = dlgDevices.SelectedItem.ToString();
-				string targetPath = Registration.Reg3Cfg.InitPath + Resources2.Strings.Get(5874) + fileName;
+				string targetPath = Reg3Config.Instance.ServerConstFolder + Resources2.Strings.Get(5874) + fileName;
 				if (!File.Exists(targetPath))
 					throw new Exception(Resources2.Strings.Get(16600));
 
@@ -175,7 +175,7 @@ namespace Registration3
 			{
 				var wf = new OneItemSelectDlg(Directory.GetFiles(Brideno.RegPaths.CfgPath, Resources2.Strings.Get(16418))
 					.Select(f => Path.GetFileNameWithoutExtension(f)).ToArray());
-				wf.ConfigControl(ConstMessages.Msgselplfol);
+				SetControlText(wf, ConstMessages.Msgselplfol);
 				wf.SelectedItem = Registration.PriborCfg.Name;
 				if (wf.ShowDialog() != DialogResult.OK)
 					return;
