@@ -77,9 +77,10 @@ namespace Registration3
                             return;
                         ((Reg3Config)GetConfigInstance()).LastRawDataPath = (string)GetDirectoryName(openFileDialog.FileName);
                         SetCurrentRegistrator(new FileRegistrator());
-                        // The file source gets device code 20 here. The generic SetDeviceCode call
-                        // further down then overwrites it with the configured device's code.
-                        SetDeviceCode(GetCurrentRegistrator(), 20);
+                        // The file source gets a data interval of 20 here. The generic
+                        // SetDataReceiveInterval call further down then overwrites it with the
+                        // configured device's interval.
+                        SetDataReceiveInterval(GetCurrentRegistrator(), 20);
                         connectParams = openFileDialog.FileName;
                         break;
                     case RegistratorType.Server:
@@ -139,11 +140,11 @@ namespace Registration3
                 // connecting reach the form and the plugins.
                 SubscribeRegistratorEvents();
                 GetPriborName(GetPlanshet());
-                SetDeviceCode(GetCurrentRegistrator(), GetDeviceCode(GetPriborConfig()));
-                // Registration.PriborCfg is passed here, while the device code above was read
+                SetDataReceiveInterval(GetCurrentRegistrator(), GetDataReceiveInterval(GetPriborConfig()));
+                // Registration.PriborCfg is passed here, while the interval above was read
                 // through GetPriborConfig.
                 GetCurrentRegistrator().Connect(Registration.PriborCfg, connectParams);
-                UpdateAfterConnect();
+                UpdateStatusText();
                 if (IsAutoStartEnabled(GetConfigInstance()))
                     RunAutoStart();
                 // This handler is attached only after Connect, so any planshet configuration
@@ -245,11 +246,11 @@ namespace Registration3
             if (!(sender is MMRaisedData))
                 return;
             MMRaisedData mmRaisedData = sender as MMRaisedData;
-            // A depth is added only for a mark that has been processed, is not filtered out by
-            // IsMarkSkipped, and is actually present.
+            // A depth is added only for a mark that has been processed, has no error, and is
+            // actually present.
             if (!mmRaisedData.Mark.MMProc)
                 return;
-            if (IsMarkSkipped(mmRaisedData.Mark))
+            if (mmRaisedData.Mark.Error)
                 return;
             if (mmRaisedData.Mark.MMPresent)
                 Registration.M_Marks.Add(mmRaisedData.Depth);
