@@ -52,6 +52,17 @@ namespace Brideno.Registrators
         }
 
         /// <summary>
+        /// A client that only watches a remote registration; the main form asks a watcher for its
+        /// settings on connect.
+        /// </summary>
+        public bool IsWatcher { get; set; }
+
+        // Like the other members of this client, it has no body: the TCP client stays out.
+        public void AskClientSettings()
+        {
+        }
+
+        /// <summary>
         /// Always reports true for this registrator type.
         /// </summary>
         public override bool DepthSetAtStart
