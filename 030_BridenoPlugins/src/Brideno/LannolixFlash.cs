@@ -133,6 +133,7 @@ namespace Brideno
         }
     }
 
+#if REPEATS
     public class CRCException : Exception
     {
         public CRCException(string msg)
@@ -176,6 +177,7 @@ namespace Brideno
             set { _Percent = value; }
         }
     }
+#endif
     /// <summary>
     /// Считывает данные из файла памяти устройства Lannolix2
     /// </summary>
