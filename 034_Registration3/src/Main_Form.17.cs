@@ -77,6 +77,17 @@ namespace Registration3
 
             // No concurrent-plugin handler exists in the program; every plugin in
             // Registration.Plugins was already stopped by HandleRecordingStop.
+#if ORIGINAL_API
+            if (Registration.HandlerCuncurentPlugin != null)
+            {
+                IRegPlugin[] plugs = Registration.HandlerCuncurentPlugin.GetPlugins();
+
+                // Every plugin returned by the concurrent handler is stopped, one at a time, in
+                // the order it is returned.
+                for (int i = 0; i < plugs.Length; ++i)
+                    Registration.StopPlugin(plugs[i]);
+            }
+#endif
 
             if (Registrator.CurrentConnected)
                 Registrator.Current.OnStopRegistring(null);

@@ -217,6 +217,10 @@ namespace Registration3
         internal static DialogResult ShowMessageBoxWithOptions(object a, object b, object c, MessageBoxButtons d, MessageBoxIcon e) => MessageBox.Show((IWin32Window)a, (string)b, (string)c, d, e);
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetControlEnabled(object a, bool b) => ((Control)a).Enabled = b;
+#if ORIGINAL_API
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void ExecuteExternalAction() => Placeholders.NoOpHelper.Warmup();
+#endif
         /// <summary>
         /// Both this and SetRegistrationMainForm publish the window through static fields. Set them
         /// before anything raises events that call back into the main window.

@@ -228,6 +228,18 @@ namespace Registration3
          ((ToolStripItemCollection)items).Clear();
       }
 
+#if ORIGINAL_API
+      /// <summary>
+      /// The token is passed through unchanged. It has meaning only to the module resolver, so do
+      /// not compute or alter it here.
+      /// </summary>
+      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      internal static RuntimeTypeHandle ResolveTypeHandle(int token)
+      {
+         return ModuleLoading.ModuleResolver.GetRuntimeTypeHandle(token);
+      }
+
+#endif
       /// <summary>
       /// A default (empty) handle yields null rather than throwing. Callers must check the result
       /// before using it.
