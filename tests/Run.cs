@@ -1,5 +1,7 @@
 using System.Diagnostics;
 using System.IO;
+using Brideno;
+using Brideno.Registration;
 
 // Mono crashes now and then when test classes load types in parallel: run them one after another.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -27,6 +29,40 @@ namespace Tests
                 p.WaitForExit(60000);
                 return output;
             }
+        }
+    }
+
+    /// <summary>Files the tests make as the program makes them.</summary>
+    static class Made
+    {
+        public static string TempFile(string name)
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "t_" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, name);
+        }
+
+        /// <summary>
+        /// An interval of one line curve "GK" over 10..20 m (steps of 10 cm), value = depth in m,
+        /// written as the recorder writes it.
+        /// </summary>
+        public static string GkInterval()
+        {
+            var plt = new Planshet { Name = "gk" };
+            plt.Roads.Add(new Road("1", 0, 6));
+            plt.Curves.Add(new LineCurve { Name = "GK", Road = 1, ValueCost = 5 });
+            var session = new RecSession(10);
+            session.Start(TempFile("session.dat"), false);
+            for (long d = 1000; d <= 2000; d += 10)
+            {
+                var rec = new OneStepRecord(d);
+                rec.CurvesData["GK"] = d / 100.0;
+                session.AddRecord(rec);
+            }
+            var file = TempFile("well.interval");
+            RecordInterval.WriteInterval(session, new IntervalInfo(plt, new DepthDiapason(1000, 2000), session), file, false, false);
+            session.Close();
+            return file;
         }
     }
 }
