@@ -21,11 +21,6 @@ namespace Tests
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
         }
 
-        static IRegPlugin Create(string prm)
-        {
-            return PluginCreator.CreateRegPlugin(prm, new Planshet { PriborName = "Test" }, new PriborConfig());
-        }
-
         // Reed-Solomon parity for a 255-byte frame of the telemetry code: generator prod (x - a^i),
         // i = 0..31, over GF(2^8) with 0x11D; byte i is the coefficient of x^i, bytes 0..31 the
         // parity (the remainder of the frame with its parity zeroed, divided by the generator).
@@ -84,7 +79,7 @@ namespace Tests
         [Fact]
         public void Akc73RepacksTheSignalWordsOfADataFrame()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.Drameno_Akc73 : 0");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.Drameno_Akc73 : 0");
             var b = new ushort[8000];
             b[53] = 7;
             b[54] = 0x0201; b[55] = 0x0403; b[56] = 0x0605; b[57] = 0x0807;
@@ -100,7 +95,7 @@ namespace Tests
         [Fact]
         public void DramenoMRegistersAToolFromItsFlashFrameAfterCorrection()
         {
-            var plugin = (DramenoMPlugin)Create("Brideno : Plugins.DramenoMPlugin : 0");
+            var plugin = (DramenoMPlugin)Made.Plugin("Brideno : Plugins.DramenoMPlugin : 0");
 
             // The tool's flash block: HardLength, type, number, date, name, code, dec. number,
             // 28 spare bytes, length, tech size, data size, frequency (85 bytes, no mnemonics).
@@ -143,7 +138,7 @@ namespace Tests
         [Fact]
         public void Drameno76AsmReadsTheSegmentHeaderAndCorrectsItsBlocks()
         {
-            var plugin = (Drameno76Asm)Create("Brideno : Plugins.Drameno76Asm : 0");
+            var plugin = (Drameno76Asm)Made.Plugin("Brideno : Plugins.Drameno76Asm : 0");
 
             // 8 + 6 leading bytes, the 22-byte segment header (one segment of 283 bytes, counter
             // 77, 32 parity bytes per block), then one 255-byte block.

@@ -20,15 +20,10 @@ namespace Tests
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
         }
 
-        static IRegPlugin Create(string prm)
-        {
-            return PluginCreator.CreateRegPlugin(prm, new Planshet { PriborName = "Test" }, new PriborConfig());
-        }
-
         [Fact]
         public void Amk2000SkuPutsEachAcousticFrameIntoItsSlot()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.AMK2000SKU : 0");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.AMK2000SKU : 0");
             RegData raw = new RegData(new ushort[0], new ushort[1600]);
             raw.DataB[5] = 77;
             raw.DataB[88] = 3;       // frame 3; its 12-bit samples start in the high byte of word 88
@@ -48,7 +43,7 @@ namespace Tests
         [Fact]
         public void CspCoSumsTheSpectrumChannels()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.CSP_CO : 0");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.CSP_CO : 0");
             RegData raw = new RegData(new ushort[0], new ushort[5395]);
             raw.DataB[160] = 5;
             raw.DataB[3241] = 7;
@@ -81,7 +76,7 @@ namespace Tests
             [Fact]
         public void Avak11UnpacksTheInterleavedWavePair()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.AVAK11 : shift=100");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.AVAK11 : shift=100");
             RegData raw = new RegData(new ushort[0], new ushort[0x440]);
             raw.DataB[7] = 42;
             raw.DataB[32] = 15;                  // block header: block present
@@ -101,7 +96,7 @@ namespace Tests
         [Fact]
         public void AvakBitsDropsEverySeventeenthBit()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.AvakBits : 1");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.AvakBits : 1");
             var bits = new List<int>();
             foreach (int word in new[] { 0xABCD, 0x1234 })
             {
@@ -124,7 +119,7 @@ namespace Tests
             [Fact]
         public void Inm42TurnsTheAxesIntoAngles()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.INM42 : 0");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.INM42 : 0");
             var words = new ushort[14];
             byte[] one = BitConverter.GetBytes(1f);            // az = 1 g, ax = ay = 0
             words[6] = BitConverter.ToUInt16(one, 0);
@@ -142,7 +137,7 @@ namespace Tests
             [Fact]
         public void Kaskad60_4AkRegroupsTheSamplesBySensor()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.Kaskad60_4AK : RecordStep=5;RecordWidth=2;RecordRate=4");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.Kaskad60_4AK : RecordStep=5;RecordWidth=2;RecordRate=4");
             var words = new ushort[13];
             words[4] = 2 * 4 * 2 + 4;                             // block length header
             for (int i = 0; i < 8; i++)
@@ -156,7 +151,7 @@ namespace Tests
             [Fact]
         public void CobraDatInklWritesTheInclinationTableByStep()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.Cobra_DAT_INKL : stepm=0.5");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.Cobra_DAT_INKL : stepm=0.5");
             plugin.StartRecord();
             foreach (var (depth, az, zen) in new[] { (1100L, 40.0, 2.5), (1000L, 30.0, 1.5), (1050L, 35.0, 2.0) })
             {
@@ -178,7 +173,7 @@ namespace Tests
             [Fact]
         public void Igo90IpSplitsTheInterleavedChannels()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.Igo90IP : 0");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.Igo90IP : 0");
             RegData raw = new RegData(new ushort[0], new ushort[512]);
             raw.DataB[3 + 10 * 5 + 2] = 77;                      // channel 2, sample 10
             raw.DataB[3 + 53 * 5 + 4] = 88;                      // channel 4, last sample
@@ -221,7 +216,7 @@ namespace Tests
             [Fact]
         public void FlashZonesRecorderTagsTheIntervalWithItsZones()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.FlashZonesRecorder : Glub");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.FlashZonesRecorder : Glub");
             var data = new RegistredData();
             data.Chanels["glub"] = 1234;
             data.Chanels["k_z"] = 0.127;
@@ -241,7 +236,7 @@ namespace Tests
             [Fact]
         public void Akc8CmUnpacksItsSixBitChannels()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.AKC8CM : 0");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.AKC8CM : 0");
             RegData raw = new RegData(new ushort[0], new ushort[1100]);
             raw.DataB[90] = 0x0420;                               // channel 1: samples 1, 2
             raw.DataB[209] = 0xFC00;                              // channel 2: sample 63
@@ -257,7 +252,7 @@ namespace Tests
             [Fact]
         public void Ign42SumsItsSpectrumWindow()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.IGN42 : 0");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.IGN42 : 0");
             var words = new ushort[65];
             for (int i = 1; i < words.Length; i++)
                 words[i] = 0x0201;                                // every channel byte pair: 1, 2

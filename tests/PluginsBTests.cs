@@ -18,16 +18,11 @@ namespace Tests
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
         }
 
-        static IRegPlugin Create(string prm)
-        {
-            return PluginCreator.CreateRegPlugin(prm, new Planshet { PriborName = "Test" }, new PriborConfig());
-        }
-
         [Fact]
         public void Lannolix2AutoStatusRunsFramesThroughTheDetectedTableUnlessSuspended()
         {
             // The string Lannolix2AutoFormModel puts first in the planshet's library list.
-            var status = (Lannolix2AutoStatus)Create("Brideno : Plugins.Lannolix2AutoStatus : 0");
+            var status = (Lannolix2AutoStatus)Made.Plugin("Brideno : Plugins.Lannolix2AutoStatus : 0");
             status.Table = new Lannolix2AutoTablesData { new MakAsmAutoEntry { StartWord = 20 } };
 
             // The acoustic module clears its word StartWord+4 unless word 16 marks a dual-channel frame.
@@ -59,7 +54,7 @@ namespace Tests
         [Fact]
         public void Lpk76WidensTheFrameTo2048WordsAndPutsTheBackgroundPulseAt1000()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.LPK76Plugin : 0");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.LPK76Plugin : 0");
             ushort[] data = new ushort[1200];
             data[5] = 55;
             data[1100] = 9;
@@ -76,7 +71,7 @@ namespace Tests
         [Fact]
         public void XcoSumsTheTwoSpectrumSlicesIntoTheThirdBlock()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.XcoPlugin : 0");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.XcoPlugin : 0");
             ushort[] data = new ushort[2200];
             data[97] = 3;
             data[1633] = 4;
@@ -92,7 +87,7 @@ namespace Tests
         [Fact]
         public void Vak2011MovesBothWavesWithoutTheirMeanBehindTheShift()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.VAK2011 : 0");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.VAK2011 : 0");
             ushort[] data = new ushort[2081];
             data[0] = 11;
             // Default settings: 64-point waves written 16 points after 1000 and 3000.
@@ -116,7 +111,7 @@ namespace Tests
         public void PfInklUnpacksTheTwelveBitReadingsOfEachBlock()
         {
             // Block length from the argument ("Bina", as the plug-in names it).
-            IRegPlugin plugin = Create("Brideno : Plugins.PF_INKL : Bina=81");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.PF_INKL : Bina=81");
             ushort[] data = new ushort[81];
             data[0] = 0xB000;
             data[5] = 0x1234;
@@ -138,7 +133,7 @@ namespace Tests
         [Fact]
         public void SovaS9NoiseAppendsTheAmplitudeSpectrumOfTheNoiseSamples()
         {
-            IRegPlugin plugin = Create("Brideno : Plugins.SovaS9NoiseBrideno : 0");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.SovaS9NoiseBrideno : 0");
             ushort[] data = new ushort[2144];
             // 2048 offset-binary samples from word 35: a tone of amplitude 1000 in bin 64.
             for (int i = 0; i < 2048; i++)

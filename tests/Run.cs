@@ -35,6 +35,12 @@ namespace Tests
     /// <summary>Files the tests make as the program makes them.</summary>
     static class Made
     {
+        /// <summary>A plug-in as the program makes it: PluginCreator from a config string.</summary>
+        public static IRegPlugin Plugin(string prm)
+        {
+            return PluginCreator.CreateRegPlugin(prm, new Planshet { PriborName = "Test" }, new PriborConfig());
+        }
+
         public static string TempFile(string name)
         {
             var dir = Path.Combine(Path.GetTempPath(), "t_" + System.Guid.NewGuid().ToString("N"));
