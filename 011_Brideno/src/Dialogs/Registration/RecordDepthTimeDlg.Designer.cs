@@ -17,13 +17,30 @@ namespace Brideno.Dialogs.Registration
 
         private void InitializeComponent()
         {
+            this.Interval_numericUpDown = new System.Windows.Forms.NumericUpDown();
+            this.Record_checkBox = new System.Windows.Forms.CheckBox();
+            this.Save_button = new System.Windows.Forms.Button();
             this.SuspendLayout();
+            this.Interval_numericUpDown.Location = new System.Drawing.Point(12, 20);
+            this.Interval_numericUpDown.Maximum = 600000;
+            this.Interval_numericUpDown.Size = new System.Drawing.Size(80, 20);
+            this.Record_checkBox.Location = new System.Drawing.Point(104, 20);
+            this.Record_checkBox.Text = "Запись";
+            this.Record_checkBox.CheckedChanged += (s, e) => Recording = Record_checkBox.Checked;
+            this.Save_button.Location = new System.Drawing.Point(196, 18);
+            this.Save_button.Text = "*.las";
+            this.Save_button.Click += new System.EventHandler(this.Save_button_Click);
+            this.Controls.AddRange(new Control[] { this.Interval_numericUpDown, this.Record_checkBox, this.Save_button });
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(284, 61);
             this.Name = "RecordDepthTimeDlg";
             this.Text = "RecordDepthTimeDlg";
             this.ResumeLayout(false);
         }
+
+        public System.Windows.Forms.NumericUpDown Interval_numericUpDown;
+        private System.Windows.Forms.CheckBox Record_checkBox;
+        private System.Windows.Forms.Button Save_button;
     }
 
     public partial class RecordDepthTimeDlg : Form
@@ -48,6 +65,7 @@ namespace Brideno.Dialogs.Registration
         /// Handler for incoming readings; does nothing unless Recording is set and the event
         /// carries at least one point.
         /// </summary>
+#if ORIGINAL_API
         public void DataReceived(object sender, RawDataReceivedEventArgs e)
         {
             if (recording == false) return;
@@ -81,6 +99,35 @@ namespace Brideno.Dialogs.Registration
                 if (Math.Abs((oldDepth - cp.Chanel.Value).Value) * convertTo < 50) continue;
 
                 records.Add(new DepthTimeRecord((long)Math.Round(depth), time));
+            }
+        }
+#endif
+
+        /// <summary>Not checked here: the Talrezo form records without a connected registrator.</summary>
+        public bool IgnoreCheckRegConnected { get; set; }
+
+        private DateTime lastRecordTime;
+
+        /// <summary>
+        /// Handler for Talrezo frames: while Recording is set, keeps the frame's depth (cm) with the
+        /// time, at most once per Interval_numericUpDown milliseconds.
+        /// </summary>
+        public void Talrezo_DataReceived(object sender, Brideno.Registrators.TalrezoDataEventArgs e)
+        {
+            if (!recording || e.Frame == null) return;
+            var time = DateTime.Now;
+            if ((time - lastRecordTime).TotalMilliseconds < (double)Interval_numericUpDown.Value) return;
+            lastRecordTime = time;
+            records.Add(new DepthTimeRecord(e.Frame.DepthCM, time));
+        }
+
+        private void Save_button_Click(object sender, EventArgs e)
+        {
+            using (var dlg = new SaveFileDialog { Filter = "*.las|*.las", FileName = path })
+            {
+                if (dlg.ShowDialog(this) != DialogResult.OK) return;
+                path = dlg.FileName;
+                DepthTimeRecord.MakeLas(records, path);
             }
         }
 
