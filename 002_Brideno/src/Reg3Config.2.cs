@@ -44,6 +44,11 @@ namespace Brideno
         public string V8TcpAdress { get; set; } = "127.0.0.1";
         public int V8TcpPort { get; set; } = 5000;
 
+        /// <summary>Registration starts by itself once the registrator is connected (Main_Form).</summary>
+        public bool AutoStart { get; set; }
+        /// <summary>The folder the planshet is synchronised from; calibrations are imported from there too.</summary>
+        public string SynchroMapDir { get; set; } = "";
+
         public bool UseGeoCloud { get; set; }
         public string GeoCloudServerAdress { get; set; } = "http://127.0.0.1/";
         public string GeoCloudLogin { get; set; } = "";

@@ -65,7 +65,11 @@ namespace Registration3
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void SetMmCorrectionEnabled(object a, bool b) { ((Registrator)a).MMCorrectionEnabled = b; }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static void ApplyStandardLibVariables() { Utils.ApplyStandardLibVaribles(); }
+        static void ApplyStandardLibVariables() {
+#if ORIGINAL_API
+            Utils.ApplyStandardLibVaribles();
+#endif
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void SetPalletIntervals(object a, object b) { ((AcousticPalletDialog)a).Intervals = (PalettIntervals)b; }
         [MethodImpl(MethodImplOptions.NoInlining)]

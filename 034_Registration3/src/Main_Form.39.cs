@@ -31,13 +31,15 @@ namespace Registration3
 
 		private async void ExportDataMenu_Click_1(object sender, EventArgs e)
 		{
-			await Brideno.Export.MakeUpdate();
+			await Brideno.Standard.Export.MakeUpdate();
 		}
 
+#if ORIGINAL_API
 		private async void StartTestAction()
 		{
 			await TestActions.StartAction();
 		}
+#endif
 
 		/// <summary>
 		/// The isConstant and loaderMessage arguments are not read here.

@@ -27,7 +27,14 @@ namespace Registration3
         // the dialog; the flag is SetTask's showMessages (false: silent, unchecked).
         static void SetDialogTask(Brideno.Registrators.Horiz.HorizTaskDlg dlg, bool showMessages) =>
             System.Threading.Tasks.Task.Run(() => dlg.Model.SetTask(showMessages)).Wait();
-    
+
+        // After a connect, registration starts as the "start" command does when the config asks for it.
+        static bool IsAutoStartEnabled(object a) => ((Reg3Config)a).AutoStart;
+        void RunAutoStart() => SetupMainView();
+
+        static object GetSynchroMapDir(object a) => ((Reg3Config)a).SynchroMapDir;
+        static void SetSynchroMapDir(object a, string b) => ((Reg3Config)a).SynchroMapDir = b;
+
         // Texts of the acoustic cursor readout (UpdateCursorReadout): "sample: 12.34 us, <depth units>".
         // No resource of the program holds them.
         static class sizes

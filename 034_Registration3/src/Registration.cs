@@ -308,6 +308,8 @@ namespace Registration3
         /// The config is loaded lazily from CfgPath + PriborName + ".pcfg". When the device name is
         /// empty or the file is missing, a default config is used and an error is shown.
         /// </summary>
+        public static string SynchroMapDir => Reg3Config.Instance.SynchroMapDir;
+
         public static PriborConfig PriborCfg
         {
             get

@@ -768,6 +768,28 @@ namespace Brideno.Registration
             CaseSubscribed = true;
         }
 
+        /// <summary>
+        /// Writes the constants of every line curve of the planshet stored in an interval file, curve by
+        /// curve, as text (code page 1251) to destFile, for comparing them with the current ones.
+        /// </summary>
+        public void Decode_ConstFile( string intervalFile, string destFile )
+        {
+            RecordInterval interval = new RecordInterval( intervalFile, true );
+            try
+            {
+                using ( StreamWriter writer = new StreamWriter( destFile, false, System.Text.Encoding.GetEncoding( 1251 ) ) )
+                    foreach ( LineCurve curve in interval.IntervalInfo.Planshet.Curves.OfType<LineCurve>().Where( c => c.Constants != null ) )
+                    {
+                        writer.WriteLine( curve.Name );
+                        writer.WriteLine( curve.Constants.ToStringList() );
+                    }
+            }
+            finally
+            {
+                interval.Close();
+            }
+        }
+
         //   !------   Читает константы времени для каждой проходка, для каждого прибора, установленного на проходке. Кэширует используемые файлы констант  --------!
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ReadConstants( bool showMessage )

@@ -343,6 +343,25 @@ namespace Brideno.Standard
             }
         }
 
+        /// <summary>
+        /// Packs the program folder as the core update that UpdateLoader.UpdateCoreAsync downloads:
+        /// Registration31_update.zip, holding a Registration31_update folder, written beside the
+        /// program folder.
+        /// </summary>
+        public static Task MakeUpdate() => Task.Run(() =>
+        {
+            string app = RegPaths.App.TrimEnd('\\', '/');
+            string root = Path.Combine(Path.GetTempPath(), "Registration31_make_update");
+            string dir = Path.Combine(root, "Registration31_update");
+            if (Directory.Exists(root))
+                Directory.Delete(root, true);
+            Directory.CreateDirectory(dir);
+            foreach (string file in Directory.GetFiles(app))
+                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+            Zip(root, Path.Combine(Path.GetDirectoryName(app), "Registration31_update.zip"));
+            Directory.Delete(root, true);
+        });
+
         public static void Zip(string source, string dest)
         {
             // ZipStrings.CodePage is process-wide, so it is set on every call to keep entry names

@@ -96,6 +96,8 @@ namespace Brideno.UpdateService {
 
         public string Adress { get; set; }
 
+        public System.Windows.Forms.Form Owner { get; set; }
+
         public static byte[] ReadData(DownloadCacheInfo info, IUpdateChecker checker)
         {
             var pr = Progress.Show("Загрузка");
