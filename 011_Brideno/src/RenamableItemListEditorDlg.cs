@@ -51,14 +51,24 @@ namespace Brideno
 
     public void DisableListControl()
     {
+#if ORIGINAL_API
       ItemsList.Enabled = false;
+#else
+      ItemsList.DisableListControl();
+#endif
     }
 
     public void SetList(IItemsCollection col)
     {
+#if ORIGINAL_API
       this.ItemsList.Items = col;
       // The grid edits the whole collection through a wrapper, not the selected entry alone.
       this.propertyGrid.SelectedObject = new ListValueProperty(col, "values");
+#else
+      // The grid shows the entry selected in the list (ItemsList_SelectedItem).
+      if (col != null)
+        this.ItemsList.SetList(col);
+#endif
       this.m_Items = col;
     }
 
@@ -94,6 +104,7 @@ namespace Brideno
 
     // Events
 
+#if ORIGINAL_API
     private void AlterItem_Click(object sender, EventArgs e)
     {
       if (Items != null)
@@ -119,18 +130,22 @@ namespace Brideno
         }
       }
     }
+#endif
 
     private void Options_button_Click(object sender, EventArgs e)
     {
       // The OK logic runs first, so porog and gain are refreshed before the options dialog opens.
+#if ORIGINAL_API
       this.Ok_button_Click(null, null);
       GetExistingFilterData_Dialog cfgDlg = new GetExistingFilterData_Dialog();
 
       cfgDlg.ShowDialog();
+#endif
     }
 
     private void propertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
     {
+#if ORIGINAL_API
       if (Items == null)
       {
         return;
@@ -174,10 +189,12 @@ namespace Brideno
         // With no entries, the grid is rebound to a fresh wrapper instead of reading by index.
         propertyGrid.SelectedObject = new ListValueProperty(Items, "values");
       }
+#endif
     }
 
     private void Ok_button_Click(object sender, EventArgs e)
     {
+#if ORIGINAL_API
       if (Items == null)
       {
         return;
@@ -191,7 +208,7 @@ namespace Brideno
         return;
 
       (m_Items as PorogsGains).RefreshPorogAndGainValues();
-
+#endif
     }
 
     private void Cancel_button_Click(object sender, EventArgs e)
@@ -239,6 +256,8 @@ namespace Brideno
     private void ItemsList_SelectedItem(object sender, EventArgs e)
     {
       m_Changed = false;
+      // The list control sends the selected entry (null when none) as sender.
+      propertyGrid.SelectedObject = sender;
     }
 
     protected override void Dispose(bool disposing)
@@ -301,20 +320,28 @@ namespace Brideno
       this.Ok_button.Size = new System.Drawing.Size(64, 24);
       this.Ok_button.TabIndex = 3;
       this.Ok_button.Text = resources.GetString(s_ResourcePrefix + "4");
+      this.Ok_button.DialogResult = System.Windows.Forms.DialogResult.OK;
       this.Ok_button.Click += new System.EventHandler(this.Ok_button_Click);
       // 
       // ItemsList
       // 
       this.ItemsList.ForeColor = System.Drawing.SystemColors.ControlText;
-      this.ItemsList.Items = null;
+      this.ItemsList.List = null;
       this.ItemsList.Location = new System.Drawing.Point(8, 256);
       this.ItemsList.Name = "ItemsList";
+#if ORIGINAL_API
       this.ItemsList.ShowAlsoValue = false;
+#endif
       this.ItemsList.Size = new System.Drawing.Size(380, 208);
       this.ItemsList.TabIndex = 1;
+#if ORIGINAL_API
       this.ItemsList.ItemDoubleClicked += new System.EventHandler(this.ItemsList_ItemDoubleClicked);
       this.ItemsList.SelectedItem += new System.EventHandler(this.ItemsList_SelectedItem);
       this.ItemsList.AddItem += new Brideno.Controls.AddItemEventHandler(this.ItemsList_AddItem);
+#else
+      this.ItemsList.SelectedIndexChanged += this.ItemsList_SelectedItem;
+      this.ItemsList.Added += this.ItemsList_AddItem;
+#endif
       // 
       // Selected_groupBox
       // 

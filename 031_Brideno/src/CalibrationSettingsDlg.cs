@@ -177,7 +177,7 @@ namespace Brideno
                 string noName = String.Empty;
                 foreach (CurveClb c in Calibration.ClbCollection.Collection)
                 {
-                    if (c.DataSourceType != ClbDataSourceType.MeasrurementSrc)
+                    if (c.DataSourceType != ClbDataSourceType.Curve)
                     {
                         if (c.DataChannel == null || c.DataChannel.Trim().Length == 0)
                         {
@@ -192,7 +192,16 @@ namespace Brideno
                     return;
                 }
             }
+#if ORIGINAL_API
             StartCalibration(this.Calibration);
+#else
+            // The host runs the calibration (Main_Form.RunCalibration) with its own config and
+            // raw-data source, and reads this dialog's Calibration.
+            if (StartCalibration != null)
+            {
+                StartCalibration(this, EventArgs.Empty);
+            }
+#endif
             propertyGrid.Refresh();
         }
 
@@ -206,6 +215,12 @@ namespace Brideno
         }
 
 
+        public event EventHandler StartCalibration;
+
+        /// <summary>Raised after Save has written the planshet.</summary>
+        public event EventHandler PlanshetChanged;
+
+#if ORIGINAL_API
         /// <summary>
         /// The calibration dialog works on clones of the calibration, the config and the planshet,
         /// so cancelling leaves this dialog's objects untouched; only OK replaces Calibration.
@@ -221,6 +236,7 @@ namespace Brideno
                 Calibration = clbdlg.Calibration;
             }
         }
+#endif
 
         private void SaveAs_button_Click(object sender, EventArgs e)
         {
@@ -367,6 +383,10 @@ namespace Brideno
                     }
                 }
                 Planshet.Save();
+                if (PlanshetChanged != null)
+                {
+                    PlanshetChanged(this, EventArgs.Empty);
+                }
                 Planshet.PriborNumber.Default = Number;
                 if (numSetNext != null)
                 {
