@@ -59,8 +59,9 @@ namespace Brideno
     {
       get
       {
-        // Only the custom "BinnaryXml" format counts. Text or images on the clipboard give false.
-        return Clipboard.GetDataObject().GetDataPresent(BinnaryXmlFormat.Name);
+        // Only the custom "BinnaryXml" format counts. Text or images on the clipboard, or an empty
+        // clipboard (no data object), give false.
+        return Clipboard.GetDataObject()?.GetDataPresent(BinnaryXmlFormat.Name) == true;
       }
     }
 
