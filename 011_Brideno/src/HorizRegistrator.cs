@@ -58,7 +58,7 @@ namespace Brideno
         /// <summary>
         /// Количество модулей в блоке
         /// </summary>
-        public const int ModulesCount = 5;
+        public virtual int ModulesCount { get { return 5; } }
 
         /// <summary>
         /// Код регистратор для адаптера
@@ -298,6 +298,13 @@ namespace Brideno
         private void SendBuffer(byte[] buf, int len)
         {
         }
+        /// <summary>
+        /// Передача буфера адаптеру по каналу pipe
+        /// </summary>
+        protected virtual void SendBytes(byte[] buf, int pipe)
+        {
+            _adaptUsb.BulkOut(pipe, buf);
+        }
 
         /// <summary>
         /// Добавление многобайтвого числа в буфер для отправки 
@@ -307,10 +314,10 @@ namespace Brideno
         private void AddNumberToBuffer(int byteCount, params int[] buf)
         {
         }
-        private void SendCommand(byte cmd)
+        protected virtual void SendCommand(byte cmd)
         {
         }
-        private void SendCommand(byte cmd, ushort arg)
+        protected virtual void SendCommand(byte cmd, ushort arg)
         {
         }
         private byte[] ReadAnswer()
@@ -328,7 +335,7 @@ namespace Brideno
         /// <summary>
         /// Читает ответ регистратора до окончания буфера, или до тех пор пока не прочтется размер кадра
         /// </summary>
-        public byte[] ReadDataFromReg()
+        public virtual byte[] ReadDataFromReg()
         {
             return null;
         }
@@ -336,7 +343,7 @@ namespace Brideno
         {
                 return 0;
         }
-        public byte[] ReadDataFromReg(int size)
+        public virtual byte[] ReadDataFromReg(int size)
         {
             return null;
         }
@@ -351,17 +358,17 @@ namespace Brideno
         /// Передает данные на регистратор
         /// </summary>
         /// <param name="buf"></param>
-        public void SendDataToReg(byte[] buf)
+        public virtual void SendDataToReg(byte[] buf)
         {
         }
         /// <summary>
         /// Отправляет на регистратор строку и байт терминатор, при записи учитывает чек-сумму
         /// </summary>
         /// <param name="str"></param>
-        public void SendStringToReg(string str)
+        public virtual void SendStringToReg(string str)
         {
         }
-        private byte[] ReadAdapAnswer()
+        protected virtual byte[] ReadAdapAnswer()
         {
                 return null;
         }
@@ -553,6 +560,12 @@ namespace Brideno
         {
         }
         /// <summary>
+        /// Опрос состояния модулей
+        /// </summary>
+        protected virtual void CheckAllModuleStates()
+        {
+        }
+        /// <summary>
         /// Чтение данных НК для AC=4096  (0-4095)
         /// </summary>
         public byte[] ReadAcData4096()
@@ -579,6 +592,15 @@ namespace Brideno
         }
         private void ProcessAdapData(RegData data)
         {
+        }
+        /// <summary>
+        /// Чтение данных адаптера в регистры кадра (слова младшим байтом вперед)
+        /// </summary>
+        protected void ReadAdapData(RegData data)
+        {
+            var buf = ReadAdapAnswer();
+            for (int i = 0; i < data.DataA.Length && 2 * i + 1 < buf.Length; i++)
+                data.DataA[i] = BitConverter.ToUInt16(buf, 2 * i);
         }
         private void ClearInPool()
         {
@@ -888,7 +910,7 @@ namespace Brideno
         /// <summary>
         /// Инициализация лога
         /// </summary>
-        private void InitLog()
+        protected void InitLog()
         {
         }
 

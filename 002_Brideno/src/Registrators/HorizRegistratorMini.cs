@@ -97,7 +97,7 @@ namespace Brideno.Registrators
             WriteBytesToPort(lst.ToArray());
         }
 
-        public override byte[] ReadDataAdap()
+        protected override byte[] ReadAdapAnswer()
         {
             lock(this)
             {
@@ -106,7 +106,7 @@ namespace Brideno.Registrators
             }
         }
 
-        public override void SendControlPacketToAdap(byte code, ushort value)
+        protected override void SendCommand(byte code, ushort value)
         {
             lock(this)
             {
@@ -116,7 +116,7 @@ namespace Brideno.Registrators
             }
         }
 
-        public override void SendRequestPacketToAdap(byte code)
+        protected override void SendCommand(byte code)
         {
             lock(this)
             {
