@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Collections.Generic;
+using System.IO;
 using Brideno.Registration;
 
 namespace Brideno
@@ -18,6 +19,9 @@ namespace Brideno
             string devNum, string curveName,
             bool enabled, string points, double clbDat)
         {
+            // The acoustic devices' plot calibrations (plots of digital:value points) are not in
+            // the planshet any more; nothing here to write them to.
+#if ORIGINAL_API
             Planshet pl = Planshet.Load(fileName);
             {
                 CurveCalibrations c = pl.AcousticDevices[devNum].LineCurves[curveName].CurveCalibrations;
@@ -78,17 +82,21 @@ namespace Brideno
                 pl.AcousticDevices[devNum].LineCurves[curveName].CurveCalibrations.ClbDate = clbDat;
                 pl.Save();
             }
+#endif
         }
 
         /// <summary>
-        /// Loads the sheet from the file, writes the device constants and saves it back,
-        /// independent of the loaded sheet.
+        /// Loads the constants file, writes the curve's constants ("name = value" lines) for the
+        /// device number with the calibration date, and saves it back, independent of the loaded
+        /// sheet. The curve's calibration is kept; a device length of zero or less leaves the stored
+        /// length as it is.
         /// </summary>
         public void SetConstData(string fileName,
             string devNum, string curveName,
             double recPointM, double clbDate,
             string consts, double devLengthM)
         {
+#if ORIGINAL_API
             Planshet pl = Planshet.Load(fileName);
             {
                 DeviceConstants c = pl.AcousticDevices[devNum].DeviceConstants;
@@ -117,12 +125,24 @@ namespace Brideno
                 c.ReceiveDelayUs = recDelayUs;
                 pl.Save();
             }
+#else
+            ConstantsCollection pl = ConstantsCollection.FromFile(fileName);
+            CurveConstants cc = pl.GetCurveConstants(devNum, curveName) ?? new CurveConstants(curveName);
+            cc.Collection = CurveConstants.FromStringList(consts).Collection;
+            pl.SetCurveConstants(devNum, cc, devLengthM > 0 ? (decimal?)devLengthM : null, DateTime.FromOADate(clbDate));
+            pl.Save(fileName);
+#endif
         }
 
         public string GetCurrentPlanshet()
         {
             if (planshet != null)
-                return (string)planshet.ToXml();
+            {
+                MemoryStream s = new MemoryStream();
+                planshet.SaveAsXml(s);
+                s.Position = 0;
+                return new StreamReader(s).ReadToEnd();
+            }
             return string.Empty;
         }
 
@@ -132,6 +152,8 @@ namespace Brideno
         /// </summary>
         public string GetDevices()
         {
+            // The planshet keeps no acoustic device table (number in block, curves) any more.
+#if ORIGINAL_API
             if (planshet != null)
             {
                 Dictionary<string, AcousticDevice>.Enumerator en =
@@ -148,6 +170,7 @@ namespace Brideno
                 if (all.ToString() != string.Empty)
                     return all.ToString().Substring(0, all.Length - 1);
             }
+#endif
             return string.Empty;
         }
 
@@ -156,7 +179,7 @@ namespace Brideno
             get
             {
                 if(planshet != null)
-                    return planshet.DevicesCount;
+                    return planshet.Acoustics.Count;
                 return 0;
             }
         }
@@ -166,7 +189,7 @@ namespace Brideno
             get
             {
                 if (planshet != null)
-                    return planshet.SpectrDevices.Count;
+                    return planshet.Spectrs.Count;
                 return 0;
             }
         }
@@ -193,7 +216,7 @@ namespace Brideno
         /// </summary>
         public void LoadFromFile(string fileName)
         {
-            planshet = Planshet.Load(fileName);
+            planshet = Planshet.FromFile(fileName);
         }
 
         public string PriborNum
@@ -201,7 +224,7 @@ namespace Brideno
             get
             {
                 if (planshet != null)
-                    return planshet.General.Num;
+                    return planshet.PriborNumber.ToString();
                 else
                     return string.Empty;
             }
@@ -212,7 +235,7 @@ namespace Brideno
             get
             {
                 if (planshet != null)
-                    return planshet.General.Name;
+                    return planshet.PriborName;
                 else
                     return string.Empty;
             }
@@ -223,7 +246,7 @@ namespace Brideno
             get
             {
                 if (planshet != null)
-                    return planshet.Traces.Count;
+                    return planshet.Curves.Count;
                 else
                     return 0;
             }
