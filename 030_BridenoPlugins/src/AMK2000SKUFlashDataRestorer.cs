@@ -5,6 +5,12 @@ namespace Brideno.Plugins
 
     public class AMK2000SKUFlashDataRestorer : FlashDataRestorer
     {
+        /// <summary>
+        /// Upper-case part of the device name of the records this restorer takes
+        /// (UniversalRestorer.SearchName): the complex's name, HorizComplex.AMK2000_CKU.
+        /// </summary>
+        public const string StaticName = "АМК-2000СКУ";
+
         //Конструктор
         public AMK2000SKUFlashDataRestorer()
             : base()

@@ -12,6 +12,12 @@ namespace Brideno.Plugins
     /// </summary>
     public class Lannolix2AutoFlashDataRestorer : FlashDataRestorer
     {
+        /// <summary>
+        /// Upper-case part of the device name (the planshet's PriborName) of the records this
+        /// restorer takes (UniversalRestorer.SearchName): the auto-detect planshet named below.
+        /// </summary>
+        public const string StaticName = "МАГИС2-АВТО";
+
         ///Таблица ашм из интервала
         Lannolix2AutoTablesData asmTable;
 
@@ -47,7 +53,7 @@ namespace Brideno.Plugins
             planshet = p;
             MakAsmAutoEntry makAsmAutoEntry = asmTable
                 .Where(t => t.PltEntry != null)
-                .FirstOrDefault(t => ((PltAsmEntry)t.PltEntry).Planshet.Name == "МАГИС2-АВТО") as MakAsmAutoEntry;
+                .FirstOrDefault(t => ((PltAsmEntry)t.PltEntry).Planshet.Name == StaticName) as MakAsmAutoEntry;
             int wavelenghtNm = 950;
             // A fresh entry is made only when the tablet has at least one acoustic channel.
             if (makAsmAutoEntry == null && p.Acoustics.Count > 0)

@@ -11,6 +11,12 @@ namespace Brideno.Plugins
     /// </summary>
     public class SAP1FlashReader : FlashDataRestorer
     {
+        /// <summary>
+        /// Upper-case part of the device name of the records this restorer takes
+        /// (UniversalRestorer.SearchName), named as SAS90_485 names its device ("САС-90-485").
+        /// </summary>
+        public const string StaticName = "САП-1";
+
         private ushort[] fullRD = new ushort[36000];
         private int wCount = 17;
 

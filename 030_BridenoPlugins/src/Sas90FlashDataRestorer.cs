@@ -7,6 +7,12 @@ namespace Brideno.Plugins
     public class Sas90FlashDataRestorer : FlashDataRestorer
     {
         /// <summary>
+        /// Upper-case part of the device name of the records this restorer takes
+        /// (UniversalRestorer.SearchName); SAS90_485 names the same device's 485 version "САС-90-485".
+        /// </summary>
+        public const string StaticName = "САС-90";
+
+        /// <summary>
         /// Zero file-zone offset for this recorder's stored flash data.
         /// </summary>
         public Sas90FlashDataRestorer() : base()

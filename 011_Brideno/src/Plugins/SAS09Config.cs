@@ -26,6 +26,9 @@ namespace Brideno.Plugins
 			}
 		}
 
+#if ORIGINAL_API
+		// BridenoProcesses (plug-in config folder and extension) is declared nowhere; the base
+		// class's empty filter and folder stand.
 		public override string FileFilter
 		{
 			get
@@ -43,6 +46,7 @@ namespace Brideno.Plugins
 				return BridenoProcesses.PluginConfigDir;
 			}
 		}
+#endif
 
 		public override XmlSerrializedObject CreateNew()
 		{

@@ -68,6 +68,9 @@ namespace Brideno.Plugins
 
         private List<KeyValuePair<string, string>> parameters;
 
+#if ORIGINAL_API
+        // The valve (klap) members below read and move the valve through calls no file declares
+        // (MaxKlapMM, ReadCurrentKlap, WriteKlap, ReadKlapMicrons, ...); nothing calls them.
         public int PointCount
         {
             get
@@ -80,6 +83,7 @@ namespace Brideno.Plugins
                 }
             }
         }
+#endif
 
         private Planshet Planshet
         {
@@ -92,10 +96,13 @@ namespace Brideno.Plugins
                 planshet = value;
                 if (value != null)
                 {
+#if ORIGINAL_API
+                    // Planshet has no popup drawer/popup event; no file declares them.
                     // Registering the popup list and handler only when a tablet is given means a
                     // null tablet leaves the form with no popup handling.
                     value.PopupDrawer.SetPopupList(ListId, value.GrpList1, null);
                     value.PopupClick += new Planshet.PopupEventHandler(OnPlanshetPopupClick);
+#endif
                 }
             }
         }
@@ -122,6 +129,7 @@ namespace Brideno.Plugins
             return Math.Truncate(val*1000.0)/1000.0;
         }
 
+#if ORIGINAL_API
         public int CurrentKlap
         {
             get
@@ -149,6 +157,7 @@ namespace Brideno.Plugins
                 }
             }
         }
+#endif
 
         public int CurrentKlapAcp
         {
@@ -158,6 +167,7 @@ namespace Brideno.Plugins
             }
         }
 
+#if ORIGINAL_API
         public double CurrentKlapMM
         {
             get
@@ -171,7 +181,9 @@ namespace Brideno.Plugins
             // The reading is in microns with a 200 mm offset, so a reading of 250000 gives 50 mm.
             return unchecked(ReadKlapMicrons()/1000.0 - 200.0);
         }
+#endif
 
+#if ORIGINAL_API
         private PointPairList AveragePoints(double[] a, PointPairList b, double c)
         {
             PointPairList pointPairList = new PointPairList();
@@ -206,7 +218,9 @@ namespace Brideno.Plugins
                 return pointPairList;
             }
         }
+#endif
 
+#if ORIGINAL_API
         private void SetActiveKlap(double value)
         {
             double num = unchecked((double)StepKlapMM() * 1000.0 / 5.86);
@@ -229,6 +243,7 @@ namespace Brideno.Plugins
                 dataGridViewCell3.Value = 500.0 - unchecked((double)CorrectSqueeze((long)Math.Round(ImpulseToKlap((int)Math.Round(1000.0/frequency*((double)StepKlapMM()*1000.0/5.86))))));
             }
         }
+#endif
 
         public void SetData(RegistredData data)
         {
