@@ -63,7 +63,7 @@ namespace Brideno.Plugins
                 // CurveName must be set before PltName, because the path is built from both.
                 // Setting PltName marks the item complited when the saved file exists and then
                 // reloads from it.
-                pltName = value;string p = System.IO.Path.Combine(MID_NMetr.AllDataPath, PltName + "\\" + CurveName + "_Etalon.xml");complited = System.IO.File.Exists(p);if (complited)LoadValues();
+                pltName = value;string p = System.IO.Path.Combine(RegPaths.RegistrationDataPath, PltName + "\\" + CurveName + "_Etalon.xml");complited = System.IO.File.Exists(p);if (complited)LoadValues();
             }
         }
         /// <summary>
@@ -165,10 +165,15 @@ namespace Brideno.Plugins
         /// <param name="val"></param>
         public void SetValue(double val)
         {
+#if ORIGINAL_API
             // Reassigning PltName re-reads the file state, so complited ends up true only when the
             // saved file exists.
             etalon = val;Etalon = etalon;complited = true;PltName = PltName;
             MessageBox.Show("Эталонное значение установлено!");
+#else
+            // MetrEtalonControl hands on every reading; it reaches the measuring dialog while one is open.
+            if (measuringForm != null && !measuringForm.IsDisposed) measuringForm.SetValue(val);
+#endif
         }
         /// <summary>
         /// Обрабатывает клик на элементе
@@ -179,7 +184,18 @@ namespace Brideno.Plugins
         {
             // A new reference is stored only when the dialog returns OK and no reference was
             // complited yet. Otherwise the dialog only shows the current value.
+#if ORIGINAL_API
             measuringForm = new Brideno.Plugins.MetrEtalonGK.EtalonMeasurngForm();measuringForm.HostPlugin = Host;measuringForm.EtalonValue = etalon;measuringForm.ManulEditor = complited;if(measuringForm.ShowDialog()==DialogResult.OK&&!complited)SetValue(measuringForm.EtalonValue);
+#else
+            measuringForm = new Brideno.Plugins.MetrEtalonGK.EtalonMeasurngForm(CurveName);
+            if (measuringForm.ShowDialog() == DialogResult.OK && !complited)
+            {
+                etalon = measuringForm.Etalon; value = measuringForm.Result; time = measuringForm.Time; complited = true;
+                string p = System.IO.Path.Combine(RegPaths.RegistrationDataPath, PltName + "\\" + CurveName + "_Etalon.xml");
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(p)); System.IO.File.WriteAllText(p, ValuesToString());
+                UpdateLabels(); MessageBox.Show("Эталонное значение установлено!");
+            }
+#endif
         }
         private string ValuesToString()
         {
@@ -193,11 +209,14 @@ namespace Brideno.Plugins
         public void LoadValues()
         {
             
-            // Throws if the file is missing or holds fewer than four '↕'-separated parts. Numbers
-            // are parsed with Host.NumberFormat.
-            string p = System.IO.Path.Combine(MID_NMetr.AllDataPath, PltName + "\\" + CurveName + "_Etalon.xml");string[] sd=System.IO.File.ReadAllText(p).Split('↕');etalon = double.Parse(sd[0], Host.NumberFormat);Etalon = etalon;
+            // Throws if the file holds fewer than four '↕'-separated parts. Numbers are parsed
+            // with the current culture, as ValuesToString writes them.
+            string p = System.IO.Path.Combine(RegPaths.RegistrationDataPath, PltName + "\\" + CurveName + "_Etalon.xml");
+            // MetrEtalonControl loads every item on creation, before anything was saved.
+            if (!System.IO.File.Exists(p)) return;
+            string[] sd=System.IO.File.ReadAllText(p).Split('↕');etalon = double.Parse(sd[0], System.Globalization.NumberFormatInfo.CurrentInfo);Etalon = etalon;
             // Part 2 (diff) is not read back; Diff is always recomputed from value and etalon.
-            value = double.Parse(sd[1], Host.NumberFormat);time = DateTime.Parse(sd[3]);complited = true;UpdateLabels();
+            value = double.Parse(sd[1], System.Globalization.NumberFormatInfo.CurrentInfo);time = DateTime.Parse(sd[3]);complited = true;UpdateLabels();
         }
         /// <summary>
         /// Рисует
