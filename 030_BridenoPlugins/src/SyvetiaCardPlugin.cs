@@ -82,9 +82,9 @@ namespace Brideno.Plugins
                 System.IO.MemoryStream ms;
                 ms = new System.IO.MemoryStream();
                 // The card is serialized to XML in memory and stored as the raw bytes of a binary
-                // tag.
+                // tag, under the name SyvetiaExportToLasForm reads it back by.
                 Brideno.Utils.SaveAsXml(ri, ms);
-                var tag = new BinaryTag(SyvetiaTypes.SyvetiaCardRecInfoTag, ms.ToArray());
+                var tag = new BinaryTag("SyvetiaRecInfo", ms.ToArray());
                 info.Tag.Add(tag);
             }
 

@@ -41,7 +41,7 @@ namespace Brideno.Plugins
             // Intervals are loaded once, before the filter is set, so setting Selected fills the
             // list from the loaded set through the change event.
             FindIntervals();
-            selIntervalTimeCombpBox.Selected = IntervalTimeFilter.LAST_IMPORTED;
+            selIntervalTimeCombpBox.Selected = IntervalTimeFilter.LastDay;
         }
         public List<KipIntervalItem> FoundIntervals
         {
