@@ -681,6 +681,11 @@ namespace Brideno.Plugins
             private double m_Value;
             private string m_Unit;
 
+            public SensorValue(string name, double value, string unit)
+            {
+                m_Name = name; m_Value = value; m_Unit = unit;
+            }
+
             public string Name
             {
                 get

@@ -2,7 +2,7 @@
 // declares. It decodes nothing: each lookup gives back a placeholder made of the id.
 namespace Brideno.Plugins
 {
-    internal static class Resources
+    internal static partial class Resources
     {
         internal static string GetString(int id) => "#" + id;
     }

@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using System.Globalization;
+#if ORIGINAL_API
 using GarteDex;
+#endif
 
 namespace Brideno.Plugins
 {
+#if ORIGINAL_API
     /// <summary>
     /// Stores open/close times from telemetry in the Krot table, shows a panel while registering,
     /// and around the stored open/close event rewrites channel values for the curves.
@@ -321,4 +324,61 @@ namespace Brideno.Plugins
             base.ChannelsCalculated(data, raw);
         }
     }
+#else
+    /// <summary>
+    /// Shows KrotForm while registering and hands it every frame, the calculated channels and
+    /// curves; while recording the form adds report frames.
+    /// </summary>
+    public class Krot : BasePlugin
+    {
+        KrotForm krotForm;
+
+        bool recording;
+
+        public override void StartRecord()
+        {
+            recording = true;
+        }
+
+        public override void StopRecord()
+        {
+            recording = false;
+        }
+
+        public override void RegDataReceived(RegData raw)
+        {
+            if (krotForm != null)
+                krotForm.SetData(raw, recording);
+        }
+
+        public override void StartRegistring()
+        {
+            if (krotForm != null)
+                krotForm.RealClose();
+            krotForm = new KrotForm(Planshet, PriborConfig);
+            krotForm.KrotPlugin = this;
+            krotForm.Show();
+        }
+
+        public override void StopRegistring()
+        {
+            if (krotForm != null)
+                krotForm.RealClose();
+            krotForm = null;
+        }
+
+        public override void ChannelsCalculated(RegistredData data, RegData raw)
+        {
+            base.ChannelsCalculated(data, raw);
+            if (krotForm != null)
+                krotForm.SetChannels(data);
+        }
+
+        public override void CurvesCalculated(OneStepRecord data)
+        {
+            if (krotForm != null)
+                krotForm.SetData(data);
+        }
+    }
+#endif
 }
