@@ -58,7 +58,7 @@ namespace Brideno.Registration
         private bool registredByTime;
         private bool replaceDepthToTrueDepth;
         private List<LasInfo> additionalGDTInfo;
-        private List<BinaryTag> tag;
+        private List<BinaryTag> tag = new List<BinaryTag>(); // plug-ins add their tags to a new interval's list
         private string repeatCompareFile;
         private string repeatCompareProtocolFile;
         private Lannolix2AutoTablesData asmAutoDetectTable;
