@@ -11,6 +11,7 @@ namespace Brideno.Plugins
     public partial class Zas_TSH_Cmd
     {
         int adr, val;
+        public Zas_TSH_Cmd(int adr, int val) { this.adr = adr; this.val = val; }
         public int Adr { get => adr; set { adr = value; } }
         public int Val { get => val; set { val = value; } }
         public override string ToString() => Adr + ", " + Val;

@@ -1,15 +1,48 @@
 using Brideno;
 using Brideno.Registration;
+using BridenoMath;
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
 namespace Brideno.Plugins
 {
-    public class Zas_TSH_OPV : BasePlugin
+    public class Zas_TSH_OPV : BasePlugin, INotifyPropertyChanged
     {
         public static Zas_TSH_OPV Active;
+
+        /// <summary>
+        /// Raised when another instance becomes Active, so the gain controls rebind to it.
+        /// </summary>
+        public static event EventHandler ActivePropertyChanged;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        decimal akGainValue = 10;
+        /// <summary>
+        /// AK gain shown by the gain controls (10..640); SetParams sends it as code 2560 / gain.
+        /// </summary>
+        public decimal AkGainVAlue
+        {
+            get { return akGainValue; }
+            set
+            {
+                if (akGainValue == value)
+                    return;
+                akGainValue = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(AkGainVAlue)));
+            }
+        }
+
+        public void SetParams()
+        {
+            int code = (int)(2560 / AkGainVAlue);
+            if (code > 255)
+                code = 255;
+            SendCmd(new Zas_TSH_Cmd(6, code));
+        }
 
         public static string CurrentModeName { get; set; }
 
@@ -58,6 +91,7 @@ namespace Brideno.Plugins
         {
             base.Activate(argument, plt, cfg);
             Active = this;
+            ActivePropertyChanged?.Invoke(this, EventArgs.Empty);
             movementDetector = new MovementDetector();
             movementDetector.StartMoving += OnStartMoving;
             movementDetector.StopMoving += OnStopMoving;
@@ -315,7 +349,7 @@ namespace Brideno.Plugins
             for (int index = 0; index < commands.Length; index++)
             {
                 var command = commands[index];
-                text += command;
+                text += (index > 0 ? "; " : "") + command;
             }
 
             Registrator.SendRegComand(new RegCommand(text), null);
