@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using AForge.Video.FFMPEG;
 using Brideno;
+using PacketType = Brideno.Plugins.KP310VideoPacket.PacketType;
+using ServicePacketType = Brideno.Plugins.KP310VideoPacket.ServicePacketType;
 
 namespace Brideno.Plugins
 {

@@ -1,4 +1,6 @@
 using System;
+using PacketType = Brideno.Plugins.KP310VideoPacket.PacketType;
+using ServicePacketType = Brideno.Plugins.KP310VideoPacket.ServicePacketType;
 
 namespace Brideno.Plugins
 {
@@ -14,19 +16,45 @@ namespace Brideno.Plugins
         public const ushort PacketSync = 0x55AA;
 
         /// <summary>
-        /// Always reports a data packet, whatever the contents.
+        /// Packet type from the id in the low byte of word 0 (the high byte is the sync).
         /// </summary>
         public PacketType PkType
         {
+#if ORIGINAL_API
             get { return PacketType.Data; }
+#else
+            get { return Packet.PkType; }
+#endif
         }
 
         /// <summary>
-        /// Always reports the sync service type, whatever the contents.
+        /// Service type of a service packet from its code in word 1; UNKNOWN otherwise.
         /// </summary>
         public ServicePacketType SrvPacketType
         {
+#if ORIGINAL_API
             get { return ServicePacketType.SVK_Sync; }
+#else
+            get { return Packet.SrvPacketType; }
+#endif
+        }
+
+        /// <summary>
+        /// Words 0..15 laid out as the KP-310 video packet (id, then 15 payload words, high byte
+        /// first), which decodes the type; word 16 is not part of it.
+        /// </summary>
+        KP310VideoPacket Packet
+        {
+            get
+            {
+                var buf = new byte[32];
+                for (int i = 0; i < 16 && i < _Data.Length; i++)
+                {
+                    buf[i * 2] = (byte)(_Data[i] >> 8);
+                    buf[i * 2 + 1] = (byte)_Data[i];
+                }
+                return new KP310VideoPacket(buf);
+            }
         }
 
         private int _Sync;
@@ -44,14 +72,16 @@ namespace Brideno.Plugins
         }
 
         /// <summary>
-        /// The constructors leave Data and Sync at their default values, null and zero.
+        /// Data keeps the packet's words as received; without a sync argument Sync stays zero.
         /// </summary>
         public PosPacket( UInt16[] data )
         {
+            _Data = data;
         }
 
-        public PosPacket( int sync, UInt16[] data )
+        public PosPacket( int sync, UInt16[] data ) : this( data )
         {
+            _Sync = sync;
         }
     }
 }
