@@ -24,6 +24,18 @@ namespace Brideno.Plugins
             return channelKey != null ? a.Chanels[channelKey] : double.NaN;
         }
 
+        /// <summary>
+        /// Reads one frame's four angles from the channels named Zenit, Azimuth, N and Vizir
+        /// followed by chSuf; an angle whose channel the frame lacks is NaN.
+        /// </summary>
+        public PelnovelTestPoint(RegistredData a, string chSuf)
+        {
+            zenit = GetChannelValue(a, "Zenit" + chSuf);
+            azimut = GetChannelValue(a, "Azimuth" + chSuf);
+            n = GetChannelValue(a, "N" + chSuf);
+            vizir = GetChannelValue(a, "Vizir" + chSuf);
+        }
+
         public double Zenit
         {
             get { return zenit; }
