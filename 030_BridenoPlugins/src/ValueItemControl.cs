@@ -37,5 +37,14 @@ namespace Brideno.Controls
             get { return valueLabel.Text; }
             set { valueLabel.Text = value; }
         }
+
+        /// <summary>
+        /// A second line of text shown with the item; the same text as Value.
+        /// </summary>
+        public string AdditionalText
+        {
+            get { return Value; }
+            set { Value = value; }
+        }
     }
 }

@@ -51,7 +51,9 @@ namespace Brideno.Plugins
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             this.DoubleBuffered = true;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Fixed3D;
+#if ORIGINAL_API
             this.Icon = Properties.Resources.lighthouse;
+#endif
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "MarkaVarianleContentsForm";

@@ -38,6 +38,7 @@ namespace Brideno.Plugins
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetWinControlValue(string name, int val)
         {
+#if ORIGINAL_API
             foreach (MarkaSpecWinControl w in specWinControls)
             {
                 if (w.Control.Name == name)
@@ -61,6 +62,7 @@ namespace Brideno.Plugins
                             break;
                     }
             }
+#endif
         }
         Brideno.Registration.Planshet planshet;
 
@@ -168,6 +170,7 @@ namespace Brideno.Plugins
         /// Expects r and markaPlugin.GKS to be non-null, since both are dereferenced without
         /// checks.
         /// </summary>
+#if ORIGINAL_API
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetStatusInfo(OneStepRecord r)
         {
@@ -189,6 +192,7 @@ namespace Brideno.Plugins
                     w.Control.Value = r.marka.IGKS_count;
             }
         }
+#endif
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetGKSStatus(float[] data)
@@ -204,7 +208,9 @@ namespace Brideno.Plugins
                 this.Invoke(p, data);
             }
             else
+#if ORIGINAL_API
                 if (markaPlugin.Variables.ShowState)
+#endif
             {
             }
         }
@@ -219,7 +225,9 @@ namespace Brideno.Plugins
                 this.Invoke(p, data);
             }
             else
+#if ORIGINAL_API
                 if (markaPlugin.Variables.ShowState)
+#endif
             {
             }
         }
@@ -243,9 +251,11 @@ namespace Brideno.Plugins
         {
             // The label text depends on CanIGenerate. When the plugin cannot generate yet, the
             // time shows as a generator wait rather than a recording time.
+#if ORIGINAL_API
             if (!markaPlugin.CanIGenerate)
                 RecordedFrames_label.Text = UserHelper.StringByLanguageID("Marka_gen_wait", "발생기 대기: ") + timeS + UserHelper.StringByLanguageID("Marka_sec", "초");
             else
+#endif
                 RecordedFrames_label.Text = UserHelper.StringByLanguageID("Marka_record", "기록  : ") + timeS + UserHelper.StringByLanguageID("Marka_sec", "초");
         }
         #endregion

@@ -62,7 +62,9 @@ namespace Brideno.Plugins
 		/// Every change to the value, including one made through SetValue, notifies the window set.
 		/// </summary>
 		private void valueUpDown_ValueChanged(object sender, EventArgs e) {
+#if ORIGINAL_API
 			wins.B8Oao9XRxs();
+#endif
 		}
 
 		/// <summary> 
