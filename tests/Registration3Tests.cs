@@ -2,10 +2,13 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Registration;
 using Brideno.Registration.Print;
+using Registration3;
 using Xunit;
 
 namespace Tests
@@ -68,6 +71,37 @@ namespace Tests
                 Assert.Equal(new[] { 100, 300 }, got.Select(i => i.Value).ToArray());
                 Assert.Equal(Color.Blue.ToArgb(), got[0].Color.ToArgb());
             }
+        }
+    
+        /// <summary>
+        /// Script mode (Registration3.exe x.regscp): the script that Program.Main builds, its
+        /// parameters, the monitors Main_Form's script commands set and the report they write.
+        /// </summary>
+        [Fact]
+        public void ScriptModeParsesTheScriptAndReportsAMonitorOutOfRange()
+        {
+            string scp = Made.TempFile("t.regscp");
+            File.WriteAllLines(scp, new[] { "; a comment", "open_plt #1", "connect", "kb_monitor 2 7", "ch_monitor GK 10-20", "", "bogus" }, Encoding.GetEncoding(1251));
+            var script = new RegScript(scp, "a b.planshet");
+            Assert.Equal(new[] { RegScriptCmdType.open_plt, RegScriptCmdType.connect, RegScriptCmdType.kb_monitor, RegScriptCmdType.ch_monitor, RegScriptCmdType.unknown },
+                script.Commands.Select(c => c.CmdType).ToArray());
+            // A substituted parameter is taken whole, spaces and all.
+            Assert.Equal("a b.planshet", script.Commands[0].StringParams.Single());
+
+            var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            foreach (var cmd in script.Commands.Skip(2).Take(2))
+                typeof(RegScript).GetMethod("ApplyMonitorCommand", flags).Invoke(script, new object[] { cmd });
+            var data = new RegistredData();
+            data.Chanels["gk"] = 25;
+            typeof(RegScript).GetMethod("UpdateMonitors", flags).Invoke(script, new object[] { new RegData(new ushort[2], new ushort[] { 0, 7 }), data });
+
+            Assert.True(script.Monitors[0].OK);
+            Assert.False(script.Monitors[1].OK);
+            Assert.Equal(1, script.ErrorsCount);
+            script.AddLog(script.Monitors[1].Result, true);
+            string report = File.ReadAllText(scp + ".report.txt", Encoding.GetEncoding(1251));
+            Assert.Contains("****ERROR", report);
+            Assert.Contains("gk:25ВНИМАНИЕ: должно быть в диапазоне 10-20", report);
         }
     }
 }
