@@ -304,12 +304,12 @@ namespace Registration3
             }
         }
 
+        public static string SynchroMapDir => Reg3Config.Instance.SynchroMapDir;
+
         /// <summary>
         /// The config is loaded lazily from CfgPath + PriborName + ".pcfg". When the device name is
         /// empty or the file is missing, a default config is used and an error is shown.
         /// </summary>
-        public static string SynchroMapDir => Reg3Config.Instance.SynchroMapDir;
-
         public static PriborConfig PriborCfg
         {
             get
