@@ -15,8 +15,8 @@ namespace Brideno.Plugins
 			private PointPairList wavePoints = new PointPairList();
 
         private System.ComponentModel.IContainer components;
-        public ZedGraphControl GraphControl;
-        public ZedGraphControl WF_zedGraphControl;
+        public ZedGraphCursorControl GraphControl;
+        public ZedGraphCursorControl WF_zedGraphControl;
         private ComboBox waveComboBox;
         private Label beamLabel;
         private NumericUpDown beamNumericUpDown;
@@ -27,6 +27,8 @@ namespace Brideno.Plugins
         public KaskadACT_IMG_Control()
         {
             InitializeComponent();
+            polarCurve = GraphControl.GraphPane.AddCurve("", polarPoints, System.Drawing.Color.Blue, SymbolType.None);
+            waveCurve = WF_zedGraphControl.GraphPane.AddCurve("", wavePoints, System.Drawing.Color.Red, SymbolType.Circle);
             
             // Add combo items (ensure these work after designer sets up Items)
             if (waveComboBox.Items.Count == 0)
@@ -159,8 +161,8 @@ namespace Brideno.Plugins
             beamNumericUpDown = new System.Windows.Forms.NumericUpDown();
             infoLabel = new System.Windows.Forms.Label();
             waveInfoLabel = new System.Windows.Forms.Label();
-            WF_zedGraphControl = new ZedGraph.ZedGraphControl();
-            GraphControl = new ZedGraph.ZedGraphControl();
+            WF_zedGraphControl = new ZedGraph.ZedGraphCursorControl();
+            GraphControl = new ZedGraph.ZedGraphCursorControl();
             timeControl = new Kaskad_ACT_Time_Control();
             ((System.ComponentModel.ISupportInitialize)(beamNumericUpDown)).BeginInit();
             this.SuspendLayout();

@@ -188,5 +188,16 @@ namespace Brideno.Plugins
                 Utils.Set(data.Chanels, "TecParamF", Tec4);
             }
         }
+
+        /// <summary>
+        /// Takes the cooler values from the shared TecParams words: ready flag, then the three parameters.
+        /// </summary>
+        private void CalcTecValues()
+        {
+            Tec1 = TecParams[3];
+            Tec2 = TecParams[0];
+            Tec3 = TecParams[1];
+            Tec4 = TecParams[2];
+        }
     }
 }
