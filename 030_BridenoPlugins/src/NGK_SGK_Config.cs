@@ -68,6 +68,14 @@ namespace Brideno.Plugins
         }
 
         
+        /// <summary>SGK address and command shown on the panel (SetSgkEnergy sends to address 164, code 3).</summary>
+        public byte SgkAdr { get; set; } = 164;
+
+        public byte SgkCmd { get; set; } = 3;
+
+        /// <summary>Interval, in minutes, that the panel's bar measures the accumulation time against.</summary>
+        public decimal OfflineInterval { get; set; } = 1m;
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetSgkEnergy()
         {

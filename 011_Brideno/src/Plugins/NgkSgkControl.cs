@@ -109,6 +109,7 @@ namespace Brideno.Plugins
             else
             {
                 this.gbxNgkState.Visible = true;
+#if ORIGINAL_API // GEK sessions in RegData: an API nothing here holds
                 // The SGK group is shown only when sessions 2 and 3 both have message type 2;
                 // otherwise the energy box is reset to 0 so a stale reading is not left on screen.
                 if (((GekSession)rd.sessions[2]).MessageType == 2 && ((GekSession)rd.sessions[3]).MessageType == 2)
@@ -131,6 +132,7 @@ namespace Brideno.Plugins
                 this.lblNgkEnergy.Text = AppText.NGK008_Connected;
                 this.lblNgkEnergy.ForeColor = Color.LimeGreen;
                 this.gbxNgkData.Visible = true;
+#endif
             }
         }
 
