@@ -118,6 +118,27 @@ namespace Brideno.Plugins
         public string Prefix { get => _Prefix; set { _Prefix = value; } }
 
 
+        /// <summary>
+        /// One line of the constants description file, space-separated: a number, the device,
+        /// curve and constant names (quotes trimmed), then AdrCh, Adr and ValueAdr. A line that
+        /// does not hold them all stays not Valid.
+        /// </summary>
+        public AgatConstItem(string line)
+        {
+            string[] tmp = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            if (tmp.Length < 7)
+                return;
+            DeviceName = tmp[1].Trim('"');
+            CurveName = tmp[2].Trim('"');
+            ConstName = tmp[3].Trim('"');
+            Prefix = DeviceName + "_" + CurveName + "_" + ConstName + "_";
+            int adrCh = 0, adr = 0, valueAdr = 0;
+            Valid = int.TryParse(tmp[4], out adrCh) && int.TryParse(tmp[5], out adr) && int.TryParse(tmp[6], out valueAdr);
+            AdrCh = adrCh;
+            Adr = adr;
+            ValueAdr = valueAdr;
+        }
+
         public override string ToString()
         {
             string s = "";

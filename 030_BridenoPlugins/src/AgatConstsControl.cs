@@ -8,6 +8,12 @@ namespace Brideno.Plugins
 
         AgatConsts consts;
 
+        public AgatConstsControl(AgatConsts consts)
+        {
+            InitializeComponent();
+            this.consts = consts;
+        }
+
         /// <summary>
         /// Puts the panel back to its idle state: Stop hidden, Start enabled, and label and
         /// progress at zero.
