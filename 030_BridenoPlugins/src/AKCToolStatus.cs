@@ -14,6 +14,8 @@ namespace Brideno.Plugins
         /// Каналы, которые нужно отобразить в панели. Через запятую номера каналов, можно диапазоном (3-5). 
         /// </summary>
         string channelsToShow = "";
+        /// <summary>Имя класса плагина (в Tag панели).</summary>
+        string ClsName => GetType().Name;
 
         public override void Activate(string argument, Registration.Planshet plt, PriborConfig cfg)
         {
