@@ -19,6 +19,7 @@ namespace Registration3
      
             // This is set before any other startup work.
             RegPaths.IsWinForms = true;
+            RegPaths.ExecutablePath = Application.ExecutablePath;
             Reg3AppHelper.CopyDlls();
             Reg3AppHelper.RegisterDllPath("dll");
             try

@@ -14,6 +14,7 @@ namespace Reg3Host
         [STAThread]
         static void Main(string[] args)
         {
+            Brideno.RegPaths.ExecutablePath = System.Windows.Forms.Application.ExecutablePath;
             BrineNor.OpenWindowsHelper.RegisterWpfProgress();
             Brideno.Reg3AppHelper.RegisterDllPath("dll");
             Brideno.Logger.StartSerilog("Reg3Host");
