@@ -45,7 +45,7 @@ namespace Registration3
 				Registration.NewDataAtDepth += new EventHandler<NewDataAtDepthEventArgs>(OnNewDataAtDepth);
 				Registration.DataCalcByTimer += new EventHandler<NewDataAtDepthEventArgs>(OnNewDataAtDepth2);
 				SetGraphRecordSession(graphPane, Registration.Session);
-				SetGraphRecordSession(graphPane, Registration.Session);
+				Registration.MainPanel = graphPane;
 				SetMainGraphicsHq(graphPane.MainGraph, GetGraphicsHq(Reg3Config.Instance));
 
 				// Stays empty when no chart sheet was used before, so File.Exists below returns

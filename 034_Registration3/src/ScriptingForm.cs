@@ -23,6 +23,13 @@ namespace Registration3
         private Label label3;
         private Label label4;
 
+        public ScriptingForm()
+        {
+            InitializeComponent();
+            monitorLabels = new Dictionary<string, Label>();
+            errorCounts = new Dictionary<string, int>();
+        }
+
         public void AddEvent(string ev, bool error = false)
         {
             if (lastEventLabel != null)
