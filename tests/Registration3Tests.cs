@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -102,6 +103,40 @@ namespace Tests
             string report = File.ReadAllText(scp + ".report.txt", Encoding.GetEncoding(1251));
             Assert.Contains("****ERROR", report);
             Assert.Contains("gk:25ВНИМАНИЕ: должно быть в диапазоне 10-20", report);
+        }
+
+        /// <summary>
+        /// Registration3.exe started in script mode as its users start it: it asks for a planshet
+        /// (the operator's Enter, sent with xdotool), runs the script's commands, writes the report
+        /// beside the script and exits with the number of failed steps.
+        /// </summary>
+        [Fact]
+        public void ScriptModeRunsFromTheProgramsStartWritesTheReportAndExitsWithTheErrorCount()
+        {
+            var plt = new Planshet { Name = "R3", PriborName = "R3" };
+            Directory.CreateDirectory(Path.Combine(Run.Bin, "plansh", "R3TEST"));
+            plt.Save(Path.Combine(Run.Bin, "plansh", "R3TEST", "R3.planshet"));
+            string scp = Made.TempFile("t.regscp");
+            string dir = Path.GetDirectoryName(scp);
+            File.Copy(Path.Combine(Run.Bin, "Reg3Config.xml"), Path.Combine(dir, "Reg3Config.xml"));
+            File.WriteAllLines(scp, new[] { "sleep 10", "no_such_command", "close" });
+
+            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(Run.Bin, "Registration3.exe") + "\" \"" + scp + "\"") { WorkingDirectory = dir, UseShellExecute = false };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            psi.EnvironmentVariables["MONO_PATH"] = Path.Combine(Run.Bin, "wpf-mono");
+            using (var p = Process.Start(psi))
+            {
+                using (var find = Process.Start("xdotool", "search --sync --name \"planshet|планшет\""))
+                    find.WaitForExit(60000);
+                System.Threading.Thread.Sleep(1000);
+                Process.Start("xdotool", "key Return").WaitForExit(10000);
+                Assert.True(p.WaitForExit(90000), "Registration3 did not finish its script");
+                Assert.Equal(1, p.ExitCode);
+            }
+            string report = File.ReadAllText(scp + ".report.txt", Encoding.GetEncoding(1251));
+            Assert.Contains("no_such_command", report);
+            Assert.Contains("****ERROR", report);
+            Assert.Contains("close", report);
         }
     }
 }
