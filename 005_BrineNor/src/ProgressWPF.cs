@@ -27,7 +27,7 @@ namespace BrineNor
             if (dispatcher.CheckAccess())
                 action();
             else
-                dispatcher.Invoke(action);
+                dispatcher.Invoke((Delegate)action);
         }
 
         public static bool Show(string caption)

@@ -127,7 +127,7 @@ namespace Registration3
                     SetCurrentRegTypeCode(1);
                     ApplyRegTypeCode(1);
                 }
-                Registrator.Current.RegistratorUIHelper = new RegistratorUIBase(Registrator.Current);
+                Registrator.Current.RegistratorUIHelper = GlobalUI.UI.GetRegistratorUIHelper(Registrator.Current);
                 SetRecordStepCm(GetCurrentRegistrator(), GetSessionStep(GetSession()));
                 // The marks-per-metre value comes from a separate setting when depth is kept in
                 // feet.

@@ -625,6 +625,7 @@ namespace Registration3
             this.ConnectButton = new System.Windows.Forms.ToolStripButton("Connect");
             this.ConnectButton.Click += new System.EventHandler(this.OnFormRefresh);
             this.StartButton = new System.Windows.Forms.ToolStripButton("Start");
+            this.StartButton.Click += new System.EventHandler(this.OnReportClick2);
             this.recordButton = new System.Windows.Forms.ToolStripButton("Record");
             this.ClearButton = new System.Windows.Forms.ToolStripButton("Off") { Tag = "Off" };
             this.ClearButton.Click += new System.EventHandler(this.OnDepthModeClicked);

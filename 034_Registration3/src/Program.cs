@@ -58,6 +58,8 @@ namespace Registration3
                 // Exceptions raised on the UI thread go to this handler. Failures during startup
                 // itself fall through to the catch below.
                 Application.ThreadException += exceptionHandler.OnThreadException;
+                // The core's messages and dialogs go through the host's UI services, as in Reg3Host.
+                GlobalUI.UI = new Brideno.WinForms.GlobalUIWinForms();
                 Application.Run(new Main_Form());
 
             }

@@ -8,6 +8,52 @@ using System.Reflection;
 namespace System.Windows.Media
 {
     public abstract class Visual : DependencyObject { }
+
+    public struct Color
+    {
+        public byte A, R, G, B;
+        public static Color FromArgb(byte a, byte r, byte g, byte b) => new Color { A = a, R = r, G = g, B = b };
+        public static Color FromRgb(byte r, byte g, byte b) => FromArgb(255, r, g, b);
+    }
+
+    public abstract class Brush : Animation.Animatable { }
+
+    public sealed class SolidColorBrush : Brush
+    {
+        public SolidColorBrush() { }
+        public SolidColorBrush(Color color) { Color = color; }
+        public Color Color { get; set; }
+        protected override Freezable CreateInstanceCore() => new SolidColorBrush();
+    }
+
+    public abstract class ImageSource : Animation.Animatable { }
+}
+
+namespace System.Windows.Media.Animation
+{
+    public abstract class Animatable : Freezable { }
+
+    public class DoubleAnimation : Animatable
+    {
+        protected override Freezable CreateInstanceCore() => new DoubleAnimation();
+    }
+}
+
+namespace System.Windows.Media.Imaging
+{
+    public abstract class BitmapSource : ImageSource { }
+
+    public sealed class WriteableBitmap : BitmapSource
+    {
+        protected override Freezable CreateInstanceCore() => this;
+    }
+}
+
+namespace System.Windows.Input
+{
+    public class InputEventArgs : RoutedEventArgs { }
+    public class MouseEventArgs : InputEventArgs { }
+    public class MouseButtonEventArgs : MouseEventArgs { }
 }
 
 namespace System.Windows
@@ -22,6 +68,7 @@ namespace System.Windows
     public enum Visibility { Visible, Hidden, Collapsed }
 
     public class RoutedEventArgs : EventArgs { }
+    public sealed class RoutedEvent { }
     public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
 }
 

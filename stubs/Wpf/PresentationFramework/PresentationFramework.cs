@@ -18,6 +18,9 @@ namespace System.Windows
         public double Height { get; set; } = double.NaN;
     }
 
+    public class FrameworkTemplate : DependencyObject { }
+    public class DataTemplate : FrameworkTemplate { }
+
     public class Application
     {
         public static Application Current { get; private set; }
@@ -45,6 +48,27 @@ namespace System.Windows
     }
 }
 
+namespace System.Windows.Controls.Primitives
+{
+    public class ButtonBase : ContentControl
+    {
+        public event RoutedEventHandler Click;
+    }
+    public class ToggleButton : ButtonBase { public bool? IsChecked { get; set; } }
+    public class Selector : ItemsControl { public object SelectedItem { get; set; } public int SelectedIndex { get; set; } = -1; }
+    public class RangeBase : Control { public double Value { get; set; } public double Minimum { get; set; } public double Maximum { get; set; } = 1; }
+    public class ScrollBar : RangeBase { }
+    public class TextBoxBase : Control { }
+}
+
+namespace System.Windows.Shapes
+{
+    public abstract class Shape : FrameworkElement { }
+    public sealed class Line : Shape { }
+    public sealed class Polyline : Shape { }
+    public sealed class Ellipse : Shape { }
+}
+
 namespace System.Windows.Data
 {
     public interface IValueConverter
@@ -69,10 +93,41 @@ namespace System.Windows.Controls
     }
 
     public class ItemsControl : Control { }
+    public class HeaderedItemsControl : ItemsControl { public object Header { get; set; } }
+    public class HeaderedContentControl : ContentControl { public object Header { get; set; } }
     public class UserControl : ContentControl { }
-    public class Button : ContentControl
-    {
-        public event RoutedEventHandler Click;
-    }
+    public class Button : Primitives.ButtonBase { }
+    public class CheckBox : Primitives.ToggleButton { }
+    public class RadioButton : Primitives.ToggleButton { }
+    public class Panel : FrameworkElement { }
+    public class StackPanel : Panel { }
+    public class Grid : Panel { }
+    public class Canvas : Panel { }
+    public class DockPanel : Panel { }
+    public class Decorator : FrameworkElement { }
+    public class Border : Decorator { }
+    public class TextBlock : FrameworkElement { public string Text { get; set; } }
+    public class Image : FrameworkElement { public Media.ImageSource Source { get; set; } }
+    public class TextBox : Primitives.TextBoxBase { public string Text { get; set; } }
+    public class RichTextBox : Primitives.TextBoxBase { }
+    public class ComboBox : Primitives.Selector { }
+    public class ListBox : Primitives.Selector { }
+    public class ListView : ListBox { public ViewBase View { get; set; } }
+    public class DataGrid : Primitives.Selector { }
+    public class TabItem : HeaderedContentControl { }
+    public class GroupBox : HeaderedContentControl { }
+    public class ScrollViewer : ContentControl { }
+    public class ToolTip : ContentControl { }
+    public class Menu : ItemsControl { }
+    public class MenuItem : HeaderedItemsControl { }
+    public class ProgressBar : Primitives.RangeBase { public bool IsIndeterminate { get; set; } }
+    public class Slider : Primitives.RangeBase { }
+    public class DatePicker : Control { }
+    public class ViewBase : DependencyObject { }
+    public class GridView : ViewBase { }
+    public class GridViewColumn : DependencyObject { }
+    public class GridViewColumnHeader : Primitives.ButtonBase { }
+    public class SelectionChangedEventArgs : RoutedEventArgs { }
+    public class TextChangedEventArgs : RoutedEventArgs { }
     public class TabControl : ItemsControl { }
 }
