@@ -113,30 +113,54 @@ namespace Tests
         [Fact]
         public void ScriptModeRunsFromTheProgramsStartWritesTheReportAndExitsWithTheErrorCount()
         {
+            var (exit, report) = RunScript("Gektor", "sleep 10", "no_such_command", "close");
+            Assert.Equal(1, exit);
+            Assert.Contains("no_such_command", report);
+            Assert.Contains("****ERROR", report);
+            Assert.Contains("close", report);
+        }
+
+        /// <summary>
+        /// Connecting the program's own Vulcan-3 training recorder from a script: its frames reach the
+        /// script's monitor, which counts each frame outside its range as an error (the exit code),
+        /// while no step of the script fails.
+        /// </summary>
+        [Fact]
+        public void ScriptModeConnectsTheTrainingRecorderAndItsFramesReachTheMonitor()
+        {
+            var (exit, report) = RunScript("Vulcan3Train", "kb_monitor 2 70000-80000", "connect", "sleep 3000", "close");
+            Assert.DoesNotContain("****ERROR", report);
+            Assert.True(exit > 0, "frames counted by the monitor: " + exit);
+        }
+
+        /// <summary>The planshet R3 with its tool configuration and a Vulcan driver file in bin/, the settings in the script's folder.</summary>
+        static (int, string) RunScript(string regType, params string[] lines)
+        {
             var plt = new Planshet { Name = "R3", PriborName = "R3" };
             Directory.CreateDirectory(Path.Combine(Run.Bin, "plansh", "R3TEST"));
             plt.Save(Path.Combine(Run.Bin, "plansh", "R3TEST", "R3.planshet"));
+            Directory.CreateDirectory(Path.Combine(Run.Bin, "Cfg"));
+            new PriborConfig { V3DriverB = "train" }.Save(Path.Combine(Run.Bin, "Cfg", "R3.pcfg"));
+            Directory.CreateDirectory(Path.Combine(Run.Bin, "DRV"));
+            File.WriteAllBytes(Path.Combine(Run.Bin, "DRV", "v3a.bit"), new byte[0]);
             string scp = Made.TempFile("t.regscp");
             string dir = Path.GetDirectoryName(scp);
-            File.Copy(Path.Combine(Run.Bin, "Reg3Config.xml"), Path.Combine(dir, "Reg3Config.xml"));
-            File.WriteAllLines(scp, new[] { "sleep 10", "no_such_command", "close" });
+            File.WriteAllText(Path.Combine(dir, "Reg3Config.xml"), File.ReadAllText(Path.Combine(Run.Bin, "Reg3Config.xml")).Replace("<RegType>Gektor</RegType>", "<RegType>" + regType + "</RegType>"));
+            File.WriteAllLines(scp, lines);
 
             var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(Run.Bin, "Registration3.exe") + "\" \"" + scp + "\"") { WorkingDirectory = dir, UseShellExecute = false };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             psi.EnvironmentVariables["MONO_PATH"] = Path.Combine(Run.Bin, "wpf-mono");
             using (var p = Process.Start(psi))
             {
-                using (var find = Process.Start("xdotool", "search --sync --name \"planshet|планшет\""))
-                    find.WaitForExit(60000);
-                System.Threading.Thread.Sleep(1000);
-                Process.Start("xdotool", "key Return").WaitForExit(10000);
-                Assert.True(p.WaitForExit(90000), "Registration3 did not finish its script");
-                Assert.Equal(1, p.ExitCode);
+                // The operator's Enter on each dialog: the planshet to open, the recorder's warnings.
+                for (int i = 0; !p.WaitForExit(1000); i++)
+                {
+                    Assert.True(i < 90, "Registration3 did not finish its script");
+                    Process.Start("xdotool", "key Return").WaitForExit(5000);
+                }
+                return (p.ExitCode, File.ReadAllText(scp + ".report.txt", Encoding.GetEncoding(1251)));
             }
-            string report = File.ReadAllText(scp + ".report.txt", Encoding.GetEncoding(1251));
-            Assert.Contains("no_such_command", report);
-            Assert.Contains("****ERROR", report);
-            Assert.Contains("close", report);
         }
     }
 }

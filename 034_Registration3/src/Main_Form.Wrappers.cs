@@ -173,7 +173,7 @@ namespace Registration3
 
         // received data
         internal static object GetDepthRecord(object a) => ((NewDataAtDepthEventArgs)a).Record;
-        internal static object GetReceivedData(object a) => ((RawDataReceivedEventArgs)a).RegData;
+        internal static object GetReceivedData(object a) => ((DataReceiveEventArgs)a).Data;
         internal static bool HasNewRegData(object a) => a != null;
         internal static int GetDepthCm(object a) => ((RegData)a).DepthCM;
         internal static long GetDestIndex(object a) => ((OneStepRecord)a).DestIndex;
