@@ -46,9 +46,9 @@ namespace Registration3
         private static RegByTimeDlg RegByTimeWindow
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return regByTimeWindow; }
+            get { return Registration.RegOnPoint; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { regByTimeWindow = value; }
+            set { Registration.RegOnPoint = value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

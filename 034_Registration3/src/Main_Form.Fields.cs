@@ -14,7 +14,6 @@ namespace Registration3
     public partial class Main_Form
     {
         public static RegScript RuningScript;
-        private static RegByTimeDlg regByTimeWindow;
 
         private Random random;
         private DateTime startTime;
