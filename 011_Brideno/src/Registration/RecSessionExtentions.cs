@@ -159,7 +159,7 @@ namespace Brideno.Registration
 			Planshet clone = (Planshet)plt.GetClone();
 			SaveFileInfoDialogs saveFileInfoDialogs = new SaveFileInfoDialogs();
 			saveFileInfoDialogs.LineCurvesOnly = true;
-			saveFileInfoDialogs.Format = "LAS files (*.las)|*.las";
+			saveFileInfoDialogs.Format = "las";
 			saveFileInfoDialogs.ShowSaveFileDlg = true;
 			saveFileInfoDialogs.InitPath = Reg3Config.Instance.LasSaveFolder;
 			saveFileInfoDialogs.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
@@ -211,7 +211,7 @@ namespace Brideno.Registration
 			SaveFileInfoDialogs dialog = new SaveFileInfoDialogs();
 			dialog.ShowSaveFileDlg = true;
 			dialog.InitPath = RegPaths.LISPath;
-			dialog.Format = "LIS files (*.lis)|*.lis";
+			dialog.Format = "lis";
 			dialog.LineCurvesOnly = false;
 			dialog.Step = (decimal)s.Step / 100m;
 			dialog.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
@@ -233,7 +233,7 @@ namespace Brideno.Registration
 			dialog.InitPath = RegPaths.ExcelPath;
 			dialog.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
 			dialog.Step = (decimal)s.Step / 100m;
-			dialog.Format = "Excel file (*.xlsx)|*.xlsx";
+			dialog.Format = "xlsx";
 			if (!await dialog.ShowDialogs(przModel))
 			{
 				return;
