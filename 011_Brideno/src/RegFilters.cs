@@ -26,5 +26,7 @@ namespace Brideno
     public static string LIS { get { return "Протоколы ссылочных методов (*.lis)|*.lis"; } }
     public static string Const { get { return "Константы прибора (*.constants)|*.constants"; } }
     public static string Interval { get { return "Сохранённые интервалы (*.interval)|*.interval"; } }
+    public static string HRZ => string.Format("M5aHxJa7DbvSMdG9heo.dNlAltMPGF(18810)", "M5aHxJa7DbvSMdG9heo.dNlAltMPGF(19184)", "M5aHxJa7DbvSMdG9heo.dNlAltMPGF(19206)");
+    public static string Cls => CLS.FileFilter;
   }
 }
