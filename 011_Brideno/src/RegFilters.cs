@@ -26,5 +26,15 @@ namespace Brideno
     public static string LIS { get { return "Протоколы ссылочных методов (*.lis)|*.lis"; } }
     public static string Const { get { return "Константы прибора (*.constants)|*.constants"; } }
     public static string Interval { get { return "Сохранённые интервалы (*.interval)|*.interval"; } }
+    public static string Cls => CLS.FileFilter;
+
+    public static string HRZ
+    {
+      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get
+      {
+        string? key = "M5aHxJa7DbvSMdG9heo.dNlAltMPGF(19184)";
+        return string.Format("M5aHxJa7DbvSMdG9heo.dNlAltMPGF(18810)", (object) key, "M5aHxJa7DbvSMdG9heo.dNlAltMPGF(19206)");
+      }
+    }
   }
 }
