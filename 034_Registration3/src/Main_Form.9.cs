@@ -149,10 +149,9 @@ namespace Registration3
         private void OnOpenRecentPlanshetClick(object sender, EventArgs e)
         {
             List<string> fl = new List<string>();
-            // The newest entry is the last one and the current layout, so the loop starts one
-            // before the end and runs backwards to list the rest newest first; with one or no
-            // entries nothing is listed.
-            for (int i = Reg3Config.Instance.RecentPlanshets.Count - 2; i >= 0; i--)
+            // AddRecentPlanshet puts the newest entry, the current layout, first, so the loop
+            // skips it and lists the rest newest first; with one or no entries nothing is listed.
+            for (int i = 1; i < Reg3Config.Instance.RecentPlanshets.Count; i++)
                 fl.Add(Reg3Config.Instance.RecentPlanshets[i]);
 
             RecentPlanshetsForm rf = new RecentPlanshetsForm(fl);
@@ -170,9 +169,9 @@ namespace Registration3
         private void RebuildRecentMenu()
         {
             CalibrationMenu.DropDownItems.Clear();
-            // Same order as the recent-layouts dialog: the last entry is skipped and the rest are
-            // added newest first, so the menu is rebuilt from scratch each time.
-            for (int i = Reg3Config.Instance.RecentPlanshets.Count - 2; i >= 0; i--)
+            // Same order as the recent-layouts dialog: the first (current) entry is skipped and the
+            // rest are added newest first, so the menu is rebuilt from scratch each time.
+            for (int i = 1; i < Reg3Config.Instance.RecentPlanshets.Count; i++)
             {
                 string f = Reg3Config.Instance.RecentPlanshets[i];
                 ToolStripMenuItem item = new ToolStripMenuItem(Path.GetFileNameWithoutExtension(f));
