@@ -48,7 +48,9 @@ namespace Brideno
 
         /// <summary>
         /// Fills the version section and the standard well entries from StartDepth, EndDepth,
-        /// Step and Null; with addDepthCurve a DEPT curve is put first.
+        /// Step and Null; with addDepthCurve a DEPT curve is put first, without it the depth, date
+        /// and time curves are appended (DeviceInMir writes its columns 0-2 into them; RegDataToLasDlg
+        /// removes the three again).
         /// </summary>
         public void AddStandardInfo(bool addDepthCurve = true)
         {
@@ -63,6 +65,9 @@ namespace Brideno
                     LasParams.WellInfo.SetVal(m, "", "", m == "DATE" ? "LOG DATE" : "");
             if (addDepthCurve && LasParams.CurvesInfo.GetItem("DEPT") == null)
                 LasParams.CurvesInfo.Insert(0, new LasInfo("DEPT", "M", "", "DEPTH"));
+            if (!addDepthCurve)
+                foreach (var m in new[] { "DEPT", "DATE", "TIME" })
+                    LasParams.CurvesInfo.Add(new LasInfo(m, ""));
         }
 
         /// <summary>
