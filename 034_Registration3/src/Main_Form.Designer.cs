@@ -353,6 +353,7 @@ namespace Registration3
             this.modeMenuItem.CheckOnClick = true;
             this.offMenuItem = new System.Windows.Forms.ToolStripMenuItem("Off", null, this.OnDepthModeClicked);
             this.offMenuItem.Tag = "Off";
+            this.offMenuItem.Checked = true;
             this.upMenuItem = new System.Windows.Forms.ToolStripMenuItem("Up", null, this.OnDepthModeClicked);
             this.upMenuItem.Tag = "Up";
             this.downMenuItem = new System.Windows.Forms.ToolStripMenuItem("Down", null, this.OnDepthModeClicked);
@@ -627,7 +628,7 @@ namespace Registration3
             this.StartButton = new System.Windows.Forms.ToolStripButton("Start");
             this.StartButton.Click += new System.EventHandler(this.OnReportClick2);
             this.recordButton = new System.Windows.Forms.ToolStripButton("Record");
-            this.ClearButton = new System.Windows.Forms.ToolStripButton("Off") { Tag = "Off" };
+            this.ClearButton = new System.Windows.Forms.ToolStripButton("Off") { Tag = "Off", Checked = true };
             this.ClearButton.Click += new System.EventHandler(this.OnDepthModeClicked);
             this.PauseButton = new System.Windows.Forms.ToolStripButton("Up") { Tag = "Up" };
             this.PauseButton.Click += new System.EventHandler(this.OnDepthModeClicked);
