@@ -58,9 +58,9 @@ namespace Registration3
                     if (GetCurrentRegistrator() != null && IsRegistratorConnected(GetCurrentRegistrator()) && depthImitationMode == DepthImitationMode.Off)
                     {
                         if (frm.DepthByMM)
-                            command = new RegCommand(RegCommandType.LoadDepth, depthv);
+                            command = new RegCommand(RegCommandType.DepthByMM, depthv);
                         else
-                            command = new RegCommand(RegCommandType.HandDepth, depthv);
+                            command = new RegCommand(RegCommandType.Depth, depthv);
                         GetCurrentRegistrator().PerformComand(command, null);
                     }
 
