@@ -88,7 +88,7 @@ namespace Brideno.Registration
             var units = StringExtentions.CurrentDepthUnits.ToLower();
             var u = Math.Round((decimal)Up / 100, 2);
             var d = Math.Round((decimal)Down / 100, 2);
-            return u.ToString("D2") + units + "." + d.ToString("D2") + units;
+            return u.ToString("F2") + units + "." + d.ToString("F2") + units;
         }
     }
 }
