@@ -11,6 +11,11 @@ namespace Brideno.Controls
         private IContainer components;
         private RichTextBox logsOut;
 
+        public RegistratorEventsControl()
+        {
+            this.InitializeComponent();
+        }
+
         public void AddOutput(RegEvent e)
         {
             // Once the text passes 100000 characters the whole log is wiped, not trimmed, so only
