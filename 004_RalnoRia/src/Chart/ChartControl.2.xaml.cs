@@ -1,445 +1,39 @@
+// The WPF view of Brideno.Chart's model (the BrineNor windows use it). The first commit's lines that
+// differ, drawn with RalnoRia's own curve classes (now repeats of Brideno.Chart's), stand beside the
+// built ones behind #if ORIGINAL_CHART, kept as they were, not built.
+#if !ORIGINAL_CHART
 using Brideno.Chart;
 using SkiaSharp;
+#endif
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+#if ORIGINAL_CHART
+using System.Windows.Documents;
+#endif
 using System.Windows.Input;
 using System.Windows.Media;
+#if !ORIGINAL_CHART
 using System.Windows.Media.Imaging;
+#endif
 using System.Windows.Shapes;
 
 namespace RalnoRia.Chart
 {
     /// <summary>
+#if ORIGINAL_CHART
+    /// Interaction logic for ChartControl.xaml
+#else
     /// Interaction logic for ChartControl.xaml: the WPF view of a <see cref="ChartViewModel"/>.
     /// The grid, axes and labels are drawn on the canvases; the curves and the top layer
     /// (selections, cursors, zoom box) are the model's bitmaps shown over the grid.
+#endif
     /// </summary>
     public partial class ChartControl : UserControl
     {
-        public ChartViewModel Model { get; } = new ChartViewModel();
-
-        private readonly Image CurvesImage = new Image() { Stretch = Stretch.Fill, IsHitTestVisible = false };
-        private readonly Image TopLayerImage = new Image() { Stretch = Stretch.Fill, IsHitTestVisible = false };
-
-        public ChartControl()
-        {
-            this.InitializeComponent();
-            Model.NeedRebuild += (s, e) => Build();
-            Model.BitmapUpdated += (s, e) => CurvesImage.Source = ToImageSource(Model.Bitmap);
-            Model.TopLayesBitmapUpdated += (s, e) => TopLayerImage.Source = ToImageSource(Model.TopLayerBitmap);
-        }
-
-        /// <summary>
-        /// Copies a Skia bitmap (BGRA, the model's pixel format) into a WPF bitmap.
-        /// </summary>
-        private static BitmapSource ToImageSource(SKBitmap bmp)
-        {
-            if (bmp == null)
-                return null;
-            var wb = new WriteableBitmap(bmp.Width, bmp.Height, 96, 96, PixelFormats.Pbgra32, null);
-            wb.WritePixels(new Int32Rect(0, 0, bmp.Width, bmp.Height), bmp.GetPixels(), bmp.ByteCount, bmp.RowBytes);
-            return wb;
-        }
-
-        public ChartAxisScale YScale => Model.YScale;
-        public ChartAxisScale XScale => Model.XScale;
-
-        public Func<double, string> XScaleValueToText { get => Model.XScaleValueToText; set => Model.XScaleValueToText = value; }
-        public Func<double, string> YScaleValueToText { get => Model.YScaleValueToText; set => Model.YScaleValueToText = value; }
-
-        public List<ChartCursor> ChartCursors => Model.ChartCursors;
-
-        public event EventHandler<ChartCursorPositionChangedEventArgs> CursorPositionChanged
-        {
-            add { Model.CursorPositionChanged += value; }
-            remove { Model.CursorPositionChanged -= value; }
-        }
-
-        public event EventHandler<ChartCursorPositionChangedEventArgs> CursorPositionRemoved
-        {
-            add { Model.CursorPositionRemoved += value; }
-            remove { Model.CursorPositionRemoved -= value; }
-        }
-
-        public void SetCursorPosition(double? pos, ChartCursor cur) => Model.SetCursorPosition(pos, cur);
-        public void SetCursorPosition(double? pos, string cursorName) => Model.SetCursorPosition(pos, cursorName);
-
-        /// <summary>
-        /// Pointer position on the plot in scale values.
-        /// </summary>
-        public event EventHandler<ChartMouseMoveEventArgs> ChartMouseMove;
-        public event EventHandler<EventArgs> ChartMouseLeave;
-
-        public event EventHandler<EventArgs> SelectionChanged
-        {
-            add { Model.SelectionChanged += value; }
-            remove { Model.SelectionChanged -= value; }
-        }
-
-        public List<ChartSelection> Selections => Model.Selections;
-        public bool SelectionsEnabled { get => Model.SelectionsEnabled; set => Model.SelectionsEnabled = value; }
-
-        /// <summary>
-        /// The alpha is forced to 128 so the selection band stays half transparent over the curves.
-        /// </summary>
-        public void AddSelection(string name, Color col)
-        {
-            Model.AddSelection(name, new SKColor(col.R, col.G, col.B, 128));
-        }
-
-        public void RemoveSelection(string name) => Model.RemoveSelection(name);
-
-        public void SetSelectionValues(string name, double start, double end) => Model.SetSelectionValues(name, start, end);
-
-        public void AddCurve(ChartCurveBase curve) => Model.AddCurve(curve);
-
-        public void ClearCurves()
-        {
-            Model.Curves.Clear();
-            Build();
-        }
-
-        public int CurvesCount => Model.Curves.Count;
-
-        public void SetYScaleType(bool logScale) => Model.SetYScaleType(logScale);
-
-        /// <summary>
-        /// Picks a step of 0.5, 1, 2 or 5 times a power of ten that gives closest to 10 grid lines.
-        /// For range 37: step 3.7, a = 1, and the coefficient 5 gives 7.4 lines, nearer 10 than 2
-        /// gives with 18.5, so the step is 5.
-        /// </summary>
-        private double CalcGridStep(double range)
-        {
-            const int gridNum = 10;
-            double step = range / gridNum;
-            double a = Math.Pow(10, Math.Round(Math.Log10(step)));
-
-            double[] coefs = new double[] { 0.5, 1, 2, 5 };
-
-            double mindif = double.MaxValue;
-            foreach (double coef in coefs)
-            {
-                double dif = Math.Abs(gridNum - (range / (a * coef)));
-                if (dif < mindif)
-                {
-                    step = a * coef;
-                    mindif = dif;
-                }
-            }
-            return step;
-        }
-
-        private void BuildGrid()
-        {
-            double width = MainCanvas.ActualWidth;
-            double height = MainCanvas.ActualHeight;
-            SolidColorBrush gridMainBrush = Brushes.LightGray; // Брэш для основной сетки
-            SolidColorBrush gridMinorBrush = new SolidColorBrush(Color.FromRgb(200, 200, 200)); // Брэш для вспомогательных линий сетки
-            double step = CalcGridStep(YScale.Range);
-
-            // Values are stepped from zero up and down, so grid lines always pass through zero
-            // whatever the scale limits are. One extra step is kept beyond each edge so lines
-            // reach the border.
-            List<double> yVals = new List<double>();
-            for (double i = 0; i < YScale.Max + step; i += step)
-            {
-                if (i < YScale.Min - step)
-                {
-                    continue;
-                }
-                yVals.Add(i);
-            }
-            for (double i = -step; i > YScale.Min - step; i -= step)
-            {
-                if (i > YScale.Max + step)
-                {
-                    continue;
-                }
-                yVals.Add(i);
-            }
-            yVals.Sort();
-            int minorCount = 5; // Количество вспомогательных линий сетки
-            double minorShowSizeVal = 10;
-            for (int i = 0; i < yVals.Count; i++)
-            {
-                double val = yVals[i];
-                double y = YScale.GetCoordinate(height, val);
-
-                if (Model.GridVisible)
-                {
-                    Line line = new Line() { Stroke = gridMainBrush, StrokeThickness = 2, X1 = 0, Y1 = y, X2 = width, Y2 = y };
-                    MainCanvas.Children.Add(line);
-                }
-
-                // Only every second line is labelled to keep labels from overlapping.
-                if (i % 2 == 1 && Model.YMarksVisible)
-                {
-                    TextBlock valueBlock = new TextBlock() { Text = Model.YScaleToText(val) };
-                    LeftCanvas.Children.Add(valueBlock);
-                    valueBlock.Measure(new Size(Double.MaxValue, Double.MaxValue));
-                    Canvas.SetTop(valueBlock, y - valueBlock.DesiredSize.Height / 2);
-                    Canvas.SetLeft(valueBlock, LeftCanvas.ActualWidth / 2 - valueBlock.DesiredSize.Width / 2);
-                }
-
-                // Minor lines are drawn only when they would be more than 10 units apart on
-                // screen.
-                if (Model.GridVisible && YScale.GetPointVal(height, step / minorCount) > minorShowSizeVal)
-                {
-                    for (int j = 1; j < minorCount; j++)
-                    {
-                        double sy = YScale.GetCoordinate(height, val + step / minorCount * j);
-                        Line minorLine = new Line() { Stroke = gridMinorBrush, StrokeThickness = 0.5, X1 = 0, Y1 = sy, X2 = width, Y2 = sy };
-                        MainCanvas.Children.Add(minorLine);
-                    }
-                }
-            }
-
-            double xstep = CalcGridStep(XScale.Range);
-
-            List<double> xVals = new List<double>();
-            for (double i = 0; i < XScale.Max + xstep; i += xstep)
-            {
-                if (i < XScale.Min - xstep)
-                {
-                    continue;
-                }
-                xVals.Add(i);
-            }
-            for (double i = -xstep; i > XScale.Min - xstep; i -= xstep)
-            {
-                if (i > XScale.Max + xstep)
-                {
-                    continue;
-                }
-                xVals.Add(i);
-            }
-            xVals.Sort();
-            for (int i = 0; i < xVals.Count; i++)
-            {
-                double val = xVals[i];
-                double x = XScale.GetCoordinate(width, val);
-
-                if (Model.GridVisible)
-                {
-                    Line line = new Line() { Stroke = gridMainBrush, StrokeThickness = 2, X1 = x, Y1 = 0, X2 = x, Y2 = height };
-                    MainCanvas.Children.Add(line);
-                }
-
-                // X labels are skipped entirely on a plot narrower than 150 pixels.
-                if (i % 2 == 1 && width > 150 && Model.XMarksVisible)
-                {
-                    TextBlock valueBlock = new TextBlock() { Text = Model.XScaleToText(val) };
-                    BottomCanvas.Children.Add(valueBlock);
-                    valueBlock.Measure(new Size(Double.MaxValue, Double.MaxValue));
-                    Canvas.SetLeft(valueBlock, x - valueBlock.DesiredSize.Width / 2);
-                }
-
-                if (Model.GridVisible && XScale.GetPointVal(width, xstep / minorCount) > minorShowSizeVal)
-                {
-                    for (int j = 1; j < minorCount; j++)
-                    {
-                        double sx = XScale.GetCoordinate(width, val + xstep / minorCount * j);
-                        Line minorLine = new Line() { Stroke = gridMinorBrush, StrokeThickness = 0.5, X1 = sx, Y1 = 0, X2 = sx, Y2 = height };
-                        MainCanvas.Children.Add(minorLine);
-                    }
-                }
-            }
-        }
-
-        private void BuildAxises()
-        {
-            double width = MainCanvas.ActualWidth;
-            double height = MainCanvas.ActualHeight;
-            SolidColorBrush gridBrush = Brushes.Black;
-            Line xLine = new Line() { Stroke = gridBrush, X1 = 0, Y1 = YScale.GetCoordinate(height, 0), X2 = width, Y2 = YScale.GetCoordinate(height, 0) };
-            Line yLine = new Line() { Stroke = gridBrush, X1 = XScale.GetCoordinate(width, 0), Y1 = 0, X2 = XScale.GetCoordinate(width, 0), Y2 = height };
-            MainCanvas.Children.Add(xLine);
-            MainCanvas.Children.Add(yLine);
-        }
-
-        /// <summary>
-        /// One line a curve that is shown in the legend, in its colour, at the top right.
-        /// </summary>
-        private void BuildLegend()
-        {
-            var panel = new StackPanel() { Background = Brushes.White };
-            foreach (var c in Model.Curves.Where(c => c.IsVisible && c.ShowInLegend))
-            {
-                panel.Children.Add(new TextBlock() { Text = c.CurveName, Foreground = new SolidColorBrush(Color.FromArgb(c.Color.Alpha, c.Color.Red, c.Color.Green, c.Color.Blue)) });
-            }
-            MainCanvas.Children.Add(panel);
-            panel.Measure(new Size(Double.MaxValue, Double.MaxValue));
-            Canvas.SetLeft(panel, MainCanvas.ActualWidth - panel.DesiredSize.Width - 5);
-            Canvas.SetTop(panel, 5);
-        }
-
-        /// <summary>
-        /// Children are added in drawing order: grid, axes, frame, curves, then the top layer.
-        /// </summary>
-        public void Build()
-        {
-            MainCanvas.Children.Clear();
-            LeftCanvas.Children.Clear();
-            BottomCanvas.Children.Clear();
-
-            double width = MainCanvas.ActualWidth;
-            double height = MainCanvas.ActualHeight;
-
-            if (XScale.Auto || YScale.Auto)
-            {
-                Model.ProcessAutoSacale();
-            }
-
-            BuildGrid();
-            BuildAxises();
-
-            if (Model.CanvasBorderVisible)
-            {
-                MainCanvas.Children.Add(new Rectangle() { Stroke = Brushes.Black, StrokeThickness = 1, Height = height, Width = width });
-            }
-
-            CurvesImage.Width = TopLayerImage.Width = width;
-            CurvesImage.Height = TopLayerImage.Height = height;
-            MainCanvas.Children.Add(CurvesImage);
-            MainCanvas.Children.Add(TopLayerImage);
-            Model.BuildBitmapObjects();
-            Model.BuildToplayerBitmapObjects();
-
-            if (Model.LegendVisible)
-            {
-                BuildLegend();
-            }
-        }
-
-        public void ScaleAuto() => Model.ScaleAuto();
-        public void ScaleYAuto() => Model.ScaleYAuto();
-        public void YScalePlus() => Model.YScalePlus();
-        public void YScaleMinus() => Model.YScaleMinus();
-        public void XScalePlus() => Model.XScalePlus();
-        public void XScaleMinus() => Model.XScaleMinus();
-
-        /// <summary>
-        /// The wheel zooms only the Y axis; the keyboard plus and minus keys zoom X.
-        /// </summary>
-        private void Window_MouseWheel(object sender, MouseWheelEventArgs e)
-        {
-            if (!Model.WheelZoomEnabled)
-            {
-                return;
-            }
-            if (e.Delta > 0)
-            {
-                YScalePlus();
-            }
-            else
-            {
-                YScaleMinus();
-            }
-            e.Handled = true;
-        }
-
-        private void Window_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.OemPlus || e.Key == Key.Add)
-            {
-                XScalePlus();
-            }
-            if (e.Key == Key.OemMinus || e.Key == Key.Subtract)
-            {
-                XScaleMinus();
-            }
-            if (e.Key == Key.A)
-            {
-                ScaleAuto();
-            }
-        }
-
-        /// <summary>
-        /// Focus is taken so key presses reach Window_KeyDown. The held key picks the action in the
-        /// model: a click-set cursor, Alt for a box zoom, Shift for a selection, else a pan.
-        /// </summary>
-        private void MainCanvas_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            Focus();
-
-            Point p = e.GetPosition(MainCanvas);
-            var key = ChartCursorModiferKey.None;
-            if (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl))
-            {
-                key = ChartCursorModiferKey.Ctrl;
-            }
-            else if (Keyboard.IsKeyDown(Key.LeftAlt) || Keyboard.IsKeyDown(Key.RightAlt))
-            {
-                key = ChartCursorModiferKey.Alt;
-            }
-            else if (Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift))
-            {
-                key = ChartCursorModiferKey.Shift;
-            }
-            Model.PointerPressed(p.X, p.Y, key);
-            Cursor = Model.MovingScales ? Cursors.Hand : Cursors.Arrow;
-        }
-
-        private void MainCanvas_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            Model.PonterReleased();
-            Cursor = Cursors.Arrow;
-        }
-
-        private void MainCanvas_MouseMove(object sender, MouseEventArgs e)
-        {
-            Point p = e.GetPosition(MainCanvas);
-            Model.PointerMove(p.X, p.Y, e.LeftButton == MouseButtonState.Pressed);
-            if (!Model.MovingScales)
-            {
-                Cursor = Cursors.Arrow;
-            }
-            ChartMouseMove?.Invoke(this, new ChartMouseMoveEventArgs()
-            {
-                X = XScale.GetValue(MainCanvas.ActualWidth, p.X),
-                Y = YScale.GetValue(MainCanvas.ActualHeight, p.Y)
-            });
-        }
-
-        /// <summary>
-        /// The zoom box is always dropped without applying when the mouse leaves the plot.
-        /// </summary>
-        private void MainCanvas_MouseLeave(object sender, MouseEventArgs e)
-        {
-            Model.PonterLeave();
-            ChartMouseLeave?.Invoke(this, EventArgs.Empty);
-        }
-
-        private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e)
-        {
-            Model.OnSizeChanged(MainCanvas.ActualWidth, MainCanvas.ActualHeight);
-        }
-    }
-}
-
-// The first commit's version of this file, drawn with RalnoRia's own curve classes (now repeats of
-// Brideno.Chart's, which the BrineNor windows use); kept as it was, not built.
 #if ORIGINAL_CHART
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Input;
-using System.Windows.Media;
-using System.Windows.Shapes;
-
-namespace RalnoRia.Chart
-{
-    /// <summary>
-    /// Interaction logic for ChartControl.xaml
-    /// </summary>
-    public partial class ChartControl : UserControl
-    {
         /// <summary>
         /// At most one of SquareZooming, Selecting and MovingScales is set by a mouse press, but
         /// MouseMove checks each in turn, so a stale flag still runs its own branch.
@@ -457,7 +51,11 @@ namespace RalnoRia.Chart
         /// </summary>
         private ChartCursor ChartCursor = new ChartCursor();
         private DragSquareZoom SquareZoom = new DragSquareZoom();
+#else
+        public ChartViewModel Model { get; } = new ChartViewModel();
+#endif
 
+#if ORIGINAL_CHART
         public List<ChartSelection> Selections { get; set; } = new List<ChartSelection>();
         /// <summary>
         /// Index of the selection the next Shift-drag will fill; -1 until AddSelection sets it to
@@ -469,12 +67,22 @@ namespace RalnoRia.Chart
 
         public ChartAxisScale YScale { get; } = new ChartAxisScale(-10, 100) { IsY = true };
         public ChartAxisScale XScale { get; } = new ChartAxisScale(-10, 1000);
+#else
+        private readonly Image CurvesImage = new Image() { Stretch = Stretch.Fill, IsHitTestVisible = false };
+        private readonly Image TopLayerImage = new Image() { Stretch = Stretch.Fill, IsHitTestVisible = false };
+#endif
 
         public ChartControl()
         {
             this.InitializeComponent();
+#if !ORIGINAL_CHART
+            Model.NeedRebuild += (s, e) => Build();
+            Model.BitmapUpdated += (s, e) => CurvesImage.Source = ToImageSource(Model.Bitmap);
+            Model.TopLayesBitmapUpdated += (s, e) => TopLayerImage.Source = ToImageSource(Model.TopLayerBitmap);
+#endif
         }
 
+#if ORIGINAL_CHART
         public Func<double, string> XScaleValueToText { get; set; }
 
         private string XScaleToText(double val)
@@ -499,12 +107,22 @@ namespace RalnoRia.Chart
 
         public event EventHandler<EventArgs> CursorPositionChanged;
 
+#endif
         /// <summary>
+#if ORIGINAL_CHART
         /// The value comes from ActualWidth of the whole control, while the point is relative to
         /// MainCanvas, which sits to the right of the 50-pixel left column.
+#else
+        /// Copies a Skia bitmap (BGRA, the model's pixel format) into a WPF bitmap.
+#endif
         /// </summary>
+#if ORIGINAL_CHART
         private void SetCursor(Point p)
+#else
+        private static BitmapSource ToImageSource(SKBitmap bmp)
+#endif
         {
+#if ORIGINAL_CHART
             if (CursorEnabled)
             {
                 double val = XScale.GetValue(ActualWidth, p.X);
@@ -515,19 +133,37 @@ namespace RalnoRia.Chart
                 ChartCursor.Draw(XScale, YScale, w, h);
                 CursorPositionChanged?.Invoke(this, EventArgs.Empty);
             }
+#else
+            if (bmp == null)
+                return null;
+            var wb = new WriteableBitmap(bmp.Width, bmp.Height, 96, 96, PixelFormats.Pbgra32, null);
+            wb.WritePixels(new Int32Rect(0, 0, bmp.Width, bmp.Height), bmp.GetPixels(), bmp.ByteCount, bmp.RowBytes);
+            return wb;
+#endif
         }
 
+#if ORIGINAL_CHART
         private void StartSquareZoom(Point p)
         {
             SquareZooming = true;
             SquareZoom.Start(p);
         }
+#else
+        public ChartAxisScale YScale => Model.YScale;
+        public ChartAxisScale XScale => Model.XScale;
+#endif
 
+#if ORIGINAL_CHART
         private void MoveSquareZoom(Point p)
         {
             SquareZoom.Move(p);
         }
+#else
+        public Func<double, string> XScaleValueToText { get => Model.XScaleValueToText; set => Model.XScaleValueToText = value; }
+        public Func<double, string> YScaleValueToText { get => Model.YScaleValueToText; set => Model.YScaleValueToText = value; }
+#endif
 
+#if ORIGINAL_CHART
         /// <summary>
         /// The drag box corners are turned into scale values before Max and Min are set, so the
         /// GetValue calls use the old ranges. Auto is switched off so the next data change does not
@@ -576,13 +212,21 @@ namespace RalnoRia.Chart
                 Build();
             }
         }
+#else
+        public List<ChartCursor> ChartCursors => Model.ChartCursors;
+#endif
 
+#if ORIGINAL_CHART
         /// <summary>
         /// Returns null when no selection exists; a negative index would still reach the list
         /// indexer.
         /// </summary>
         private ChartSelection CurrentSelection
+#else
+        public event EventHandler<ChartCursorPositionChangedEventArgs> CursorPositionChanged
+#endif
         {
+#if ORIGINAL_CHART
             get
             {
                 if (SelectionIndex < Selections.Count)
@@ -591,10 +235,19 @@ namespace RalnoRia.Chart
                 }
                 return null;
             }
+#else
+            add { Model.CursorPositionChanged += value; }
+            remove { Model.CursorPositionChanged -= value; }
+#endif
         }
 
+#if ORIGINAL_CHART
         private void StartSelection(Point p)
+#else
+        public event EventHandler<ChartCursorPositionChangedEventArgs> CursorPositionRemoved
+#endif
         {
+#if ORIGINAL_CHART
             ChartSelection sel = CurrentSelection;
             if (sel != null)
             {
@@ -602,8 +255,13 @@ namespace RalnoRia.Chart
                 CurrentSelection.End = CurrentSelection.Start = XScale.GetValue(MainCanvas.ActualWidth, p.X);
                 CurrentSelection.Visible = true;
             }
+#else
+            add { Model.CursorPositionRemoved += value; }
+            remove { Model.CursorPositionRemoved -= value; }
+#endif
         }
 
+#if ORIGINAL_CHART
         private void MoveSelection(Point p)
         {
             if (Selecting && CurrentSelection != null)
@@ -612,12 +270,21 @@ namespace RalnoRia.Chart
                 CurrentSelection.Draw(XScale, YScale, MainCanvas.ActualWidth, MainCanvas.ActualHeight);
             }
         }
+#else
+        public void SetCursorPosition(double? pos, ChartCursor cur) => Model.SetCursorPosition(pos, cur);
+        public void SetCursorPosition(double? pos, string cursorName) => Model.SetCursorPosition(pos, cursorName);
+#endif
 
         /// <summary>
+#if ORIGINAL_CHART
         /// Cycles to the next selection so consecutive Shift-drags fill the selections in order,
         /// wrapping to the first. The sender of SelectionChanged is the selection just finished,
         /// not the control.
+#else
+        /// Pointer position on the plot in scale values.
+#endif
         /// </summary>
+#if ORIGINAL_CHART
         private void EndSelection()
         {
             Selecting = false;
@@ -628,13 +295,27 @@ namespace RalnoRia.Chart
                 SelectionIndex = 0;
             }
         }
+#else
+        public event EventHandler<ChartMouseMoveEventArgs> ChartMouseMove;
+        public event EventHandler<EventArgs> ChartMouseLeave;
+#endif
 
+#if ORIGINAL_CHART
         public void AddCurve(ChartCurveBase curve)
+#else
+        public event EventHandler<EventArgs> SelectionChanged
+#endif
         {
+#if ORIGINAL_CHART
             Curves.Add(curve);
             curve.DataChanged += Curve_DataChanged;
+#else
+            add { Model.SelectionChanged += value; }
+            remove { Model.SelectionChanged -= value; }
+#endif
         }
 
+#if ORIGINAL_CHART
         /// <summary>
         /// When an auto scale has to change, the whole chart is rebuilt, because the grid and every
         /// curve depend on the new range; otherwise only the curve that changed is redrawn.
@@ -652,12 +333,25 @@ namespace RalnoRia.Chart
             }
             curve.Draw(XScale, YScale, MainCanvas.ActualWidth, MainCanvas.ActualHeight);
         }
+#else
+        public List<ChartSelection> Selections => Model.Selections;
+        public bool SelectionsEnabled { get => Model.SelectionsEnabled; set => Model.SelectionsEnabled = value; }
+#endif
 
         /// <summary>
+#if ORIGINAL_CHART
         /// With no curves, these fall back to a range of 0..1000 on X and 0..100 on Y.
+#else
+        /// The alpha is forced to 128 so the selection band stays half transparent over the curves.
+#endif
         /// </summary>
+#if ORIGINAL_CHART
         private double MinX
+#else
+        public void AddSelection(string name, Color col)
+#endif
         {
+#if ORIGINAL_CHART
             get
             {
                 if (Curves.Count > 0)
@@ -666,8 +360,12 @@ namespace RalnoRia.Chart
                 }
                 return 0;
             }
+#else
+            Model.AddSelection(name, new SKColor(col.R, col.G, col.B, 128));
+#endif
         }
 
+#if ORIGINAL_CHART
         private double MaxX
         {
             get
@@ -679,7 +377,11 @@ namespace RalnoRia.Chart
                 return 1000;
             }
         }
+#else
+        public void RemoveSelection(string name) => Model.RemoveSelection(name);
+#endif
 
+#if ORIGINAL_CHART
         private double MinY
         {
             get
@@ -691,7 +393,11 @@ namespace RalnoRia.Chart
                 return 0;
             }
         }
+#else
+        public void SetSelectionValues(string name, double start, double end) => Model.SetSelectionValues(name, start, end);
+#endif
 
+#if ORIGINAL_CHART
         private double MaxY
         {
             get
@@ -703,7 +409,11 @@ namespace RalnoRia.Chart
                 return 100;
             }
         }
+#else
+        public void AddCurve(ChartCurveBase curve) => Model.AddCurve(curve);
+#endif
 
+#if ORIGINAL_CHART
         /// <summary>
         /// The scale is refitted with a 10% margin on each side but only triggered when data comes
         /// within a 5% margin, or the scale is over 1.5 times the data range. This gap keeps small
@@ -711,7 +421,11 @@ namespace RalnoRia.Chart
         /// is only triggered again when data passes -5 or 105, or the range shrinks below about 80.
         /// </summary>
         private Boolean ProcessAutoSacale(Boolean force = false)
+#else
+        public void ClearCurves()
+#endif
         {
+#if ORIGINAL_CHART
             const double area = 0.1; // 10%
             const double areaCoef = area / 2;
             Boolean ret = false;
@@ -727,7 +441,13 @@ namespace RalnoRia.Chart
                     min -= 1;
                 }
                 var range = Math.Abs(max - min);
+#else
+            Model.Curves.Clear();
+            Build();
+        }
+#endif
 
+#if ORIGINAL_CHART
                 if (force || YScale.Max < max + range * areaCoef || YScale.Min > min - range * areaCoef || YScale.Range / range > 1.5)
                 {
                     YScale.Max = max + range * area;
@@ -745,7 +465,11 @@ namespace RalnoRia.Chart
                     min -= 1;
                 }
                 var range = Math.Abs(max - min);
+#else
+        public int CurvesCount => Model.Curves.Count;
+#endif
 
+#if ORIGINAL_CHART
                 if (force || XScale.Max < max + range * areaCoef || XScale.Min > min - range * areaCoef || XScale.Range / range > 1.5)
                 {
                     XScale.Max = max + Math.Abs(max - min) * area;
@@ -755,6 +479,9 @@ namespace RalnoRia.Chart
             }
             return ret;
         }
+#else
+        public void SetYScaleType(bool logScale) => Model.SetYScaleType(logScale);
+#endif
 
         /// <summary>
         /// Picks a step of 0.5, 1, 2 or 5 times a power of ten that gives closest to 10 grid lines.
@@ -818,13 +545,29 @@ namespace RalnoRia.Chart
                 double val = yVals[i];
                 double y = YScale.GetCoordinate(height, val);
 
+#if ORIGINAL_CHART
                 Line line = new Line() { Stroke = gridMainBrush, StrokeThickness = 2, X1 = 0, Y1 = y, X2 = width, Y2 = y };
                 MainCanvas.Children.Add(line);
+#else
+                if (Model.GridVisible)
+                {
+                    Line line = new Line() { Stroke = gridMainBrush, StrokeThickness = 2, X1 = 0, Y1 = y, X2 = width, Y2 = y };
+                    MainCanvas.Children.Add(line);
+                }
+#endif
 
                 // Only every second line is labelled to keep labels from overlapping.
+#if ORIGINAL_CHART
                 if (i % 2 == 1)
+#else
+                if (i % 2 == 1 && Model.YMarksVisible)
+#endif
                 {
+#if ORIGINAL_CHART
                     TextBlock valueBlock = new TextBlock() { Text = YScaleToText(val) };
+#else
+                    TextBlock valueBlock = new TextBlock() { Text = Model.YScaleToText(val) };
+#endif
                     LeftCanvas.Children.Add(valueBlock);
                     valueBlock.Measure(new Size(Double.MaxValue, Double.MaxValue));
                     Canvas.SetTop(valueBlock, y - valueBlock.DesiredSize.Height / 2);
@@ -833,7 +576,11 @@ namespace RalnoRia.Chart
 
                 // Minor lines are drawn only when they would be more than 10 units apart on
                 // screen.
+#if ORIGINAL_CHART
                 if (YScale.GetPointVal(height, step / minorCount) > minorShowSizeVal)
+#else
+                if (Model.GridVisible && YScale.GetPointVal(height, step / minorCount) > minorShowSizeVal)
+#endif
                 {
                     for (int j = 1; j < minorCount; j++)
                     {
@@ -869,19 +616,39 @@ namespace RalnoRia.Chart
                 double val = xVals[i];
                 double x = XScale.GetCoordinate(width, val);
 
+#if ORIGINAL_CHART
                 Line line = new Line() { Stroke = gridMainBrush, StrokeThickness = 2, X1 = x, Y1 = 0, X2 = x, Y2 = height };
                 MainCanvas.Children.Add(line);
+#else
+                if (Model.GridVisible)
+                {
+                    Line line = new Line() { Stroke = gridMainBrush, StrokeThickness = 2, X1 = x, Y1 = 0, X2 = x, Y2 = height };
+                    MainCanvas.Children.Add(line);
+                }
+#endif
 
                 // X labels are skipped entirely on a plot narrower than 150 pixels.
+#if ORIGINAL_CHART
                 if (i % 2 == 1 && width > 150)
+#else
+                if (i % 2 == 1 && width > 150 && Model.XMarksVisible)
+#endif
                 {
+#if ORIGINAL_CHART
                     TextBlock valueBlock = new TextBlock() { Text = XScaleToText(val) };
+#else
+                    TextBlock valueBlock = new TextBlock() { Text = Model.XScaleToText(val) };
+#endif
                     BottomCanvas.Children.Add(valueBlock);
                     valueBlock.Measure(new Size(Double.MaxValue, Double.MaxValue));
                     Canvas.SetLeft(valueBlock, x - valueBlock.DesiredSize.Width / 2);
                 }
 
+#if ORIGINAL_CHART
                 if (XScale.GetPointVal(width, xstep / minorCount) > minorShowSizeVal)
+#else
+                if (Model.GridVisible && XScale.GetPointVal(width, xstep / minorCount) > minorShowSizeVal)
+#endif
                 {
                     for (int j = 1; j < minorCount; j++)
                     {
@@ -905,10 +672,34 @@ namespace RalnoRia.Chart
         }
 
         /// <summary>
+#if ORIGINAL_CHART
         /// Children are added in drawing order: grid, axes, frame, curves, cursor, zoom box, then
         /// selections on top.
+#else
+        /// One line a curve that is shown in the legend, in its colour, at the top right.
         /// </summary>
+        private void BuildLegend()
+        {
+            var panel = new StackPanel() { Background = Brushes.White };
+            foreach (var c in Model.Curves.Where(c => c.IsVisible && c.ShowInLegend))
+            {
+                panel.Children.Add(new TextBlock() { Text = c.CurveName, Foreground = new SolidColorBrush(Color.FromArgb(c.Color.Alpha, c.Color.Red, c.Color.Green, c.Color.Blue)) });
+            }
+            MainCanvas.Children.Add(panel);
+            panel.Measure(new Size(Double.MaxValue, Double.MaxValue));
+            Canvas.SetLeft(panel, MainCanvas.ActualWidth - panel.DesiredSize.Width - 5);
+            Canvas.SetTop(panel, 5);
+        }
+
+        /// <summary>
+        /// Children are added in drawing order: grid, axes, frame, curves, then the top layer.
+#endif
+        /// </summary>
+#if ORIGINAL_CHART
         private void Build()
+#else
+        public void Build()
+#endif
         {
             MainCanvas.Children.Clear();
             LeftCanvas.Children.Clear();
@@ -917,13 +708,25 @@ namespace RalnoRia.Chart
             double width = MainCanvas.ActualWidth;
             double height = MainCanvas.ActualHeight;
 
+#if !ORIGINAL_CHART
+            if (XScale.Auto || YScale.Auto)
+            {
+                Model.ProcessAutoSacale();
+            }
+
+#endif
             BuildGrid();
             BuildAxises();
 
+#if ORIGINAL_CHART
             MainCanvas.Children.Add(new Rectangle() { Stroke = Brushes.Black, StrokeThickness = 1, Height = height, Width = width });
 
             foreach (var c in Curves)
+#else
+            if (Model.CanvasBorderVisible)
+#endif
             {
+#if ORIGINAL_CHART
                 c.Draw(XScale, YScale, width, height);
                 MainCanvas.Children.Add(c.Path);
             }
@@ -931,17 +734,38 @@ namespace RalnoRia.Chart
             {
                 MainCanvas.Children.Add(ChartCursor.Path);
                 ChartCursor.Draw(XScale, YScale, width, height);
+#else
+                MainCanvas.Children.Add(new Rectangle() { Stroke = Brushes.Black, StrokeThickness = 1, Height = height, Width = width });
+#endif
             }
 
+#if ORIGINAL_CHART
             MainCanvas.Children.Add(SquareZoom.Path);
+#else
+            CurvesImage.Width = TopLayerImage.Width = width;
+            CurvesImage.Height = TopLayerImage.Height = height;
+            MainCanvas.Children.Add(CurvesImage);
+            MainCanvas.Children.Add(TopLayerImage);
+            Model.BuildBitmapObjects();
+            Model.BuildToplayerBitmapObjects();
+#endif
 
+#if ORIGINAL_CHART
             foreach (var s in Selections)
+#else
+            if (Model.LegendVisible)
+#endif
             {
+#if ORIGINAL_CHART
                 s.Draw(XScale, YScale, width, height);
                 MainCanvas.Children.Add(s.Rectangle);
+#else
+                BuildLegend();
+#endif
             }
         }
 
+#if ORIGINAL_CHART
         public void ScaleAuto()
         {
             XScale.Auto = YScale.Auto = true;
@@ -984,12 +808,26 @@ namespace RalnoRia.Chart
             XScale.Auto = false;
             Build();
         }
+#else
+        public void ScaleAuto() => Model.ScaleAuto();
+        public void ScaleYAuto() => Model.ScaleYAuto();
+        public void YScalePlus() => Model.YScalePlus();
+        public void YScaleMinus() => Model.YScaleMinus();
+        public void XScalePlus() => Model.XScalePlus();
+        public void XScaleMinus() => Model.XScaleMinus();
+#endif
 
         /// <summary>
         /// The wheel zooms only the Y axis; the keyboard plus and minus keys zoom X.
         /// </summary>
         private void Window_MouseWheel(object sender, MouseWheelEventArgs e)
         {
+#if !ORIGINAL_CHART
+            if (!Model.WheelZoomEnabled)
+            {
+                return;
+            }
+#endif
             if (e.Delta > 0)
             {
                 YScalePlus();
@@ -1017,6 +855,7 @@ namespace RalnoRia.Chart
             }
         }
 
+#if ORIGINAL_CHART
         private void StartMovingScales(Point p)
         {
             MovingScales = true;
@@ -1030,35 +869,70 @@ namespace RalnoRia.Chart
             Cursor = Cursors.Arrow;
         }
 
+#endif
         /// <summary>
+#if ORIGINAL_CHART
         /// Focus is taken so key presses reach Window_KeyDown. Ctrl places the cursor, Alt starts a
         /// box zoom, Shift starts a selection, and a plain press pans.
+#else
+        /// Focus is taken so key presses reach Window_KeyDown. The held key picks the action in the
+        /// model: a click-set cursor, Alt for a box zoom, Shift for a selection, else a pan.
+#endif
         /// </summary>
         private void MainCanvas_MouseDown(object sender, MouseButtonEventArgs e)
         {
             Focus();
 
             Point p = e.GetPosition(MainCanvas);
+#if !ORIGINAL_CHART
+            var key = ChartCursorModiferKey.None;
+#endif
             if (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl))
             {
+#if ORIGINAL_CHART
                 SetCursor(p);
                 return;
+#else
+                key = ChartCursorModiferKey.Ctrl;
+#endif
             }
+#if ORIGINAL_CHART
             if (Keyboard.IsKeyDown(Key.LeftAlt) || Keyboard.IsKeyDown(Key.RightAlt))
+#else
+            else if (Keyboard.IsKeyDown(Key.LeftAlt) || Keyboard.IsKeyDown(Key.RightAlt))
+#endif
             {
+#if ORIGINAL_CHART
                 StartSquareZoom(p);
                 return;
+#else
+                key = ChartCursorModiferKey.Alt;
+#endif
             }
+#if ORIGINAL_CHART
             if (Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift))
+#else
+            else if (Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift))
+#endif
             {
+#if ORIGINAL_CHART
                 StartSelection(p);
                 return;
+#else
+                key = ChartCursorModiferKey.Shift;
+#endif
             }
+#if ORIGINAL_CHART
             StartMovingScales(p);
+#else
+            Model.PointerPressed(p.X, p.Y, key);
+            Cursor = Model.MovingScales ? Cursors.Hand : Cursors.Arrow;
+#endif
         }
 
         private void MainCanvas_MouseUp(object sender, MouseButtonEventArgs e)
         {
+#if ORIGINAL_CHART
             StopMovingScales();
             if (SquareZooming)
             {
@@ -1068,24 +942,42 @@ namespace RalnoRia.Chart
             {
                 EndSelection();
             }
+#else
+            Model.PonterReleased();
+            Cursor = Cursors.Arrow;
+#endif
         }
 
         private void MainCanvas_MouseMove(object sender, MouseEventArgs e)
         {
             Point p = e.GetPosition(MainCanvas);
+#if ORIGINAL_CHART
 
             if (SquareZooming)
+#else
+            Model.PointerMove(p.X, p.Y, e.LeftButton == MouseButtonState.Pressed);
+            if (!Model.MovingScales)
+#endif
             {
+#if ORIGINAL_CHART
                 if (e.LeftButton != MouseButtonState.Pressed)
                 {
                     EndSquareZoom(true);
                     return;
                 }
                 MoveSquareZoom(p);
+#else
+                Cursor = Cursors.Arrow;
+#endif
             }
+#if ORIGINAL_CHART
 
             if (Selecting)
+#else
+            ChartMouseMove?.Invoke(this, new ChartMouseMoveEventArgs()
+#endif
             {
+#if ORIGINAL_CHART
                 if (e.LeftButton != MouseButtonState.Pressed)
                 {
                     EndSelection();
@@ -1116,6 +1008,11 @@ namespace RalnoRia.Chart
                 XScale.Auto = YScale.Auto = false;
                 Build();
             }
+#else
+                X = XScale.GetValue(MainCanvas.ActualWidth, p.X),
+                Y = YScale.GetValue(MainCanvas.ActualHeight, p.Y)
+            });
+#endif
         }
 
         /// <summary>
@@ -1123,17 +1020,25 @@ namespace RalnoRia.Chart
         /// </summary>
         private void MainCanvas_MouseLeave(object sender, MouseEventArgs e)
         {
+#if ORIGINAL_CHART
             if (SquareZooming)
             {
                 StopMovingScales();
             }
             EndSquareZoom(false);
+#else
+            Model.PonterLeave();
+            ChartMouseLeave?.Invoke(this, EventArgs.Empty);
+#endif
         }
 
         private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e)
         {
+#if ORIGINAL_CHART
             Build();
+#else
+            Model.OnSizeChanged(MainCanvas.ActualWidth, MainCanvas.ActualHeight);
+#endif
         }
     }
 }
-#endif
