@@ -19,10 +19,7 @@ namespace Tests
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
         }
 
-        static BasePlugin Create(string prm)
-        {
-            return (BasePlugin)PluginCreator.CreateRegPlugin(prm, new Planshet { PriborName = "Test" }, new PriborConfig());
-        }
+        static BasePlugin Create(string prm) => (BasePlugin)Made.Plugin(prm);
 
         [Fact]
         public void GitasMidsWritesItsHeaderAndOneFramePerRecordedReading()

@@ -18,10 +18,7 @@ namespace Tests
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
         }
 
-        static IRegPlugin Create(string prm)
-        {
-            return PluginCreator.CreateRegPlugin(prm, new Planshet { PriborName = "Test" }, new PriborConfig());
-        }
+        static IRegPlugin Create(string prm) => Made.Plugin(prm);
 
         [Fact]
         public void KndInvertFlipsTheBitsOfBothStateWords()

@@ -20,7 +20,7 @@ namespace Tests
         [Fact]
         public void PosSvkTakesTheCourseFromASyncedUserDataPacket()
         {
-            var plugin = PluginCreator.CreateRegPlugin("Brideno : Plugins.POS_SVK : 0", new Planshet { PriborName = "Test" }, new PriborConfig());
+            var plugin = Made.Plugin("Brideno : Plugins.POS_SVK : 0");
             var raw = new RegData(new ushort[0], new ushort[32 + 17 * 200 + 1]) { HasNewData = true };
             // Packet 0 (words 33..49): long sync 0x9B with a service id, user-data code 119, course 0xFE.
             raw.DataB[33] = 0x9B80;

@@ -19,7 +19,7 @@ namespace Tests
         [Fact]
         public void ZasTshOpvKeepsTheToolsLevelsInItsBandScaledByTheShift()
         {
-            var plugin = PluginCreator.CreateRegPlugin("Brideno : Plugins.Zas_TSH_OPV : 0", new Planshet { PriborName = "Test" }, new PriborConfig());
+            var plugin = Made.Plugin("Brideno : Plugins.Zas_TSH_OPV : 0");
             var raw = new RegData(new ushort[0], new ushort[17066]) { HasNewData = true };
             raw.DataB[32] = 100;        // a wave with a flat spectrum
             raw.DataB[16038] = 2;       // band from bin 2
