@@ -321,6 +321,20 @@ namespace Brideno
         }
 
         /// <summary>
+        /// Строки сведений о регистраторе для боковой панели.
+        /// </summary>
+        public List<HorizInfoItem> GetParamsInfo()
+        {
+            return new List<HorizInfoItem>
+            {
+                new HorizInfoItem() { Name = "Logger SN".Loc("Номер регистратора"), Value = RegSN.ToString() },
+                new HorizInfoItem() { Name = "Logger version".Loc("Версия регистратора"), Value = RegVer ?? RegVerClb },
+                new HorizInfoItem() { Name = "Firmware".Loc("Прошивка"), Value = FirmwareVer },
+                new HorizInfoItem() { Name = "Memory".Loc("Память"), Value = CapacityStr },
+            };
+        }
+
+        /// <summary>
         /// Установка аппаратной информации о батарее.
         /// </summary>
         /// <param name="ans">Ответ прибора</param>

@@ -214,6 +214,18 @@ namespace Brideno
 
 
         /// <summary>
+        /// Rows of what the module reports of the connected tool, for the side panel.
+        /// </summary>
+        public List<HorizInfoItem> GetParamsInfo()
+        {
+            return new List<HorizInfoItem>
+            {
+                new HorizInfoItem() { Name = "Tool".Loc("Прибор"), Value = SettingsFound ? Name : (StringAsID ? StringID : ID.ToString()) },
+                new HorizInfoItem() { Name = "SN".Loc("Заводской номер"), Value = Serial + (Serial2 != 0 ? " / " + Serial2 : "") },
+            };
+        }
+
+        /// <summary>
         /// Repacks a 16-bit value whose two bytes each carry only 7 data bits into a contiguous
         /// 14-bit number. Example: 0x0305 gives (3&gt;&gt;1)*256 + ((3&lt;&lt;7)&amp;255) + 5 = 256
         /// + 128 + 5 = 389.

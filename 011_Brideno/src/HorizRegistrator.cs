@@ -959,13 +959,17 @@ namespace Brideno
         public void OpenLoaderWindow()
         {
         }
-        // Called by the service window and the hrz_update_firmware_* script commands; like the
-        // other loaders of this region it sends nothing here.
+        // Called by the service window (NAND, USB controller, adapter) and the hrz_update_firmware_*
+        // script commands; like the other loaders of this region they send nothing here.
         public System.Threading.Tasks.Task UpdateNandFirmware(string fileName, Action<string> onAnswer)
         {
             return System.Threading.Tasks.Task.FromResult(0);
         }
         public System.Threading.Tasks.Task UpdateUsbController(string fileName, Action<string> onAnswer)
+        {
+            return System.Threading.Tasks.Task.FromResult(0);
+        }
+        public System.Threading.Tasks.Task UpdateAdapFirmware(string fileName, Action<string> onAnswer)
         {
             return System.Threading.Tasks.Task.FromResult(0);
         }

@@ -670,7 +670,7 @@ namespace Brideno.Registrators.Horiz
                     UDAC = i;
                     float u = 0;
                     float ii = 0;
-                    Horiz.Get_UI(out u, out ii);
+                    Horiz.Get_UI(ref u, ref ii);
                     if (ii > 30)
                         break;
                 }
@@ -691,7 +691,7 @@ namespace Brideno.Registrators.Horiz
                     Horiz.TurnPowerON();
                     await System.Threading.Tasks.Task.Delay(1000);
                     ushort statuDummy = 0;
-                    Horiz.GetStatusAdap(out dac, out statuDummy);
+                    Horiz.GetStatusAdap(ref dac, ref statuDummy);
                     HorizInfoFrame hif = new HorizInfoFrame() { Status = statuDummy };
                     if (dac == 0 && hif.PowerOn)
                     {
@@ -722,7 +722,7 @@ namespace Brideno.Registrators.Horiz
 
                     await System.Threading.Tasks.Task.Delay(1000);
                     ushort statu = 0;
-                    Horiz.GetStatusAdap(out dac, out statu);
+                    Horiz.GetStatusAdap(ref dac, ref statu);
 
                     HorizInfoFrame hif = new HorizInfoFrame() { Status = statu };
                     if (!chargeStarted && hif.ChargeOn)
@@ -827,7 +827,7 @@ namespace Brideno.Registrators.Horiz
         {
             if (Horiz == null)
                 return;
-            if (!Horiz.SyncTime(false))
+            if (!Horiz.SyncTime())
                 await GlobalUI.UI.ShowErrorMessageBoxAsync("Failed to synchronize time".Loc("Не удалось синхронизировать время"), "Horizontal".Loc("Горизонталь"));
             else
                 await GlobalUI.UI.ShowMessageBoxAsync("Time synchronized".Loc("Время синхронизированно"), "Horizontal".Loc("Горизонталь"));
