@@ -92,7 +92,7 @@ namespace BrineNor.Horiz
 
                 if (Horiz != null)
                 {
-                    if (Horiz.WriteClb(I, Ubat, Usurf, SN, false))
+                    if (Horiz.WriteClb(I, Ubat, Usurf, SN))
                     {
                         MessageBoxWindow.InfoMessage("Калибровки записаны", this.Title);
                         // Re-reading after a successful write makes the fields show what the
@@ -130,10 +130,10 @@ namespace BrineNor.Horiz
                 if (Horiz != null)
                 {
                     // The filter only offers .hex files whose names start with AR_150_4GB.
-                    var fName = await UI.OpenFileAsync(ftr: "Hex files (*.hex)|AR_150_4GB*.hex");
+                    var fName = await UI.OpenFileAsync(null, "Hex files (*.hex)|AR_150_4GB*.hex");
                     if (fName != null)
                     {
-                        await Horiz.LoadFirmwareFull(fName);
+                        Horiz.LoadFirmwareFull(fName);
                     }
                 }
             }
@@ -151,7 +151,7 @@ namespace BrineNor.Horiz
                 if (Horiz != null && Horiz.CurrentModuleState.Calibrations.IsAR150)
                 {
                     // The filter only offers .hex files whose names start with Memory_4GB.
-                    var fName = await UI.OpenFileAsync(ftr: "Hex files (*.hex)|Memory_4GB*.hex");
+                    var fName = await UI.OpenFileAsync(null, "Hex files (*.hex)|Memory_4GB*.hex");
                     if (fName != null)
                     {
                         NandUpdateLog = NANDUpdateLog_label.Text = System.IO.Path.GetFileName(fName) + "\r\n";
@@ -170,7 +170,7 @@ namespace BrineNor.Horiz
             {
                 if (Horiz != null && Horiz.CurrentModuleState.Calibrations.IsAR150)
                 {
-                    var fName = await UI.OpenFileAsync(ftr: "Hex files (*.bin)|*.bin");
+                    var fName = await UI.OpenFileAsync(null, "Hex files (*.bin)|*.bin");
                     if (fName != null)
                     {
                         NandUpdateLog = NANDUpdateLog_label.Text = System.IO.Path.GetFileName(fName) + "\r\n";
@@ -189,7 +189,7 @@ namespace BrineNor.Horiz
             {
                 if (Horiz != null && Horiz.CurrentModuleState.Calibrations.IsAR150)
                 {
-                    var fName = await UI.OpenFileAsync(ftr: "Hex files (*.hex)|*.hex");
+                    var fName = await UI.OpenFileAsync(null, "Hex files (*.hex)|*.hex");
                     if (fName != null)
                     {
                         NandUpdateLog = NANDUpdateLog_label.Text = System.IO.Path.GetFileName(fName) + "\r\n";
