@@ -32,5 +32,30 @@ namespace Tests
             data.Chanels["ОТКРЫТО"] = 2;
             Assert.Equal(KaskadLevState.Open, plugin.GetLevState(data));
         }
+
+        // Mgks writes its header at Stop record: the well under "Скважина", the area under
+        // "Месторождение".
+        [Fact]
+        public void MgksHeaderNamesTheWellAndTheArea()
+        {
+            var plugin = (BasePlugin)Made.Plugin("Brideno : Plugins.Mgks : 0");
+            var well = WellInfo.CurrentWellInfo;
+            string dir = RegPaths.RecordedDataPath + "/mgks";
+            try
+            {
+                WellInfo.CurrentWellInfo = new WellInfo { Well = "W123", Fld = "FIELDX" };
+                var before = DateTime.Now.AddSeconds(-1);
+                plugin.StartRecord();
+                plugin.StopRecord();
+                var written = new DirectoryInfo(dir).GetFiles("*.mgks").Where(f => f.LastWriteTime >= before).OrderBy(f => f.LastWriteTime).Last();
+                string header = Encoding.GetEncoding(866).GetString(File.ReadAllBytes(written.FullName));
+                Assert.Contains("Скважина:W123#", header);
+                Assert.Contains("Месторождение:FIELDX#", header);
+            }
+            finally
+            {
+                WellInfo.CurrentWellInfo = well;
+            }
+        }
     }
 }

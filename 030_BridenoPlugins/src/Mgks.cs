@@ -28,8 +28,8 @@ namespace Brideno.Plugins
             writeData = false;
             // Header fields are separated by '#', and the last '#' is left-padded with '%' to 142
             // characters.
-            string wellInfo = "".PadLeft(4) + "Скважина:" + WellInfo.CurrentWellInfo.Fld+ "#"
-                +"".PadLeft(4) + "Месторождение:" + WellInfo.CurrentWellInfo.Well + "#"
+            string wellInfo = "".PadLeft(4) + "Скважина:" + WellInfo.CurrentWellInfo.Well+ "#"
+                +"".PadLeft(4) + "Месторождение:" + WellInfo.CurrentWellInfo.Fld + "#"
                 + "".PadLeft(4) + "Дата:" + DateTime.Now.ToShortDateString() + "#"
                 + "".PadLeft(4) + "Оператор:" + WellInfo.CurrentWellInfo.Operator + "#".PadLeft(142, '%');
 
