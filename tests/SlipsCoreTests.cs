@@ -21,6 +21,38 @@ namespace Tests
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
         }
 
+        // LISConverter's LIS → GDT → LIS: a step of 10 cm goes to GDT as 0.1 and back as 10, so
+        // every frame comes back.
+        [Fact]
+        public void LisToGdtAndBackKeepsEveryFrame()
+        {
+            string dir = Path.GetDirectoryName(Made.TempFile("x")) + "/";
+            var gk = new GDTWriter(dir + "GK.gdt", "GK") { DirectionUp = false };
+            gk.Params.Format = 1;
+            gk.Params.Step = 0.1;
+            gk.SetStartDepth(10);
+            gk.Start_Record();
+            for (int i = 0; i <= 10; i++)
+                gk.WriteData(i * 2.0);
+            gk.WriteParamData();
+            gk.Stop_Record();
+            var converter = new LIS_GDT_Converter();
+            converter.ConvertGDTToLIS(dir + "a.lis", new List<string> { dir + "GK.gdt" });
+
+            var first = new LISReader(dir + "a.lis");
+            first.Scan();
+            Assert.Equal(11, first.FramesCount);
+            string[] names = converter.ConvertLisToGDT(first, dir + "back/", new List<string> { "GK" });
+            first.CloseFile();
+            converter.ConvertGDTToLIS(dir + "b.lis", names.ToList());
+
+            var again = new LISReader(dir + "b.lis");
+            again.Scan();
+            Assert.Equal(11, again.FramesCount);
+            Assert.Equal(20f, LIS.LIS2IEEEfloat(again.GetData("GK").OrderBy(f => f.Depth).Last().Data, 0));
+            again.CloseFile();
+        }
+
         // Kaskad4SKPOpenClose_RADG reads the base type's channel ОТКРЫТО with its own coding.
         [Fact]
         public void RadgOpenCloseReadsTheOpenChannel()

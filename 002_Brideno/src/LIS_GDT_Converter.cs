@@ -153,7 +153,7 @@ namespace Brideno
 
                     // LIS stores the frame step in hundredths of a depth unit, so 20 becomes 0.2.
                     // ConvertGDTToLIS multiplies by 100 again.
-                    GDF.Params.Step = LIS_Reader.Block64Data.CadreStep / 100.0f;
+                    GDF.Params.Step = LIS_Reader.Block64Data.CadreStep / 100.0;
                     if (LIS_Reader.Block64Data.UpDown == 1)
                         GDF.DirectionUp = true;
                     else
