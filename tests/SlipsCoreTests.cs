@@ -21,6 +21,65 @@ namespace Tests
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
         }
 
+        static RecSession GkSession(params long[] missing)
+        {
+            var session = new RecSession(10);
+            session.Start(Made.TempFile("session.dat"), false);
+            for (long d = 1000; d <= 1100; d += 10)
+            {
+                if (missing.Contains(d))
+                    continue;
+                var rec = new OneStepRecord(d);
+                rec.CurvesData["GK"] = d / 10.0;
+                session.AddRecord(rec);
+            }
+            return session;
+        }
+
+        static Planshet GkPlanshet()
+        {
+            var plt = new Planshet { Name = "gk" };
+            plt.Roads.Add(new Road("1", 0, 6));
+            plt.Curves.Add(new LineCurve { Name = "GK", Road = 1 });
+            return plt;
+        }
+
+        // The interval export without repeated values (LasWritingParams.RepeataValues off): a
+        // missing record is the null value in LIS and in GDT, and every other depth keeps its own
+        // (GDT takes a record from each step's window, so its gap is the last depth).
+        [Fact]
+        public void LisAndGdtExportKeepEveryDepthAroundAMissingRecord()
+        {
+            var plt = GkPlanshet();
+            var session = GkSession(1030);
+            var file = Made.TempFile("well.interval");
+            RecordInterval.WriteInterval(session, new IntervalInfo(plt, new DepthDiapason(1000, 1100), session), file, false, false);
+            session.Close();
+            var interval = new RecordInterval(file, false);
+            string lis = Made.TempFile("well.lis");
+            interval.SaveToLis(lis, false);
+
+            var reader = new LISReader(lis);
+            reader.Scan();
+            var values = reader.GetData("GK").ToDictionary(r => (int)Math.Round(r.Depth), r => LIS.LIS2IEEEfloat(r.Data, 0));
+            reader.CloseFile();
+            Assert.Equal(11, values.Count);
+            Assert.Equal(-32768f, values[1030]);
+            foreach (var v in values.Where(v => v.Key != 1030))
+                Assert.Equal(v.Key / 10f, v.Value);
+
+            var gdt = GkSession(1030, 1100);
+            string dir = Path.GetDirectoryName(Made.TempFile("x"));
+            string gk = gdt.SaveCurvesToGdt(new DepthDiapason(1000, 1100), plt.Curves.ToArray(), dir, false).First(n => Path.GetFileName(n).StartsWith("GK"));
+            var r = new GDTReader(gk);
+            Assert.Equal(11, r.DataCount);
+            Assert.Equal(11, r.Params.Foot, 3);
+            r.OpenArray();
+            Assert.Equal(100f, r.GetData(10.0));
+            Assert.Equal(-9999f, r.GetData(11.0));
+            r.CloseArray();
+        }
+
         // LISConverter's LIS → GDT → LIS: a step of 10 cm goes to GDT as 0.1 and back as 10, so
         // every frame comes back.
         [Fact]

@@ -407,7 +407,7 @@ namespace Brideno.Registration
             // be called between runs or the first gap of a new run repeats the old run's value.
             if (previousIfEmpty)
                 return prevData;
-            return -9999;
+            return -9999d;
         }
 
         /// <summary>
