@@ -148,5 +148,35 @@ namespace Tests
                 WellInfo.CurrentWellInfo = well;
             }
         }
+
+        // Calibration on a curve's helper formula (CurveClb.DataChannel names the helper's
+        // parameter): the dialog, fed as Registration.RawDataReceived feeds it, averages the
+        // helper's values over the pass.
+        [Fact]
+        public void CalibrationFromAHelperFormulaAveragesItsValues()
+        {
+            var cfg = new PriborConfig();
+            cfg.Chanels.Add(new ChanelInfo("ka1", "ka1") { Mask = "FFFF" });
+            var plt = GkPlanshet();
+            var gk = plt.LineCurves[0];
+            gk.Expression = "ka1*2";
+            gk.AdditionalExpressions = new[] { "x = ka1*3" };
+            var clb = new Calibration();
+            clb.ClbCollection.Collection.Add(new CurveClb("GK", 1) { DataSourceType = ClbDataSourceType.AdditionalExpression, DataChannel = "x" });
+            clb.SetStepCount(1);
+            using (var dlg = new CalibrationDlg(clb, cfg, plt))
+            {
+                var query = (System.Windows.Forms.CheckBox)dlg.Controls.Find("Query_checkBox", true)[0];
+                query.Checked = true;
+                for (ushort ka1 = 10; ka1 <= 14; ka1++)
+                {
+                    var raw = new RegData(new ushort[] { ka1 }, new ushort[0]) { HasNewData = true };
+                    dlg.OnRawData(null, new RawDataReceivedEventArgs(raw, new RegistredData(raw, cfg, plt)));
+                }
+                query.Checked = false;
+                Assert.Equal(36, dlg.Calibration.ClbCollection.Collection[0].CalibrationInfo[0].SourseValue);
+                Assert.Equal(12, dlg.Calibration.ClbCollection.Collection[0].CalibrationInfo[0].AverageDeviation);
+            }
+        }
     }
 }

@@ -237,9 +237,9 @@ namespace BrineNor
 
                     case ClbDataSourceType.AdditionalExpression:
                         {
-                            // These values are stored under "@<curve name>_<channel>" in lower
-                            // case.
-                            string name = "@" + clb.Name.ToLower() + "_" + clb.DataChannel.ToLower();
+                            // These values are stored under "var_<curve name>_<parameter>" in
+                            // lower case.
+                            string name = "var_" + clb.Name.ToLower() + "_" + clb.DataChannel.ToLower();
                             if (r.CurvesData.ContainsKey(name))
                             {
                                 value = r.CurvesData[name];

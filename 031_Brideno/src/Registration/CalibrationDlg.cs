@@ -166,9 +166,9 @@ namespace Brideno.Registration
                                 value = r.CurvesData[clb.Name];
                             break;
                         case ClbDataSourceType.AdditionalExpression:
-                            // Curve parameters are looked up under a lower-cased key: name "GR"
-                            // with channel "Ch1" reads "@gr_ch1".
-                            var key = "@" + clb.Name.ToLower() + "_" + clb.DataChannel.ToLower();
+                            // Helper-formula results are looked up as OneStepRecord stores them:
+                            // curve "GR" with parameter "Ch1" reads "var_gr_ch1".
+                            var key = "var_" + clb.Name.ToLower() + "_" + clb.DataChannel.ToLower();
                             if (r.CurvesData.ContainsKey(key))
                                 value = r.CurvesData[key];
                             break;
