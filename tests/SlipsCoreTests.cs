@@ -21,6 +21,29 @@ namespace Tests
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
         }
 
+        // A frame of the recorder read through the planshet's tool configuration, as the
+        // registration loop reads it: each channel's mask in the format ChanelInfo.Mask documents.
+        [Fact]
+        public void ChannelMasksInTheDocumentedFormatReadTheFrame()
+        {
+            var cfg = new PriborConfig();
+            cfg.Chanels.Add(new ChanelInfo("w1", "ka1") { Mask = "FFFF" });
+            cfg.Chanels.Add(new ChanelInfo("w2", "ka1"));                          // default "0xFFFF"
+            cfg.Chanels.Add(new ChanelInfo("hi", "ka2") { Mask = "0xFF00>>8" });
+            cfg.Chanels.Add(new ChanelInfo("lo4", "ka2") { Mask = "0x0F<<4" });
+            cfg.Chanels.Add(new ChanelInfo("dw", "ka3") { Mask = "0xFFFFFFFF" });
+            cfg.Chanels.Add(new ChanelInfo("dwhex", "ka3") { Mask = "0xFFFFFFFF:hex" });
+            var frame = new RegData(new ushort[] { 9000, 0x12AB, 0x0001, 0x0002 }, new ushort[0]);
+
+            var ch = new RegistredData(frame, cfg, null).Chanels;
+            Assert.Equal(9000, ch["w1"]);
+            Assert.Equal(9000, ch["w2"]);
+            Assert.Equal(0x12, ch["hi"]);
+            Assert.Equal(0xB0, ch["lo4"]);
+            Assert.Equal(0x00010002, ch["dw"]);
+            Assert.Equal(0x00020001, ch["dwhex"]);
+        }
+
         static RecSession GkSession(params long[] missing)
         {
             var session = new RecSession(10);

@@ -349,13 +349,13 @@ namespace Brideno
 
             long val = data[num];
 
-            int ibin = mask.IndexOf('b');
-            int ihex = mask.IndexOf('x');
+            int ibin = mask.IndexOf("<<");
+            int ihex = mask.IndexOf(">>");
 
-            // The first run of characters between 'X', 'b' and 'x' is read as the hexadecimal
-            // mask. A mask with nothing there, or with text that is not hex, raises an
-            // ArgumentException.
-            string[] items = mask.Split(new char[] { 'X', 'b', 'x' }, StringSplitOptions.RemoveEmptyEntries);
+            // The text before a shift ('<<n', '>>n') or an option (':hex') is read as the
+            // hexadecimal mask, with or without "0x". A mask with nothing there, or with text that
+            // is not hex, raises an ArgumentException.
+            string[] items = mask.Split(new char[] { '<', '>', ':' }, StringSplitOptions.RemoveEmptyEntries);
             long maskValue = 0;
             if (items.Length == 0)
             {
@@ -397,16 +397,16 @@ namespace Brideno
             if (maskValue > 65535) size = 4;
             val &= maskValue;
 
-            // The shift count follows the last 'b' or 'x' marker and ends at a trailing 'X', if
-            // there is one. With 'b' the masked value is shifted left, and with 'x' it is shifted
-            // right. A marker at index 0 is ignored, so no shift is applied.
+            // The shift count follows '<<' or '>>' and ends at a ':' option, if there is one.
+            // With '<<' the masked value is shifted left, and with '>>' it is shifted right. A
+            // marker at index 0 is ignored, so no shift is applied.
             int mcp = Math.Max(ibin, ihex);
             if (mcp > 0)
             {
                 int shift = 0;
                 int length = mask.Length - mcp;
-                int iex = mask.LastIndexOf('X');
-                if (iex > 0 && iex > ibin)
+                int iex = mask.IndexOf(':');
+                if (iex > mcp)
                 {
                     length = iex - mcp;
                 }
