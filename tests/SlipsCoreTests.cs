@@ -201,5 +201,64 @@ namespace Tests
                 Assert.Equal(12, dlg.Calibration.ClbCollection.Collection[0].CalibrationInfo[0].AverageDeviation);
             }
         }
+
+        // Registration3 on the Vulcan-3 training recorder with the mobile-app server on (its port
+        // 8087): after the planshet is opened, connected and started (Reg3Config.AutoStart), a client
+        // gets the planshet's name, its curves and their values; W2 reads W1's word through the default
+        // mask.
+        [Fact]
+        public void MobileAppClientGetsThePlanshetAndTheCurvesOnTheDefaultMask()
+        {
+            var cfg = new PriborConfig { V3DriverB = "train" };
+            cfg.Chanels.Add(new ChanelInfo("w1", "ka1") { Mask = "FFFF" });
+            cfg.Chanels.Add(new ChanelInfo("w2", "ka1"));
+            var plt = new Planshet { Name = "M3", PriborName = "M3" };
+            plt.Roads.Add(new Road("1", 0, 6));
+            plt.Curves.Add(new LineCurve { Name = "W1", Road = 1, Expression = "w1" });
+            plt.Curves.Add(new LineCurve { Name = "W2", Road = 1, Expression = "w2" });
+            Directory.CreateDirectory(Path.Combine(Run.Bin, "plansh", "M3TEST"));
+            plt.Save(Path.Combine(Run.Bin, "plansh", "M3TEST", "M3.planshet"));
+            Directory.CreateDirectory(Path.Combine(Run.Bin, "Cfg"));
+            cfg.Save(Path.Combine(Run.Bin, "Cfg", "M3.pcfg"));
+            Directory.CreateDirectory(Path.Combine(Run.Bin, "DRV"));
+            File.WriteAllBytes(Path.Combine(Run.Bin, "DRV", "v3a.bit"), new byte[0]);
+            string scp = Made.TempFile("m.regscp");
+            string dir = Path.GetDirectoryName(scp);
+            File.WriteAllText(Path.Combine(dir, "Reg3Config.xml"), File.ReadAllText(Path.Combine(Run.Bin, "Reg3Config.xml"))
+                .Replace("<RegType>Gektor</RegType>", "<RegType>Vulcan3Train</RegType>")
+                .Replace("<V3TrainImmSpeed>0</V3TrainImmSpeed>", "<V3TrainImmSpeed>3600</V3TrainImmSpeed>")
+                .Replace("<RunMobileAppSuport>false</RunMobileAppSuport>", "<RunMobileAppSuport>true</RunMobileAppSuport><AutoStart>true</AutoStart>"));
+            File.WriteAllLines(scp, new[] { "connect", "sleep 20000", "close" });
+
+            var psi = new System.Diagnostics.ProcessStartInfo("mono", "\"" + Path.Combine(Run.Bin, "Registration3.exe") + "\" \"" + scp + "\"") { WorkingDirectory = dir, UseShellExecute = false };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            psi.EnvironmentVariables["MONO_PATH"] = Path.Combine(Run.Bin, "wpf-mono");
+            string state = "";
+            using (var p = System.Diagnostics.Process.Start(psi))
+            {
+                // The operator's Enter on each dialog (the planshet to open, the recorder's warnings).
+                for (int i = 0; !p.WaitForExit(1000); i++)
+                {
+                    Assert.True(i < 90, "Registration3 did not finish its script");
+                    System.Diagnostics.Process.Start("xdotool", "key Return").WaitForExit(5000);
+                    try
+                    {
+                        using (var client = new System.Net.Sockets.TcpClient("127.0.0.1", 8087))
+                            state = new StreamReader(client.GetStream()).ReadLine() ?? state;
+                    }
+                    catch (System.Net.Sockets.SocketException) { }
+                    catch (IOException) { }
+                    if (state.Contains("\"W2\":"))
+                        break;
+                }
+                if (!p.HasExited)
+                    p.Kill();
+            }
+            var json = Newtonsoft.Json.Linq.JObject.Parse(state);
+            Assert.Equal("M3", (string)json["Planshet"]);
+            Assert.Equal(new[] { "W1", "W2" }, json["Curves"].Select(c => (string)c));
+            Assert.True((double)json["Values"]["W1"] > 0, state);
+            Assert.Equal((double)json["Values"]["W1"], (double)json["Values"]["W2"]);
+        }
     }
 }

@@ -287,6 +287,7 @@ namespace Registration3
         public static void SetPlanshet(Planshet value)
         {
             bool changed = m_Planshet == null || value.Name != m_Planshet.Name;
+            MobileAppServer.SetPlanshet(value);
             if (value != m_Planshet)
                 planshet_PriborNumberChanged(value, EventArgs.Empty);
             foreach (var plugin in Plugins)
