@@ -260,5 +260,33 @@ namespace Tests
             Assert.True((double)json["Values"]["W1"] > 0, state);
             Assert.Equal((double)json["Values"]["W1"], (double)json["Values"]["W2"]);
         }
+
+        static IEnumerable<System.Windows.Forms.ToolStripItem> MenuItems(System.Windows.Forms.ToolStripItemCollection items) =>
+            items.Cast<System.Windows.Forms.ToolStripItem>().SelectMany(i => new[] { i }.Concat(i is System.Windows.Forms.ToolStripDropDownItem d ? MenuItems(d.DropDownItems) : new System.Windows.Forms.ToolStripItem[0]));
+
+        // The interval viewer's View → Shift curves depth, as Reg3Host opens an interval: the
+        // operator gives 1 m in the shift dialog and the question (RalnoRia's WPF MessageBoxWindow,
+        // on Mono the stand-in's window, answered as a window closed unanswered) leaves the curves.
+        [Fact]
+        public void ShiftCurvesDepthAsksItsQuestionAndKeepsTheCurvesOnNo()
+        {
+            using (var viewer = (Brideno.Dialogs.IntervalViewerDlg)Reg3HostCmd.GetForm(new[] { Made.GkInterval() }))
+            using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var dlg = System.Windows.Forms.Application.OpenForms.OfType<Brideno.Dialogs.Registration.ShiftDepthDlg>().FirstOrDefault();
+                    if (dlg == null)
+                        return;
+                    timer.Stop();
+                    dlg.Controls.Find("Depth_textBox", true)[0].Text = "1";
+                    ((System.Windows.Forms.Button)dlg.Controls.Find("OK_button", true)[0]).PerformClick();
+                };
+                timer.Start();
+                MenuItems(viewer.MainMenuStrip.Items).Single(i => i.Name == "shiftCurvesDepthToolStripMenuItem").PerformClick();
+                var pane = (GraphPaneControl)viewer.Controls.Find("graphPane", true)[0];
+                Assert.Equal(15.0, pane.RecordSession.GetValue("GK", 1500));
+            }
+        }
     }
 }

@@ -1,8 +1,8 @@
 // Mono only: a plain stand-in of WPF's PresentationFramework (Mono has no WPF). It declares the
 // types the program's WPF code touches on its WinForms paths, so that code loads and runs: windows
 // keep their state and raise their events but render nothing, and XAML is not loaded
-// (Application.LoadComponent leaves the named parts unset). On Windows the real assembly in the GAC
-// is loaded instead (same identity).
+// (Application.LoadComponent gives each named part a plain element of its type). On Windows the
+// real assembly in the GAC is loaded instead (same identity).
 using System.ComponentModel;
 using System.Reflection;
 
@@ -16,6 +16,8 @@ namespace System.Windows
         public object Tag { get; set; }
         public double Width { get; set; } = double.NaN;
         public double Height { get; set; } = double.NaN;
+        // No XAML is loaded, so no resource is found.
+        public object TryFindResource(object resourceKey) => null;
     }
 
     public class FrameworkTemplate : DependencyObject { }
@@ -25,13 +27,23 @@ namespace System.Windows
     {
         public static Application Current { get; private set; }
         public Threading.Dispatcher Dispatcher => null;
-        public static void LoadComponent(object component, Uri resourceLocator) { }
+        // The named parts the generated code declares (internal fields of the framework's element
+        // types) get plain elements, as the markup would make them; their events are not hooked.
+        public static void LoadComponent(object component, Uri resourceLocator)
+        {
+            for (var t = component.GetType(); t != null && t.Assembly != typeof(Application).Assembly; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (f.IsAssembly && f.FieldType.Assembly == typeof(Application).Assembly && typeof(FrameworkElement).IsAssignableFrom(f.FieldType)
+                        && !f.FieldType.IsAbstract && f.GetValue(component) == null)
+                        f.SetValue(component, Activator.CreateInstance(f.FieldType));
+        }
     }
 
     public class Window : Controls.ContentControl
     {
         public string Title { get; set; }
         public bool Topmost { get; set; }
+        public Window Owner { get; set; }
         public event CancelEventHandler Closing;
         public event EventHandler Closed;
         public void Show() => IsVisible = true;
