@@ -75,9 +75,6 @@ namespace Registration3
 
             SetRegistring2(false);
 
-            // No concurrent-plugin handler exists in the program; every plugin in
-            // Registration.Plugins was already stopped by HandleRecordingStop.
-#if ORIGINAL_API
             if (Registration.HandlerCuncurentPlugin != null)
             {
                 IRegPlugin[] plugs = Registration.HandlerCuncurentPlugin.GetPlugins();
@@ -87,7 +84,6 @@ namespace Registration3
                 for (int i = 0; i < plugs.Length; ++i)
                     Registration.StopPlugin(plugs[i]);
             }
-#endif
 
             if (Registrator.CurrentConnected)
                 Registrator.Current.OnStopRegistring(null);
