@@ -192,9 +192,7 @@ namespace Registration3
 			SaveReg3Config();
 			SaveXmlFile(Registration.Planshet);
 			SaveXmlFile(GetPriborConfig());
-#if ORIGINAL_API
 			Synchro.SetPlanshet((string)GetXmlFileName(GetPlanshet()), folderBrowserDialog.SelectedPath, isLazy: false, isTopMost: true, isLoadRegDataFromFile: true);
-#endif
 		}
 	}
 }

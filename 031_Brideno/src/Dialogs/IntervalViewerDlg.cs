@@ -15,6 +15,8 @@ namespace Brideno.Dialogs
     public partial class IntervalViewerDlg : Form
     {
         IntervalViewerHelper Helper;
+        /// <summary>The viewer's interval and planshet (Synchro.SetPlanshet draws a folder's interval with a given planshet).</summary>
+        public IntervalViewerHelper ViewerHelper => Helper;
         /// <summary>
         /// Kept so the menu reopens the same window instead of creating a second one.
         /// </summary>
