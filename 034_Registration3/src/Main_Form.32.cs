@@ -191,9 +191,7 @@ namespace Registration3
                     // SyncRestart feature.
                     if (Brideno.BridenoLicence.ThisReg3HasLicence() && Brideno.BridenoLicence.LicenceHasFeature(Brideno.BridenoLicenceFeature.SyncRestart))
                     {
-#if ORIGINAL_API
                         PlanshetConfigs.UpdateFromComputerMainUnitToCalib();
-#endif
                     }
                 }
                 catch
