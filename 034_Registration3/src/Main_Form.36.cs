@@ -359,9 +359,7 @@ namespace Registration3
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       internal static void CreateDevicesReport()
       {
-#if ORIGINAL_API
          Brideno.Utils.MakeDevicesReport();
-#endif
       }
 
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -66,9 +66,7 @@ namespace Registration3
         static void SetMmCorrectionEnabled(object a, bool b) { ((Registrator)a).MMCorrectionEnabled = b; }
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void ApplyStandardLibVariables() {
-#if ORIGINAL_API
             Utils.ApplyStandardLibVaribles();
-#endif
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void SetPalletIntervals(object a, object b) { ((AcousticPalletDialog)a).Intervals = (PalettIntervals)b; }
