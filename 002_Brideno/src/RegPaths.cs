@@ -19,6 +19,13 @@ namespace Brideno
         public static bool IsWinForms { get; set; }
 
         /// <summary>
+        /// Names of the AKS calibration set's text items (AKSCalibration), and the day.month.year
+        /// form its date item is written in.
+        /// </summary>
+        public const string ToolLenMM = "ToolLenMM", SnCVU = "SnCVU", nameCVU = "nameCVU", FullName = "FullName", dateCVU = "dateCVU";
+        public const string CalPlugInDateFormat = "dd.MM.yyyy";
+
+        /// <summary>
         /// The program's title for message boxes; each host sets its own at start.
         /// </summary>
         public static string Reg3VerTitle { get; set; }

@@ -259,6 +259,24 @@ namespace Brideno.Plugins
         {
             Items = new List<AKSClbItem>();
         }
+        /// <summary>
+        /// A calibration set to write into the tool, made from its device constants: each curve's
+        /// constants, its calibration table when enabled, and its record point (the reverse of
+        /// SaveConsts).
+        /// </summary>
+        public AKSCalibration(string name, DeviceConstants constants)
+        {
+            Items = new List<AKSClbItem>();
+            Name = name;
+            foreach (CurveConstants cc in constants.Collection)
+            {
+                SetConsts(cc.Name, cc.Collection.Select(c => (float)c.Value).ToArray());
+                if (cc.Calibration != null && cc.Calibration.Enabled)
+                    SetClbTable(cc.Name, cc.Calibration.CalibrationInfo);
+                if (cc.AdditCurveInfo != null && cc.AdditCurveInfo.RecordPoint.HasValue)
+                    SetRecPoint(cc.Name, cc.AdditCurveInfo.RecordPoint.Value);
+            }
+        }
         public AKSCalibration(string fileName)
         {
             Items = new List<AKSClbItem>();

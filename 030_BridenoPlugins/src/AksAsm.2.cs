@@ -29,13 +29,13 @@ namespace Brideno.Plugins
 
                 foreach (AksAsmItem aksAsmItem in AsmTable)
                 {
-                    if (aksAsmItem.Skip) continue;
+                    if (aksAsmItem.NoClb) continue;
 
                     Dictionary<int, string> calbCmds = new Dictionary<int, string>();
 
-                    string[] calbs = (string[])aksAsmItem.Plt;
+                    string[] calbs = aksAsmItem.Plt.GetVariblePribors();
 
-                    if (aksAsmItem.IsMultiVariant)
+                    if (aksAsmItem.MultiClb)
                     {
                         foreach (string calVal in calbs)
                         {
@@ -64,7 +64,7 @@ namespace Brideno.Plugins
 
                         Progress.SetInfoText(variantName);
 
-                        aksAsmItem.ClbRecord = ReadClbRecord(cmd);
+                        aksAsmItem.Clb = ReadClbRecord(cmd);
 
                         string line = variantName + ": " + aksAsmItem.SN;
 
@@ -76,7 +76,7 @@ namespace Brideno.Plugins
 
                             calibration.Adress = aksAsmItem.SN;
 
-                            variants = variants + "Вариант " + variantName + ": " + calibration.Description + "\r\n";
+                            variants = variants + "Вариант " + variantName + ": " + calibration.FullName + "\r\n";
 
                             readyCalibrations = readyCalibrations + line + "\r\n";
 
@@ -84,9 +84,9 @@ namespace Brideno.Plugins
 
                             // File name is the date string, item name and calibration name joined
                             // with no separator.
-                            string fileName = Path.Combine(Application.StartupPath, string.Concat(GetDateString(true), aksAsmItem.Name, calibration.Name));
+                            string fileName = Path.Combine(Application.StartupPath, string.Concat(StringExtentions.GetDateString(true), aksAsmItem.Name, calibration.Name));
 
-                            aksAsmItem.Clb.SaveToFile(fileName);
+                            aksAsmItem.Clb.Save(fileName);
                         }
                         else
                         {
@@ -143,10 +143,12 @@ namespace Brideno.Plugins
 
                 foreach (AksAsmItem aksAsmItem in asmTable)
                 {
-                    aksAsmItem.ClbRecord = ReadClbRecord(aksAsmItem.IdCmd);
+                    aksAsmItem.IdClb = ReadClbRecord(aksAsmItem.IdCmd);
 
+#if ORIGINAL_API
                     // The collected ids string is built but not shown or returned.
                     ids = ids + DanCmdIdOperations.GetCmdId(aksAsmItem, false);
+#endif
 
                     Progress.SetValue(++pv, asmTable.Length);
                 }
@@ -171,13 +173,15 @@ namespace Brideno.Plugins
 
             ushort[] rawData;
 
-            if (((Array)raw.Data).Length == 0) return;
+            if (((Array)raw.DataA).Length == 0) return;
 
+#if ORIGINAL_API
             raw.CRCOK(-1);
+#endif
 
             // A reply whose second word matches the pending VES3xKpBt0 value is taken as already
             // handled; the value is cleared, so only the first matching packet is suppressed.
-            if (VES3xKpBt0 != 0 && ((ushort[])raw.Data)[1] == VES3xKpBt0)
+            if (VES3xKpBt0 != 0 && ((ushort[])raw.DataA)[1] == VES3xKpBt0)
             {
                 VES3xKpBt0 = 0;
                 raw.HasNewData = false;
@@ -185,7 +189,7 @@ namespace Brideno.Plugins
 
             if (raw.HasNewData)
             {
-                ushort[] answer = (ushort[])raw.Data;
+                ushort[] answer = (ushort[])raw.DataA;
 
                 // The command answer id is read from the second-to-last word, so Data must hold at
                 // least two words here.
@@ -201,11 +205,11 @@ namespace Brideno.Plugins
                 }
 
                 PPe3B5LkRN = cmdAnswerID;
-                wYh3pNWepL = (RegData)raw.Clone();
+                regData = (RegData)raw.Clone();
 
-                if (bfT3QcD4U7 != null)
+                if (CB != null)
                 {
-                    bfT3QcD4U7.ReceiveOK = LastReceiveOK;
+                    CB.SetReceiveState(LastReceiveOK);
                 }
             }
 
@@ -215,7 +219,7 @@ namespace Brideno.Plugins
 
             if (AsmTable != null)
             {
-                ushort[] data = (ushort[])raw.Data;
+                ushort[] data = (ushort[])raw.DataA;
 
                 for (int i = 0; i < 4; i++)
                 {
@@ -241,13 +245,12 @@ namespace Brideno.Plugins
                         continue;
                     }
 
-                    for (int k = 0; k < asmItem.TxBuffer.Length + TekChannelsSize; k++)
+                    for (int k = 0; k < asmItem.WordCount + TekChannelsSize; k++)
                     {
                         int item = k + cmdOffset;
-                        // Data is copied to rawData starting at RxBuffer.Length - 1, so every
-                        // matched item writes into the same region after the first four header
-                        // words; with several items, later ones overwrite earlier ones.
-                        int datOffset = k + asmItem.RxBuffer.Length - 1;
+                        // Data is copied to rawData starting at StartCh - 1; items whose
+                        // regions overlap overwrite earlier ones.
+                        int datOffset = k + asmItem.StartCh - 1;
 
                         // Both bounds checks keep a short packet or a large offset from throwing;
                         // words out of range are skipped, not padded.
@@ -259,7 +262,7 @@ namespace Brideno.Plugins
                 }
             }
 
-            raw.Data = rawData;
+            raw.DataA = rawData;
         }
 
         public override void StartRegistring()
@@ -272,17 +275,17 @@ namespace Brideno.Plugins
                 ReadAsm();
             }
 
-            if (bfT3QcD4U7 != null)
+            if (CB != null)
             {
-                bfT3QcD4U7.Buttons_panel.Enabled = false;
+                CB.Buttons_panel.Enabled = false;
             }
         }
         public override void StopRegistring()
         {
             //Останов процесса регистрации 
-            if (bfT3QcD4U7 != null)
+            if (CB != null)
             {
-                bfT3QcD4U7.Buttons_panel.Enabled = true;
+                CB.Buttons_panel.Enabled = true;
             }
         }
     }

@@ -16,6 +16,7 @@ namespace Brideno.Plugins
         /// </summary>
         PltAsmEntry GetChannelAsm(int module, bool used)
         {
+#if ORIGINAL_API
             Asm asm = PanelHolder.Current.GetWorkPanel<Planshet>().GetAsm();
 
             if (asm == null)
@@ -38,6 +39,7 @@ namespace Brideno.Plugins
                 PltAsmEntry dummy = tek;
                 return dummy;
             }
+#endif
 
             return null;
         }
@@ -62,8 +64,8 @@ namespace Brideno.Plugins
             if (dlg.SelectedItem is AksAsmItem s)
             {
                 // The low byte carries the module index, so module 3 sends 0xFF03.
-                SendCmd(new int[] { 0x300, 0, 1, 0xff00 | s.ModuleIndex });
-                s.EchoOffload = true;
+                SendCmd(new int[] { 0x300, 0, 1, 0xff00 | s.Adress });
+                s.IsDisabled = true;
             }
         }
 
@@ -72,11 +74,14 @@ namespace Brideno.Plugins
             Current = this;
         }
 
+#if ORIGINAL_API
         private static string AsmTablePath
             => Path.Combine(Path.Combine(PathHelper.Exe, "Config"), AsmTableFileName);
+#endif
 
         public static void PreparePlanshet(Planshet plt, string mnem, string name, int startCh, int maxTrack)
         {
+#if ORIGINAL_API
             string trackMnem = name;
             string[] curveNames = plt.GetCurveNames();
 
@@ -129,6 +134,7 @@ namespace Brideno.Plugins
             plt.Curves.AddRange(tplt.Curves);
             plt.Channels.AddRange(tplt.Channels);
             plt.Roads.Clear();
+#endif
         }
 
         public static void ShiftAll(Planshet plt, int shift)
@@ -139,11 +145,11 @@ namespace Brideno.Plugins
             }
             foreach (Spectr spectr in plt.Spectrs)
             {
-                spectr.Channel += shift;
+                spectr.SpectrStart += shift;
             }
             foreach (Acoustic ac in plt.Acoustics)
             {
-                ac.Channel += shift;
+                ac.WaveStartChannel += shift;
             }
         }
 

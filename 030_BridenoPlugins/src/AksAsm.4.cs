@@ -13,8 +13,8 @@ namespace Brideno.Plugins
     {
         public AksAsm()
         {
-            ytl3f9Xt2d = new Timer();
-            EGW3D8bZJa = new AksAsmConfig();
+            timer1 = new Timer();
+            config = new AksAsmConfig();
             PPe3B5LkRN = int.MaxValue;
         }
 
@@ -36,14 +36,15 @@ namespace Brideno.Plugins
                 if (tmpAsmEntry == null)
                     continue;//вычисления будут на стороне АРМ-А (секция с dll не подгружалась)
 
-                string mnem = tmpAsmEntry.GetStrParam("Mnem", "");
-                string sigProcAssign = tmpAsmEntry.GetStrParam("SigProcAssignment", "").Trim();
+                string mnem = tmpAsmEntry.GetStringParam("Mnem", "");
+                string sigProcAssign = tmpAsmEntry.GetStringParam("SigProcAssignment", "").Trim();
                 int minCellLen = tmpAsmEntry.GetIntParam("MinCellLen", 100);
                 bool usePol = tmpAsmEntry.GetIntParam("CalcByACPol", 0) == 1;
-                string numStab = tmpAsmEntry.GetStrParam("NumStab", "");
+                string numStab = tmpAsmEntry.GetStringParam("NumStab", "");
                 bool invert = tmpAsmEntry.GetIntParam("Invert", 0) == 1;
-                Registration.Planshet Planshet = tmpAsmEntry.Planshet.Tag as Registration.Planshet;
+                Registration.Planshet Planshet = tmpAsmEntry.Planshet;
 
+#if ORIGINAL_API
                 if (Planshet != null)
                 {
                     // Max throws on an empty sequence, so an attached planshet needs at least one
@@ -52,25 +53,30 @@ namespace Brideno.Plugins
                     // MinCellLen is passed reduced by one, so the default of 100 arrives as 99.
                     Planshet.SetCurveParams(mnem, sigProcAssign, minCellLen - 1, maxCurve);
                 }
+#endif
 
-                AksAsmItem asmItem = new AksAsmItem() { UpperAddress = upperAddress, Name = tmpAsmEntry.Name, Address = adr, Planshet = Planshet, WordCount = wordCount, StartCh = headerStartCh, MinCellLen = minCellLen, Invert = invert, Mnem = mnem, SigProcAssign = sigProcAssign, UsePol = usePol };
+                AksAsmItem asmItem = new AksAsmItem() { UpperAddress = upperAddress, Name = tmpAsmEntry.GetName(), Adress = adr, Plt = Planshet, WordCount = wordCount, StartCh = headerStartCh, MinCellLen = minCellLen, Invert = invert, Mnem = mnem, SigProcAssign = sigProcAssign, UsePol = usePol };
                 asmItem.NumStab = numStab;
 
                 AksAsmItem lastItem = null;
                 if (AsmTable != null)
-                    lastItem = AsmTable.FirstOrDefault(i => i.Address == asmItem.Address);
+                    lastItem = AsmTable.FirstOrDefault(i => i.Adress == asmItem.Adress);
                 // The upper adapter is carried over from the previous table only when the upper
                 // address in the new header, compared as text, is unchanged.
+#if ORIGINAL_API
                 if (lastItem != null && lastItem.UpperAdapter != null && lastItem.UpperAdapter.Address == upperAddress.ToString())
                     asmItem.UpperAdapter = lastItem.UpperAdapter;
+#endif
 
-                asmItem.Len = tmpAsmEntry.Len;
+                asmItem.Len = tmpAsmEntry.Length;
                 asmItem.Weight = ((Brideno.Registration.AsmEntry)tmpAsmEntry).Weight;
+#if ORIGINAL_API
                 asmItem.Polarity = tmpAsmEntry.Polarity;
+#endif
 
-                if (EGW3D8bZJa.LastAsm != null)
+                if (config.LastAsm != null)
                 {
-                    var lastAsmItem = EGW3D8bZJa.Items.FirstOrDefault(i => i.Address == asmItem.Address);
+                    var lastAsmItem = config.LastAsm.FirstOrDefault(i => i.Adress == asmItem.Adress);
                     if (lastAsmItem != null)
                     {
                         // A clone is taken so that editing the new item's adapter list does not
@@ -90,16 +96,16 @@ namespace Brideno.Plugins
             // ending in 0.
             SendCmd(0x37d, 0, 1, 1);
             Recording = true;
-            if (bfT3QcD4U7 != null)
-                bfT3QcD4U7.RefreshTime = true;
+            if (CB != null)
+                CB.SetRecording(true);
         }
 
         public override void StopRecord()
         {
             SendCmd(0x37d, 0, 1, 0);
             Recording = false;
-            if (bfT3QcD4U7 != null)
-                bfT3QcD4U7.RefreshTime = false;
+            if (CB != null)
+                CB.SetRecording(false);
         }
 
         public void EnableAll()
@@ -108,7 +114,7 @@ namespace Brideno.Plugins
             // AsmTable is not checked for null here, unlike in the other methods.
             foreach (var item in AsmTable)
             {
-                item.Disabled = false;
+                item.IsDisabled = false;
             }
         }
 
@@ -133,12 +139,12 @@ namespace Brideno.Plugins
         {
             // Commands are dropped silently when the recorder is not running or is not a
             // VulcanRegistrator, yet the flag and the last command word below are still set.
-            if (!Registrator.IsRunning)
+            if (!Registrator.CurrentConnected)
                 return;
             var reg = Registrator.Current as VulcanRegistrator;
             if (reg == null)
                 return;
-            reg.RegCommand(new RegCommand("RevCmd " + str), null);
+            reg.PerformComand(new RegCommand("RevCmd " + str), null);
         }
 
         public override void AfterWriteInterval(string fileName, IntervalInfo info, RecSession session)
@@ -151,7 +157,7 @@ namespace Brideno.Plugins
             {
                 var str = "";
                 foreach (var item in AsmTable)
-                    str = str + item.ToCsv();
+                    str = str + item.ToText();
                 // Code page 1251 is used so that Cyrillic module names are written as single
                 // bytes.
                 File.WriteAllText(fileName, str, Encoding.GetEncoding(1251));
@@ -162,23 +168,23 @@ namespace Brideno.Plugins
         {
             base.ChannelsCalculated(data, raw);
 
-            if (bfT3QcD4U7 != null && AsmTable != null && AsmTable.Length > 0)
+            if (CB != null && AsmTable != null && AsmTable.Length > 0)
             {
-                string channelName = AsmTable[0].Address + "Num";
+                string channelName = AsmTable[0].Adress + "Num";
                 string stabType = channelName + ".StabType";
                 if (data.Chanels.ContainsKey(channelName) && data.Chanels.ContainsKey(stabType))
                 {
                     int stabTypeValue = (int)data.Chanels[stabType];
                     double stabNum = data.Chanels[channelName];
                     if (!double.IsNaN(stabNum))
-                        bfT3QcD4U7.ShowStab(stabNum, stabTypeValue, LastReceiveOK);
+                        CB.SetState(stabNum, stabTypeValue, LastReceiveOK);
                 }
 
                 foreach (var asm in AsmTable)
                 {
-                    if (!asm.Disabled)
+                    if (!asm.IsDisabled)
                         continue;
-                    string prefix = asm.Address.ToString();
+                    string prefix = asm.Adress.ToString();
                     // Prefix match on the address string: address 1 also matches keys of addresses
                     // 10, 11 and so on, so their channels are removed as well.
                     string[] keys = data.Chanels.Keys.Where(k => k.StartsWith(prefix)).ToArray();

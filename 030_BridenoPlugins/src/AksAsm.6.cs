@@ -50,11 +50,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return MrmO9hO4qsZ;
+					return _Lib;
 				}
 				set
 				{
-					MrmO9hO4qsZ = value;
+					_Lib = value;
 				}
 			}
 
@@ -110,11 +110,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return Y2qO9Ui9ehW;
+					return _Mnem;
 				}
 				set
 				{
-					Y2qO9Ui9ehW = value;
+					_Mnem = value;
 				}
 			}
 
@@ -195,11 +195,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return PigO9Yik4r1;
+					return _Ajds;
 				}
 				set
 				{
-					PigO9Yik4r1 = value;
+					_Ajds = value;
 				}
 			}
 
@@ -278,8 +278,8 @@ namespace Brideno.Plugins
 			/// </summary>
 			public AksAsmItem()
 			{
-				p83O93JVCxd = new List<AddSnItem>();
-				PigO9Yik4r1 = new AdapterAsmEntry[0];
+				_Sns = new List<AddSnItem>();
+				_Ajds = new AdapterAsmEntry[0];
 			}
 		}
 	}

@@ -43,8 +43,10 @@ namespace Brideno.Plugins
                 form.ShowDialog();
                 // The CT99 setting is refreshed only after a successful write, and only with a
                 // VulcanRegistrator.
+                #if ORIGINAL_API
                 if (form.Written && Registrator.Current is VulcanRegistrator)
                     RegPlgAks.SetCurrentCT99((Registrator.Current as VulcanRegistrator));
+#endif
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)] 
@@ -62,15 +64,15 @@ namespace Brideno.Plugins
             for (int assb = 0; assb < allItems.Length; assb++)
             {
                 var asIt = allItems[assb];
-                var mdsAll = (AdapterAsmEntry[])asIt.CommutatorModesAll;
+                var mdsAll = asIt.UpperAdapters;
                 for (int ml = 0; ml < mdsAll.Length; ml++)
                 {
                     var md = mdsAll[ml];
-                    info.DeviceLengthes.Modules.Add(new DeviceLength(md.State, md.Length));
+                    info.DeviceLengthes.Modules.Add(new DeviceLength(md.Name, md.Length));
                 }
-                // Each assembly adds its commutator-mode lengths first, then its own entry, so the
+                // Each assembly adds its upper adapters' lengths first, then its own entry, so the
                 // list order follows AsmTable.
-                info.DeviceLengthes.Modules.Add(new DeviceLength(asIt.Entry.State, asIt.Length));
+                info.DeviceLengthes.Modules.Add(new DeviceLength(asIt.Name, asIt.Len));
 
             }
 
@@ -78,7 +80,7 @@ namespace Brideno.Plugins
         [MethodImpl(MethodImplOptions.NoInlining)]
         void SaveConfig()
         {
-            config.WriteToFile(AksAsmConfig.ConfigFile);
+            config.Save(AksAsmConfig.ConfigFile);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]  
         public override void Activate(string argument, Planshet plt, PriborConfig cfg)
@@ -107,7 +109,7 @@ namespace Brideno.Plugins
         {
             if (a.IsAssembly)
             {
-                var f1 = Path.Combine(a.ConfigDir.Path, a.Config + "asm.xml");
+                var f1 = Path.Combine(Path.GetDirectoryName(a.FileName), a.AssemblyFile + ".asmbl");
                 if (File.Exists(f1))
                     return XmlSerrializedObject.FromFile<Asm>(f1);
             }
@@ -128,20 +130,26 @@ namespace Brideno.Plugins
             int total = 100, read;
             ushort[] buf;
             //1 запись в АКС
+#if ORIGINAL_API
             WriteCmdWait(cmd.ToString() + AKC_SUBCMD.Read.ToString() + "\n");
+#endif
             // With 100 polls of at least 50 ms each, the wait lasts at least 5 seconds before null
             // is returned. The read command is sent once more halfway through.
             for (read = 0; read < total; read++)
             {
+#if ORIGINAL_API
                 if (read == total / 2)
                     WriteCmdWait(cmd.ToString() + AKC_SUBCMD.Read.ToString() + "\n"); // Если вначале - не считалось, то еще раз попробуем считать прошивку.
+#endif
                 System.Threading.Thread.Sleep(50);
+#if ORIGINAL_API
                 RegPlgAks.WaitRespone();
+#endif
                 // The regData field is read on every poll, so a reply must be stored there before
                 // a frame can be accepted.
                 if (regData == null)
                     continue;
-                buf = regData.Data;
+                buf = regData.DataA;
                 ushort count = buf[3];
                 // Only a reply to this command whose word count is under 4096, with a 1 at index 4
                 // and index 5 below 1024, is parsed; any other frame is skipped and the poll goes
@@ -158,7 +166,7 @@ namespace Brideno.Plugins
                         writer.Write(buf[i + 4]);
                     }
                     ms.Position = 0;
-                    var dumpFile = Path.Combine(Path.GetTempPath(), string.Format("{0}_{1}.dat", RegPaths.GetTimeStamp(true), cmd));
+                    var dumpFile = Path.Combine(Path.GetTempPath(), string.Format("{0}_{1}.dat", StringExtentions.GetDateString(true), cmd));
                     var copy = regData.Clone();
                     using (var fs = File.Create(dumpFile))
                     {
@@ -167,7 +175,7 @@ namespace Brideno.Plugins
                         for (int k = 0; k < 100; k++)
                         {
                             copy.Time = copy.Time.AddSeconds(1d);
-                            copy.Write(fs);
+                            copy.Serrialize(fs);
                         }
                     }
                     return new AKSCalibration(ms);
@@ -182,6 +190,7 @@ namespace Brideno.Plugins
             if (File.Exists(configFname))
             {
                 var cfg = XmlSerrializedObject.FromFile<PriborConfig>(configFname);
+#if ORIGINAL_API
                 foreach (var item in cfg.NumberDecoderCollection)
                     if (item.ConnectorName == name)
                     {
@@ -192,6 +201,7 @@ namespace Brideno.Plugins
                         if (rs != 0)
                             return rs;
                     }
+#endif
             }
             return 0;
         }

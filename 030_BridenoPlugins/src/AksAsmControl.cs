@@ -176,6 +176,22 @@ namespace Brideno.Plugins
             SetAsm(AsmMode.Mode3);
         }
 
+        public enum AsmMode { Mode1, Mode2, Mode3 }
+
+        /// <summary>
+        /// The ASM buttons 1..3 (shown with more than one open/close tool) open, close or cancel
+        /// every AKC_OpenClose tool.
+        /// </summary>
+        void SetAsm(AsmMode mode)
+        {
+            foreach (var oc in AKC_OpenClose.OpenCloseControls.Values)
+            {
+                if (mode == AsmMode.Mode1) oc.Open();
+                else if (mode == AsmMode.Mode2) oc.Close();
+                else oc.Cancel();
+            }
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void readClbsButton_Click(object sender, EventArgs e)
         {

@@ -69,6 +69,13 @@ namespace Brideno.Plugins
                 AksAsm.Current.SendCmd(cmd.ToArray());
         }
 
+        private void Set_button_Click(object sender, EventArgs e)
+        {
+            // The new delay goes out with the same command header as the command buttons.
+            if (AksAsm.Current != null)
+                AksAsm.Current.SendCmd(0x97A6, 0x0000, 0x000A, (int)udbDelaySendCommand.Value);
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))

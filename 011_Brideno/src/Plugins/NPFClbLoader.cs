@@ -51,6 +51,6 @@ namespace Brideno.Plugins
 
         int clb_size;
         int glob_ErrCode;
-        AksAsmItem aai;
+        AksAsm.AksAsmItem aai;
     }
 }

@@ -1,0 +1,70 @@
+using System;
+using System.Linq;
+using Brideno.Registration;
+
+namespace Brideno.Plugins
+{
+    // The fields and properties that AksAsm's pieces (AksAsm.cs .. AksAsm.6.cs) use and that no
+    // piece declares, written once from their uses.
+    public partial class AksAsm : BasePlugin
+    {
+        /// <summary>Answer id of the last accepted reply (RegDataReceived); starts at int.MaxValue.</summary>
+        int PPe3B5LkRN;
+        /// <summary>Set by SendCmd: a command was sent, so a repeated answer id carries no new data.</summary>
+        bool Rbs3qCR12l;
+        /// <summary>First word of the last command sent; its echo is dropped once.</summary>
+        int VES3xKpBt0;
+
+        /// <summary>
+        /// Reads the module table from the last reply: AsmTable is rebuilt from the headers found in it.
+        /// </summary>
+        public void ReadAsm()
+        {
+            if (regData == null)
+                return;
+            AsmTable = CreateAsmItems(regData.DataA);
+        }
+
+        /// <summary>The planshet assembly entry of the module at the given header address, or null.</summary>
+        PltAsmEntry AsmEntry(int adr, bool weightOn)
+        {
+            Asm asm = Planshet == null ? null : GetAsm(Planshet);
+            if (asm == null)
+                return null;
+            return asm.Available.OfType<PltAsmEntry>().FirstOrDefault(e => e.Adress == adr);
+        }
+
+        public partial class AksAsmItem
+        {
+            int NESO9xgOKHP;
+            int CgCO9qSuk3C;
+            int jdaO9uj4oIf;
+            int n1oO9lEnNKE;
+            decimal wxHO9V0QTL6;
+            decimal CZeO9FqBbF6;
+            decimal lrMO9Kf4HQK;
+            string isbO9RePKTb;
+            bool RraO9igfPFA;
+            string hTYO9mAnOac;
+            bool tprO9ToTU2I;
+            bool y0OO9kYPYp8;
+
+            public string Name { get; set; }
+            public int UpperAddress { get; set; }
+            public int MinCellLen { get; set; }
+            public bool Invert { get; set; }
+            public string SigProcAssign { get; set; }
+            public bool UsePol { get; set; }
+            public string NumStab { get; set; }
+
+            public enum ItemStatus { Ready, Disabled }
+            public ItemStatus Status { get { return IsDisabled ? ItemStatus.Disabled : ItemStatus.Ready; } }
+
+            /// <summary>Index of a calibration variant among the planshet's variable instruments.</summary>
+            public int GetVariantIndex(string variant)
+            {
+                return Array.IndexOf(Plt.GetVariblePribors(), variant);
+            }
+        }
+    }
+}
