@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Linq;
+using Brideno;
+using Brideno.Plugins;
+using Brideno.Registration;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The AKS plug-ins as the program makes them (PluginCreator from a config string), each run
+    /// on a frame the test builds.
+    /// </summary>
+    public class AksTests
+    {
+        static AksTests()
+        {
+            RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
+        }
+
+        [Fact]
+        public void AkcNpfAk_RecentresTheAcousticWaveOfFrameB()
+        {
+            var plugin = (AKC_NPF_AK)Made.Plugin("Brideno : Plugins.AKC_NPF_AK : 0");
+            // The wave takes channels 2..3 (1-based) of frame B.
+            plugin.Planshet.Curves.Add(new Acoustic { WaveStartChannel = 2, WaveLengthChannel = 2 });
+            var raw = new RegData(new ushort[4], new ushort[] { 10, 2046, 2050, 5 });
+
+            plugin.RegDataReceived(raw);
+
+            // (2046 - 2047) * 4 = -4, kept as 65532; (2050 - 2047) * 4 = 12; the rest unchanged.
+            Assert.Equal(new ushort[] { 10, 65532, 12, 5 }, raw.DataB);
+        }
+
+        [Fact]
+        public void AksAsm_RepacksEachModuleFoundBehindItsMarker()
+        {
+            var plugin = (AksAsm)Made.Plugin("Brideno : Plugins.AksAsm : 0");
+            Assert.Same(plugin, AksAsm.Current);
+            AksAsm.AsmTable = new[] { new AksAsm.AksAsmItem { SN = 0, WordCount = 3, StartCh = 5 } };
+            try
+            {
+                // Four header words, the marker pair 0x06AE 0xD63B, then module 3's record
+                // (0x0C00 = 3 << 10) and its words; the answer id stands second to last.
+                ushort[] frame = { 1, 2, 3, 4, 0x06AE, 0xD63B, 0x0C00, 11, 12, 13, 0x55, 0 };
+                var raw = new RegData(frame, new ushort[0]) { HasNewData = true };
+
+                plugin.RegDataReceived(raw);
+
+                Assert.Equal(10000, raw.DataA.Length);
+                Assert.Equal(new ushort[] { 1, 2, 3, 4, 0x0C00, 11, 12, 0 }, raw.DataA.Take(8).ToArray());
+                // The first answer differs from the start value, so it is not taken as received.
+                Assert.False(AksAsm.LastReceiveOK);
+            }
+            finally
+            {
+                AksAsm.AsmTable = null;
+            }
+        }
+    }
+}
