@@ -46,7 +46,7 @@ namespace Brideno.Plugins
 
         public IItemsCollection Clone()
         {
-            return (IItemsCollection)Copy();
+            return (IItemsCollection)this.CloneXml();
         }
 
         public object NewItem()

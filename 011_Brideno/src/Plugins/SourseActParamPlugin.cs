@@ -28,7 +28,7 @@ namespace Brideno.Plugins
         }
         public static void LoadList()
         {
-            SourceActParamsList = ItemsStorage.Load<SourceActParamsList>();
+            SourceActParamsList = LoadStoredList();
             // Reloading the list also drops the current parameter, so SetIntervalInfo adds nothing
             // until a new one is set.
             SourseActParam = null;
@@ -37,7 +37,7 @@ namespace Brideno.Plugins
         {
             if (System.IO.File.Exists(SourseActParamPlugin.ParamsFile))
             {
-                SourseActParamPlugin.SourseActParam = ControlStorage.LoadFromFile<SourseActParam>(SourseActParamPlugin.ParamsFile);
+                SourseActParamPlugin.SourseActParam = XmlSerrializedObject.FromFile<SourseActParam>(SourseActParamPlugin.ParamsFile);
                 return;
             }
             // With no file at ParamsFile, a blank parameter is used; its empty number blocks
@@ -59,7 +59,7 @@ namespace Brideno.Plugins
                 decimal theDecimal = Math.Round(SourseActParamPlugin.SourseActParam.Value, 4);
                 SourceActParamsList.List.Add(new SourseActParam()
                 {
-                    Num = info.Name,
+                    Num = Path.GetFileNameWithoutExtension(info.FileName),
                     Date = SourseActParamPlugin.SourseActParam.Date,
                     Value = Math.Truncate(theDecimal * 1000) / 1000
                 });
@@ -71,21 +71,32 @@ namespace Brideno.Plugins
         {
             SourseActParamPlugin.ShowEditForm<SourseActParam>(SourseActParamPlugin.SourseActParam);
             // Any answer other than Yes or No leaves the in-memory list as it is.
-            switch (GMessageBox.Show("Сохранить", "Сохранить метки?", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+            switch (MessageBox.Show("Сохранить метки?", "Сохранить", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
             {
                 case DialogResult.Yes:
-                    SourceActParamsList.SaveObject(QObject.CreateStorage(Tools.GetAppDataPath(), SourseActParamPlugin.ParamsFile,
-
-                        new IItemsCollection[]
-                        {
-                            SourceActParamsList
-                        }));
+                    SourceActParamsList.Save(ListFile);
                     break;
                 case DialogResult.No:
                     // Declining reloads the list from storage, which discards edits made since the
                     // last save.
-                    SourceActParamsList = ItemsStorage.Load<SourceActParamsList>();
+                    SourceActParamsList = LoadStoredList();
                     break;
+            }
+        }
+
+        /// <summary>The saved activity list: beside the user's device settings, named after ParamsFile.</summary>
+        static string ListFile => Path.Combine(RegPaths.UserDeviceSettingsPath, Path.GetFileNameWithoutExtension(ParamsFile) + ".list.xml");
+
+        static SourceActParamsList LoadStoredList()
+            => File.Exists(ListFile) ? XmlSerrializedObject.FromFile<SourceActParamsList>(ListFile) : new SourceActParamsList();
+
+        /// <summary>Shows the object's properties for editing in a modal window.</summary>
+        public static void ShowEditForm<T>(T obj)
+        {
+            using (var form = new Form { Text = typeof(T).Name, Width = 400, Height = 300, StartPosition = FormStartPosition.CenterScreen })
+            {
+                form.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = obj });
+                form.ShowDialog();
             }
         }
 
