@@ -8,6 +8,16 @@ namespace Brideno.Plugins
     /// </summary>
     public class AKC_MAK_100CK_WorkMode
     {
+        public enum WorkMode
+        {
+            На1,
+            На2,
+            На3,
+            На4,
+            На5,
+            На6,
+        }
+
         private int m_Adress;
         private int m_KU;
 

@@ -81,6 +81,20 @@ namespace Brideno.Plugins
             return akC_MAK_100CK_WavesCfg;
         }
 
+        /// <summary>
+        /// The work modes in frame B: one per 10-word block below DataPos (address, then gain),
+        /// laid out as AKC_NPF_MAK_MP reads them; null when the frame is shorter.
+        /// </summary>
+        private AKC_MAK_100CK_WorkMode[] GetAKC_MAK_100CK_WorkModes(ushort[] data)
+        {
+            if (data == null || data.Length < DataPos)
+                return null;
+            var modes = new AKC_MAK_100CK_WorkMode[DataPos / 10];
+            for (int i = 0; i < DataPos; i += 10)
+                modes[i / 10] = new AKC_MAK_100CK_WorkMode { Adress = data[i], KU = data[i + 1] };
+            return modes;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override object GetSidePanelControl()
         {
@@ -90,7 +104,7 @@ namespace Brideno.Plugins
             {
                 AKC_MAK_100CK_Control = new AKC_MAK_100CK_Control()
                 {
-                    Tag = typeof(AKC_NPF_MAK_100CK_XAML).FullName,
+                    Tag = "Brideno.Plugins.AKC_NPF_MAK_100CK_XAML",
                 };
             }
 
