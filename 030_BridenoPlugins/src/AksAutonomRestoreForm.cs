@@ -39,7 +39,9 @@ namespace Brideno.Plugins
 
 		private void miEditAssembly_Click(object sender, EventArgs e)
 		{
+#if ORIGINAL_API
 			if(AksTaskForm.EditAsm()) FillList();
+#endif
 		}
 
 		private void btnAddFiles_Click(object sender, EventArgs e)
@@ -381,7 +383,7 @@ namespace Brideno.Plugins
 
 		private void AksDirectRestoreForm_Load(object sender, EventArgs e)
 		{
-			if(!BridenoLicence.LicenceHasFeature(BridenoLicenceFeature.License_UI_CalibrationEditor))
+			if(!BridenoLicence.LicenceHasFeature(BridenoLicenceFeature.ASk_Autonom))
 			{
 				MessageBox.Show("Нет лицензии на функционал плагина!", Text, MessageBoxButtons.OK, MessageBoxIcon.Stop);
 				this.Close();

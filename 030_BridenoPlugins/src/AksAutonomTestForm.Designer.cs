@@ -65,7 +65,7 @@ namespace Brideno.Plugins
             this.tablePane.SelectedCurve = null;
             this.tablePane.Size = new System.Drawing.Size(64, 32);
             this.tablePane.TabIndex = 0;
-            this.tablePane.TableSize = Brideno.Registration.TableSize.ItemSizeVerySmall;
+            this.tablePane.TableSize = Brideno.Registration.TableSize.Small;
             unitConvert1.Resolution = 32;
             unitConvert1.Scale = 100;
             this.tablePane.UnitConvert = unitConvert1;

@@ -19,6 +19,12 @@ namespace Brideno.Plugins
             this.InitializeComponent();
         }
 
+        /// <summary>The test window of a tool: its table shows the tool's planshet.</summary>
+        public AksAutonomTestForm(Planshet plt) : this()
+        {
+            tablePane.Planshet = plt;
+        }
+
         /// <summary>
         /// Обработчик таймера
         /// </summary>

@@ -23,11 +23,11 @@ namespace Brideno.Plugins {
             try {
                 // Command byte is 6 plus the task number, so task 1 sends 7; a task number that
                 // makes the sum pass 255 wraps when cast to byte.
-                Lj7DCJIpPO.SendData(new byte[] { 0x5C, (byte)(6 + task) });
+                counter0501.SendData(new byte[] { 0x5C, (byte)(6 + task) });
                 System.Threading.Thread.Sleep(100);
                 // Waits up to 1000 ms for a two-byte reply; unlike the reset and probe reads, this
                 // call passes true as its second argument.
-                Lj7DCJIpPO.ReadData(2, true, 1000);
+                counter0501.ReadData(2, true, 1000);
                 System.Threading.Thread.Sleep(500);
                 // Steps 1 and 2 of the five-step progress are set by StartSelectedTask before it
                 // calls this method; this method only advances steps 3 to 5.
@@ -59,7 +59,7 @@ namespace Brideno.Plugins {
                 int p = 0;
                 // The cast assumes every control in this container is a RadioButton; any other
                 // control type throws when enumerated.
-                foreach (RadioButton rb in System.Linq.Enumerable.Cast<System.Windows.Forms.RadioButton>(C6hDiDyL8Q.Controls)) {
+                foreach (RadioButton rb in System.Linq.Enumerable.Cast<System.Windows.Forms.RadioButton>(groupBox5.Controls)) {
                     if (rb.Checked && rb.Tag != null && int.TryParse(rb.Tag.ToString(), out p)) {
                         // The first checked button with a numeric Tag wins; 0 means nothing usable
                         // is selected, and RunTask is then skipped.
@@ -70,7 +70,7 @@ namespace Brideno.Plugins {
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                foreach (RadioButton rb in System.Linq.Enumerable.Cast<System.Windows.Forms.RadioButton>(C6hDiDyL8Q.Controls)) {
+                foreach (RadioButton rb in System.Linq.Enumerable.Cast<System.Windows.Forms.RadioButton>(groupBox5.Controls)) {
                     int number;
                     if (rb.Tag != null && int.TryParse(rb.Tag.ToString(), out number)) {
                         // Buttons without a numeric Tag are left untouched, and a value matching
@@ -91,16 +91,16 @@ namespace Brideno.Plugins {
             W4mDbE4EE3.Enabled = false;
             // The UI fields are cleared even when the link is absent or the check fails; only the
             // two device commands depend on it.
-            if (Lj7DCJIpPO != null && KrYTe5NBerUYnOOq98s(Lj7DCJIpPO)) {
-                Lj7DCJIpPO.SendData(new byte[] { 0x5C, 11 });
+            if (counter0501 != null && IsReaderConnected(counter0501)) {
+                counter0501.SendData(new byte[] { 0x5C, 11 });
                 System.Threading.Thread.Sleep(100);
                 // The short 100 ms timeouts let the form close without a long wait when the device
                 // does not answer.
-                Lj7DCJIpPO.ReadData(2, false, 100);
+                counter0501.ReadData(2, false, 100);
                 System.Threading.Thread.Sleep(100);
-                Lj7DCJIpPO.SendData(new byte[] { 0, 21 });
+                counter0501.SendData(new byte[] { 0, 21 });
                 System.Threading.Thread.Sleep(100);
-                Lj7DCJIpPO.ReadData(2, false, 100);
+                counter0501.ReadData(2, false, 100);
             }
             zMj7cns6Sq.Text = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25166);
             zMj7cns6Sq.ForeColor = System.Drawing.Color.Red;
@@ -109,28 +109,28 @@ namespace Brideno.Plugins {
         private void StartSelectedTask() {
             // The returned flag decides whether the progress window is closed in the finally
             // block.
-            bool z = tjkPaeNodTqUqssCRBi(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25204), false);
+            bool z = ShowProgress(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25204), false);
             try {
                 // Both buttons are disabled for the whole run; the start button is re-enabled only
                 // on the success path.
-                U0f73LU5yg.Enabled = W4mDbE4EE3.Enabled = false;
+                but_start.Enabled = W4mDbE4EE3.Enabled = false;
                 R7PDW76JVn.Text = "";
-                Npmr1yNdrSgRkkfXBDT(Lj7DCJIpPO);
+                InitReader(counter0501);
                 Brideno.Progress.SetValue(1, 5);
-                if (!KrYTe5NBerUYnOOq98s(Lj7DCJIpPO)) {
+                if (!IsReaderConnected(counter0501)) {
                     // This early return skips re-enabling the start button while still closing the
                     // progress window.
                     return;
                 }
-                Lj7DCJIpPO.SendData(new byte[]{0, 16});
+                counter0501.SendData(new byte[]{0, 16});
                 System.Threading.Thread.Sleep(100);
                 // A null reply to the first probe triggers a second command and then the probe
                 // again before continuing.
-                if (Lj7DCJIpPO.ReadData(2, false, 100) == null) {
-                    Lj7DCJIpPO.SendData(new byte[]{0x5C, 12});
-                    aRJfkn18Rx(23564);
-                    Lj7DCJIpPO.SendData(new byte[]{0, 16});
-                    aRJfkn18Rx(16);
+                if (counter0501.ReadData(2, false, 100) == null) {
+                    counter0501.SendData(new byte[]{0x5C, 12});
+                    ShowCommand(23564);
+                    counter0501.SendData(new byte[]{0, 16});
+                    ShowCommand(16);
                 }
                 System.Threading.Thread.Sleep(100);
                 Brideno.Progress.SetValue(2, 5);
@@ -138,9 +138,9 @@ namespace Brideno.Plugins {
                 if (SelectedTask != 0) {
                     RunTask(SelectedTask);
                 }
-                U0f73LU5yg.Enabled = true;
+                but_start.Enabled = true;
             } catch(Exception ex) {
-                R7PDW76JVn.Text = (string)kM0DiSNhqxWCH5oDVOx(ex);
+                R7PDW76JVn.Text = (string)GetExceptionMessage(ex);
             } finally {
                 if (z) {
                     Brideno.Progress.Close();
@@ -153,74 +153,74 @@ namespace Brideno.Plugins {
         }
         private string ConfigPath {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return (string)ObRrTpNEXe8cafDYTKQ(sBAiydNL6A2Mtxdbpds(), HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(23548)); }
+            get { return (string)CombinePath(GetConfigPath(), HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(23548)); }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadTaskInfo() {
             pxADG0mJL5.Text = "";
             wmsDL47Niq = null;
-            IZIDrlNyND = null;
+            Config = null;
             string noData = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(1052);
             C5iD9vDVfJ.Text = noData;
             pxADG0mJL5.Text = noData;
             zMED1jgkWT.Text = noData;
             aYD7Og3SvW.Text = noData;
             pxADG0mJL5.ForeColor = System.Drawing.Color.Black;
-            wmsDL47Niq = jeqfDGe1Ee();
+            wmsDL47Niq = ReadBitBuf485();
             if (wmsDL47Niq != null) {
                 AksAsm.PreparePlanshet(
-                    (Brideno.Registration.Planshet)nVV38XNvDYdOmnt04Ic(wmsDL47Niq),
-                    (string)PqVrIBNUSHsXtZ5HdmN(wmsDL47Niq),
-                    (string)K7X4qZNQcyPvySpp6V6(wmsDL47Niq),
+                    (Brideno.Registration.Planshet)GetItemPlt(wmsDL47Niq),
+                    (string)GetItemMnem(wmsDL47Niq),
+                    (string)GetItemShortName(wmsDL47Niq),
                     0,
                     5);
-                if (fr9gYb39vT74YjCpDfD(ConfigPath)) {
-                    IZIDrlNyND = Brideno.PriborConfig.FromFile(ConfigPath);
+                if (FileExists(ConfigPath)) {
+                    Config = Brideno.PriborConfig.FromFile(ConfigPath);
                 }
-                Rk90Y0Nl8cwjRGVDe7n(IZIDrlNyND, eXkAWPNuPCs6UitsN7n(nVV38XNvDYdOmnt04Ic(wmsDL47Niq)));
-                oy7fF0dNy8();
-                if (nVV38XNvDYdOmnt04Ic(wmsDL47Niq) != null) {
-                    V8B7DhqdPn.Visible = ev4IIFNYQAKsxYsseGI(nw6ZDQN8kDC5T4r7NaJ(nVV38XNvDYdOmnt04Ic(wmsDL47Niq)), HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25230));
+                SetPriborChannels(Config, GetPlanshetChannels(GetItemPlt(wmsDL47Niq)));
+                ReadCalibrations();
+                if (GetItemPlt(wmsDL47Niq) != null) {
+                    V8B7DhqdPn.Visible = StringContains(GetObjectName(GetItemPlt(wmsDL47Niq)), HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25230));
                 }
                 // The serial-number default and the extra label are filled only when Clb is set.
                 if (wmsDL47Niq.Clb != null) {
-                    PlZtKVN9bhv65Yvu0ms(wmsDL47Niq);
-                    ((Brideno.Registration.PriborNumber)vN9GH2NaSm56mJFBepN(nVV38XNvDYdOmnt04Ic(wmsDL47Niq))).Default = wmsDL47Niq.SN.ToString();
-                    nf7WScNGTjWYi5jFtvP(wmsDL47Niq.Plt, false);
-                    aYD7Og3SvW.Text = (string)OHkdv2NKNG9sL88Kd6o(Xudg1eNr4naj6D9oVc1(wmsDL47Niq));
+                    SaveItemConsts(wmsDL47Niq);
+                    ((Brideno.Registration.PriborNumber)GetPriborNumber(GetItemPlt(wmsDL47Niq))).Default = wmsDL47Niq.SN.ToString();
+                    ReadPlanshetConstants(wmsDL47Niq.Plt, false);
+                    aYD7Og3SvW.Text = (string)GetCalibrationDate(GetItemCalibration(wmsDL47Niq));
                 }
-                krjrpSNped8FCe9Kfch(hPD7sGU1Tl, wmsDL47Niq.HasSourceAct);
-                c4EDIYDkPZ = (AksDataProc)NdbSDANRODpOZsbKR1T(GPSFsjNMKZe1WGDIKdU(wmsDL47Niq));
+                SetControlVisible(hPD7sGU1Tl, wmsDL47Niq.HasSourceAct);
+                AksData = (AksDataProc)TryCreateDataProc(GetItemDataProcString(wmsDL47Niq));
             }
             // This runs after the null-check block, so it uses wmsDL47Niq even when that value is
             // null.
-            zMED1jgkWT.Text = (string)VrjZrqN6Wf7l4HstBk0(
-                nw6ZDQN8kDC5T4r7NaJ(wmsDL47Niq.Plt),
+            zMED1jgkWT.Text = (string)Concat3(
+                GetObjectName(wmsDL47Niq.Plt),
                 HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(20850),
-                WlUSXPNy5ckl6Gu6BU9(wmsDL47Niq).ToString());
+                GetItemSN(wmsDL47Niq).ToString());
             System.Threading.Thread.Sleep(500);
-            og1fiHaR0I();
-            AKSTask task = pxDfBWybav(netOQ2NiNDX0HJ4uu8p(wmsDL47Niq));
+            SendCommand7D();
+            AKSTask task = ReadTask(GetItemAdress(wmsDL47Niq));
             if (task == null) {
                 pxADG0mJL5.Text = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25246);
                 LKaDnCA6Vw.Enabled = false;
                 return;
             }
             pxADG0mJL5.Text = task.ToString();
-            if (QuZ0TUN2WqCXglro6Ee(task)) {
+            if (HasTaskError(task)) {
                 pxADG0mJL5.ForeColor = System.Drawing.Color.Red;
             }
             // The button is enabled for any task state except NoTask, including tasks flagged as
             // red above.
-            LKaDnCA6Vw.Enabled = !(zrYbZKNTK2e7KxfSFj3(task) == AKSTask.TaskState.NoTask);
+            LKaDnCA6Vw.Enabled = !(GetTaskState(task) == AKSTask.TaskState.NoTask);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AksTaskForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e) {
             // The device is reset before the link is handed on, and the selected task is stored so
             // it can be restored next time.
             ResetDevice();
-            ePuMMKNg0cGONN38tug(Lj7DCJIpPO);
-            tJn0kXN11OB0dZ3IOE0(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(24852), SelectedTask);
+            CloseReader(counter0501);
+            SetUserSetting(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(24852), SelectedTask);
         }
     }
 }

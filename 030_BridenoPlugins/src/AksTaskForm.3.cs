@@ -29,31 +29,35 @@ namespace Brideno.Plugins
 			{
 				return;
 			}
-			if (Lj7DCJIpPO.Connected)
+			if (counter0501.Connected)
 			{
+#if ORIGINAL_API
 				nd2fplqxfW(value);
+#endif
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ReadCalibrations()
 		{
-			if (!Lj7DCJIpPO.Connected || wmsDL47Niq == null || (object)IZIDrlNyND == null)
+			if (!counter0501.Connected || wmsDL47Niq == null || (object)Config == null)
 			{
 				return;
 			}
+#if ORIGINAL_API
 			wmsDL47Niq.GetNum();
+#endif
 			Dictionary<int, string> commands = new Dictionary<int, string>();
-			string[] clbFiles = (string[])wmsDL47Niq.Planshet.ClbFiles;
+			string[] clbFiles = wmsDL47Niq.Plt.GetVariblePribors();
 			if (wmsDL47Niq.MultiClb)
 			{
 				foreach (string clbFile in clbFiles)
 				{
-					int clbNum = AKSCalibration.GetClbNum(clbFile, wmsDL47Niq.Planshet.ClbDir);
+					int clbNum = wmsDL47Niq.GetVariantIndex(clbFile);
 					// Command word: GetNum() in bits 10 and up, bit 0x80 set, calibration number
 					// in the low bits. For example, GetNum()=2 and clbNum=5 give 2<<10|0x80|5 =
 					// 0x885. Two files with the same number make Add throw.
-					commands.Add(wmsDL47Niq.GetNum() << 10 | 0x80 | clbNum, clbFile);
+					commands.Add(wmsDL47Niq.Adress << 10 | 0x80 | clbNum, clbFile);
 				}
 			}
 			else if (clbFiles.Length != 0)
@@ -62,13 +66,13 @@ namespace Brideno.Plugins
 			}
 			else
 			{
-				commands.Add(wmsDL47Niq.GetClbCmd(), (string)wmsDL47Niq.Planshet.ClbFile);
+				commands.Add(wmsDL47Niq.ReadClbCmd, wmsDL47Niq.Plt.Name);
 			}
 			foreach (int cmd in commands.Keys)
 			{
 				string clbFile = commands[cmd];
-				Lj7DCJIpPO.WriteUInt16((ushort)cmd);
-				ushort[] header = Lj7DCJIpPO.ReadUInt16(2, false, 2000);
+				counter0501.SendCmd((ushort)cmd);
+				ushort[] header = counter0501.ReadUInt16(2, false, 2000);
 				if (header == null)
 				{
 					continue;
@@ -76,7 +80,7 @@ namespace Brideno.Plugins
 				// header[1] is one less than the payload word count, so a value of 9 reads 10
 				// words.
 				int count = header[1] + 1;
-				ushort[] data = Lj7DCJIpPO.ReadUInt16(count, false, 2000);
+				ushort[] data = counter0501.ReadUInt16(count, false, 2000);
 				// A short or failed read skips this calibration and leaves any earlier cached copy
 				// in place.
 				if (data == null || count > data.Length)
@@ -106,24 +110,28 @@ namespace Brideno.Plugins
 				}
 				wmsDL47Niq.Clb = calibration;
 				calibration.Adress = wmsDL47Niq.Adress;
+#if ORIGINAL_API
 				calibration.FileName = clbFile;
+#endif
 				if (calibration.SN.Length == 0)
 				{
-					calibration.SN = wmsDL47Niq.SerNum.ToString();
+					calibration.SN = wmsDL47Niq.SN.ToString();
 				}
+#if ORIGINAL_API
 				// Refresh the planshet's serialized copy before saving the file, so both hold the
 				// same calibration.
 				wmsDL47Niq.Planshet.ClbData[clbFile] = calibration.Serialize();
+#endif
 				calibration.Save(clbFile);
 				// The cache is keyed by command word, and a reread replaces the entry for that
 				// command.
-				if (hO1DXxqyib.ContainsKey(cmd))
+				if (AksCalibrations.ContainsKey(cmd))
 				{
-					hO1DXxqyib[cmd] = calibration;
+					AksCalibrations[cmd] = calibration;
 				}
 				else
 				{
-					hO1DXxqyib.Add(cmd, calibration);
+					AksCalibrations.Add(cmd, calibration);
 				}
 			}
 		}
@@ -131,22 +139,22 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ReadToolTestData()
 		{
-			if (!Lj7DCJIpPO.Connected || wmsDL47Niq == null || (object)IZIDrlNyND == null)
+			if (!counter0501.Connected || wmsDL47Niq == null || (object)Config == null)
 			{
 				return;
 			}
-			int num = wmsDL47Niq.GetNum();
+			int num = wmsDL47Niq.Adress;
 			List<ushort> list = new List<ushort>();
 			for (int i = 0; i < wmsDL47Niq.ResCnt; i++)
 			{
 				// Result blocks are read with commands 3, 4, ... in the low bits, one per ResCnt.
 				int cmd = num << 10 | 3 + i;
-				Lj7DCJIpPO.WriteUInt16((ushort)cmd);
-				ushort[] header = Lj7DCJIpPO.ReadUInt16(2, false, 250);
+				counter0501.SendCmd((ushort)cmd);
+				ushort[] header = counter0501.ReadUInt16(2, false, 250);
 				// Unlike ReadCalibrations, header and data are not null-checked here, and the 250
 				// ms timeouts are short. A failed read throws, and ClockTimer_Tick catches it.
 				int count = header[1] + 1;
-				ushort[] data = Lj7DCJIpPO.ReadUInt16(count, false, 250);
+				ushort[] data = counter0501.ReadUInt16(count, false, 250);
 				// The record starts with one zero word and the first header. After that, each
 				// block adds its data without its last word.
 				if (i == 0)
@@ -158,41 +166,41 @@ namespace Brideno.Plugins
 				list.RemoveAt(list.Count - 1);
 			}
 			ushort[] values = list.ToArray();
-			if (c4EDIYDkPZ != null)
+			if (AksData != null)
 			{
-				values = (ushort[])c4EDIYDkPZ.DataCalc(values, 18, wmsDL47Niq.Plt);
+				values = (ushort[])AksData.ProcData(values, 18, wmsDL47Niq.Plt);
 			}
 			RegistredData registredData = new RegistredData(new RegData(new ushort[16], values)
 			{
 				HasNewData = true
-			}, IZIDrlNyND, (Planshet)wmsDL47Niq.Planshet);
-			if (c4EDIYDkPZ != null)
+			}, Config, (Planshet)wmsDL47Niq.Plt);
+			if (AksData != null)
 			{
-				c4EDIYDkPZ.ProcData(registredData);
+				AksData.ProcData(registredData);
 			}
 			OneStepRecord oneStepRecord = new OneStepRecord(0L);
-			oneStepRecord.SetRegistData(registredData);
-			oneStepRecord.SetPrk(IZIDrlNyND, wmsDL47Niq.Planshet);
-			oneStepRecord.SetPlt(wmsDL47Niq.Plt);
+			oneStepRecord.AddData(registredData);
+			oneStepRecord.CalculateChanels(Config, wmsDL47Niq.Plt);
+			oneStepRecord.CalculateCurves(wmsDL47Niq.Plt);
 			CurrentToolTestData = oneStepRecord;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ClockTimer_Tick(object sender, EventArgs e)
 		{
-			Yg1f27RMpP();
+			UpdateTaskTime();
 			try
 			{
-				if (Lj7DCJIpPO.Connected && wmsDL47Niq != null)
+				if (counter0501.Connected && wmsDL47Niq != null)
 				{
 					C5iD9vDVfJ.ForeColor = Color.Black;
-					DateTime now = pypfQEKJpm(wmsDL47Niq.GetNum());
+					DateTime now = ReadDateTime(wmsDL47Niq.Adress);
 					C5iD9vDVfJ.Text = now.ToShortDateString() + TextDrawer._0003FF46(25302) + now.ToLongTimeString();
 					TimeSpan timeSpan = now.Subtract(DateTime.Now);
 					// Drift over three seconds in either direction flags the clock and turns the
 					// label red.
-					NcFDaO4Q8s = Math.Abs(timeSpan.TotalSeconds) > 3d;
-					C5iD9vDVfJ.ForeColor = (NcFDaO4Q8s ? Color.Red : Color.Black);
+					ControlRiseng = Math.Abs(timeSpan.TotalSeconds) > 3d;
+					C5iD9vDVfJ.ForeColor = (ControlRiseng ? Color.Red : Color.Black);
 					ReadToolTestData();
 				}
 			}
@@ -205,19 +213,19 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SendCommand49()
 		{
-			if (!Lj7DCJIpPO.Connected || wmsDL47Niq == null)
+			if (!counter0501.Connected || wmsDL47Niq == null)
 			{
 				return;
 			}
 			// 0x300 sets bits 8 and 9 alongside the 0x49 command code. The instrument number is in
 			// bits 10 and up.
-			int num = wmsDL47Niq.GetNum() << 10 | 0x49 | 0x300;
+			int num = wmsDL47Niq.Adress << 10 | 0x49 | 0x300;
 			ushort[] array = new ushort[3];
 			array[0] = (ushort)num;
 			array[1] = 1;
 			array[2] = 43605;
-			Lj7DCJIpPO.WriteUInt16(array, true);
-			aRJfkn18Rx(array[0]);
+			counter0501.SendData(array, true);
+			ShowCommand(array[0]);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -225,17 +233,17 @@ namespace Brideno.Plugins
 		{
 			try
 			{
-				if (Lj7DCJIpPO.Connected && wmsDL47Niq != null)
+				if (counter0501.Connected && wmsDL47Niq != null)
 				{
-					int num = wmsDL47Niq.GetNum() << 10 | 0x7D | 0x300;
+					int num = wmsDL47Niq.Adress << 10 | 0x7D | 0x300;
 					ushort[] array = new ushort[3];
 					array[0] = (ushort)num;
 					array[1] = 1;
 					array[2] = 0;
-					Lj7DCJIpPO.WriteUInt16(array, true);
+					counter0501.SendData(array, true);
 					// Give the instrument 100 ms to act before the follow-up call.
 					Thread.Sleep(100);
-					aRJfkn18Rx(array[0]);
+					ShowCommand(array[0]);
 				}
 			}
 			catch (Exception innerException)

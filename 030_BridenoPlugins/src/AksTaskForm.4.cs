@@ -24,10 +24,12 @@ namespace Brideno.Plugins
             old_position = GetAksId();
             numPlanshStr = "";
             RamsizeStr = "";
+#if ORIGINAL_API
             if (wmsDL47Niq != null) {
                 numPlanshStr = wmsDL47Niq.NumPlansh;
                 RamsizeStr = wmsDL47Niq.RamSize.ToString();
             }
+#endif
             bVisible = Progress.Show("Считывание долговременной памяти", false);
 
             try {
@@ -35,43 +37,47 @@ namespace Brideno.Plugins
 
                 // Commands 92,11 and 92,12 are sent before the address byte, in this order, and
                 // each reply is read so that it does not stay in the input buffer.
-                Lj7DCJIpPO.SendData(new byte[] { 92, 11 });
+                counter0501.SendData(new byte[] { 92, 11 });
                 System.Threading.Thread.Sleep(100);
-                Lj7DCJIpPO.ReadData(2, true, 100);
-                MiscRoutines.Delay(300);
+                counter0501.ReadData(2, true, 100);
+                System.Threading.Thread.Sleep(300);
 
-                Lj7DCJIpPO.SendData(new byte[] { 92, 12 });
-                MiscRoutines.Delay(100);
-                Lj7DCJIpPO.ReadData(2, true, 100);
+                counter0501.SendData(new byte[] { 92, 12 });
+                System.Threading.Thread.Sleep(100);
+                counter0501.ReadData(2, true, 100);
 
                 //выставляем адрес
-                Lj7DCJIpPO.SendData(new byte[] { 0, (byte)(16 + old_position) });
-                Lj7DCJIpPO.ReadData(2, true, 2000);
+                counter0501.SendData(new byte[] { 0, (byte)(16 + old_position) });
+                counter0501.ReadData(2, true, 2000);
                 // After the 2000 ms read timeout the code still waits 2 s before the first block
                 // is requested.
                 System.Threading.Thread.Sleep(2000);
 
-                Lj7DCJIpPO.ReadFirstBlock();
+#if ORIGINAL_API
+                counter0501.ReadFirstBlock();
                 // An empty memory is raised as an exception so that it reaches the same message
                 // box and cleanup as a link failure.
-                if (Lj7DCJIpPO.GetBlockCount() == 0)
+                if (counter0501.GetBlockCount() == 0)
                     throw new Exception("Долговременная память пуста");
+#endif
 
                 System.Threading.Thread.Sleep(100);
 
                 // The directory is created first because the read writes the file into it and
                 // CreateDirectory does nothing when it already exists.
+#if ORIGINAL_API
                 Directory.CreateDirectory(PathRoutines.GetLongMemDir());
                 FileName = Path.Combine(PathRoutines.GetLongMemDir(),
-                    "LongMem_" + MiscRoutines.GetDateTimeStr(true) + "_" + numPlanshStr + "_" + RamsizeStr + "k.bin");
+                    "LongMem_" + StringExtentions.GetDateString(true) + "_" + numPlanshStr + "_" + RamsizeStr + "k.bin");
 
-                ReadLongMem(Lj7DCJIpPO, FileName);
+                ReadLongMem(counter0501, FileName);
+#endif
             }
 
             catch (Exception ex) {
                 // Hiding the progress here keeps it from covering the error box. Finally hides it
                 // again, so Progress.Hide has to tolerate a second call.
-                if (bVisible) Progress.Hide();
+                if (bVisible) Progress.Close();
 
                 MessageBox.Show("Ошибка " + ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -79,15 +85,15 @@ namespace Brideno.Plugins
                 // Bytes 0,21 and then 0,16 run on success, error and empty memory alike, and their
                 // replies are read without the error flag, followed by SetConnectionFinally at the
                 // same position.
-                Lj7DCJIpPO.SendData(new byte[] { 0, 21 });
-                Lj7DCJIpPO.ReadData(2, false, 100);
+                counter0501.SendData(new byte[] { 0, 21 });
+                counter0501.ReadData(2, false, 100);
 
-                Lj7DCJIpPO.SendData(new byte[] { 0, 16 });
-                Lj7DCJIpPO.ReadData(2, false, 100);
+                counter0501.SendData(new byte[] { 0, 16 });
+                counter0501.ReadData(2, false, 100);
 
                 SetConnectionFinally(old_position);
                 GjXDPfPgd9.Enabled = true;
-                if (bVisible) Progress.Hide();
+                if (bVisible) Progress.Close();
             }
 
         }
@@ -106,16 +112,16 @@ namespace Brideno.Plugins
             try {
                 GjXDPfPgd9.Enabled = false;
                 Application.DoEvents();
-                MiscRoutines.Delay(1000);
+                System.Threading.Thread.Sleep(1000);
                 Application.DoEvents();
 
                 // When no key is detected or no device description is loaded, the method returns
                 // without an error, and finally still re-enables the controls.
-                if (!Lj7DCJIpPO.KeyDetect() || wmsDL47Niq == null)
+                if (!counter0501.KeyDetect() || wmsDL47Niq == null)
                     return;
 
                 //адрес
-                addr = wmsDL47Niq.Address;
+                addr = wmsDL47Niq.Adress;
                 // Word 0 packs the device address above bit 10 with the low flag bits 0x7c and
                 // 0x300. For address 2 that is (2<<10)|0x37c = 0xB7C; the polling command later
                 // drops 0x300.
@@ -128,7 +134,7 @@ namespace Brideno.Plugins
                 word_array[1] = 1;
                 word_array[2] = 0xAA55;
 
-                Lj7DCJIpPO.SendData(word_array, true);
+                counter0501.SendData(word_array, true);
                 ShowCommand(word_array[0]);
                 System.Threading.Thread.Sleep(100);
 
@@ -144,15 +150,15 @@ namespace Brideno.Plugins
                     if (x > 600)
                         throw new Exception("Отказ контроллера, проверьте питание системы!");
 
-                    if (Progress.Cancelled)
+                    if (Progress.Canceling)
                         throw new Exception("Операция прервана");
 
                     cmd = (addr << 10) | 0x7c;
-                    Lj7DCJIpPO.SendCmd((ushort)cmd);
-                    MiscRoutines.Delay(100);
+                    counter0501.SendCmd((ushort)cmd);
+                    System.Threading.Thread.Sleep(100);
 
                     //читаем статус
-                    answer = Lj7DCJIpPO.ReadUInt16(9, true, 100);
+                    answer = counter0501.ReadUInt16(9, true, 100);
                     // Replies whose first word does not echo the polling command are ignored and
                     // the poll repeats, so a stale or foreign answer never ends the loop.
                     if (answer[0] != cmd)
@@ -170,7 +176,7 @@ namespace Brideno.Plugins
             }
             finally {
                 GjXDPfPgd9.Enabled = true;
-                if (bVisible) Progress.Hide();
+                if (bVisible) Progress.Close();
             }
         }
 
@@ -190,25 +196,25 @@ namespace Brideno.Plugins
                 this.Cursor = Cursors.WaitCursor;
                 GjXDPfPgd9.Enabled = false;
 
-                Lj7DCJIpPO.SendData(new byte[] { 92, 11 });
-                MiscRoutines.Delay(100);
-                Lj7DCJIpPO.ReadData(2, true, 100);
+                counter0501.SendData(new byte[] { 92, 11 });
+                System.Threading.Thread.Sleep(100);
+                counter0501.ReadData(2, true, 100);
                 System.Threading.Thread.Sleep(300);
 
-                Lj7DCJIpPO.SendData(new byte[] { 92, 12 });
-                MiscRoutines.Delay(100);
-                Lj7DCJIpPO.ReadData(2, true, 100);
+                counter0501.SendData(new byte[] { 92, 12 });
+                System.Threading.Thread.Sleep(100);
+                counter0501.ReadData(2, true, 100);
 
-                Lj7DCJIpPO.SendData(new byte[] { 0, (byte)(16 + position) });
-                Lj7DCJIpPO.ReadData(2, true, 2000);
-                MiscRoutines.Delay(2000);
+                counter0501.SendData(new byte[] { 0, (byte)(16 + position) });
+                counter0501.ReadData(2, true, 2000);
+                System.Threading.Thread.Sleep(2000);
 
                 //Проверяет ПР на ошибку
-                CheckKeyStatus(Lj7DCJIpPO);
+                CheckKeyStatus(counter0501);
 
                 // Progress is hidden before UpdateKeyInfo so it is not shown during the refresh.
                 // Finally hides it again.
-                if (bVisible) Progress.Hide();
+                if (bVisible) Progress.Close();
                 UpdateKeyInfo();
             }
             catch (Exception ex) {
@@ -216,22 +222,22 @@ namespace Brideno.Plugins
                 R7PDW76JVn.Text = ex.Message;
             }
             finally {
-                Lj7DCJIpPO.SendData(new byte[] { 0, 21 });
-                Lj7DCJIpPO.ReadData(2, false, 100);
+                counter0501.SendData(new byte[] { 0, 21 });
+                counter0501.ReadData(2, false, 100);
 
-                Lj7DCJIpPO.SendData(new byte[] { 0, 16 });
-                Lj7DCJIpPO.ReadData(2, false, 100);
+                counter0501.SendData(new byte[] { 0, 16 });
+                counter0501.ReadData(2, false, 100);
 
                 SetConnectionFinally(position);
                 GjXDPfPgd9.Enabled = true;
                 this.Cursor = oldCursor;
-                if (bVisible) Progress.Hide();
+                if (bVisible) Progress.Close();
             }
         }
 
         void btnClearArchive_Click(object a, EventArgs b)
         {
-            if (Lj7DCJIpPO == null || !Lj7DCJIpPO.KeyDetect()) return;
+            if (counter0501 == null || !counter0501.KeyDetect()) return;
 
             if (MessageBox.Show("Продолжить очистку архива?", this.Text, MessageBoxButtons.YesNo,
                 MessageBoxIcon.Exclamation) != DialogResult.Yes)
@@ -247,7 +253,9 @@ namespace Brideno.Plugins
 
         void btnService_Click(object a, EventArgs b)
         {
+#if ORIGINAL_API
             StartServiceForm();
+#endif
         }
 
         void btnReconnect_Click(object a, EventArgs b)
@@ -259,26 +267,30 @@ namespace Brideno.Plugins
         {
             if (wmsDL47Niq == null) return;
 
-            var f = new AksAutonomTestForm(wmsDL47Niq.Planshet) { Text = "Автономная работа : " + wmsDL47Niq.NumPlansh };
+            var f = new AksAutonomTestForm(wmsDL47Niq.Plt) { Text = "Автономная работа : " + wmsDL47Niq.Plt.Name };
             f.ShowDialog();
         }
 
         void btnWellInfo_Click(object a, EventArgs b)
         {
             // The dialog edits an XML clone, so cancelling leaves CurrentWellInfo untouched.
-            var f = new Brideno.Dialogs.Registration.WellInfoDlg(Brideno.ObjectExtensions.CloneXml(CurrentWellInfo) as WellInfo);
+            var f = new Brideno.Dialogs.Registration.WellInfoDlg(Brideno.ObjectExtensions.CloneXml(WellInfo.CurrentWellInfo) as WellInfo);
             if (f.ShowDialog() != DialogResult.OK) return;
 
             if (f.WellInfo == null) return;
 
-            SetWellInfo(f.WellInfo);
+            WellInfo.CurrentWellInfo = f.WellInfo;
+#if ORIGINAL_API
             ApplyWellInfo(f.WellInfo);
-            ((AksTaskInfo)TaskInfo).WellInfo = CurrentWellInfo;
+#endif
+            AksTaskInfo.CurrentAksTaskInfo.WellInfo = WellInfo.CurrentWellInfo;
         }
 
         void btnHandScan_Click(object a, EventArgs b)
         {
+#if ORIGINAL_API
             HandleHandScan(TaskInfo);
+#endif
         }
     }
 }

@@ -15,58 +15,58 @@ namespace Brideno.Plugins
 		private void UpdateTaskTime()
 		{
 			DateTime now = DateTime.Now;
-			DateTime startTime = Properties.Settings.Default.TaskStartTime;
-			DateTime endTime = Properties.Settings.Default.TaskEndTime;
+			DateTime startTime = AksTaskInfo.CurrentAksTaskInfo.StarTime;
+			DateTime endTime = AksTaskInfo.CurrentAksTaskInfo.EndTime;
 			// Phases in order: before start, during the task, up to one day after the end, then
 			// expired. The countdown is only refreshed in the first two phases and keeps its last
 			// value afterwards.
 			if (now < startTime)
 			{
-				State = HorizNotifyForm.NotifyState.NormalComplete;
-				ckKDcYNgAF = startTime - now;
+				State = HorizNotifyState.Waiting;
+				ControlBreakTime = startTime - now;
 			}
 			else if (now < endTime)
 			{
-				State = HorizNotifyForm.NotifyState.NormalUndetected;
-				ckKDcYNgAF = endTime - now;
+				State = HorizNotifyState.Recording;
+				ControlBreakTime = endTime - now;
 			}
 			else if (now < endTime.AddDays(1d))
 			{
-				State = HorizNotifyForm.NotifyState.NormalComing;
+				State = HorizNotifyState.Finishet;
 			}
 			else
 			{
-				State = HorizNotifyForm.NotifyState.Expired;
+				State = HorizNotifyState.NoTask;
 			}
-			MUw7LUxNJ9.Enabled = State != HorizNotifyForm.NotifyState.Expired;
+			MUw7LUxNJ9.Enabled = State != HorizNotifyState.NoTask;
 			Sip7Iu2cZq.Text = startTime.ToLongTimeString();
 			PyH7riijDu.Text = endTime.ToLongTimeString();
 			string text = string.Concat(new string[5]
 			{
-				ckKDcYNgAF.Hours.ToString(""),
+				ControlBreakTime.Hours.ToString(""),
 				"",
-				ckKDcYNgAF.Minutes.ToString(""),
+				ControlBreakTime.Minutes.ToString(""),
 				"",
-				ckKDcYNgAF.Seconds.ToString("")
+				ControlBreakTime.Seconds.ToString("")
 			});
 			// The day count is prefixed only when the remaining time is at least one day.
-			if (ckKDcYNgAF.Days > 0)
+			if (ControlBreakTime.Days > 0)
 			{
-				text = string.Concat(ckKDcYNgAF.Days.ToString(), "", text);
+				text = string.Concat(ControlBreakTime.Days.ToString(), "", text);
 			}
 			xRU7Mo1GpR.Text = text;
 		}
 
-		public HorizNotifyForm.NotifyState State
+		public HorizNotifyState State
 		{
 			get
 			{
-				return Ju2DfRof2V;
+				return ControlAlwEnable;
 			}
 			set
 			{
-				HorizNotifyForm.NotifyState oldState = Ju2DfRof2V;
-				Ju2DfRof2V = value;
+				HorizNotifyState oldState = ControlAlwEnable;
+				ControlAlwEnable = value;
 				// The view is redrawn only when the state actually changes.
 				if (value == oldState)
 				{
@@ -79,26 +79,26 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void UpdateStateView()
 		{
-			HorizNotifyForm.NotifyState state = State;
+			HorizNotifyState state = State;
 			Color color = Color.Black;
 			switch (state)
 			{
-				case HorizNotifyForm.NotifyState.NormalComplete:
+				case HorizNotifyState.Waiting:
 					color = Color.Orange;
 					break;
-				case HorizNotifyForm.NotifyState.NormalUndetected:
+				case HorizNotifyState.Recording:
 					color = Color.Red;
 					break;
-				case HorizNotifyForm.NotifyState.NormalComing:
+				case HorizNotifyState.Finishet:
 					color = Color.Green;
 					break;
 			}
-			FyU7jpyuAK.Visible = ((State == HorizNotifyForm.NotifyState.NormalComplete) || State == HorizNotifyForm.NotifyState.NormalUndetected);
+			FyU7jpyuAK.Visible = ((State == HorizNotifyState.Waiting) || State == HorizNotifyState.Recording);
 			TOe7HM8lcP.Text = $"{State}";
 			xRU7Mo1GpR.ForeColor = (TOe7HM8lcP.ForeColor = color);
 			Focus();
 			// The window is restored from minimized only while the task is running.
-			if (State == HorizNotifyForm.NotifyState.NormalUndetected)
+			if (State == HorizNotifyState.Recording)
 			{
 				base.WindowState = FormWindowState.Normal;
 			}
@@ -113,7 +113,7 @@ namespace Brideno.Plugins
 		private void ShowCalibrations_Click(object sender, EventArgs e)
 		{
 			StringBuilder stringBuilder = new StringBuilder();
-			foreach (AKSCalibration calibration in hO1DXxqyib.Values)
+			foreach (AKSCalibration calibration in AksCalibrations.Values)
 			{
 				stringBuilder.AppendLine(calibration.Name);
 				stringBuilder.AppendLine(calibration.ToString());
@@ -153,11 +153,11 @@ namespace Brideno.Plugins
 					1,
 					(ushort)data
 				};
-				Lj7DCJIpPO.Transfer(addrData, true);
-				// Waits one second after the transfer before aRJfkn18Rx is called with the address
+				counter0501.SendData(addrData, true);
+				// Waits one second after the transfer before ShowCommand is called with the address
 				// word; this blocks the UI thread for that time.
 				Thread.Sleep(1000);
-				aRJfkn18Rx(addrData[0]);
+				ShowCommand(addrData[0]);
 			}
 			catch (Exception ex)
 			{
@@ -178,9 +178,9 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && wlZDD98tjq != null)
+			if (disposing && components != null)
 			{
-				wlZDD98tjq.Dispose();
+				components.Dispose();
 			}
 			base.Dispose(disposing);
 		}

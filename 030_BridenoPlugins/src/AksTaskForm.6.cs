@@ -58,7 +58,7 @@ namespace Brideno.Plugins
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void LoadTaskInfo()
+		internal static void LoadAksTaskInfo()
 		{
 			// Load must run before GetCurrentTaskInfo so that the current task info is filled in.
 			AksTaskInfo.Load();
@@ -115,13 +115,13 @@ namespace Brideno.Plugins
 		internal static bool IsInstanceMissing()
 		{
 			// Check this before GetInstance, which returns the same field and may be null.
-			return SQrajUO7BYkZoNKP6F6 == null;
+			return CurrentTaskForm == null;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static AksTaskForm GetInstance()
 		{
-			return SQrajUO7BYkZoNKP6F6;
+			return CurrentTaskForm;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -160,7 +160,7 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetSourceObject()
 		{
-			return dXgD0gtHJq();
+			return GetConfFile();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -200,7 +200,7 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ConvertObject(object value)
 		{
-			return WH8fcErnxL(value);
+			return GetSubEntries(value);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -225,7 +225,11 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetEntryObject()
 		{
+#if ORIGINAL_API
 			return ucFf3MWtiD();
+#else
+			return null;
+#endif
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -251,7 +255,7 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object InvokeWithFlag(int value, bool flag)
 		{
-			return Nhgff3AHOr(value, flag);
+			return GetPlt(value, flag);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -374,11 +378,13 @@ namespace Brideno.Plugins
 			return string.Concat((string)first, (string)second);
 		}
 
+#if ORIGINAL_API
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int CallHelperFirst(object helper)
 		{
 			return ((AksTaskForm.DEM73JtFiU6qbITWk2)helper).C2BO1D2egoA();
 		}
+#endif
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetAksAsmItemObject(int adr)
@@ -386,11 +392,13 @@ namespace Brideno.Plugins
 			return GetAksAsmItem(adr);
 		}
 
+#if ORIGINAL_API
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int CallHelperSecond(object helper)
 		{
 			return ((AksTaskForm.DEM73JtFiU6qbITWk2)helper).DoIO1BNuJsi();
 		}
+#endif
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetItemSN(object item, int value)
@@ -404,17 +412,21 @@ namespace Brideno.Plugins
 			((FTDReader)reader).SendCmd(cmd);
 		}
 
+#if ORIGINAL_API
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void CallHelperThird(object helper, int value)
 		{
 			((AksTaskForm.DEM73JtFiU6qbITWk2)helper).KuIO17xHJ92(value);
 		}
+#endif
 
+#if ORIGINAL_API
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void CallHelperFourth(object helper, int value)
 		{
 			((AksTaskForm.DEM73JtFiU6qbITWk2)helper).Xb0O1pZpI2l(value);
 		}
+#endif
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetControlText(object control, object text)

@@ -7,13 +7,14 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Brideno;
+using AksAsmItem = Brideno.Plugins.AksAsm.AksAsmItem;
 
 namespace Brideno.Plugins
 {
 	public partial class AksTaskForm : Form
 	{
 		private FTDReader counter0501=null;
-		private AksAsmItem AksAsm;
+		private AksAsmItem wmsDL47Niq;
 		private PriborConfig Config;
 		private static Dictionary<int,AKSCalibration> AksCalibrations;
 		private AksDataProc AksData;
@@ -21,7 +22,7 @@ namespace Brideno.Plugins
 		private bool ControlRiseng=false;
 		private DateTime BTimeStop;
 		private TimeSpan ControlBreakTime;
-		private HorizNotifyForm.NotifyState ControlAlwEnable;
+		private HorizNotifyState ControlAlwEnable;
 		private System.ComponentModel.IContainer components=null;
 		private Panel panel1;
 		private DateTimePicker dateTimePicker5;
@@ -99,7 +100,7 @@ namespace Brideno.Plugins
 			this.BTimeStop=DateTime.Now;
 			// Without the licence feature the constructor stops here, so ReadConfig, the grid load
 			// and the start-time defaults never run and the form keeps only its designer values.
-			if(!BridenoLicense.Enabled(BridenoLicenceFeature.Aks))
+			if(!BridenoLicence.LicenceHasFeature(BridenoLicenceFeature.ASk_Autonom))
 			{
 				MessageBox.Show("Эта опция не разрешена настройками лицензии.",this.Text,MessageBoxButtons.OK,MessageBoxIcon.Hand);
 				return;
@@ -108,24 +109,25 @@ namespace Brideno.Plugins
 			// Default start is four minutes ahead; it is replaced below only when the current
 			// task's start time is still in the future.
 			this.dateTimePicker4.Value=DateTime.Now.AddMinutes(4);
-			object arg=DBManager.ReadFromToolAssemblyHistory("197617");
+			object arg=GetUserSetting("197617");
 			if(arg is int)
-				this.LoadGrid((int)arg);
-			Definition();
+				this.SelectedTask=(int)arg;
+			LoadAksTaskInfo();
 			if(AksTaskInfo.CurrentAksTaskInfo.StarTime>DateTime.Now)
 			{
 				this.dateTimePicker4.Value=AksTaskInfo.CurrentAksTaskInfo.StarTime;
 				// The stored pause is split into days, hours and minutes for the three spinners;
 				// seconds are dropped. For example a pause of 1 day 2 h 30 min 45 s shows as 1, 2
 				// and 30.
-				TimeSpan pause=AksTaskInfo.CurrentAksTaskInfo.StopTime-AksTaskInfo.CurrentAksTaskInfo.StarTime;
+				TimeSpan pause=AksTaskInfo.CurrentAksTaskInfo.EndTime-AksTaskInfo.CurrentAksTaskInfo.StarTime;
 				// Each assignment raises ValueChanged, which recomputes dateTimePicker5 from
 				// dateTimePicker4, so the start picker has to be set before the pause values.
 				this.nlframe24.Value=(decimal)pause.Days;
 				this.nlframe23.Value=(decimal)pause.Hours;
 				this.nlframe21.Value=(decimal)pause.Minutes;
 			}
-			this.UpdateView();
+			this.UpdateTaskTime();
+			this.timerall.Start();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -171,19 +173,21 @@ namespace Brideno.Plugins
 		{
 			// Returns null when the tablet file cannot be read or the .asm file next to it is
 			// missing; callers have to handle null.
-			Registration.Planshet planshet=Registration.Planshet.FromFile(PluginsConfirmationForm.s_mPltPath);
+			Registration.Planshet planshet=AksAsm.Current?.Planshet;
 			if(planshet==null)
 				return null;
-			string filename=Path.Combine(Path.GetDirectoryName(planshet.PltPath),planshet.AssemblyFile+".asm");
+			string filename=Path.Combine(Path.GetDirectoryName(planshet.FileName),planshet.AssemblyFile+".asm");
 			if(!File.Exists(filename))
 				return null;
 			Registration.Asm asm=XmlSerrializedObject.FromFile<Registration.Asm>(filename);
+#if ORIGINAL_API
 			asm.AfterLoad(null);
+#endif
 			// The entries are copied out and added to a new collection, so the returned object
 			// never holds the collection it was loaded with.
-			AsmEntry[] entries=asm.AsmEntries.ToArray();
-			asm.AsmEntries=new AsmEntriesCollection();
-			asm.AsmEntries.AddRange(entries);
+			AsmEntry[] entries=asm.Available.ToArray();
+			asm.Available=new AsmEntriesCollection();
+			asm.Available.AddRange(entries);
 			asm.AsmPictureVariant=2;
 			return asm;
 		}
@@ -193,7 +197,7 @@ namespace Brideno.Plugins
 		{
 			List<AsmEntry> res=new List<AsmEntry>();
 			AsmEntry sub;
-			foreach(AsmEntry entry in ((Registration.Asm)aasmEntry).AsmEntries)
+			foreach(AsmEntry entry in ((Registration.Asm)aasmEntry).Available)
 			{
 				sub=entry;
 				// Adapter entries are always kept; tablet entries are kept only when IsPneumatic
@@ -222,7 +226,7 @@ namespace Brideno.Plugins
 			Registration.Asm asm=GetConfFile();
 			if(asm==null)
 				return null;
-			IEnumerable<PltAsmEntry> pla=from i in asm.AsmEntries where(i is PltAsmEntry) select(PltAsmEntry)i;
+			IEnumerable<PltAsmEntry> pla=from i in asm.Available where(i is PltAsmEntry) select(PltAsmEntry)i;
 			foreach(PltAsmEntry current in pla)
 			{
 				if(current.Adress != adr)
@@ -238,40 +242,46 @@ namespace Brideno.Plugins
 			PltAsmEntry pla=GetPlt(adr,false);
 			if(pla==null)
 				throw new Exception(string.Format("Для адреса [{0}] в файле конфигурации не найден соответствующий ему датчик!",adr.ToString()));
-			string mnem=(string)XmContact.GetStr(pla,"Mnem","");
-			string units=((string)XmContact.GetStr(pla,"Units","")).Trim();
+			string mnem=(string)pla.GetStringParam("Mnem","");
+			string units=((string)pla.GetStringParam("Units","")).Trim();
 			// Defaults are used when a parameter is absent: Pol 100, Cnt 1, and every flag off
 			// unless its value is exactly 1.
 			int poloz=pla.GetIntParam("Pol",100);
 			bool noClb=pla.GetIntParam("NoClb",0) == 1;
 			int cnt=pla.GetIntParam("Cnt",1);
-			string namePr=(string)XmContact.GetStr(pla,"Name",null);
+			string namePr=(string)pla.GetStringParam("Name",null);
 			bool invert=pla.GetIntParam("Invert",0) == 1;
 			bool vsplesk=pla.GetIntParam("ControlTriggering",0) == 1;
 			bool multiclb=pla.GetIntParam("CONST_MultiClb",0) == 1;
-			Planshet plt=PltAsmEntry.GetPltFromDb(pla) as Planshet;
+			Planshet plt=pla.Planshet;
+#if ORIGINAL_API
 			if(plt != null)
 			{
 				PltAsmEntry.GetAllCurveFromDb(pla).Max(c=>c.End);
 			}
+#endif
 			AksAsmItem asm=new AksAsmItem
 			{
+#if ORIGINAL_API
 				Marsh=pla.NumInMarsh,
-				Adress=adr,
-				Plt=plt,
 				SizeY=cnt,
 				Pol=poloz,
+				Units=units,
+				Vsplesk=vsplesk,
+#endif
+				Adress=adr,
+				Plt=plt,
 				Mnem=mnem,
 				MultiClb=multiclb,
-				Units=units,
 				NoClb=noClb,
 				Name=namePr,
-				Invert=invert,
-				Vsplesk=vsplesk
+				Invert=invert
 			};
-			asm.Length=pla.Length;
+			asm.Len=pla.Length;
+#if ORIGINAL_API
 			asm.Diap=pla.Diapason;
-			asm.Diam=pla.Diameter;
+#endif
+			asm.Diam=pla.Diam;
 			return asm;
 		}
 
@@ -282,7 +292,9 @@ namespace Brideno.Plugins
 			// The device's work type is used as the sensor address, and the point count read from
 			// the device overrides the configured Cnt.
 			AksAsmItem item=GetAksAsmItem(s20bufreg.WorkType);
+#if ORIGINAL_API
 			item.SizeY=s20bufreg.PointsOfTimeAxi;
+#endif
 			return item;
 		}
 
@@ -291,7 +303,7 @@ namespace Brideno.Plugins
 		{
 			// Command word 0 asks for the buffer description; the reply has 12 words, and words 2
 			// and 3 hold the work type and the time-axis length. The timeout is 2000.
-			counter0501.WriteUInt16(0);
+			counter0501.SendCmd(0);
 			ushort[] sizeLenDis=counter0501.ReadUInt16(12,true,2000);
 			int workType=sizeLenDis[2];
 			int lenDis=sizeLenDis[3];
@@ -309,7 +321,7 @@ namespace Brideno.Plugins
 			// The number goes in the bits from 10 upward and the command code in the low bits. For
 			// example number 3 gives (3<<10)|0x54 = 0x0C54.
 			int driDes=(aano<<10)|0x54;
-			counter0501.WriteUInt16((ushort)driDes);
+			counter0501.SendCmd((ushort)driDes);
 			ushort[] mesureData=counter0501.ReadUInt16(9,true,100);
 			// Words 2 to 7 are year, month, day, hour, minute and second. Values outside the
 			// DateTime ranges make the constructor throw, and this method does not catch it.
@@ -324,7 +336,7 @@ namespace Brideno.Plugins
 			{
 				// Same layout as the clock request, with command code 0x52 and a 17-word reply.
 				// Any failure in the exchange or in parsing returns null, not an exception.
-				counter0501.WriteUInt16((ushort)((arg<<10)|0x52));
+				counter0501.SendCmd((ushort)((arg<<10)|0x52));
 				result=new AKSTask(counter0501.ReadUInt16(17,true,2000));
 			}
 			catch(Exception)
