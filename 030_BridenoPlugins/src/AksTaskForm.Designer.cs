@@ -33,11 +33,11 @@ namespace Brideno.Plugins
             timerall = new Timer(components) { Interval = 1000 };
             timerall.Tick += ClockTimer_Tick;
 
-            var main = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
+            var main = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = true, AutoScroll = true };
 
             // The tool: link state, clock, tool, task, calibration date, last command, error.
-            var toolBox = new GroupBox { Text = "Tool", AutoSize = true };
-            var toolTable = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Dock = DockStyle.Fill };
+            var toolBox = new GroupBox { Text = "Tool", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
+            var toolTable = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Location = new Point(6, 18) };
             zMj7cns6Sq = new Label { Name = "zMj7cns6Sq", AutoSize = true };
             C5iD9vDVfJ = new Label { Name = "C5iD9vDVfJ", AutoSize = true };
             zMED1jgkWT = new Label { Name = "zMED1jgkWT", AutoSize = true };
@@ -57,19 +57,18 @@ namespace Brideno.Plugins
             R7PDW76JVn = new Label { Name = "R7PDW76JVn", AutoSize = true, ForeColor = Color.Red };
 
             // The task: tool group, start, pause (days, hours, minutes) and end.
-            groupBox5 = new GroupBox { Text = "Group", AutoSize = true };
-            var groups = new FlowLayoutPanel { AutoSize = true, Dock = DockStyle.Fill };
-            rbtn_grup1 = new RadioButton { Text = "1", Tag = "1", AutoSize = true, Checked = true };
-            rbtn_grup2 = new RadioButton { Text = "2", Tag = "2", AutoSize = true };
-            rbtn_grup3 = new RadioButton { Text = "3", Tag = "3", AutoSize = true };
-            rbtn_grup4 = new RadioButton { Text = "4", Tag = "4", AutoSize = true };
+            groupBox5 = new GroupBox { Text = "Group", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
+            // The radio buttons stand in the group box itself: SelectedTask reads its controls as radio buttons.
+            rbtn_grup1 = new RadioButton { Text = "1", Tag = "1", Width = 38, Checked = true, Location = new Point(8, 18) };
+            rbtn_grup2 = new RadioButton { Text = "2", Tag = "2", Width = 38, Location = new Point(48, 18) };
+            rbtn_grup3 = new RadioButton { Text = "3", Tag = "3", Width = 38, Location = new Point(88, 18) };
+            rbtn_grup4 = new RadioButton { Text = "4", Tag = "4", Width = 38, Location = new Point(128, 18) };
             foreach (var rb in new[] { rbtn_grup1, rbtn_grup2, rbtn_grup3, rbtn_grup4 })
                 rb.CheckedChanged += ModeRadioButton_CheckedChanged;
-            groups.Controls.AddRange(new Control[] { rbtn_grup1, rbtn_grup2, rbtn_grup3, rbtn_grup4 });
-            groupBox5.Controls.Add(groups);
+            groupBox5.Controls.AddRange(new Control[] { rbtn_grup1, rbtn_grup2, rbtn_grup3, rbtn_grup4 });
 
-            var taskBox = new GroupBox { Text = "Task", AutoSize = true };
-            var taskTable = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Dock = DockStyle.Fill };
+            var taskBox = new GroupBox { Text = "Task", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
+            var taskTable = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Location = new Point(6, 18) };
             dateTimePicker4 = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "dd.MM.yyyy HH:mm", Width = 150 };
             dateTimePicker5 = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "dd.MM.yyyy HH:mm", Width = 150, Enabled = false };
             nlframe24 = new NumericUpDown { Maximum = 365, Width = 60 };
@@ -87,12 +86,12 @@ namespace Brideno.Plugins
             taskBox.Controls.Add(taskTable);
 
             // The task state: start and end times and the countdown.
-            MUw7LUxNJ9 = new GroupBox { Name = "MUw7LUxNJ9", Text = "State", AutoSize = true };
-            var stateTable = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Dock = DockStyle.Fill };
+            MUw7LUxNJ9 = new GroupBox { Name = "MUw7LUxNJ9", Text = "State", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
+            var stateTable = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Location = new Point(6, 18) };
             TOe7HM8lcP = new Label { Name = "TOe7HM8lcP", AutoSize = true };
             Sip7Iu2cZq = new Label { Name = "Sip7Iu2cZq", AutoSize = true };
             PyH7riijDu = new Label { Name = "PyH7riijDu", AutoSize = true };
-            xRU7Mo1GpR = new Label { Name = "xRU7Mo1GpR", AutoSize = true, Dock = DockStyle.Fill };
+            xRU7Mo1GpR = new Label { Name = "xRU7Mo1GpR", AutoSize = true, Location = new Point(6, 18) };
             FyU7jpyuAK = new Panel { Name = "FyU7jpyuAK", AutoSize = true, Height = 20 };
             FyU7jpyuAK.Controls.Add(xRU7Mo1GpR);
             FyU7jpyuAK.Paint += StatePanel_Paint;
@@ -103,8 +102,8 @@ namespace Brideno.Plugins
             MUw7LUxNJ9.Controls.Add(stateTable);
 
             // AGC of the tool.
-            var agcBox = new GroupBox { Text = "AGC", AutoSize = true };
-            var agc = new FlowLayoutPanel { AutoSize = true, Dock = DockStyle.Fill };
+            var agcBox = new GroupBox { Text = "AGC", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
+            var agc = new FlowLayoutPanel { AutoSize = true, Location = new Point(6, 18) };
             oOS7QkuIr5 = new NumericUpDown { Name = "oOS7QkuIr5", Maximum = 3, Width = 50 };
             HtS776T6u1 = new CheckBox { Name = "HtS776T6u1", Text = "Manual", AutoSize = true };
             HtS776T6u1.CheckedChanged += ManualAgcCheckBox_CheckedChanged;
@@ -135,7 +134,7 @@ namespace Brideno.Plugins
             main.Controls.AddRange(new Control[] { toolBox, groupBox5, taskBox, MUw7LUxNJ9, agcBox, GjXDPfPgd9, R7PDW76JVn });
             Controls.Add(main);
             Text = "AKS task";
-            ClientSize = new Size(600, 760);
+            ClientSize = new Size(900, 620);
             StartPosition = FormStartPosition.CenterScreen;
             FormClosing += AksTaskForm_FormClosing;
         }
