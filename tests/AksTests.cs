@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using System.Windows.Forms;
 using Brideno;
 using Brideno.Plugins;
 using Brideno.Registration;
@@ -58,5 +62,39 @@ namespace Tests
                 AksAsm.AsmTable = null;
             }
         }
+
+        /// <summary>
+        /// The task form as Registration3's menu creates it (here without a licence: the operator's
+        /// Enter answers its licence message): the group chosen is stored when it closes.
+        /// </summary>
+        [Fact]
+        public void AksTaskForm_StoresTheChosenGroupWhenClosed()
+        {
+            bool opened = false;
+            var enter = new Thread(() =>
+            {
+                for (int i = 0; i < 30 && !opened; i++)
+                {
+                    Thread.Sleep(1000);
+                    Process.Start("xdotool", "key Return").WaitForExit(5000);
+                }
+            }) { IsBackground = true };
+            enter.Start();
+            AksTaskForm form;
+            try { form = new AksTaskForm(); }
+            finally { opened = true; }
+            form.Show();
+            Application.DoEvents();
+            var group3 = All(form).OfType<RadioButton>().Single(r => "3".Equals(r.Tag));
+            group3.Checked = true;
+
+            form.Close();
+
+            Assert.True(form.IsDisposed);
+            // The key is a hidden string (its stand-in gives "#" and the number).
+            Assert.Equal(3, Convert.ToInt32(UserSettings.Get("#24852")));
+        }
+
+        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
     }
 }
