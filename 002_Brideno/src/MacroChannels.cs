@@ -58,6 +58,13 @@ namespace Brideno
             set { chanName = value; }
         }
 
+        /// <summary>
+        /// A channel with no name (a row left blank in the table), skipped where channels are numbered.
+        /// </summary>
+        [Browsable(false)]
+        [System.Xml.Serialization.XmlIgnore]
+        public bool IsEmpty => string.IsNullOrEmpty(chanName);
+
         string chanSource;
         [PropertyOrder(20)]
         [TxtFormatter()]

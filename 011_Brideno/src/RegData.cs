@@ -410,6 +410,18 @@ namespace Brideno
 			}
 		}
 
+		/// <summary>
+		/// Whether the frame carries data read whole (the same flag as HasData); the Lannolix2 auto form's steps wait on it.
+		/// </summary>
+		public bool IsValid => _HasData;
+
+		/// <summary>
+		/// Arm position and state flag words of a tool that reports them; the Lannolix2 auto form's steps show them. Empty unless a reader sets them.
+		/// </summary>
+		public int Position { get; set; }
+
+		public ushort[] Flags { get; set; }
+
 		public bool IsOscData
 		{
 			get

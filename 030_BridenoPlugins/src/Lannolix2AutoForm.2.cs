@@ -18,7 +18,7 @@ namespace Brideno.Plugins
     {
       // The assembly file is resolved next to the current board description's file. If it does not
       // exist, the method returns before any detection, display or saving takes place.
-      string asmFile = string.Concat(Path.GetDirectoryName(((XmlSerrializedObject) this.Lannolix2AutoStatus.Planshet).FileName), (string) kttZgOW7YOVfmMAQyRHD(6144), this.Lannolix2AutoStatus.Planshet.AssemblyFile, (string) kttZgOW7YOVfmMAQyRHD(20722));
+      string asmFile = string.Concat(Path.GetDirectoryName(((XmlSerrializedObject) this.Lannolix2AutoStatus.Planshet).FileName), (string) GetResourceString(6144), this.Lannolix2AutoStatus.Planshet.AssemblyFile, (string) GetResourceString(20722));
       if (!File.Exists(asmFile))
         return;
       Asm asm = XmlSerrializedObject.FromFile<Asm>(asmFile);
@@ -29,7 +29,7 @@ namespace Brideno.Plugins
         // An explicit timeout setting is used one less than its value, and detection runs only
         // once.
         timeout = this.UghOOBMY1YB.Value - 1;
-        entries = AsmExtentions.GetAsmAutoDetectEntries((ushort[]) FrfKiIWmWZg76HMBlp04(this.ynJOOD6VGUZ), asm, this.MTVersion, timeout);
+        entries = Lannolix2AutoFormModel.GetAsmAutoDetectEntries((ushort[]) GetDataB(this.ynJOOD6VGUZ), asm, this.MTVersion, timeout).Result;
       }
       else
       {
@@ -37,7 +37,7 @@ namespace Brideno.Plugins
         // set and MTVersion is at least 20.
         if (this.MOEOOX3osIH != null && this.MTVersion >= 20)
           timeout = 2000;
-        entries = AsmExtentions.GetAsmAutoDetectEntries((ushort[]) FrfKiIWmWZg76HMBlp04(this.ynJOOD6VGUZ), asm, this.MTVersion, timeout);
+        entries = Lannolix2AutoFormModel.GetAsmAutoDetectEntries((ushort[]) GetDataB(this.ynJOOD6VGUZ), asm, this.MTVersion, timeout).Result;
         if (this.MTVersion >= 25 && entries.Count > 0 && entries.Where(e => e.PltEntry != null).Count() > 0)
         {
           // Half of the total detected word count plus 64. For example, 200 words gives (200 + 64)
@@ -48,13 +48,13 @@ namespace Brideno.Plugins
           // Otherwise the earlier timeout is kept for the repeat.
           if (600 - estimated >= 100)
             timeout = 600;
-          entries = AsmExtentions.GetAsmAutoDetectEntries((ushort[]) FrfKiIWmWZg76HMBlp04(this.ynJOOD6VGUZ), asm, this.MTVersion, timeout);
+          entries = Lannolix2AutoFormModel.GetAsmAutoDetectEntries((ushort[]) GetDataB(this.ynJOOD6VGUZ), asm, this.MTVersion, timeout).Result;
         }
       }
 
-      StringBuilder text = new StringBuilder((string) kttZgOW7YOVfmMAQyRHD(106628));
+      StringBuilder text = new StringBuilder((string) GetResourceString(106628));
       foreach (AsmAutoDetectEntry entry in entries)
-        text.AppendFormat((string) kttZgOW7YOVfmMAQyRHD(106670), entry.PltEntry == null ? (object) kttZgOW7YOVfmMAQyRHD(106750) : (object) c9pNfPWmiBrq70MXofdN(entry.PltEntry.Planshet), (object) ewVC7jWmIgJkM22fZrpy(entry), (object) irc3ScWmO6mmKl7QWAQT(entry));
+        text.AppendFormat((string) GetResourceString(106670), entry.PltEntry == null ? (object) GetResourceString(106750) : (object) GetSerializedName(entry.PltEntry.Planshet), (object) GetEntryAdress(entry), (object) GetEntryDataLength(entry));
       this.xknOOUAe7h5.Text = text.ToString();
       this.wK2OJ0qDNmv(text.ToString());
 
@@ -96,7 +96,7 @@ namespace Brideno.Plugins
         ChanelInfo[] channels = entry.PltEntry.Channels.Where(c => !c.IsEmpty).ToArray();
         string[] pribors = entry.PltEntry.Planshet.GetVariblePribors();
         if (pribors.Length == 0)
-          pribors = new string[1] { (string) c9pNfPWmiBrq70MXofdN(entry.PltEntry.Planshet) };
+          pribors = new string[1] { (string) GetSerializedName(entry.PltEntry.Planshet) };
         for (int index = 0; index < channels.Length; ++index)
         {
           // A decoder is created only for channels that have a matching device name. With no
@@ -104,62 +104,62 @@ namespace Brideno.Plugins
           if (index < pribors.Length)
           {
             DeviceNumberDecoder decoder = new DeviceNumberDecoder();
-            BUlg2nWm7rUP0EaeHYJX(decoder, pribors[index]);
-            yenNgnWmmfam0ShZfhjw(decoder, default (NumberDecodeType));
-            qFXBbKWmn4ZIL7HSys17(decoder, ((string) mENuJGWmtVjkf9vnrXw4(channels[index])).ToLower());
+            SetDecoderModuleName(decoder, pribors[index]);
+            SetDecoderDecodeType(decoder, default (NumberDecodeType));
+            SetDecoderChannelNumber(decoder, ((string) GetChanelName(channels[index])).ToLower());
             decoders.Add(decoder);
           }
         }
       }
 
       PltAsmEntry[] detected = entries.Where(e => e.PltEntry != null).Select(e => e.PltEntry).ToArray();
-      List<AsmEntry> asmEntries = (List<AsmEntry>) IgxomKWmV3lrxVOgoZOG(asm);
+      List<AsmEntry> asmEntries = (List<AsmEntry>) GetAsmSelected(asm);
       // Board entries that were not detected are dropped, matched by name. Other entry kinds are
       // kept.
-      asmEntries.RemoveAll(e => e is PltAsmEntry && !detected.Any(p => p.Name == e.Name));
+      asmEntries.RemoveAll(e => e is PltAsmEntry && !detected.Any(p => p.GetName() == e.GetName()));
       for (int index = 0; index < asmEntries.Count; ++index)
       {
         PltAsmEntry asmEntry = asmEntries[index] as PltAsmEntry;
         if (asmEntry != null)
         {
-          PltAsmEntry found = detected.FirstOrDefault(p => p.Name == asmEntry.Name);
+          PltAsmEntry found = detected.FirstOrDefault(p => p.GetName() == asmEntry.GetName());
           if (found != null)
             asmEntry.Channels = found.Channels;
         }
       }
       // Detected entries whose names are not already in the assembly are appended.
-      asmEntries.AddRange(detected.Where(p => !asmEntries.OfType<PltAsmEntry>().Any(e => e.Name == p.Name)).ToArray());
+      asmEntries.AddRange(detected.Where(p => !asmEntries.OfType<PltAsmEntry>().Any(e => e.GetName() == p.GetName())).ToArray());
 
-      string configPath = (string) sq6LaRWmFUVEX3hgLL7s(nViuScWmPkhGJ2TBxTQu(), oTX171WmsdsUMVu4kYdx(asm), kttZgOW7YOVfmMAQyRHD(20796));
-      PriborConfig config = (PriborConfig) mCEpiyWmqPs3twj1U321(configPath);
+      string configPath = (string) ConcatThree(GetCfgPath(), GetAsmPriborName(asm), GetResourceString(20796));
+      PriborConfig config = (PriborConfig) LoadPriborConfig(configPath);
       // The configuration is saved with no channels before the dialog, so it stays cleared even if
       // the selection is cancelled.
       config.Chanels.Clear();
-      qXaHbsWmwxRVp5vsWbw6(config);
+      SaveSerializedObject(config);
       AssemblySelectorForm selectorForm = new AssemblySelectorForm(asm);
       if (selectorForm.ShowDialog() == DialogResult.OK)
       {
         Planshet currentPlanshet = this.Lannolix2AutoStatus.Planshet;
-        qXaHbsWmwxRVp5vsWbw6(currentPlanshet);
-        Planshet planshet = (Planshet) T1bDAdWtBIrOo2YrMipq(QCWKOcWtFZoZOkmf51Vd(selectorForm), currentPlanshet);
+        SaveSerializedObject(currentPlanshet);
+        Planshet planshet = (Planshet) CreateAsmPlanshet(GetSelectedAsm(selectorForm), currentPlanshet);
         List<string> libStrings = new List<string>();
         libStrings.Add(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(106778));
         foreach (AsmAutoDetectEntry entry in entries)
         {
-          if (((string) yOqpIrWtWipWqGGHPMqh(entry)).Length > 0)
+          if (((string) GetEntryLibString(entry)).Length > 0)
             libStrings.Add(entry.GetLibString());
         }
         // The configuration is reloaded so that detected channels are added only if they are not
         // already present.
-        config = (PriborConfig) mCEpiyWmqPs3twj1U321(configPath);
+        config = (PriborConfig) LoadPriborConfig(configPath);
         ChanelInfo[] newChannels = detected.SelectMany(p => (IEnumerable<ChanelInfo>) p.Channels).Where(c => !config.Chanels.Contains(c)).ToArray();
         config.Chanels.AddRange(newChannels);
-        lYly3bWtdex3y0BaOQb3(config, libStrings.ToArray());
-        MC7nVKWthQpywTK2vlpI(config, decoders);
-        qXaHbsWmwxRVp5vsWbw6(config);
+        SetPriborLibs(config, libStrings.ToArray());
+        SetPriborNumberDecoders(config, decoders);
+        SaveSerializedObject(config);
         planshet.Channels = ObjectExtensions.CloneXml<ChanelInfoCollection>((object) config.Chanels);
         foreach (AsmAutoDetectEntry entry in entries)
-          sY2CycWtERPEoYQagQJG(entry, planshet);
+          PrepareEntryPlanshet(entry, planshet);
         if (planshet != null)
         {
           planshet.FileName = ((XmlSerrializedObject) this.Lannolix2AutoStatus.Planshet).FileName;
@@ -168,9 +168,9 @@ namespace Brideno.Plugins
         }
       }
       // The status and settings are updated whether or not an assembly was chosen.
-      P6jVimWtQd67kIs7OPj3(this.Lannolix2AutoStatus, entries);
-      CsCHS6WtuJBJ22RccIE8(this.URXOOj9RWC4, entries);
-      e5Ho7fW7fGteu0xqGI7p(this.URXOOj9RWC4, Lannolix2AutoForm.ConfigFile);
+      SetStatusTable(this.Lannolix2AutoStatus, entries);
+      SetConfigTable(this.URXOOj9RWC4, entries);
+      SavePluginConfig(this.URXOOj9RWC4, Lannolix2AutoForm.ConfigFile);
     }
   }
 }

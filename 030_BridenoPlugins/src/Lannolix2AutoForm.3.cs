@@ -29,28 +29,28 @@ namespace Brideno.Plugins
             var prefix = $"{action} {config.Temperature}°C";
             var status = $"{prefix} ->";
             // Chooses which write command is sent below and in cleanup.
-            var isV6 = doWorkError is V6Registrator;
+            var isV6 = Registrator.Current is V6Registrator;
             var timeoutSec = 10;
 
             try
             {
-                ReportStatus($"{prefix} -> {"подключение..."}", bw);
+                Attempt($"{prefix} -> {"подключение..."}", bw);
                 bw.ReportProgress(0, new RegCommand("INSP"));
                 System.Threading.Thread.Sleep(500);
-                WaitUntil(rd => config.IsConnected(rd), timeoutSec, "Прибор не отвечает.", null);
+                Identify(rd => config.IsConnected(rd), timeoutSec, "Прибор не отвечает.", null);
 
-                ReportStatus($"{prefix} -> выполнение команды...", bw);
+                Attempt($"{prefix} -> выполнение команды...", bw);
                 bw.ReportProgress(0, new RegCommand(config.Command));
                 if (config.HasFeedback)
                 {
-                    WaitUntil(rd => config.IsCommandAccepted(rd), timeoutSec, "Команда не принята прибором.", null);
+                    Identify(rd => config.IsCommandAccepted(rd), timeoutSec, "Команда не принята прибором.", null);
                 }
 
                 var start = DateTime.Now;
                 var coreValue = config.CoreValue;
                 var paramValue = config.ParamValue;
-                var expected = ValveState.Opened;
-                if (config.Action == StepAction.Закрытие)
+                var expected = ValveState.Open;
+                if (config.Action == ValveAction.Закрытие)
                 {
                     expected = ValveState.Closed;
                 }
@@ -61,7 +61,7 @@ namespace Brideno.Plugins
                     coreValue++;
                 }
 
-                ReportStatus($"{prefix} -> Измерение...", bw);
+                Attempt($"{prefix} -> Измерение...", bw);
                 // Load is set to zero before the write and raised only afterwards.
                 SetLoad(0, 0, config);
                 System.Threading.Thread.Sleep(1000);
@@ -77,14 +77,14 @@ namespace Brideno.Plugins
                 SetLoad(config.Load, 500, config);
                 System.Threading.Thread.Sleep(500);
 
-                var waitSec = parameters.WaitSec;
+                var waitSec = URXOOj9RWC4.MaxOpenTimeS;
                 var msr = 10000;
                 // One initial read before polling starts.
-                RefreshData(bw, 500, 20, 1);
+                Wait(bw, 500, 20, 1);
                 for (int n = 0; n < msr; ++n)
                 {
-                    RefreshData(bw, 500, 20, 2);
-                    var data = regData;
+                    Wait(bw, 500, 20, 2);
+                    var data = MOEOOX3osIH;
                     // The result is ignored; the call only counts invalid reads and may request a
                     // reconnect.
                     CheckReadErrors(data, bw);
@@ -93,7 +93,7 @@ namespace Brideno.Plugins
                         throw new Exception("Превышено число циклов ожидания.");
                     }
 
-                    ReportStatus($"{prefix} -> {GetProgressText(data, config, start)}", bw);
+                    Attempt($"{prefix} -> {GetProgressText(data, config, start)}", bw);
 
                     // The step ends only when the state is known, the data is valid, speed is
                     // below 25 and the state matches the target.
@@ -118,11 +118,11 @@ namespace Brideno.Plugins
                 ex = x;
                 // Status keeps the error text so every message in the cleanup below carries it.
                 status = $"{prefix} -> Error: {x.Message}";
-                LogError(x, status);
+                WriteExceptionLog(x, status);
             }
             finally
             {
-                ReportStatus($"{status} {"завершение"}", bw);
+                Attempt($"{status} {"завершение"}", bw);
                 SetLoad(0, 0, config);
                 System.Threading.Thread.Sleep(2000);
                 if (isV6)
@@ -136,17 +136,17 @@ namespace Brideno.Plugins
                 System.Threading.Thread.Sleep(500);
 
                 var attempts = 2;
-                ReportStatus($"{status} возврат...", bw);
+                Attempt($"{status} возврат...", bw);
                 for (int n = 0; n < attempts; ++n)
                 {
                     if (n > 0)
                     {
-                        ReportStatus($"{status} возврат, попытка {n + 1}", bw);
+                        Attempt($"{status} возврат, попытка {n + 1}", bw);
                     }
                     bw.ReportProgress(0, new RegCommand(config.ReturnCommand));
                     // With no feedback, or when execTempDance is set, the return command is sent
                     // once and not confirmed.
-                    if (execTempDance || !config.HasFeedback || TryWaitUntil(rd => config.IsReturned(rd), timeoutSec))
+                    if (execTempDance || !config.HasFeedback || TryToIdentifyExceprionless(rd => config.IsReturned(rd), timeoutSec))
                     {
                         break;
                     }
@@ -155,13 +155,13 @@ namespace Brideno.Plugins
                     // stopping.
                     if (n == attempts - 1)
                     {
-                        ReportStatus($"{status} возврат не подтверждён", bw);
+                        Attempt($"{status} возврат не подтверждён", bw);
                         System.Threading.Thread.Sleep(1000);
                     }
                 }
 
                 System.Threading.Thread.Sleep(500);
-                ReportStatus($"{status} остановка...", bw);
+                Attempt($"{status} остановка...", bw);
                 System.Threading.Thread.Sleep(1000);
                 // STOP is sent once before the loop and again on every attempt, so at least two
                 // STOP commands go out.
@@ -170,17 +170,17 @@ namespace Brideno.Plugins
                 {
                     if (n > 0)
                     {
-                        ReportStatus($"{status} остановка, попытка {n + 1}", bw);
+                        Attempt($"{status} остановка, попытка {n + 1}", bw);
                     }
                     bw.ReportProgress(0, new RegCommand("STOP"));
-                    if (execTempDance || TryWaitUntil(rd => config.IsStopped(rd), timeoutSec))
+                    if (execTempDance || TryToIdentifyExceprionless(rd => config.IsStopped(rd), timeoutSec))
                     {
                         break;
                     }
                     System.Threading.Thread.Sleep(500);
                     if (n == attempts - 1)
                     {
-                        ReportStatus($"{status} остановка не подтверждена", bw);
+                        Attempt($"{status} остановка не подтверждена", bw);
                         System.Threading.Thread.Sleep(1000);
                     }
                 }
@@ -190,11 +190,11 @@ namespace Brideno.Plugins
             // rethrowing, so the worker completes normally.
             if (ex != null)
             {
-                ReportStatus($"{prefix} -> {"Error"}: {ex.Message}", bw);
+                Attempt($"{prefix} -> {"Error"}: {ex.Message}", bw);
                 return;
             }
 
-            ReportStatus($"{prefix} -> завершено", bw);
+            Attempt($"{prefix} -> завершено", bw);
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace Brideno.Plugins
 
             // Three invalid reads in a row trigger a reconnect for this registrator type only; the
             // count then starts over.
-            if (doWorkError is VulcanRegistrator && cntrReadLogErr >= 3)
+            if (Registrator.Current is VulcanRegistrator && cntrReadLogErr >= 3)
             {
                 worker.ReportProgress(0, new RegCommand(RegCommandType.RC_RECONNECT));
                 cntrReadLogErr = 0;

@@ -41,7 +41,7 @@ namespace Brideno.Plugins
 
         void TryToIdentify(Func<RegData, bool> layerStart, int attemptCount, string error, Func<RegData, bool> TextCommand, bool noException)
         {
-            ReportPercentProgress(bKnOOAeh9nH,
+            Wait(bKnOOAeh9nH,
                                   500,
                                   20,
                                   1,
@@ -49,7 +49,7 @@ namespace Brideno.Plugins
 
             for (int i = 0; i < attemptCount; i++)
             {
-                ReportPercentProgress(bKnOOAeh9nH,
+                Wait(bKnOOAeh9nH,
                                       500,
                                       20,
                                       2,
@@ -85,7 +85,7 @@ namespace Brideno.Plugins
 
         void SendCommand2(string commandText)
         {
-            if (Registrator.IsConnected)
+            if (Registrator.CurrentConnected)
             {
                 ((Registrator)Registrator.Current).PerformComand(new RegCommand(commandText), null);
             }
@@ -103,7 +103,7 @@ namespace Brideno.Plugins
 
         void PbPingVoltage_Click(object sender, EventArgs e)
         {
-            if (Registrator.IsConnected)
+            if (Registrator.CurrentConnected)
             {
                 ((Registrator)Registrator.Current).PerformComand(new RegCommand(Brideno.RegCommandType.SetVoltage, new decimal[]
                 {
@@ -204,8 +204,8 @@ namespace Brideno.Plugins
             {
                 // The as-cast yields null if the dialog returns another type, and that null would
                 // then be saved.
-                URXOOj9RWC4 = configForm.AsObject() as Lannolix2AutoForm.Lannolix2AutoConfig;
-                Lannolix2AutoConfig.SaveConfigToFile(URXOOj9RWC4, ConfigFile);
+                URXOOj9RWC4 = configForm.SelectedObject as Lannolix2AutoForm.Lannolix2AutoConfig;
+                URXOOj9RWC4.Save(ConfigFile);
             }
         }
 

@@ -63,10 +63,10 @@ public partial class Lannolix2AutoForm : Form
 		// The runtime setup runs first in the static constructor, before any other static field
 		// here is assigned, so every later static call and resource lookup can rely on it.
 		InitializeRuntime();
-		// The config file path is the string from wnICj9WngGyQQq1lvqdp followed by resource
+		// The config file path is the user device settings path followed by resource
 		// 110726, joined with no separator. Any separator must already be part of one of the two
 		// parts.
-		ConfigFile = (string)ConcatTwo(wnICj9WngGyQQq1lvqdp(), GetResourceString(110726));
+		ConfigFile = (string)ConcatTwo(GetUserDeviceSettingsPath(), GetResourceString(110726));
 		PehOOQZOVer = true;
 	}
 
@@ -461,19 +461,19 @@ public partial class Lannolix2AutoForm : Form
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static bool CheckReceiveOK(object a)
 	{
-		return ReceiveOK((RegData)a);
+		return Lannolix2AutoStatus.ReceiveOK((RegData)a);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static bool CheckData(object a)
 	{
-		return CbFOJqP9jLF(a);
+		return Lannolix2AutoStatus.IsTableData((RegData)a);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static bool CheckPowerInit(object a)
 	{
-		return IsPowerInit((RegData)a);
+		return Lannolix2AutoStatus.IsPowerInit((RegData)a);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -536,7 +536,7 @@ public partial class Lannolix2AutoForm : Form
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static bool CheckNormalData(object a)
 	{
-		return IsNormalData((RegData)a);
+		return Lannolix2AutoStatus.IsNormalData((RegData)a);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -576,7 +576,7 @@ public partial class Lannolix2AutoForm : Form
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	private static YCmJpai1Gw9VMCWSJrb DecodeData(object a, object b)
+	private static ValveState DecodeData(object a, object b)
 	{
 		return ((qChZLfirEojBmeiCAio)a).qT2c48m34ZG((RegData)b);
 	}
@@ -664,7 +664,7 @@ public partial class Lannolix2AutoForm : Form
 	{
 		// The two ints are passed on as they stand, and their meaning is set by
 		// GetAsmAutoDetectEntries.
-		return Brideno.Registration.AsmExtentions.GetAsmAutoDetectEntries((ushort[])a, (Brideno.Registration.Asm)b, c, d);
+		return Lannolix2AutoFormModel.GetAsmAutoDetectEntries((ushort[])a, (Brideno.Registration.Asm)b, c, d).Result;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

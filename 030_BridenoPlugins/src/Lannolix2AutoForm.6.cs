@@ -186,7 +186,7 @@ namespace Brideno.Plugins
         /// <summary>
         /// Private, so the Action is only set from inside this form class.
         /// </summary>
-        private static void SetAction(object owner, lGxqwfitVZaADayNOjP action)
+        private static void SetAction(object owner, ValveAction action)
         {
             ((qChZLfirEojBmeiCAio)owner).Action = action;
         }
@@ -232,7 +232,7 @@ namespace Brideno.Plugins
         /// <summary>
         /// Private counterpart of SetAction.
         /// </summary>
-        private static lGxqwfitVZaADayNOjP GetAction(object owner)
+        private static ValveAction GetAction(object owner)
         {
             return ((qChZLfirEojBmeiCAio)owner).Action;
         }

@@ -13,19 +13,19 @@ namespace Brideno.Plugins
         {
             //напряжение открытия
             [GDisplayName("Напряжение раскрытия, В")]
-            public int OpenVoltage {[MethodImpl(MethodImplOptions.NoInlining)] get => a8MO6vWiU4e; [MethodImpl(MethodImplOptions.NoInlining)] set => a8MO6vWiU4e = value;}
+            public int OpenVoltage {[MethodImpl(MethodImplOptions.NoInlining)] get => openVoltage; [MethodImpl(MethodImplOptions.NoInlining)] set => openVoltage = value;}
 
             //напряжение закрытия
             [GDisplayName("Напряжение закрытия, В")]
-            public int CloseVoltage {[MethodImpl(MethodImplOptions.NoInlining)] get => ToEO6tropZh; [MethodImpl(MethodImplOptions.NoInlining)] set => ToEO6tropZh = value;}
+            public int CloseVoltage {[MethodImpl(MethodImplOptions.NoInlining)] get => closeVoltage; [MethodImpl(MethodImplOptions.NoInlining)] set => closeVoltage = value;}
 
             //время открытия данного плана
             [GDisplayName("Максимальное время открытия/закрытия, с")]
-            public double MaxOpenTimeS {[MethodImpl(MethodImplOptions.NoInlining)] get => DriO6ZS5J29; [MethodImpl(MethodImplOptions.NoInlining)] set => DriO6ZS5J29 = value;}
+            public double MaxOpenTimeS {[MethodImpl(MethodImplOptions.NoInlining)] get => maxOpenTime; [MethodImpl(MethodImplOptions.NoInlining)] set => maxOpenTime = value;}
 
             //таблица для Магис-2
             [Browsable(false)]
-            public Lannolix2AutoTablesData Table {[MethodImpl(MethodImplOptions.NoInlining)] get => N3LO6S2EMpk; [MethodImpl(MethodImplOptions.NoInlining)] set => N3LO6S2EMpk = value;}
+            public Lannolix2AutoTablesData Table {[MethodImpl(MethodImplOptions.NoInlining)] get => table; [MethodImpl(MethodImplOptions.NoInlining)] set => table = value;}
         }
 
         /// <summary>
@@ -71,11 +71,11 @@ namespace Brideno.Plugins
             [MethodImpl(MethodImplOptions.NoInlining)] public void p8sOdI3fY6h(OpenClosePowerType a) {openClose = a;}
 
             //какое действие с прибором
-            private lGxqwfitVZaADayNOjP action;
-            public lGxqwfitVZaADayNOjP Action {[MethodImpl(MethodImplOptions.NoInlining)] get => action; [MethodImpl(MethodImplOptions.NoInlining)] set => action = value;}
+            private ValveAction action;
+            public ValveAction Action {[MethodImpl(MethodImplOptions.NoInlining)] get => action; [MethodImpl(MethodImplOptions.NoInlining)] set => action = value;}
 
             //поля данных
-            [MethodImpl(MethodImplOptions.NoInlining)] public virtual YCmJpai1Gw9VMCWSJrb qT2c48m34ZG(RegData a) {return YCmJpai1Gw9VMCWSJrb.lMXOdoSBy3B;} //температура
+            [MethodImpl(MethodImplOptions.NoInlining)] public virtual ValveState qT2c48m34ZG(RegData a) {return ValveState.Intermediate;} //температура
             [MethodImpl(MethodImplOptions.NoInlining)] public virtual bool FmRc4GtfwDZ(RegData a) {return false;} //батарея разряжена?
             private int dataOffset;
             /// <summary>
@@ -119,7 +119,7 @@ namespace Brideno.Plugins
             {
                 // Any action other than closing gets the opening value, so only closing has to be
                 // named explicitly. Subclasses may override these values.
-                if(Action == lGxqwfitVZaADayNOjP.Закрытие) {return 1214167515409L;} //закрытие
+                if(Action == ValveAction.Закрытие) {return 1214167515409L;} //закрытие
                 return 1213899079953L; //открытие
             }
 
@@ -128,7 +128,7 @@ namespace Brideno.Plugins
             {
                 // This follows the same rule as the long command value: closing returns its own
                 // value, and every other action returns the opening one.
-                if(Action == lGxqwfitVZaADayNOjP.Закрытие) {return 141829;} //закрытие
+                if(Action == ValveAction.Закрытие) {return 141829;} //закрытие
                 return 141825; //открытие
             }
 
@@ -156,13 +156,13 @@ namespace Brideno.Plugins
             public override string ModuleName => "МТ-М2";
 
             //поля данных
-            [MethodImpl(MethodImplOptions.NoInlining)] public override YCmJpai1Gw9VMCWSJrb qT2c48m34ZG(RegData a) {int i=10+KNmOdfTREIm(); if(i>=((char[])a.DataB).Length) {return YCmJpai1Gw9VMCWSJrb.lMXOdoSBy3B;} int f=((char[])a.DataB)[i]; switch((f>>8)&0x03) {case 1: return YCmJpai1Gw9VMCWSJrb.OWdOd9qNCIu; case 2: return YCmJpai1Gw9VMCWSJrb.NPMOd1Fsh1d; default: return YCmJpai1Gw9VMCWSJrb.lMXOdoSBy3B;}} //температура
+            [MethodImpl(MethodImplOptions.NoInlining)] public override ValveState qT2c48m34ZG(RegData a) {int i=10+KNmOdfTREIm(); if(i>=a.DataB.Length) {return ValveState.Intermediate;} int f=a.DataB[i]; switch((f>>8)&0x03) {case 1: return ValveState.Open; case 2: return ValveState.Closed; default: return ValveState.Intermediate;}} //температура
             /// <summary>
             /// Reads the same status word as the temperature accessor, at index 10 plus the data
             /// offset. A clear 0x0400 bit means the battery is discharged. An index past the end of
             /// the data gives false rather than an exception.
             /// </summary>
-            [MethodImpl(MethodImplOptions.NoInlining)] public override bool FmRc4GtfwDZ(RegData a) {int i=10+KNmOdfTREIm(); if(i>=((char[])a.DataB).Length) {return false;} return (((char[])a.DataB)[i]&0x0400)==0;} //батарея разряжена?
+            [MethodImpl(MethodImplOptions.NoInlining)] public override bool FmRc4GtfwDZ(RegData a) {int i=10+KNmOdfTREIm(); if(i>=a.DataB.Length) {return false;} return (a.DataB[i]&0x0400)==0;} //батарея разряжена?
         }
 
         private partial class w4m3xAiHMqhyxGT2yoF : qChZLfirEojBmeiCAio

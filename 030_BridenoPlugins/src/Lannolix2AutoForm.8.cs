@@ -70,13 +70,13 @@ namespace Brideno.Plugins
                 return (!WcPOd8rmeYM) ? 5 : 6;
             }
 
-            public override Lannolix2AutoForm.YCmJpai1Gw9VMCWSJrb qT2c48m34ZG(RegData a)
+            public override Lannolix2AutoForm.ValveState qT2c48m34ZG(RegData a)
             {
                 // A record too short to hold the flag byte is classified as lMXOdoSBy3B instead of
                 // throwing on the index.
                 if (GetFlagsOffset() + KNmOdfTREIm() >= a.DataB.Length)
                 {
-                    return Lannolix2AutoForm.YCmJpai1Gw9VMCWSJrb.lMXOdoSBy3B;
+                    return Lannolix2AutoForm.ValveState.Intermediate;
                 }
                 // Bit 0 clear classifies as NPMOd1Fsh1d; with bit 0 set, bit 1 chooses lMXOdoSBy3B
                 // (set) or OWdOd9qNCIu (clear). Example: flags 0x03 gives lMXOdoSBy3B, 0x01 gives
@@ -84,13 +84,13 @@ namespace Brideno.Plugins
                 int num = a.DataB[GetFlagsOffset() + KNmOdfTREIm()];
                 if ((num & 1) == 0)
                 {
-                    return Lannolix2AutoForm.YCmJpai1Gw9VMCWSJrb.NPMOd1Fsh1d;
+                    return Lannolix2AutoForm.ValveState.Closed;
                 }
                 if ((num >> 1 & 1) != 0)
                 {
-                    return Lannolix2AutoForm.YCmJpai1Gw9VMCWSJrb.lMXOdoSBy3B;
+                    return Lannolix2AutoForm.ValveState.Intermediate;
                 }
-                return Lannolix2AutoForm.YCmJpai1Gw9VMCWSJrb.OWdOd9qNCIu;
+                return Lannolix2AutoForm.ValveState.Open;
             }
 
             public override bool FmRc4GtfwDZ(RegData a)
@@ -134,12 +134,12 @@ namespace Brideno.Plugins
                 return true;
             }
 
-            public override Lannolix2AutoForm.YCmJpai1Gw9VMCWSJrb qT2c48m34ZG(RegData a)
+            public override Lannolix2AutoForm.ValveState qT2c48m34ZG(RegData a)
             {
                 int num = 3 + KNmOdfTREIm();
                 if (num >= a.DataB.Length)
                 {
-                    return Lannolix2AutoForm.YCmJpai1Gw9VMCWSJrb.lMXOdoSBy3B;
+                    return Lannolix2AutoForm.ValveState.Intermediate;
                 }
                 int num2 = a.DataB[num];
                 // Only the low two bits count: 1 gives NPMOd1Fsh1d, 2 gives OWdOd9qNCIu, and both
@@ -147,13 +147,13 @@ namespace Brideno.Plugins
                 int num3 = num2 & 3;
                 if (num3 == 1)
                 {
-                    return Lannolix2AutoForm.YCmJpai1Gw9VMCWSJrb.NPMOd1Fsh1d;
+                    return Lannolix2AutoForm.ValveState.Closed;
                 }
                 if (num3 == 2)
                 {
-                    return Lannolix2AutoForm.YCmJpai1Gw9VMCWSJrb.OWdOd9qNCIu;
+                    return Lannolix2AutoForm.ValveState.Open;
                 }
-                return Lannolix2AutoForm.YCmJpai1Gw9VMCWSJrb.lMXOdoSBy3B;
+                return Lannolix2AutoForm.ValveState.Intermediate;
             }
 
             public override string ModuleName

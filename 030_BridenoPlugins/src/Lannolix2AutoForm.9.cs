@@ -72,7 +72,7 @@ public partial class Lannolix2AutoForm : Form
 			match.Target = entry;
 			// Compares by address against the filtered selected entries; the cast in
 			// SelectedAddressMatch assumes every entry that passes the filter is a PltAsmEntry.
-			return CurrentAsm.Selected.Where(et.ags.ahj).Count(match.HasSameAddress) == 0;
+			return CurrentAsm.Selected.Where(e => e is PltAsmEntry).Count(match.HasSameAddress) == 0;
 		}
 
 		internal bool IsChannelMissing(ChanelInfo channel)
@@ -162,7 +162,7 @@ public partial class Lannolix2AutoForm : Form
 		/// </summary>
 		private bool IsAccepted(RegData data)
 		{
-			return Form.XqDOJm2cqqT(data, Form.bKnOOAeh9nH) && Lannolix2AutoForm.ReceiveOK(data);
+			return Form.ReadResponse(data, Form.bKnOOAeh9nH) && Lannolix2AutoStatus.ReceiveOK(data);
 		}
 	}
 }

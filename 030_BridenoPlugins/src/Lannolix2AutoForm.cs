@@ -43,14 +43,14 @@ namespace Brideno.Plugins
 						throw new Exception("ACK timeout received.");
 
 					Wait(gByOOf2954G, 100, 40, 2);
-					if (ReadResponse(MOEOOX3osIH, gByOOf2954G) && IsAcknowledge(MOEOOX3osIH) && IsConnected())
+					if (ReadResponse(MOEOOX3osIH, gByOOf2954G) && CheckData(MOEOOX3osIH) && CheckReceiveOK(MOEOOX3osIH))
 					{
 						ynJOOD6VGUZ = MOEOOX3osIH.Clone();
 					}
 
 					// Keep waiting while disconnected or while the response is a CVT, even after
 					// an acknowledge has been stored.
-					if (!IsConnected() || IsCVT(MOEOOX3osIH) || ynJOOD6VGUZ == null)
+					if (!CheckReceiveOK(MOEOOX3osIH) || CheckData(MOEOOX3osIH) || ynJOOD6VGUZ == null)
 						continue;
 
 					break;
@@ -80,7 +80,7 @@ namespace Brideno.Plugins
 						throw new Exception("No data.");
 
 					Wait(gByOOf2954G, 100, 40, 2);
-					if (!IsAcknowledge(MOEOOX3osIH))
+					if (!CheckData(MOEOOX3osIH))
 						break;
 				}
 
@@ -112,9 +112,9 @@ namespace Brideno.Plugins
 			kt2OOR9L8sm.Visible = false;
 			if (ynJOOD6VGUZ != null)
 			{
-				ShowData(ynJOOD6VGUZ);
+				ApplyAutoDetection(ynJOOD6VGUZ);
 			}
-			SetAutoStatus(this.Lannolix2AutoStatus, false);
+			SetSuspendPlugins(this.Lannolix2AutoStatus, false);
 			tSQOO7d9RGt = false;
 
 			if (MTVersion > 0)
