@@ -26,6 +26,9 @@ namespace Registration3
             {
                 Logger.StartSerilog("Registration31");
                 Logger.LogInfo("Старт приложения");
+                // The plug-ins' windows and panels (Lannolix2Auto and the others) come from the UI providers
+                // of Plugins.UI.WPF, which give the WinForms ones while RegPaths.IsWinForms is set.
+                PluginUIService.Instance.RegisterPluginsUI("Plugins.UI.WPF");
                 
                 bool startScript = false;
                 if (args != null && args.Length > 0)
