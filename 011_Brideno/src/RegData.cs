@@ -411,6 +411,27 @@ namespace Brideno
 		}
 
 		/// <summary>
+		/// Channel of a tool with several (a GKS run drops channel 1 during its calibration passes).
+		/// </summary>
+		public int Channel { get; set; }
+
+		/// <summary>
+		/// A KND tool's frame: its number (1 is the header), the state of its processor (battery and
+		/// channel codes) and its readings.
+		/// </summary>
+		public int num { get; set; }
+
+		public CpuState cpu { get; set; } = new CpuState();
+
+		public System.Collections.Generic.List<ushort> tv { get; set; } = new System.Collections.Generic.List<ushort>();
+
+		public class CpuState
+		{
+			public short kBat;
+			public short kCh;
+		}
+
+		/// <summary>
 		/// Whether the frame carries data read whole (the same flag as HasData); the Lannolix2 auto form's steps wait on it.
 		/// </summary>
 		public bool IsValid => _HasData;

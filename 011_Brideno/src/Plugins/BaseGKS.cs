@@ -16,7 +16,7 @@ namespace Brideno.Plugins
     /// Base for the GKS gamma-ray plug-ins; keeps the depth range, timing, speed and calibration
     /// state of one run and writes the .ans, .inf and .dat files from the recorded stream.
     /// </summary>
-    public abstract class BaseGKS : BasePlugin
+    public abstract partial class BaseGKS : BasePlugin
     {
         /// <summary>
         /// Every text field in the output files is encoded with code page 866, one byte per
@@ -106,19 +106,19 @@ namespace Brideno.Plugins
             AddStr(memoryStream, DateTime.Now.ToString("dd.MM.yyyy"), 10);
             AddStr(memoryStream, DateTime.Now.ToString("HH:mm:ss"), 8);
             AddStr(memoryStream, "GKS", 10);
-            AddStr(memoryStream, Co.GetCoName(Co.Current), 30);
+            AddStr(memoryStream, WellInfo.CurrentWellInfo.GetParam("COMP") ?? "", 30);
             AddStr(memoryStream, "Пошаговая гамма-каротаж", 64);
             AddStr(memoryStream, "", 32);
-            AddStr(memoryStream, Well.Current != null ? Well.Current.Name : "", 32);
-            AddStr(memoryStream, Field.Current != null ? Field.Current.Name : "", 32);
+            AddStr(memoryStream, WellInfo.CurrentWellInfo.Well ?? "", 32);
+            AddStr(memoryStream, WellInfo.CurrentWellInfo.Mest ?? "", 32);
             AddStr(memoryStream, "-", 32);
-            AddStr(memoryStream, Field.Current != null ? Field.Current.Area : "", 32);
-            AddStr(memoryStream, Area.Current != null ? ((GarteDex.Work.clsState)Area.Current).strRegion : "", 32);
-            AddStr(memoryStream, Co.Current != null ? Co.Current.Name : "", 32);
+            AddStr(memoryStream, WellInfo.CurrentWellInfo.Fld ?? "", 32);
+            AddStr(memoryStream, WellInfo.CurrentWellInfo.GetParam("PROV") ?? "", 32);
+            AddStr(memoryStream, WellInfo.CurrentWellInfo.GetParam("COMP") ?? "", 32);
             AddStr(memoryStream, "", 32);
             AddStr(memoryStream, "", 32);
             AddStr(memoryStream, "", 32);
-            AddStr(memoryStream, RecSession.Current != null ? RecSession.Current.Performers : "", 32);
+            AddStr(memoryStream, WellInfo.CurrentWellInfo.Operator ?? "", 32);
             AddStr(memoryStream, "ОРГ-ПРИМЕР", 32);
             AddStr(memoryStream, "0,0", 10);
             // Depths, speed, step and CRC use negative widths, which right-align the numbers in
@@ -292,7 +292,7 @@ namespace Brideno.Plugins
 
             // Converts the raw record stream in place; data can refer to a new stream after the
             // call, so the data to write is read from data and not from Rec.
-            CssConvert.CurveConvert(typeof(GKS42.GKS), ref data);
+            CssConvert.CurveConvert(GetType(), ref data);
 
             fs = new FileStream(CurrentFile + ".dat", FileMode.CreateNew);
             data.Position = 0;
@@ -309,7 +309,7 @@ namespace Brideno.Plugins
             AddStr(memoryStream, GainControl.ActiveAUPTable.TableName, 24);
             AddStr(memoryStream, GainControl.CurrentAUP.ToString(), 24);
             AddStr(memoryStream, DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss"), 24);
-            AddStr(memoryStream, Co.GetCoName(Co.Current), 15);
+            AddStr(memoryStream, WellInfo.CurrentWellInfo.GetParam("COMP") ?? "", 15);
             AddStr(memoryStream, "Выкл", 8);
             AddStr(memoryStream, "Выкл", 8);
             AddStr(memoryStream, 1.ToString(), -4);
@@ -409,20 +409,20 @@ namespace Brideno.Plugins
             // The first sample with a nonzero depth sets the start depth; a depth of 0 is taken to
             // mean it has not been set yet.
             if (StartDepth == 0)
-                StartDepth = (long)raw.Depth;
+                StartDepth = (long)raw.DepthCM;
             if (GarteDex.My.MyProject.Application.ActiveUser.Type == Brideno.DataBase.UserType.Administrator ||
                 GarteDex.My.MyProject.Application.ActiveUser.Type == Brideno.DataBase.UserType.Operator)
             {
-                frm.AddBuffer(raw.data);
+                frm.AddBuffer(GetFrame(raw));
                 if (GarteDex.My.MyProject.Application.CalibrationMode == GarteDex.clsApplication.emCalibrationMode.none)
                 {
                     // A step is recorded each time the depth has moved at least StepCount from the
                     // last recorded end depth, in either direction.
-                    if ((long)Math.Abs((decimal)EndDepth - (decimal)raw.Depth) >= StepCount)
+                    if ((long)Math.Abs((decimal)EndDepth - (decimal)raw.DepthCM) >= StepCount)
                     {
                         frm.GetData();
                         EndtTime = DateTime.Now;
-                        EndDepth = (long)raw.Depth;
+                        EndDepth = (long)raw.DepthCM;
                         // The speed uses the time since the previous step; a zero elapsed time
                         // gives infinity.
                         Speed = StepCount / ((float)(EndtTime - StartTime).TotalSeconds * 60);
@@ -470,7 +470,7 @@ namespace Brideno.Plugins
                 GainControl = new GKS.GKSGainControl(param as IQDevice);
             if (GainControl != null)
                 GainControl.Circumnavigation();
-            return base.GetControl();
+            return base.GetControl(param);
         }
     }
 }

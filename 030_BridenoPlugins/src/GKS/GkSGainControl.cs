@@ -6,7 +6,7 @@ using Brideno;
 
 namespace Brideno.Plugins.GKS
 {
-    public class GKSGainControl : UserControl
+    public partial class GKSGainControl : UserControl
     {
         PriborConfig config;
         BaseGKS gksPlugin;

@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Brideno;
+using Brideno.Plugins;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Issue 21's plug-ins, made as the program makes them (PluginCreator from a config string) and
+    /// run on frames the tests build: the Lannolix2 automatic-tool status with its WinForms window,
+    /// the BaseGKS family and EnergyAutonom.
+    /// </summary>
+    public class Issue21PluginsTests
+    {
+        static Issue21PluginsTests()
+        {
+            RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
+        }
+
+        static RegData Frame(int size, params (int index, ushort value)[] words)
+        {
+            var rd = new RegData(new ushort[0], new ushort[size]) { HasNewData = true };
+            foreach (var w in words)
+                rd.DataB[w.index] = w.value;
+            return rd;
+        }
+
+        /// <summary>
+        /// On connect the status plug-in opens the WinForms Lannolix2 Auto form through the UI providers
+        /// (as Registration3's start registers them); each frame it hands on shows the telemetry's
+        /// receive state, read from the high byte of word 0 (0xD0 received).
+        /// </summary>
+        [Fact]
+        public void Lannolix2AutoStatusOpensItsFormOnConnectAndTheFormReadsTheReceiveState()
+        {
+            RegPaths.IsWinForms = true;
+            // Plugins.UI.WPF lies in the program's folder (bin/), above the tests' own.
+            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+                e.Name.Split(',')[0] == "Plugins.UI.WPF" ? Assembly.Load(File.ReadAllBytes(Path.Combine(Run.Bin, "Plugins.UI.WPF.dll"))) : null;
+            PluginUIService.Instance.RegisterPluginsUI("Plugins.UI.WPF");
+            var status = (Lannolix2AutoStatus)Made.Plugin("Brideno : Plugins.Lannolix2AutoStatus : 0");
+            status.RegistratorConnected();
+            var form = (Lannolix2AutoForm)typeof(Lannolix2AutoStatus).GetField("Form", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            try
+            {
+                Assert.NotNull(form);
+                Assert.Same(status, form.Lannolix2AutoStatus);
+                var label = (Label)typeof(Lannolix2AutoForm).GetField("statusLabel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+                status.RegDataReceived(Frame(64, (0, 0xD000)));
+                Assert.Equal("MT: OK", label.Text);
+                status.RegDataReceived(Frame(64, (0, 0xD100)));
+                Assert.Equal("MT: error", label.Text);
+            }
+            finally
+            {
+                status.Close();
+            }
+            Assert.True(form.IsDisposed);
+        }
+
+        /// <summary>
+        /// A BaseGKS plug-in (GKS_43) records one frame per depth step and on stop writes the run's
+        /// .inf (header and data offsets from the frame count) and .dat (two headers, then the
+        /// frames in the tool's layout: depth twice, word 0, mark, status channel 257, channels 1-256).
+        /// </summary>
+        [Fact]
+        public void Gks43WritesOneFramePerDepthStepIntoItsRunFiles()
+        {
+            var gks = (BaseGKS)Made.Plugin("Brideno : Plugins.GKS_43 : 0");
+            int step = Math.Max(1, Reg3Config.Instance.Step);
+            gks.StartRecord();
+            for (int n = 1; n <= 3; n++)
+            {
+                var rd = Frame(258, (0, 5), (257, (ushort)(100 + n)), (1, 7));
+                rd.DepthCM = n * step;
+                gks.JustReceived(rd);
+                gks.RegDataReceived(rd);
+            }
+            gks.StopRecord();
+            string file = (string)typeof(BaseGKS).GetField("CurrentFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gks);
+            try
+            {
+                byte[] dat = File.ReadAllBytes(file + ".dat");
+                int header = gks.GetHeader().Length;
+                const int frame = 4 + 4 + 2 + 2 + 2 + 256 * 2;
+                Assert.Equal(2 * header + 3 * frame, dat.Length);
+                int first = 2 * header;
+                Assert.Equal(step, BitConverter.ToInt32(dat, first));
+                Assert.Equal(101, BitConverter.ToUInt16(dat, first + 12));
+                Assert.Equal(7, BitConverter.ToUInt16(dat, first + 14));
+                Assert.Equal(103, BitConverter.ToUInt16(dat, first + 2 * frame + 12));
+                // 3 frames of 2048 bytes or less: no whole packet, offset (0 * 258 + 18) * 2 = 36.
+                string inf = System.Text.Encoding.GetEncoding(866).GetString(File.ReadAllBytes(file + ".inf"));
+                Assert.Contains("C\n36;36;", inf);
+            }
+            finally
+            {
+                foreach (var ext in new[] { ".dat", ".inf" })
+                    File.Delete(file + ext);
+            }
+        }
+    }
+}
