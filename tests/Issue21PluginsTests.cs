@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Plugins;
@@ -102,6 +105,49 @@ namespace Tests
             {
                 foreach (var ext in new[] { ".dat", ".inf" })
                     File.Delete(file + ext);
+            }
+        }
+
+        /// <summary>
+        /// The EnergyAutonom GGK-LP plug-in's config string points the tool's TCP link (by default the
+        /// tool's own 192.168.1.1:23) at a listener on this machine; the tool made as the panel's
+        /// connect makes it sends its gain there (address byte, command, 1, the 16-bit gain) and
+        /// returns the gain from the tool's answer frame.
+        /// </summary>
+        [Fact]
+        public async Task EnergyAutonomGgklpSendsItsGainToTheLinkItsConfigStringNames()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            try
+            {
+                Made.Plugin("Brideno : Plugins.EnergyAutonom_GGKLP_Plugin : host=127.0.0.1; port=" + port);
+                var tool = new PrivaVio.EnergyAutonom_GGKLP();
+                var server = Task.Run(() =>
+                {
+                    using (var client = listener.AcceptTcpClient())
+                    {
+                        var s = client.GetStream();
+                        var request = new byte[8];
+                        for (int n = 0; n < request.Length;)
+                            n += s.Read(request, n, request.Length - n);
+                        // The answer: tool 2, BSI 2, acknowledge 0, 2 data bytes (299), sum, end.
+                        var answer = new byte[] { 2, 2, 0, 2, 0, 0x2B, 0x01, 0, 0xFF };
+                        s.Write(answer, 0, answer.Length);
+                        return request;
+                    }
+                });
+                await tool.Connect("TCP");
+                ushort gain = await tool.SetGain(300, false);
+                Assert.Equal(new byte[] { 2, (byte)PrivaVio.BsiCommand.WriteCodeDiscr, 1, 0, 0, 0, 0x2C, 0x01 }, await server);
+                Assert.Equal(299, gain);
+            }
+            finally
+            {
+                listener.Stop();
+                PrivaVio.EnergyAutonom.DefaultTcpHost = "192.168.1.1";
+                PrivaVio.EnergyAutonom.DefaultTcpPort = 23;
             }
         }
     }

@@ -48,6 +48,11 @@ namespace Brideno.Plugins
             base.Activate(argument, plt, cfg);
             // The static Active property tracks the last instance that was activated.
             Active = this;
+            // The config string's "host=...; port=..." point the tool's TCP link elsewhere.
+            if (ArgParams.TryGetValue("host", out string host))
+                PrivaVio.EnergyAutonom.DefaultTcpHost = host;
+            if (ArgParams.TryGetValue("port", out string port))
+                PrivaVio.EnergyAutonom.DefaultTcpPort = int.Parse(port);
         }
 
         public override object GetSidePanelControl()

@@ -16,7 +16,7 @@ namespace Brideno.Plugins
         {
             // Loading starts only when the panel is shown and a controller is attached; hiding the
             // panel starts nothing.
-            if (Visible && Controller != null)
+            if (Visible && Energy != null)
             {
                 try
                 {
@@ -36,9 +36,9 @@ namespace Brideno.Plugins
         protected override void Dispose(bool disposing)
         {
             // Held components are released only when disposing is true, not on the finalizer path.
-            if (disposing && (Wf4FhWaQU8 != null))
+            if (disposing && (components != null))
             {
-                Wf4FhWaQU8.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -13,114 +13,114 @@ namespace Brideno.Plugins
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            modeLabel = new System.Windows.Forms.Label();
-            modeComboBox = new System.Windows.Forms.ComboBox();
-            selectButton = new System.Windows.Forms.Button();
-            resultsFlowPanel = new System.Windows.Forms.FlowLayoutPanel();
-            applyButton = new System.Windows.Forms.Button();
-            settingsPanel = new System.Windows.Forms.Panel();
+            TxtWorkingMode = new System.Windows.Forms.Label();
+            cmbComPort = new System.Windows.Forms.ComboBox();
+            btnConnect = new System.Windows.Forms.Button();
+            OutPanel = new System.Windows.Forms.FlowLayoutPanel();
+            btnRefreshPorts = new System.Windows.Forms.Button();
+            OutputWrapper = new System.Windows.Forms.Panel();
             parametersGroupBox = new System.Windows.Forms.GroupBox();
             timeLabel = new System.Windows.Forms.Label();
-            timePicker = new System.Windows.Forms.DateTimePicker();
+            Time = new System.Windows.Forms.DateTimePicker();
             setButton = new System.Windows.Forms.Button();
             valueLabel = new System.Windows.Forms.Label();
-            valueNumericUpDown = new System.Windows.Forms.NumericUpDown();
+            RegParameter = new System.Windows.Forms.NumericUpDown();
             startButton = new System.Windows.Forms.Button();
-            updateTimer = new System.Windows.Forms.Timer(components);
-            graphControl = new ZedGraph.ZedGraphControl();
-            secondGraphCheckBox = new System.Windows.Forms.CheckBox();
+            timer1 = new System.Windows.Forms.Timer(components);
+            ZedGraphKLP = new ZedGraphCursorControl();
+            Chx_EnableFilter = new System.Windows.Forms.CheckBox();
             controlGroupBox = new System.Windows.Forms.GroupBox();
-            controlCheckBox = new System.Windows.Forms.CheckBox();
+            chkAutoGain = new System.Windows.Forms.CheckBox();
             firstControlButton = new System.Windows.Forms.Button();
             secondControlButton = new System.Windows.Forms.Button();
-            controlNumericUpDown = new System.Windows.Forms.NumericUpDown();
+            NumberUpDown_CurrLampLevel = new System.Windows.Forms.NumericUpDown();
             controlLabel = new System.Windows.Forms.Label();
-            graphPanel = new System.Windows.Forms.Panel();
-            firstGraphCheckBox = new System.Windows.Forms.CheckBox();
-            topPanel = new System.Windows.Forms.Panel();
-            settingsPanel.SuspendLayout();
+            GraphPanel = new System.Windows.Forms.Panel();
+            Chx_EnergyCurve = new System.Windows.Forms.CheckBox();
+            OutPanelAddressWrapper = new System.Windows.Forms.Panel();
+            OutputWrapper.SuspendLayout();
             parametersGroupBox.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)valueNumericUpDown).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)RegParameter).BeginInit();
             controlGroupBox.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)controlNumericUpDown).BeginInit();
-            graphPanel.SuspendLayout();
-            topPanel.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)NumberUpDown_CurrLampLevel).BeginInit();
+            GraphPanel.SuspendLayout();
+            OutPanelAddressWrapper.SuspendLayout();
             SuspendLayout();
             // 
-            // modeLabel
+            // TxtWorkingMode
             // 
-            modeLabel.AutoSize = true;
-            modeLabel.Location = new System.Drawing.Point(0, 0);
-            modeLabel.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            modeLabel.Name = "";
-            modeLabel.Size = new System.Drawing.Size(40, 16);
-            modeLabel.TabIndex = 5;
-            modeLabel.Text = "";
+            TxtWorkingMode.AutoSize = true;
+            TxtWorkingMode.Location = new System.Drawing.Point(0, 0);
+            TxtWorkingMode.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            TxtWorkingMode.Name = "";
+            TxtWorkingMode.Size = new System.Drawing.Size(40, 16);
+            TxtWorkingMode.TabIndex = 5;
+            TxtWorkingMode.Text = "";
             // 
-            // modeComboBox
+            // cmbComPort
             // 
-            modeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            modeComboBox.FormattingEnabled = true;
-            modeComboBox.Location = new System.Drawing.Point(4, 20);
-            modeComboBox.Margin = new System.Windows.Forms.Padding(4);
-            modeComboBox.Name = "";
-            modeComboBox.Size = new System.Drawing.Size(112, 24);
-            modeComboBox.TabIndex = 4;
+            cmbComPort.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            cmbComPort.FormattingEnabled = true;
+            cmbComPort.Location = new System.Drawing.Point(4, 20);
+            cmbComPort.Margin = new System.Windows.Forms.Padding(4);
+            cmbComPort.Name = "";
+            cmbComPort.Size = new System.Drawing.Size(112, 24);
+            cmbComPort.TabIndex = 4;
             // 
-            // selectButton
+            // btnConnect
             // 
-            selectButton.Font = new System.Drawing.Font("", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, (byte)204);
-            selectButton.Location = new System.Drawing.Point(131, 18);
-            selectButton.Margin = new System.Windows.Forms.Padding(4);
-            selectButton.Name = "";
-            selectButton.Size = new System.Drawing.Size(145, 28);
-            selectButton.TabIndex = 6;
-            selectButton.Text = "";
-            selectButton.UseVisualStyleBackColor = true;
-            selectButton.Click += new System.EventHandler(selectButton_Click);
+            btnConnect.Font = new System.Drawing.Font("", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, (byte)204);
+            btnConnect.Location = new System.Drawing.Point(131, 18);
+            btnConnect.Margin = new System.Windows.Forms.Padding(4);
+            btnConnect.Name = "";
+            btnConnect.Size = new System.Drawing.Size(145, 28);
+            btnConnect.TabIndex = 6;
+            btnConnect.Text = "";
+            btnConnect.UseVisualStyleBackColor = true;
+            btnConnect.Click += new System.EventHandler(selectButton_Click);
             // 
-            // resultsFlowPanel
+            // OutPanel
             // 
-            resultsFlowPanel.AutoScroll = true;
-            resultsFlowPanel.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
-            resultsFlowPanel.Location = new System.Drawing.Point(296, 4);
-            resultsFlowPanel.Margin = new System.Windows.Forms.Padding(4);
-            resultsFlowPanel.Name = "";
-            resultsFlowPanel.Size = new System.Drawing.Size(616, 332);
-            resultsFlowPanel.TabIndex = 7;
-            resultsFlowPanel.WrapContents = false;
+            OutPanel.AutoScroll = true;
+            OutPanel.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
+            OutPanel.Location = new System.Drawing.Point(296, 4);
+            OutPanel.Margin = new System.Windows.Forms.Padding(4);
+            OutPanel.Name = "";
+            OutPanel.Size = new System.Drawing.Size(616, 332);
+            OutPanel.TabIndex = 7;
+            OutPanel.WrapContents = false;
             // 
-            // applyButton
+            // btnRefreshPorts
             // 
-            applyButton.Font = new System.Drawing.Font("", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, (byte)204);
-            applyButton.Location = new System.Drawing.Point(28, 52);
-            applyButton.Margin = new System.Windows.Forms.Padding(4);
-            applyButton.Name = "";
-            applyButton.Size = new System.Drawing.Size(145, 28);
-            applyButton.TabIndex = 8;
-            applyButton.Text = "";
-            applyButton.UseVisualStyleBackColor = true;
-            applyButton.Click += new System.EventHandler(applyButton_Click);
+            btnRefreshPorts.Font = new System.Drawing.Font("", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, (byte)204);
+            btnRefreshPorts.Location = new System.Drawing.Point(28, 52);
+            btnRefreshPorts.Margin = new System.Windows.Forms.Padding(4);
+            btnRefreshPorts.Name = "";
+            btnRefreshPorts.Size = new System.Drawing.Size(145, 28);
+            btnRefreshPorts.TabIndex = 8;
+            btnRefreshPorts.Text = "";
+            btnRefreshPorts.UseVisualStyleBackColor = true;
+            btnRefreshPorts.Click += new System.EventHandler(applyButton_Click);
             // 
-            // settingsPanel
+            // OutputWrapper
             // 
-            settingsPanel.Controls.Add(parametersGroupBox);
-            settingsPanel.Controls.Add(applyButton);
-            settingsPanel.Controls.Add(startButton);
-            settingsPanel.Enabled = false;
-            settingsPanel.Location = new System.Drawing.Point(8, 55);
-            settingsPanel.Margin = new System.Windows.Forms.Padding(4);
-            settingsPanel.Name = "";
-            settingsPanel.Size = new System.Drawing.Size(280, 281);
-            settingsPanel.TabIndex = 9;
+            OutputWrapper.Controls.Add(parametersGroupBox);
+            OutputWrapper.Controls.Add(btnRefreshPorts);
+            OutputWrapper.Controls.Add(startButton);
+            OutputWrapper.Enabled = false;
+            OutputWrapper.Location = new System.Drawing.Point(8, 55);
+            OutputWrapper.Margin = new System.Windows.Forms.Padding(4);
+            OutputWrapper.Name = "";
+            OutputWrapper.Size = new System.Drawing.Size(280, 281);
+            OutputWrapper.TabIndex = 9;
             // 
             // parametersGroupBox
             // 
             parametersGroupBox.Controls.Add(timeLabel);
-            parametersGroupBox.Controls.Add(timePicker);
+            parametersGroupBox.Controls.Add(Time);
             parametersGroupBox.Controls.Add(setButton);
             parametersGroupBox.Controls.Add(valueLabel);
-            parametersGroupBox.Controls.Add(valueNumericUpDown);
+            parametersGroupBox.Controls.Add(RegParameter);
             parametersGroupBox.Location = new System.Drawing.Point(16, 87);
             parametersGroupBox.Margin = new System.Windows.Forms.Padding(4);
             parametersGroupBox.Name = "";
@@ -140,17 +140,17 @@ namespace Brideno.Plugins
             timeLabel.TabIndex = 15;
             timeLabel.Text = "";
             // 
-            // timePicker
+            // Time
             // 
-            timePicker.CustomFormat = "";
-            timePicker.Font = new System.Drawing.Font("", 12f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)204);
-            timePicker.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
-            timePicker.Location = new System.Drawing.Point(8, 49);
-            timePicker.Margin = new System.Windows.Forms.Padding(4);
-            timePicker.Name = "";
-            timePicker.ShowUpDown = true;
-            timePicker.Size = new System.Drawing.Size(235, 30);
-            timePicker.TabIndex = 14;
+            Time.CustomFormat = "";
+            Time.Font = new System.Drawing.Font("", 12f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)204);
+            Time.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+            Time.Location = new System.Drawing.Point(8, 49);
+            Time.Margin = new System.Windows.Forms.Padding(4);
+            Time.Name = "";
+            Time.ShowUpDown = true;
+            Time.Size = new System.Drawing.Size(235, 30);
+            Time.TabIndex = 14;
             // 
             // setButton
             // 
@@ -162,7 +162,7 @@ namespace Brideno.Plugins
             setButton.TabIndex = 9;
             setButton.Text = "";
             setButton.UseVisualStyleBackColor = true;
-            setButton.Click += new System.EventHandler(setButton_Click);
+            setButton.Click += new System.EventHandler(toolStripButton_WriteParameters_Click);
             // 
             // valueLabel
             // 
@@ -174,17 +174,17 @@ namespace Brideno.Plugins
             valueLabel.TabIndex = 12;
             valueLabel.Text = "";
             // 
-            // valueNumericUpDown
+            // RegParameter
             // 
-            valueNumericUpDown.DecimalPlaces = 1;
-            valueNumericUpDown.Font = new System.Drawing.Font("", 12f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)204);
-            valueNumericUpDown.Location = new System.Drawing.Point(137, 89);
-            valueNumericUpDown.Margin = new System.Windows.Forms.Padding(4);
-            valueNumericUpDown.Minimum = new decimal(new int[] { 1, 0, 0, 65536 });
-            valueNumericUpDown.Name = "";
-            valueNumericUpDown.Size = new System.Drawing.Size(107, 30);
-            valueNumericUpDown.TabIndex = 11;
-            valueNumericUpDown.Value = new decimal(new int[] { 1, 0, 0, 0 });
+            RegParameter.DecimalPlaces = 1;
+            RegParameter.Font = new System.Drawing.Font("", 12f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)204);
+            RegParameter.Location = new System.Drawing.Point(137, 89);
+            RegParameter.Margin = new System.Windows.Forms.Padding(4);
+            RegParameter.Minimum = new decimal(new int[] { 1, 0, 0, 65536 });
+            RegParameter.Name = "";
+            RegParameter.Size = new System.Drawing.Size(107, 30);
+            RegParameter.TabIndex = 11;
+            RegParameter.Value = new decimal(new int[] { 1, 0, 0, 0 });
             // 
             // startButton
             // 
@@ -197,54 +197,54 @@ namespace Brideno.Plugins
             startButton.UseVisualStyleBackColor = true;
             startButton.Click += new System.EventHandler(startButton_Click);
             // 
-            // updateTimer
+            // timer1
             // 
-            updateTimer.Interval = 1000;
-            updateTimer.Tick += new System.EventHandler(updateTimer_Tick);
+            timer1.Interval = 1000;
+            timer1.Tick += new System.EventHandler(ReadTimer_Tick);
             // 
-            // graphControl
+            // ZedGraphKLP
             // 
-            graphControl.ContextMenuStrip = null;
-            graphControl.CursorEnabled = false;
-            graphControl.CursorModiferKeys = System.Windows.Forms.Keys.None;
-            graphControl.CursorValuesVisible = true;
-            graphControl.EditModifierKeys = System.Windows.Forms.Keys.None;
-            graphControl.IsEnableSelection = true;
-            graphControl.IsShowPointValues = true;
-            graphControl.Location = new System.Drawing.Point(4, 32);
-            graphControl.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            graphControl.Name = "";
-            graphControl.NextSelectionEveryTime = false;
-            graphControl.ScrollGrace = 0d;
-            graphControl.ScrollMaxX = 0d;
-            graphControl.ScrollMaxY = 0d;
-            graphControl.ScrollMaxY2 = 0d;
-            graphControl.ScrollMinX = 0d;
-            graphControl.ScrollMinY = 0d;
-            graphControl.SelectedPointIndex = -1;
-            graphControl.ShowToolTips = true;
-            graphControl.Size = new System.Drawing.Size(741, 273);
-            graphControl.TabIndex = 10;
+            ZedGraphKLP.ContextMenuStrip = null;
+            ZedGraphKLP.CursorEnabled = false;
+            ZedGraphKLP.CursorModiferKeys = System.Windows.Forms.Keys.None;
+            ZedGraphKLP.CursorValuesVisible = true;
+            ZedGraphKLP.EditModifierKeys = System.Windows.Forms.Keys.None;
+            ZedGraphKLP.IsEnableSelection = true;
+            ZedGraphKLP.IsShowPointValues = true;
+            ZedGraphKLP.Location = new System.Drawing.Point(4, 32);
+            ZedGraphKLP.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            ZedGraphKLP.Name = "";
+            ZedGraphKLP.NextSelectionEveryTime = false;
+            ZedGraphKLP.ScrollGrace = 0d;
+            ZedGraphKLP.ScrollMaxX = 0d;
+            ZedGraphKLP.ScrollMaxY = 0d;
+            ZedGraphKLP.ScrollMaxY2 = 0d;
+            ZedGraphKLP.ScrollMinX = 0d;
+            ZedGraphKLP.ScrollMinY = 0d;
+            ZedGraphKLP.SelectedPointIndex = -1;
+            ZedGraphKLP.ShowToolTips = true;
+            ZedGraphKLP.Size = new System.Drawing.Size(741, 273);
+            ZedGraphKLP.TabIndex = 10;
             // 
-            // secondGraphCheckBox
+            // Chx_EnableFilter
             // 
-            secondGraphCheckBox.AutoSize = true;
-            secondGraphCheckBox.Checked = true;
-            secondGraphCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
-            secondGraphCheckBox.Location = new System.Drawing.Point(96, 9);
-            secondGraphCheckBox.Name = "";
-            secondGraphCheckBox.Size = new System.Drawing.Size(101, 20);
-            secondGraphCheckBox.TabIndex = 11;
-            secondGraphCheckBox.Text = "";
-            secondGraphCheckBox.UseVisualStyleBackColor = true;
-            secondGraphCheckBox.CheckedChanged += new System.EventHandler(secondGraphCheckBox_CheckedChanged);
+            Chx_EnableFilter.AutoSize = true;
+            Chx_EnableFilter.Checked = true;
+            Chx_EnableFilter.CheckState = System.Windows.Forms.CheckState.Checked;
+            Chx_EnableFilter.Location = new System.Drawing.Point(96, 9);
+            Chx_EnableFilter.Name = "";
+            Chx_EnableFilter.Size = new System.Drawing.Size(101, 20);
+            Chx_EnableFilter.TabIndex = 11;
+            Chx_EnableFilter.Text = "";
+            Chx_EnableFilter.UseVisualStyleBackColor = true;
+            Chx_EnableFilter.CheckedChanged += new System.EventHandler(Chx_EnableFilter_CheckedChanged);
             // 
             // controlGroupBox
             // 
-            controlGroupBox.Controls.Add(controlCheckBox);
+            controlGroupBox.Controls.Add(chkAutoGain);
             controlGroupBox.Controls.Add(firstControlButton);
             controlGroupBox.Controls.Add(secondControlButton);
-            controlGroupBox.Controls.Add(controlNumericUpDown);
+            controlGroupBox.Controls.Add(NumberUpDown_CurrLampLevel);
             controlGroupBox.Controls.Add(controlLabel);
             controlGroupBox.Location = new System.Drawing.Point(752, 32);
             controlGroupBox.Name = "";
@@ -253,18 +253,18 @@ namespace Brideno.Plugins
             controlGroupBox.TabStop = false;
             controlGroupBox.Text = "";
             // 
-            // controlCheckBox
+            // chkAutoGain
             // 
-            controlCheckBox.AutoSize = true;
-            controlCheckBox.Checked = true;
-            controlCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
-            controlCheckBox.Location = new System.Drawing.Point(6, 154);
-            controlCheckBox.Name = "";
-            controlCheckBox.Size = new System.Drawing.Size(141, 20);
-            controlCheckBox.TabIndex = 3;
-            controlCheckBox.Text = "";
-            controlCheckBox.UseVisualStyleBackColor = true;
-            controlCheckBox.CheckedChanged += new System.EventHandler(controlCheckBox_CheckedChanged);
+            chkAutoGain.AutoSize = true;
+            chkAutoGain.Checked = true;
+            chkAutoGain.CheckState = System.Windows.Forms.CheckState.Checked;
+            chkAutoGain.Location = new System.Drawing.Point(6, 154);
+            chkAutoGain.Name = "";
+            chkAutoGain.Size = new System.Drawing.Size(141, 20);
+            chkAutoGain.TabIndex = 3;
+            chkAutoGain.Text = "";
+            chkAutoGain.UseVisualStyleBackColor = true;
+            chkAutoGain.CheckedChanged += new System.EventHandler(controlCheckBox_CheckedChanged);
             // 
             // firstControlButton
             // 
@@ -274,7 +274,7 @@ namespace Brideno.Plugins
             firstControlButton.TabIndex = 2;
             firstControlButton.Text = "";
             firstControlButton.UseVisualStyleBackColor = true;
-            firstControlButton.Click += new System.EventHandler(firstControlButton_Click);
+            firstControlButton.Click += new System.EventHandler(toolStripButton_SetLamps_Click);
             // 
             // secondControlButton
             // 
@@ -284,17 +284,17 @@ namespace Brideno.Plugins
             secondControlButton.TabIndex = 2;
             secondControlButton.Text = "";
             secondControlButton.UseVisualStyleBackColor = true;
-            secondControlButton.Click += new System.EventHandler(secondControlButton_Click);
+            secondControlButton.Click += new System.EventHandler(toolStripButton_SetLampsAll_Click);
             // 
-            // controlNumericUpDown
+            // NumberUpDown_CurrLampLevel
             // 
-            controlNumericUpDown.Font = new System.Drawing.Font("", 10.2f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)204);
-            controlNumericUpDown.Location = new System.Drawing.Point(6, 56);
-            controlNumericUpDown.Maximum = new decimal(new int[] { 5000, 0, 0, 0 });
-            controlNumericUpDown.Name = "";
-            controlNumericUpDown.Size = new System.Drawing.Size(105, 27);
-            controlNumericUpDown.TabIndex = 1;
-            controlNumericUpDown.Value = new decimal(new int[] { 2700, 0, 0, 0 });
+            NumberUpDown_CurrLampLevel.Font = new System.Drawing.Font("", 10.2f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)204);
+            NumberUpDown_CurrLampLevel.Location = new System.Drawing.Point(6, 56);
+            NumberUpDown_CurrLampLevel.Maximum = new decimal(new int[] { 5000, 0, 0, 0 });
+            NumberUpDown_CurrLampLevel.Name = "";
+            NumberUpDown_CurrLampLevel.Size = new System.Drawing.Size(105, 27);
+            NumberUpDown_CurrLampLevel.TabIndex = 1;
+            NumberUpDown_CurrLampLevel.Value = new decimal(new int[] { 2700, 0, 0, 0 });
             // 
             // controlLabel
             // 
@@ -306,63 +306,63 @@ namespace Brideno.Plugins
             controlLabel.TabIndex = 0;
             controlLabel.Text = "";
             // 
-            // graphPanel
+            // GraphPanel
             // 
-            graphPanel.Controls.Add(controlGroupBox);
-            graphPanel.Controls.Add(firstGraphCheckBox);
-            graphPanel.Controls.Add(secondGraphCheckBox);
-            graphPanel.Controls.Add(graphControl);
-            graphPanel.Location = new System.Drawing.Point(8, 343);
-            graphPanel.Name = "";
-            graphPanel.Size = new System.Drawing.Size(904, 305);
-            graphPanel.TabIndex = 13;
-            graphPanel.TabStop = false;
+            GraphPanel.Controls.Add(controlGroupBox);
+            GraphPanel.Controls.Add(Chx_EnergyCurve);
+            GraphPanel.Controls.Add(Chx_EnableFilter);
+            GraphPanel.Controls.Add(ZedGraphKLP);
+            GraphPanel.Location = new System.Drawing.Point(8, 343);
+            GraphPanel.Name = "";
+            GraphPanel.Size = new System.Drawing.Size(904, 305);
+            GraphPanel.TabIndex = 13;
+            GraphPanel.TabStop = false;
             // 
-            // firstGraphCheckBox
+            // Chx_EnergyCurve
             // 
-            firstGraphCheckBox.AutoSize = true;
-            firstGraphCheckBox.Checked = true;
-            firstGraphCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
-            firstGraphCheckBox.Location = new System.Drawing.Point(4, 9);
-            firstGraphCheckBox.Name = "";
-            firstGraphCheckBox.Size = new System.Drawing.Size(66, 20);
-            firstGraphCheckBox.TabIndex = 11;
-            firstGraphCheckBox.Text = "";
-            firstGraphCheckBox.UseVisualStyleBackColor = true;
-            firstGraphCheckBox.CheckedChanged += new System.EventHandler(firstGraphCheckBox_CheckedChanged);
+            Chx_EnergyCurve.AutoSize = true;
+            Chx_EnergyCurve.Checked = true;
+            Chx_EnergyCurve.CheckState = System.Windows.Forms.CheckState.Checked;
+            Chx_EnergyCurve.Location = new System.Drawing.Point(4, 9);
+            Chx_EnergyCurve.Name = "";
+            Chx_EnergyCurve.Size = new System.Drawing.Size(66, 20);
+            Chx_EnergyCurve.TabIndex = 11;
+            Chx_EnergyCurve.Text = "";
+            Chx_EnergyCurve.UseVisualStyleBackColor = true;
+            Chx_EnergyCurve.CheckedChanged += new System.EventHandler(Chx_EnergyCurve_CheckedChanged);
             // 
-            // topPanel
+            // OutPanelAddressWrapper
             // 
-            topPanel.Controls.Add(modeComboBox);
-            topPanel.Controls.Add(modeLabel);
-            topPanel.Controls.Add(selectButton);
-            topPanel.Location = new System.Drawing.Point(8, 3);
-            topPanel.Name = "";
-            topPanel.Size = new System.Drawing.Size(281, 48);
-            topPanel.TabIndex = 0;
+            OutPanelAddressWrapper.Controls.Add(cmbComPort);
+            OutPanelAddressWrapper.Controls.Add(TxtWorkingMode);
+            OutPanelAddressWrapper.Controls.Add(btnConnect);
+            OutPanelAddressWrapper.Location = new System.Drawing.Point(8, 3);
+            OutPanelAddressWrapper.Name = "";
+            OutPanelAddressWrapper.Size = new System.Drawing.Size(281, 48);
+            OutPanelAddressWrapper.TabIndex = 0;
             // 
             // EnergyAutonom_GGKLP_PluginControl
             // 
             AutoScaleDimensions = new System.Drawing.SizeF(8f, 16f);
             AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            Controls.Add(topPanel);
-            Controls.Add(graphPanel);
-            Controls.Add(settingsPanel);
-            Controls.Add(resultsFlowPanel);
+            Controls.Add(OutPanelAddressWrapper);
+            Controls.Add(GraphPanel);
+            Controls.Add(OutputWrapper);
+            Controls.Add(OutPanel);
             Margin = new System.Windows.Forms.Padding(4);
             Name = "";
             Size = new System.Drawing.Size(923, 656);
-            settingsPanel.ResumeLayout(false);
+            OutputWrapper.ResumeLayout(false);
             parametersGroupBox.ResumeLayout(false);
             parametersGroupBox.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)valueNumericUpDown).EndInit();
+            ((System.ComponentModel.ISupportInitialize)RegParameter).EndInit();
             controlGroupBox.ResumeLayout(false);
             controlGroupBox.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)controlNumericUpDown).EndInit();
-            graphPanel.ResumeLayout(false);
-            graphPanel.PerformLayout();
-            topPanel.ResumeLayout(false);
-            topPanel.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)NumberUpDown_CurrLampLevel).EndInit();
+            GraphPanel.ResumeLayout(false);
+            GraphPanel.PerformLayout();
+            OutPanelAddressWrapper.ResumeLayout(false);
+            OutPanelAddressWrapper.PerformLayout();
             ResumeLayout(false);
         }
     }

@@ -133,7 +133,7 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetHorizontalWheelZoom(object target, bool value)
 		{
-			((ZedGraphControl)target).IsEnableHWhellZoom = value;
+			((ZedGraphCursorControl)target).IsEnableHWhellZoom = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -185,7 +185,7 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetCursorEnabled(object target, bool value)
 		{
-			((ZedGraphControl)target).CursorEnabled = value;
+			((ZedGraphCursorControl)target).CursorEnabled = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -248,7 +248,7 @@ namespace Brideno.Plugins
 		{
 			// The string label becomes the curve's legend entry. The created curve is returned so
 			// its visibility can be toggled later through SetCurveVisible.
-			return ((ZedGraphControl)graph).AddCurve((string)label, index, color);
+			return ((ZedGraphCursorControl)graph).AddCurve((string)label, index, color);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -312,7 +312,7 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void DisconnectDevice(object target)
 		{
-			((EnergyAutonom)target).DisConnect();
+			((PrivaVio.EnergyAutonom)target).DisConnect();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -457,7 +457,7 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void UpdateCurves(object target)
 		{
-			((ZedGraphControl)target).UpdateCurves();
+			((ZedGraphCursorControl)target).UpdateCurves();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -595,19 +595,19 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetCurrentCursor(object target, object value)
 		{
-			((ZedGraphControl)target).CurrentCursor = (LineObj)value;
+			((ZedGraphCursorControl)target).CurrentCursor = (ZedGraphCursor)value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetCursorRemoveOnDoubleClick(object target, bool value)
 		{
-			((ZedGraphControl)target).CursorRemoveOnDBClick = value;
+			((ZedGraphCursorControl)target).CursorRemoveOnDBClick = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetVerticalWheelZoom(object target, bool value)
 		{
-			((ZedGraphControl)target).IsEnableVWhellZoom = value;
+			((ZedGraphCursorControl)target).IsEnableVWhellZoom = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -649,13 +649,13 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetSelectionIndex(object target, int value)
 		{
-			((ZedGraphControl)target).SelectionIndex = value;
+			((ZedGraphCursorControl)target).SelectionIndex = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetSelectionsEnabled(object target, bool value)
 		{
-			((ZedGraphControl)target).SelectionsEnabled = value;
+			((ZedGraphCursorControl)target).SelectionsEnabled = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -30,26 +30,26 @@ namespace Brideno.Plugins
                 Directory.CreateDirectory(dirPath);
                 AddOutputSeparator();
 
-                DateTime deviceTime = await EnergyAutonom.ReadTime();
+                DateTime deviceTime = await Energy.ReadTime();
                 AddOutput("Tool ID času: " + deviceTime.ToLongTimeString(), false);
                 AddOutput("Čas PC: " + DateTime.Now.ToLongTimeString(), false);
                 AddOutputSeparator();
 
                 Brideno.Progress.SetInfoText("Čtu Tool ID...");
-                await EnergyAutonom.ReadToolID();
+                await Energy.ReadToolID();
                 Brideno.Progress.SetInfoText("Čtu parametry paměti...");
-                await EnergyAutonom.ReadMemoryParameters();
-                if (EnergyAutonom.MEMORY_PARAMETER != null)
-                    AddOutput(EnergyAutonom.MEMORY_PARAMETER.ToString(), false);
+                await Energy.ReadMemoryParameters();
+                if (Energy.MEMORY_PARAMETER != null)
+                    AddOutput(Energy.MEMORY_PARAMETER.ToString(), false);
                 Brideno.Progress.SetInfoText("Čtu technologický blok...");
-                await EnergyAutonom.ReadTechBlock();
+                await Energy.ReadTechBlock();
                 Brideno.Progress.SetInfoText("Čtu chybové bloky...");
-                await EnergyAutonom.ReadErrBlocks();
+                await Energy.ReadErrBlocks();
                 Brideno.Progress.SetInfoText("Čtu kalibraci...");
-                await EnergyAutonom.ReadClb(dirPath);
+                await Energy.ReadClb(dirPath);
                 Brideno.Progress.SetInfoText("Rekonstruuji data...");
                 AddOutput("Rekonstruuji data...", false);
-                await EnergyAutonom.ReadFlashDataToFiles(dirPath);
+                await Energy.ReadFlashDataToFiles(dirPath);
                 AddOutputSeparator();
                 AddOutput("50Hz digitalizér", false);
                 System.Diagnostics.Process.Start("explorer.exe", "\"" + dirPath + "\"");

@@ -12,17 +12,17 @@ namespace Brideno.Plugins
 		private async void toolStripButton_SetLamps_Click(object sender, EventArgs e)
 		{
 			if (!Connected) return;
-			if (energyAutonom == null) return;
+			if (Energy == null) return;
 			// The second argument is true here and false in the all-channels handler; only that
 			// flag differs.
-			await energyAutonom.SetGain((ushort)NumberUpDown_CurrLampLevel.Value, true);
+			await Energy.SetGain((ushort)NumberUpDown_CurrLampLevel.Value, true);
 		}
 
 		private async void toolStripButton_SetLampsAll_Click(object sender, EventArgs e)
 		{
 			if (!Connected) return;
-			if (energyAutonom == null) return;
-			await energyAutonom.SetGain((ushort)NumberUpDown_CurrLampLevel.Value, false);
+			if (Energy == null) return;
+			await Energy.SetGain((ushort)NumberUpDown_CurrLampLevel.Value, false);
 		}
 
 		private async void toolStripButton_WriteParameters_Click(object sender, EventArgs e)
@@ -40,13 +40,13 @@ namespace Brideno.Plugins
 				if (time < DateTime.Now)
 					throw new Exception("Получены некорректные данные!");
 
-				await energyAutonom.SetTime();
+				await Energy.SetTime();
 
-				await energyAutonom.ReadMemoryParameters();
+				await Energy.ReadMemoryParameters();
 
-				await energyAutonom.ClearFlash();
+				await Energy.ClearFlash();
 
-				var rezult = await energyAutonom.WriteRegParameter(time, null, RegParameter.Value);
+				var rezult = await Energy.WriteRegParameter(time, null, RegParameter.Value);
 				AddOutputSeparator();
 				AddOutput(string.Format("Записана команда \n{0}", rezult), false);
 			}

@@ -16,7 +16,7 @@ namespace Brideno.Plugins
         // Считывает данные с прибора и выводит их на экран
         private async void ReadTimer_Tick(object sender, EventArgs ev)
         {
-            if (!Connected || vfDF3L0eE3 == null)
+            if (!Connected || Energy == null)
             {
                 return;
             }
@@ -26,23 +26,23 @@ namespace Brideno.Plugins
                 // The timer is stopped while the awaited reads run, so a later tick cannot start a
                 // second read sequence on the same tool. It is restarted only after the catch
                 // block, whether or not the reads failed.
-                X89FWpN9nI.Stop();
+                timer1.Stop();
 
                 AddOutputSeparator();
-                byte[] techFrame = await vfDF3L0eE3.ReadToolData(1);
+                byte[] techFrame = await Energy.ReadToolData(1);
                 CurrentTechDataFrame = new TechDataFrame(techFrame);
 
                 AddOutputSeparator();
-                byte[] accelFrame = await vfDF3L0eE3.ReadToolData(32);
+                byte[] accelFrame = await Energy.ReadToolData(32);
                 CurrentAccelData = new AccelData(accelFrame);
 
                 AddOutputSeparator();
-                byte[] regFrame = await vfDF3L0eE3.ReadToolData(2);
+                byte[] regFrame = await Energy.ReadToolData(2);
 
                 EnergyAutonom_GGKLP_Plugin plugin = (EnergyAutonom_GGKLP_Plugin)EnergyAutonom_GGKLP_Plugin.Active;
-                Brideno.RegData regData = vfDF3L0eE3.GetRegData(regFrame);
+                Brideno.RegData regData = Energy.GetRegData(regFrame);
                 CurrentRegData = regData;
-                Brideno.OneStepRecord record = vfDF3L0eE3.GetToolRecord(plugin.Planshet, plugin.PriborConfig, regData);
+                Brideno.OneStepRecord record = Energy.GetToolRecord(plugin.Planshet, plugin.PriborConfig, regData);
 
                 if (record.FloatArray.ContainsKey(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(50074)))
                 {
@@ -56,27 +56,27 @@ namespace Brideno.Plugins
                     if (record.CurvesData.ContainsKey(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(166470)))
                     {
                         int count = (int)record.CurvesData[HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(166470)];
-                        Uh8Fo5xSaX.Text = count.ToString();
+                        TxtWorkingMode.Text = count.ToString();
                     }
 
                     float[] points = DmIFMA36KU(values, scale);
-                    // When uvvFuHIhdW is set, this tick's curve is still drawn but is not kept in
+                    // When update is set, this tick's curve is still drawn but is not kept in
                     // the history. The flag is then cleared, so the next tick's curve is kept.
-                    if (!uvvFuHIhdW)
+                    if (!update)
                     {
-                        XoMFpbUTxF.Add(points);
+                        frames.Add(points);
                     }
-                    uvvFuHIhdW = false;
+                    update = false;
                     // At most one curve is added per tick, so removing the oldest once keeps the
                     // history at ten curves.
-                    if (XoMFpbUTxF.Count > 10)
+                    if (frames.Count > 10)
                     {
-                        XoMFpbUTxF.RemoveAt(0);
+                        frames.RemoveAt(0);
                     }
 
-                    TlWFNef3gm.DrawCurve(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(50074), points);
-                    TlWFNef3gm.DrawCurve(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(50086), OGZFH4y35n());
-                    TlWFNef3gm.UpdateCurves();
+                    ZedGraphKLP.DrawCurve(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(50074), points);
+                    ZedGraphKLP.DrawCurve(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(50086), AverageFrames());
+                    ZedGraphKLP.UpdateCurves();
                 }
 
                 // The protocol log is written even when the measured curve is absent from the
@@ -96,11 +96,11 @@ namespace Brideno.Plugins
                 AddOutput(exception.Message, true);
             }
 
-            // The timer stays stopped when lVpFQkoUAC is false or the connection dropped during
+            // The timer stays stopped when registering is false or the connection dropped during
             // the reads, so polling ends until something else starts it.
-            if (lVpFQkoUAC && Connected)
+            if (registering && Connected)
             {
-                X89FWpN9nI.Start();
+                timer1.Start();
             }
         }
     }

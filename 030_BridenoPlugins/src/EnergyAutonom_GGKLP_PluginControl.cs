@@ -58,7 +58,7 @@ namespace Brideno.Plugins
 
         private System.Windows.Forms.Timer timer1;
 
-        private ZedGraphControl ZedGraphKLP;
+        private ZedGraphCursorControl ZedGraphKLP;
 
         private System.Windows.Forms.CheckBox Chx_EnableFilter;
 

@@ -48,6 +48,11 @@ namespace ZedGraph
         public bool SelectionsEnabled { get; set; }
         public int SelectionIndex { get; set; } = -1;
         public bool NextSelectionEveryTime { get; set; }
+        public bool IsEnableSelection { get => SelectionsEnabled; set => SelectionsEnabled = value; }
+        public int SelectedPointIndex { get; set; } = -1;
+        // Whether the cursor's values are shown beside it; this stand-in draws no cursor labels.
+        public bool CursorValuesVisible { get; set; }
+        public bool ShowToolTips { get; set; }
 
         public event EventHandler<ZedGraphCursorSetEventArgs> CursorWasSet;
         public event EventHandler<EventArgs> CursorRemoved;

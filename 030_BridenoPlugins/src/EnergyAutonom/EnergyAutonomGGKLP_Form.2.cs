@@ -53,17 +53,17 @@ namespace Brideno.Plugins.EnergyAutonom
                 return;
             }
 
-            Brideno.RegistredData registredData = new Brideno.RegistredData(pluginControl.CurrentRegData, (Brideno.PriborConfig)Registration3.Registration.PriborCfg, Registration3.Registration.Planshet);
+            Brideno.RegistredData registredData = new Brideno.RegistredData(pluginControl.CurrentRegData, EnergyAutonom_GGKLP_Plugin.Active.PriborConfig, EnergyAutonom_GGKLP_Plugin.Active.Planshet);
             EnergyAutonom_GGKLP_Plugin.SetChannelsToData(registredData, pluginControl);
             // Each tick builds a fresh single-step record holding only this tick's data.
             Brideno.OneStepRecord record = new Brideno.OneStepRecord(0L);
             record.AddData(registredData);
             // Channels are computed before curves, so the curves can use the computed channels.
-            record.CalculateChanels((Brideno.PriborConfig)Registration3.Registration.PriborCfg, (Brideno.Registration.Planshet)Registration3.Registration.Planshet);
+            record.CalculateChanels(EnergyAutonom_GGKLP_Plugin.Active.PriborConfig, (Brideno.Registration.Planshet)EnergyAutonom_GGKLP_Plugin.Active.Planshet);
 
-            record.CalculateCurves((Brideno.Registration.Planshet)Registration3.Registration.Planshet);
+            record.CalculateCurves((Brideno.Registration.Planshet)EnergyAutonom_GGKLP_Plugin.Active.Planshet);
 
-            Registration3.Registration.MainForm.MainPanelTablePaneDrawDataToTable(record);
+            Brideno.GeoCloudClient.CloudClient.Instance.MainForm?.MainPanelTablePaneDrawDataToTable(record);
         }
     }
 }

@@ -262,5 +262,28 @@ namespace PrivaVio
                 return CalculatedSum == Sum;
             }
         }
-    }
+    
+        public BUPAns()
+        {
+        }
+
+        /// <summary>
+        /// A BUP answer carried as the data of another answer; extra: a following part of its data.
+        /// </summary>
+        public BUPAns(byte[] data)
+        {
+            Read(new MemoryStream(data));
+        }
+
+        public BUPAns(byte[] data, byte[] extra)
+            : this(data)
+        {
+            Data = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(Data, extra));
+        }
+
+        /// <summary>
+        /// The tool took the command (acknowledge 0).
+        /// </summary>
+        public bool Accepted => Kvit != null && Kvit.Value == 0;
+}
 }

@@ -102,5 +102,24 @@ namespace PrivaVio
             br.ReadByte();
         }
         #endregion
-    }
+            /// <summary>
+        /// Result of the request (the acknowledge byte); a caller may clear it after handling an error.
+        /// </summary>
+        BsiResult? result;
+        public BsiResult Result
+        {
+            get { return result ?? (BsiResult)(Kvit == null ? 0 : Kvit.Value); }
+            set { result = value; }
+        }
+
+        /// <summary>
+        /// The answer's payload (the value or block that was asked for).
+        /// </summary>
+        public byte[] ExtraData => Data;
+
+        /// <summary>
+        /// The tool has more of the answer to send (SEND_NEXT).
+        /// </summary>
+        public bool Receiving => Kvit != null && Kvit.ToBeContinue;
+}
 }

@@ -33,6 +33,25 @@ namespace PrivaVio
         /// AutoGainON is 161 and AutoGainOFF is 160, so the two differ only in the lowest bit.
         /// </summary>
         AutoGainON = 161,
-        AutoGainOFF = 160
+        AutoGainOFF = 160,
+        // The names the block-memory requests use: the same commands.
+        RegParametersCmd = READ_REG_PARAMETER,
+        WriteRegParametersCmd = WRITE_REG_PARAMETER,
+        ClearSectorCmd = CLEAR_FLASH,
+        FlashMemberRdWrCmd = READ_FLASH,
+        BlockFlashCmd = ReadFlashBlock,
+        ErrorMassageCmd = SEND_LAST_MSG,
+        // Commands no other name holds (codes written here, to check against the tool).
+        SFE_RESET = 12,
+        ProcessBlockFlashCmd = 77,
+        ClearErrorMassagesCmd = 69,
+        SetOldImportResultCmd = 71,
+        ToolStatusCmd = 8,
+        RegEventNumCmd = 10,
+        RecCountCmd = 11,
+        FreeMemPartCmd = 14,
+        OccupiedMemPartCmd = 15,
+        REQ_READY = 16,
+        READ_STATISTIC = 17
     }
 }

@@ -38,7 +38,7 @@ namespace PrivaVio
 		private async Task SendComandAndData(BsiCommand cmd, byte toolAdr, byte bsiAdr, byte[] data)
 		{
 			// Cleared before sending so the next read sees only this command's reply.
-			ClearReceivedData();
+			ClearReceiveBuffer();
 
 			if (EnableSimulation)
 			{

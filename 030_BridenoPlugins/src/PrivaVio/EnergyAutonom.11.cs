@@ -35,7 +35,7 @@ public abstract partial class EnergyAutonom
 
 	public async Task<BUPAns> Reset()
 	{
-		PrepareReset();
+		ClearReceiveBuffer();
 		return await SendComandGetAns(BsiCommand.RESET, ToolAdr, BUP_BsiAdr, Array.Empty<byte>());
 	}
 
@@ -48,7 +48,7 @@ public abstract partial class EnergyAutonom
 		}
 		else
 		{
-			GetToolStream().Write(data, 0, data.Length);
+			_getStream().Write(data, 0, data.Length);
 		}
 	}
 

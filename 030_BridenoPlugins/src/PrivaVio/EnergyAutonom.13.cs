@@ -27,7 +27,7 @@ public abstract partial class EnergyAutonom
     {
         // Paired with vxbs4GyZro in the finally block, which runs even if sending or parsing
         // throws.
-        RhnsPxaVe8(10000);
+        SetReadTimeOut(10000);
         try
         {
             REG_PARAMETER rEG_PARAMETER = new REG_PARAMETER
@@ -46,7 +46,7 @@ public abstract partial class EnergyAutonom
         }
         finally
         {
-            vxbs4GyZro();
+            SetDefaultReadTimeOut();
         }
     }
 }

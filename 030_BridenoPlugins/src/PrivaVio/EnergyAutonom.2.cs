@@ -92,10 +92,10 @@ namespace PrivaVio
             }
             // After a read, the network receive timeout goes back to 1000 ms under the semaphore,
             // so it cannot change in the middle of a frame.
-            if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+            if (this._tcpClient != null && this._tcpClient.Connected)
             {
                 semaphoreSlim.Wait();
-                YAQjsdJkjJ.ReceiveTimeout = 1000;
+                _tcpClient.ReceiveTimeout = 1000;
                 semaphoreSlim.Release();
             }
         }
@@ -104,10 +104,10 @@ namespace PrivaVio
             REG_PARAMETER_ANS REG_PARAMETER_ANS3 = await this.ReadRegParameters();
             byte RegEventNum2 = Convert.ToByte(REG_PARAMETER_ANS3.EventCount),
                   regType2 = Convert.ToByte(REG_PARAMETER_ANS3.RegTypeByte);
-            if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+            if (this._tcpClient != null && this._tcpClient.Connected)
             {
                 semaphoreSlim.Wait();
-                YAQjsdJkjJ.ReceiveTimeout = 1000;
+                _tcpClient.ReceiveTimeout = 1000;
                 semaphoreSlim.Release();
             }
         }
@@ -118,52 +118,52 @@ namespace PrivaVio
             byte RegEventNum = Convert.ToByte(REG_PARAMETER_ANS.EventCount),
                   regType = Convert.ToByte(REG_PARAMETER_ANS.RegTypeByte);
             // если подключен то...
-            if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+            if (this._tcpClient != null && this._tcpClient.Connected)
             {
                 semaphoreSlim.Wait();
-                YAQjsdJkjJ.ReceiveTimeout = 1000;
+                _tcpClient.ReceiveTimeout = 1000;
                 semaphoreSlim.Release();
             }
         }
         /// <summary>
-        /// The read timeout is applied to both the serial port and the network client, whichever is
+        /// The read timeout is applied to both the serial _port and the network client, whichever is
         /// open. This happens outside the semaphore.
         /// </summary>
         private void SetReadTimeOut(int timeOut)
         {
-            if (ygjsnnIaml() != null && ygjsnnIaml().IsOpen)
+            if (_getPort() != null && _getPort().IsOpen)
             {
-                ygjsnnIaml().ReadTimeout = timeOut;
+                _getPort().ReadTimeout = timeOut;
             }
-            if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+            if (this._tcpClient != null && this._tcpClient.Connected)
             {
-                this.YAQjsdJkjJ.ReceiveTimeout = timeOut;
+                this._tcpClient.ReceiveTimeout = timeOut;
             }
         }
         private void SetDefaultReadTimeOut()
         {
-            if (ygjsnnIaml() != null && ygjsnnIaml().IsOpen)
+            if (_getPort() != null && _getPort().IsOpen)
             {
-                ygjsnnIaml().ReadTimeout = 2000;
+                _getPort().ReadTimeout = 2000;
             }
-            if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+            if (this._tcpClient != null && this._tcpClient.Connected)
             {
-                this.YAQjsdJkjJ.ReceiveTimeout = 2000;
+                this._tcpClient.ReceiveTimeout = 2000;
             }
         }
         /// <summary>
-        /// The write timeout goes to the serial port when one exists and to the network client only
+        /// The write timeout goes to the serial _port when one exists and to the network client only
         /// otherwise.
         /// </summary>
         private void SetWriteTimeOut(int timeOut)
         {
-            if (this.port != null)
+            if (this._port != null)
             {
-                this.port.WriteTimeout = timeOut;
+                this._port.WriteTimeout = timeOut;
             }
-            else if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+            else if (this._tcpClient != null && this._tcpClient.Connected)
             {
-                this.YAQjsdJkjJ.SendTimeout = timeOut;
+                this._tcpClient.SendTimeout = timeOut;
             }
         }
         public async Task ReadBlocksToFile(int firstBlock, int lastBlock, string fileName, string marker)
@@ -176,10 +176,10 @@ namespace PrivaVio
                 ReadBlockResult readBlockResult = await this.ReadBlock(i);
                 Console.WriteLine($"readBlockResult.BlockNumber {readBlockResult.BlockNumber}");
             }
-            if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+            if (this._tcpClient != null && this._tcpClient.Connected)
             {
                 semaphoreSlim.Wait();
-                YAQjsdJkjJ.ReceiveTimeout = 1000;
+                _tcpClient.ReceiveTimeout = 1000;
                 semaphoreSlim.Release();
             }
         }
@@ -188,10 +188,10 @@ namespace PrivaVio
             // These are the two highest block numbers, read highest first.
             ReadBlockResult readBlockResult1 = await this.ReadBlock(8191),
                 readBlockResult2 = await this.ReadBlock(8190);
-            if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+            if (this._tcpClient != null && this._tcpClient.Connected)
             {
                 semaphoreSlim.Wait();
-                YAQjsdJkjJ.ReceiveTimeout = 1000;
+                _tcpClient.ReceiveTimeout = 1000;
                 semaphoreSlim.Release();
             }
         }
@@ -213,10 +213,10 @@ namespace PrivaVio
             Console.WriteLine($"MemoryAnalysis_ANS.BlockBlockframCount {BlockBlockframCount}");
             Console.WriteLine($"MemoryAnalysis_ANS.SectorBlockframCount {SectorBlockframCount}");
             Console.WriteLine($"MemoryAnalysis_ANS.Size {Size}");
-            if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+            if (this._tcpClient != null && this._tcpClient.Connected)
             {
                 semaphoreSlim.Wait();
-                YAQjsdJkjJ.ReceiveTimeout = 1000;
+                _tcpClient.ReceiveTimeout = 1000;
                 semaphoreSlim.Release();
             }
         }
@@ -230,10 +230,10 @@ namespace PrivaVio
                 BUPAns BUPAns = await this.SendClearFlash(0, 0);
                 if (BUPAns.Accepted)
                     break;
-                if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+                if (this._tcpClient != null && this._tcpClient.Connected)
                 {
                     semaphoreSlim.Wait();
-                    YAQjsdJkjJ.ReceiveTimeout = 1000;
+                    _tcpClient.ReceiveTimeout = 1000;
                     semaphoreSlim.Release();
                 }
             }
@@ -284,10 +284,10 @@ namespace PrivaVio
         /// <returns>Результат выполнения задачи</returns>
         public async Task<ReadBlockResult> ReadBlock(int blockNum)
         {
-            if (!(this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected))
+            if (!(this._tcpClient != null && this._tcpClient.Connected))
             {
                 // Serial block reads get a 5 s timeout, and it is not reset here.
-                port.ReadTimeout = 5000;
+                _port.ReadTimeout = 5000;
             }
             // The block number is split across both fields: the low 8 bits go in the address byte
             // and the remaining high bits, shifted left by 7, go in the value. For block 8191 that
@@ -357,9 +357,9 @@ namespace PrivaVio
                 buff[2] = (ushort)0;
             // On the network link only the receive timeout is raised. On serial, both directions
             // get 3000 ms.
-            if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+            if (this._tcpClient != null && this._tcpClient.Connected)
             {
-                this.YAQjsdJkjJ.ReceiveTimeout = 3000;
+                this._tcpClient.ReceiveTimeout = 3000;
             }
             else
             {
@@ -384,9 +384,9 @@ namespace PrivaVio
             while (bsiAns1.Result != BsiResult.BSI_RES_OK);
             // The parameters are read back so the caller receives what the tool actually stored.
             REG_PARAMETER_ANS REG_PARAMETER_ANS = await this.ReadRegParameters();
-            // The 1000 ms read and write timeouts are restored only when a serial port object
+            // The 1000 ms read and write timeouts are restored only when a serial _port object
             // exists.
-            if (this.port != null)
+            if (this._port != null)
             {
                 this.SetWriteTimeOut(1000);
                 this.SetReadTimeOut(1000);
@@ -401,10 +401,10 @@ namespace PrivaVio
         {
             BsiAns bsiAns = await this.SendUInt16Value(BsiCommand.RegParametersCmd, (byte)0, (ushort)0);
             REG_PARAMETER_ANS REG_PARAMETER_ANS = new REG_PARAMETER_ANS(bsiAns.ExtraData);
-            if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+            if (this._tcpClient != null && this._tcpClient.Connected)
             {
                 semaphoreSlim.Wait();
-                YAQjsdJkjJ.ReceiveTimeout = 1000;
+                _tcpClient.ReceiveTimeout = 1000;
                 semaphoreSlim.Release();
             }
             this.SetReadTimeOut(1000);
@@ -433,39 +433,39 @@ namespace PrivaVio
                 
                 // The request frame is the address byte, then the command byte, then the int 1 as
                 // 4 little-endian bytes, then the 16-bit value as 2 bytes, which makes 8 bytes in
-                // all. The same layout is written to the network stream and to the serial port.
+                // all. The same layout is written to the network stream and to the serial _port.
                 byte[] buff = new byte[2]
                 {
             adr,
             (byte) cmd
                 };
                 byte[] bytes = BitConverter.GetBytes(1);
-                if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+                if (this._tcpClient != null && this._tcpClient.Connected)
                 {
-                    this.YAQjsdJkjJ.GetStream().Write(buff, 0, buff.Length);
-                    YAQjsdJkjJ.GetStream().Write(bytes, 0, bytes.Length);
+                    this._tcpClient.GetStream().Write(buff, 0, buff.Length);
+                    _tcpClient.GetStream().Write(bytes, 0, bytes.Length);
                     byte[] bytes1 = BitConverter.GetBytes(val);
-                    this.YAQjsdJkjJ.GetStream().Write(bytes1, 0, bytes1.Length);
+                    this._tcpClient.GetStream().Write(bytes1, 0, bytes1.Length);
                 }
                 else
                 {
-                    this.port.Write(buff, 0, 2);
-                    this.port.Write(bytes, 0, 4);
+                    this._port.Write(buff, 0, 2);
+                    this._port.Write(bytes, 0, 4);
                     byte[] bytes2 = BitConverter.GetBytes(val);
-                    this.port.Write(bytes2, 0, 2);
+                    this._port.Write(bytes2, 0, 2);
                 }
                 ampG39tf.dGgBVstyr2KDIWZVEbJ B = new ampG39tf.dGgBVstyr2KDIWZVEbJ();
                 return await Task.Run(() =>
                 {
-                    if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+                    if (this._tcpClient != null && this._tcpClient.Connected)
                     {
-                        GetOkStatus(YAQjsdJkjJ.GetStream(), adr, cmd, B);
+                        GetOkStatus(_tcpClient.GetStream(), adr, cmd, B);
                         int num = 0;
                         // This re-reads the status with a 10 ms pause each time until the status
                         // word reported by GetOkStatus becomes zero.
                         for (int i = 0; (i > 5) || B.NcadNscus.Item2 != 0;)
                         {
-                            GetOkStatus(YAQjsdJkjJ.GetStream(), adr, cmd, B);
+                            GetOkStatus(_tcpClient.GetStream(), adr, cmd, B);
                             Thread.Sleep(10);
                             num++;
                         }
@@ -474,13 +474,13 @@ namespace PrivaVio
                         Thread.Sleep(50);
                         return ans;
                     }
-                    else if (port.IsOpen)
+                    else if (_port.IsOpen)
                     {
-                        GetOkStatus(port.BaseStream, adr, cmd, B);
+                        GetOkStatus(_port.BaseStream, adr, cmd, B);
                         int num = 0;
                         for (int i = 0; (i > 5) || B.NcadNscus.ByteArray[0] != 0;)
                         {
-                            GetOkStatus(port.BaseStream, adr, cmd, B);
+                            GetOkStatus(_port.BaseStream, adr, cmd, B);
                             Thread.Sleep(10);
                             num++;
                         }
@@ -519,21 +519,21 @@ namespace PrivaVio
             {
                 this.semaphoreSlim.Wait();
                 byte[] buff = new byte[2] { adr, (byte)cmd };
-                if (this.YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+                if (this._tcpClient != null && this._tcpClient.Connected)
                 {
-                    this.YAQjsdJkjJ.GetStream().Write(buff, 0, buff.Length);
+                    this._tcpClient.GetStream().Write(buff, 0, buff.Length);
                 }
                 else
                 {
-                    this.port.Write(buff, 0, 2);
+                    this._port.Write(buff, 0, 2);
                 }
                 Queue<ampG39tf.tkTyFTp1I> BuffQueue = new Queue<ampG39tf.tkTyFTp1I>();
                 return await Task.Run(() =>
                 {
-                    if (YAQjsdJkjJ != null && this.YAQjsdJkjJ.Connected)
+                    if (_tcpClient != null && this._tcpClient.Connected)
                     {
                         BuffQueue.Clear();
-                        StreamResolveBus(YAQjsdJkjJ.GetStream(), adr, cmd, BuffQueue);
+                        StreamResolveBus(_tcpClient.GetStream(), adr, cmd, BuffQueue);
                         foreach (ampG39tf.tkTyFTp1I onE6YrpG1 in BuffQueue)
                         {
                             ampG39tf.tkTyFTp1I B = onE6YrpG1;
@@ -542,10 +542,10 @@ namespace PrivaVio
                         }
                         return (ushort)0;
                     }
-                    else if (this.port != null && this.port.IsOpen)
+                    else if (this._port != null && this._port.IsOpen)
                     {
                         BuffQueue.Clear();
-                        StreamResolveBus(this.port.BaseStream, adr, cmd, BuffQueue);
+                        StreamResolveBus(this._port.BaseStream, adr, cmd, BuffQueue);
                         foreach (ampG39tf.tkTyFTp1I onE6YrpG1 in BuffQueue)
                         {
                             ampG39tf.tkTyFTp1I B = onE6YrpG1;
@@ -576,23 +576,23 @@ namespace PrivaVio
             try
             {
                 // Any existing link is closed first, so the scan below always starts from a fresh
-                // serial port.
-                if (port != null && port.IsOpen)
+                // serial _port.
+                if (_port != null && _port.IsOpen)
                 {
                     await semaphoreSlim.WaitAsync();
-                    port.ReadTimeout = 200;
-                    port.Close();
-                    port.Dispose();
-                    port = null;
+                    _port.ReadTimeout = 200;
+                    _port.Close();
+                    _port.Dispose();
+                    _port = null;
                     semaphoreSlim.Release();
                 }
-                else if (YAQjsdJkjJ != null && YAQjsdJkjJ.Connected)
+                else if (_tcpClient != null && _tcpClient.Connected)
                 {
                     await semaphoreSlim.WaitAsync();
-                    YAQjsdJkjJ.ReceiveTimeout = 200;
-                    YAQjsdJkjJ.Close();
-                    YAQjsdJkjJ.Dispose();
-                    YAQjsdJkjJ = null;
+                    _tcpClient.ReceiveTimeout = 200;
+                    _tcpClient.Close();
+                    _tcpClient.Dispose();
+                    _tcpClient = null;
                     semaphoreSlim.Release();
                 }
                 int recCount = 0,
@@ -601,31 +601,31 @@ namespace PrivaVio
                   occupiedMemPart = 0,
                   eventMin;
                 ushort[] eventOldNewBuff;
-                // This command is sent before the port scan. It goes over whatever link is open at
+                // This command is sent before the _port scan. It goes over whatever link is open at
                 // that moment.
                 await this.SendCommandToToolBsi(BsiCommand.SetOldImportResultCmd);
-                // Each listed COM port is tried at 38400 baud with a 200 ms timeout. The first
-                // port that answers every query is closed and ends the scan. A port that throws is
+                // Each listed COM _port is tried at 38400 baud with a 200 ms timeout. The first
+                // _port that answers every query is closed and ends the scan. A _port that throws is
                 // counted and skipped.
                 foreach (int num in this.GetPortsArray())
                 {
                     try
                     {
                         string portName = $"COM{num}";
-                        if (this.port != null)
+                        if (this._port != null)
                         {
                             await this.semaphoreSlim.WaitAsync();
-                            if (this.port.IsOpen)
-                                this.port.Close();
-                            this.port.PortName = portName;
+                            if (this._port.IsOpen)
+                                this._port.Close();
+                            this._port.PortName = portName;
 
                             semaphoreSlim.Release();
                         }
                         else
-                            port = new SerialPort(portName, 38400);
+                            _port = new SerialPort(portName, 38400);
                         await semaphoreSlim.WaitAsync();
-                        port.ReadTimeout = 200;
-                        port.Open();
+                        _port.ReadTimeout = 200;
+                        _port.Open();
                         semaphoreSlim.Release();
                         ushort num2 = await this.GetUInt16Value(BsiCommand.ToolStatusCmd, (byte)0);
                         // The event number is read for status minus one, clamped so that a status
@@ -640,9 +640,9 @@ namespace PrivaVio
                         freeMemPart = (int)await this.GetUInt16Value(BsiCommand.FreeMemPartCmd, (byte)0);
                         occupiedMemPart = (int)await this.GetUInt16Value(BsiCommand.OccupiedMemPartCmd, (byte)0);
                         semaphoreSlim.Wait();
-                        port.Close();
-                        port.Dispose();
-                        port = null;
+                        _port.Close();
+                        _port.Dispose();
+                        _port = null;
                         semaphoreSlim.Release();
                         break;
                     }
@@ -655,7 +655,7 @@ namespace PrivaVio
             catch (Exception ex)
             {
                 Thread.Sleep(2000);
-                // A failure outside the per-port loop is delayed 2 s and rethrown with only its
+                // A failure outside the per-_port loop is delayed 2 s and rethrown with only its
                 // message.
                 throw new Exception("Last Memory error:" + ex.Message);
             }
@@ -686,7 +686,7 @@ namespace PrivaVio
             BinaryReader reader = new BinaryReader(new MemoryStream(arr));
             for (int i = 0; i < regData.DataB.Length; i++)
             {
-                regData.DataB[i] = (char)ceC9AUE6MqQnYFZ7Iww(reader);
+                regData.DataB[i] = (char)reader.ReadUInt16();
             }
             CI51YxEiAdK5QWnRAeq(regData, -1);
             return regData;
@@ -699,8 +699,8 @@ namespace PrivaVio
 
             // Data must be assigned before Update_URTakt and CalculateCurves, since both work on
             // the record.
-            record.Data = data;
-            record.Update_URTakt(cfg, plt);
+            record.AddData(data);
+            record.CalculateChanels(cfg, plt);
             record.CalculateCurves(plt);
             return record;
         }

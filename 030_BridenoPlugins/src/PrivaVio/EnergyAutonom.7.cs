@@ -53,7 +53,7 @@ namespace PrivaVio
 				return;
 			}
 
-			uint offset = MEMORY_PARAMETER.TechBlockOffset;
+			uint offset = MEMORY_PARAMETER.GetTechBlockAdr();
 			byte[] data = await ReadFlash(offset, 512);
 			TechBlock = new TechBlock(data);
 		}

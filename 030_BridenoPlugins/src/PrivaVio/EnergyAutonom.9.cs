@@ -81,7 +81,7 @@ namespace PrivaVio
             binaryWriter.Write(firstBlockAdr);
             binaryWriter.Write(blockCount);
             byte[] data = memorystream.ToArray();
-            return await SendComandGetAns(BsiCommand.CLEAR_FLASH, ToolAdr, (int)MemType, data);
+            return await SendComandGetAns(BsiCommand.CLEAR_FLASH, ToolAdr, (byte)MemType, data);
         }
         #endregion
     }

@@ -39,8 +39,8 @@ namespace PrivaVio
             {
                 // The previous client is closed before a new one replaces it, so two connections
                 // are never left open.
-                if (tcpClient != null)
-                    tcpClient.Close();
+                if (_tcpClient != null)
+                    _tcpClient.Close();
                 new IPEndPoint(IPAddress.Any, 0);
                 Console.WriteLine("Попытка открыть TCP-порт контроллера.");
                 await Task.Run(() => { });
@@ -52,9 +52,9 @@ namespace PrivaVio
                 AddLog($"TCP_Info: {TCP_Info.Ip}:{TCP_Info.Port}", false);
                 if (TCP_Info != null)
                 {
-                    tcpClient = new TcpClient(TCP_Info.Ip, TCP_Info.Port);
+                    _tcpClient = new TcpClient(TCP_Info.Ip, TCP_Info.Port);
                     // Reads block for at most 2000 ms.
-                    tcpClient.ReceiveTimeout = 2000;
+                    _tcpClient.ReceiveTimeout = 2000;
                     AddLog($"Refresh TCP {TCP_Info.Ip}:{TCP_Info.Port} successful.", false);
                 }
             }

@@ -88,6 +88,11 @@ namespace PrivaVio
         {
             // Connect and the other public async wrappers run the blocking port work on the thread
             // pool, so the UI thread does not wait on serial I/O.
+            if (port == TcpPortName)
+            {
+                await ConnectToTcp();
+                return;
+            }
             await Task.Run(() => _Connect(port));
         }
         private async Task ConnectToTcp()
@@ -95,7 +100,7 @@ namespace PrivaVio
             await Task.Run(() =>
             {
                 // Устанавливаем соединение с сервером
-                _tcpClient = new TcpClient("192.168.1.1", 23);
+                _tcpClient = new TcpClient(TcpHost, TcpPort);
                 // A new connection starts with an empty input buffer, so no partial reply from the
                 // old link gets parsed.
                 _inputBuffer = new byte[0];
@@ -125,10 +130,10 @@ namespace PrivaVio
             _sendReqMFModeCode(_getPort());
         }
 
-        protected void AddLog(string msg, bool err = false)
+        protected void AddLog(string msg, bool addAlarm = false)
         {
             // With no callback set, log messages are silently dropped.
-            LogCallback?.Invoke(msg, err);
+            LogCallback?.Invoke(msg, addAlarm);
         }
 
         public void DisConnect()

@@ -10,6 +10,23 @@ namespace PrivaVio
     private ushort FErrBlckCnt;
     private ushort[] FData;
 
+    public ErrBlockTable()
+    {
+    }
+
+    /// <summary>
+    /// The table as the tool sends it: the offset, the count of bad blocks, then their numbers (words).
+    /// </summary>
+    public ErrBlockTable(byte[] data)
+    {
+      var r = new System.IO.BinaryReader(new System.IO.MemoryStream(data));
+      FOffset = r.ReadUInt16();
+      FErrBlckCnt = r.ReadUInt16();
+      FData = new ushort[FErrBlckCnt];
+      for (int i = 0; i < FErrBlckCnt; i++)
+        FData[i] = r.ReadUInt16();
+    }
+
 		public ushort Offset
 		{
 			get

@@ -9,6 +9,15 @@ using Brideno.Plugins;
 namespace PrivaVio
 {
     /// <summary>
+    /// A line of the tool panel's output (the panel's AddOutput): its text and whether it reports an error.
+    /// </summary>
+    public class Output
+    {
+        public string Text { get; set; }
+        public bool IsError { get; set; }
+    }
+
+    /// <summary>
     /// Result of a memory block read, with flags from its checksum check. NotFF is false until it
     /// is set.
     /// </summary>
@@ -17,6 +26,26 @@ namespace PrivaVio
         byte[] _Data;
         bool _SumOK;
         bool _NotFF = false;
+
+        public ReadBlockResult()
+        {
+        }
+
+        /// <summary>
+        /// A block as the block read gives it: its number (first word) and its data.
+        /// </summary>
+        public ReadBlockResult(byte[] block)
+        {
+            block = block ?? new byte[0];
+            BlockNumber = block.Length >= 2 ? BitConverter.ToUInt16(block, 0) : 0;
+            BlockData = block.Length >= 2 ? System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Skip(block, 2)) : new byte[0];
+            Data = BlockData;
+            SumOK = true;
+            NotFF = System.Linq.Enumerable.Any(BlockData, b => b != 0xFF);
+        }
+
+        public int BlockNumber { get; set; }
+        public byte[] BlockData { get; set; }
 
         public byte[] Data { get { return _Data; } set { _Data = value; } }
         public bool SumOK { get { return _SumOK; } set { _SumOK = value; } }
@@ -116,6 +145,21 @@ namespace PrivaVio
         byte _StepInt;
         byte _StepFract;
         byte _Mode;
+
+        public REG_PARAMETER_ANS()
+        {
+        }
+
+        public REG_PARAMETER_ANS(byte[] data)
+        {
+            Read(new MemoryStream(data));
+        }
+
+        /// <summary>
+        /// The registration type (its mode byte) and the number of events the tool has registered.
+        /// </summary>
+        public byte RegTypeByte => _Mode;
+        public int EventCount { get; set; }
 
         public override string ToString()
         {
