@@ -72,15 +72,15 @@ namespace Brideno.Plugins
 
             public override Lannolix2AutoForm.ValveState qT2c48m34ZG(RegData a)
             {
-                // A record too short to hold the flag byte is classified as lMXOdoSBy3B instead of
+                // A record too short to hold the flag byte is classified as Intermediate instead of
                 // throwing on the index.
                 if (GetFlagsOffset() + KNmOdfTREIm() >= a.DataB.Length)
                 {
                     return Lannolix2AutoForm.ValveState.Intermediate;
                 }
-                // Bit 0 clear classifies as NPMOd1Fsh1d; with bit 0 set, bit 1 chooses lMXOdoSBy3B
-                // (set) or OWdOd9qNCIu (clear). Example: flags 0x03 gives lMXOdoSBy3B, 0x01 gives
-                // OWdOd9qNCIu.
+                // Bit 0 clear classifies as Closed; with bit 0 set, bit 1 chooses Intermediate
+                // (set) or Open (clear). Example: flags 0x03 gives Intermediate, 0x01 gives
+                // Open.
                 int num = a.DataB[GetFlagsOffset() + KNmOdfTREIm()];
                 if ((num & 1) == 0)
                 {
@@ -142,8 +142,8 @@ namespace Brideno.Plugins
                     return Lannolix2AutoForm.ValveState.Intermediate;
                 }
                 int num2 = a.DataB[num];
-                // Only the low two bits count: 1 gives NPMOd1Fsh1d, 2 gives OWdOd9qNCIu, and both
-                // 0 and 3 fall through to lMXOdoSBy3B.
+                // Only the low two bits count: 1 gives Closed, 2 gives Open, and both
+                // 0 and 3 fall through to Intermediate.
                 int num3 = num2 & 3;
                 if (num3 == 1)
                 {

@@ -25,7 +25,7 @@ public abstract partial class EnergyAutonom
 
     public async Task<REG_PARAMETER_ANS> RegParameter(DateTime start, DateTime? end, decimal step)
     {
-        // Paired with vxbs4GyZro in the finally block, which runs even if sending or parsing
+        // Paired with SetDefaultReadTimeOut in the finally block, which runs even if sending or parsing
         // throws.
         SetReadTimeOut(10000);
         try
