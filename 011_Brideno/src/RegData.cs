@@ -421,9 +421,11 @@ namespace Brideno
 		/// </summary>
 		public int num { get; set; }
 
-		public CpuState cpu { get; set; } = new CpuState();
+		CpuState _cpu;
+		public CpuState cpu { get => _cpu ?? (_cpu = new CpuState()); set => _cpu = value; }
 
-		public System.Collections.Generic.List<ushort> tv { get; set; } = new System.Collections.Generic.List<ushort>();
+		System.Collections.Generic.List<ushort> _tv;
+		public System.Collections.Generic.List<ushort> tv { get => _tv ?? (_tv = new System.Collections.Generic.List<ushort>()); set => _tv = value; }
 
 		public class CpuState
 		{
