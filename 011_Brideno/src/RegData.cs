@@ -410,6 +410,41 @@ namespace Brideno
 			}
 		}
 
+		/// <summary>
+		/// Channel of a tool with several (a GKS run drops channel 1 during its calibration passes).
+		/// </summary>
+		public int Channel { get; set; }
+
+		/// <summary>
+		/// A KND tool's frame: its number (1 is the header), the state of its processor (battery and
+		/// channel codes) and its readings.
+		/// </summary>
+		public int num { get; set; }
+
+		CpuState _cpu;
+		public CpuState cpu { get => _cpu ?? (_cpu = new CpuState()); set => _cpu = value; }
+
+		System.Collections.Generic.List<ushort> _tv;
+		public System.Collections.Generic.List<ushort> tv { get => _tv ?? (_tv = new System.Collections.Generic.List<ushort>()); set => _tv = value; }
+
+		public class CpuState
+		{
+			public short kBat;
+			public short kCh;
+		}
+
+		/// <summary>
+		/// Whether the frame carries data read whole (the same flag as HasData); the Lannolix2 auto form's steps wait on it.
+		/// </summary>
+		public bool IsValid => _HasData;
+
+		/// <summary>
+		/// Arm position and state flag words of a tool that reports them; the Lannolix2 auto form's steps show them. Empty unless a reader sets them.
+		/// </summary>
+		public int Position { get; set; }
+
+		public ushort[] Flags { get; set; }
+
 		public bool IsOscData
 		{
 			get

@@ -25,9 +25,9 @@ public abstract partial class EnergyAutonom
 
     public async Task<REG_PARAMETER_ANS> RegParameter(DateTime start, DateTime? end, decimal step)
     {
-        // Paired with vxbs4GyZro in the finally block, which runs even if sending or parsing
+        // Paired with SetDefaultReadTimeOut in the finally block, which runs even if sending or parsing
         // throws.
-        RhnsPxaVe8(10000);
+        SetReadTimeOut(10000);
         try
         {
             REG_PARAMETER rEG_PARAMETER = new REG_PARAMETER
@@ -46,7 +46,7 @@ public abstract partial class EnergyAutonom
         }
         finally
         {
-            vxbs4GyZro();
+            SetDefaultReadTimeOut();
         }
     }
 }
