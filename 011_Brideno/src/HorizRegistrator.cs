@@ -1055,6 +1055,15 @@ namespace Brideno
         }
 
         /// <summary>
+        /// Чтение информации об аккумуляторе (аппаратная часть)
+        /// </summary>
+        public HorizBateryInfo2 ReadBateryInfo()
+        {
+            if (!ReadClbAndFirmwareVer()) return null;
+            return CurrentModuleState?.Calibrations?.BateryInfo2;
+        }
+
+        /// <summary>
         /// Запись информации о регистраторе
         /// </summary>
         public bool WriteRegInfo(DateTime date, string boardName)

@@ -9,5 +9,6 @@ namespace Brideno.Registration
     Large,
     Middle,
     Hidden,
+    Fixed,
   }
 }

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Tracker.Standard.RemoteDevice;
 using static Brideno.Registrators.PPK30;
 
 namespace Brideno.Registrators.Forms

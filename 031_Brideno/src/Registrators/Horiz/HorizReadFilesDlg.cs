@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Threading.Tasks;
 using Brideno.Dialogs;
+using static Brideno.GlobalUI;
 
 namespace Brideno.Registrators.Horiz {
 	public class HorizReadFilesDlg : System.Windows.Forms.Form {

@@ -146,7 +146,7 @@ namespace Brideno.Registrators.Horiz
             this.mainGraphicsControl.CursorPosition = null;
             this.mainGraphicsControl.CurveCaptureEnabled = true;
             this.mainGraphicsControl.DepthControl = null;
-            this.mainGraphicsControl.DepthPosition = ((long)(0));
+            this.mainGraphicsControl.DepthPosition = ((int)(0));
             this.mainGraphicsControl.Graphics = null;
             this.mainGraphicsControl.HQ = true;
             this.mainGraphicsControl.Image = null;
