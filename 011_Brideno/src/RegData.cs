@@ -133,6 +133,8 @@ namespace Brideno
 			regData._DataA = ReadArray(reader);
 			regData._DataB = ReadArray(reader);
 			regData._IsOscData = reader.ReadBoolean();
+			// The format holds no mark: a record read back gets an empty one, as the constructors with data give.
+			regData._Mark = new MMark();
 			return regData;
 		}
 
@@ -421,6 +423,12 @@ namespace Brideno
 				_IsOscData = value;
 			}
 		}
+
+		/// <summary>
+		/// The last record of a recording handed on by TCPClient; not part of the binary format.
+		/// </summary>
+		[NonSerialized]
+		public bool end_rec;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public RegData()

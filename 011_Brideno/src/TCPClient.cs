@@ -225,7 +225,7 @@ namespace Brideno
 
         public void Connect(string clientName, string adr)
         {
-            
+            BridenoMetrologyServer.PriborControlClient.SetAddress(adr);
         }
         
 
@@ -266,7 +266,7 @@ namespace Brideno
                )  // и сейчас нет реестрации
             {
                 RegData d = BridenoMetrologyServer.BridenoServer.ErrorRData.Dequeue();
-                if ((d == null) || (d.RegData==null) || (d.RegData.Count==0))  return null;
+                if ((d == null) || (d.DataA==null) || (d.DataA.Length==0))  return null;
                 // Marks this record as the end of the recording for the caller.
                 d.end_rec = true;
                 return d;
@@ -277,7 +277,7 @@ namespace Brideno
             RegData data = BridenoMetrologyServer.BridenoServer.RegData.Dequeue();
 
             
-            if ((data==null)||(data.RegData==null)||(data.RegData.Count==0)) return null;
+            if ((data==null)||(data.DataA==null)||(data.DataA.Length==0)) return null;
                 return data;
             
         }
@@ -292,7 +292,7 @@ namespace Brideno
         {
             if(e!=null)
             {
-                if(!e.Connected)
+                if(!e.Client.Connected)
                    MessageBox.Show("Реестратор не ответил на запрос");
                     
             }

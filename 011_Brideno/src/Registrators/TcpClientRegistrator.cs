@@ -28,10 +28,8 @@ namespace Brideno.Registrators
         private ServerChatForm _serverChatForm;
 #endif
         private AdditionalRegistratorData _additionalRegistratorData;
-#if ORIGINAL_PROTOCOL
         private TCPTestForm _testForm;
         private TCPClient _tcpClient;
-#endif
         private PlanshCfgComplect _planshCfgComplect;
 
 #if ORIGINAL_PROTOCOL
@@ -57,7 +55,6 @@ namespace Brideno.Registrators
         /// </summary>
         public bool IsWatcher { get; set; }
 
-        // Like the other members of this client, it has no body: the TCP client stays out.
         public void AskClientSettings()
         {
         }
@@ -88,18 +85,23 @@ namespace Brideno.Registrators
 
         public override void PriborTest(object param)
         {
+            _tcpClient?.CallTest();
         }
 
         public override async Task Close(object param)
         {
+            await base.Close(param);
+            _tcpClient?.Disconnect();
         }
 
         public override void OnStartRegistration()
         {
+            _tcpClient?.StartRegistring();
         }
 
         public override void OnStopRegistring(object param)
         {
+            _tcpClient?.StopRegistring();
         }
 
 
@@ -142,8 +144,21 @@ namespace Brideno.Registrators
         {
         }
 
+        /// <summary>
+        /// param: the monitoring server's address, "host" or "host:port".
+        /// </summary>
         public override async Task Connect(PriborConfig config, object param)
         {
+            await base.Connect(config, param);
+            _tcpClient = new TCPClient();
+            _tcpClient.Connect(RegistratorName, param as string);
+            if (!_tcpClient.TryConect())
+            {
+                OnTextMessage("Нет связи с сервером " + param);
+                return;
+            }
+            _Connected = true;
+            StartExchange();
         }
 
         public override String RegistratorName
@@ -155,10 +170,12 @@ namespace Brideno.Registrators
 
         public override void VoltageSet(object param)
         {
+            _tcpClient?.CallVoltage();
         }
 
         public override async Task OSC(object param)
         {
+            _tcpClient?.CallOSC();
         }
 
         public override void PerformComand(RegCommand command, object param)
@@ -167,10 +184,21 @@ namespace Brideno.Registrators
 
         public override void DeviceControl(object param)
         {
+            _tcpClient?.CallPriborControl();
         }
 
+        /// <summary>
+        /// Hands on each record the server sent until the registrator is closed.
+        /// </summary>
         public override void Exchange(object param)
         {
+            while (!CancellationPending)
+            {
+                RegData d = _tcpClient.ReceiveData();
+                if (d != null) SendData(d);
+                else System.Threading.Thread.Sleep(10);
+            }
+            SetCancelationStatus();
         }
 
         /// <summary>

@@ -72,10 +72,10 @@ namespace Brideno.Dialogs.Registrators
 			this.label4 = new Label();
 			this.SuspendLayout();
 			resources.ApplyResources(this.DataA_Control, "DataA_Control");
-			this.DataA_Control.KBKA = null;
+			this.DataA_Control.Data = null;
 			this.DataA_Control.Name = "DataA_Control";
 			resources.ApplyResources(this.DataB_Control, "DataB_Control");
-			this.DataB_Control.KBKA = null;
+			this.DataB_Control.Data = null;
 			this.DataB_Control.Name = "DataB_Control";
 			resources.ApplyResources(this.regDataInfoControl, "regDataInfoControl");
 			this.regDataInfoControl.Name = "regDataInfoControl";
