@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Brideno;
+using Brideno.Registration;
 using Brideno.Registrators;
 using Brideno.WinForms;
 using Xunit;
@@ -17,65 +20,110 @@ namespace Tests
     public class Issue25Tests
     {
         /// <summary>
-        /// RegType Server: TcpClientRegistrator connects to a server on 127.0.0.1 (a listener on port 0), hands
-        /// on the records it sends, and Start record sends "#STARTREGISTRING" and waits for the reply.
+        /// RegType Server, from the program's start (script mode): Registration3 connects to the server set in
+        /// ServerAdress (a listener on 127.0.0.1, port 0) and the records it sends reach the script's monitor,
+        /// which counts each record outside its range (the exit code); no step fails, and the link is closed.
         /// </summary>
         [Fact]
-        public void ServerRegistrator_RegistersWhatTheServerSends()
+        public void Registration3WithRegTypeServerRegistersWhatTheServerSends()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            string command = null;
+            int sent = 0;
             Task server = Task.Run(() =>
             {
                 using (TcpClient c = listener.AcceptTcpClient())
                 {
                     NetworkStream s = c.GetStream();
-                    var w = new BinaryWriter(s);
-                    var r = new BinaryReader(s);
-                    for (int i = 0; i < 3; i++)
+                    try
                     {
-                        w.Write((byte)RegTcpClient.SerrializedDataType.RegData);
-                        new RegData(new ushort[] { (ushort)(100 + i) }, new ushort[] { 7 }) { HasNewData = true, DepthCM = 500 + i }.Serrialize(s);
+                        for (; ; sent++)
+                        {
+                            s.WriteByte((byte)RegTcpClient.SerrializedDataType.RegData);
+                            new RegData(new ushort[] { 1 }, new ushort[] { 5, 6, 7, 8 }) { HasNewData = true }.Serrialize(s);
+                            Thread.Sleep(50);
+                        }
                     }
-                    Assert.Equal(BridenoMetrologyServer.TextFrame, r.ReadByte());
-                    command = r.ReadString();
-                    w.Write(BridenoMetrologyServer.TextFrame);
-                    w.Write("OK");
-                    w.Flush();
-                    s.ReadByte();   // until the client closes the link
+                    catch (IOException) { }   // the program closed the link
                 }
             });
 
-            var got = new List<RegData>();
+            var plt = new Planshet { Name = "R3", PriborName = "R3" };
+            Directory.CreateDirectory(Path.Combine(Run.Bin, "plansh", "R3TEST"));
+            plt.Save(Path.Combine(Run.Bin, "plansh", "R3TEST", "R3.planshet"));
+            Directory.CreateDirectory(Path.Combine(Run.Bin, "Cfg"));
+            new PriborConfig { V3DriverB = "train" }.Save(Path.Combine(Run.Bin, "Cfg", "R3.pcfg"));   // as Registration3Tests writes it
+            string scp = Made.TempFile("t.regscp");
+            string dir = Path.GetDirectoryName(scp);
+            File.WriteAllText(Path.Combine(dir, "Reg3Config.xml"), File.ReadAllText(Path.Combine(Run.Bin, "Reg3Config.xml"))
+                .Replace("<RegType>Gektor</RegType>", "<RegType>Server</RegType><ServerAdress>127.0.0.1:" + port + "</ServerAdress>"));
+            File.WriteAllLines(scp, new[] { "kb_monitor 2 70000-80000", "connect", "sleep 3000", "close" });
+
+            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(Run.Bin, "Registration3.exe") + "\" \"" + scp + "\"") { WorkingDirectory = dir, UseShellExecute = false };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            psi.EnvironmentVariables["MONO_PATH"] = Path.Combine(Run.Bin, "wpf-mono");
+            using (var p = Process.Start(psi))
+            {
+                // The operator's Enter on the planshet dialog.
+                for (int i = 0; !p.WaitForExit(1000); i++)
+                {
+                    Assert.True(i < 90, "Registration3 did not finish its script");
+                    Process.Start("xdotool", "key Return").WaitForExit(5000);
+                }
+                Assert.True(server.Wait(10000), "the program did not close the link");
+                listener.Stop();
+                Assert.DoesNotContain("****ERROR", File.ReadAllText(scp + ".report.txt", Encoding.GetEncoding(1251)));
+                Assert.True(p.ExitCode > 10 && p.ExitCode <= sent, "records counted by the monitor: " + p.ExitCode + " of " + sent);
+            }
+        }
+
+        /// <summary>
+        /// The Spectr recorder's test window opens from the recorder's device test (PriborTest, through the
+        /// WinForms UI helper the program hands it), for the recorder it was opened for; the Server
+        /// registrator's test window opens for its registrator.
+        /// </summary>
+        [Fact]
+        public void RecorderTestWindowsOpenForTheirRecorders()
+        {
             Exception error = null;
             var t = new Thread(() =>
             {
                 try
                 {
                     GlobalUI.UI = new GlobalUIWinForms();
-                    var reg = new TcpClientRegistrator();
-                    Registrator.Current = reg;
-                    reg.RegistratorUIHelper = GlobalUI.UI.GetRegistratorUIHelper(reg);
-                    reg.DataReceived += (s, e) => got.Add(e.Data);
-                    reg.Connect(new PriborConfig(), "127.0.0.1:" + port).Wait();
-                    Assert.True(reg.Connected);
-                    for (int i = 0; i < 500 && got.Count < 3; i++) { Application.DoEvents(); Thread.Sleep(10); }
-                    reg.OnStartRegistration();
-                    reg.Close(null).Wait();
+                    var spectr = new SpectrRegistrator { ImitationMode = true };
+                    Registrator.Current = spectr;
+                    spectr.RegistratorUIHelper = GlobalUI.UI.GetRegistratorUIHelper(spectr);
+                    spectr.Connect(new PriborConfig(), null).Wait();
+                    spectr.PriborTest(null);
+                    Application.DoEvents();
+                    var form = FindOpen<Brideno.Registrators.Forms.SpectrTestForm>();
+                    Assert.Same(spectr, typeof(Brideno.Registrators.Forms.SpectrTestForm).GetField("dev", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form));
+                    spectr.Close(null).Wait();
+                    Assert.True(form.IsDisposed);
+
+                    var tcp = new TcpClientRegistrator();
+                    using (var test = new Brideno.Dialogs.Registrators.TCPTestForm(tcp))
+                    {
+                        test.Show();
+                        Application.DoEvents();
+                        Assert.Same(tcp, test.TcpClientRegistrator);
+                    }
                 }
                 catch (Exception ex) { error = ex; }
             });
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
             Assert.True(t.Join(60000));
-            if (error != null) throw new Exception("registrator job failed", error);
-            Assert.Equal(new[] { 100, 101, 102 }, got.ConvertAll(d => (int)d.DataA[0]));
-            Assert.Equal(502, got[2].DepthCM);
-            Assert.True(server.Wait(10000));
-            listener.Stop();
-            Assert.Equal("#STARTREGISTRING", command);
+            if (error != null) throw new Exception("UI job failed", error);
+        }
+
+        static T FindOpen<T>() where T : Form
+        {
+            foreach (Form f in Application.OpenForms)
+                if (f is T found) return found;
+            throw new Exception(typeof(T).Name + " is not open");
         }
     }
 }

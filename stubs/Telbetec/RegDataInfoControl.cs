@@ -1,6 +1,7 @@
 // Stand-in for the Telbetec WinForms controls library (Telbetec.Controls), which no file of the
 // project holds: only RegDataInfoControl, the panel the registrator test forms and the depth
 // plug-in fill with the last RegData. Compiled into Brideno.dll, because it shows Brideno's RegData.
+// The X-ray analysis settings the Spectr test form's designer sets are kept as plain properties.
 using System.Windows.Forms;
 using Brideno;
 
@@ -24,6 +25,30 @@ namespace Telbetec.Controls
             groupBox.Controls.Add(list);
             Controls.Add(groupBox);
         }
+
+        public string ControlName { get; set; }
+        public bool EnableRoentgenSettings { get; set; }
+        public string Label { get; set; }
+        public float Maximum { get; set; }
+        public float Midline { get; set; }
+        public float Minimum { get; set; }
+        public int Min_dB { get; set; }
+        public int Min_Freq { get; set; }
+        public int NetAmperageRegUpdateMillisecDelay { get; set; }
+        public int NetExposureRegUpdateMillisecDelay { get; set; }
+        public int PersantOfAirForSpectr { get; set; }
+        public bool RegisterAmperage { get; set; }
+        public bool RegisterAnode { get; set; }
+        public bool RegisterExposure { get; set; }
+        public bool RegisterFocus { get; set; }
+        public bool RegisterGrid { get; set; }
+        public bool RegisterKv { get; set; }
+        public bool RegisterMode { get; set; }
+        public bool RegisterPressure { get; set; }
+        public bool RegisterPulses { get; set; }
+        public bool RegisterTube { get; set; }
+        public int TransferSpectrBandHighBound { get; set; }
+        public int TransferSpectrBandLowBound { get; set; }
 
         public void SetData(RegData d)
         {

@@ -82,6 +82,7 @@ namespace Brideno.WinForms
             if (reg is A485Registrator) return reg.RegistratorUIHelper = new RegistratorUI_A485_WinForms(Registrator.Current);
             if (reg is V7Registrator) return reg.RegistratorUIHelper = new RegistratorUI_V7_WinForms(Registrator.Current);
             if (reg is HorizRegistrator) return reg.RegistratorUIHelper = new RegistratorUI_Horiz_WinForms(Registrator.Current);
+            if (reg is SpectrRegistrator) return reg.RegistratorUIHelper = new RegistratorUI_Spectr_WinForms(Registrator.Current);
             return new RegistratorUIBase_WinForms(Registrator.Current);
         }
 

@@ -59,7 +59,7 @@ private void InitializeComponent()
             // exchIndicator
             // 
             this.exchIndicator.BackColor = System.Drawing.Color.White;
-            this.exchIndicator.Color = System.Drawing.Color.Green;
+            this.exchIndicator.Color1 = System.Drawing.Color.Green;
             this.exchIndicator.Location = new System.Drawing.Point(43, 61);
             this.exchIndicator.Name = "exchIndicator";
             this.exchIndicator.Size = new System.Drawing.Size(14, 13);

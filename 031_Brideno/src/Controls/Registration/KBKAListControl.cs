@@ -12,7 +12,7 @@ namespace Brideno.Controls.Registration
     /// <summary>
     /// Слежение за состоянием КБ и КА
     /// </summary>
-    public partial class KBKAListControl : UserControl
+    public partial class KBKAListControl : UserControl, System.ComponentModel.ISupportInitialize
     {
         // Конфигурация прибора
         PriborConfig _Cfg;
@@ -86,6 +86,17 @@ namespace Brideno.Controls.Registration
             set { _UserExpression = value; }
         }
 
+
+        /// <summary>
+        /// Display settings the test forms' designers set (gain, point spacing, time axis length);
+        /// the table shows the values as they are.
+        /// </summary>
+        public decimal Gain { get; set; }
+        public float PointSpacing { get; set; }
+        public int TimeAxisLengthSecond { get; set; }
+
+        public void BeginInit() { }
+        public void EndInit() { }
 
         Dictionary<int, string> KBNames = new Dictionary<int, string>();
         Font bold = new Font(System.Drawing.FontFamily.GenericSansSerif, 8, FontStyle.Bold);
