@@ -81,7 +81,7 @@ namespace Tests
         /// <summary>
         /// The Spectr recorder's test window opens from the recorder's device test (PriborTest, through the
         /// WinForms UI helper the program hands it), for the recorder it was opened for; the Server
-        /// registrator's test window opens for its registrator.
+        /// registrator's test window opens for its registrator; the Horiz and PKK30 windows open.
         /// </summary>
         [Fact]
         public void RecorderTestWindowsOpenForTheirRecorders()
@@ -109,6 +109,17 @@ namespace Tests
                         test.Show();
                         Application.DoEvents();
                         Assert.Same(tcp, test.TcpClientRegistrator);
+                    }
+
+                    // The Horiz and PKK30 windows nothing opens: they open without their device.
+                    Registrator.Current = null;
+                    foreach (Form f in new Form[] { new Brideno.Registrators.Horiz.HorizReadFilesDlg(), new Brideno.Registrators.Forms.PKK30ControlForm(null) })
+                        using (f) { f.Show(); Application.DoEvents(); }
+                    using (var f = new Form())
+                    {
+                        f.Controls.Add(new Brideno.Controls.Registrators.HorizPowerControl());
+                        f.Show();
+                        Application.DoEvents();
                     }
                 }
                 catch (Exception ex) { error = ex; }

@@ -18,6 +18,7 @@ namespace Brideno.Registrators.Forms
 public PKK30ControlForm(PPK30 pkk)
         {
             InitializeComponent();
+            pkk30ControlPanel1.PPK30 = pkk;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
