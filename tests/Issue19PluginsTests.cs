@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using System.Linq;
+using Brideno;
+using Brideno.Plugins;
+using Brideno.Registration;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The plug-ins of issue 19, made as the program makes them (PluginCreator from a config
+    /// string) and handed frames the test builds.
+    /// </summary>
+    public class Issue19PluginsTests
+    {
+        static Issue19PluginsTests()
+        {
+            RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
+        }
+
+        static RegData Frame(int words, ushort fill, int tagAt, ushort tag)
+        {
+            var b = Enumerable.Repeat(fill, words).ToArray();
+            b[tagAt] = tag;
+            return new RegData(new ushort[0], b);
+        }
+
+        [Fact]
+        public void Mnd45DecodesARecordOnlyWhenItsTagRepeatsAndSumsTheCountersOfBothBlocks()
+        {
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.MND45 : 0");
+
+            // A new tag (word 126) resets the run: nothing is decoded.
+            RegData first = Frame(128, 0xFFFF, 126, 7);
+            plugin.RegDataReceived(first);
+            Assert.Equal(0, first.DataB[800]);
+
+            // The same tag again: both 40-word blocks are decoded; every field is all ones.
+            RegData second = Frame(128, 0xFFFF, 126, 7);
+            plugin.RegDataReceived(second);
+            Assert.Equal(2048, second.DataB.Length);
+            Assert.Equal((2 * 65535) & 0xFFFF, second.DataB[800]);
+            Assert.Equal(65535, second.DataB[803]);
+        }
+    }
+}
