@@ -43,5 +43,33 @@ namespace Tests
             Assert.Equal((2 * 65535) & 0xFFFF, second.DataB[800]);
             Assert.Equal(65535, second.DataB[803]);
         }
+    
+        /// <summary>A connected recorder that keeps the commands it is given.</summary>
+        class KeptCommands : Registrator
+        {
+            public readonly System.Collections.Generic.List<RegCommand> Sent = new System.Collections.Generic.List<RegCommand>();
+            public KeptCommands() { _Connected = true; }
+            public override void PerformComand(RegCommand command, object param) { Sent.Add(command); }
+        }
+
+        [Fact]
+        public void GksCombSendsItsFieldsToTheToolAddressUnderTheConfiguredHeader()
+        {
+            var rec = new KeptCommands();
+            Registrator.Current = rec;
+            try
+            {
+                IRegPlugin plugin = Made.Plugin("Brideno : Plugins.GKS_COMB : cmd=198,2,0");
+                var panel = (System.Windows.Forms.Control)plugin.GetSidePanelControl();
+                var fields = panel.Controls.OfType<System.Windows.Forms.NumericUpDown>().ToList();
+                fields[0].Value = 0x1234;
+                panel.Controls.OfType<System.Windows.Forms.Button>().Single().PerformClick();
+
+                var sent = (decimal[])Assert.Single(rec.Sent).Param;
+                Assert.Equal(3 + 34, sent.Length);
+                Assert.Equal(new decimal[] { 198, 2, 0, 19, 0x34, 0x12 }, sent.Take(6));
+            }
+            finally { Registrator.Current = null; }
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace Brideno.Plugins
 		public override object GetSidePanelControl()
 		{
 			
-            return new GKS_COMB_Control();
+            return new GKS_COMB_Control { CmdHead = ArgParams.ContainsKey("cmd") ? ArgParams["cmd"] : "" };
 		}
 
 		#region Configuration Messages

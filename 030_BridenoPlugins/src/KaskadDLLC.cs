@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 namespace Brideno.Plugins
 {
-	public class KaskadDLLC : KaskadDllBase
+	public class KaskadDLLC : KaskadDllBase2
 	{
 		[DllImport("CalcDLLC.dll", CallingConvention = CallingConvention.Cdecl)]
 		private static extern int CalcClbKoef(string fileCls, int num, int flagTs07, int flagCompress);
@@ -33,6 +33,18 @@ namespace Brideno.Plugins
 				return 57862;
 			}
 		}
+
+		/// <summary>
+		/// The frame size and channel prefix are named in no file: both come from the tool's
+		/// config string ("size=...", the module name), as the channel start does ("chanel=...").
+		/// </summary>
+		protected override int DataRawSize => base.ArgParams.TryGetValue("size", out string size) && int.TryParse(size, out int n) ? n : 0;
+
+		protected override string ChPrefix => ModuleName;
+
+		protected override string[] GetCalcFrameNames() => curveNames;
+
+		protected override int LoadCoef(string clsFile, int num) => CalcClbKoef(clsFile, num, 0, 0);
 
 		public override void Activate(string argument, Planshet plt, PriborConfig cfg)
 		{

@@ -35,6 +35,24 @@ namespace Brideno.Plugins
             lom2Calc = Kernel32.GetDelegate(Kernel32.LoadLibrary(dll), "LOM2calc", typeof(LOM2CalcDelegate)) as LOM2CalcDelegate;
 
             deviceTimer.Tick += new EventHandler(DeviceTimer_Tick);
+            modABuffer = new int[50000];
+            modBBuffer = new int[50000];
+            modCBuffer = new int[50000];
+            calcBuffer = new int[50000];
+            paramBuffer = new int[2048];
+        }
+
+        /// <summary>
+        /// Calls the library the old way: the command goes to the command block's type slot
+        /// (as ShowParamParams reads it, with the record flag beside it) and the five buffers
+        /// are handed over by address.
+        /// </summary>
+        unsafe void RunCommand(int cmd)
+        {
+            paramBuffer[1] = cmd;
+            paramBuffer[2] = registring ? 1 : 0;
+            fixed (int* a = modABuffer, b = modBBuffer, c = modCBuffer, d = calcBuffer, p = paramBuffer)
+                lom2Calc((int)a, (int)b, (int)c, (int)d, (int)p);
         }
 
         public override void Activate(string argument, Registration.Planshet plt, PriborConfig cfg)

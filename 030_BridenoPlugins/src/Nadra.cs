@@ -18,6 +18,17 @@ namespace Brideno.Plugins
         static NadraVoltageControl v;
 
         /// <summary>
+        /// The voltage channel's name is held by no file: it comes from the tool's config
+        /// string ("v=..."), as the plug-ins beside it take theirs.
+        /// </summary>
+        public override void Activate(string argument, Planshet plt, PriborConfig cfg)
+        {
+            base.Activate(argument, plt, cfg);
+            if (ArgParams.ContainsKey("v"))
+                Constants.V = ArgParams["v"];
+        }
+
+        /// <summary>
         /// Called after the assembly has been set for the planshet.
         /// Sends the board mask to the recorder.
         /// </summary>
@@ -78,5 +89,14 @@ namespace Brideno.Plugins
         {
             if (v != null) v.OnData(data, raw);
         }
+    }
+
+    /// <summary>
+    /// Names NadraVoltageControl reads its data by.
+    /// </summary>
+    static class Constants
+    {
+        /// <summary>The channel holding the mains voltage in tenths of a volt (Nadra's "v=" argument).</summary>
+        public static string V = "";
     }
 }

@@ -58,6 +58,39 @@ public class NpfCombiParamsControl : UserControl
         }
     }
 
+    /// <summary>
+    /// The command header (the recorder's request, value, index) is held by no file: the
+    /// plug-in hands on its config string's "cmd=req,value,index".
+    /// </summary>
+    public string CmdHead { get; set; } = "";
+
+    /// <summary>
+    /// Saves the fields and sends them to the tool at Adress in a request of ReqSizeBytes:
+    /// the address, then each field as a 16-bit word, low byte first.
+    /// </summary>
+    protected void SendCmd()
+    {
+        var head = CmdHead.Split(',').Where(x => x.Trim().Length > 0).Select(x => decimal.Parse(x.Trim())).ToList();
+        if (head.Count < 3)
+        {
+            MessageBox.Show("cmd=req,value,index", Name);
+            return;
+        }
+        var b = new byte[ReqSizeBytes];
+        b[0] = Adress;
+        int i = 1;
+        foreach (var item in Numerics)
+        {
+            UIUtils.SaveValue(item, item.Name);
+            int v = (int)item.Value;
+            if (i + 1 >= b.Length) break;
+            b[i++] = (byte)v;
+            b[i++] = (byte)(v >> 8);
+        }
+        head.AddRange(b.Select(x => (decimal)x));
+        Registrator.SendRegComand(new RegCommand(RegCommandType.VulcanComandB, head.ToArray()), this);
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public NpfCombiParamsControl()
     {
