@@ -71,5 +71,22 @@ namespace Tests
             }
             finally { Registrator.Current = null; }
         }
+    
+        [Fact]
+        public void SaveAcColonParamWritesTheFirstAmplitudeUnderTheConfiguredNameOnTheConfiguredCurvesOnly()
+        {
+            var plt = new Planshet { PriborName = "Test" };
+            plt.Curves.Add(new LineCurve { Name = "AK1" });
+            plt.Curves.Add(new LineCurve { Name = "AK2" });
+            var plugin = (SaveAcColonParam)PluginCreator.CreateRegPlugin(
+                "Brideno : Plugins.SaveAcColonParam : curves=ak1; ikvaluename=a1", plt, new PriborConfig());
+
+            plugin.SetA1Const(2.5);
+
+            Constant a1 = Assert.Single(plt.LineCurves[0].Constants.Collection);
+            Assert.Equal("A1", a1.Name);
+            Assert.Equal(2.5, a1.Value);
+            Assert.Empty(plt.LineCurves[1].Constants.Collection);
+        }
     }
 }

@@ -1,6 +1,7 @@
 #pragma warning disable CA1416
 using System.Linq;
 using System.Text;
+using Brideno.Globalization;
 namespace Brideno.Plugins
 {
     public class GGK_LP_CLB

@@ -32,7 +32,7 @@ namespace Brideno.Plugins
             if (MessageBox.Show(Properties.Resources.AreYouShure, Properties.Resources.Warning,
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
 
-            if (AcousticViewForm.ActiveWindow != null) AcousticViewForm.ActiveWindow.EnablePorogControl(true);
+            if (GlobalUI.ActiveAcousticWindow != null) GlobalUI.ActiveAcousticWindow.EnablePorogControl(true);
 
             LineCurve curve;
 
@@ -83,7 +83,7 @@ namespace Brideno.Plugins
             if (MessageBox.Show(Properties.Resources.AreYouShureSave, Properties.Resources.Warning,
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
 
-            List<CalcAcParamsData> res = AcousticViewForm.CurrentCalcAcParamsData;
+            List<CalcAcParamsData> res = GlobalUI.ActiveAcousticWindow?.CurrentCalcAcParamsData;
 
             // Both the first and second measurement rows are read below, so fewer than two leaves
             // every curve unchanged.
@@ -100,7 +100,7 @@ namespace Brideno.Plugins
                 curve = Planshet.LineCurves.FirstOrDefault(z => z.Name.Trim().ToLower() == s.Trim().ToLower());
                 if (curve == null) continue;
 
-                double dB = AcousticViewForm.CurrentAlpha;
+                double dB = GlobalUI.ActiveAcousticWindow.CurrentAlpha;
 
                 SetConstant(curve.Constants, IKValueName, Math.Round(res[0].AK, 3));
                 SetConstant(curve.Constants, IK2ValueName, Math.Round(res[1].AK, 3));
@@ -109,7 +109,7 @@ namespace Brideno.Plugins
 
                 // Constants are written even without an open acoustic view; only the threshold and
                 // its lock need the window.
-                if (AcousticViewForm.ActiveWindow == null) continue;
+                if (GlobalUI.ActiveAcousticWindow == null) continue;
 
                 double TVK = res[0].AK;
                 // The threshold is the first amplitude scaled by the stored attenuation less 3.5
@@ -117,10 +117,10 @@ namespace Brideno.Plugins
                 // sets 1000.
                 TVK *= Math.Pow(10, (dB - 3.5) / 20);
 
-                AcousticViewForm.ActiveWindow.SetPorog((int)(TVK / 16));
+                GlobalUI.ActiveAcousticWindow.SetPorog((int)(TVK / 16));
 
                 // The threshold control stays locked until a confirmed cancel enables it again.
-                AcousticViewForm.ActiveWindow.EnablePorogControl(false);
+                GlobalUI.ActiveAcousticWindow.EnablePorogControl(false);
             }
 
             curve = Planshet.LineCurves.FirstOrDefault(IsCurveIK);
