@@ -88,5 +88,29 @@ namespace Tests
             Assert.Equal(2.5, a1.Value);
             Assert.Empty(plt.LineCurves[1].Constants.Collection);
         }
+    
+        [Fact]
+        public void Aink90R3TakesTheModelFromTheFirstWordAndSumsEachSpectrumIntoItsChannel()
+        {
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.AINK90_R3 : 0");
+            // Word 0 names АИНК-43: the K spectrum is words 1..20, Eta words 21..40.
+            var b = new ushort[128];
+            b[0] = 43;
+            for (int i = 1; i <= 20; i++) b[i] = (ushort)i;
+            b[21] = 5;
+            var raw = new RegData(new ushort[0], b) { HasNewData = true };
+
+            plugin.RegDataReceived(raw);
+            plugin.StartRegistring();
+            try
+            {
+                plugin.RegDataReceived(raw);
+                var data = new RegistredData();
+                plugin.ChannelsCalculated(data, raw);
+                Assert.Equal(210, data.Chanels["Aink.1"]);
+                Assert.Equal(5, data.Chanels["Aink.2"]);
+            }
+            finally { plugin.StopRegistring(); }
+        }
     }
 }

@@ -17,7 +17,7 @@ namespace Brideno
     /// <summary>
     /// Number format of calibration tables and the text shown for an empty calibration file.
     /// </summary>
-    public static class Lang
+    public static partial class Lang
     {
         public static NumberFormatInfo NumberFormat => CultureInfo.InvariantCulture.NumberFormat;
         public static string CLBFILE_NODATA => "Нет данных";

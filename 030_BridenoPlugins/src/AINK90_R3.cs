@@ -56,7 +56,7 @@ namespace Brideno.Plugins
 
         /// <summary>
         /// The first data byte selects the model; any value other than the three known models falls
-        /// back to АИНК_90, so priborType never ends as Unknown here.
+        /// back to АИНК_90, so priborType never ends as None here.
         /// </summary>
         private void getPriborType()
         {
@@ -95,7 +95,7 @@ namespace Brideno.Plugins
             // with new ones.
             spectrs.Clear();
 
-            if (priborType == AinkPriborType.Unknown)
+            if (priborType == AinkPriborType.None)
             {
                 MessageBox.Show("Не удалось определить тип прибора", "AINK");
                 return;

@@ -14,7 +14,7 @@ namespace Brideno
 
 		private System.ComponentModel.IContainer components = null;
 		public ErrorCountControl ErrorCount;
-		private ZedGraph.ZedGraphControl graph;
+		private ZedGraph.ZedGraphCursorControl graph;
 		private GroupBox groupBox1;
 		private Label label1;
 
@@ -31,7 +31,7 @@ namespace Brideno
 			Graph.GraphPane.IsFontsScaled = false;
 		}
 
-		public ZedGraph.ZedGraphControl Graph
+		public ZedGraph.ZedGraphCursorControl Graph
 		{
 			get { return graph; }
 		}
@@ -131,7 +131,7 @@ namespace Brideno
 		private void InitializeComponent()
 		{
 			this.ErrorCount = new ErrorCountControl();
-			this.graph = new ZedGraph.ZedGraphControl();
+			this.graph = new ZedGraph.ZedGraphCursorControl();
 			this.groupBox1 = new GroupBox();
 			this.label1 = new Label();
 			this.groupBox1.SuspendLayout();
