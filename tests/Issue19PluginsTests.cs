@@ -112,5 +112,32 @@ namespace Tests
             }
             finally { plugin.StopRegistring(); }
         }
+    
+        static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control c)
+        {
+            foreach (System.Windows.Forms.Control x in c.Controls)
+            {
+                yield return x;
+                foreach (var y in All(x)) yield return y;
+            }
+        }
+
+        [Fact]
+        public void ProfilemerShowsTheGfk73StatusWordFromChannel21WithoutTheGf40Check()
+        {
+            IRegPlugin plugin = Made.Plugin("Brideno : Profilemer : processor=gfk73");
+            plugin.StartRegistring();
+            try
+            {
+                // Word 21: action 1 (bits 0-2) and mode 1 (bits 3-4); no 0x6000 tag is needed.
+                var b = new ushort[64];
+                b[21] = 0x0009;
+                plugin.RegDataReceived(new RegData(new ushort[0], b));
+
+                var form = System.Windows.Forms.Application.OpenForms.OfType<Brideno.Plugins.Prof.ProfForm>().Single();
+                Assert.Contains(All(form), c => c is System.Windows.Forms.Label && c.Text == Utils.Loc("ВХОД В ЧЕКПОИНТ", "ENTER IN CHECKPOINT") + " " + Utils.Loc("ВЫХОД ИЗ ЧЕКПОИНТА", "EXIT FROM CHECKPOINT"));
+            }
+            finally { plugin.StopRegistring(); }
+        }
     }
 }

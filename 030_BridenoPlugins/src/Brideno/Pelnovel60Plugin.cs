@@ -41,7 +41,8 @@ namespace Brideno
         public Pelnovel60Plugin()
         {
             Variation = 0.020;
-            clbPath = DeviceType.Const.Pelnovel60;
+            // No file holds the default calibration folder: it comes from the config string's "clb=".
+            clbPath = "";
         }
 
         [DllImport("PelnovelLoader.dll", CallingConvention = CallingConvention.StdCall)]
@@ -244,23 +245,23 @@ namespace Brideno
             if (!IsUsingClb)
                 return;
             double Az = 0, Azerr = 0, gamma = 0, gammaerr = 0, sigmaB = 0, dTreg = 0, voltage = 0;
-            byte g_nRegion = raw.DataB[7];
-            byte g_nOptionalSystems = raw.DataB[8];
+            byte g_nRegion = (byte)raw.DataB[7];
+            byte g_nOptionalSystems = (byte)raw.DataB[8];
             // The optional-systems byte is offset by 4000, giving a value in 4000 to 4255.
             var sensitivitySearch = g_nOptionalSystems + 4000;
             // The char casts read the raw words as unsigned 16-bit values, 0 to 65535.
-            char XB = (char)raw.DataP[2];
-            char YB = (char)raw.DataP[4];
-            char ZB = (char)raw.DataP[6];
-            char pitch = (char)raw.DataP[3];
-            char yaw = (char)raw.DataP[5];
+            char XB = (char)raw.DataB[2];
+            char YB = (char)raw.DataB[4];
+            char ZB = (char)raw.DataB[6];
+            char pitch = (char)raw.DataB[3];
+            char yaw = (char)raw.DataB[5];
             int voltageChanelValue=0;
             // A channel of 0 or one beyond the raw array leaves the value at 0 for the voltage
             // calculation.
             if (VoltageChanel > 0)
             {
-                if (VoltageChanel < raw.DataP.Length)
-                    voltageChanelValue = (char)raw.DataP[VoltageChanel];
+                if (VoltageChanel < raw.DataB.Length)
+                    voltageChanelValue = (char)raw.DataB[VoltageChanel];
             }
             voltage = GetVoltage(ImnType.Pelnovel60, voltageChanelValue);
             GetChannelCalc(ImnType.Pelnovel60, XB, YB, ZB, pitch, yaw, g_nRegion, sensitivitySearch, &Az, &Azerr, &gamma, &gammaerr, &sigmaB, &dTreg);

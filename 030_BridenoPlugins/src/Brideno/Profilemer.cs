@@ -213,6 +213,7 @@ namespace Brideno
         }
     }
 
+#if REPEATS // PrifilemerStatus: a repeat; built from 011_Brideno/src/PrifilemerStatus.cs (the base SKPU4Status takes)
     /// <summary>
     /// Определяет аварийный статус для обозначений профиля
     /// </summary>
@@ -228,6 +229,7 @@ namespace Brideno
             return "";
         }
     }
+#endif
     /// <summary>
     /// Статус для GFK73
     /// </summary>
