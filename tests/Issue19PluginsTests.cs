@@ -139,5 +139,24 @@ namespace Tests
             }
             finally { plugin.StopRegistring(); }
         }
+    
+        [Fact]
+        public void Mgdi1OpenCloseShowsItsStatusChannelOnlyOnceTwoRepliesOfTheToolAgree()
+        {
+            IRegPlugin tool = Made.Plugin("Brideno : Plugins.MGDI1Plugin : 0");
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.MGDI1OpenClose : ADDRESS=7;MODULENAME=m1;STAT=st");
+            var panel = (System.Windows.Forms.Control)plugin.GetSidePanelControl();
+            var data = new RegistredData();
+            data.Chanels["st"] = 3;
+
+            foreach (var expected in new[] { "NO DATA", "M1 3" })
+            {
+                // The tool's reply check: the second-to-last word equals the one before it.
+                var raw = new RegData(new ushort[0], new ushort[] { 0, 0, 5, 0 }) { HasNewData = true };
+                tool.RegDataReceived(raw);
+                plugin.ChannelsCalculated(data, raw);
+                Assert.Equal(expected, panel.Controls[0].Text);
+            }
+        }
     }
 }

@@ -1,5 +1,4 @@
 using Brideno;
-using Brideno.WinControl;
 
 namespace Brideno.Plugins {
     partial class COMB_NGK_Control {

@@ -1,4 +1,3 @@
-using Brideno.WinControl;
 using System;
 using System.Windows.Forms;
 
