@@ -1,6 +1,7 @@
 using Brideno;
 using Brideno.Registration;
 using BeldeDor;
+using Calibration = BeldeDor.Calibration;
 using System;
 using System.IO;
 using System.Text;
@@ -42,7 +43,7 @@ namespace Brideno.Plugins
 
         private void Registrator_GlobalRegComand(object sender, RegCmdEventArgs e)
         {
-            if (e.Command.CommandType != CommandEnums.PriborCommand)
+            if (e.Command.CommandType != RegCommandType.DeviceControl)
                 return;
             if (e.Command.Param is PriborCommand command)
             {
@@ -177,7 +178,7 @@ namespace Brideno.Plugins
         /// <returns></returns>
         private Sgr Init_Sgr(string calib_path)
         {
-            if (!Calibration.Load(calib_path, ref calibration))
+            if (!Calibration.Load(calib_path, out calibration))
             {
                 base.SentTextMessage("Калибровка", "Невозможно прочитать файл спектрометра КСА-С3", NotifyIconType.Warning);
                 return null;
