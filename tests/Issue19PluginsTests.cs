@@ -158,5 +158,27 @@ namespace Tests
                 Assert.Equal(expected, panel.Controls[0].Text);
             }
         }
+    
+        [Fact]
+        public void GksNpfTakesThePeakWhoseShapeFitsTheConfiguredCsJTable()
+        {
+            var plugin = (GKS_NPF)Made.Plugin("Brideno : Plugins.GKS_NPF : 0");
+            plugin.dE = 10;
+            // The thorium window is 2490..2750 keV; its table (from the config) is a peak falling
+            // below 0.9, 0.7, 0.5, 0.3 of its height 1..4 channels out on each side.
+            plugin.Config.ThMax.ClbMatrixCsJ = new double[] { -40, -30, -20, -10, 10, 20, 30, 40 };
+            plugin.Config.ThMax.ClbKoefsCsJ = new float[] { 0.9f, 0.7f, 0.5f, 0.3f };
+            var sp = new float[300];
+            for (int i = -4; i <= 4; i++) sp[262 + i] = 100 - 20 * Math.Abs(i);
+            var data = new RegistredData();
+            data.FloatArray["Speed"] = sp;
+            data.FloatArray["Spectr"] = sp;
+
+            plugin.ChannelsCalculated(data, new RegData(new ushort[0], new ushort[0]) { Counter = -1 });
+
+            Assert.Same(plugin.Config.ThMax, plugin.FindedMax);
+            Assert.Equal(262, plugin.FindedMax.CurrentMax);
+            Assert.Equal(1, data.Chanels["th_rr"], 6);
+        }
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for the cursor API of the extended ZedGraph control that the code was written against
-// (CurrentCursor, CursorEnabled, CursorModiferKeys, CursorRemoveOnDBClick, CursorWasSet,
+// (CurrentCursor, SetNewCursor, CursorEnabled, CursorModiferKeys, CursorRemoveOnDBClick, CursorWasSet,
 // CursorRemoved, UpdateCurves) and its named curves (Curves, AddCurve, DrawCurve); the ZedGraph
 // 5.2.1 package's ZedGraphControl lacks them.
 using System;
@@ -102,6 +102,14 @@ namespace ZedGraph
                 return;
             pane.ReverseTransform(e.Location, out double x, out double y);
             CurrentCursor = new ZedGraphCursor(new PointPair(x, y));
+            Invalidate();
+            CursorWasSet?.Invoke(this, new ZedGraphCursorSetEventArgs(CurrentCursor));
+        }
+
+        /// <summary>Sets the cursor at x from code, as a click there would.</summary>
+        public void SetNewCursor(double x)
+        {
+            CurrentCursor = new ZedGraphCursor(new PointPair(x, 0));
             Invalidate();
             CursorWasSet?.Invoke(this, new ZedGraphCursorSetEventArgs(CurrentCursor));
         }
