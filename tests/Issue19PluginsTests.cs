@@ -180,5 +180,22 @@ namespace Tests
             Assert.Equal(262, plugin.FindedMax.CurrentMax);
             Assert.Equal(1, data.Chanels["th_rr"], 6);
         }
+    
+        [Fact]
+        public void Sgsl2FormSumsTheSpectrumInsideEachGraphSelection()
+        {
+            // Its plug-ins (SGSL_2_Plugin, GKS_SNGK_Plugin) do not build: the form is shown alone.
+            using (var form = new SGSL_2_Form())
+            {
+                // Windows missing from the config span 0..200; the 1024 bins hold 1 each.
+                var b = Enumerable.Repeat((ushort)1, 1024).ToArray();
+                form.OnData(new RegData(new ushort[0], b) { HasNewData = true });
+                var data = new RegistredData();
+                form.ChannelsCalculated(data);
+
+                Assert.Equal(200, data.Chanels["Сумма (Т1"]);
+                Assert.Equal(1024, data.Chanels["Сумма (Ш)"]);
+            }
+        }
     }
 }

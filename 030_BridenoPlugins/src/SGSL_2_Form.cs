@@ -3,6 +3,7 @@ using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using ZedGraph;
+using Label = System.Windows.Forms.Label;
 
 using Brideno;
 using System.IO;
@@ -35,7 +36,7 @@ namespace Brideno.Plugins
 
             if (step != 0)
             {
-                ZedGraphControl c = GraphControl;
+                ZedGraphCursorControl c = GraphControl;
 
                 if (c != null)
                 {

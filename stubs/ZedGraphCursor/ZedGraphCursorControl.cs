@@ -1,6 +1,7 @@
 // Stands in for the cursor API of the extended ZedGraph control that the code was written against
 // (CurrentCursor, SetNewCursor, CursorEnabled, CursorModiferKeys, CursorRemoveOnDBClick, CursorWasSet,
-// CursorRemoved, UpdateCurves) and its named curves (Curves, AddCurve, DrawCurve); the ZedGraph
+// CursorRemoved, UpdateCurves), its named curves (Curves, AddCurve, DrawCurve) and selections
+// (SelectionBox, Selections, AddSelection, SelectionBoxChanged); the ZedGraph
 // 5.2.1 package's ZedGraphControl lacks them.
 using System;
 using System.Collections.Generic;
@@ -20,6 +21,25 @@ namespace ZedGraph
     {
         public ZedGraphCursorSetEventArgs(ZedGraphCursor cursor) { Cursor = cursor; }
         public ZedGraphCursor Cursor { get; }
+    }
+
+    /// <summary>A selected x span X1..X2 (either way round) drawn as a band in Color.</summary>
+    public class SelectionBox
+    {
+        public SelectionBox(double x1, double x2, Color color) { X1 = x1; X2 = x2; Color = color; }
+        public double X1 { get; set; }
+        public double X2 { get; set; }
+        public Color Color { get; set; }
+        /// <summary>Where the band lies in y (Y1 its top, Height its extent).</summary>
+        public SelectionLocation Location { get; } = new SelectionLocation();
+        /// <summary>What the user of the box keeps with it.</summary>
+        public object Tag2 { get; set; }
+    }
+
+    public class SelectionLocation
+    {
+        public double Y1 { get; set; }
+        public double Height { get; set; }
     }
 
     /// <summary>
@@ -44,10 +64,21 @@ namespace ZedGraph
             get { return IsEnableWheelZoom && IsEnableVZoom; }
             set { IsEnableVZoom = value; IsEnableWheelZoom = value || IsEnableHZoom; }
         }
-        // Selection settings the designers set; this stand-in draws no selections.
+        // Selections: each is drawn as a band; a drag across the graph sets the current one
+        // (SelectionIndex) and raises SelectionBoxChanged.
         public bool SelectionsEnabled { get; set; }
         public int SelectionIndex { get; set; } = -1;
         public bool NextSelectionEveryTime { get; set; }
+        readonly List<SelectionBox> selections = new List<SelectionBox>();
+        public SelectionBox[] Selections => selections.ToArray();
+        public event EventHandler<EventArgs> SelectionBoxChanged;
+        Point dragStart;
+
+        public void AddSelection(SelectionBox box)
+        {
+            selections.Add(box);
+            Invalidate();
+        }
 
         public event EventHandler<ZedGraphCursorSetEventArgs> CursorWasSet;
         public event EventHandler<EventArgs> CursorRemoved;
@@ -92,6 +123,26 @@ namespace ZedGraph
             Invalidate();
         }
 
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            dragStart = e.Location;
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (e.Button != MouseButtons.Left || Math.Abs(e.X - dragStart.X) < 4 || SelectionIndex < 0 || SelectionIndex >= selections.Count)
+                return;
+            GraphPane pane = MasterPane.FindChartRect(dragStart) ?? GraphPane;
+            pane.ReverseTransform(dragStart, out double x1, out double y1);
+            pane.ReverseTransform(e.Location, out double x2, out double y2);
+            selections[SelectionIndex].X1 = x1;
+            selections[SelectionIndex].X2 = x2;
+            Invalidate();
+            SelectionBoxChanged?.Invoke(this, EventArgs.Empty);
+        }
+
         protected override void OnMouseClick(MouseEventArgs e)
         {
             base.OnMouseClick(e);
@@ -127,6 +178,17 @@ namespace ZedGraph
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            foreach (SelectionBox box in selections)
+            {
+                RectangleF r = GraphPane.Chart.Rect;
+                float a = GraphPane.XAxis.Scale.Transform(Math.Min(box.X1, box.X2));
+                float b = GraphPane.XAxis.Scale.Transform(Math.Max(box.X1, box.X2));
+                a = Math.Max(a, r.Left);
+                b = Math.Min(b, r.Right);
+                if (b > a)
+                    using (var brush = new SolidBrush(Color.FromArgb(48, box.Color)))
+                        e.Graphics.FillRectangle(brush, a, r.Top, b - a, r.Height);
+            }
             if (CurrentCursor == null)
                 return;
             foreach (GraphPane pane in MasterPane.PaneList)
