@@ -46,12 +46,12 @@ namespace Brideno.Plugins
         public override void ChannelsCalculated(RegistredData data, RegData raw)
         {
             // Amplitude curves are published first, then attenuation is computed for each pair.
-            ProcessGenCurve(Param.Meltelin1.ACCurve, data);
-            ProcessGenCurve(Param.Meltelin1.K7, data);
-            ProcessGenCurve(Param.Meltelin2.ACCurve, data);
-            ProcessGenCurve(Param.Meltelin2.K7, data);
-            ProcessChannel(Param.Meltelin1.K7, Param.Meltelin1.ACCurve, Param.Meltelin1.GenCurve, data);
-            ProcessChannel(Param.Meltelin2.K7, Param.Meltelin2.ACCurve, Param.Meltelin2.GenCurve, data);
+            ProcessGenCurve(Params.Meltelin1.ACCurve, data);
+            ProcessGenCurve(Params.Meltelin1.K7, data);
+            ProcessGenCurve(Params.Meltelin2.ACCurve, data);
+            ProcessGenCurve(Params.Meltelin2.K7, data);
+            ProcessChannel(Params.Meltelin1.K7, Params.Meltelin1.ACCurve, Params.Meltelin1.GenCurve, data);
+            ProcessChannel(Params.Meltelin2.K7, Params.Meltelin2.ACCurve, Params.Meltelin2.GenCurve, data);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -11,7 +11,7 @@ namespace Brideno.Plugins
         /// Maps each channel name to its curve, so SetData can find the curve by name. Keys are the
         /// six names registered in the constructor.
         /// </summary>
-        private readonly Dictionary<string, RalnoRia.Chart.ChartCurveCircle> CIRCLES_ = new Dictionary<string, RalnoRia.Chart.ChartCurveCircle>();
+        private readonly Dictionary<string, Brideno.Chart.ChartCurveCircle> CIRCLES_ = new Dictionary<string, Brideno.Chart.ChartCurveCircle>();
 
         public MeltelinAKP100SKControl()
         {
@@ -33,7 +33,7 @@ namespace Brideno.Plugins
 
         void AddCircleCurve(RalnoRia.Chart.ChartControl chart, string name, Color color)
         {
-            var curve = new RalnoRia.Chart.ChartCurveCircle(name, MeltelinAKP100SK.PointsCount, color, 2);
+            var curve = new Brideno.Chart.ChartCurveCircle(name, MeltelinAKP100SK.PointsCount, new SkiaSharp.SKColor(color.R, color.G, color.B, color.A), 2);
             // Indexer assignment, so a repeated name replaces the earlier map entry rather than
             // throwing.
             CIRCLES_[name] = curve;
@@ -49,6 +49,7 @@ namespace Brideno.Plugins
 
     }
 
+#if REPEATS // MeltelinPowerType: a repeat; built from 011_Brideno/src/Plugins/MeltelinPowerType.cs (the one MeltelinAsm and LornelioSelectPowerModeForm use)
     public class MeltelinPowerType
     {
         public MeltelinPowerType(string name, int rele, string desc, Brideno.ToolPowerMode mode)
@@ -64,4 +65,5 @@ namespace Brideno.Plugins
         public string Desc { get; set; }
         public Brideno.ToolPowerMode Mode { get; set; }
     }
+#endif
 }

@@ -205,6 +205,13 @@ namespace Brideno.Plugins
       set { porog = value; }
     }
 
+    /// <summary>
+    /// The channels of each of the two tools (the names of the panel's curves: near K7, far
+    /// ACCurve and their attenuation GenCurve), kept in the tool's cfg with the rest.
+    /// </summary>
+    public MeltelinAKP100SKChannels Meltelin1 { get; set; } = new MeltelinAKP100SKChannels { K7 = "WHN", ACCurve = "WHF", GenCurve = "WH_KZ" };
+    public MeltelinAKP100SKChannels Meltelin2 { get; set; } = new MeltelinAKP100SKChannels { K7 = "WLN", ACCurve = "WLF", GenCurve = "WL_KZ" };
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override XmlSerrializedObject CreateNew()
     {
@@ -217,5 +224,12 @@ namespace Brideno.Plugins
       startTimeMks = 20;
       porog = 300;
     }
+  }
+
+  public class MeltelinAKP100SKChannels
+  {
+    public string K7 { get; set; }
+    public string ACCurve { get; set; }
+    public string GenCurve { get; set; }
   }
 }
