@@ -197,5 +197,26 @@ namespace Tests
                 Assert.Equal(1024, data.Chanels["Сумма (Ш)"]);
             }
         }
+    
+        [Fact]
+        public void MeltelinGgklpShowsItsPanelOnlyWhileTheAssemblyHoldsTheCalibratorModule()
+        {
+            string dir = Path.GetDirectoryName(Made.TempFile("x"));
+            var plt = new Planshet { PriborName = "Test", FileName = Path.Combine(dir, "x.planshet"), AssemblyFile = "a", IsAssembly = true };
+            var asm = new Asm();
+            var calibrator = new PltAsmEntry { Planshet = new Planshet { Name = "Калибратор точ.положений 1" }, Adress = 3 };
+            asm.Available.Add(calibrator);
+            asm.Selected.Add(calibrator);
+            // The assembly file's extension is a hidden string (the stand-in gives "#20722").
+            asm.SaveCopy(Path.Combine(dir, "a#20722"));
+            PluginCreator.CreateRegPlugin("Brideno : Plugins.MeltelinAsm : 0", plt, new PriborConfig());
+
+            IRegPlugin plugin = PluginCreator.CreateRegPlugin("Brideno : Plugins.MeltelinGGKLP : 0", plt, new PriborConfig());
+            Assert.IsType<MeltelinGGKLPControl>(plugin.GetSidePanelControl());
+
+            asm.Selected.Clear();
+            asm.SaveCopy(Path.Combine(dir, "a#20722"));
+            Assert.Null(plugin.GetSidePanelControl());
+        }
     }
 }
