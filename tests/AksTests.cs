@@ -64,6 +64,50 @@ namespace Tests
         }
 
         /// <summary>
+        /// Reading a module's calibration record: the read command goes to the recorder, and the
+        /// record is taken from the reply that comes back for that command.
+        /// </summary>
+        [Fact]
+        public void AksAsm_ReadClbRecordSendsItsReadCommandAndTakesTheReply()
+        {
+            var plugin = (AksAsm)Made.Plugin("Brideno : Plugins.AksAsm : 0");
+            var reg = new AnsweringRegistrator(plugin);
+            try
+            {
+                Registrator.Current = reg;
+
+                AKSCalibration clb = plugin.ReadClbRecord(0xC81);
+
+                // Module 3's read-record command (3 << 10 | 0x81), sent once: the first reply holds the record.
+                Assert.Equal(new[] { "3201Read\n" }, reg.Sent);
+                Assert.NotNull(clb);
+            }
+            finally
+            {
+                reg.Disconnect();
+                Registrator.Current = null;
+            }
+        }
+
+        /// <summary>A connected recorder that answers each command line with a frame for that command.</summary>
+        class AnsweringRegistrator : Registrator
+        {
+            readonly AksAsm plugin;
+            public readonly List<string> Sent = new List<string>();
+            public AnsweringRegistrator(AksAsm plugin) { this.plugin = plugin; _Connected = true; }
+            public void Disconnect() { _Connected = false; }
+            public override void PerformComand(RegCommand command, object param)
+            {
+                base.PerformComand(command, param);
+                string line = (string)command.Param;
+                Sent.Add(line);
+                ushort cmd = ushort.Parse(line.Substring(0, line.IndexOf("Read")));
+                // The command echoed in word 1, a 2-word record (its first word 1, no items), the answer id.
+                plugin.RegDataReceived(new RegData(new ushort[] { 0, cmd, 0, 2, 1, 0, 7, 0 }, new ushort[0]) { HasNewData = true });
+            }
+        }
+
+        /// <summary>
         /// The task form as Registration3's menu creates it (here without a licence: the operator's
         /// Enter answers its licence message): the group chosen is stored when it closes.
         /// </summary>

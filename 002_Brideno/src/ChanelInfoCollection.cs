@@ -480,6 +480,13 @@ namespace Brideno
 			return ret;
 		}
 		/// <summary>
+		/// An integer option by name as written (the options' names are kept in lower case).
+		/// </summary>
+		public int GetValue(string name, int def)
+		{
+			return GetIntParam(name.ToLower(), def);
+		}
+		/// <summary>
 		/// Получение целочисленного параметра по имени
 		/// </summary>
 		/// <param name="name">имя</param>

@@ -375,6 +375,22 @@ namespace Brideno
 			}
 		}
 
+		/// <summary>
+		/// True when the CRC-16 of frame A's words before its checksum word equals that word. The
+		/// checksum stands at pos; a negative pos counts from the end (-1: the last word).
+		/// </summary>
+		public bool CRCOK(int pos)
+		{
+			if (_DataA == null)
+				return false;
+			int p = pos < 0 ? _DataA.Length + pos : pos;
+			if (p < 0 || p >= _DataA.Length)
+				return false;
+			ushort[] words = new ushort[p];
+			Array.Copy(_DataA, words, p);
+			return CRC.CRC16(words) == _DataA[p];
+		}
+
 		public ushort[] DataB
 		{
 			get

@@ -34,6 +34,8 @@ namespace Brideno.Plugins
             return builder.ToString();
         }
 
+        /// <summary>The calibration file this set was read for.</summary>
+        public string FileName { get; set; }
         public int Adress
         {
             get

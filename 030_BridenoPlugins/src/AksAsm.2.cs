@@ -175,9 +175,7 @@ namespace Brideno.Plugins
 
             if (((Array)raw.DataA).Length == 0) return;
 
-#if ORIGINAL_API
             raw.CRCOK(-1);
-#endif
 
             // A reply whose second word matches the pending VES3xKpBt0 value is taken as already
             // handled; the value is cleared, so only the first matching packet is suppressed.

@@ -25,6 +25,16 @@ namespace Brideno.Plugins
             AsmTable = CreateAsmItems(regData.DataA);
         }
 
+        /// <summary>
+        /// Sends a command line to the recorder (as the device's command text) and waits until the
+        /// recorder has taken it; nothing is sent when no recorder is connected.
+        /// </summary>
+        void WriteCmdWait(string line)
+        {
+            Registrator.SendRegComand(new RegCommand(line));
+            RegPlgAks.WaitRespone();
+        }
+
         /// <summary>The planshet assembly entry of the module at the given header address, or null.</summary>
         PltAsmEntry AsmEntry(int adr, bool weightOn)
         {
@@ -60,11 +70,37 @@ namespace Brideno.Plugins
             public enum ItemStatus { Ready, Disabled }
             public ItemStatus Status { get { return IsDisabled ? ItemStatus.Disabled : ItemStatus.Ready; } }
 
+            /// <summary>The module number: its header address.</summary>
+            public int GetNum()
+            {
+                return Adress;
+            }
+
             /// <summary>Index of a calibration variant among the planshet's variable instruments.</summary>
             public int GetVariantIndex(string variant)
             {
                 return Array.IndexOf(Plt.GetVariblePribors(), variant);
             }
+        }
+    }
+
+    /// <summary>The sub-commands of an AKS module command line (ReadClbRecord: read a record).</summary>
+    public enum AKC_SUBCMD
+    {
+        Read
+    }
+
+    /// <summary>The AKS recorder plug-ins' shared waits.</summary>
+    public static class RegPlgAks
+    {
+        /// <summary>
+        /// Lets the program handle what is pending (the recorder's frames reach the plug-ins on the
+        /// UI thread), so a reply can arrive while a command waits for it.
+        /// </summary>
+        public static void WaitRespone()
+        {
+            if (GlobalUI.UI != null)
+                GlobalUI.UI.DoEvents();
         }
     }
 }

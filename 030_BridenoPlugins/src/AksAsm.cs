@@ -130,21 +130,15 @@ namespace Brideno.Plugins
             int total = 100, read;
             ushort[] buf;
             //1 запись в АКС
-#if ORIGINAL_API
             WriteCmdWait(cmd.ToString() + AKC_SUBCMD.Read.ToString() + "\n");
-#endif
             // With 100 polls of at least 50 ms each, the wait lasts at least 5 seconds before null
             // is returned. The read command is sent once more halfway through.
             for (read = 0; read < total; read++)
             {
-#if ORIGINAL_API
                 if (read == total / 2)
                     WriteCmdWait(cmd.ToString() + AKC_SUBCMD.Read.ToString() + "\n"); // Если вначале - не считалось, то еще раз попробуем считать прошивку.
-#endif
                 System.Threading.Thread.Sleep(50);
-#if ORIGINAL_API
                 RegPlgAks.WaitRespone();
-#endif
                 // The regData field is read on every poll, so a reply must be stored there before
                 // a frame can be accepted.
                 if (regData == null)
@@ -190,9 +184,8 @@ namespace Brideno.Plugins
             if (File.Exists(configFname))
             {
                 var cfg = XmlSerrializedObject.FromFile<PriborConfig>(configFname);
-#if ORIGINAL_API
                 foreach (var item in cfg.NumberDecoderCollection)
-                    if (item.ConnectorName == name)
+                    if (item.ModuleName == name)
                     {
                         int rs = item.GetValue("SubAddress", 0);
                         // A SubAddress of 0 is treated as unset and the search continues. 0 is
@@ -201,7 +194,6 @@ namespace Brideno.Plugins
                         if (rs != 0)
                             return rs;
                     }
-#endif
             }
             return 0;
         }

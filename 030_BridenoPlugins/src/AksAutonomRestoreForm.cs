@@ -39,9 +39,7 @@ namespace Brideno.Plugins
 
 		private void miEditAssembly_Click(object sender, EventArgs e)
 		{
-#if ORIGINAL_API
 			if(AksTaskForm.EditAsm()) FillList();
-#endif
 		}
 
 		private void btnAddFiles_Click(object sender, EventArgs e)

@@ -31,9 +31,7 @@ namespace Brideno.Plugins
 			}
 			if (counter0501.Connected)
 			{
-#if ORIGINAL_API
 				nd2fplqxfW(value);
-#endif
 			}
 		}
 
@@ -44,9 +42,7 @@ namespace Brideno.Plugins
 			{
 				return;
 			}
-#if ORIGINAL_API
 			wmsDL47Niq.GetNum();
-#endif
 			Dictionary<int, string> commands = new Dictionary<int, string>();
 			string[] clbFiles = wmsDL47Niq.Plt.GetVariblePribors();
 			if (wmsDL47Niq.MultiClb)
@@ -110,9 +106,7 @@ namespace Brideno.Plugins
 				}
 				wmsDL47Niq.Clb = calibration;
 				calibration.Adress = wmsDL47Niq.Adress;
-#if ORIGINAL_API
 				calibration.FileName = clbFile;
-#endif
 				if (calibration.SN.Length == 0)
 				{
 					calibration.SN = wmsDL47Niq.SN.ToString();

@@ -50,6 +50,31 @@ namespace Brideno.Plugins
             LoadTaskInfo();
         }
 
+        /// <summary>
+        /// The mode command for the chosen group: 0x5C and 6 plus the group, as RunTask sends it;
+        /// its two-byte reply is read so it does not stay in the input buffer.
+        /// </summary>
+        private void nd2fplqxfW(int mode)
+        {
+            counter0501.SendData(new byte[] { 0x5C, (byte)(6 + mode) });
+            counter0501.ReadData(2, false, 1000);
+        }
+
+        /// <summary>
+        /// Opens the assembly editor on the AKS assembly (the file beside the planshet); the entries
+        /// chosen there become the task's items, and the task is saved. False when there is no
+        /// assembly file or the editor is cancelled.
+        /// </summary>
+        public static bool EditAsm()
+        {
+            Registration.Asm asm = GetConfFile();
+            if (asm == null || GlobalUI.UI.EditAsm(asm).Result == null)
+                return false;
+            AksTaskInfo.CurrentAksTaskInfo.Items = asm.Selected.ToArray();
+            AksTaskInfo.Save();
+            return true;
+        }
+
         /// <summary>Shows the last command word sent to the tool.</summary>
         private void ShowCommand(int cmd)
         {
