@@ -79,6 +79,9 @@ namespace Registration3
 
             // Проставляем маркшейдерские точки на интервал
             intervalInfo.M_Marks = Registration.M_Marks;
+            // The record's start and stop times (Start record / Stop record).
+            intervalInfo.StartDateTime = StartDateTime;
+            intervalInfo.EndDateTime = EndDateTime;
 
             // The raw value is divided by 100 before it is stored; for example 250 becomes 2.50.
             if (currentData != null)

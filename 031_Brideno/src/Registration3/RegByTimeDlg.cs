@@ -720,6 +720,8 @@ namespace Registration3
                 t.RegistratorInfo = Brideno.Registrator.Current.GetRecordInfo();
             }
             t.RegistredByTime = true;
+            t.StartDateTime = RecordStartTime;
+            t.EndDateTime = DateTime.Now;
             string name = Brideno.FileNameFormatter.GetName(t, Reg3Config.Instance.FileNameMask);
             if (Mode == RegByTimeMode.AutoOneFileAvg)
             {
