@@ -65,7 +65,7 @@ namespace Registration3
             }
             if (cmd.StringParams.Length != 0)
             {
-                this.SigUnsigHex = cmd.StringParams[0].Trim().ToLower();
+                this.SigUnsigHex = cmd.StringParams[0].Trim();
             }
         }
 
