@@ -364,7 +364,7 @@ namespace Registration3
 
             if (firmwareFile == null)
             {
-                throw new Exception("hrz_update_firmware_nand: no params");
+                throw new Exception("hrz_update_firmware_usb: no params");
             }
 
             if ((Brideno.Registrator.Current is HorizRegistrator) &&

@@ -49,6 +49,9 @@ namespace Registration3
                         Application.Exit();
                         return;
                     }
+                // Script mode still needs the update server's client (hrz_update_firmware).
+                if (startScript)
+                    GlobalWCFClientCreator.Creator = new Brideno.UpdateService.WCFClientCreator_FW();
                 if (System.Windows.Forms.VisualStyles.VisualStyleInformation.IsSupportedByOS && System.Windows.Forms.VisualStyles.VisualStyleInformation.IsEnabledByUser)
                 {
                     Application.EnableVisualStyles();
