@@ -201,7 +201,7 @@ namespace Registration3
 
             // The folder value is concatenated without a separator, so it has to end with one for
             // the file to land inside it.
-            var fpath = (string)GetCalibrationFolder() + path + "_relax.ini";
+            var fpath = (string)GetCalibrationFolder() + path + RegExts.Calibrations;
             if (File.Exists(fpath))
             {
                 // Declining leaves the existing file untouched. Accepting replaces it with an
