@@ -791,6 +791,14 @@ namespace Brideno
             }
         }
 
+        /// <summary>
+        /// Depth correction in percent (100 = none) that Compare to current works out: the
+        /// registrator gets SkIn1M * 100 / DepthCoefficient marks per metre.
+        /// </summary>
+        [GDisplayName("Depth coefficient, %", "Коэффициент глубины, %")]
+        [GlobalizedCategory("Registration")]
+        public decimal DepthCoefficient { get; set; } = 100;
+
         string comPort;
         [Editor(typeof(ComPortNumberSelectorEditor), typeof(UITypeEditor))]
         [GlobalizedCategory("Registration")]

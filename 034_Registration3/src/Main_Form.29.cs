@@ -109,7 +109,7 @@ namespace Registration3
             // The nabeg change since the reference was taken by ReadDepthSettings. It only means
             // something after that method has stored a baseline.
             int nabegDiff = GetNabeg(data) - baselineDepthCm;
-            decimal currentCoefficient = config.SkIn1M;
+            decimal currentCoefficient = config.DepthCoefficient;
             // Percentage correction from the ratio of the nabeg change to the depth travelled
             // since the saved reference. For example, a reference at 10000 cm, current depth 9000
             // cm and a nabeg difference of 50 give 100 + 100 * 50 / 1000 = 105.
@@ -125,9 +125,9 @@ namespace Registration3
 
             // The new value is kept in the configuration even when no registrator is connected. It
             // is sent to the device only if one is connected at this moment.
-            config.SkIn1M = newCoefficient;
+            config.DepthCoefficient = newCoefficient;
             if (IsRegistratorConnected())
-                GetCurrentRegistrator().SetSkIn1M(config.SkIn1M, false);
+                GetCurrentRegistrator().SetSkIn1M(config.SkIn1M * 100 / config.DepthCoefficient, false);
 
             ShowMessageBox(Utils.Loc("CoefficientSaved", "The new coefficient has been saved.", null), caption);
         }
