@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Brideno;
+using Brideno.Registration;
+using Registration3;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Registration3's main window as its operator uses it: the tool-bar buttons and combos, the
+    /// View menu, and script-mode commands.
+    /// </summary>
+    public class Registration3SlipsTests
+    {
+        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+
+        /// <summary>The tool-bar Table and Follow depth buttons do what their View menu items do.</summary>
+        [Fact]
+        public void ToolBarTableShowsTheTableAndFollowDepthLocksTheDepth()
+        {
+            using (var form = new Main_Form())
+            {
+                var graph = Field<GraphPaneControl>(form, "graphPane");
+                Field<ToolStripButton>(form, "gridCheckMenuItem").PerformClick();
+                Assert.True(graph.TableVisible);
+                Assert.True(Field<ToolStripMenuItem>(form, "gridMenuItem").Checked);
+
+                // Start sets the menu item's Checked alone; the button and the graph follow.
+                Field<ToolStripMenuItem>(form, "AutoScaleMenu").Checked = true;
+                Assert.True(Field<ToolStripButton>(form, "activeMenuItem").Checked);
+                Assert.False(graph.DepthScrollBar.Enabled);
+            }
+        }
+
+        /// <summary>View / Channels and the tool-bar combo set the scale, each showing the other's choice.</summary>
+        [Fact]
+        public void ScaleChangesFromViewChannelsAndTheToolBarCombo()
+        {
+            // The scale is saved: to a file of the test's own, once the settings are read.
+            string saved = Reg3Config.FileName;
+            Assert.NotNull(Reg3Config.Instance);
+            Reg3Config.FileName = Made.TempFile("Reg3Config.xml");
+            try
+            {
+                using (var form = new Main_Form())
+                {
+                    var menu = Field<ToolStripMenuItem>(form, "channelsMenu");
+                    var combo = Field<ToolStripComboBox>(form, "channelCombo");
+                    var graph = Field<GraphPaneControl>(form, "graphPane");
+                    graph.Planshet = new Planshet { Name = "R3" };
+                    menu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "1:500").PerformClick();
+                    Assert.Equal(500, Reg3Config.Instance.Scale);
+                    Assert.Equal("1 : 500", combo.SelectedItem);
+
+                    combo.SelectedItem = "1 : 200";
+                    Assert.Equal(200, Reg3Config.Instance.Scale);
+                    Assert.Equal(new[] { "1:200" }, menu.DropDownItems.Cast<ToolStripMenuItem>().Where(i => i.Checked).Select(i => i.Text).ToArray());
+                }
+            }
+            finally
+            {
+                Reg3Config.FileName = saved;
+            }
+        }
+
+        /// <summary>Script kb_monitor with a format word: Int16 shows 65535 as -1, Int32 as hex.</summary>
+        [Fact]
+        public void ScriptByteMonitorShowsItsValueInTheFormatWritten()
+        {
+            string scp = Made.TempFile("t.regscp");
+            File.WriteAllLines(scp, new[] { "kb_monitor 1 Int16", "kb_monitor 2 Int32" });
+            var script = new RegScript(scp, "");
+            var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            foreach (var cmd in script.Commands)
+                typeof(RegScript).GetMethod("ApplyMonitorCommand", flags).Invoke(script, new object[] { cmd });
+            typeof(RegScript).GetMethod("UpdateMonitors", flags).Invoke(script, new object[] { new RegData(new ushort[2], new ushort[] { 65535, 65535 }), new RegistredData() });
+            Assert.Equal("#1:-1", script.Monitors[0].Result);
+            Assert.Equal("#2:ErrFFFF", script.Monitors[1].Result);
+        }
+
+        /// <summary>
+        /// Registration3.exe in script mode: hrz_update_firmware asks the update server (none set
+        /// here) through the client the program hands on, and hrz_update_firmware_usb without a
+        /// file names itself.
+        /// </summary>
+        [Fact]
+        public void ScriptFirmwareCommandsReportTheirOwnErrors()
+        {
+            var run = typeof(Registration3Tests).GetMethod("RunScript", BindingFlags.Static | BindingFlags.NonPublic);
+            var (exit, report) = ((int, string))run.Invoke(null, new object[] { "Gektor", new[] { "hrz_update_firmware", "hrz_update_firmware_usb", "close" } });
+            Assert.Equal(2, exit);
+            Assert.DoesNotContain(new NullReferenceException().Message, report);
+            Assert.Contains("hrz_update_firmware_usb: no params", report);
+        }
+    }
+}
