@@ -24,10 +24,15 @@ namespace Tests
         {
             using (var form = new Main_Form())
             {
+                // The table is shown from the start; the button hides it and shows it again.
                 var graph = Field<GraphPaneControl>(form, "graphPane");
-                Field<ToolStripButton>(form, "gridCheckMenuItem").PerformClick();
+                var table = Field<ToolStripButton>(form, "gridCheckMenuItem");
+                table.PerformClick();
+                Assert.False(graph.TableVisible);
+                Assert.False(table.Checked);
+                Assert.False(Field<ToolStripMenuItem>(form, "gridMenuItem").Checked);
+                table.PerformClick();
                 Assert.True(graph.TableVisible);
-                Assert.True(Field<ToolStripMenuItem>(form, "gridMenuItem").Checked);
 
                 // Start sets the menu item's Checked alone; the button and the graph follow.
                 Field<ToolStripMenuItem>(form, "AutoScaleMenu").Checked = true;

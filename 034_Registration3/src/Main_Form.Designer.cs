@@ -368,6 +368,8 @@ namespace Registration3
             this.viewMenuItem = new System.Windows.Forms.ToolStripMenuItem("View data");
             this.gridMenuItem = new System.Windows.Forms.ToolStripMenuItem("Table");
             this.gridMenuItem.CheckOnClick = true;
+            // The graph shows its table from the start (GraphPaneControl.TableVisible).
+            this.gridMenuItem.Checked = true;
             this.gridMenuItem.CheckedChanged += new System.EventHandler(this.SyncGridOptions);
             this.rulerMenuItem = new System.Windows.Forms.ToolStripMenuItem("Vertical ruler", null, this.OnRulerMenuClick);
             this.rulerMenuItem.CheckOnClick = true;
@@ -636,7 +638,7 @@ namespace Registration3
             this.RecordButton.Click += new System.EventHandler(this.OnDepthModeClicked);
             this.StopButton = new System.Windows.Forms.ToolStripButton("Stop") { Tag = "Stop" };
             this.StopButton.Click += new System.EventHandler(this.OnDepthModeClicked);
-            this.gridCheckMenuItem = new System.Windows.Forms.ToolStripButton("Table");
+            this.gridCheckMenuItem = new System.Windows.Forms.ToolStripButton("Table") { Checked = true };
             this.gridCheckMenuItem.Click += new System.EventHandler(this.OnToggleItemClick);
             this.activeMenuItem = new System.Windows.Forms.ToolStripButton("Follow depth");
             this.activeMenuItem.Click += new System.EventHandler(this.OnSidebarItemClick);
