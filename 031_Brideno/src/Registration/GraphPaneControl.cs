@@ -163,6 +163,7 @@ namespace Brideno.Registration
                 if (value != _TableVisible)
                 {
                     _TableVisible = value;
+                    TablePane.Visible = value;
                     TablePane.TableSize = (value ? TableSize.Middle : TableSize.Hidden);
                     Render();
                     OnPropertyChanged();
