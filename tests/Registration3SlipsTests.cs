@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Registration;
@@ -17,6 +18,42 @@ namespace Tests
     public class Registration3SlipsTests
     {
         static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+
+        static void Set(object o, string name, object value) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
+
+        /// <summary>
+        /// The main window with a planshet as the program opens it; the program's folder is a
+        /// temporary one holding the planshet's tool configuration.
+        /// </summary>
+        static Main_Form FormWithPlanshet(string name)
+        {
+            RegPaths.ExecutablePath = Made.TempFile("Registration3.exe");
+            Directory.CreateDirectory(RegPaths.CalibrationsPath);
+            Directory.CreateDirectory(RegPaths.CfgPath);
+            new PriborConfig().Save(RegPaths.CfgPath + "R3.pcfg");
+            var form = new Main_Form();
+            Registration.MainForm = form;
+            Registration.Planshet = new Planshet { Name = name, PriborName = "R3" };
+            return form;
+        }
+
+        /// <summary>
+        /// Runs a Main_Form handler with the operator's Enter on each dialog it opens: the
+        /// dialog's accept button.
+        /// </summary>
+        static void WithEnter(Main_Form form, string method, params object[] args)
+        {
+            using (var timer = new System.Windows.Forms.Timer { Interval = 500 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                        (f.AcceptButton ?? f.Controls.OfType<IButtonControl>().FirstOrDefault())?.PerformClick();
+                };
+                timer.Start();
+                typeof(Main_Form).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+            }
+        }
 
         /// <summary>The tool-bar Table and Follow depth buttons do what their View menu items do.</summary>
         [Fact]
@@ -100,6 +137,82 @@ namespace Tests
             Assert.Equal(2, exit);
             Assert.DoesNotContain(new NullReferenceException().Message, report);
             Assert.Contains("hrz_update_firmware_usb: no params", report);
+        }
+
+        /// <summary>Stop record writes the interval with the record's start and stop times.</summary>
+        [Fact]
+        public void RecordedIntervalKeepsItsStartAndEndTimes()
+        {
+            string saved = RegPaths.ExecutablePath;
+            using (var form = FormWithPlanshet("R3"))
+            {
+                var session = Registration.Session;
+                session.Start(Made.TempFile("session.dat"), false);
+                for (long d = 1000; d <= 1200; d += 10)
+                    session.AddRecord(new OneStepRecord(d));
+                Set(form, "lastRecordNumber", 1000L);
+                var start = new DateTime(2026, 12, 13, 19, 54, 0);
+                form.StartDateTime = start;
+                form.EndDateTime = start.AddSeconds(17);
+                DateTime before = DateTime.Now;
+                WithEnter(form, "WriteRecordedData");
+
+                string file = Directory.GetFiles(RegPaths.IntervalsPath, "*", SearchOption.AllDirectories)
+                    .Where(f => File.GetLastWriteTime(f) >= before.AddSeconds(-1) && f.Contains("2026_12_13___19_54_00")).First();
+                string head = File.ReadAllText(file, System.Text.Encoding.UTF8);
+                Assert.Equal(start, DateTime.Parse(Regex.Match(head, "<StartDateTime>([^<]*)<").Groups[1].Value));
+                Assert.Equal(start.AddSeconds(17), DateTime.Parse(Regex.Match(head, "<EndDateTime>([^<]*)<").Groups[1].Value));
+                File.Delete(file);
+            }
+            RegPaths.ExecutablePath = saved;
+        }
+
+        /// <summary>
+        /// Compare to current works on the depth coefficient in percent: 50 cm more over 10 m
+        /// gives 105 %, applied on the 98 % in use; the marks per metre stay.
+        /// </summary>
+        [Fact]
+        public void CompareToCurrentCorrectsTheDepthCoefficientInPercent()
+        {
+            var cfg = Reg3Config.Instance;
+            decimal sk = cfg.SkIn1M;
+            try
+            {
+                using (var form = new Main_Form())
+                {
+                    cfg.DepthCoefficient = 98;
+                    Set(form, "depthCm", 10000);
+                    Set(form, "baselineDepthCm", 0);
+                    Set(form, "currentData", new RegData(new ushort[1], new ushort[1]) { DepthCM = 9000, Nabeg = 50 });
+                    WithEnter(form, "ShowRegistrationReport");
+                    Assert.Equal(102.9m, cfg.DepthCoefficient);
+                    Assert.Equal(sk, cfg.SkIn1M);
+                }
+            }
+            finally
+            {
+                cfg.DepthCoefficient = 100;
+            }
+        }
+
+        /// <summary>
+        /// Calibration / Create calibration file writes the file the planshet export copies:
+        /// Calibrations/&lt;name&gt;.calibration beside the program.
+        /// </summary>
+        [Fact]
+        public void CreatedCalibrationFileIsTheOneThePlanshetExportCopies()
+        {
+            string saved = RegPaths.ExecutablePath;
+            try
+            {
+                using (var form = FormWithPlanshet("AudxClb"))
+                    WithEnter(form, "CreateCalibrationFile", null, EventArgs.Empty);
+                Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(RegPaths.ExecutablePath), "Calibrations", "AudxClb.calibration")));
+            }
+            finally
+            {
+                RegPaths.ExecutablePath = saved;
+            }
         }
     }
 }
