@@ -792,8 +792,8 @@ namespace Brideno
         }
 
         /// <summary>
-        /// Depth correction in percent (100 = none) that Compare to current works out: the
-        /// registrator gets SkIn1M * 100 / DepthCoefficient marks per metre.
+        /// Depth correction in percent (100 = none) that Compare to current works out and sends
+        /// to the registrator as SkIn1M * 100 / DepthCoefficient marks per metre.
         /// </summary>
         [GDisplayName("Depth coefficient, %", "Коэффициент глубины, %")]
         [GlobalizedCategory("Registration")]
