@@ -110,7 +110,6 @@ namespace Registration3
         private System.Windows.Forms.ToolStripMenuItem registratorSetup_MenuItem;
         private System.Windows.Forms.ToolStripMenuItem resetGraph_MenuItem;
         private System.Windows.Forms.ToolStripMenuItem actorPower_MenuItem;
-        private System.Windows.Forms.ToolStripMenuItem restoreDepthPosition_MenuItem;
         private System.Windows.Forms.ToolStripMenuItem resetVoltage_MenuItem;
         private System.Windows.Forms.ToolStripMenuItem lasDepthExtract_MenuItem;
         private System.Windows.Forms.ToolStripMenuItem extractMtPart_MenuItem;
@@ -157,7 +156,6 @@ namespace Registration3
         private System.Windows.Forms.ToolStripMenuItem setDepthClick2_MenuItem;
         private System.Windows.Forms.ToolStripMenuItem subscribeBigDepth_MenuItem;
         private System.Windows.Forms.ToolStripMenuItem statistics_MenuItem;
-        private System.Windows.Forms.ToolStripMenuItem applyInterval_MenuItem;
         private System.Windows.Forms.ToolStripMenuItem stopPlugins_MenuItem;
         private System.Windows.Forms.ToolStripMenuItem remoteDepthForm_MenuItem;
         private System.Windows.Forms.ToolStripMenuItem refreshClick2_MenuItem;
@@ -368,16 +366,19 @@ namespace Registration3
             this.ClearMenu = new System.Windows.Forms.ToolStripMenuItem("Stop record", null, this.OnCloseClick);
             this.ChartMenu = new System.Windows.Forms.ToolStripMenuItem("Chart");
             this.viewMenuItem = new System.Windows.Forms.ToolStripMenuItem("View data");
-            this.gridMenuItem = new System.Windows.Forms.ToolStripMenuItem("Table", null, this.SyncGridOptions);
+            this.gridMenuItem = new System.Windows.Forms.ToolStripMenuItem("Table");
             this.gridMenuItem.CheckOnClick = true;
+            // The graph shows its table from the start (GraphPaneControl.TableVisible).
+            this.gridMenuItem.Checked = true;
+            this.gridMenuItem.CheckedChanged += new System.EventHandler(this.SyncGridOptions);
             this.rulerMenuItem = new System.Windows.Forms.ToolStripMenuItem("Vertical ruler", null, this.OnRulerMenuClick);
             this.rulerMenuItem.CheckOnClick = true;
             this.depthScrollMenuItem = new System.Windows.Forms.ToolStripMenuItem("Horizontal ruler", null, this.OnDepthScrollMenuClick);
             this.depthScrollMenuItem.CheckOnClick = true;
-            this.AutoScaleMenu = new System.Windows.Forms.ToolStripMenuItem("Follow depth", null, this.RefreshActiveState);
+            this.AutoScaleMenu = new System.Windows.Forms.ToolStripMenuItem("Follow depth");
             this.AutoScaleMenu.CheckOnClick = true;
+            this.AutoScaleMenu.CheckedChanged += new System.EventHandler(this.RefreshActiveState);
             this.channelsMenu = new System.Windows.Forms.ToolStripMenuItem("Channels");
-            this.channelsMenu.DropDownOpening += new System.EventHandler(this.UpdateChannelMenuItems);
             this.samplesMenuItem = new System.Windows.Forms.ToolStripMenuItem("Samples");
             this.samplesMenuItem.DropDown.Opening += new System.ComponentModel.CancelEventHandler(this.UpdateSamplesMenu);
             this.configMenuItem = new System.Windows.Forms.ToolStripMenuItem("Acoustic windows", null, this.OnPriborConfigClick2);
@@ -442,7 +443,6 @@ namespace Registration3
             this.registratorSetup_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Registrator setup...", null, this.OnRegistratorSetup);
             this.resetGraph_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Reset graph...", null, this.ResetGraph);
             this.actorPower_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Actor power...", null, this.OnActorPowerClick);
-            this.restoreDepthPosition_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Restore depth position...", null, this.RestoreDepthPosition);
             this.resetVoltage_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Reset voltage...", null, this.ResetVoltage);
             this.lasDepthExtract_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Las depth extract...", null, this.ShowLasDepthExtract);
             this.extractMtPart_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Extract mt part...", null, this.ExtractMtPart);
@@ -489,7 +489,6 @@ namespace Registration3
             this.setDepthClick2_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Set depth click2...", null, this.OnSetDepthClick2);
             this.subscribeBigDepth_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Subscribe big depth...", null, this.SubscribeBigDepth);
             this.statistics_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Statistics...", null, this.ShowStatistics);
-            this.applyInterval_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Apply interval...", null, this.ApplyInterval);
             this.stopPlugins_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Stop plugins...", null, this.StopPlugins);
             this.remoteDepthForm_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Remote depth form...", null, this.ShowRemoteDepthForm);
             this.refreshClick2_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Refresh click2...", null, this.OnRefreshClick2);
@@ -615,8 +614,8 @@ namespace Registration3
             this.yEiolBSHcs = new System.Windows.Forms.ToolStripMenuItem();
             this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.PlanshetMenu, this.DeviceMenu, this.RegistrationMenu, this.ViewMenu, this.ExportMenu, calibrationTopMenu, this.ToolsMenu, this.SettingsMenu, this.HelpMenu });
             this.PlanshetMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.PlanshetMenu2, this.devicesMenu, this.devicesMenu2, this.formsMenu, this.roadsMenuItem, this.processPlanshet_MenuItem, this.saveAsPlanshet_MenuItem, this.openPlanshet_MenuItem, this.constantManager_MenuItem, this.importRegDataPrompt_MenuItem, this.importRegDataSilent_MenuItem, this.saveCurvesAsLas_MenuItem, this.processSession_MenuItem, this.curveErrors_MenuItem, this.openIntervalDialog_MenuItem, this.selectRoadsToOrder_MenuItem, this.addRoad_MenuItem, this.editCurves_MenuItem, this.importFile_MenuItem, this.loadLasFiles_MenuItem, this.recalculateCurves_MenuItem, this.lasToHrzForm_MenuItem, this.changeLasStep_MenuItem, this.reloadPlanshet_MenuItem, this.save_MenuItem, this.regDataToLas_MenuItem, this.mirImport_MenuItem, this.openAssembly_MenuItem, this.newAssembly_MenuItem, this.loadPlanshetLabel_MenuItem, this.saveRegDataFile_MenuItem, this.openLoadConstsToServer_MenuItem, this.importServerConstants_MenuItem, this.findMatchingPlanshetFiles_MenuItem, this.openRecentPlanshet_MenuItem, this.CalibrationMenu, this.openPlanshet_MenuItem2, this.newPlanshet_MenuItem, this.editPlanshet_MenuItem, this.addInterval_MenuItem, this.openRegistrationFile_MenuItem, this.importRegistrationFile_MenuItem });
-            this.DeviceMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.registratorMenu, this.registratorMenuItem, this.talrezoMenuItem, this.legacyMenuItem, this.oscMenuItem, this.disconnect_MenuItem, this.connectTcpClient_MenuItem, this.sync_MenuItem, this.registratorApply_MenuItem, this.talrezoFormOpen_MenuItem, this.askReset_MenuItem, this.loadDevices_MenuItem, this.aktorModeTwo_MenuItem, this.aktorForm_MenuItem, this.aktorModeThree_MenuItem, this.registratorSetup_MenuItem, this.resetGraph_MenuItem, this.actorPower_MenuItem, this.restoreDepthPosition_MenuItem, this.resetVoltage_MenuItem, this.lasDepthExtract_MenuItem, this.extractMtPart_MenuItem, this.restoreFromBackup_MenuItem, this.openLannolixFlashRestore_MenuItem, this.editDeviceConstants_MenuItem, this.flashRestoreForm_MenuItem, this.restore_MenuItem, this.restoreAll_MenuItem, this.sas90Restore_MenuItem, this.sap1Restore_MenuItem, this.amk2000Restore_MenuItem, this.lannolix2Restore_MenuItem, this.graphPaneReset_MenuItem, this.openEventLog_MenuItem, this.extract_MenuItem, this.confirmRegistratorReset_MenuItem, this.editChargeModes_MenuItem, this.formatDrive_MenuItem, this.showServiceWindow_MenuItem, this.registratorStatusCheck_MenuItem, this.registratorAction_MenuItem, this.setRegistratorState_MenuItem, this.registratorOperation_MenuItem, this.loadFirmware_MenuItem, this.disconnect_MenuItem2, this.readerForm_MenuItem, this.openKbImmForm_MenuItem, this.restoreDataByTime_MenuItem, this.openPressureWindow_MenuItem, this.renumberChannels_MenuItem, this.connectionStatus_MenuItem, this.reset_MenuItem });
-            this.RegistrationMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.MenuItem05, this.IntervalsMenu, this.pRii5DTEN4, this.modeMenuItem, this.recordMenuItem, this.ChartMenu, this.shiftDepth_MenuItem, this.depthImitOpen_MenuItem, this.exit_MenuItem, this.setDepth_MenuItem, this.regByTime_MenuItem, this.close_MenuItem, this.clearDepth_MenuItem, this.wellInfo_MenuItem, this.stop_MenuItem, this.registrationRefresh_MenuItem, this.setDepthClick2_MenuItem, this.subscribeBigDepth_MenuItem, this.statistics_MenuItem, this.applyInterval_MenuItem, this.stopPlugins_MenuItem, this.remoteDepthForm_MenuItem, this.refreshClick2_MenuItem, this.refreshPlanshet_MenuItem, this.research_MenuItem, this.refresh_MenuItem, this.warningMenu_MenuItem, this.closeSession_MenuItem, this.refreshGraphPane_MenuItem, this.refresh_MenuItem2 });
+            this.DeviceMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.registratorMenu, this.registratorMenuItem, this.talrezoMenuItem, this.legacyMenuItem, this.oscMenuItem, this.disconnect_MenuItem, this.connectTcpClient_MenuItem, this.sync_MenuItem, this.registratorApply_MenuItem, this.talrezoFormOpen_MenuItem, this.askReset_MenuItem, this.loadDevices_MenuItem, this.aktorModeTwo_MenuItem, this.aktorForm_MenuItem, this.aktorModeThree_MenuItem, this.registratorSetup_MenuItem, this.resetGraph_MenuItem, this.actorPower_MenuItem, this.resetVoltage_MenuItem, this.lasDepthExtract_MenuItem, this.extractMtPart_MenuItem, this.restoreFromBackup_MenuItem, this.openLannolixFlashRestore_MenuItem, this.editDeviceConstants_MenuItem, this.flashRestoreForm_MenuItem, this.restore_MenuItem, this.restoreAll_MenuItem, this.sas90Restore_MenuItem, this.sap1Restore_MenuItem, this.amk2000Restore_MenuItem, this.lannolix2Restore_MenuItem, this.graphPaneReset_MenuItem, this.openEventLog_MenuItem, this.extract_MenuItem, this.confirmRegistratorReset_MenuItem, this.editChargeModes_MenuItem, this.formatDrive_MenuItem, this.showServiceWindow_MenuItem, this.registratorStatusCheck_MenuItem, this.registratorAction_MenuItem, this.setRegistratorState_MenuItem, this.registratorOperation_MenuItem, this.loadFirmware_MenuItem, this.disconnect_MenuItem2, this.readerForm_MenuItem, this.openKbImmForm_MenuItem, this.restoreDataByTime_MenuItem, this.openPressureWindow_MenuItem, this.renumberChannels_MenuItem, this.connectionStatus_MenuItem, this.reset_MenuItem });
+            this.RegistrationMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.MenuItem05, this.IntervalsMenu, this.pRii5DTEN4, this.modeMenuItem, this.recordMenuItem, this.ChartMenu, this.shiftDepth_MenuItem, this.depthImitOpen_MenuItem, this.exit_MenuItem, this.setDepth_MenuItem, this.regByTime_MenuItem, this.close_MenuItem, this.clearDepth_MenuItem, this.wellInfo_MenuItem, this.stop_MenuItem, this.registrationRefresh_MenuItem, this.setDepthClick2_MenuItem, this.subscribeBigDepth_MenuItem, this.statistics_MenuItem, this.stopPlugins_MenuItem, this.remoteDepthForm_MenuItem, this.refreshClick2_MenuItem, this.refreshPlanshet_MenuItem, this.research_MenuItem, this.refresh_MenuItem, this.warningMenu_MenuItem, this.closeSession_MenuItem, this.refreshGraphPane_MenuItem, this.refresh_MenuItem2 });
             this.modeMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.offMenuItem, this.upMenuItem, this.downMenuItem, this.stopMenuItem });
             this.ViewMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.viewMenuItem, this.gridMenuItem, this.rulerMenuItem, this.depthScrollMenuItem, this.AutoScaleMenu, this.channelsMenu, this.samplesMenuItem, this.configMenuItem, this.uDsimLdfUM, this.helpMenuItem, this.confirmRender_MenuItem, this.openChannelsView_MenuItem, this.acousticsIfAvailable_MenuItem, this.renderGraph_MenuItem, this.openCompareConstants_MenuItem, this.compareCurves_MenuItem, this.disableSidePanels_MenuItem, this.setDefaultWindowSize_MenuItem });
             this.ExportMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.ExportMenu2, this.exportMenuItem, this.ExportDataMenu, this.printReport_MenuItem, this.exportSessionData_MenuItem, this.saveCurvesAsGdt_MenuItem, this.reportClick2_MenuItem, this.processFolderFiles_MenuItem, this.copyFoldersWithProgress_MenuItem, this.importFolder_MenuItem, this.convertFile_MenuItem, this.launchFolderFiles_MenuItem, this.exportIntervals_MenuItem, this.exportLineCurves_MenuItem, this.selectFolderAndProcess_MenuItem, this.selectFolderAndWriteReport_MenuItem, this.browseFolder_MenuItem, this.exportPlanshets_MenuItem, this.exportCurrentPlanshet_MenuItem, this.intervalToJmk_MenuItem, this.reportSettings_MenuItem, this.exportPlanshetReport_MenuItem, this.openAbfConverter_MenuItem, this.exportConfigReport_MenuItem, this.copyFilesWithProgress_MenuItem, this.report_MenuItem, this.exportDataMenu_MenuItem2, this.importCurveFolder_MenuItem, this.export_MenuItem, this.clearTempFolder_MenuItem });
@@ -639,7 +638,7 @@ namespace Registration3
             this.RecordButton.Click += new System.EventHandler(this.OnDepthModeClicked);
             this.StopButton = new System.Windows.Forms.ToolStripButton("Stop") { Tag = "Stop" };
             this.StopButton.Click += new System.EventHandler(this.OnDepthModeClicked);
-            this.gridCheckMenuItem = new System.Windows.Forms.ToolStripButton("Table");
+            this.gridCheckMenuItem = new System.Windows.Forms.ToolStripButton("Table") { Checked = true };
             this.gridCheckMenuItem.Click += new System.EventHandler(this.OnToggleItemClick);
             this.activeMenuItem = new System.Windows.Forms.ToolStripButton("Follow depth");
             this.activeMenuItem.Click += new System.EventHandler(this.OnSidebarItemClick);
@@ -647,6 +646,16 @@ namespace Registration3
             this.ExportSplitButton.ButtonClick += new System.EventHandler(this.OnExportClick);
             this.channelCombo = new System.Windows.Forms.ToolStripComboBox();
             this.intervalComboBox = new System.Windows.Forms.ToolStripComboBox();
+            // The scales the WPF window lists: each View / Channels item keeps its scale in Tag, each
+            // combo item gives it from index 3 on.
+            foreach (int scale in new[] { 10, 20, 50, 100, 200, 500, 1000, 2000 })
+            {
+                this.channelsMenu.DropDownItems.Add(new System.Windows.Forms.ToolStripMenuItem("1:" + scale, null, this.UpdateChannelMenuItems) { Tag = scale.ToString() });
+                this.channelCombo.Items.Add("1 : " + scale);
+            }
+            this.channelCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.channelCombo.SelectedIndexChanged += new System.EventHandler(this.RestoreDepthPosition);
+            this.intervalComboBox.TextChanged += new System.EventHandler(this.ApplyInterval);
             this.RegParams_toolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.ConnectButton, this.StartButton, this.recordButton, new System.Windows.Forms.ToolStripSeparator(), this.ClearButton, this.PauseButton, this.RecordButton, this.StopButton, new System.Windows.Forms.ToolStripSeparator(), this.gridCheckMenuItem, this.activeMenuItem, this.ExportSplitButton, this.channelCombo, this.intervalComboBox, this.ReadyMenu, this.ClearMenu });
 
             this.statusStrip = new System.Windows.Forms.StatusStrip();
