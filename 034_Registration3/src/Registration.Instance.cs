@@ -1,3 +1,4 @@
+extern alias Core;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
@@ -13,7 +14,8 @@ namespace Registration3
         /// The static registration as the IRegistration that the time, restore and big-depth
         /// dialogs take (RegByTimeDlg, RegByTimeRDResore, BigDepth).
         /// </summary>
-        public static readonly IRegistration Instance = new StaticRegistration();
+        /// The shared code (plug-ins, BrineNor) that asks for the core's Registration.Instance gets it too.
+        public static readonly IRegistration Instance = Core::Registration3.Registration.Instance = new StaticRegistration();
 
         /// <summary>
         /// Hands each member on to the static Registration or its Main_Form. The members that
@@ -25,6 +27,8 @@ namespace Registration3
             public DateTime StartRecordTime { get => Registration.StartRecordTime; set => Registration.StartRecordTime = value; }
             public DataProcessor DataProcessor { get => Registration.DataProcessor; set => Registration.DataProcessor = value; }
             public DepthImitationMode DepthImitation { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+            public decimal ImmDepth { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+            public decimal ImmSpeed { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
             public DateTime EndDateTime { get => Registration.MainForm.EndDateTime; set => Registration.MainForm.EndDateTime = value; }
             public DateTime StartDateTime { get => Registration.MainForm.StartDateTime; set => Registration.MainForm.StartDateTime = value; }
             public RegData LastDepthData { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }

@@ -16,6 +16,8 @@ namespace Registration3
         DateTime StartRecordTime { get; set; }
         DataProcessor DataProcessor { get; set; }
         DepthImitationMode DepthImitation { get; set; }
+        decimal ImmDepth { get; set; }
+        decimal ImmSpeed { get; set; }
         DateTime EndDateTime { get; set; }
         RegData LastDepthData { get; set; }
         IMainRegWindow MainForm { get; set; }
