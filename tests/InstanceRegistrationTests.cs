@@ -17,6 +17,11 @@ namespace Tests
     /// </summary>
     public class InstanceRegistrationTests
     {
+        static InstanceRegistrationTests()
+        {
+            RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
+        }
+
         /// <summary>The WinForms UI whose warnings (the training recorder's notice) the operator answers with OK.</summary>
         class OperatorUI : Brideno.WinForms.GlobalUIWinForms
         {
@@ -74,6 +79,29 @@ namespace Tests
             Assert.False(reg.Recording);
             Assert.False(Registrator.CurrentConnected);
             Assert.Single(Directory.GetFiles(intervals, "*.interval"));
+        }
+    
+        /// <summary>
+        /// The plug-ins reach the running registration through Registration.Instance: the
+        /// Saphir AKS assembly's exchange parameters cannot be opened while recording.
+        /// </summary>
+        [Fact]
+        public void AksAssemblyParamsAreClosedWhileTheInstanceRecords()
+        {
+            var saved = InstanceRegistration.Instance;
+            var reg = new InstanceRegistration();
+            InstanceRegistration.Instance = reg;
+            try
+            {
+                var command = Made.Plugin("Brideno : Plugins.MeltelinAKSAsm : 0").GetPluginMenus().Single().Command;
+                Assert.True(command.CanExecute(null));
+                reg.Recording = true;
+                Assert.False(command.CanExecute(null));
+            }
+            finally
+            {
+                InstanceRegistration.Instance = saved;
+            }
         }
     }
 }

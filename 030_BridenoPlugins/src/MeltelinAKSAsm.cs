@@ -163,7 +163,7 @@ namespace Brideno.Plugins
                 string path = Path.Combine(Path.GetDirectoryName(plt.FileName), plt.AssemblyFile + ".asmbl");
                 if (File.Exists(path))
                 {
-                    MeltelinAKSAsm.CurrentAsm = Asm.FromFile(path);
+                    MeltelinAKSAsm.CurrentAsm = Asm.FromFile<Asm>(path);
                     return MeltelinAKSAsm.CurrentAsm;
                 }
             }

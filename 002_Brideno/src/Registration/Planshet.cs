@@ -371,6 +371,14 @@ namespace Brideno.Registration
             set;
         }
 
+        //   !------   Параметры модуля сборки АКС (MeltelinAKSAsm)  --------!
+        [Browsable( false )]
+        public Brideno.Plugins.MeltelinAksAsmItemParam MeltelinAksAsmItemParam
+        {
+            get;
+            set;
+        }
+
         [Browsable( false )]
         public string AsmItemsNamesPrefix
         {
