@@ -28,6 +28,42 @@ namespace Tests
             public override void ShowWarningMessageBox(string msg, string caption) { }
         }
 
+        /// <summary>The operator picks the given file and reads the closing message.</summary>
+        class FilePickingUI : Brideno.WinForms.GlobalUIWinForms, IGlobalUI
+        {
+            public string File;
+            Task<string> IGlobalUI.OpenFileAsync(string title, string filter, string initDir) => Task.FromResult(File);
+            public override Task ShowMessageBoxAsync(string msg, string caption) => Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Convert → recovering a damaged RD file (FileUtils.RecoverRD): the frames that read whole
+        /// go to name_recovered.rd, the torn last frame is left out.
+        /// </summary>
+        [Fact]
+        public void RecoverRdKeepsTheWholeFramesOfATornFile()
+        {
+            string rd = Made.TempFile("raw.rd");
+            using (var f = File.Create(rd))
+            {
+                for (int i = 0; i < 3; i++)
+                    new RegData(new ushort[8], new ushort[16]) { DepthCM = 100 * i }.Serrialize(f);
+                f.Write(new byte[] { 1, 2, 3 }, 0, 3);
+            }
+            var saved = GlobalUI.UI;
+            GlobalUI.UI = new FilePickingUI { File = rd };
+            try { Pump(FileUtils.RecoverRD()); }
+            finally { GlobalUI.UI = saved; }
+
+            using (var f = File.OpenRead(Path.Combine(Path.GetDirectoryName(rd), "raw_recovered.rd")))
+            {
+                var depths = new System.Collections.Generic.List<int>();
+                while (f.Position < f.Length)
+                    depths.Add(RegData.Deserialize(f).DepthCM);
+                Assert.Equal(new[] { 0, 100, 200 }, depths);
+            }
+        }
+
         /// <summary>The UI thread's wait: its messages (timers, the recorder's worker) run while the task goes on.</summary>
         static void Pump(Task task)
         {

@@ -10,6 +10,37 @@ namespace Brideno
     public abstract class FileUtils
     {
         /// <summary>
+        /// Recovers a damaged raw-data (.rd) file: its frames are read in order up to the first one
+        /// that does not read whole, and written to "name_recovered.rd" beside it.
+        /// </summary>
+        public static async System.Threading.Tasks.Task RecoverRD()
+        {
+            string file = await GlobalUI.UI.OpenFileAsync("RD", "RD|*.rd", RegPaths.RawDataPath);
+            if (file == null)
+                return;
+            string dest = Path.Combine(Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file) + "_recovered.rd");
+            int count = 0;
+            using (FileStream src = File.OpenRead(file))
+            using (FileStream dst = File.Create(dest))
+            {
+                try
+                {
+                    while (src.Position < src.Length)
+                    {
+                        RegData data = RegData.Deserialize(src);
+                        data.Serrialize(dst);
+                        count++;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    WriteExceptionLog(ex, "RecoverRD");
+                }
+            }
+            await GlobalUI.UI.ShowMessageBoxAsync(count + " -> " + dest, "RD");
+        }
+
+        /// <summary>
         /// Сохраняет инф. об эксепшене в папке-логе
         /// </summary>
         public static void WriteExceptionLog(Exception ex, string actionName)

@@ -26,5 +26,10 @@ namespace Brideno
     [Description("Горизонталь")] Horiz = 9,
     [GDescription("Vulcan 3 Train", "Тренажёр 'Вулкан'", "Simulyator VEBER")] Vulcan3Train = 10, // 0x0000000A
     [Description("Горизонталь-Мини")] HorizMini = 13, // 0x0000000D
+    // The types the WPF main window names (its fallback and its unsupported list); no registrator of them is in this code.
+    [Description("Talrezo")] Talrezo = 16,
+    [Description("SimKNA")] SimKNA = 17,
+    [Description("GDK")] GDK = 18,
+    [Description("GIS")] GIS = 19,
   }
 }

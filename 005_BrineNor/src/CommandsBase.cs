@@ -11,7 +11,7 @@ namespace BrineNor
     public class CommandsBase
     {
         #region Props
-        public static Registration Registration => Registration.Instance;
+        public static IRegistration Registration => Registration3.Registration.Instance;
 
         public static MainWindowHelper MainWindowHelper => MainWindowHelper.Instaince;
 

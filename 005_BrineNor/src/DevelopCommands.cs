@@ -53,7 +53,7 @@ namespace BrineNor
 		/// </summary>
 		private static async void ExecuteMakeUpdate(object sender, ExecutedRoutedEventArgs e)
 		{
-			await Brideno.Export.MakeUpdate();
+			await Brideno.Standard.Export.MakeUpdate();
 		}
 
 

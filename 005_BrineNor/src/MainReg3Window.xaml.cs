@@ -55,7 +55,7 @@ namespace BrineNor
 
       public MainWindowHelper MainWindowHelper => MainWindowHelper.Instaince;
 
-      public Registration3.Registration Registration => Registration3.Registration.Instance;
+      public Registration3.IRegistration Registration => Registration3.Registration.Instance;
 
       public event PropertyChangedEventHandler PropertyChanged;
 
@@ -346,7 +346,7 @@ namespace BrineNor
 
          if (Registrator.CurrentConnected)
          {
-            bool allow = await Registrator.Current.AllowDisconnectAsync();
+            bool allow = Registrator.Current.AllowDisconnect();
             if (!allow)
             {
                return false;

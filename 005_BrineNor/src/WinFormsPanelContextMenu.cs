@@ -19,7 +19,7 @@ namespace BrineNor
         private static System.Windows.Forms.ToolStripMenuItem TracksToolStripMenuItem;
         private static System.Windows.Forms.ToolStripMenuItem LockDepthToolStripMenuItem;
 
-        private static Registration3.Registration Registration { get => Registration3.Registration.Instance; }
+        private static Registration3.IRegistration Registration { get => Registration3.Registration.Instance; }
         /// <summary>
         /// Enabled states are refreshed each time the menu opens, not when commands change.
         /// </summary>

@@ -956,6 +956,14 @@ namespace Brideno
         public void LoadFirmwareFull(string fileName)
         {
         }
+
+        /// <summary>The firmware update the WPF window's command starts: the operator picks the firmware file, which is loaded whole.</summary>
+        public async System.Threading.Tasks.Task FirmWareUpdateOnline()
+        {
+            string fileName = await GlobalUI.UI.OpenFileAsync("Firmware", null);
+            if (fileName != null)
+                LoadFirmwareFull(fileName);
+        }
         public void OpenLoaderWindow()
         {
         }

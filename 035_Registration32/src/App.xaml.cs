@@ -41,6 +41,8 @@ namespace Registration32
             }
 
 
+            // The registration the main window, its commands and the plug-ins reach through Registration.Instance.
+            Registration3.Registration.Instance = new Registration3.Registration();
             MainWindow = new MainReg3Window();
             MainWindow.Show();
         }

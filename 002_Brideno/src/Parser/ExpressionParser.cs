@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -32,6 +33,12 @@ namespace Brideno.Parser
             { "pow", a => Math.Pow(a[0], a[1]) }, { "min", a => Math.Min(a[0], a[1]) }, { "max", a => Math.Max(a[0], a[1]) },
             { "if", a => a[0] != 0 ? a[1] : a[2] },
         };
+
+        /// <summary>The operators (unary minus written as "-") and functions a formula may use, and the constant pi; the expressions help window shows it.</summary>
+        public static string Describe() =>
+            string.Join(" ", Operators.Keys.Where(k => k != "neg")) + Environment.NewLine + Environment.NewLine +
+            string.Join(Environment.NewLine, Functions.Keys.Select(f => f + "(" + string.Join("; ", Enumerable.Range(1, f == "if" ? 3 : f == "pow" || f == "min" || f == "max" ? 2 : 1).Select(i => "x" + i)) + ")")) +
+            Environment.NewLine + "pi";
 
         /// <summary>
         /// Evaluates expr; an unknown variable or function, or a malformed formula, throws.

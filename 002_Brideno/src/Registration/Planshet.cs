@@ -62,6 +62,34 @@ namespace Brideno.Registration
             UpdateDeviceLengthes();
         }
 
+        /// <summary>
+        /// For an assembly planshet: the curves edited here go back to the modules of its assembly
+        /// file. Each module's curve of the same name takes this planshet's curve, keeping the
+        /// module's record point and offset, and the assembly is saved.
+        /// </summary>
+        public void SaveCurveParamsForAsm()
+        {
+            string asm_file = Path.GetDirectoryName( FileName ) + @"\" + AssemblyFile + RegExts.Assmenbly;
+            if ( !IsAssembly || !File.Exists( asm_file ) )
+                return;
+            Asm asm = XmlSerrializedObject.FromFile<Asm>( asm_file );
+            foreach ( PltAsmEntry entry in asm.Selected.OfType<PltAsmEntry>() )
+            {
+                CurvesCollection curves = entry.Planshet.Curves;
+                for ( int i = 0; i < curves.Count; i++ )
+                {
+                    Curve edited = Curves.FirstOrDefault( c => c.Name == curves[ i ].Name );
+                    if ( edited == null )
+                        continue;
+                    Curve copy = (Curve)Utils.CloneXml( edited );
+                    copy.RecordPoint = curves[ i ].RecordPoint;
+                    copy.RecordPointOffset = curves[ i ].RecordPointOffset;
+                    curves[ i ] = copy;
+                }
+            }
+            asm.Save();
+        }
+
         public void UpdateAsmRecPoints()
         {
             string asm_file = Path.GetDirectoryName( FileName ) + @"\" + AssemblyFile + RegExts.Assmenbly;

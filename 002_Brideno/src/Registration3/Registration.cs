@@ -431,6 +431,7 @@ namespace Registration3
             var data = new RegistredData(r, cfg, Planshet);
             Utils.Set(data.Chanels, "SECUNDOMER", TimeRegistring || Recording ? (DateTime.Now - StartRecordTime).TotalSeconds : 0d);
             Utils.Set(data.Chanels, "timetrig", Triger ? 1d : 0d);
+            Talrezo.SetChannels(data.Chanels);
             tauProcessor.Process(data, cfg);
             foreach (var plugin in Plugins)
                 plugin.ChannelsCalculated(data, r);

@@ -6,6 +6,7 @@ using Brideno.Registration.Print;
 using Brideno.Registrators;
 using Brideno.Standard;
 using BrineNor;
+using RalnoRia;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -76,7 +77,7 @@ namespace Registration3
                     ecord = iii.Ecord;
                     decimal d = iii.Value.Value;
                     if (Reg3Config.Instance.ImDepthSpeed != decimal.Zero &&
-                        this.Registration.DepthImitation != DepthImitationMode.None)
+                        this.Registration.DepthImitation != DepthImitationMode.Off)
                     {
                         // ImmDepth is kept in centimetres, so a depth entered in metres is
                         // multiplied by 100; for example 12.34 m becomes 1234.
@@ -87,7 +88,7 @@ namespace Registration3
                     // The depth is sent to the recorder only when simulation is off; in simulation
                     // mode only the local ImmDepth changes.
                     if (Registrator.Current != null && Registrator.Current.Connected &&
-                        this.Registration.DepthImitation == DepthImitationMode.None)
+                        this.Registration.DepthImitation == DepthImitationMode.Off)
                     {
                         RegCommand cmd = new RegCommand(
                             ecord ? RegCommandType.SetDepthKodom7Bits : RegCommandType.SetDepthImmZone,
@@ -177,7 +178,7 @@ namespace Registration3
             }
         }
 
-        private Registration Registration
+        private IRegistration Registration
         {
             get { return Registration3.Registration.Instance; }
         }
@@ -251,7 +252,7 @@ namespace Registration3
 
                 plt.Roads.RemoveAt(track - 1);
                 plt.Roads.OrderRoads();
-                Registration.Planshet.ApplyToPlanshet();
+                CommonCurvesExtentions.ApplyToPlanshet(Registration.Planshet);
                 MainRegWindow.MainPanelRender();
                 MainRegWindow.MainPanelTablePaneRender();
             }
@@ -284,7 +285,7 @@ namespace Registration3
                 }
 
                 plt.Roads.OrderRoads();
-                Registration.Planshet.ApplyToPlanshet();
+                CommonCurvesExtentions.ApplyToPlanshet(Registration.Planshet);
                 MainRegWindow.MainPanelRender();
                 MainRegWindow.MainPanelTablePaneRender();
             }
@@ -402,8 +403,8 @@ namespace Registration3
 
         public async Task StopRegByTimeRecord()
         {
-            // In PressingChangeing mode the session is not stopped or written here.
-            if (Reg3Config.Instance.RegByTimeMode != RegByTimeMode.PressingChangeing)
+            // In manual mode the session is not stopped or written here.
+            if (Reg3Config.Instance.RegByTimeMode != RegByTimeMode.Manual)
             {
                 if (RegOnPoint != null && RegOnPoint.IsLoaded)
                 {
@@ -742,7 +743,7 @@ namespace Registration3
 
         public void DepthCoefCalc()
         {
-            BrineNor.CalcSKWindow wnd = new BrineNor.CalcSKWindow();
+            Brideno.Dialogs.CalcSKForm wnd = new Brideno.Dialogs.CalcSKForm();
             wnd.ShowDialog();
         }
 
@@ -1170,7 +1171,7 @@ namespace Registration3
                           this.Registration.Planshet.AssemblyFile + ".asmbl";
             if (File.Exists(asmf))
             {
-                Asm asm = Asm.FromFile(asmf);
+                Asm asm = Asm.FromFile<Asm>(asmf);
                 foreach (AsmEntry ae in asm.Selected)
                 {
                     // An entry may contribute both the description of its planshet's cascade item
@@ -1484,7 +1485,7 @@ namespace Registration3
 
         public void ExportToInterval()
         {
-            Brideno.Dialogs.DepthDiapasonDlg dlg = new Brideno.Dialogs.DepthDiapasonDlg();
+            Brideno.Dialogs.Registration.DepthDiapasonDlg dlg = new Brideno.Dialogs.Registration.DepthDiapasonDlg();
             dlg.Diapason = new DepthDiapason(this.Registration.Session.MinIndex, this.Registration.Session.MaxIndex);
             if (dlg.ShowDialog() == DialogResult.OK)
             {
@@ -1578,7 +1579,7 @@ namespace Registration3
             {
                 if (reg.RegConnected)
                 {
-                    await reg.ReadEventLog(true);
+                    reg.ReadEventLog(true);
                     return;
                 }
             }
@@ -1592,7 +1593,7 @@ namespace Registration3
             {
                 if (reg.RegConnected)
                 {
-                    await reg.ReadAccData();
+                    reg.ReadAccData();
                     return;
                 }
             }
@@ -1847,7 +1848,7 @@ namespace Registration3
                          Registration.Planshet.AssemblyFile + ".asmbl";
             if (File.Exists(fnm))
             {
-                Asm asm = Asm.FromFile(fnm);
+                Asm asm = Asm.FromFile<Asm>(fnm);
                 BrineNor.AsmSelectorWindow w = new BrineNor.AsmSelectorWindow(asm);
                 if (w.ShowDialogGetOwner() == true)
                 {
@@ -1962,21 +1963,21 @@ namespace Registration3
             // 1000/pst ticks per second, times 3600 ticks per hour. Example: 360 m/h with pst = 40
             // gives 100*360/(25*3600) = 0.4 cm per tick.
             decimal stepCm = 100m * Reg3Config.Instance.ImDepthSpeed / (decimal)(1000.0/pst *3600.0);
-            switch (Registration.Instance.DepthImitation)
+            switch (Registration3.Registration.Instance.DepthImitation)
             {
-                case DepthImitationMode.None:
+                case DepthImitationMode.Off:
                     return;
                 case DepthImitationMode.Up:
-                    Registration.Instance.ImmDepth += stepCm;
-                    Registration.Instance.ImmSpeed = Reg3Config.Instance.ImDepthSpeed;
+                    Registration3.Registration.Instance.ImmDepth += stepCm;
+                    Registration3.Registration.Instance.ImmSpeed = Reg3Config.Instance.ImDepthSpeed;
                     break;
                 case DepthImitationMode.Down:
-                    Registration.Instance.ImmDepth -= stepCm;
-                    Registration.Instance.ImmSpeed = -Reg3Config.Instance.ImDepthSpeed;
+                    Registration3.Registration.Instance.ImmDepth -= stepCm;
+                    Registration3.Registration.Instance.ImmSpeed = -Reg3Config.Instance.ImDepthSpeed;
                     break;
                 // Stop keeps ImmDepth where it is and only reports zero speed.
                 case DepthImitationMode.Stop:
-                    Registration.Instance.ImmSpeed = 0;
+                    Registration3.Registration.Instance.ImmSpeed = 0;
                     break;
             }
         }
@@ -1985,7 +1986,7 @@ namespace Registration3
         {
             List<RegistratorType> unsupported = new List<RegistratorType>()
             {
-                RegistratorType.HORIZ,
+                RegistratorType.Horiz,
                 RegistratorType.SimKNA,
                 RegistratorType.GDK
                 ,RegistratorType.GIS
@@ -2095,7 +2096,7 @@ namespace Registration3
                 AcousticViewForm.DrawWaves((long) e.Depth, this.Registration.Session);
         }
 
-        public IMainRegWindow MainRegWindow { get; set; }
+        public BrineNor.MainReg3Window MainRegWindow { get; set; }
 
         public void Init1()
         {
@@ -2122,7 +2123,7 @@ namespace Registration3
                     await Registrator.Current.Close(null);
                 }
 
-                FileUtils.ClearBackUpIntervals();
+                Utils.ClearBackUpIntervals();
                 MobileAppServer.Stop();
                 try
                 {

@@ -205,6 +205,11 @@ namespace Brideno.Registration
 		}
 
 		
+		public static async Task SaveCurvesToLIS(this RecSession s, Planshet plt)
+		{
+			await s.SaveCurvesToLIS(plt, new IntervalInfo(plt, new DepthDiapason(s.MinIndex, s.MaxIndex), s, WellInfo.CurrentWellInfo));
+		}
+
 		public static async Task SaveCurvesToLIS(this RecSession s, Planshet plt, IntervalInfo info)
 		{
 			

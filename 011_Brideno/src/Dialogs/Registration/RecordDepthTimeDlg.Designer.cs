@@ -101,7 +101,13 @@ namespace Brideno.Dialogs.Registration
                 records.Add(new DepthTimeRecord((long)Math.Round(depth), time));
             }
         }
+#else
+        /// <summary>The registration's frames: each keeps its depth (cm) as Talrezo's frames do.</summary>
+        public void DataReceived(object sender, Brideno.RawDataReceivedEventArgs e) => AddRecord(e.RegData.DepthCM);
 #endif
+
+        /// <summary>The registration's calculated steps: each keeps its step depth (cm).</summary>
+        public void ChannelsCalculated(object sender, Brideno.NewDataAtDepthEventArgs e) => AddRecord(e.Record.DestIndex);
 
         /// <summary>Not checked here: the Talrezo form records without a connected registrator.</summary>
         public bool IgnoreCheckRegConnected { get; set; }
@@ -114,11 +120,17 @@ namespace Brideno.Dialogs.Registration
         /// </summary>
         public void Talrezo_DataReceived(object sender, Brideno.Registrators.TalrezoDataEventArgs e)
         {
-            if (!recording || e.Frame == null) return;
+            if (e.Frame == null) return;
+            AddRecord(e.Frame.DepthCM);
+        }
+
+        void AddRecord(long depthCm)
+        {
+            if (!recording) return;
             var time = DateTime.Now;
             if ((time - lastRecordTime).TotalMilliseconds < (double)Interval_numericUpDown.Value) return;
             lastRecordTime = time;
-            records.Add(new DepthTimeRecord(e.Frame.DepthCM, time));
+            records.Add(new DepthTimeRecord(depthCm, time));
         }
 
         private void Save_button_Click(object sender, EventArgs e)
