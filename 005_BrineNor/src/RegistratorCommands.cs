@@ -164,10 +164,10 @@ namespace BrineNor
         private static void CanExecuteOSC(object sender, CanExecuteRoutedEventArgs e) => e.CanExecute = Brideno.Registrator.CurrentConnected && Brideno.Registrator.Current.OSCSuported;
 
         /// <summary>
-        /// The Aktor command opens the form in Kronos mode, not a separate Aktor mode; all three
-        /// power dialogs take the frequency from GetActorFreq.
+        /// The Aktor command opens the form in Aktor mode, as Registration3's Aktor menu does; all
+        /// three power dialogs take the frequency from GetActorFreq.
         /// </summary>
-        private static void ExecuteAktor(object sender, ExecutedRoutedEventArgs e) => Brideno.Dialogs.Registrators.AktorGekatForm.ShowAktorGekatForm(Brideno.Registrators.AktorGekatMode.Kronos, Registration.PriborCfg.GetActorFreq());
+        private static void ExecuteAktor(object sender, ExecutedRoutedEventArgs e) => Brideno.Dialogs.Registrators.AktorGekatForm.ShowAktorGekatForm(Brideno.Registrators.AktorGekatMode.Aktor, Registration.PriborCfg.GetActorFreq());
         private static void CanExecuteAktor(object sender, CanExecuteRoutedEventArgs e) => e.CanExecute = true;
 
         private static void ExecuteGekat(object sender, ExecutedRoutedEventArgs e) => Brideno.Dialogs.Registrators.AktorGekatForm.ShowAktorGekatForm(Brideno.Registrators.AktorGekatMode.Gekat, Registration.PriborCfg.GetActorFreq());
