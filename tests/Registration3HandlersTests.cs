@@ -1,3 +1,4 @@
+extern alias R3;
 using System;
 using System.IO;
 using System.Linq;
@@ -8,6 +9,7 @@ using Brideno;
 using Brideno.Dialogs;
 using Brideno.Registration;
 using Registration3;
+using Registration = R3::Registration3.Registration;
 using Xunit;
 
 namespace Tests
@@ -33,24 +35,24 @@ namespace Tests
             IRegPlugin zero = Made.Plugin("Brideno : Plugins.ZeroClb : key=ka1");
             var panel = (Control)zero.GetSidePanelControl();
             IRegPlugin mrk = Made.Plugin("Brideno : Plugins.Mrk_9t : 0");
-            Registration3.Registration.Plugins = new[] { zero, mrk };
+            Registration.Plugins = new[] { zero, mrk };
             try
             {
                 // As Main_Form starts them when registering starts.
-                foreach (var p in Registration3.Registration.Plugins)
+                foreach (var p in Registration.Plugins)
                     p.StartRegistring();
                 Assert.True(panel.Enabled);
 
-                IRegPlugin[] plugs = Registration3.Registration.HandlerCuncurentPlugin.GetPlugins();
+                IRegPlugin[] plugs = Registration.HandlerCuncurentPlugin.GetPlugins();
                 for (int i = 0; i < plugs.Length; ++i)
-                    Registration3.Registration.StopPlugin(plugs[i]);
+                    Registration.StopPlugin(plugs[i]);
 
                 Assert.False(panel.Enabled);
                 Assert.False((bool)mrk.GetType().GetField("Registring", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mrk));
             }
             finally
             {
-                Registration3.Registration.Plugins = new IRegPlugin[0];
+                Registration.Plugins = new IRegPlugin[0];
             }
         }
 

@@ -1,3 +1,4 @@
+extern alias R3;
 using System;
 using System.IO;
 using System.Linq;
@@ -7,6 +8,7 @@ using System.Windows.Forms;
 using Brideno;
 using Brideno.Registration;
 using Registration3;
+using Registration = R3::Registration3.Registration;
 using Xunit;
 
 namespace Tests
