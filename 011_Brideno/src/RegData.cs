@@ -434,6 +434,16 @@ namespace Brideno
 		public int Channel { get; set; }
 
 		/// <summary>
+		/// An SGSL-2 tool's six 32-bit readings, handed to its form; set by whoever reads them from the tool.
+		/// </summary>
+		public int РИ32 { get; set; }
+		public int ПСД32 { get; set; }
+		public int ОСД32 { get; set; }
+		public int ЗСД32 { get; set; }
+		public int С32 { get; set; }
+		public int Ф32 { get; set; }
+
+		/// <summary>
 		/// A KND tool's frame: its number (1 is the header), the state of its processor (battery and
 		/// channel codes) and its readings.
 		/// </summary>

@@ -557,6 +557,12 @@ namespace Brideno.Plugins
             Close();
         }
 
+        /// <summary>Shows the tool's six 32-bit readings in the window title.</summary>
+        public void SetValues(int ри, int псд, int осд, int зсд, int с, int ф)
+        {
+            Text = SpecName + "  РИ:" + ри + " ПСД:" + псд + " ОСД:" + осд + " ЗСД:" + зсд + " С:" + с + " Ф:" + ф;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SGSL_2_Form_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
