@@ -218,5 +218,30 @@ namespace Tests
             asm.SaveCopy(Path.Combine(dir, "a#20722"));
             Assert.Null(plugin.GetSidePanelControl());
         }
+
+        [Fact]
+        public void Sgk1024ReadsItsConfigFileAndQueuesTheAccumulationTimeTimes40ForTheTool()
+        {
+            var first = (SGK_1024Plugin)Made.Plugin("Brideno : Plugins.SGK_1024Plugin : 0");
+            Directory.CreateDirectory(Path.GetDirectoryName(first.OLD_ConfigFileName.Replace('\\', '/')));
+            new SGK1024Config { NacoplTime = 5, AccumSumTime = 30 }.Save(first.OLD_ConfigFileName);
+
+            var plugin = (SGK_1024Plugin)Made.Plugin("Brideno : Plugins.SGK_1024Plugin : 0");
+            plugin.OLD_PrepareForm();
+            var form = (SGK_1024PluginForm)plugin.OLD_MainForm;
+            try
+            {
+                // The form opens with the configured time: 40 × 5 queued under command 165.
+                Assert.Equal(new[] { 165, 200, 200 }, new int[] { plugin.CmdAdr, plugin.GektorCmd, plugin.VulcanCmd });
+                Assert.Equal(5, form.AccTime_specComand.Value);
+
+                plugin.OLD_OnParamSet(form, new SpecPrmSetEventArgs(SpecParamType.Amp, 2.5m) { GectorCommand = 165 });
+                Assert.True(plugin.NeedToSendCmd);
+                Assert.Equal(100, plugin.GektorCmd);
+                Assert.Equal(100, form.ReceiveStatus.AccTimeMax);
+            }
+            finally { form.Close(); }
+        }
+
     }
 }

@@ -332,7 +332,8 @@ namespace Brideno
     {
         Singed16,
         UnSigned16,
-        Signed32
+        Signed32,
+        Binary
     }
 
 
@@ -585,6 +586,18 @@ namespace Brideno.Plugins
         /// Фильтр прошивки
         /// </summary>
         FwFilter,
+        /// <summary>
+        /// Время накопления, посылаемое в прибор (СГК-1024)
+        /// </summary>
+        Amp,
+        /// <summary>
+        /// Без команды: окно настроек (СГК-1024)
+        /// </summary>
+        None,
+        /// <summary>
+        /// Установка автозапуска (СГК-1024)
+        /// </summary>
+        УстАвтозапуск,
     }
 }
 

@@ -41,6 +41,9 @@ namespace Brideno.Plugins
             get { return _VariantValue; }
             set { _VariantValue = value; }
         }
+        /// <summary>Where the setting came from (0: none set) and the name of the parameter set.</summary>
+        public int from;
+        public string pmt_name;
 
         public SpecPrmSetEventArgs(SpecParamType type, decimal value)
         {

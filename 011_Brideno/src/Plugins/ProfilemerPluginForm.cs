@@ -85,23 +85,23 @@ namespace Brideno.Plugins
     {
         private int _PriborNum;
         private int _LisRecordStep;
-        private bool _AutoControl;
-        private bool _ShowClbSpec;
+        private bool _AutoControl = true;
+        private bool _ShowClbSpec = true;
         private int _AccumSumTime;
         private int _NacoplTime;
 
         [DisplayName("Номер прибора")]
         public int PriborNum
         {
-            get { return 0; }
-            set { }
+            get { return _PriborNum; }
+            set { _PriborNum = value; }
         }
 
         [DisplayName("Шаг глубины для записи LIS (см)")]
         public int LisRecordStep
         {
-            get { return 0; }
-            set { }
+            get { return _LisRecordStep; }
+            set { _LisRecordStep = value; }
         }
 
         /// <summary>
@@ -111,30 +111,30 @@ namespace Brideno.Plugins
         [TypeConverter(typeof(BooleanTypeConverter))]
         public bool AutoControl
         {
-            get { return true; }
-            set { }
+            get { return _AutoControl; }
+            set { _AutoControl = value; }
         }
 
         [DisplayName("Показывать калибровачный спектр")]
         [Browsable(false)]
         public bool ShowClbSpec
         {
-            get { return true; }
-            set { }
+            get { return _ShowClbSpec; }
+            set { _ShowClbSpec = value; }
         }
 
         [DisplayName("Время суммирования спектров, сек")]
         public int AccumSumTime
         {
-            get { return 0; }
-            set { }
+            get { return _AccumSumTime; }
+            set { _AccumSumTime = value; }
         }
 
         [Browsable(false)]
         public int NacoplTime
         {
-            get { return 0; }
-            set { }
+            get { return _NacoplTime; }
+            set { _NacoplTime = value; }
         }
     }
 

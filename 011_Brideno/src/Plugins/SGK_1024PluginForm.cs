@@ -18,7 +18,7 @@ namespace Brideno.Plugins
         public Label Cmd_label;
         private System.ComponentModel.IContainer components;
         private Label Cmd_answer_status;
-        private ZedGraphControl private_GrSoft;
+        private ZedGraphCursorControl private_GrSoft;
         public SpecReceiveStatusControl ReceiveStatus;
         public SpecComand AccTime_specComand;
         private Button PrmSet_button;
@@ -29,7 +29,7 @@ namespace Brideno.Plugins
         private ValueItemControl Th_value;
         private ValueItemControl Is_value;
         private ValueItemControl Zm_value;
-        private ZedGraphControl StreamSoft_graph;
+        private ZedGraphCursorControl StreamSoft_graph;
         private Button SrvSw_button;
         private Button LowLvl_button;
         public NumericUpDown Usil_numericUpDown;
@@ -43,12 +43,12 @@ namespace Brideno.Plugins
         /// <summary>
         /// График огибающей полного спектра
         /// </summary>
-        public ZedGraphControl GraphFull => StreamSoft_graph;
+        public ZedGraphCursorControl GraphFull => StreamSoft_graph;
 
         /// <summary>
         /// График огибающей программного спектра
         /// </summary>
-        public ZedGraphControl GraphSoft => private_GrSoft;
+        public ZedGraphCursorControl GraphSoft => private_GrSoft;
 
         /// <summary>
         /// Задание режима опроса уровнемера
@@ -183,12 +183,12 @@ namespace Brideno.Plugins
             this.components = new System.ComponentModel.Container();
             this.label1 = new System.Windows.Forms.Label();
             this.Cmd_answer_status = new System.Windows.Forms.Label();
-            this.private_GrSoft = new ZedGraph.ZedGraphControl();
-            this.ReceiveStatus = new Brideno.SpecReceiveStatusControl();
+            this.private_GrSoft = new ZedGraph.ZedGraphCursorControl();
+            this.ReceiveStatus = new SpecReceiveStatusControl();
             this.PrmSet_button = new System.Windows.Forms.Button();
             this.Cmd_label = new System.Windows.Forms.Label();
-            this.AccTime_specComand = new Brideno.SpecComand();
-            this.StreamSoft_graph = new ZedGraph.ZedGraphControl();
+            this.AccTime_specComand = new SpecComand();
+            this.StreamSoft_graph = new ZedGraph.ZedGraphCursorControl();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.Fz_value = new Brideno.Controls.ValueItemControl();
             this.Zh_value = new Brideno.Controls.ValueItemControl();
@@ -522,7 +522,7 @@ namespace Brideno.Plugins
         {
             // Only server 0 is toggled. A missing server is ignored, and each click flips
             // Connected.
-            Srv tmp = CurrentAnalyzerTaskManager.GetMngr().SldSrv.GetSrv(0);
+            Srv tmp = AnalyzerTaskManager.GetMngr().SldSrv.GetSrv(0);
             if (tmp == null) return;
             if (tmp.Connected == true) tmp.Connected = false;
             else tmp.Connected = true;

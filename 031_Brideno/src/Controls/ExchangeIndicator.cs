@@ -5,6 +5,21 @@ using System.Drawing;
 
 namespace Brideno.Controls
 {
+    public enum ExchangeIndicatorTypeEnum
+    {
+        LastExternalChange
+    }
+
+    /// <summary>The colours of an ExchangeIndicator's states.</summary>
+    public class ExchangeIndicatorColors
+    {
+        public Color ActiveOff2IntCommOnColor { get; set; }
+        public Color ActiveOn2IntCommOffColor { get; set; }
+        public Color OffIndicatorColor { get; set; }
+        public Color Silenc2IntCommOnColor { get; set; }
+        public Color SilentOn2ActiveOffColor { get; set; }
+    }
+
     /// <summary>
     /// Circle indicator that alternates between Color1 and Color2 on each Tick.
     /// </summary>
@@ -77,6 +92,26 @@ namespace Brideno.Controls
         public void SetBkColor()
         {
         }
+
+        /// <summary>Which activity the indicator follows.</summary>
+        public ExchangeIndicatorTypeEnum ActivityIndicatorType { get; set; }
+
+        /// <summary>The colours of the indicator's states.</summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public ExchangeIndicatorColors Colors { get; } = new ExchangeIndicatorColors();
+
+        /// <summary>When the last command was sent or received.</summary>
+        public System.DateTime LastSendReceiveCommEventTime { get; set; }
+
+        /// <summary>After this many milliseconds without activity the indicator shows OutIndicatorColor.</summary>
+        public float NoActivityTimeoutMs { get; set; }
+
+        public Color OutIndicatorColor { get; set; } = Color.Red;
+
+        public bool ShowLastExchangeTimeTitleText { get; set; }
+
+        /// <summary>How often (ms) the indicator is refreshed.</summary>
+        public int TimerInterval { get; set; }
         
 
 
