@@ -243,5 +243,26 @@ namespace Tests
             finally { form.Close(); }
         }
 
+
+        [Fact]
+        public void DialogAk8WritesTheSelectedChannelsAsABitMaskThenStartsUnderTheConfiguredHeader()
+        {
+            var rec = new KeptCommands();
+            Registrator.Current = rec;
+            try
+            {
+                IRegPlugin plugin = Made.Plugin("Brideno : Plugins.DialogAK8 : cmd=198,2,0; sel=7");
+                var panel = (System.Windows.Forms.Control)plugin.GetSidePanelControl();
+                var buttons = All(panel).OfType<System.Windows.Forms.Button>().ToList();
+                buttons[0].PerformClick();   // all eight channels
+                All(panel).OfType<System.Windows.Forms.CheckBox>().ElementAt(1).Checked = false;
+                buttons[2].PerformClick();   // start
+
+                Assert.Equal("DLTAK8", rec.Sent[0].Param);
+                Assert.Equal(new decimal[] { 198, 2, 0, 3, 7, 0xFD, 0 }, (decimal[])rec.Sent[1].Param);
+                Assert.Equal(new decimal[] { 198, 2, 0, 3, 9, 38, 0, 0, 0 }, (decimal[])rec.Sent[2].Param);
+            }
+            finally { Registrator.Current = null; }
+        }
     }
 }

@@ -715,6 +715,9 @@ namespace Brideno.Registration
             return (Planshet)Clone();
         }
 
+        /// <summary>The main Lornelio tool's planshet, which the dialog recording controls talk to (null until set).</summary>
+        public static Planshet LornelioMain { get; set; }
+
         public static Planshet FromFile( string fileName )
         {
             return XmlSerrializedObject.FromFile<Planshet>( fileName );
