@@ -264,5 +264,23 @@ namespace Tests
             }
             finally { Registrator.Current = null; }
         }
+
+        [Fact]
+        public void DramenoAkt73ModeSendsTheChosenModeFromZeroUnderTheConfiguredHeader()
+        {
+            var rec = new KeptCommands();
+            Registrator.Current = rec;
+            try
+            {
+                IRegPlugin plugin = Made.Plugin("Brideno : Plugins.DramenoAkt73Mode : speed=2; modes=3; cmd=198,2,0");
+                var panel = (System.Windows.Forms.Control)plugin.GetSidePanelControl();
+                var modes = All(panel).OfType<System.Windows.Forms.RadioButton>().ToList();
+                Assert.Equal(3, modes.Count);
+                modes[2].PerformClick();
+
+                Assert.Equal(new decimal[] { 198, 2, 0, 2 }, (decimal[])Assert.Single(rec.Sent).Param);
+            }
+            finally { Registrator.Current = null; }
+        }
     }
 }

@@ -25,7 +25,11 @@ namespace Brideno.Plugins
         public override object GetSidePanelControl()
         {
             // A new control is built on each call, so the hidden mode is applied every time.
-            DramenoAkt73ModeControl dramenoAkt73ModeControl = new DramenoAkt73ModeControl();
+            DramenoAkt73ModeControl dramenoAkt73ModeControl = new DramenoAkt73ModeControl
+            {
+                Plugin = this,
+                ModeCount = base.ArgParams.TryGetValue("modes", out string n) && int.TryParse(n, out int count) ? count : 0
+            };
             if (hiddenMode.HasValue)
                 dramenoAkt73ModeControl.HideMode(hiddenMode.Value);
 
