@@ -58,7 +58,7 @@ namespace Brideno.Plugins
 	/// <summary>Dafna's side panel: picks and opens the serial port and shows the exchange status.</summary>
 	public class DafnaControl : UserControl
 	{
-		readonly ComboBox portComboBox = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList };
+		readonly ComboBox portComboBox = new ComboBox { Dock = DockStyle.Top };
 		readonly ComboBox baudComboBox = new ComboBox { Dock = DockStyle.Top };
 		readonly Button connectButton = new Button { Dock = DockStyle.Top, Text = Utils.Loc("Подключить", "Connect") };
 		readonly Label statusLabel = new Label { Dock = DockStyle.Top };
