@@ -72,13 +72,25 @@ namespace Brideno.Plugins
         public int InterfaceType { get; set; }
     }
 
-    /// <summary>СГК-1024's parameter window: it edits the parameters of the form it is given.</summary>
+    /// <summary>
+    /// СГК-1024's parameter window: it edits the parameters of the form it is given (the
+    /// sensitivity threshold and the accumulation time) and puts them back on OK.
+    /// </summary>
     public class SGK_1024PrmSetForm : Form
     {
         public SGK_1024PrmSetForm(SGK_1024PluginForm form)
         {
             Text = form.Text;
-            Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = form.Usil_numericUpDown });
+            var usil = new NumericUpDown { Dock = DockStyle.Top, Minimum = form.Usil_numericUpDown.Minimum, Maximum = form.Usil_numericUpDown.Maximum, Value = form.Usil_numericUpDown.Value };
+            var acc = new NumericUpDown { Dock = DockStyle.Top, Minimum = form.AccTime_specComand.Minimum, Maximum = form.AccTime_specComand.Maximum, Value = form.AccTime_specComand.Value };
+            var ok = new Button { Dock = DockStyle.Bottom, Text = "OK" };
+            ok.Click += (s, e) =>
+            {
+                form.Usil_numericUpDown.Value = usil.Value;
+                form.AccTime_specComand.Value = acc.Value;
+                Close();
+            };
+            Controls.AddRange(new Control[] { acc, usil, ok });
         }
     }
 
