@@ -218,5 +218,69 @@ namespace Tests
             asm.SaveCopy(Path.Combine(dir, "a#20722"));
             Assert.Null(plugin.GetSidePanelControl());
         }
+
+        [Fact]
+        public void Sgk1024ReadsItsConfigFileAndQueuesTheAccumulationTimeTimes40ForTheTool()
+        {
+            var first = (SGK_1024Plugin)Made.Plugin("Brideno : Plugins.SGK_1024Plugin : 0");
+            Directory.CreateDirectory(Path.GetDirectoryName(first.OLD_ConfigFileName.Replace('\\', '/')));
+            new SGK1024Config { NacoplTime = 5, AccumSumTime = 30 }.Save(first.OLD_ConfigFileName);
+
+            var plugin = (SGK_1024Plugin)Made.Plugin("Brideno : Plugins.SGK_1024Plugin : 0");
+            plugin.OLD_PrepareForm();
+            var form = (SGK_1024PluginForm)plugin.OLD_MainForm;
+            try
+            {
+                // The form opens with the configured time: 40 × 5 queued under command 165.
+                Assert.Equal(new[] { 165, 200, 200 }, new int[] { plugin.CmdAdr, plugin.GektorCmd, plugin.VulcanCmd });
+                Assert.Equal(5, form.AccTime_specComand.Value);
+
+                plugin.OLD_OnParamSet(form, new SpecPrmSetEventArgs(SpecParamType.Amp, 2.5m) { GectorCommand = 165 });
+                Assert.True(plugin.NeedToSendCmd);
+                Assert.Equal(100, plugin.GektorCmd);
+                Assert.Equal(100, form.ReceiveStatus.AccTimeMax);
+            }
+            finally { form.Close(); }
+        }
+
+
+        [Fact]
+        public void DialogAk8WritesTheSelectedChannelsAsABitMaskThenStartsUnderTheConfiguredHeader()
+        {
+            var rec = new KeptCommands();
+            Registrator.Current = rec;
+            try
+            {
+                IRegPlugin plugin = Made.Plugin("Brideno : Plugins.DialogAK8 : cmd=198,2,0; sel=7");
+                var panel = (System.Windows.Forms.Control)plugin.GetSidePanelControl();
+                var buttons = All(panel).OfType<System.Windows.Forms.Button>().ToList();
+                buttons[0].PerformClick();   // all eight channels
+                All(panel).OfType<System.Windows.Forms.CheckBox>().ElementAt(1).Checked = false;
+                buttons[2].PerformClick();   // start
+
+                Assert.Equal("DLTAK8", rec.Sent[0].Param);
+                Assert.Equal(new decimal[] { 198, 2, 0, 3, 7, 0xFD, 0 }, (decimal[])rec.Sent[1].Param);
+                Assert.Equal(new decimal[] { 198, 2, 0, 3, 9, 38, 0, 0, 0 }, (decimal[])rec.Sent[2].Param);
+            }
+            finally { Registrator.Current = null; }
+        }
+
+        [Fact]
+        public void DramenoAkt73ModeSendsTheChosenModeFromZeroUnderTheConfiguredHeader()
+        {
+            var rec = new KeptCommands();
+            Registrator.Current = rec;
+            try
+            {
+                IRegPlugin plugin = Made.Plugin("Brideno : Plugins.DramenoAkt73Mode : speed=2; modes=3; cmd=198,2,0");
+                var panel = (System.Windows.Forms.Control)plugin.GetSidePanelControl();
+                var modes = All(panel).OfType<System.Windows.Forms.RadioButton>().ToList();
+                Assert.Equal(3, modes.Count);
+                modes[2].PerformClick();
+
+                Assert.Equal(new decimal[] { 198, 2, 0, 2 }, (decimal[])Assert.Single(rec.Sent).Param);
+            }
+            finally { Registrator.Current = null; }
+        }
     }
 }
