@@ -130,8 +130,8 @@ namespace Registration3
                 Registrator.Current.RegistratorUIHelper = GlobalUI.UI.GetRegistratorUIHelper(Registrator.Current);
                 SetRecordStepCm(GetCurrentRegistrator(), GetSessionStep(GetSession()));
                 // The marks-per-metre value comes from a separate setting when depth is kept in
-                // feet.
-                Registrator.Current.SkIn1M = GetConfigDepthUnits(GetConfigInstance()) == DepthUnits.Ft ? GetMillimeterSkIn1M(GetConfigInstance()) : GetDefaultSkIn1M(GetConfigInstance());
+                // feet; in metres it carries the depth coefficient (%) as Compare to current sends it.
+                Registrator.Current.SkIn1M = GetConfigDepthUnits(GetConfigInstance()) == DepthUnits.Ft ? GetMillimeterSkIn1M(GetConfigInstance()) : GetDefaultSkIn1M(GetConfigInstance()) * 100 / Reg3Config.Instance.DepthCoefficient;
                 SetMmCorrectionEnabled(GetCurrentRegistrator(), GetMmDepthCorrect(GetConfigInstance()));
                 // The mark step is scaled by 100. For example, a step of 0.5 gives 50 and a step
                 // of 10 gives 1000.
