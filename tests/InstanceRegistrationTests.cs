@@ -2,6 +2,7 @@ extern alias Core;
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Brideno;
@@ -72,6 +73,43 @@ namespace Tests
             task.GetAwaiter().GetResult();
         }
 
+        /// <summary>
+        /// Runs the job with this thread as the program's UI thread: what the recorder's worker posts
+        /// (its progress, its end, which Registrator.Close waits for) runs here while it pumps. Mono's
+        /// WinForms context posts through one control made on the thread of the process's first
+        /// control, in a test run another test's thread that nothing pumps.
+        /// </summary>
+        static void AsUIThread(Action job)
+        {
+            var saved = SynchronizationContext.Current;
+            bool autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            try
+            {
+                using (var marshal = new Control())
+                {
+                    marshal.CreateControl();
+                    SynchronizationContext.SetSynchronizationContext(new ControlContext(marshal));
+                    job();
+                }
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(saved);
+                WindowsFormsSynchronizationContext.AutoInstall = autoInstall;
+            }
+        }
+
+        /// <summary>Posts to the thread that made the control, as the WinForms context does on Windows.</summary>
+        class ControlContext : SynchronizationContext
+        {
+            readonly Control control;
+            public ControlContext(Control control) { this.control = control; }
+            public override void Post(SendOrPostCallback d, object state) => control.BeginInvoke(d, state);
+            public override void Send(SendOrPostCallback d, object state) => control.Invoke(d, state);
+            public override SynchronizationContext CreateCopy() => this;
+        }
+
         [Fact]
         public void RegistersTheTrainingRecorderIntoTheSessionAndWritesTheRecordedInterval()
         {
@@ -91,24 +129,27 @@ namespace Tests
                 Directory.Delete(intervals, true);
 
             var reg = new InstanceRegistration();
-            Pump(reg.SetPlanshet(Planshet.FromFile(pltFile)));
-            reg.Session.Start(Made.TempFile("BackUp.temp"), false);
-            Pump(reg.ConnectToRegistrator());
-            Assert.True(Registrator.CurrentConnected);
             int steps = 0;
-            reg.NewDataAtDepth += (s, e) => steps++;
-            try
+            AsUIThread(() =>
             {
-                Pump(reg.Start());
-                Pump(reg.StartRecording(0));
-                for (var t = DateTime.Now; DateTime.Now - t < TimeSpan.FromSeconds(4);)
-                    Application.DoEvents();
-                Pump(reg.Stop());
-            }
-            finally
-            {
-                Pump(reg.DisconnectFromRegistrator());
-            }
+                Pump(reg.SetPlanshet(Planshet.FromFile(pltFile)));
+                reg.Session.Start(Made.TempFile("BackUp.temp"), false);
+                Pump(reg.ConnectToRegistrator());
+                Assert.True(Registrator.CurrentConnected);
+                reg.NewDataAtDepth += (s, e) => steps++;
+                try
+                {
+                    Pump(reg.Start());
+                    Pump(reg.StartRecording(0));
+                    for (var t = DateTime.Now; DateTime.Now - t < TimeSpan.FromSeconds(4);)
+                        Application.DoEvents();
+                    Pump(reg.Stop());
+                }
+                finally
+                {
+                    Pump(reg.DisconnectFromRegistrator());
+                }
+            });
 
             Assert.True(steps > 1, "depth steps: " + steps);
             Assert.True(reg.Session.Count > 1, "records in the session: " + reg.Session.Count);
