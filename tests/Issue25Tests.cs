@@ -49,33 +49,12 @@ namespace Tests
                 }
             });
 
-            var plt = new Planshet { Name = "R3", PriborName = "R3" };
-            Directory.CreateDirectory(Path.Combine(Run.Bin, "plansh", "R3TEST"));
-            plt.Save(Path.Combine(Run.Bin, "plansh", "R3TEST", "R3.planshet"));
-            Directory.CreateDirectory(Path.Combine(Run.Bin, "Cfg"));
-            new PriborConfig { V3DriverB = "train" }.Save(Path.Combine(Run.Bin, "Cfg", "R3.pcfg"));   // as Registration3Tests writes it
-            string scp = Made.TempFile("t.regscp");
-            string dir = Path.GetDirectoryName(scp);
-            File.WriteAllText(Path.Combine(dir, "Reg3Config.xml"), File.ReadAllText(Path.Combine(Run.Bin, "Reg3Config.xml"))
-                .Replace("<RegType>Gektor</RegType>", "<RegType>Server</RegType><ServerAdress>127.0.0.1:" + port + "</ServerAdress>"));
-            File.WriteAllLines(scp, new[] { "kb_monitor 2 70000-80000", "connect", "sleep 3000", "close" });
-
-            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(Run.Bin, "Registration3.exe") + "\" \"" + scp + "\"") { WorkingDirectory = dir, UseShellExecute = false };
-            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-            psi.EnvironmentVariables["MONO_PATH"] = Path.Combine(Run.Bin, "wpf-mono");
-            using (var p = Process.Start(psi))
-            {
-                // The operator's Enter on the planshet dialog.
-                for (int i = 0; !p.WaitForExit(1000); i++)
-                {
-                    Assert.True(i < 90, "Registration3 did not finish its script");
-                    Process.Start("xdotool", "key Return").WaitForExit(5000);
-                }
-                Assert.True(server.Wait(10000), "the program did not close the link");
-                listener.Stop();
-                Assert.DoesNotContain("****ERROR", File.ReadAllText(scp + ".report.txt", Encoding.GetEncoding(1251)));
-                Assert.True(p.ExitCode > 10 && p.ExitCode <= sent, "records counted by the monitor: " + p.ExitCode + " of " + sent);
-            }
+            var (exit, report) = Registration3Tests.RunScript("<RegType>Server</RegType><ServerAdress>127.0.0.1:" + port + "</ServerAdress>",
+                "kb_monitor 2 70000-80000", "connect", "sleep 3000", "close");
+            Assert.True(server.Wait(10000), "the program did not close the link");
+            listener.Stop();
+            Assert.DoesNotContain("****ERROR", report);
+            Assert.True(exit > 10 && exit <= sent, "records counted by the monitor: " + exit + " of " + sent);
         }
 
         /// <summary>

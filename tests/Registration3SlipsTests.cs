@@ -134,8 +134,7 @@ namespace Tests
         [Fact]
         public void ScriptFirmwareCommandsReportTheirOwnErrors()
         {
-            var run = typeof(Registration3Tests).GetMethod("RunScript", BindingFlags.Static | BindingFlags.NonPublic);
-            var (exit, report) = ((int, string))run.Invoke(null, new object[] { "Gektor", new[] { "hrz_update_firmware", "hrz_update_firmware_usb", "close" } });
+            var (exit, report) = Registration3Tests.RunScript("<RegType>Gektor</RegType>", "hrz_update_firmware", "hrz_update_firmware_usb", "close");
             Assert.Equal(2, exit);
             Assert.DoesNotContain(new NullReferenceException().Message, report);
             Assert.Contains("hrz_update_firmware_usb: no params", report);

@@ -113,7 +113,7 @@ namespace Tests
         [Fact]
         public void ScriptModeRunsFromTheProgramsStartWritesTheReportAndExitsWithTheErrorCount()
         {
-            var (exit, report) = RunScript("Gektor", "sleep 10", "no_such_command", "close");
+            var (exit, report) = RunScript("<RegType>Gektor</RegType>", "sleep 10", "no_such_command", "close");
             Assert.Equal(1, exit);
             Assert.Contains("no_such_command", report);
             Assert.Contains("****ERROR", report);
@@ -128,13 +128,16 @@ namespace Tests
         [Fact]
         public void ScriptModeConnectsTheTrainingRecorderAndItsFramesReachTheMonitor()
         {
-            var (exit, report) = RunScript("Vulcan3Train", "kb_monitor 2 70000-80000", "connect", "sleep 3000", "close");
+            var (exit, report) = RunScript("<RegType>Vulcan3Train</RegType>", "kb_monitor 2 70000-80000", "connect", "sleep 3000", "close");
             Assert.DoesNotContain("****ERROR", report);
             Assert.True(exit > 0, "frames counted by the monitor: " + exit);
         }
 
-        /// <summary>The planshet R3 with its tool configuration and a Vulcan driver file in bin/, the settings in the script's folder.</summary>
-        static (int, string) RunScript(string regType, params string[] lines)
+        /// <summary>
+        /// The planshet R3 with its tool configuration and a Vulcan driver file in bin/, the settings in the script's
+        /// folder with the recorder settings given in place of the shipped RegType.
+        /// </summary>
+        internal static (int, string) RunScript(string regSettings, params string[] lines)
         {
             var plt = new Planshet { Name = "R3", PriborName = "R3" };
             Directory.CreateDirectory(Path.Combine(Run.Bin, "plansh", "R3TEST"));
@@ -145,7 +148,7 @@ namespace Tests
             File.WriteAllBytes(Path.Combine(Run.Bin, "DRV", "v3a.bit"), new byte[0]);
             string scp = Made.TempFile("t.regscp");
             string dir = Path.GetDirectoryName(scp);
-            File.WriteAllText(Path.Combine(dir, "Reg3Config.xml"), File.ReadAllText(Path.Combine(Run.Bin, "Reg3Config.xml")).Replace("<RegType>Gektor</RegType>", "<RegType>" + regType + "</RegType>"));
+            File.WriteAllText(Path.Combine(dir, "Reg3Config.xml"), File.ReadAllText(Path.Combine(Run.Bin, "Reg3Config.xml")).Replace("<RegType>Gektor</RegType>", regSettings));
             File.WriteAllLines(scp, lines);
 
             var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(Run.Bin, "Registration3.exe") + "\" \"" + scp + "\"") { WorkingDirectory = dir, UseShellExecute = false };

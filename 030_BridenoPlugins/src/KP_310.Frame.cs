@@ -1,6 +1,4 @@
 using System.Drawing;
-using System.Drawing.Imaging;
-using System.Runtime.InteropServices;
 
 namespace Brideno.Plugins
 {
@@ -26,23 +24,8 @@ namespace Brideno.Plugins
                 return;
             }
 
-            using (var bmp = new Bitmap(w, h, PixelFormat.Format24bppRgb))
+            using (var bmp = POS_SVK.Rgb565ToBitmap(image, w, h))
             {
-                var bd = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
-                var row = new byte[w * 3];
-                for (int y = 0; y < h; y++)
-                {
-                    for (int x = 0; x < w; x++)
-                    {
-                        int v = image[(y * w + x) * 2] | (image[(y * w + x) * 2 + 1] << 8);
-                        row[x * 3] = (byte)((v & 0x1F) << 3);
-                        row[x * 3 + 1] = (byte)(((v >> 5) & 0x3F) << 2);
-                        row[x * 3 + 2] = (byte)((v >> 11) << 3);
-                    }
-                    Marshal.Copy(row, 0, bd.Scan0 + y * bd.Stride, row.Length);
-                }
-                bmp.UnlockBits(bd);
-
                 WatermarkWriter(bmp);
                 if (m_Record)
                     Avi.WriteVideoFrame(bmp);

@@ -35,23 +35,8 @@ namespace Brideno.Plugins
             if (!ok)
                 return;
 
-            using (var bmp = new Bitmap(w, h, PixelFormat.Format24bppRgb))
+            using (var bmp = Rgb565ToBitmap(image, w, h))
             {
-                var bd = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
-                var row = new byte[w * 3];
-                for (int y = 0; y < h; y++)
-                {
-                    for (int x = 0; x < w; x++)
-                    {
-                        int v = image[(y * w + x) * 2] | (image[(y * w + x) * 2 + 1] << 8);
-                        row[x * 3] = (byte)((v & 0x1F) << 3);
-                        row[x * 3 + 1] = (byte)(((v >> 5) & 0x3F) << 2);
-                        row[x * 3 + 2] = (byte)((v >> 11) << 3);
-                    }
-                    Marshal.Copy(row, 0, bd.Scan0 + y * bd.Stride, row.Length);
-                }
-                bmp.UnlockBits(bd);
-
                 WriteToBmp(bmp);
                 if (uc != null && !uc.IsDisposed)
                     uc.SetImage(bmp);
@@ -61,6 +46,27 @@ namespace Brideno.Plugins
                     saveFramesCounter++;
                 }
             }
+        }
+
+        /// <summary>The decoded frame (one 16-bit RGB565 word a pixel, low byte first) as a 24-bit bitmap.</summary>
+        internal static Bitmap Rgb565ToBitmap(byte[] image, int w, int h)
+        {
+            var bmp = new Bitmap(w, h, PixelFormat.Format24bppRgb);
+            var bd = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+            var row = new byte[w * 3];
+            for (int y = 0; y < h; y++)
+            {
+                for (int x = 0; x < w; x++)
+                {
+                    int v = image[(y * w + x) * 2] | (image[(y * w + x) * 2 + 1] << 8);
+                    row[x * 3] = (byte)((v & 0x1F) << 3);
+                    row[x * 3 + 1] = (byte)(((v >> 5) & 0x3F) << 2);
+                    row[x * 3 + 2] = (byte)((v >> 11) << 3);
+                }
+                Marshal.Copy(row, 0, bd.Scan0 + y * bd.Stride, row.Length);
+            }
+            bmp.UnlockBits(bd);
+            return bmp;
         }
     }
 }
