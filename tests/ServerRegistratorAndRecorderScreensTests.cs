@@ -16,8 +16,8 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 25: the Server registrator and Brideno's screens brought back (under Xvfb).</summary>
-    public class Issue25Tests
+    /// <summary>The Server registrator and Brideno's screens brought back (under Xvfb).</summary>
+    public class ServerRegistratorAndRecorderScreensTests
     {
         /// <summary>
         /// RegType Server, from the program's start (script mode): Registration3 connects to the server set in

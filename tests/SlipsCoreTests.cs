@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Slips seen by use (issues 23 and 24): channel masks, exports with a missing record, the LIS
+    /// Slips seen by use: channel masks, exports with a missing record, the LIS
     /// step, calibration from a helper formula, plug-ins, and the interval viewer's question on Mono.
     /// </summary>
     public class SlipsCoreTests

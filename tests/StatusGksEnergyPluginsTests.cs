@@ -13,13 +13,13 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Issue 21's plug-ins, made as the program makes them (PluginCreator from a config string) and
+    /// Plug-ins made as the program makes them (PluginCreator from a config string) and
     /// run on frames the tests build: the Lannolix2 automatic-tool status with its WinForms window,
     /// the BaseGKS family and EnergyAutonom.
     /// </summary>
-    public class Issue21PluginsTests
+    public class StatusGksEnergyPluginsTests
     {
-        static Issue21PluginsTests()
+        static StatusGksEnergyPluginsTests()
         {
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
         }

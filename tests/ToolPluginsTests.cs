@@ -9,12 +9,13 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The plug-ins of issue 19, made as the program makes them (PluginCreator from a config
+    /// Tool plug-ins (MND-45, GKS comb, AINK-90R3, Profilemer, MGDI-1, GKS NPF, SGSL-2, Meltelin GGKLP,
+    /// SGK-1024, AK8 dialog, Drameno AKT-73), made as the program makes them (PluginCreator from a config
     /// string) and handed frames the test builds.
     /// </summary>
-    public class Issue19PluginsTests
+    public class ToolPluginsTests
     {
-        static Issue19PluginsTests()
+        static ToolPluginsTests()
         {
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
         }
