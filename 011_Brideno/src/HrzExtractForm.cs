@@ -53,6 +53,11 @@ namespace Brideno
 
         private Button searchButton;
 
+        public HrzExtractForm()
+        {
+            InitializeComponent();
+        }
+
         #region "Form Code"
 
 
