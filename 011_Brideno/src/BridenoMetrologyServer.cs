@@ -10,11 +10,14 @@ namespace Brideno
     /// The link TCPClient forwards to: a control client on the monitoring server (commands such as
     /// "#STARTREGISTRING" and their replies) and the queues the records the server sends are kept in.
     /// Frames on the link: one tag byte, then a string (TextFrame: a command or its reply) or a
-    /// record in RegData's own binary format (RegTcpClient.SerrializedDataType.RegData).
+    /// record in RegData's own binary format (RegTcpClient.SerrializedDataType.RegData), a station's
+    /// planshet with its configuration (SerrializedDataType.PlanshCfgComplect) or a settings request
+    /// (SettingsRequestFrame: the station's name as BinaryWriter writes a string).
     /// </summary>
     public static class BridenoMetrologyServer
     {
         public const byte TextFrame = 1;
+        public const byte SettingsRequestFrame = 50;
 
         public static ControlClient PriborControlClient { get; } = new ControlClient();
 
@@ -62,6 +65,7 @@ namespace Brideno
             private int port;
             private BinaryWriter writer;
             private readonly Queue<string> replies = new Queue<string>();
+            private PlanshCfgComplect settings;
 
             public Connection Client { get; private set; }
 
@@ -121,6 +125,27 @@ namespace Brideno
                 }
             }
 
+            /// <summary>
+            /// Sends the settings request and waits up to 3 s for the planshet and configuration the
+            /// station it names answers with; null when none came.
+            /// </summary>
+            public PlanshCfgComplect AskSettings(Brideno.Dialogs.Registrators.TcpClientSettingsRequest request)
+            {
+                if (Client == null || !Client.Connected) return null;
+                lock (replies)
+                {
+                    settings = null;
+                    lock (writer)
+                    {
+                        writer.Write(SettingsRequestFrame);
+                        request.WriteTo((NetworkStream)writer.BaseStream);
+                        writer.Flush();
+                    }
+                    if (settings == null) Monitor.Wait(replies, 3000);
+                    return settings;
+                }
+            }
+
             public void Shutdown()
             {
                 if (Client != null) Client.Tcp.Close();
@@ -138,6 +163,15 @@ namespace Brideno
                         if (tag == (byte)RegTcpClient.SerrializedDataType.RegData)
                         {
                             BridenoServer.Add(Brideno.RegData.Deserialize(reader.BaseStream));
+                        }
+                        else if (tag == (byte)RegTcpClient.SerrializedDataType.PlanshCfgComplect)
+                        {
+                            PlanshCfgComplect complect = PlanshCfgComplect.Deserialize(reader.BaseStream);
+                            lock (replies)
+                            {
+                                settings = complect;
+                                Monitor.PulseAll(replies);
+                            }
                         }
                         else if (tag == TextFrame)
                         {

@@ -194,6 +194,18 @@ namespace Brideno
 
         }
 
+        /// <summary>
+        /// Asks the station of that name for its planshet and configuration; null when there is no
+        /// link or no answer came.
+        /// </summary>
+        public PlanshCfgComplect AskClientSettings(string clientName)
+        {
+            if (BridenoMetrologyServer.PriborControlClient.Client != null)
+                if (BridenoMetrologyServer.PriborControlClient.Client.Connected)
+                    return BridenoMetrologyServer.PriborControlClient.AskSettings(new Brideno.Dialogs.Registrators.TcpClientSettingsRequest { ClientName = clientName });
+            return null;
+        }
+
         public void CallPriborControl()
         {
             if (BridenoMetrologyServer.PriborControlClient.Client != null)

@@ -3,8 +3,10 @@ using System;
 namespace Brideno.GeoCloudClient
 {
     /// <summary>
-    /// A chat message between station and cloud users, as the hub and the chat API carry it.
+    /// A chat message between station and cloud users, as the hub and the chat API carry it (and
+    /// the monitoring server's link, through the BinaryFormatter).
     /// </summary>
+    [Serializable]
     public class ChatMessage
     {
         /// <summary>

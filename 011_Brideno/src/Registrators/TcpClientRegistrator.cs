@@ -50,13 +50,25 @@ namespace Brideno.Registrators
         }
 
         /// <summary>
-        /// A client that only watches a remote registration; the main form asks a watcher for its
-        /// settings on connect.
+        /// A client that only watches a remote registration (set once it has connected); the main
+        /// form's Connect tcp client asks a watcher's station for its settings.
         /// </summary>
         public bool IsWatcher { get; set; }
 
+        /// <summary>
+        /// Asks the station named NetName (Settings → Network) for its planshet and configuration;
+        /// what it answers is kept in PlanshCfgComplect and handed to ObjectReceived as the sender.
+        /// </summary>
         public void AskClientSettings()
         {
+            PlanshCfgComplect complect = _tcpClient?.AskClientSettings(Reg3Config.Instance.NetName);
+            if (complect == null)
+            {
+                OnTextMessage("Реестратор не ответил на запрос");
+                return;
+            }
+            PlanshCfgComplect = complect;
+            _objectReceived?.Invoke(complect, EventArgs.Empty);
         }
 
         /// <summary>
@@ -158,6 +170,7 @@ namespace Brideno.Registrators
                 return;
             }
             _Connected = true;
+            IsWatcher = true;
             StartExchange();
         }
 
