@@ -262,6 +262,7 @@ namespace Brideno
         /// </summary>
         public void ShowTerminal()
         {
+            HorizUI.ShowTerminal();
         }
 
         #region Функции
@@ -1036,6 +1037,7 @@ namespace Brideno
         /// </summary>
         public void StartSelTest()
         {
+            HorizUI.StartSelTest();
         }
 
         #endregion
@@ -1056,6 +1058,7 @@ namespace Brideno
         /// </summary>
         public void ShowServiceWindow()
         {
+            HorizUI.ShowServiceWindow();
         }
 
         /// <summary>

@@ -14,17 +14,23 @@ namespace Brideno.Plugins
 		}
 
 
-		/// <summary>
-		/// Starting and stopping registration do nothing in this plugin.
-		/// </summary>
 		public override void StartRegistring()
         {
-			
+			// Closes any window left from a previous run before a new one is opened.
+			if (Form != null)
+			{
+				Form.RealClose();
+			}
+			Form = new GKS_SNGK_Form();
+			Form.Show();
 		}
 
 		public override void StopRegistring()
 		{
-			
+			if (Form != null)
+			{
+				Form.RealClose();
+			}
 		}
 
 		protected GKS_SNGK_Form Form;
@@ -37,7 +43,11 @@ namespace Brideno.Plugins
 
         public override void ChannelsCalculated(RegistredData data, RegData raw)
         {
-
+			var form = Form;
+			if (form != null && !form.IsDisposed)
+			{
+				form.SetValues(raw.РИ32, raw.ПСД32, raw.ОСД32, raw.ЗСД32, raw.С32, raw.Ф32);
+			}
         }
         #endregion
 

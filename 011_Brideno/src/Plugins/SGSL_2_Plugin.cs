@@ -7,10 +7,21 @@ namespace Brideno.Plugins
     protected SGSL_2_Form Form = default;
     public override void StartRegistring()
     {
+      // Closes any window left from a previous run before a new one is opened.
+      if (Form != null)
+      {
+        Form.RealClose();
+      }
+      Form = new SGSL_2_Form();
+      Form.Show();
     }
 
     public override void StopRegistring()
     {
+      if (Form != null)
+      {
+        Form.RealClose();
+      }
     }
 
     public override void RegDataReceived(RegData raw)
