@@ -185,7 +185,6 @@ namespace Tests
         [Fact]
         public void Sgsl2FormSumsTheSpectrumInsideEachGraphSelection()
         {
-            // Its plug-ins (SGSL_2_Plugin, GKS_SNGK_Plugin) do not build: the form is shown alone.
             using (var form = new SGSL_2_Form())
             {
                 // Windows missing from the config span 0..200; the 1024 bins hold 1 each.
