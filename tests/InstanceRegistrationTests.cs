@@ -66,7 +66,7 @@ namespace Tests
         }
 
         /// <summary>The UI thread's wait: its messages (timers, the recorder's worker) run while the task goes on.</summary>
-        static void Pump(Task task)
+        internal static void Pump(Task task)
         {
             while (!task.IsCompleted)
                 Application.DoEvents();
@@ -79,7 +79,7 @@ namespace Tests
         /// WinForms context posts through one control made on the thread of the process's first
         /// control, in a test run another test's thread that nothing pumps.
         /// </summary>
-        static void AsUIThread(Action job)
+        internal static void AsUIThread(Action job)
         {
             var saved = SynchronizationContext.Current;
             bool autoInstall = WindowsFormsSynchronizationContext.AutoInstall;

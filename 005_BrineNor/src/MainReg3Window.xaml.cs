@@ -149,6 +149,14 @@ namespace BrineNor
          SetMainPanel(true);
          RegPaths.CreateRegistrationPaths();
          Registration.MainForm = this;
+         // The registration's states reach the window's side panel, indicators and status texts,
+         // at the points where 034's Main_Form sets them.
+         var registration = (Registration3.Registration)Registration;
+         registration.RegistratorConnected += (s, e) => { OnRegistratorConnected((Registrator)s); SetSidePanel(); };
+         registration.RegistratorDisconnected += OnRegistratorDisconnected;
+         registration.Started += (s, e) => { OnStart(); SetStatusLabelState(Loc("Registration", "Регистрация"), StandardColors.Red); ShowSpectrsWindow(); };
+         registration.Stopped += (s, e) => { CloseSpectrsWindow(); OnStop(); SetStatusLabelState(Loc("Idle", "Ожидание"), StandardColors.Black); };
+         Registration.RawDataReceived += OnRawDataReceived;
 
          // resume is set only when the last planshet reloads. Only then is the user offered the
          // saved data.
@@ -1109,6 +1117,22 @@ namespace BrineNor
          talrezoParamsMenu.Visibility = isTalrezo ? Visibility.Visible : Visibility.Collapsed;
          talrezoMenu.Visibility = !isTalrezo ? Visibility.Visible : Visibility.Collapsed;
       }
+
+      /// <summary>
+      /// Each new frame flips the exchange indicator; the status bar shows the frame's depth, depth
+      /// shift and speed in the configured depth units.
+      /// </summary>
+      private void OnRawDataReceived(object sender, RawDataReceivedEventArgs e)
+      {
+         if (e.RegData.HasNewData)
+            ExchangeIndicatorTick(exchangeState = !exchangeState);
+         string units = Reg3Config.Instance.DepthUnits.ToString().ToLower();
+         SetDepthSpeedNabegStatus(Loc("Depth", "Глубина") + ": " + e.RegData.Depth_M.ToString("0.00") + " " + units,
+            Loc("Depth shift", "Набег") + ": " + e.RegData.Nabeg + Loc(" cm", " см"),
+            Loc("Speed", "Скорость") + ": " + e.RegData.RoundedSpeed + " " + units + Loc("/h", "/ч"));
+      }
+
+      private bool exchangeState;
 
       public void ExchangeIndicatorTick(bool state)
       {

@@ -36,6 +36,8 @@ namespace Registration3
         public event EventHandler<NewDataAtDepthEventArgs> NewDataAtDepth;
         public event EventHandler<EventArgs> PlanshetChanged;
         public event EventHandler<RawDataReceivedEventArgs> RawDataReceived;
+        /// <summary>The main window's state follows these: a registrator connected (the sender) or disconnected, registering started or stopped.</summary>
+        public event EventHandler RegistratorConnected, RegistratorDisconnected, Started, Stopped;
 
         void OnPropertyChanged([CallerMemberName] string name = null) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
 
@@ -104,12 +106,16 @@ namespace Registration3
             priborCfg = null;
             MainForm?.SetPriborNumber(planshet.PriborNumber.ToString());
             MainForm?.SetPlanshet(planshet);
+            MainForm?.SetCaptionText($"{MainForm.WindowCaption} - {planshet.Name} [{Path.GetFileName(Path.GetDirectoryName(planshet.FileName))}]");
             OnPropertyChanged(nameof(Planshet));
             if (changed)
             {
+                MainForm?.CloseChannelsView();
+                MainForm?.CloseRegByTimeWindow();
                 await LoadPlugins();
                 PlanshetChanged?.Invoke(planshet, EventArgs.Empty);
             }
+            MainForm?.UpdateBigDepth();
         }
 
         public Task LoadPlanshet(string fileName) => SetPlanshet(Planshet.FromFile(fileName));
@@ -198,7 +204,6 @@ namespace Registration3
                 }
             }
             Plugins = list.ToArray();
-            MainForm?.ResetSidePanel();
         }
 
         public void ShowNotifyMessage(string title, string msg, NotifyIconType icon) =>
@@ -290,6 +295,7 @@ namespace Registration3
             foreach (var plugin in Plugins)
                 plugin.RegistratorConnected();
             MainForm?.EnableMenues();
+            RegistratorConnected?.Invoke(reg, EventArgs.Empty);
             if (config.AutoStart)
                 await Start();
         }
@@ -305,6 +311,7 @@ namespace Registration3
             foreach (var plugin in Plugins)
                 plugin.RegistratorDisconnected();
             MainForm?.EnableMenues();
+            RegistratorDisconnected?.Invoke(reg, EventArgs.Empty);
         }
 
         void OnDataReceived(object sender, DataReceiveEventArgs e) => Receive(e.Data);
@@ -326,6 +333,7 @@ namespace Registration3
             calcTimer.Start();
             if (Registrator.CurrentConnected)
                 Registrator.Current.OnStartRegistration();
+            Started?.Invoke(this, EventArgs.Empty);
             return Task.CompletedTask;
         }
 
@@ -340,6 +348,7 @@ namespace Registration3
                 plugin.StopRegistring();
             if (Registrator.CurrentConnected)
                 Registrator.Current.OnStopRegistring(null);
+            Stopped?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>Recording: the steps registered from here on make the interval written when recording stops.</summary>
@@ -429,7 +438,7 @@ namespace Registration3
 
             var cfg = PriborCfg;
             var data = new RegistredData(r, cfg, Planshet);
-            Utils.Set(data.Chanels, "SECUNDOMER", TimeRegistring || Recording ? (DateTime.Now - StartRecordTime).TotalSeconds : 0d);
+            Utils.Set(data.Chanels, "SECUNDOMER", (MainForm?.IsTimeRegistring() ?? TimeRegistring) || Recording ? (DateTime.Now - StartRecordTime).TotalSeconds : 0d);
             Utils.Set(data.Chanels, "timetrig", Triger ? 1d : 0d);
             Talrezo.SetChannels(data.Chanels);
             tauProcessor.Process(data, cfg);
@@ -440,6 +449,7 @@ namespace Registration3
             RawDataReceived?.Invoke(this, new RawDataReceivedEventArgs(r, data));
             foreach (var plugin in Plugins)
                 plugin.ChannelsCalculated2(data, r);
+            MainForm?.AddRegByTimeData(r, data, r.HasNewData);
 
             long index = Session.GetIndex(data);
             bool sameStep = index >= oneStepRec.DestIndex && index < oneStepRec.DestIndex + Session.Step;

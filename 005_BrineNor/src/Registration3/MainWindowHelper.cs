@@ -1741,8 +1741,20 @@ namespace Registration3
             return true;
         }
 
+        /// <summary>
+        /// Only a changed planshet prompts; when the user declines it is not saved.
+        /// </summary>
         private void AskSavePlanshet()
         {
+            if (this.Registration.Planshet?.Changed != true)
+                return;
+
+            string msg = Loc("Planshet was changed during measurement: ", "Планшет изменён во время измерения: ") +
+                this.Registration.Planshet.FileName + Loc(". Save changes?", ". Сохранить изменения?");
+            if (!GlobalUI.UI.ShowQuestionMessageBox(msg, MainRegWindow.WindowCaption))
+                return;
+
+            this.Registration.Planshet.Save();
         }
 
         public async Task SavePlanshetAs()
