@@ -18,8 +18,6 @@ namespace Brideno.Plugins
         private Planshet planshet;
         public Planshet Planshet { get { return planshet; } set { planshet = value; } }
 
-        private Lannolix2AutoTesterConfig base_conf;
-
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.PropertyGrid gridItems;
 

@@ -11,9 +11,8 @@ namespace Brideno.Plugins
 
         public override void RegDataReceived(RegData raw)
         {
-            // Writes the Packet14 power and the whole packet text to the console for each received
-            // packet.
-            Console.WriteLine(raw.Packet14.Power + "\n" + raw.ToString());
+            // Writes the whole packet text to the console for each received packet.
+            Console.WriteLine(raw.ToString());
         }
 
         static LannolixGGKLPControl tab;

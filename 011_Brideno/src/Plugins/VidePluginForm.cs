@@ -42,18 +42,12 @@ namespace Brideno.Plugins
                 trackBar1.Name = "trackBar1";
                 trackBar1.Size = new Size(0x2bf, 0x2d);
                 trackBar1.TabIndex = 2;
-                analogIndicator1.Indicator = AnalogIndicator.IndicatorStyle.Triangle;
                 analogIndicator1.Location = new Point(0xcc, 0xda);
                 analogIndicator1.Name = "analogIndicator1";
-                analogIndicator1.Orientation = AnalogIndicator.IndicatorOrientation.North;
-                analogIndicator1.Position = AnalogIndicator.IndicatorPosition.Center;
-                analogIndicator1.ShowValueInPercent = false;
                 analogIndicator1.Size = new Size(0x13, 0x1b);
-                analogIndicator1.Style = AnalogIndicator.IndicatorStyle.Triangle;
                 analogIndicator1.TabIndex = 3;
                 analogIndicator1.Text = "analogIndicator1";
                 analogIndicator1.Value = 0x32;
-                analogIndicator1.ValueBorder = 20;
                 // The indicator is added and configured but hidden, so it takes no part in the
                 // visible layout until something sets Visible.
                 analogIndicator1.Visible = false;
@@ -71,7 +65,7 @@ namespace Brideno.Plugins
             {
                 // Errors are reported and not rethrown, so construction still returns a form even
                 // if some control setup failed.
-                Msg.Error(GetType().Name, exception.ToString(), Msg.MsgIcon.Error);
+                MessageBox.Show(exception.ToString(), GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -86,7 +80,7 @@ namespace Brideno.Plugins
             }
             catch (Exception exception)
             {
-                Msg.Error(GetType().Name, exception.ToString(), Msg.MsgIcon.Error);
+                MessageBox.Show(exception.ToString(), GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -105,7 +99,7 @@ namespace Brideno.Plugins
             }
             catch (Exception exception)
             {
-                Msg.Error(GetType().Name, exception.ToString(), Msg.MsgIcon.Error);
+                MessageBox.Show(exception.ToString(), GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -124,7 +118,7 @@ namespace Brideno.Plugins
             }
             catch (Exception exception)
             {
-                Msg.Error(GetType().Name, exception.ToString(), Msg.MsgIcon.Error);
+                MessageBox.Show(exception.ToString(), GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

@@ -147,7 +147,7 @@ namespace Brideno.UpdateService
                         }
                         catch (Exception e)
                         {
-                            UpdateChecker.AddLog("[UpdateServerConfig] " + e.ToString());
+                            Logger.LogError(e, "[UpdateServerConfig]");
                             // Any failure, whether a missing file, a locked file or malformed XML,
                             // yields a default instance, so Instance never returns null and never
                             // throws for load errors.

@@ -19,9 +19,9 @@ namespace Brideno.Plugins.SelsaFen
 
         public Brideno.RegData CurrentRegData { get; set; }
 
-        public VALMEMEX_SelsaFen.AccelData CurrentAccelData { get; set; }
+        public PrivaVio.AccelData CurrentAccelData { get; set; }
 
-        public VALMEMEX_SelsaFen.TechDataFrame CurrentTechDataFrame { get; set; }
+        public PrivaVio.TechDataFrame CurrentTechDataFrame { get; set; }
         /// <summary>
         /// The plugin interface requires this handler, but it does nothing yet.
         /// </summary>

@@ -4,11 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Brideno.Controls;
-using Brideno.Controls.AlphaChannel;
-using Brideno.Dialogs.Export;
-using Brideno.Modbus;
-using Brideno.Protocols.RadTagLogger;
-using Brideno.Protocols.Staubli;
 using Brideno.Registration;
 
 namespace Brideno.Dialogs

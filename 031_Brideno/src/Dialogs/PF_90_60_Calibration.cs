@@ -5,11 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Brideno.Controls;
-using Brideno.Controls.AlphaChannel;
-using Brideno.Dialogs.Export;
-using Brideno.Modbus;
-using Brideno.Protocols.RadTagLogger;
-using Brideno.Protocols.Staubli;
 using Brideno.Registration;
 
 namespace Brideno.Dialogs
@@ -124,7 +119,7 @@ namespace Brideno.Dialogs
         void SetResult(string name, string val, Color c)
         {
             ValueItemControl vic = new ValueItemControl() { Caption = name, Name = name, Value = val };
-            vic.SetColor(c);
+            vic.ForeColor = c;
             vic.BorderStyle = BorderStyle.None;
 
             vic.Dock = DockStyle.Top;
