@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 using ZedGraph;
@@ -56,6 +58,10 @@ namespace Brideno.Controls
     /// </summary>
     private ContextMenuStrip cmIntervalsContextMenu;
     private ToolStripMenuItem removeIntervalToolStripMenuItem;
+    /// <summary>
+    /// The depth-time table, its intervals and its loading, shared with BrineNor's LasDepthTimeSelectorWPF.
+    /// </summary>
+    public LasDepthTimeSelectorHelper Helper { get; } = new LasDepthTimeSelectorHelper();
     #endregion
 
     #region [ Constructor ]
@@ -66,6 +72,9 @@ namespace Brideno.Controls
     {
       // This must run before anything touches a child control, since all of them are created here.
       this.InitializeComponent();
+      TimeIntervals = Helper.TimeIntervals;
+      OtherCurves = Helper.OtherCurves;
+      zgcTimeDepth.GraphPane.XAxis.ScaleFormatEvent += XScaleFormatEvent;
     }
     #endregion
 
@@ -75,7 +84,7 @@ namespace Brideno.Controls
     /// </summary>
     public bool FileOpened
     {
-      get { return true; }
+      get { return Helper.FileOpened; }
     }
 
     /// <summary>
@@ -83,7 +92,7 @@ namespace Brideno.Controls
     /// </summary>
     public bool IntervalsSelected
     {
-      get { return true; }
+      get { return Helper.IntervalsSelected; }
     }
 
     /// <summary>
@@ -91,8 +100,8 @@ namespace Brideno.Controls
     /// </summary>
     public Dictionary<double, double> Times
     {
-      get { return null; }
-      set { }
+      get { return Helper.Times; }
+      set { Helper.Times = value; }
     }
 
     private double zoomMaxLogScale
@@ -136,13 +145,18 @@ namespace Brideno.Controls
     #region [ ZedGraph Routines ]
     public string XScaleFormatEvent(GraphPane pane, Axis axis, double val, int index)
     {
-      return null;
+      // X values are OLE Automation dates, shown on the axis as time of day.
+      return DateTime.FromOADate(val).ToLongTimeString();
     }
     #endregion [ ZedGraph Routines ]
 
 
-    private void tsFileOpen_Click(object sender, EventArgs e)
+    private async void tsFileOpen_Click(object sender, EventArgs e)
     {
+      if (await Helper.OpenDepthTimeFile(LasDepthTimeSelectorHelper.DepthLasType.Standard)) {
+        ResetZoomObject();
+        InvalidateLabels(Times);
+      }
     }
 
     private string GetXLogMarkLabel(double depthMin, double depthMax)
@@ -156,9 +170,10 @@ namespace Brideno.Controls
     /// </summary>
     public DateTime MinTime
     {
-      // The value is stored as given, with no check that MinTime does not exceed MaxTime.
-      get { return dTimeMin; }
-      set { dTimeMin = value; }
+      // The value is stored as given, with no check that MinTime does not exceed MaxTime. The
+      // helper keeps only the file's rows between MinTime and MaxTime.
+      get { return Helper.MinTime; }
+      set { Helper.MinTime = value; }
     }
 
     /// <summary>
@@ -166,8 +181,8 @@ namespace Brideno.Controls
     /// </summary>
     public DateTime MaxTime
     {
-      get { return dTimeMax; }
-      set { dTimeMax = value; }
+      get { return Helper.MaxTime; }
+      set { Helper.MaxTime = value; }
     }
     #endregion
 
@@ -437,6 +452,13 @@ namespace Brideno.Controls
     }
     private void ResetZoomObject()
     {
+      // Draws the depth over time and shows all of it.
+      GraphPane pane = zgcTimeDepth.GraphPane;
+      pane.CurveList.Clear();
+      pane.AddCurve("Depth", Times.Keys.ToArray(), Times.Values.ToArray(), Color.Blue, SymbolType.None);
+      pane.XAxis.Scale.MinAuto = pane.XAxis.Scale.MaxAuto = true;
+      zgcTimeDepth.AxisChange();
+      zgcTimeDepth.Invalidate();
     }
 
     #endregion
@@ -449,19 +471,40 @@ namespace Brideno.Controls
 
     private void InvalidateLabels(Dictionary<double, double> times)
     {
+      // One row per interval: begin and end depth, then its place in TimeIntervals.
+      lvIntervals.Items.Clear();
+      foreach (LasDepthTimeInterval interval in TimeIntervals)
+        lvIntervals.Items.Add(new ListViewItem(new[] { interval.BeginDepth.ToString("0.00"), interval.EndDepth.ToString("0.00"), lvIntervals.Items.Count.ToString() }) { Tag = interval });
     }
     private void btnIntervalsApply_Click(object sender, EventArgs e)
     {
+      // The interval is the time span on view (all of it until the operator zooms), its ends
+      // snapped to the nearest loaded times as the WPF selector's cursor is.
+      if (Times == null || Times.Count == 0)
+        return;
+      Scale scale = zgcTimeDepth.GraphPane.XAxis.Scale;
+      Helper.CursorTime = Times.Keys.OrderBy(k => Math.Abs(scale.Min - k)).First();
+      Helper.SetBegin();
+      Helper.CursorTime = Times.Keys.OrderBy(k => Math.Abs(scale.Max - k)).First();
+      Helper.SetEnd();
+      TimeIntervals.Add(new LasDepthTimeInterval(Helper.BeginTime, Helper.EndTime, Times));
+      lblBoundingIntervals.Text = Helper.BeginText + "\r\n" + Helper.EndText;
+      InvalidateLabels(Times);
     }
 
     private void btnIntervalsDelete_Click(object sender, EventArgs e)
     {
+      foreach (ListViewItem item in lvIntervals.CheckedItems)
+        TimeIntervals.Remove((LasDepthTimeInterval)item.Tag);
+      InvalidateLabels(Times);
     }
     #endregion
 
     private void removeIntervalToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      
+      foreach (ListViewItem item in lvIntervals.SelectedItems)
+        TimeIntervals.Remove((LasDepthTimeInterval)item.Tag);
+      InvalidateLabels(Times);
     }
 
     private void lvIntervals_SelectedIndexChanged(object sender, EventArgs e)
