@@ -144,6 +144,12 @@ namespace Brideno.Plugins
 
         public bool ShowClb;
 
+        /// <summary>
+        /// The panel's display switches (MarkaPluginControl reads ShowState before showing the GKS
+        /// and INGKS status); nothing turns them on.
+        /// </summary>
+        public MarkaVariables Variables = new MarkaVariables();
+
         int _showIntervalLengthMinCm = 5;
         public override object GetControl(object param)
         {
@@ -494,5 +500,10 @@ namespace Brideno.Plugins
                 else data.Chanels.Add(name, _windowSums[name]);
             }
         }
+    }
+
+    public class MarkaVariables
+    {
+        public bool ShowState;
     }
 }

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using System.Globalization;
-#if ORIGINAL_API
 using GarteDex;
-#endif
 
 namespace Brideno.Plugins
 {
-#if ORIGINAL_API
+#if ORIGINAL_API // IEC 60870-5-104 telemetry (Iec60870.T104), a SQL database API (ExecSQL, Database) and an older KrotForm: no file or served package holds them
     /// <summary>
     /// Stores open/close times from telemetry in the Krot table, shows a panel while registering,
     /// and around the stored open/close event rewrites channel values for the curves.

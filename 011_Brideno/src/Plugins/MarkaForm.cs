@@ -51,9 +51,7 @@ namespace Brideno.Plugins
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             this.DoubleBuffered = true;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Fixed3D;
-#if ORIGINAL_API
             this.Icon = Properties.Resources.lighthouse;
-#endif
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "MarkaVarianleContentsForm";

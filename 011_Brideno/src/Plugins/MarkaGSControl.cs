@@ -34,16 +34,12 @@ namespace Brideno.Plugins
         {
             // The view asks for its scale and gets the current box value, truncated to int; the
             // box allows 0 to 35000 and starts at 8000.
-#if ORIGINAL_API
             specClbControl1.dy = (int)this.scaleNum.Value;
-#endif
         }
 
         private void scaleNum_ValueChanged(object sender, EventArgs e)
         {
-#if ORIGINAL_API
             specClbControl1.dy = (int)scaleNum.Value;
-#endif
         }
 
         private void specClbControl1_OnClearSpectrCount(object sender, EventArgs e)
@@ -99,10 +95,8 @@ namespace Brideno.Plugins
             //
             this.specClbControl1.Name = "specClbControl1";
             this.specClbControl1.Size = new System.Drawing.Size(440, 120);
-#if ORIGINAL_API
             this.specClbControl1.OnSetScale += new System.EventHandler(this.specClbControl1_OnSetScale);
             this.specClbControl1.OnClearSpectrCount += new System.EventHandler(this.specClbControl1_OnClearSpectrCount);
-#endif
             //
             // MarkaGSControl
             //

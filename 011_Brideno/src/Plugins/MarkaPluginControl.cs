@@ -38,7 +38,6 @@ namespace Brideno.Plugins
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetWinControlValue(string name, int val)
         {
-#if ORIGINAL_API
             foreach (MarkaSpecWinControl w in specWinControls)
             {
                 if (w.Control.Name == name)
@@ -62,7 +61,6 @@ namespace Brideno.Plugins
                             break;
                     }
             }
-#endif
         }
         Brideno.Registration.Planshet planshet;
 
@@ -170,7 +168,7 @@ namespace Brideno.Plugins
         /// Expects r and markaPlugin.GKS to be non-null, since both are dereferenced without
         /// checks.
         /// </summary>
-#if ORIGINAL_API
+#if ORIGINAL_API // an older record and plug-in (OneStepRecord.I0m..I70m and .marka, Marka.GKS.KU) no file holds; nothing calls it
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetStatusInfo(OneStepRecord r)
         {
@@ -208,9 +206,7 @@ namespace Brideno.Plugins
                 this.Invoke(p, data);
             }
             else
-#if ORIGINAL_API
                 if (markaPlugin.Variables.ShowState)
-#endif
             {
             }
         }
@@ -225,9 +221,7 @@ namespace Brideno.Plugins
                 this.Invoke(p, data);
             }
             else
-#if ORIGINAL_API
                 if (markaPlugin.Variables.ShowState)
-#endif
             {
             }
         }
@@ -251,7 +245,7 @@ namespace Brideno.Plugins
         {
             // The label text depends on CanIGenerate. When the plugin cannot generate yet, the
             // time shows as a generator wait rather than a recording time.
-#if ORIGINAL_API
+#if ORIGINAL_API // no file says when Marka may generate: nothing sets CanIGenerate, no file gives the generator's commands
             if (!markaPlugin.CanIGenerate)
                 RecordedFrames_label.Text = UserHelper.StringByLanguageID("Marka_gen_wait", "발생기 대기: ") + timeS + UserHelper.StringByLanguageID("Marka_sec", "초");
             else

@@ -56,13 +56,25 @@ namespace Brideno.Plugins
 			get { return (int)limitUpDown.Maximum; }
 			set { limitUpDown.Maximum = value; }
 		}
+
+		/// <summary>
+		/// The value box, which MarkaPluginControl.SetWinControlValue sets by its Name.
+		/// </summary>
+		public NumericUpDown Control {
+			get { return valueUpDown; }
+		}
+
+		/// <summary>
+		/// Only a Numeric hole takes a value from MarkaPluginControl.SetWinControlValue.
+		/// </summary>
+		public ControlHoleType HoleType { get; set; }
 	
 
 		/// <summary>
 		/// Every change to the value, including one made through SetValue, notifies the window set.
 		/// </summary>
 		private void valueUpDown_ValueChanged(object sender, EventArgs e) {
-#if ORIGINAL_API
+#if ORIGINAL_API // an obfuscated MarkaWindows member no file declares; nothing makes this control
 			wins.B8Oao9XRxs();
 #endif
 		}
@@ -150,4 +162,9 @@ namespace Brideno.Plugins
 		}
 		#endregion
 	}
+
+	/// <summary>
+	/// The kinds of value hole MarkaPluginControl.SetWinControlValue tells apart.
+	/// </summary>
+	public enum ControlHoleType { Numeric, SpecialInt, SpecialBool }
 }

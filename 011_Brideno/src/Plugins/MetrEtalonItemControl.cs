@@ -165,7 +165,7 @@ namespace Brideno.Plugins
         /// <param name="val"></param>
         public void SetValue(double val)
         {
-#if ORIGINAL_API
+#if ORIGINAL_API // for an older caller: 030's MetrEtalonControl hands every reading here, not the chosen reference
             // Reassigning PltName re-reads the file state, so complited ends up true only when the
             // saved file exists.
             etalon = val;Etalon = etalon;complited = true;PltName = PltName;
@@ -184,7 +184,7 @@ namespace Brideno.Plugins
         {
             // A new reference is stored only when the dialog returns OK and no reference was
             // complited yet. Otherwise the dialog only shows the current value.
-#if ORIGINAL_API
+#if ORIGINAL_API // an older dialog (no-argument EtalonMeasurngForm, HostPlugin, EtalonValue, ManulEditor) and Host, declared nowhere
             measuringForm = new Brideno.Plugins.MetrEtalonGK.EtalonMeasurngForm();measuringForm.HostPlugin = Host;measuringForm.EtalonValue = etalon;measuringForm.ManulEditor = complited;if(measuringForm.ShowDialog()==DialogResult.OK&&!complited)SetValue(measuringForm.EtalonValue);
 #else
             measuringForm = new Brideno.Plugins.MetrEtalonGK.EtalonMeasurngForm(CurveName);

@@ -20,11 +20,7 @@ namespace Brideno.Plugins
         /// </summary>
         public PacketType PkType
         {
-#if ORIGINAL_API
-            get { return PacketType.Data; }
-#else
             get { return Packet.PkType; }
-#endif
         }
 
         /// <summary>
@@ -32,11 +28,7 @@ namespace Brideno.Plugins
         /// </summary>
         public ServicePacketType SrvPacketType
         {
-#if ORIGINAL_API
-            get { return ServicePacketType.SVK_Sync; }
-#else
             get { return Packet.SrvPacketType; }
-#endif
         }
 
         /// <summary>

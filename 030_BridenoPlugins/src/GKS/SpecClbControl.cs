@@ -34,6 +34,16 @@ namespace Brideno.Plugins.GKS
 
 		public event EventHandler<EventArgs> StartCalibration;
 
+		/// <summary>
+		/// The scale MarkaGSControl hands in from its box; this control draws no spectrum and has
+		/// no scale request or clear button, so it keeps dy and raises neither event itself.
+		/// </summary>
+		public int dy { get; set; }
+
+		public event EventHandler OnSetScale;
+
+		public event EventHandler OnClearSpectrCount;
+
 		public SpecClbControl()
 		{
 			InitializeComponent();
