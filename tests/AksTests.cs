@@ -117,16 +117,19 @@ namespace Tests
             bool opened = false;
             var enter = new Thread(() =>
             {
-                for (int i = 0; i < 30 && !opened; i++)
+                // No Enter after the form exists: a late one would reach the next test's window.
+                for (int i = 0; i < 30; i++)
                 {
                     Thread.Sleep(1000);
+                    if (opened)
+                        break;
                     Process.Start("xdotool", "key Return").WaitForExit(5000);
                 }
             }) { IsBackground = true };
             enter.Start();
             AksTaskForm form;
             try { form = new AksTaskForm(); }
-            finally { opened = true; }
+            finally { opened = true; enter.Join(); }
             form.Show();
             Application.DoEvents();
             var group3 = All(form).OfType<RadioButton>().Single(r => "3".Equals(r.Tag));
