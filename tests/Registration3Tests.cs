@@ -154,13 +154,14 @@ namespace Tests
             var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(Run.Bin, "Registration3.exe") + "\" \"" + scp + "\"") { WorkingDirectory = dir, UseShellExecute = false };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             psi.EnvironmentVariables["MONO_PATH"] = Path.Combine(Run.Bin, "wpf-mono");
+            var before = Run.Windows();
             using (var p = Process.Start(psi))
             {
                 // The operator's Enter on each dialog: the planshet to open, the recorder's warnings.
                 for (int i = 0; !p.WaitForExit(1000); i++)
                 {
                     Assert.True(i < 90, "Registration3 did not finish its script");
-                    Process.Start("xdotool", "key Return").WaitForExit(5000);
+                    Run.Enter(before);
                 }
                 return (p.ExitCode, File.ReadAllText(scp + ".report.txt", Encoding.GetEncoding(1251)));
             }

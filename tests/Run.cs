@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Brideno;
 using Brideno.Registration;
 
@@ -29,6 +31,25 @@ namespace Tests
                 p.WaitForExit(60000);
                 return output;
             }
+        }
+
+        /// <summary>
+        /// The operator's Enter on the newest window opened since <paramref name="before"/> (the other
+        /// program's dialog). With no window manager X gives a plain key to the window under the pointer,
+        /// which may be one this test process left open; a key sent to one of the program's windows
+        /// reaches its focused control.
+        /// </summary>
+        public static void Enter(ICollection<string> before)
+        {
+            string window = Windows().Where(w => !before.Contains(w)).OrderByDescending(long.Parse).FirstOrDefault();
+            if (window != null)
+                Process.Start("xdotool", "key --window " + window + " Return").WaitForExit(5000);
+        }
+
+        public static HashSet<string> Windows()
+        {
+            using (var p = Process.Start(new ProcessStartInfo("xdotool", "search --onlyvisible --name .") { UseShellExecute = false, RedirectStandardOutput = true }))
+                return new HashSet<string>(p.StandardOutput.ReadToEnd().Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries));
         }
     }
 

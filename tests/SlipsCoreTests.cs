@@ -234,13 +234,14 @@ namespace Tests
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             psi.EnvironmentVariables["MONO_PATH"] = Path.Combine(Run.Bin, "wpf-mono");
             string state = "";
+            var before = Run.Windows();
             using (var p = System.Diagnostics.Process.Start(psi))
             {
                 // The operator's Enter on each dialog (the planshet to open, the recorder's warnings).
                 for (int i = 0; !p.WaitForExit(1000); i++)
                 {
                     Assert.True(i < 90, "Registration3 did not finish its script");
-                    System.Diagnostics.Process.Start("xdotool", "key Return").WaitForExit(5000);
+                    Run.Enter(before);
                     try
                     {
                         using (var client = new System.Net.Sockets.TcpClient("127.0.0.1", 8087))

@@ -59,8 +59,11 @@ namespace Tests
                     var ended = new ManualResetEventSlim();
                     link.TCPDataReceived += (s, e) => Call(form, "OnTcpDataReceived", s, e);
                     link.RegTcpClientComplited += (s, e) => ended.Set();
-                    // Started off the test's thread, so what comes back is raised on a pool thread.
-                    Task.Run(() => link.StartWork()).Wait();
+                    // Started on a thread of its own (a task's Wait may run it inline on the test's
+                    // thread, whose context nothing pumps), so what comes back is raised on a pool thread.
+                    var start = new Thread(link.StartWork);
+                    start.Start();
+                    start.Join();
                     Call(form, "SendToTcpClient", new RegData(new ushort[] { 1 }, new ushort[] { 5, 6, 7, 8 }) { HasNewData = true });
 
                     using (TcpClient server = listener.AcceptTcpClient())
