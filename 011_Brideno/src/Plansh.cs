@@ -96,6 +96,8 @@ namespace Brideno
             double recPointM, double clbDate,
             string consts, double devLengthM)
         {
+            // The planshet's acoustic-device constants (receive point, delay) are not kept any
+            // more; its caller (Main_Form's constants import) hands a constants file.
 #if ORIGINAL_API
             Planshet pl = Planshet.Load(fileName);
             {

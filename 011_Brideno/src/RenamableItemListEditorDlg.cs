@@ -51,16 +51,13 @@ namespace Brideno
 
     public void DisableListControl()
     {
-#if ORIGINAL_API
-      ItemsList.Enabled = false;
-#else
+      // The list control hides its own edit buttons and menu; entries stay selectable for the grid.
       ItemsList.DisableListControl();
-#endif
     }
 
     public void SetList(IItemsCollection col)
     {
-#if ORIGINAL_API
+#if ORIGINAL_API // here and below: the older string-list collection (ItemCount, Values, Separator, PorogsGains, ListValueProperty) that no file holds
       this.ItemsList.Items = col;
       // The grid edits the whole collection through a wrapper, not the selected entry alone.
       this.propertyGrid.SelectedObject = new ListValueProperty(col, "values");
@@ -329,19 +326,16 @@ namespace Brideno
       this.ItemsList.List = null;
       this.ItemsList.Location = new System.Drawing.Point(8, 256);
       this.ItemsList.Name = "ItemsList";
-#if ORIGINAL_API
+#if ORIGINAL_API // the older list control's value column and double-click event; the built ItemsListConrtol has neither
       this.ItemsList.ShowAlsoValue = false;
 #endif
       this.ItemsList.Size = new System.Drawing.Size(380, 208);
       this.ItemsList.TabIndex = 1;
 #if ORIGINAL_API
       this.ItemsList.ItemDoubleClicked += new System.EventHandler(this.ItemsList_ItemDoubleClicked);
-      this.ItemsList.SelectedItem += new System.EventHandler(this.ItemsList_SelectedItem);
-      this.ItemsList.AddItem += new Brideno.Controls.AddItemEventHandler(this.ItemsList_AddItem);
-#else
-      this.ItemsList.SelectedIndexChanged += this.ItemsList_SelectedItem;
-      this.ItemsList.Added += this.ItemsList_AddItem;
 #endif
+      this.ItemsList.SelectedIndexChanged += new System.EventHandler<EventArgs>(this.ItemsList_SelectedItem);
+      this.ItemsList.Added += new System.EventHandler<Brideno.Controls.AddItemEventArgs>(this.ItemsList_AddItem);
       // 
       // Selected_groupBox
       // 

@@ -88,11 +88,8 @@ namespace Brideno.Plugins
             MemoryStream fileStream;
             fileStream = new MemoryStream();
             BinaryWriter w = new BinaryWriter(fileStream);
-#if ORIGINAL_API // WellInfo holds no Contractor; the service company stands in the LAS ~Well SRVC line
-            WriteStringToStream(fileStream, WellInfo.CurrentWellInfo.Contractor, 8);
-#else
+            // The contractor is the well's service company, its LAS ~Well SRVC line.
             WriteStringToStream(fileStream, WellInfo.CurrentWellInfo.GetParam("SRVC") ?? "", 8);
-#endif
             WriteStringToStream(fileStream, "", 10);
             WriteStringToStream(fileStream, "", 10);
             WriteStringToStream(fileStream, "", 14);

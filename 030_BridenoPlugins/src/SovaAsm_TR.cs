@@ -57,11 +57,7 @@ namespace Brideno.Plugins
                 var cfg = this.PriborConfig;
                 var plt = this.Planshet;
                 dp.SetContext(plt, cfg);
-#if ORIGINAL_API
-                dp.Create(IntervalRecordMode.ChangedChannels, tempFile);
-#else
                 dp.Create(10, tempFile); // a 10 cm step, as the 011 copy of Sved records
-#endif
                 int firstCount = 0;
                 DateTime? prevDate = null;
                 using (var stream = File.OpenRead(rdFile))
@@ -137,11 +133,7 @@ namespace Brideno.Plugins
                     WellInfo.CurrentWellInfo);
                 intInfo.DeviceName = plt.Name;
 
-#if ORIGINAL_API
                 await RecordInterval.WriteIntervalAsync(info, intInfo, intervalFile, true, true);
-#else
-                RecordInterval.WriteInterval(info, intInfo, intervalFile, true, true);
-#endif
             }
             finally
             {

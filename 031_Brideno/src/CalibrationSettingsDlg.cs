@@ -192,16 +192,12 @@ namespace Brideno
                     return;
                 }
             }
-#if ORIGINAL_API
-            StartCalibration(this.Calibration);
-#else
             // The host runs the calibration (Main_Form.RunCalibration) with its own config and
             // raw-data source, and reads this dialog's Calibration.
             if (StartCalibration != null)
             {
                 StartCalibration(this, EventArgs.Empty);
             }
-#endif
             propertyGrid.Refresh();
         }
 
@@ -220,7 +216,7 @@ namespace Brideno
         /// <summary>Raised after Save has written the planshet.</summary>
         public event EventHandler PlanshetChanged;
 
-#if ORIGINAL_API
+#if ORIGINAL_API // the dialog's own run; its host (Main_Form.ShowCalibrationSettings) subscribes to the event of this name and runs the same steps in RunCalibration
         /// <summary>
         /// The calibration dialog works on clones of the calibration, the config and the planshet,
         /// so cancelling leaves this dialog's objects untouched; only OK replaces Calibration.

@@ -342,6 +342,12 @@ namespace Brideno.Registration
 			return System.Threading.Tasks.Task.CompletedTask;
 		}
 
+		public static System.Threading.Tasks.Task WriteIntervalAsync(RecSession s, IntervalInfo info, string fileName, bool showProgress, bool recoverMisses)
+		{
+			WriteInterval(s, info, fileName, showProgress, recoverMisses);
+			return System.Threading.Tasks.Task.CompletedTask;
+		}
+
 		public static void WriteInterval(RecSession s, IntervalInfo info, string fileName, bool showProgress, bool recoverMisses)
 		{
 			info.FileName = fileName;

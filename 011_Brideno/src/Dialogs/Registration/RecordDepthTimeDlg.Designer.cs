@@ -65,7 +65,7 @@ namespace Brideno.Dialogs.Registration
         /// Handler for incoming readings; does nothing unless Recording is set and the event
         /// carries at least one point.
         /// </summary>
-#if ORIGINAL_API
+#if ORIGINAL_API // the older channel-point frames (RegisteredPoints, Chanel.Instance.Sensor, MathExtension) that no file holds or fills
         public void DataReceived(object sender, RawDataReceivedEventArgs e)
         {
             if (recording == false) return;
