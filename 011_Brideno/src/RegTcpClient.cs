@@ -253,7 +253,7 @@ namespace Brideno
 
 		/// <summary>
 		/// One frame: the tag byte, then the object in its own format (a record, curve values, a
-		/// planshet with its configuration, a settings request) or, for anything else, the
+		/// planshet with its configuration) or, for anything else, the
 		/// BinaryFormatter's.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -273,11 +273,6 @@ namespace Brideno
 			{
 				stream.WriteByte((byte)SerrializedDataType.PlanshCfgComplect);
 				(data as PlanshCfgComplect).Serrialize(stream);
-			}
-			else if (data is TcpClientSettingsRequest)
-			{
-				stream.WriteByte(BridenoMetrologyServer.SettingsRequestFrame);
-				(data as TcpClientSettingsRequest).WriteTo(stream);
 			}
 			else
 			{

@@ -90,14 +90,11 @@ namespace Brideno.Plugins
         static SourceActParamsList LoadStoredList()
             => File.Exists(ListFile) ? XmlSerrializedObject.FromFile<SourceActParamsList>(ListFile) : new SourceActParamsList();
 
-        /// <summary>Shows the object's properties for editing in a modal window.</summary>
+        /// <summary>Shows the object's properties for editing in the project's property dialog; the grid edits it in place.</summary>
         public static void ShowEditForm<T>(T obj)
         {
-            using (var form = new Form { Text = typeof(T).Name, Width = 400, Height = 300, StartPosition = FormStartPosition.CenterScreen })
-            {
-                form.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = obj });
+            using (var form = new ConfigForm(obj) { Text = typeof(T).Name, CheckChange = false })
                 form.ShowDialog();
-            }
         }
 
         public override void StartRegistring()
