@@ -10,10 +10,6 @@ namespace PrivaVio
     private ushort FErrBlckCnt;
     private ushort[] FData;
 
-    public ErrBlockTable()
-    {
-    }
-
     /// <summary>
     /// The table as the tool sends it: the offset, the count of bad blocks, then their numbers (words).
     /// </summary>

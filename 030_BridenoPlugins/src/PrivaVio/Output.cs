@@ -9,12 +9,10 @@ using Brideno.Plugins;
 namespace PrivaVio
 {
     /// <summary>
-    /// A line of the tool panel's output (the panel's AddOutput): its text and whether it reports an error.
+    /// The tool panel's output, as ReadMemoryParameters takes it (the panel writes through its AddOutput).
     /// </summary>
     public class Output
     {
-        public string Text { get; set; }
-        public bool IsError { get; set; }
     }
 
     /// <summary>
