@@ -41,16 +41,13 @@ namespace Brideno.Plugins
         }
     }
 
-    /// <summary>A spectrometer's table window: it shows the table it is given; the open one is GetInstance().</summary>
+    /// <summary>A spectrometer's table window; the open one is GetInstance().</summary>
     public class SpecTblForm : Form
     {
         static SpecTblForm current;
-        protected readonly DataGridView Grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true };
 
-        public SpecTblForm(System.Data.DataTable table)
+        public SpecTblForm()
         {
-            Grid.DataSource = table;
-            Controls.Add(Grid);
             current = this;
         }
 
@@ -66,8 +63,6 @@ namespace Brideno.Plugins
     /// <summary>СГК-1024's table window.</summary>
     public class SGK_1024TblForm : SpecTblForm
     {
-        public SGK_1024TblForm(System.Data.DataTable table) : base(table) { }
-
         /// <summary>How the tool is polled (0 and 1: the label of the parameter set follows the settings).</summary>
         public int InterfaceType { get; set; }
     }
@@ -104,8 +99,6 @@ namespace Brideno.Plugins
     public class SldSrvList
     {
         readonly List<Srv> servers = new List<Srv>();
-
-        public List<Srv> Servers => servers;
 
         public Srv GetSrv(int n)
         {

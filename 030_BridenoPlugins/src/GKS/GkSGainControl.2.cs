@@ -40,13 +40,11 @@ namespace Brideno.Plugins.GKS
             public double GamLog = 1;
         }
 
-        IQDevice device;
         Scheme currentAUP = Scheme.Main;
 
         public GKSGainControl(IQDevice device)
             : this(null, null, false)
         {
-            this.device = device;
         }
 
         public AUPTable ActiveAUPTable { get; set; } = new AUPTable();
