@@ -75,6 +75,13 @@ namespace Tests
                     var selector = new LasDepthTimeSelector();
                     form.Controls.Add(selector);
                     form.Show();
+                    // Laid out at its designed size, Apply stands in the interval group, above the
+                    // interval list and below the Open file button: nothing covers it.
+                    System.Drawing.Rectangle OnScreen(Control c) => c.Parent.RectangleToScreen(c.Bounds);
+                    var apply = OnScreen(Find<Button>(selector, "btnIntervalsApply"));
+                    Assert.True(OnScreen(Find<GroupBox>(selector, "gbIntervals")).Contains(apply)
+                        && apply.Bottom <= OnScreen(Find<GroupBox>(selector, "gbIntervalsList")).Top
+                        && apply.Top >= OnScreen(Find<Button>(selector, "btnOpenFile")).Bottom, "Apply is covered");
                     // No file yet: AksAutonomRestoreForm then processes without depths.
                     Assert.False(selector.FileOpened);
 

@@ -236,10 +236,10 @@ namespace Brideno.Controls
       // gbGraph
       // 
       this.gbGraph.Controls.Add(this.btnLeftScroll);
-      this.gbGraph.Controls.Add(this.gbIntervals);
       this.gbGraph.Controls.Add(this.gbFileOpen);
       this.gbGraph.Controls.Add(this.zgcTimeDepth);
       this.gbGraph.Controls.Add(this.btnRightScroll);
+      this.gbGraph.Controls.Add(this.gbIntervals);
       this.gbGraph.Dock = System.Windows.Forms.DockStyle.Fill;
       this.gbGraph.Location = new System.Drawing.Point(0, 0);
       this.gbGraph.Name = "gbGraph";
@@ -426,8 +426,8 @@ namespace Brideno.Controls
       // 
       // LasDepthTimeSelector
       // 
-      this.Controls.Add(this.btnOpenFile);
       this.Controls.Add(this.gbGraph);
+      this.Controls.Add(this.btnOpenFile);
       this.Name = "LasDepthTimeSelector";
       this.Size = new System.Drawing.Size(915, 404);
       this.gbGraph.ResumeLayout(false);
