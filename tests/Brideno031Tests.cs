@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Dialogs;
@@ -17,17 +16,6 @@ namespace Tests
         static T Find<T>(Control root, string name) where T : Control
             => (T)root.Controls.Find(name, true).Single();
 
-        /// <summary>Runs a WinForms job on its own STA thread, as the program's UI thread would.</summary>
-        static void RunUI(Action job)
-        {
-            Exception error = null;
-            var t = new Thread(() => { try { job(); } catch (Exception ex) { error = ex; } });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            Assert.True(t.Join(60000), "the dialog did not close");
-            if (error != null) throw new Exception("UI job failed", error);
-        }
-
         /// <summary>
         /// The depth-shift dialog (main form, interval viewer and GlobalUIWinForms open it with
         /// ShowDialog and read SelectedDepth): its resources lay it out, the arrow follows the
@@ -40,7 +28,7 @@ namespace Tests
             decimal upDepth = 0, downDepth = 0;
             string upArrow = null, downArrow = null, boxAfterSet = null;
             bool downCheckedAfterSet = false, controlsLaidOut = false;
-            RunUI(() =>
+            Run.UI(() =>
             {
                 using (var dlg = new ShiftDepthDlg())
                 {
@@ -107,7 +95,7 @@ namespace Tests
                 foreach (var src in new[] { "ak", "AK", "gk" })
                     named.Curves.Add(new LineCurve { ConstantSourse = src });
                 string[] plainTabs = null, namedTabs = null;
-                RunUI(() =>
+                Run.UI(() =>
                 {
                     using (var f = new ConstantManager(plain))
                         plainTabs = Find<TabControl>(f, "modules_tabControl").TabPages.Cast<TabPage>().Select(t => t.Text).ToArray();
@@ -141,7 +129,7 @@ namespace Tests
             object shown = null;
             Planshet applied = null;
             DialogResult result = DialogResult.None;
-            RunUI(() =>
+            Run.UI(() =>
             {
                 using (var f = new Registration3.PlanshEditor_Form(plt))
                 {

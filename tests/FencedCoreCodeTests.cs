@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Plugins;
@@ -22,17 +21,6 @@ namespace Tests
         static FencedCoreCodeTests()
         {
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
-        }
-
-        /// <summary>Runs a WinForms job on its own STA thread, as the program's UI thread would.</summary>
-        static void RunUI(Action job)
-        {
-            Exception error = null;
-            var t = new Thread(() => { try { job(); } catch (Exception ex) { error = ex; } });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            Assert.True(t.Join(60000), "the dialog did not close");
-            if (error != null) throw new Exception("UI job failed", error);
         }
 
         [Fact]
@@ -60,7 +48,7 @@ namespace Tests
         [Fact]
         public void CalibrationSettingsStartHandsTheDialogToItsHost()
         {
-            RunUI(() =>
+            Run.UI(() =>
             {
                 var dlg = new CalibrationSettingsDlg(new Calibration());
                 object sender = null;
@@ -75,7 +63,7 @@ namespace Tests
         [Fact]
         public void ListEditorHidesTheListButtonsAndShowsTheSelectedEntry()
         {
-            RunUI(() =>
+            Run.UI(() =>
             {
                 var goals = new GisGoals();
                 goals.Collection.Add(new OneGisGoal());

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Brideno;
@@ -54,21 +53,11 @@ namespace Tests
             Find<Button>(selector, "btnIntervalsApply").PerformClick();
         }
 
-        static void RunUI(Action job)
-        {
-            Exception error = null;
-            var t = new Thread(() => { try { job(); } catch (Exception ex) { error = ex; } });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            Assert.True(t.Join(60000), "the UI job did not end");
-            if (error != null) throw new Exception("UI job failed", error);
-        }
-
         [Fact]
         public void SelectorOpensDepthTimeFileAndGivesTheChosenInterval()
         {
             string depthLas = DepthTimeLas();
-            RunUI(() =>
+            Run.UI(() =>
             {
                 using (var form = new Form())
                 {
@@ -114,7 +103,7 @@ namespace Tests
             var rows = Enumerable.Range(0, 11).Select(i => $"{120000 + i * 5} {i}");
             File.WriteAllLines(timeLas, new[] { "~V", "VERS. 2.0 : LAS", "~W", "DATE. 15/03/2021 : DATE", "~C",
                 "TIME. : TIME", "GK.UR : GK", "~A" }.Concat(rows));
-            RunUI(() =>
+            Run.UI(() =>
             {
                 using (var dlg = new LasDepthExtract())
                 {

@@ -51,6 +51,17 @@ namespace Tests
             using (var p = Process.Start(new ProcessStartInfo("xdotool", "search --onlyvisible --name .") { UseShellExecute = false, RedirectStandardOutput = true }))
                 return new HashSet<string>(p.StandardOutput.ReadToEnd().Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries));
         }
+
+        /// <summary>Runs a WinForms job on its own STA thread, as the program's UI thread would.</summary>
+        public static void UI(System.Action job, int timeout = 60000)
+        {
+            System.Exception error = null;
+            var t = new System.Threading.Thread(() => { try { job(); } catch (System.Exception ex) { error = ex; } });
+            t.SetApartmentState(System.Threading.ApartmentState.STA);
+            t.Start();
+            Xunit.Assert.True(t.Join(timeout), "the UI job did not end");
+            if (error != null) throw new System.Exception("UI job failed", error);
+        }
     }
 
     /// <summary>Files the tests make as the program makes them.</summary>

@@ -65,48 +65,39 @@ namespace Tests
         [Fact]
         public void RecorderTestWindowsOpenForTheirRecorders()
         {
-            Exception error = null;
-            var t = new Thread(() =>
+            Run.UI(() =>
             {
-                try
+                GlobalUI.UI = new GlobalUIWinForms();
+                var spectr = new SpectrRegistrator { ImitationMode = true };
+                Registrator.Current = spectr;
+                spectr.RegistratorUIHelper = GlobalUI.UI.GetRegistratorUIHelper(spectr);
+                spectr.Connect(new PriborConfig(), null).Wait();
+                spectr.PriborTest(null);
+                Application.DoEvents();
+                var form = FindOpen<Brideno.Registrators.Forms.SpectrTestForm>();
+                Assert.Same(spectr, typeof(Brideno.Registrators.Forms.SpectrTestForm).GetField("dev", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form));
+                spectr.Close(null).Wait();
+                Assert.True(form.IsDisposed);
+
+                var tcp = new TcpClientRegistrator();
+                using (var test = new Brideno.Dialogs.Registrators.TCPTestForm(tcp))
                 {
-                    GlobalUI.UI = new GlobalUIWinForms();
-                    var spectr = new SpectrRegistrator { ImitationMode = true };
-                    Registrator.Current = spectr;
-                    spectr.RegistratorUIHelper = GlobalUI.UI.GetRegistratorUIHelper(spectr);
-                    spectr.Connect(new PriborConfig(), null).Wait();
-                    spectr.PriborTest(null);
+                    test.Show();
                     Application.DoEvents();
-                    var form = FindOpen<Brideno.Registrators.Forms.SpectrTestForm>();
-                    Assert.Same(spectr, typeof(Brideno.Registrators.Forms.SpectrTestForm).GetField("dev", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form));
-                    spectr.Close(null).Wait();
-                    Assert.True(form.IsDisposed);
-
-                    var tcp = new TcpClientRegistrator();
-                    using (var test = new Brideno.Dialogs.Registrators.TCPTestForm(tcp))
-                    {
-                        test.Show();
-                        Application.DoEvents();
-                        Assert.Same(tcp, test.TcpClientRegistrator);
-                    }
-
-                    // The Horiz and PKK30 windows nothing opens: they open without their device.
-                    Registrator.Current = null;
-                    foreach (Form f in new Form[] { new Brideno.Registrators.Horiz.HorizReadFilesDlg(), new Brideno.Registrators.Forms.PKK30ControlForm(null) })
-                        using (f) { f.Show(); Application.DoEvents(); }
-                    using (var f = new Form())
-                    {
-                        f.Controls.Add(new Brideno.Controls.Registrators.HorizPowerControl());
-                        f.Show();
-                        Application.DoEvents();
-                    }
+                    Assert.Same(tcp, test.TcpClientRegistrator);
                 }
-                catch (Exception ex) { error = ex; }
+
+                // The Horiz and PKK30 windows nothing opens: they open without their device.
+                Registrator.Current = null;
+                foreach (Form f in new Form[] { new Brideno.Registrators.Horiz.HorizReadFilesDlg(), new Brideno.Registrators.Forms.PKK30ControlForm(null) })
+                    using (f) { f.Show(); Application.DoEvents(); }
+                using (var f = new Form())
+                {
+                    f.Controls.Add(new Brideno.Controls.Registrators.HorizPowerControl());
+                    f.Show();
+                    Application.DoEvents();
+                }
             });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            Assert.True(t.Join(60000));
-            if (error != null) throw new Exception("UI job failed", error);
         }
 
         static T FindOpen<T>() where T : Form

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Plugins;
@@ -50,9 +49,8 @@ namespace Tests
         [Fact]
         public void HorizOpensItsTerminalSelfTestAndServiceWindows()
         {
-            Exception error = null;
             var opened = new List<Form>();
-            var t = new Thread(() =>
+            Run.UI(() =>
             {
                 IGlobalUI bakUI = GlobalUI.UI;
                 var closer = new System.Windows.Forms.Timer { Interval = 200 };
@@ -68,7 +66,6 @@ namespace Tests
                     horiz.StartSelTest();
                     horiz.ShowServiceWindow();
                 }
-                catch (Exception ex) { error = ex; }
                 finally
                 {
                     closer.Dispose();
@@ -76,10 +73,6 @@ namespace Tests
                     GlobalUI.UI = bakUI;
                 }
             });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            Assert.True(t.Join(60000));
-            if (error != null) throw new Exception("UI job failed", error);
             Assert.Collection(opened,
                 f => Assert.IsType<HorizTerminalForm>(f),
                 f => Assert.IsType<HorizSelfTestForm>(f),

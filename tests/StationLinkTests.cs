@@ -128,8 +128,7 @@ namespace Tests
             });
 
             string netName = Reg3Config.Instance.NetName;
-            Exception error = null;
-            var t = new Thread(() =>
+            Run.UI(() =>
             {
                 try
                 {
@@ -155,13 +154,8 @@ namespace Tests
                         reg.Close(null).Wait();
                     }
                 }
-                catch (Exception ex) { error = ex; }
                 finally { Reg3Config.Instance.NetName = netName; }
-            });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            Assert.True(t.Join(30000));
-            if (error != null) throw new Exception("watcher job failed", error);
+            }, 30000);
             Assert.True(server.Wait(10000), "the watcher did not close the link");
             listener.Stop();
         }
