@@ -17,6 +17,7 @@ namespace Tests
         static PluginBodiesFilledTests()
         {
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
+            RegPaths.CreateRegistrationPaths();
         }
 
         [Fact]

@@ -16,6 +16,7 @@ namespace Tests
         static PluginsCTests()
         {
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
+            RegPaths.CreateRegistrationPaths();
         }
 
         [Fact]

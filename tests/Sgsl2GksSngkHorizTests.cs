@@ -20,6 +20,7 @@ namespace Tests
         static Sgsl2GksSngkHorizTests()
         {
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
+            RegPaths.CreateRegistrationPaths();
         }
 
         /// <summary>Start shows the tool's window, a frame's six readings reach its title, and Stop closes it.</summary>

@@ -22,6 +22,7 @@ namespace Tests
         static StatusGksEnergyPluginsTests()
         {
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
+            RegPaths.CreateRegistrationPaths();
         }
 
         static RegData Frame(int size, params (int index, ushort value)[] words)

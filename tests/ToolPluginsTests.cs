@@ -18,6 +18,7 @@ namespace Tests
         static ToolPluginsTests()
         {
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
+            RegPaths.CreateRegistrationPaths();
         }
 
         static RegData Frame(int words, ushort fill, int tagAt, ushort tag)
