@@ -27,7 +27,16 @@ namespace Brideno
             }            
             // The tool path decides the archive extension and rate, so compressed files are tied
             // to the tool variant.
-            if (GetAppPath().ToLower().Contains("zenrara.exe"))
+            string app;
+            try
+            {
+                app = GetAppPath();
+            }
+            catch (Exception)
+            {
+                return;
+            }
+            if (app.ToLower().Contains("zenrara.exe"))
             {
                 ArcExt = ".zenrara";
                 Rate = 10;
