@@ -232,14 +232,14 @@ namespace Brideno
             set { _Name = value; }
         }
         /// <summary>
-        /// Builds the path as RegPaths.App plus "\Data\&lt;Name&gt;\", whereas RequredFolders uses
-        /// the directory of RegPaths.App instead.
+        /// Builds the path as the directory of RegPaths.App plus "\Data\&lt;Name&gt;\", the same
+        /// base that RequredFolders uses.
         /// </summary>
         public string OLD_WorkPath
         {
 			get{
 			var workpath = "\\Data\\" + Name + "\\";
-			return RegPaths.App + workpath;
+			return AppPath + workpath;
 			}
         }
         public string OLD_ConfigFileName
