@@ -167,9 +167,11 @@ namespace Brideno
                 }
             }
 
-            // LoadFromCollection receives a flat list, so the range p1:p2 does not reshape it into
-            // the data's two dimensions.
-            ws.Cells[GetAdrByPos(p1) + ":" + GetAdrByPos(p2)].LoadFromCollection(conv);
+            // The flat list is written cell by cell from p1, with the first dimension as rows.
+            var start = ws.Cells[GetAdrByPos(p1)].Start;
+            for (int x = 0; x < dimX; x++)
+                for (int y = 0; y < dimY; y++)
+                    ws.Cells[start.Row + x, start.Column + y].Value = conv[x * dimY + y];
         }
     }
 
