@@ -315,7 +315,7 @@ namespace BrineNor.Horiz
                 case HorizNotifyState.NoTask:
                     break;
             }
-            TimeLeftVisible = State == HorizNotifyState.NoTask || State == HorizNotifyState.Recording;
+            TimeLeftVisible = State == HorizNotifyState.Waiting || State == HorizNotifyState.Recording;
             TaskVisible = State != HorizNotifyState.NoTask;
             Status = EnumTypeConverter.GetEnumName(State);
             StatusColor = color;
