@@ -131,8 +131,8 @@ namespace BrineNor.Horiz
 
                 HorizInfoFrame.SetRegChannels(regData2, regData);
 
-                HrzFileInfo.Settings.CurrentProcessor.SetSN(HrzFileInfo.Header.PribSN1, HrzFileInfo.Header.PribSN2);
-                HrzFileInfo.Settings.CurrentProcessor.ChannelsCalculated(regData2, regData);                
+                HrzFileInfo.Settings.CurrentProcessor?.SetSN(HrzFileInfo.Header.PribSN1, HrzFileInfo.Header.PribSN2);
+                HrzFileInfo.Settings.CurrentProcessor?.ChannelsCalculated(regData2, regData);                
 
                 // The index advances by 10 only when the processor reports a complete frame, so
                 // steps of an unfinished frame share the index of the next one.

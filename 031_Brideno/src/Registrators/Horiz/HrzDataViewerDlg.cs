@@ -186,8 +186,8 @@ namespace Brideno.Registrators.Horiz
 
                     HorizInfoFrame.SetRegChannels(rd, regData);
 
-                    this.HrzFileInfo.Settings.CurrentProcessor.SetSN(this.HrzFileInfo.Header.PribSN1, this.HrzFileInfo.Header.PribSN2);
-                    this.HrzFileInfo.Settings.CurrentProcessor.ChannelsCalculated(rd, regData);
+                    this.HrzFileInfo.Settings.CurrentProcessor?.SetSN(this.HrzFileInfo.Header.PribSN1, this.HrzFileInfo.Header.PribSN2);
+                    this.HrzFileInfo.Settings.CurrentProcessor?.ChannelsCalculated(rd, regData);
 
                     // The index advances by 10 only when FrameReady reports a finished frame, so
                     // blocks of one unfinished frame are added under the same index.
