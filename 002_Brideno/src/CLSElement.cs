@@ -109,7 +109,7 @@ namespace Brideno
             else
                             if ((DataType == CLSDataType.Int16))
             {
-                w.Write((ushort)Val);
+                w.Write((short)Val);
             }
             return m.ToArray();
         }
