@@ -139,7 +139,7 @@ namespace Brideno
                 };
                 // Field 3 was already parsed as a double for the sensitivity; here it is converted
                 // to an int again, and zero leaves Tau unset (null).
-                int n = Convert.ToInt32(recs[3].Trim());
+                int n = Convert.ToInt32(deviceSens);
 				if (n == 0)
 				{
 				}
