@@ -109,7 +109,7 @@ namespace Brideno.Chart
                         SKPoint p = new SKPoint((float)(xScale.GetCoordinate(width, i)*coefScaleToUnit), (float)(yScale.GetCoordinate(height, value)*coefScaleToUnit));
                         points.Add(p);
                     }
-                    canvas.DrawPoints(SKPointMode.Lines,points.ToArray(), SKPaint);
+                    canvas.DrawPoints(SKPointMode.Polygon,points.ToArray(), SKPaint);
                 }
             }
         }
