@@ -56,6 +56,24 @@ namespace Tests
                 p => p.Red > 200 && p.Green < 50);
         }
 
+        // A curve of three points is drawn as one line through all of them: the segment from the
+        // second point to the third is there too.
+        [Fact]
+        public void ChartModelDrawsEverySegmentOfTheCurve()
+        {
+            var model = new ChartViewModel();
+            model.OnSizeChanged(200, 100);
+            var curve = new ChartCurve2D("c", 2, SKColors.Red, 2);
+            model.AddCurve(curve);
+            curve.SetData(new double[] { 0, 500, 1000 }, new double[] { 500, 600, 500 });
+            model.ProcessAutoSacale(true);
+            model.BuildBitmapObjects();
+
+            var bmp = model.Bitmap;
+            Assert.Contains(Enumerable.Range(bmp.Width * 2 / 3, bmp.Width / 3).SelectMany(x => Enumerable.Range(0, bmp.Height).Select(y => bmp.GetPixel(x, y))),
+                p => p.Red > 200 && p.Green < 50);
+        }
+
         // The constants manager adds a tool number with the planshet's curves in it and lists the
         // numbers in numeric order.
         [Fact]

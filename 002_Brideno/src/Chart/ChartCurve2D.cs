@@ -104,7 +104,7 @@ namespace Brideno.Chart
                         SKPoint p = new SKPoint((float)(xScale.GetCoordinate(width, XData[i]) * coefScaleToUnit), (float)(yScale.GetCoordinate(height, YData[i]) * coefScaleToUnit));
                         points.Add(p);
                     }
-                    canvas.DrawPoints(SKPointMode.Lines, points.ToArray(), SKPaint);
+                    canvas.DrawPoints(SKPointMode.Polygon, points.ToArray(), SKPaint);
                 }
             }
         }
