@@ -136,7 +136,7 @@ namespace Brideno.Chart
 
                 if (YScale.Auto == true)
                 {
-                    if (p.Y > YScale.Max || p.Y < YScale.Min) return true;
+                    if (CoordToScale(p.Y) > YScale.Max || CoordToScale(p.Y) < YScale.Min) return true;
                 }
             }
             return false;
@@ -165,7 +165,7 @@ namespace Brideno.Chart
                 var points = Points.Where(p => IsPointVisibleByX(p, xScale)).Select(p => PointToSkPoint(p, xScale, width, yScale, height)).ToArray();
                 if (points.Length > 1)
                 {
-                    canvas.DrawPoints(SKPointMode.Lines, points, SKPaint);
+                    canvas.DrawPoints(SKPointMode.Polygon, points, SKPaint);
                 }
                 // Taken from the last stored point even when that point fell outside the X margin.
                 if (Points.Count > 0)
