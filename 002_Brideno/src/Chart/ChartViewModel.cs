@@ -533,9 +533,12 @@ namespace Brideno.Chart
             var sel = Selections.FirstOrDefault(s => { return s.Name == name; });
             if (sel != null)
             {
-                // SelectionIndex is not adjusted; CurrentSelection returns null when it is out of
-                // range.
+                // SelectionIndex wraps to the first selection when it falls out of range.
                 Selections.Remove(sel);
+                if (SelectionIndex >= Selections.Count)
+                {
+                    SelectionIndex = 0;
+                }
             }
             RaiseNeedRebuild();
         }
