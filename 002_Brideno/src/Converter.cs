@@ -56,10 +56,8 @@ public class LimitedDoubleConverter : NormDoubleConverter
 		{
 			if (limiterAttribute != null)
 			{
-				// The fallback is always an int: on a parse failure a double property gets Default
-				// truncated toward zero and boxed as int, not as double. For example, Default 2.7
-				// yields the int 2.
-				result = (int)limiterAttribute.Default;
+				// On a parse failure a double property gets Default, boxed as double.
+				result = (double)limiterAttribute.Default;
 			}
 			else
 			{

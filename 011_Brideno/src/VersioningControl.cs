@@ -144,7 +144,7 @@ namespace Brideno
             {
                 LimiterAttribute lim = ((AttributeCollection)context.PropertyDescriptor.Attributes)[typeof(LimiterAttribute)] as LimiterAttribute;
                 if(lim!=null)
-                    return (int)lim.Default;
+                    return (double)lim.Default;
                 return context.PropertyDescriptor.GetValue(context.Instance);
             }
         }
