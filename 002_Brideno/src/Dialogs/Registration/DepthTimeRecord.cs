@@ -109,7 +109,7 @@ namespace Brideno.Dialogs.Registration
 
             // Milliseconds are cut to hundredths, so 347 ms gives 34 and the value is written as
             // .34.
-            int sss06 = ( rec.Time.Millisecond / 10 ) * 10;
+            int sss06 = rec.Time.Millisecond / 10;
             string fff = rec.Time.Hour.ToString( "00" ) +
                rec.Time.Minute.ToString( "00" ) +
                rec.Time.Second.ToString( "00" ) + "." + sss06.ToString( "00" );      // секунда
