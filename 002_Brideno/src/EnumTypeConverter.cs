@@ -124,14 +124,15 @@ namespace Brideno
                 if (!cacheFieldsEnumTypeForConvertTo.ContainsKey(enumTypeName))
                 {
                     string resourceName = enumType.Name + "_" + enumItem.ToString();
-                    // Enum.GetName returns null for a value with no named member, and GetField
-                    // then throws, so combined flags or undefined numbers fail here.
-                    FieldInfo fi = enumType.GetField(Enum.GetName(enumType, enumItem));
+                    // Enum.GetName returns null for a value with no named member, so combined
+                    // flags or undefined numbers have no field and keep their plain text.
+                    string memberName = Enum.GetName(enumType, enumItem);
+                    FieldInfo fi = memberName != null ? enumType.GetField(memberName) : null;
 
                     // A GDescriptionAttribute wins over a plain Description; the member name is
                     // passed as the fallback for localizing.
-                    GDescriptionAttribute attrib = (GDescriptionAttribute)Attribute.GetCustomAttribute(fi, typeof(GDescriptionAttribute));
-                    DescriptionAttribute attrib2 = (DescriptionAttribute)Attribute.GetCustomAttribute(fi, typeof(DescriptionAttribute));
+                    GDescriptionAttribute attrib = fi != null ? (GDescriptionAttribute)Attribute.GetCustomAttribute(fi, typeof(GDescriptionAttribute)) : null;
+                    DescriptionAttribute attrib2 = fi != null ? (DescriptionAttribute)Attribute.GetCustomAttribute(fi, typeof(DescriptionAttribute)) : null;
 
                     if (attrib != null)
                     {
@@ -178,7 +179,7 @@ namespace Brideno
                                 string baseName = assembly.ToString();
                                 // The assembly's display text is cut at its first comma to get the
                                 // simple name, e.g. "MyLib, Version=..." gives "MyLib".
-                                ResourceManager rm = new ResourceManager(baseName.Substring(0, baseName.IndexOf(',')) + ".Localization.Dictionary.resources", assembly);
+                                ResourceManager rm = new ResourceManager(baseName.Substring(0, baseName.IndexOf(',')) + ".Localization.Dictionary", assembly);
                                 string str = rm.GetString(resourceName);
                                 if (str == null)
                                 {
