@@ -107,7 +107,7 @@ namespace Brideno
             string extensionPart = Path.GetExtension(newName);
             while (File.Exists(newName))
             {
-                newName = dirName + namePart + "(" + nameCounter++ + extensionPart;
+                newName = dirName + namePart + "(" + nameCounter++ + ")" + extensionPart;
             }
             return newName;
         }
