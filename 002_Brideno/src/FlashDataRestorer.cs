@@ -78,7 +78,7 @@ namespace Brideno
                 // division makes this 0 when CicleTimeMs exceeds 1000.
                 int cnt = timeM * 60 * (1000 / CicleTimeMs);
                 // Output name records the start zone and minutes, e.g. num_6000_time_10.dat.
-                var fileName2 = "C:\\num_" + num + "_time_" + timeM + ".dat";
+                var fileName2 = Path.Combine(Path.GetDirectoryName(fileName), "num_" + num + "_time_" + timeM + ".dat");
 
                 using (FileStream fs = new FileStream(fileName, FileMode.Open))
                 {
@@ -310,7 +310,7 @@ namespace Brideno
             byte[] data = new byte[ZoneSizeBytes];
             if (br.BaseStream.Length - br.BaseStream.Position < ZoneSizeBytes)
             {
-                br.Read(data, 0, (int)(br.BaseStream.Length - br.BaseStream.Position));
+                br.Read(data, 0, (int)Math.Max(0, br.BaseStream.Length - br.BaseStream.Position));
             }
             else
             {
@@ -353,7 +353,7 @@ namespace Brideno
                 var br = new BinaryReader(fs);
                 long offset = 0;
                 long ind = zone - FileZoneOffset;
-                if (CheckValidOffset(ind, br, zone)) return FileZoneOffset;
+                if (ind * 512 + ZoneSizeBytes + 4 <= fs.Length && CheckValidOffset(ind, br, zone)) return FileZoneOffset;
                 while (fs.Position < fs.Length - ZoneSizeBytes * 2)
                 {
                     if (CheckValidOffset(offset, br, zone))
