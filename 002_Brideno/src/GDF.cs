@@ -629,6 +629,8 @@ namespace Brideno
                 // The first space splits name from value. If a brace comes before it, the name
                 // runs through the first closing brace.
                 int br = vtemp.IndexOf(' ');
+                if (br < 0)
+                    br = vtemp.Length;
                 int br2 = vtemp.IndexOf('{');
                 int br3 = vtemp.IndexOf('}');
 
@@ -637,7 +639,7 @@ namespace Brideno
                     br = br3 + 1;
                 }
 
-                // A value with no space and no braces gives IndexOf -1, and Substring then throws.
+                // A value with no space is taken whole, up to any first closing brace, as the name.
                 string name2 = vtemp.Substring(0, br);
                 string subel = vtemp.Substring(br, vtemp.Length - br);
                 _SubElements.Add(new TclElement(name2, subel));
