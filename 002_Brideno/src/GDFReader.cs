@@ -37,9 +37,9 @@ namespace Brideno
         /// </summary>
         public double Step
         {
-            // This divides by the record count rather than by count-1. Zero records give NaN
+            // This divides by the interval count, count-1. A single record gives NaN
             // (0/0).
-            get { return (MaxDepth - MinDepth) / Data.Count; }
+            get { return (MaxDepth - MinDepth) / (Data.Count - 1); }
         }
         #endregion
 
