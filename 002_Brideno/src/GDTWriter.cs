@@ -180,7 +180,7 @@ namespace Brideno
 			// order.
 			for (i = 1; i <= Sz; i++)
 			{
-				data_bw.Write(b1, All - i * sz, sz);
+				data_bw.Write(b1, (Sz - i) * sz, sz);
 			}
 			Stop_Record();
 		}
