@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 using Brideno.Registrators;
@@ -722,12 +723,21 @@ namespace Brideno
             var s = cmd.Substring(ind + 1).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (s.Length == 0)
                 return;
+            byte parsed;
+            foreach (var token in s)
+            {
+                if (!byte.TryParse(token, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out parsed))
+                {
+                    SendMessage("Неверная команда: " + cmd);
+                    return;
+                }
+            }
             string msg = "Команда в Гектор:\r\n[" + s[0] + "]";
             for (int i = 0; i < s.Length; i++)
             {
                 byte b = 0x00;
-                // Each token is parsed as hex. A malformed token throws an exception on the
-                // exchange thread.
+                // Each token is parsed as hex. Malformed commands are rejected before anything
+                // is sent.
                 b = Convert.ToByte("0x" + s[i], 16);
                 if (i == 0)
                 {
