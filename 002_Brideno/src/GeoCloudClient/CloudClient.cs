@@ -544,7 +544,19 @@ namespace Brideno.GeoCloudClient
             catch (OperationCanceledException exc)
             {
                 Logger.LogError(exc, "DoStationExhangeJob");
+                var oldHub = hubConnection;
                 hubConnection = null;
+                if (oldHub != null)
+                {
+                    try
+                    {
+                        await oldHub.DisposeAsync();
+                    }
+                    catch (Exception disposeExc)
+                    {
+                        Logger.LogError(disposeExc, "DoStationExhangeJob");
+                    }
+                }
             }
             catch (Exception exc)
             {
