@@ -143,7 +143,7 @@ namespace Brideno
                 assembly = Assembly.GetEntryAssembly();
             }
 
-            if (assembly.GetName().Name == uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(50))
+            if (assembly != null && assembly.GetName().Name == uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(50))
             {
                 // This rewrites the stored table name, so the change persists for later lookups
                 // through this instance.
