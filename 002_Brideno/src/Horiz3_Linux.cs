@@ -52,8 +52,10 @@ namespace Brideno
         public byte[] Bulk_in_Linux(byte ep, int len)
         {
             byte[] data = new byte[len];
-            // The transfer result is ignored, so unfilled bytes stay zero.
-            fx2_bulk_transfer(DeviceHandle, ep, data, len);
+            // A negative transfer result is reported as an error.
+            int res = fx2_bulk_transfer(DeviceHandle, ep, data, len);
+            if (res < 0)
+                throw new Exception("Ошибка чтения данных: " + res);
 
             return data;
         }
