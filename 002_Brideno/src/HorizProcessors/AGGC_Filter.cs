@@ -23,11 +23,11 @@ namespace Brideno.HorizProcessors
             }
             double mean = pidLocalData.Average();
             // A reading passes only up to 1.5 times the window mean, e.g. mean 10 allows 15;
-            // rejected readings never enter the window.
-            if ((current / mean) <= 1.5)
+            // every reading enters the window so it follows a lasting change in level.
+            pidLocalData.Add(current);
+            pidLocalData.RemoveAt(0);
+            if (current <= 1.5 * mean)
             {
-                pidLocalData.Add(current);
-                pidLocalData.RemoveAt(0);
                 return true;
             }
             return false;
