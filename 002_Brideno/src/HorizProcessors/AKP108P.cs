@@ -82,9 +82,8 @@ namespace Brideno.HorizProcessors
                     var wave = waves[item];
                     for (int i = 0; i < wave.Length; i++)
                     {
-                        // Starts at a fixed 2000 rather than OutputWavesStartWords, so the
-                        // "outwavestart" parameter has no effect here.
-                        newData[2000 + item * AcArraySize + i] = wave[i];
+                        // Starts at OutputWavesStartWords, set by the "outwavestart" parameter.
+                        newData[OutputWavesStartWords + item * AcArraySize + i] = wave[i];
                     }
                 }
             }
