@@ -37,9 +37,12 @@ namespace Brideno.HorizProcessors
                 int.TryParse(prms["wavecount"], out WaveCount);
             if (prms.ContainsKey("acoffset"))
                 int.TryParse(prms["acoffset"], out AcByteOffset);
-            // Dereferences the plugin without a null check, unlike the other members.
-            AMK_Plugin.AcByteOffset = AcByteOffset;
-            AMK_Plugin.WordsBeforeAC = AcByteOffset / 2;
+            // Passes the offsets to the plugin when it is loaded, like the other members.
+            if (AMK_Plugin != null)
+            {
+                AMK_Plugin.AcByteOffset = AcByteOffset;
+                AMK_Plugin.WordsBeforeAC = AcByteOffset / 2;
+            }
         }
 
         public override void ProcessData(RegData rd, HorizDeviceSettings s)
