@@ -54,11 +54,11 @@ namespace Brideno.HorizProcessors
 			bool flag = !this.buffers.ContainsKey(frame);
 			if (flag)
 			{
-				// Per-frame buffers are created here, but data is always assembled into the single
-				// shared buffer.
+				// Per-frame buffers are created here, and data is assembled into the buffer of its
+				// own frame.
 				this.buffers.Add(frame, new ushort[22100]);
 			}
-			array = this.buffer;
+			array = this.buffers[frame];
 			int number = this.GetNumber(rd);
 			// Part numbers 1..11 each fill a 2000-slot window; part 11 ends at index 22098, inside
 			// the 22100 buffer.
