@@ -134,7 +134,7 @@ namespace Brideno
             {
                 var p = HorizDeviceSettings.GetHorizPlanshets().FirstOrDefault(
                     pp => pp.Name == Header.PribName);
-                if (p != null)
+                if (p != null && p.HorizDeviceSettings != null)
                 {
                     Header.PribType = p.HorizDeviceSettings.DeviceTypeCode;
                 }
