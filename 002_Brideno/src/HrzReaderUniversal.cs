@@ -248,6 +248,11 @@ namespace Brideno
                     {
                         depthValues[i] = times[timeKeys[i]];
                     }
+                    if (timeKeys.Length == 0)
+                    {
+                        timeKeys = null;
+                        depthValues = null;
+                    }
                 }
 
                 string fileToOpen = hrzFileInfo.FullFileName;
@@ -479,9 +484,9 @@ namespace Brideno
                                 {
                                     var X = rd.Time.ToOADate();
 
-                                    var index = 0;
+                                    var index = timeKeys.Length - 1;
                                     // Finds the last key not greater than X. When no later key
-                                    // exists, index stays 0.
+                                    // exists, the last key is used.
                                     for (int i = 1; i < timeKeys.Length; i++)
                                     {
                                         if (timeKeys[i] > X)
@@ -490,7 +495,7 @@ namespace Brideno
                                             break;
                                         }
                                     }
-                                    var depth = timeKeys[index];
+                                    var depth = depthValues[index];
                                     if (index < timeKeys.Length - 1)
                                     {
                                         var nextIndex = index + 1;
@@ -549,7 +554,7 @@ namespace Brideno
 
                                 // && binds tighter than ||, so a nonzero DataA[8] keeps the frame
                                 // even when the processor rejects it or the condition fails.
-                                if (cancelSave == false && dataCorrect != false && hrzFileInfo.Settings.CurrentProcessor.ConditionTrue(rd, condition) || rd.DataA[8] != 0)
+                                if (cancelSave == false && dataCorrect != false && (hrzFileInfo.Settings.CurrentProcessor == null || hrzFileInfo.Settings.CurrentProcessor.ConditionTrue(rd, condition)) || rd.DataA[8] != 0)
                                 {
                                     // curDepth counts stored frames only.
                                     curDepth++;
@@ -562,7 +567,10 @@ namespace Brideno
                                         numReadW = spectr.SeWindowsSumChannels(rdReg, numReadW);
                                     }
 
-                                    hrzFileInfo.Settings.CurrentProcessor.ChannelsCalculated(rdReg, rd);
+                                    if (hrzFileInfo.Settings.CurrentProcessor != null)
+                                    {
+                                        hrzFileInfo.Settings.CurrentProcessor.ChannelsCalculated(rdReg, rd);
+                                    }
 
                                     tuQueue.AddData(rd, rdReg);
 
