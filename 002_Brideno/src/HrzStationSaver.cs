@@ -21,6 +21,9 @@ namespace Brideno
 		{
 			LASReader las = new LASReader();
 
+			// разбор данных последнего шага, если остались
+			CalcStep();
+
 			if (steps.Count > 1)
 			{
 				// Depths are kept in centimetres and written in metres, e.g. DestIndex 12345 gives
@@ -34,7 +37,7 @@ namespace Brideno
 			las.ApplyStartEndTime(info.StartDateTime, info.EndDateTime);
 
 			las.LasParams.CurvesInfo.Clear();
-			las.LasParams.CurvesInfo.Add(new LasInfo("DEPTH", "CM", "", "глубина измерения"));
+			las.LasParams.CurvesInfo.Add(new LasInfo("DEPTH", "M", "", "глубина измерения"));
 			las.LasParams.CurvesInfo.Add(new LasInfo("TIME", "", "", "время измерения"));
 
 			var lines = Planshet.LineCurves.Where(l => l.SaveCurveToLas).ToArray();
