@@ -56,8 +56,8 @@ namespace Brideno
                             continue;
                         }
 
-                        // A header line becomes the group name verbatim, brackets included, so
-                        // lookups by name compare against that exact text.
+                        // A header line becomes the group name verbatim, brackets included;
+                        // GetRecord also accepts the name without brackets.
                         if (str[0] == '[')
                         {
                             // The group being filled is stored only when the next header or the
@@ -119,7 +119,7 @@ namespace Brideno
             // Case-insensitive match on group and key, skipping remark records. The first match in
             // file order wins when keys repeat.
             foreach (INIGroup g in Groups)
-                if (g.Name.ToLower() == group.ToLower())
+                if (g.Name.ToLower() == group.ToLower() || g.Name.ToLower() == "[" + group.ToLower() + "]")
                     foreach (INIRecord r in g.Records)
                         if (!r.Remark)
                             if (r.Name.ToLower() == param.ToLower())
@@ -203,10 +203,9 @@ namespace Brideno
                             if (r.Name == "Porog" + i.ToString())
                             {
                                 // Inverse of the GetPorogs conversion: 4.0 V gives 255 - 204 = 51.
-                                // A non-integral result is written with a fraction and
-                                // current-culture formatting, so int.TryParse in GetPorogs can
-                                // then reject it.
-                                r.Value = (255 - porogs[i - 1] * (255.0f / 5.0f)).ToString();
+                                // The result is rounded to a whole raw value so int.TryParse in
+                                // GetPorogs accepts it.
+                                r.Value = ((int)Math.Round(255 - porogs[i - 1] * (255.0f / 5.0f))).ToString();
                             }
                         }
                     }
