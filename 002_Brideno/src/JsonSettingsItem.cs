@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace Brideno
 {
@@ -25,14 +26,15 @@ namespace Brideno
         public string TypeName { get; set; }
 
         /// <summary>
-        /// Type.GetType needs TypeName to resolve in the loaded assemblies; on any failure it logs
-        /// and returns null.
+        /// TypeName is resolved by Type.GetType, else in the loaded assemblies; on any failure it
+        /// logs and returns null.
         /// </summary>
         public object GetObject()
         {
             try
             {                
-                return System.Text.Json.JsonSerializer.Deserialize(JsonData, Type.GetType(TypeName));
+                var type = Type.GetType(TypeName) ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(TypeName)).FirstOrDefault(t => t != null);
+                return System.Text.Json.JsonSerializer.Deserialize(JsonData, type);
             }
             catch (Exception ex)
             {
