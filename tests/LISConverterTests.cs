@@ -64,6 +64,35 @@ namespace Tests
             Assert.Equal(1010, last[14] | last[15] << 8);
         }
 
+        // A one-byte GDT channel (format 2, what view code 66 converts to) goes to LIS as view
+        // code 66 and comes back as format 2 with its bytes.
+        [Fact]
+        public void GdtFormat2ToLisAndBackKeepsItsBytes()
+        {
+            string dir = NewDir();
+            var b = new GDTWriter(dir + "B.gdt", "B") { DirectionUp = false };
+            b.Params.Format = 2;
+            b.Params.Step = 0.1;
+            b.SetStartDepth(100);
+            b.Start_Record();
+            for (int i = 0; i <= 10; i++)
+                b.WriteData(new byte[] { (byte)(i * 20) }, 0, 1);
+            b.WriteParamData();
+            b.Stop_Record();
+
+            var converter = new LIS_GDT_Converter();
+            converter.ConvertGDTToLIS(dir + "out.lis", new List<string> { dir + "B.gdt" });
+            var reader = new LISReader(dir + "out.lis");
+            reader.Scan();
+            Assert.Equal(66, reader.GetDatum("B").ViewCode);
+            string[] names = converter.ConvertLisToGDT(reader, dir + "back/", new List<string> { "B" });
+
+            var back = new GDTReader(names[0]);
+            Assert.Equal(2, back.Params.Format);
+            Assert.Equal(11, back.DataCount);
+            Assert.Equal(new byte[] { 0, 20, 40, 60, 80, 100, 120, 140, 160, 180, 200 }, File.ReadAllBytes(names[0] + ".gpd"));
+        }
+
         // A cut-off LIS file is refused with the LISException that LISConverter reports as
         // "Неверный формат файла".
         [Fact]

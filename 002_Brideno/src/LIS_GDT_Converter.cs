@@ -310,6 +310,10 @@ namespace Brideno
                     {
                         Datums[j].ViewCode = 68;
                     }
+                    else if (R.Params.Format == 2)
+                    {
+                        Datums[j].ViewCode = 66;
+                    }
 
                     // Each channel contributes one entry per frame. Its byte size adds to
                     // FrameSize, which must match the bytes that GetDataForLIS writes per channel.
