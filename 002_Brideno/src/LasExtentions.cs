@@ -3,6 +3,7 @@ namespace Brideno
     using Registration;
     using Office;
     using System;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Threading.Tasks;
@@ -96,9 +97,9 @@ namespace Brideno
                             throw new Exception("Неверный формат LAS. Не найдена запись STOP");
                         }
                         //установка новых записей
-                        reader.LasParams.WellInfo.ChangeVal("STEP", STEP.Value.ToString("0.00"));
-                        reader.LasParams.WellInfo.ChangeVal("STRT", STRT.Value.ToString("0.00"));
-                        reader.LasParams.WellInfo.ChangeVal("STOP", STOP.Value.ToString("0.00"));
+                        reader.LasParams.WellInfo.ChangeVal("STEP", STEP.Value.ToString("0.00", CultureInfo.InvariantCulture));
+                        reader.LasParams.WellInfo.ChangeVal("STRT", STRT.Value.ToString("0.00", CultureInfo.InvariantCulture));
+                        reader.LasParams.WellInfo.ChangeVal("STOP", STOP.Value.ToString("0.00", CultureInfo.InvariantCulture));
 
                         if (Progress.Canceling == true)
                         {
@@ -145,6 +146,7 @@ namespace Brideno
                         row++;
                     }
                     row++;
+                }
 
                     for (int i = 0; i < las.LasParams.CurvesInfo.Count; i++)
                     {
@@ -165,7 +167,6 @@ namespace Brideno
                             ep[j, row + i] = arr[j].ToString();
                         }
                     }
-                }
                 ep.Save(fileName);
             }
             finally

@@ -97,9 +97,9 @@ namespace Brideno
 
                     // The new values are written only after all three have been read and checked,
                     // so a failing file is never half updated.
-                    replay.LasParams.WellInfo.ChangeVal(nQV13SKh5kYeoySBEG.oQEbVKLw2cYnuFfoMU.SDxHI543rQY(0x52C), valtmp.Value.ToString(nQV13SKh5kYeoySBEG.oQEbVKLw2cYnuFfoMU.SDxHI543rQY(0x65E)));
-                    replay.LasParams.WellInfo.ChangeVal(nQV13SKh5kYeoySBEG.oQEbVKLw2cYnuFfoMU.SDxHI543rQY(0x538), valbs5.Value.ToString(nQV13SKh5kYeoySBEG.oQEbVKLw2cYnuFfoMU.SDxHI543rQY(0x65E)));
-                    replay.LasParams.WellInfo.ChangeVal(nQV13SKh5kYeoySBEG.oQEbVKLw2cYnuFfoMU.SDxHI543rQY(0x544), valkb.Value.ToString(nQV13SKh5kYeoySBEG.oQEbVKLw2cYnuFfoMU.SDxHI543rQY(0x65E)));
+                    replay.LasParams.WellInfo.ChangeVal(nQV13SKh5kYeoySBEG.oQEbVKLw2cYnuFfoMU.SDxHI543rQY(0x52C), valtmp.Value.ToString(nQV13SKh5kYeoySBEG.oQEbVKLw2cYnuFfoMU.SDxHI543rQY(0x65E), System.Globalization.CultureInfo.InvariantCulture));
+                    replay.LasParams.WellInfo.ChangeVal(nQV13SKh5kYeoySBEG.oQEbVKLw2cYnuFfoMU.SDxHI543rQY(0x538), valbs5.Value.ToString(nQV13SKh5kYeoySBEG.oQEbVKLw2cYnuFfoMU.SDxHI543rQY(0x65E), System.Globalization.CultureInfo.InvariantCulture));
+                    replay.LasParams.WellInfo.ChangeVal(nQV13SKh5kYeoySBEG.oQEbVKLw2cYnuFfoMU.SDxHI543rQY(0x544), valkb.Value.ToString(nQV13SKh5kYeoySBEG.oQEbVKLw2cYnuFfoMU.SDxHI543rQY(0x65E), System.Globalization.CultureInfo.InvariantCulture));
 
                     if (Progress.Canceling)
                         break;
