@@ -137,16 +137,15 @@ namespace Brideno
                     var oz = intervals[n];
                     if (prms.CopySourceData)
                     {
-                        // File.Copy without overwrite throws if the file already exists in p,
-                        // aborting the rest of the export.
-                        File.Copy(oz.IntervalInfo.FileName, Path.Combine(p, Path.GetFileName(oz.IntervalInfo.FileName)));
+                        // File.Copy overwrites a file that already exists in p.
+                        File.Copy(oz.IntervalInfo.FileName, Path.Combine(p, Path.GetFileName(oz.IntervalInfo.FileName)), true);
                     }
                     if (prms.CopySourceDataRD)
                     {
                         string rdFile = Path.Combine(Path.GetDirectoryName(oz.IntervalInfo.FileName), Path.GetFileNameWithoutExtension(oz.IntervalInfo.FileName) + ".rd");
                         if (File.Exists(rdFile))
                         {
-                            File.Copy(rdFile, Path.Combine(p, Path.GetFileName(rdFile)));
+                            File.Copy(rdFile, Path.Combine(p, Path.GetFileName(rdFile)), true);
                         }
                     }
 
@@ -243,7 +242,7 @@ namespace Brideno
                     {
                         foreach (var f in oz.IntervalInfo.OtherFormatFiles.Where(f => File.Exists(f)))
                         {
-                            File.Copy(f, Path.Combine(p, Path.GetFileName(f)));
+                            File.Copy(f, Path.Combine(p, Path.GetFileName(f)), true);
                         }
                     }
                 }
