@@ -136,6 +136,7 @@ namespace Brideno.MIR
             las = new LASReader();
             las.Step = step;
             DataCount = 0;
+            depth = 0;
             las.AddStandardInfo(false);
             las.LasParams.CurvesInfo.Add(new LasInfo("Seconds", ""));
             las.LasParams.OtherInfo.Add(new LasInfo("IPRB","",PriborName,"Имя прибора"));
