@@ -212,7 +212,7 @@ namespace Brideno.MIR
 			{
 				res[i] = -9999D; //empty
 			}
-			for (var i = 0; i < cnt; i++)
+			for (var i = 0; offset >= 0 && i < cnt; i++)
 			{
 				res[i + subOffset] = this.RawData[i];
 			}
