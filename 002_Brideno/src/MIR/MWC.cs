@@ -170,16 +170,16 @@ namespace Brideno.MIR
                     // first packet in the file.
                     var refDate = new DateTime(DateTime.Now.Year, 1, 1, 0, 0, 0);
                     List<MIRPacket> packetsForSave = new List<MIRPacket>();
-                    // A short final sector makes the Sector constructor read past the end of its
-                    // array and throw.
+                    // A short final sector is ignored.
                     while (fs.Position < fs.Length)
                     {
                         float percent = ((float)fs.Position / (float)fs.Length) * 100;
                         Progress.SetValue((int)percent);
-                        // Cancelling returns at once. A partly filled last block is then never
-                        // written, and packets already counted can't be fetched by GetPaket.
-                        if (Progress.Canceling) return;
+                        // Cancelling stops reading. The partly filled last block is still
+                        // written below, so counted packets can be fetched by GetPaket.
+                        if (Progress.Canceling) break;
                         var byteSector = br.ReadBytes(SectorSize);
+                        if (byteSector.Length < SectorSize) break;
                         Sector sector = new Sector(byteSector);
                         foreach (MIRPacket p in sector.Pockets)
                         {
@@ -302,6 +302,7 @@ namespace Brideno.MIR
                         {
                             Progress.SetValue(fs.Position, fs.Length);
                             var byteSector = br.ReadBytes(SectorSize);
+                            if (byteSector.Length < SectorSize) break;
                             Sector sector = new Sector(byteSector);
                             AllSectors++;
 
@@ -348,12 +349,11 @@ namespace Brideno.MIR
                         }
                         sw.WriteLine(StringExtentions.GetDateString(false));
                         sw.WriteLine(Path.GetFileName(fileName));
-                        // If no sector had a valid date, firstDate has no value and .Value throws.
-                        // An empty file also makes AllSectors zero, and the percentage below then
-                        // divides by zero.
-                        sw.WriteLine("Начало: " + StringExtentions.GetDateString(firstDate.Value, false));
-                        sw.WriteLine("Конец: " + StringExtentions.GetDateString(lastDate.Value, false));
-                        sw.WriteLine("Нечитаемых секторов: " + CountErrorSector.ToString() + " (" + (((100 * CountErrorSector) / AllSectors)).ToString() + " %)");
+                        // If no sector had a valid date, the dates are written as "-".
+                        // An empty file gives a percentage of zero.
+                        sw.WriteLine("Начало: " + (firstDate.HasValue ? StringExtentions.GetDateString(firstDate.Value, false) : "-"));
+                        sw.WriteLine("Конец: " + (lastDate.HasValue ? StringExtentions.GetDateString(lastDate.Value, false) : "-"));
+                        sw.WriteLine("Нечитаемых секторов: " + CountErrorSector.ToString() + " (" + (AllSectors > 0 ? ((100 * CountErrorSector) / AllSectors) : 0).ToString() + " %)");
                         sw.WriteLine("Нечитаемых пакетов: " + CountErrorPacket.ToString());
                         sw.WriteLine("Одинаковых счётчиков: " + CountErrorCounter.ToString());
                         sw.Write("Номера: ");
