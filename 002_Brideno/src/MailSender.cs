@@ -33,30 +33,34 @@ namespace Brideno
         {
             try
             {
-                MailMessage mm = new MailMessage();
-                mm.From = FromAdress;
-                mm.To.Add(adr);
-                mm.Subject = sub;
-                mm.Body = msg;
-                string[] aa = att;
-                // A missing attachment file throws here, before anything is sent, and the call
-                // reports failure.
-                for (int n = 0; n < aa.Length; n++)
+                using (MailMessage mm = new MailMessage())
                 {
-                    string a = aa[n];
-                    mm.Attachments.Add(new Attachment(a));
+                    mm.From = FromAdress;
+                    mm.To.Add(adr);
+                    mm.Subject = sub;
+                    mm.Body = msg;
+                    string[] aa = att;
+                    // A missing attachment file throws here, before anything is sent, and the call
+                    // reports failure.
+                    for (int n = 0; n < aa.Length; n++)
+                    {
+                        string a = aa[n];
+                        mm.Attachments.Add(new Attachment(a));
+                    }
+                    // Sends with SSL over port 25 using only the Pass credentials, never the process's
+                    // default credentials.
+                    using (SmtpClient sc = new SmtpClient(SmtpAdress)
+                    {
+                        EnableSsl = true,
+                        Port = 25,
+                        UseDefaultCredentials = false,
+                        Credentials = Pass,
+                    })
+                    {
+                        sc.Send(mm);
+                    }
+                    return true;
                 }
-                // Sends with SSL over port 25 using only the Pass credentials, never the process's
-                // default credentials.
-                SmtpClient sc = new SmtpClient(SmtpAdress)
-                {
-                    EnableSsl = true,
-                    Port = 25,
-                    UseDefaultCredentials = false,
-                    Credentials = Pass,
-                };
-                sc.Send(mm);
-                return true;
             }
             catch (Exception ex)
             {
