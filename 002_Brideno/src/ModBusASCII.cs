@@ -115,7 +115,7 @@ namespace Brideno
         private byte[] GetWriteCmdArr(int prmAdress, int val)
         {
             byte func = 6;
-            var cmdStr = $":{Adress:X2}{func:X2}{prmAdress:x4}{val:X4}";
+            var cmdStr = $":{Adress:X2}{func:X2}{prmAdress:X4}{val:X4}";
             var lrc = LRC(Encoding.ASCII.GetBytes(cmdStr), 1, cmdStr.Length);
             cmdStr += $"{lrc:X2}\r\n";
             return Encoding.ASCII.GetBytes(cmdStr);
