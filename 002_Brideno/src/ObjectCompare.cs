@@ -189,7 +189,7 @@ namespace Brideno
                                         // array's own path with no index.
                                         if (formatValue(l1.GetValue(i)) != formatValue(l2.GetValue(i)))
                                         {
-                                            a.Add(new ObjectsDiffItem(pn, l1.GetValue(i).ToString(), l2.GetValue(i).ToString()));
+                                            a.Add(new ObjectsDiffItem(pn, formatValue(l1.GetValue(i)), formatValue(l2.GetValue(i))));
                                         }
                                     }
                                 }
