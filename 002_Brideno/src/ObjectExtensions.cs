@@ -57,7 +57,7 @@ namespace Brideno
             {
                 // One shared hasher is created lazily and reused by both ComputeHash overloads.
                 if (s256 == null) s256 = new SHA256Managed();
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                 var buf = s256.ComputeHash(fs);
 
                 var s = new StringBuilder();
