@@ -34,11 +34,14 @@ namespace Brideno.Office{
             try{
 
                 int cl, row;
-                string adrLine = adr.Substring(0,1).ToUpper();
-                string ss = adr.Substring(1, adr.Length-1);
-                // Only a single leading letter is read, so "AA10" fails to parse; "B3" gives
-                // column 1, row 2.
+                int n = 0;
+                while(n < adr.Length && n < 3 && Char.IsLetter(adr[n])) n++;
+                string adrLine = adr.Substring(0,n).ToUpper();
+                string ss = adr.Substring(n, adr.Length-n);
+                // Up to three leading letters (XFD is the last column) are read, so "AA10" gives
+                // column 26; "B3" gives column 1, row 2.
                 cl = adrLine[0]-'A';
+                for(int k = 1; k < adrLine.Length; k++) cl = (cl + 1) * 26 + (adrLine[k]-'A');
                 // Rows are zero-based here, and any parse failure comes back as the generic
                 // exception below.
                 row = Int32.Parse(ss) - 1;
