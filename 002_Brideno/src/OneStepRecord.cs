@@ -286,10 +286,10 @@ namespace Brideno
             chVals.Add(val);
             while (chVals.Count > count)
                 chVals.RemoveAt(0);
-            // ExtraParams must be non-null here. The trimmed mean is used only when it contains
+            // A null ExtraParams counts as not containing "wo_cut". The trimmed mean is used only when it contains
             // "wo_cut" and the window holds at least three values; for a window of three or more
             // that is still filling, NaN is returned instead.
-            if (!ch.ExtraParams.Contains("wo_cut"))
+            if (ch.ExtraParams == null || !ch.ExtraParams.Contains("wo_cut"))
                 return chVals.Avg;
             if (count < 3)
                 return chVals.Avg;
