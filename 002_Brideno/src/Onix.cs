@@ -20,7 +20,7 @@ namespace Brideno
 
             // Output directory must end in exactly one backslash; "C:\logs" becomes "C:\logs\", so
             // the result lands beside the source file.
-            bool ret = Las2ONIXLibEx(ref p, lasFile, path.Trim('\\') + "\\", showWindow);
+            bool ret = Las2ONIXLibEx(ref p, lasFile, path.TrimEnd('\\') + "\\", showWindow);
         }
     }
 }
