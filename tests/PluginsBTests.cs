@@ -42,6 +42,19 @@ namespace Tests
             Assert.Same(status.Table, info.AsmAutoDetectTable);
         }
 
+        // A detected acoustic module places the assembly planshet's waves "Волна 1" and "Волна 2"
+        // one after the other in its frame: 600 words give 299 words a wave.
+        [Fact]
+        public void MakAsmAutoEntryPlacesTheWavesOfTheAssemblyPlanshet()
+        {
+            var plt = new Planshet();
+            plt.Curves.Add(new Acoustic { Name = "Волна 1" });
+            plt.Curves.Add(new Acoustic { Name = "Волна 2" });
+            new MakAsmAutoEntry { StartWord = 20 }.PrepareAsmPlt(plt);
+            Assert.Equal(new[] { 23, 322 }, new[] { plt.Acoustics[0].WaveStartChannel, plt.Acoustics[1].WaveStartChannel });
+            Assert.Equal(299, plt.Acoustics[1].WaveLengthChannel);
+        }
+
         [Fact]
         public void Lannolix2AutoStatusTellsTelemetryReplyStateFromWordZero()
         {

@@ -61,7 +61,7 @@ namespace Brideno.Plugins
             for (int i = 0; i < 2; i++)
             {
                 foreach (Brideno.Registration.Acoustic item in from acoustic in list
-                                                              where acoustic.Name.ToLower().Contains("Волна " + (i + 1))
+                                                              where acoustic.Name.ToLower().Contains("волна " + (i + 1))
                                                               select acoustic)
                 {
                     // In this layout both waves share the same start, and each wave's length is
@@ -78,7 +78,7 @@ namespace Brideno.Plugins
             for (int i = 0; i < 2; i++)
             {
                 foreach (Brideno.Registration.Acoustic item in from acoustic in list
-                                                              where acoustic.Name.ToLower().Contains("Волна " + (i + 1))
+                                                              where acoustic.Name.ToLower().Contains("волна " + (i + 1))
                                                               select acoustic)
                 {
                     // Wave 2 starts len words after wave 1. With StartWord 0 and len 299, wave 1
