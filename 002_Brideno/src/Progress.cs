@@ -67,10 +67,10 @@ namespace Brideno
                 return false;
 
             bool ret = b_show(caption);
-            // Unlike SetMode, this does not check b_set_mode for null, so an active Show needs
-            // setMode registered.
+            // Goes through SetMode, so an active Show skips the mode switch when setMode is not
+            // registered.
             if (active)
-                b_set_mode(true);
+                SetMode(true);
             return ret;
         }
 
