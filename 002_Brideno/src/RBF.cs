@@ -452,7 +452,7 @@ namespace Brideno
         #region Методы
         public void Load(String fileName)
         {
-            using (FileStream fs = new FileStream(fileName, FileMode.Open))
+            using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 this.Frames.Clear();
                 this.Header = RBFHeader.Deserrialize(fs);
