@@ -111,13 +111,13 @@ namespace Brideno.Registration
 				sum += a[i];
 
 			// The sliding window adds the sample entering at i + 25 and drops the one leaving at i
-			// - 25, but divides by 51, one more than the 50 samples summed. For example, a flat
-			// input of 100 gives 5000 / 51 = 98 in the middle and 100 at the edges.
+			// - 25, and divides by the 50 samples summed. For example, a flat input of 100 gives
+			// 5000 / 50 = 100 in the middle and 100 at the edges.
 			for (int i = huPer / 2; i < RezMod / 2 - huPer / 2; i++)
 			{
 				sum += a[i + huPer / 2];
 				sum -= a[i - huPer / 2];
-				Fres[i] = sum / (huPer + 1);
+				Fres[i] = sum / huPer;
 			}
 
 			// The first 25 outputs use a symmetric window that grows with the index. For ii = 3
@@ -311,9 +311,10 @@ namespace Brideno.Registration
                 case ArrayValueType.OneByteSing:
                     for (var index1 = 0; index1 < WaveLengthChannel; ++index1)
                     {
-                        // These byte formats read DataB without a bounds check, unlike TwoBytes.
+                        // Like TwoBytes, these byte formats skip channels beyond DataB, leaving zeros.
                         // The low byte becomes the even sample and the high byte the odd one. For
                         // example, 0x80FF gives -1 and then -128.
+                        if (WaveStartChannel + index1 - 1 >= rd.DataB.Length) continue;
                         ushort i = rd.DataB[WaveStartChannel + index1 - 1];
                         sbyte num1 = (sbyte)((int)i & byte.MaxValue);
                         sbyte num2 = (sbyte)(((int)i >> 8) & byte.MaxValue);
@@ -324,6 +325,7 @@ namespace Brideno.Registration
                 case ArrayValueType.OneByteUnSing:
                     for (var index1 = 0; index1 < WaveLengthChannel; ++index1)
                     {
+                        if (WaveStartChannel + index1 - 1 >= rd.DataB.Length) continue;
                         ushort j = rd.DataB[WaveStartChannel + index1 - 1];
                         byte num1 = (byte)((int)j & byte.MaxValue);
                         byte num2 = (byte)(((int)j >> 8) & byte.MaxValue);
@@ -334,6 +336,7 @@ namespace Brideno.Registration
                 case ArrayValueType.OneByteUnSingRevers:
                     for (var index1 = 0; index1 < WaveLengthChannel; ++index1)
                     {
+                        if (WaveStartChannel + index1 - 1 >= rd.DataB.Length) continue;
                         ushort j = rd.DataB[WaveStartChannel + index1 - 1];
                         byte num1 = (byte)((int)j & byte.MaxValue);
                         byte num2 = (byte)(((int)j >> 8) & byte.MaxValue);
