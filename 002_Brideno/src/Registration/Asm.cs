@@ -261,7 +261,7 @@ namespace Brideno.Registration
 				gr.DrawString("ИТОГО:", mFont, System.Drawing.Brushes.Black, nameWidth / 2, height - footerHeight / 2, fmat);
 				gr.DrawString(Selected.Sum(_ => _.Length).ToString("0.000"), mFont, System.Drawing.Brushes.Black, lengthX + width / 2, height - footerHeight / 2, fmat);
 				gr.DrawString(Selected.Sum(_ => _.Weight).ToString(), mFont, System.Drawing.Brushes.Black, weightX + width / 2, height - footerHeight / 2, fmat);
-				gr.DrawString(Selected.Max(_ => _.Diam).ToString(), mFont, System.Drawing.Brushes.Black, diamX + width / 2, height - footerHeight / 2, fmat);
+				gr.DrawString(Selected.Select(_ => _.Diam).DefaultIfEmpty().Max().ToString(), mFont, System.Drawing.Brushes.Black, diamX + width / 2, height - footerHeight / 2, fmat);
 				var lineIndex = headerHeight;
 				decimal passed = 0;
 				foreach (var i in Selected)
@@ -356,6 +356,7 @@ namespace Brideno.Registration
 								var tFont = new Font(fontName, NameFontSize, FontStyle.Bold);
 								gr.DrawString(text, tFont, System.Drawing.Brushes.Black, textX, textY, new StringFormat() { LineAlignment = StringAlignment.Center });
 								gr.DrawLine(new Pen(Color.Black, 2f), pictureX, pointY, textX, textY);
+								tFont.Dispose();
 								textY += 100 + 100 * text.Count(_ => _ == '\n');
 							}
 						}
@@ -372,9 +373,13 @@ namespace Brideno.Registration
 				gr.DrawLine(GridPen, diamX, 0, diamX, height);
 				gr.DrawLine(GridPen, weightX, 0, weightX, height);
 				gr.DrawLine(GridPen, weightX + width, 0, weightX + width, height);
+				mFont.Dispose();
 			}
 			var mst = new MemoryStream();
 			assemblyBMP.Save(mst, ImageFormat.Png);
+			assemblyBMP.Dispose();
+			GridPen.Dispose();
+			fmat.Dispose();
 			return mst.ToArray();
 		}
 		
@@ -497,10 +502,10 @@ namespace Brideno.Registration
 					var pltt = pe.Planshet;
 					
 					var roadNumber = 0;
+					var usedRoads = Enumerable.Range(1, pltt.Roads.Count).Where(n => pltt.Curves.Any(c => c.Road == n)).ToList();
 					// New tracks are added only when the previous plot entry asked for a new
-					// track, or for the first entry. Only tracks that hold curves are copied.
-					// Because that count can differ from the section's track count added to
-					// roadShift, shifted road numbers can point past the tracks added.
+					// track, or for the first entry. Only tracks that hold curves are copied,
+					// and curve road numbers are renumbered over those copied tracks.
 					if (l)
 						foreach (var rd in pltt.Roads)
 						{
@@ -516,7 +521,7 @@ namespace Brideno.Registration
 						// shifted to logarithmic.
 						var logarithmic = crv.Road > 0 && crv.Road <= pltt.Roads.Count && pltt.GetRoad(crv.Road).ScaleType == ScaleType.Logarithmic;
 						if (crv.Road > 0)
-							crv.Road += roadShift;
+							crv.Road = roadShift + usedRoads.Count(n => n <= crv.Road);
 						if (logarithmic && crv.Road > 0 && crv.Road <= ass.Roads.Count)
 							ass.GetRoad(crv.Road).ScaleType = ScaleType.Logarithmic;
 						// Record points become depths in the whole string. They are offset by the
@@ -528,7 +533,7 @@ namespace Brideno.Registration
 					}
 					
 					if (pe.SetOnNewTrack)
-						roadShift += pltt.Roads.Count;
+						roadShift += usedRoads.Count;
 					// This decides whether the next plot entry opens its own tracks.
 					l = pe.SetOnNewTrack;
 					
