@@ -327,7 +327,7 @@ namespace Brideno.Registration
                 // accepted before that point are still kept.
                 foreach (var row in table.Split(new char[] { '\r' }))
                 {
-                    var items = row.Trim(new char[] { ' ', '\n' }).Split(new char[] { ' ' });
+                    var items = row.Trim(new char[] { ' ', '\n' }).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     if (items.Length == 3)
                     {
                         is3D = true;
