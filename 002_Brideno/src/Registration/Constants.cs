@@ -335,7 +335,7 @@ namespace Brideno.Registration
         {
             // Number is set only by the constructor taking num or by the property; with the
             // default constructor it stays null here.
-            return Number.ToString();
+            return Number ?? "";
             }
         /// <summary>
         /// Replaces the curve with the same name (case-sensitive) or adds it when none exists; the
