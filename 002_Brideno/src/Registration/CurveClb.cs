@@ -79,9 +79,9 @@ namespace Brideno.Registration
                 for (int q = 0; q < CalibrationInfo.Length; q++)
                 {
                     ClbEntry e = CalibrationInfo[q];
-                    string s = e.SourseValue.ToString() + "," + e.PhisValue.ToString();
+                    string s = e.SourseValue.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + e.PhisValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     // Each pair ends with ",,", so the string also ends with it. Numbers use the
-                    // current culture's format.
+                    // invariant culture's format.
                     res += s + ",,";
                 }
                 return res;
