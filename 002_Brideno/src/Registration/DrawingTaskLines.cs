@@ -27,6 +27,8 @@ namespace Brideno.Registration
             {
                 Points.Add(points.ToArray());
                 points.Clear();
+                MinX = null;
+                MaxX = null;
             }
         }
         public override void Draw(SKBitmap skBitmap)
@@ -50,8 +52,8 @@ namespace Brideno.Registration
             }
         }
         /// <summary>
-        /// Cached X range of all points, filled on the first hit test. It is not reset by
-        /// AddPoints, so points added afterwards do not widen the range.
+        /// Cached X range of all points, filled on the first hit test. It is reset by
+        /// AddPoints, so points added afterwards widen the range.
         /// </summary>
         private int? MinX = null, MaxX = null;
         private void CalcMaxMInX()
