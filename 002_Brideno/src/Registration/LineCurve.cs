@@ -234,7 +234,7 @@ namespace Brideno.Registration
 				}).ToLower().Split(new char[]
 				{
 					'='
-				}, StringSplitOptions.RemoveEmptyEntries);
+				}, 2, StringSplitOptions.RemoveEmptyEntries);
 				if (array2.Length == 2)
 				{
 					this.ApplyWSParam(array2[0].Trim(), array2[1].Trim());
