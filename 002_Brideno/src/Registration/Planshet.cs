@@ -688,9 +688,9 @@ namespace Brideno.Registration
             {
                 if (Curves.Count == 0)
                     return 0;
-                // Only curves on an existing track are counted here. If no curve qualifies, Min
-                // throws on the empty sequence, even though Curves itself is not empty.
-                int ret = (int)(100 * ( Curves.Where( c => c.Road > 0 && c.Road <= Roads.Count ).Min( c => c.RecordPoint ) ));
+                // Only curves on an existing track are counted here. If no curve qualifies, the
+                // result is 0, the same as when Curves is empty.
+                int ret = (int)(100 * ( Curves.Where( c => c.Road > 0 && c.Road <= Roads.Count ).Select( c => c.RecordPoint ).DefaultIfEmpty( 0 ).Min() ));
                 return ret;
             }
         }
