@@ -495,11 +495,11 @@ namespace Brideno.Registration
         maxIndex = rec.DestIndex;
       if (!minIndex.HasValue || rec.DestIndex < MinIndex)
         minIndex = rec.DestIndex;
-      // In time sampling, DestIndex is rewritten to the milliseconds since StartTime. This happens
+      // In time sampling, DestIndex is rewritten to the milliseconds since StartTime, rounded to Step. This happens
       // after min/max were updated from the incoming value, so the index key and MinIndex/MaxIndex
       // can differ for the same record.
       if (SamplingType == SamplingType.Time)
-        rec.DestIndex = (long)(rec.Time - StartTime).TotalMilliseconds;
+        rec.DestIndex = RoundToStep((long)(rec.Time - StartTime).TotalMilliseconds);
       RecordIndexer result = new RecordIndexer(adress, bReader, rec);
       // A repeated index replaces the earlier indexer. The old bytes stay in the file, because
       // records are only ever appended.
@@ -1264,8 +1264,6 @@ namespace Brideno.Registration
 
           //Добавление столбца глубин (записано на глубине)
           curveValues[depthCol] = (float)(depth / mulModif);
-          if (Reg3Config.Instance.TimeInDepthColInTimeLAS & registredByTime)
-            curveValues[depthCol] = (float)Math.Round((decimal)timeSec, 3);
 
           OneStepRecord rec = GetData(depth);
           bool afterEnd = depth > upDiap;
@@ -1298,6 +1296,8 @@ namespace Brideno.Registration
               timeSec = (float)rec.TimeSec;
             }
             curveValues[trueDepthCol] = trueDepth;
+            if (Reg3Config.Instance.TimeInDepthColInTimeLAS)
+              curveValues[depthCol] = (float)Math.Round((decimal)timeSec, 3);
             if (replaceDepth)
               curveValues[depthCol] = trueDepth;
           }
@@ -1422,7 +1422,7 @@ namespace Brideno.Registration
       {
         // GDT depth is in metres and is turned into rounded centimetre indexes. When two samples
         // round to the same key, the first one wins.
-        long key = RoundToStep((long)(depth * 100));
+        long key = RoundToStep((long)Math.Round(depth * 100));
         double newARG = reader.GetData(depth);
         if (!addedCurve.ContainsKey(key))
           addedCurve.Add(key, newARG);
@@ -1464,7 +1464,7 @@ namespace Brideno.Registration
           {
             // The first LAS column is taken as depth in metres. Rows that round to an existing key
             // are skipped, and LAS null values are left out.
-            long depth = RoundToStep((long)(item[0] * 100));
+            long depth = RoundToStep((long)Math.Round(item[0] * 100));
             if (DataFromLas.ContainsKey(depth))
               continue;
             float valL = item[col];
