@@ -94,6 +94,8 @@ namespace Brideno.Registration
 
         private static void CacheRecord(OneStepRecord record)
         {
+            lock (RecordIndexer.recordcache)
+            {
             // Contains compares by reference unless equality is overridden, costing a linear scan
             // of up to 2000 entries per read.
             if (!RecordIndexer.recordcache.Contains(record))
@@ -105,6 +107,7 @@ namespace Brideno.Registration
             while (RecordIndexer.recordcache.Count > 2000)
             {
                 RecordIndexer.recordcache.RemoveAt(0);
+            }
             }
         }
 
