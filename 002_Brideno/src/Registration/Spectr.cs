@@ -609,8 +609,8 @@ public class Spectr : Curve, ISpectr
 		float[] result = new float[SpectrLength];
 		current.CopyTo(result, 0);
 		// The result is the average of the buffered spectra, not of the current record. The
-		// current record is used only when both counts are 0.
-		if (SmoothCount > 0)
+		// current record is used only when both counts are 0 or no spectrum is buffered yet.
+		if (SmoothCount > 0 && smoothSpecs.Count > 0)
 		{
 			float[] total = new float[current.Length];
 			for (int i = 0; i < smoothSpecs.Count; i++)
