@@ -44,6 +44,23 @@ namespace Tests
             Assert.Equal(0x00020001, ch["dwhex"]);
         }
 
+        // A Tau channel named in capitals (a configuration made in the editor, not reloaded): the
+        // frame stores it lower-cased, and the registration loop still averages it over Tau.
+        [Fact]
+        public void TauChannelNamedInCapitalsIsAveragedOverItsWindow()
+        {
+            var cfg = new PriborConfig();
+            cfg.Chanels.Add(new ChanelInfo("GK", "ka1") { ProcessingType = ProcessingType.Tau, Tau = 20, Cicle = 10 });
+            var tau = new TauProcessor();
+            RegistredData data = null;
+            foreach (ushort v in new ushort[] { 10, 10, 30 })
+            {
+                data = new RegistredData(new RegData(new ushort[] { v }, new ushort[0]), cfg, null);
+                tau.Process(data, cfg);
+            }
+            Assert.Equal((10 + 30) / (2 * 10.0) * 60000, data.Chanels["gk"]);
+        }
+
         static RecSession GkSession(params long[] missing)
         {
             var session = new RecSession(10);

@@ -41,7 +41,7 @@ public class TauProcessor
                 {
                     continue;
                 }
-                numbers.Add (data.Chanels[chName]);
+                numbers.Add (data.Chanels[chName.ToLower()]);
                 int divider = cfg.GetChannelTauCount(chName);
 
                 // Nothing is written until the window holds more than the tau count, so the first
@@ -65,7 +65,7 @@ public class TauProcessor
                 // and cycle 10: 30 / 30 * 60000 = 60000.
                 double result = (avg / (divider*tauCicle)) * 60000;
 
-                data.Chanels[chName] = result;
+                data.Chanels[chName.ToLower()] = result;
             }
         }
     }
