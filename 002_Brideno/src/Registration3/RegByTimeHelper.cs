@@ -620,9 +620,9 @@ namespace Registration3
                             toH = Intervals[k + 1].Depth;
                         else
                             toH = CurrentDepth;
-                        // A zero-length range would make intervalCount zero and the division below
-                        // would fail, so the interval gets a default span of 100 instead.
-                        if (h == toH)
+                        // A range shorter than one step would make intervalCount zero and the division
+                        // below would fail, so the interval gets a default span of 100 instead.
+                        if (Math.Abs(h - toH) < indexStep)
                             toH = interval.Depth + 100;
 
                         // The probe may move either way, so the bounds are ordered before stepping
