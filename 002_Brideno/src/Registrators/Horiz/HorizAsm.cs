@@ -128,7 +128,7 @@ public class HorizAsm : XmlSerrializedObject
                     {
                         // The offset is measured from the far end. For a total of 10 m, an item
                         // starting at 3 m and a record point of 0.5 m, this gives 6.5 m.
-                        var len = TotalLengthM - (point + m.RecPoint);
+                        var len = TotalLengthM - (point + (i.BBR != null ? i.BBR.LengthM : 0) + m.RecPoint);
                         var key = i.Name + " | " + m.Name;
                         // When a name pair repeats, the first occurrence wins and later ones are
                         // ignored.

@@ -199,8 +199,8 @@ namespace Brideno.Registrators.Horiz
 
                     // Second figure is distance from the bottom of the string; the first is depth
                     // from the top including the BBR length.
-                    var refM = totalLenM - (pos + topM);
                     var bbrL = item.BBR != null ? item.BBR.LengthM : 0;
+                    var refM = totalLenM - (pos + topM + bbrL);
                     string n = $"[{pos + topM + bbrL:0.00}] [{refM.ToString("0.00")}] {ms[pos]}";
                     DrawCenteredText(g, n, left + deviceW, toph, pt);
                     g.DrawLine(left, devTop + res.MtoPoint(pos), left + deviceW, toph, new SKPaint() { IsAntialias = true, Color = SKColors.DarkGray, StrokeWidth = 1, Style = SKPaintStyle.Stroke, TextAlign = SKTextAlign.Left });

@@ -166,8 +166,8 @@ namespace Brideno.Registrators.Horiz
 
                 // Distance from this point to the bottom end of the string. For a 12 m string, an
                 // item starting at 4 m and a point 1.5 m into it, this gives 6.5 m.
-                var totalWithRemoved = totalLenM - (segment + topM);
                 decimal bbrLengthM = item.BBR != null ? item.BBR.LengthM : 0m;
+                var totalWithRemoved = totalLenM - (segment + topM + bbrLengthM);
                 // Distance from the top adds the BBR length because the points are measured from
                 // the main block, which starts below the BBR.
                 string t1 = nQV13SKh5kYeoySBEG.oQEbVKLw2cYnuFfoMU.SDxHI543rQY(13644)

@@ -205,8 +205,8 @@ namespace Brideno.Registrators.Horiz
 
                     prevTop = y;
                     // Distance to the string's bottom: total 20, topM 5, pt 1.2 gives 13.80.
-                    decimal displN = totalLenM - (pt + topM);
                     decimal Bbr = item.BBR == null ? 0.0M : item.BBR.LengthM;
+                    decimal displN = totalLenM - (pt + topM + Bbr);
                     // Fills the two header columns. The first value adds the BBR length, so topM
                     // 5, pt 1.2, BBR 0.5 gives 6.70.
                     string methText = "[" + (pt + topM + Bbr).ToString("0.00") + "] [" + displN.ToString("0.00") + "] " + methodPts[pt];
