@@ -56,9 +56,9 @@ namespace Brideno.Registrators.Horiz
         public string Col4 => GetStr(4);
         public string Col5 => GetStr(5);
         /// <summary>
-        /// Data holds six bytes, so Col6 throws IndexOutOfRangeException.
+        /// Data holds six bytes, so Col6 is empty unless Data has a seventh byte.
         /// </summary>
-        public string Col6 => GetStr(6);
+        public string Col6 => Data.Length > 6 ? GetStr(6) : "";
 
         /// <summary>
         /// Column 0 is the mode and column 4 the event code; other columns and unlisted codes show
