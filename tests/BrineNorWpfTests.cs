@@ -41,6 +41,15 @@ namespace Tests
             Assert.Equal("123 / 124", tool.GetParamsInfo()[1].Value);
         }
 
+        // The side panel and the service window make their model as they open, also while no
+        // registrator is current; the first charge mode is then selected without a device.
+        [Fact]
+        public void SidePanelModelIsMadeWithNoCurrentRegistrator()
+        {
+            var model = new Brideno.Registrators.Horiz.HorizSidePanelControlModel();
+            Assert.Equal(model.ChargeModes[0], model.SelectedChargeMode);
+        }
+
         // Reg3HostWpf opens the editor for the last existing file named on its command line, by
         // its extension in any case; an unknown extension or no existing file gives no window
         // (the program then shuts down).

@@ -250,6 +250,8 @@ namespace Brideno.Registrators.Horiz
                 UDAC = (int)hif.UDAC;
 
                 CurrentU = hif.U.ToString("0.00");
+                LastU = (decimal)hif.U;
+                AddChargeLOGData(hif);
                 CurrentI = hif.PowerOn ? hif.I.ToString("0.00") : "--";
                 IsPowerOn = hif.PowerOn;
 
@@ -477,7 +479,8 @@ namespace Brideno.Registrators.Horiz
             set
             {
                 _SelectedChargeMode = value;
-                Horiz.SetChargeMode(value);
+                if (Horiz != null)
+                    Horiz.SetChargeMode(value);
                 OnPropertyChanged("SelectedChargeMode");
             }
         }
