@@ -66,7 +66,10 @@ namespace Brideno.Registrators
                 bool KZ = false;
                 bool LebedkaStoped = false;
 
-                ReadVoltage(out U, out I, out KZ, out LebedkaStoped);
+                lock (CommonA485Exchange.Mutex)
+                {
+                    ReadVoltage(out U, out I, out KZ, out LebedkaStoped);
+                }
                 TalrezoFrame fr = new TalrezoFrame { U = U, I = I, KZ = KZ, LebedkaStoped = LebedkaStoped };
                 Worker.ReportProgress(0, fr);
             }
@@ -76,9 +79,9 @@ namespace Brideno.Registrators
 
         public static void TryConnect()
         {
-            // Does nothing unless a connect attempt is already under way; Start runs only after a
+            // Does nothing while a connect attempt is already under way; Start runs only after a
             // read has succeeded.
-            if (Connecting)
+            if (!Connecting)
             {
                 if (ReadyToStart)
                 {
@@ -108,6 +111,9 @@ namespace Brideno.Registrators
                     ReadVoltage(out U, out I, out KZ, out LebedkaStoped);
                     ReadyToStart = true;
                 }
+            }
+            catch (Exception)
+            {
             }
             finally
             {

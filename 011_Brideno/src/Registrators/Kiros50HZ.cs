@@ -61,7 +61,10 @@ namespace Brideno.Registrators
                 TalrezoFrame yFrame;
 
                 Thread.Sleep(500);
-                ReadData(out _v, out _i, out _kz, out _lebedkaStopped);
+                lock (CommonA485Exchange.Mutex)
+                {
+                    ReadData(out _v, out _i, out _kz, out _lebedkaStopped);
+                }
 
                 yFrame = new TalrezoFrame() { U = _v, I = _i, KZ = _kz, LebedkaStoped = _lebedkaStopped };
                 // Frames go out through ReportProgress, so handlers run on the thread that started
@@ -153,6 +156,9 @@ namespace Brideno.Registrators
                     ConnectTrying = true;
                 }
 
+            }
+            catch (Exception)
+            {
             }
             finally
             {
