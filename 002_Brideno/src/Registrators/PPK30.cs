@@ -125,33 +125,38 @@ namespace Brideno.Registrators
                 // The CTS line is sampled on every poll and stored in MM; the value comes from the
                 // line state, not from the reply bytes.
                 MM = port.CtsHolding;
-                // The busy flag is set only around the exchange and is not cleared when a read
-                // throws, so after one timeout every later GetDepthTense, ImmOn and ImmOff call
-                // throws until a new instance is made.
+                // The busy flag is set only around the exchange and is cleared even when a read
+                // throws.
                 if (busy)
                 {
                     throw new Exception("Ошибка данных!");
                 }
                 busy = true;
-                // Poll command 128 is sent; the first reply byte is read and discarded by
-                // Exchange, then five data bytes follow.
-                Exchange(128, 142);
-                byte[] data = ReadBytes(5);
-                // Depth is a 24-bit little-endian value; bit 23 is the sign, so it is extended
-                // into the top byte. Example: bytes FF FF FF give -1, bytes 10 27 00 give 10000.
-                int depth = (int)data[0] | (int)data[1] << 8 | (int)data[2] << 16;
-                if (((int)data[2] >> 7 == 1))
+                try
                 {
-                    depth |= -1 << 24;
+                    // Poll command 128 is sent; the first reply byte is read and discarded by
+                    // Exchange, then five data bytes follow.
+                    Exchange(128, 142);
+                    byte[] data = ReadBytes(5);
+                    // Depth is a 24-bit little-endian value; bit 23 is the sign, so it is extended
+                    // into the top byte. Example: bytes FF FF FF give -1, bytes 10 27 00 give 10000.
+                    int depth = (int)data[0] | (int)data[1] << 8 | (int)data[2] << 16;
+                    if (((int)data[2] >> 7 == 1))
+                    {
+                        depth |= -1 << 24;
+                    }
+                    // Tension arrives as two separate bytes that are added, not combined as a 16-bit
+                    // word, so the result is at most 510.
+                    int tense = (int)data[3] + (int)data[4];
+                    CurrentTense = tense;
+                    MainMode mainMode = new MainMode(0);
+                    mainMode.имитатор_включен = true;
+                    return depth;
                 }
-                // Tension arrives as two separate bytes that are added, not combined as a 16-bit
-                // word, so the result is at most 510.
-                int tense = (int)data[3] + (int)data[4];
-                CurrentTense = tense;
-                MainMode mainMode = new MainMode(0);
-                mainMode.имитатор_включен = true;
-                busy = false;
-                return depth;
+                finally
+                {
+                    busy = false;
+                }
             }
         }
 
