@@ -53,7 +53,11 @@ namespace Brideno.Registrators
         public byte[] Bulk_in_Linux(byte ep, int len)
         {
             byte[] buf = new byte[len];
-            fx2_bulk_transfer(DeviceHandle, ep, buf, len);
+            int transferred = fx2_bulk_transfer(DeviceHandle, ep, buf, len);
+            if (transferred < 0)
+            {
+                throw new IOException($"Bulk read from endpoint 0x{ep:X2} failed: {transferred}");
+            }
             return buf;
         }
         protected override byte[] Bulk_in(int pipe, int len)
