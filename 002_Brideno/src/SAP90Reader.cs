@@ -103,8 +103,8 @@ namespace Brideno
 							List<ushort> tmp = new List<ushort>();
 							for (int j = 0; j <= 672; j++)
 							{
-								int w1 = ((blk[17 + 3 * j] & 0x7F) << 3) | (1016);
-								w1 = w1 | (blk[17 + 3 * j + 1] >> 4) | 7;
+								int w1 = ((blk[17 + 3 * j] & 0x7F) << 3) & (1016);
+								w1 = w1 | ((blk[17 + 3 * j + 1] >> 4) & 7);
 								int w2 = ((blk[17 + 3 * j + 1] & 0x7F) << 7) & 896;
 								w2 = w2 | ((blk[17 + 3 * j + 2]) & 0x7F);
 								tmp.Add((ushort)w1);
