@@ -499,7 +499,7 @@ namespace Brideno
                 SendByte(1, adr);
                 res = ReadByte();
                 SendByte(1, adr + 1);
-                return res + (ReadByte() << 8);
+                res += ReadByte() << 8;
             }
             else
                 throw new ArgumentException("Значение параметра count может быть только 1 или 2");
