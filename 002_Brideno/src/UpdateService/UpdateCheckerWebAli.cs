@@ -221,7 +221,7 @@ namespace Brideno.UpdateService
 
         public void SaveHorizUpdateStat(decimal oldVer, decimal newVer, int regSn, string cid)
         {
-            HorizUpdateVerInfo info = new HorizUpdateVerInfo { RegSn = regSn, Cid = cid, OldVer = oldVer };
+            HorizUpdateVerInfo info = new HorizUpdateVerInfo { RegSn = regSn, Cid = cid, OldVer = oldVer, NewVer = newVer };
 
             Task.Run(async () =>
             {
