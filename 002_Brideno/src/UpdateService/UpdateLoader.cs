@@ -397,8 +397,10 @@ namespace Brideno.UpdateService {
             Directory.CreateDirectory(cPath);
             foreach (var f in files)
             {
-                var fPath = f.Substring(sourcePath.Length);
-                File.Copy(f, Path.Combine(cPath, fPath));
+                var fPath = f.Substring(sourcePath.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+                var destPath = Path.Combine(cPath, fPath);
+                Directory.CreateDirectory(Path.GetDirectoryName(destPath));
+                File.Copy(f, destPath);
             }
             if (!File.Exists(Path.Combine(cPath, "Brideno.dll")))
             {

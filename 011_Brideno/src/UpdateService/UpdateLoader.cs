@@ -263,7 +263,8 @@ namespace Brideno.UpdateService
             Directory.CreateDirectory(backupPath);
             foreach (string file in files)
             {
-                string relativeName = file.Substring(sourcePath.Length);
+                string relativeName = file.Substring(sourcePath.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(backupPath, relativeName)));
                 File.Copy(file, Path.Combine(backupPath, relativeName));
             }
             if (!File.Exists(backupPath + "\\config.xml"))
