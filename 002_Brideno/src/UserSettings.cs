@@ -32,8 +32,8 @@ namespace Brideno
 			{
 				try
 				{
-					// Any failure here, including a rejected type or a payload that is not a
-					// Dictionary<string, object>, falls through and starts an empty cache.
+					// Any failure here other than an I/O error, including a rejected type or a payload
+					// that is not a Dictionary<string, object>, falls through and starts an empty cache.
 					using (FileStream fileStream = new FileStream(settingsFile, FileMode.Open))
 					{
 						settings = (formatter.Deserialize(fileStream) as Dictionary<string, object>);
@@ -43,12 +43,18 @@ namespace Brideno
 						}
 					}
 				}
+				catch (IOException)
+				{
+					// The cache stays unset so a later call reads the file again, and nothing is saved meanwhile.
+					settings = null;
+					return new Dictionary<string, object>();
+				}
 				catch
 				{
 				}
 			}
-			// An empty cache is kept even when the file was unreadable, so the next Set overwrites
-			// that file.
+			// An empty cache is kept when the file's content could not be read back, so the next
+			// Set overwrites that file.
 			settings = new Dictionary<string, object>();
 			return settings;
 		}
@@ -58,6 +64,10 @@ namespace Brideno
 		{
 			// FileMode.Create truncates first, so a failure while serializing leaves a partial
 			// file that later loads as empty.
+			if (settings == null)
+			{
+				return;
+			}
 			using (FileStream fileStream = new FileStream(settingsFile, FileMode.Create))
 			{
 				formatter.Serialize(fileStream, settings);
