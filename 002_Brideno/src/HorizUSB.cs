@@ -479,9 +479,8 @@ namespace Brideno
 			catch (Exception ex)
 			{
 				TryReconnect(ex);
-				// After a swallowed failure, the buffer is returned anyway, with whatever it
-				// contains.
-				return readBuffer;
+				// After a swallowed failure, the read is tried again.
+				return bulk_in(pipe, readBuffer.Length);
 			}
 			finally
 			{

@@ -414,10 +414,9 @@ namespace Brideno
             }
             catch (Exception ex)
             {
-                // When the reconnect attempt returns, the caller gets the buffer as it stands,
-                // which may hold zeros or partial data, and no exception.
+                // When the reconnect attempt returns, the read is tried again.
                 TryReconnect(ex);
-                return buf;
+                return Bulk_in(pipe, buf.Length);
             }
             finally
             {
@@ -475,9 +474,10 @@ namespace Brideno
             }
             catch (Exception ex)
             {
-                // Failures are absorbed the same way. Below the reconnect limit a failed request
-                // returns normally.
+                // Failures are handled the same way. Below the reconnect limit a failed request
+                // is sent again.
                 TryReconnect(ex);
+                vendor_request(request, value, index, len, buf, dir, actionName);
             }
             finally
             {
@@ -866,7 +866,7 @@ namespace Brideno
             // Speed is turned into a period value of 3600000 / speed, with 0 treated as 1.
             // Example: speed 1000 gives 3600. The ushort cast keeps only the low 16 bits of larger
             // results.
-            ushort len = (ushort)(decimal.Divide(3600000, speed));
+            ushort len = (ushort)(long)(decimal.Divide(3600000, speed));
             lock (this)
             {
                 vendor_request(VRX_CONTROL, len, 0x0);
@@ -1494,7 +1494,7 @@ namespace Brideno
         {
             float[] porog_ = { porog[0], porog[2], porog[4], porog[1], porog[3], 0.0f };
             porog_[5] = porog[5];
-            await open_v3(a_bit, b_bit, prm, porog, gain, rele);
+            await open_v3(a_bit, b_bit, prm, porog_, gain, rele);
             Connected = true;
             NumChB = GetNumCh();
         }
@@ -1800,7 +1800,10 @@ namespace Brideno
 
         public override void SetReleUI(int rele, short u0, short i0)
         {
-            set_rele_ui(rele, u0, i0);
+            lock (this)
+            {
+                set_rele_ui(rele, u0, i0);
+            }
         }
 
         public class TTransaction
