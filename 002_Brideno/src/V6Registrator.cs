@@ -434,9 +434,8 @@ namespace Brideno
 				//устанавливаем реле и подаем команды в вулкан
 				reporter.Stop("Установка параметров");
 				long rele = GetRele64FromConfig();
-				// UserDeviceSettings is dereferenced here without the null check used above, so
-				// the connect assumes it has been set by this point.
-				if (!UserDeviceSettings.V6CableMode.IsDefault)
+				// The cable permutation is applied only when user device settings are present.
+				if (UserDeviceSettings != null && !UserDeviceSettings.V6CableMode.IsDefault)
 				{
 					//Перекоммутируем реле
 					rele = V6Utils.GetRelePermutation(rele, UserDeviceSettings.V6CableMode.ToInt());
@@ -1591,10 +1590,10 @@ namespace Brideno
 		{
 			string startRevtXt = DepthReverse ? "1" : "0";
 			// With SkIn1M in steps per metre this gives centimetres per step; for example 400
-			// steps/m gives 0.25. The decimal is written in the current culture's format.
+			// steps/m gives 0.25. The decimal is written in the invariant culture's format.
 			decimal cm_in_sk = 100 / SkIn1M;
 
-			SendCommandToV6("set_depth_params; cm_in_sk = " + cm_in_sk + "; mm_win = 50; cm_between_mm = " + CmBetweenMM.ToString() + "; reverse = " + startRevtXt + "; mode = 0");
+			SendCommandToV6("set_depth_params; cm_in_sk = " + cm_in_sk.ToString(CultureInfo.InvariantCulture) + "; mm_win = 50; cm_between_mm = " + CmBetweenMM.ToString() + "; reverse = " + startRevtXt + "; mode = 0");
 		}
 
 		int GetReleAction(int rele, int last_rele)
@@ -1802,7 +1801,7 @@ namespace Brideno
 						{
 							var u = (float)dker[0];
 							var i = (float)dker[1];
-							SendCommandToV6($"set_ui; u={u}; i = {i}");
+							SendCommandToV6(FormattableString.Invariant($"set_ui; u={u}; i = {i}"));
 							if(CurrentConfig.PowerMode == ToolPowerMode.DC)
 							{
 								SendCommandToV6($" set_display_mode; mode = DC");
@@ -1838,7 +1837,7 @@ namespace Brideno
                         {
                             var u = (float)dker[0];
                             var i = (float)dker[1];
-                            SendCommandToV6($"set_ui; u={u}; i = {i}");
+                            SendCommandToV6(FormattableString.Invariant($"set_ui; u={u}; i = {i}"));
 
                             OnTextMessage("U I Set".Loc("Напряжение и ток установлены") + $" ({u} В,  {i} мА)");
 
@@ -1862,7 +1861,7 @@ namespace Brideno
 							// gain, so a number outside the array throws and the error is
 							// reported.
 							CurrentPorog[n - 1] = (float)v;
-							SendCommandToV6("set_porog; num=" + n + "; val = " + v);
+							SendCommandToV6("set_porog; num=" + n + "; val = " + v.ToString(CultureInfo.InvariantCulture));
 
 							if (UserDeviceSettings != null)
 							{
@@ -1886,7 +1885,7 @@ namespace Brideno
 								CurrentGain[n - 1] = (float)v;
 							}
 
-							SendCommandToV6("set_gain; num=" + n.ToString() + "; val = " + v);
+							SendCommandToV6("set_gain; num=" + n.ToString() + "; val = " + v.ToString(CultureInfo.InvariantCulture));
 
 							if (UserDeviceSettings != null)
 							{
@@ -1902,7 +1901,7 @@ namespace Brideno
 							var n = CurrentConfig.V3AcGainNumber;
 							var g = (float)dker[0];
 							CurrentGain[n - 1] = g;
-							SendCommandToV6("set_gain; num=" + n + "; val = " + g);
+							SendCommandToV6("set_gain; num=" + n + "; val = " + g.ToString(CultureInfo.InvariantCulture));
 
 							if (UserDeviceSettings != null)
 							{
@@ -1932,7 +1931,7 @@ namespace Brideno
 							if (ImmMode == ImmMode.DepthMinus)
 								ImDepthSpeed = -ImDepthSpeed;
 
-							string cmd = "depth_imm_on; speed = " + ImDepthSpeed;
+							string cmd = "depth_imm_on; speed = " + ImDepthSpeed.ToString(CultureInfo.InvariantCulture);
 
 							if (ImmMode == ImmMode.Off)
 								cmd = "depth_imm_off";
