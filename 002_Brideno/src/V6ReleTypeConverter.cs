@@ -27,7 +27,8 @@ namespace Brideno
 				str = string.Format("{0:X12}", nullable.Value);
 				// Inserts a dash after every two hex digits from the right, so 0x0123456789AB
 				// becomes "01-23-45-67-89-AB"; longer values keep extra leading digits.
-				for (num = 14; num > 0; num -= 2)
+				int end = str.Length - 12;
+				for (num = str.Length - 2; num > end; num -= 2)
 				{
 					str = str.Insert(num, "-");
 				}
