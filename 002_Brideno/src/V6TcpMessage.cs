@@ -46,7 +46,7 @@ public class V6TcpMessage
     }
 
 
-    public Dictionary<string, string> Params = new Dictionary<string, string>();
+    public Dictionary<string, string> Params = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
     
     #endregion
     
