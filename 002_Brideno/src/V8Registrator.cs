@@ -55,8 +55,17 @@ namespace Brideno
 
             if (driverFile.ToLower() != CurrentDriverB.ToLower())
             {
+                string previousDriver = CurrentDriverB;
                 CurrentDriverB = driverFile;
-                await ReloadDriver();
+                try
+                {
+                    await ReloadDriver();
+                }
+                catch
+                {
+                    CurrentDriverB = previousDriver;
+                    throw;
+                }
             }
         }
 
@@ -67,8 +76,6 @@ namespace Brideno
         /// </summary>
         private void LoadBitDrv(string drvFile)
         {
-            SuspendExchange = true;
-
             string bitFile8 = Path.GetFileNameWithoutExtension(drvFile) + ".bit8";
             if (CurrentConfig.V8BitFile != null && CurrentConfig.V8BitFile.Trim().Length > 0)
             {
@@ -81,6 +88,7 @@ namespace Brideno
                 throw new Exception("Не найден файл bit " + bitFile8);
             }
 
+            SuspendExchange = true;
             bool progressShown = Progress.Show("Загрузка драйвера " + Path.GetFileName(bitPath));
             Progress.SetInfoText("");
             Thread.Sleep(500);

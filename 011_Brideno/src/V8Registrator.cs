@@ -37,8 +37,14 @@ namespace Brideno {
             // The comparison ignores case, so the same path in different case does not trigger
             // another upload.
             if(fpath.ToLower() != CurrentDriverB.ToLower()) {
+                string previousDriver = CurrentDriverB;
                 CurrentDriverB = fpath;
-                ReloadDriver();
+                try {
+                    ReloadDriver();
+                } catch {
+                    CurrentDriverB = previousDriver;
+                    throw;
+                }
             }
         }
         
