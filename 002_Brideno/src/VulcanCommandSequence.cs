@@ -164,9 +164,9 @@ namespace Brideno
                         int kbWord = 0;
                         int kbNumber = 0;
                         // The first value trims 'k' and 'b' from both ends ("kb5" gives 5). The
-                        // second parses the raw token, so "kb5" gives 0.
+                        // second parses the next raw token, so "kb5" there gives 0.
                         int.TryParse(parsed[i + 1].ToLower().Trim('k', 'b'), out kbWord);
-                        int.TryParse(parsed[i + 1].Trim(), out kbNumber);
+                        int.TryParse(parsed[i + 2].Trim(), out kbNumber);
 
                         _Commands.Add(new RegCommand(RegCommandType.WaitKB, new decimal[] { kbWord, kbNumber }));
                         i += 2;
