@@ -1677,9 +1677,11 @@ namespace Brideno
 		protected void WaitKB(int num, int val)
 		{
 			bool cancel = false;
+			CancelWait = false;
 			DateTime startWait = DateTime.Now;
 			while (true)
 			{
+				cancel = Volatile.Read(ref CancelWait);
 				if (cancel || (xp != null && (num >= 1 && num <= xp.Length) && xp[num - 1] == val))
 				{
 					break;
@@ -1699,6 +1701,7 @@ namespace Brideno
 		protected void WaitUI(Int16 dest, RegCommandType cmd)
 		{
 			bool cancel = false;
+			CancelWait = false;
 			string msg = "";
 
 			if (cmd == RegCommandType.WaitU)
@@ -1716,6 +1719,7 @@ namespace Brideno
 			int count = 0;
 			while (true)
 			{
+				cancel = Volatile.Read(ref CancelWait);
 				if (cancel)
 				{
 					break;
