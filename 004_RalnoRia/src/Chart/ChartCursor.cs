@@ -39,6 +39,8 @@ namespace RalnoRia.Chart
         /// </summary>
         public void Draw(ChartAxisScale xScale, ChartAxisScale yScale, double width, double height)
         {
+            Path.Stroke = new SolidColorBrush(Color);
+            Path.StrokeThickness = Thickness;
             Figure.Segments.Clear();
             if (Position.HasValue && !Double.IsNaN(Position.Value))
             {
