@@ -29,7 +29,7 @@ namespace RalnoRia.Chart
             c.G = Color.G;
             c.B = Color.B;
             c.A = 128;
-            Rectangle.Fill = new SolidColorBrush(Color);
+            Rectangle.Fill = new SolidColorBrush(c);
             Rectangle.Height = height;
             // Start and End can be in either order, so the left edge and width come from the
             // smaller coordinate and the absolute difference.
