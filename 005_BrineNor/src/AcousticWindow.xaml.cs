@@ -379,7 +379,8 @@ namespace BrineNor
                     // With Alt held WPF reports Key as System and puts the real key in SystemKey.
                     key = e.SystemKey;
                 }
-                if(Model.GetControlForAc(ac).ProcessScaleKeys(key.ToString(), ctrlIsDown, altIsDown))
+                var ctrl = Model.GetControlForAc(ac);
+                if(ctrl != null && ctrl.ProcessScaleKeys(key.ToString(), ctrlIsDown, altIsDown))
                 {
                     e.Handled = true;
                 }
