@@ -34,6 +34,7 @@ namespace BrineNor
             // redraw the ItemsControl.
             GainsItemsControl.ItemsSource = GainItems.Items;
             GainsItemsControl.Items.Refresh();
+            GainItems.ValueChanged -= GainItems_ValueChanged;
             GainItems.ValueChanged += GainItems_ValueChanged;
 
             PorogItems.Items.Clear();
@@ -46,6 +47,7 @@ namespace BrineNor
             PorogItems.Add("2-", 3, 5);
             PorogItems.Add("3+", 4, 5);
             PorogItems.Add("3-", 5, 5);
+            PorogItems.ValueChanged -= PorogItems_ValueChanged;
             PorogItems.ValueChanged += PorogItems_ValueChanged;
             PorogsItemsControl.ItemsSource = PorogItems.Items;
             PorogsItemsControl.Items.Refresh();
