@@ -67,9 +67,9 @@ namespace BrineNor.Horiz
             {
                 // The container must hold the device plus any attached BBR, e.g. 1.2 m + 0.8 m
                 // needs at least 2.0 m.
-                var l = Item.DeviceLengthM;
+                var l = (d ?? 0) / 1000;
                 if (Item.BBR != null) l += Item.BBR.DeviceLengthM;
-                if (Item.ContainerLengthM < l)
+                if ((decimal)(ContainerLen_numericUpDown.Value ?? 0) / 1000 < l)
                     Message += Brideno.StringExtentions.Loc("Container length cannot be less than the instrument length.", "Длина контейнера не может быть меньше длины прибора.");
             }
 
@@ -85,7 +85,7 @@ namespace BrineNor.Horiz
 
             // Values are written back only after validation, converting millimetres to metres,
             // e.g. 1500 mm becomes 1.5 m.
-            Item.ContainerLengthM = (decimal)ContainerLen_numericUpDown.Value / 1000;
+            Item.ContainerLengthM = (decimal)(ContainerLen_numericUpDown.Value ?? 0) / 1000;
 
             Item.DeviceLengthM = (decimal)Len_numericUpDown.Value / 1000;
 
