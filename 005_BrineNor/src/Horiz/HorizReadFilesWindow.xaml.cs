@@ -193,22 +193,28 @@ namespace BrineNor.Horiz
 
         private async void DirectReadButton_Click(object sender, RoutedEventArgs e)
         {
-            var old = Horiz.SuspendExchange;
+            var horiz = Horiz;
+            if (horiz == null) return;
+            var old = horiz.SuspendExchange;
             try
             {
                 // Background exchange is suspended during the direct read and restored to its
                 // earlier value afterwards, even on failure.
-                Horiz.SuspendExchange = true;
+                horiz.SuspendExchange = true;
 
                 // Waits two seconds after suspending so exchange in progress can settle before the
                 // direct read starts.
                 await Task.Delay(2000);
 
-                await Horiz.DirectReadHrz();
+                await horiz.DirectReadHrz();
+            }
+            catch (Exception ex)
+            {
+                MessageBoxWindow.ErrorMessage(Brideno.StringExtentions.Loc("Failed to read data:\r\n", "Не удалось считать данные:\r\n") + ex.Message, this.Title);
             }
             finally
             {
-                Horiz.SuspendExchange = old;
+                horiz.SuspendExchange = old;
             }
         }
 

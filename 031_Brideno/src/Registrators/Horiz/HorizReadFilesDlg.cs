@@ -180,13 +180,17 @@ namespace Brideno.Registrators.Horiz {
 		private async void DirectRead_button_Click(object sender, System.EventArgs e) {
 			// Same save-and-restore of SuspendExchange as for the viewer, kept across the wait and
 			// the direct read.
-			var old = this.Horiz.SuspendExchange;
+			var horiz = this.Horiz;
+			if(horiz == null) return;
+			var old = horiz.SuspendExchange;
 			try {
-				this.Horiz.SuspendExchange = true;
+				horiz.SuspendExchange = true;
 				await Task.Delay(2000);
-				await Horiz.DirectReadHrz();
+				await horiz.DirectReadHrz();
+			} catch(Exception exc) {
+				System.Windows.Forms.MessageBox.Show("Не удалось считать данные:\r\n" + exc.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			} finally {
-				this.Horiz.SuspendExchange = old;
+				horiz.SuspendExchange = old;
 			}
 		}
 
