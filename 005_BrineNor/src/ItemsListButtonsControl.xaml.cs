@@ -59,10 +59,10 @@ namespace BrineNor
         {
             InitializeComponent();
 
-            // The control is its own DataContext, so its XAML bindings resolve against its own
-            // properties. Bindings a host puts on this control also resolve here unless they name
-            // a source.
-            this.DataContext = this;
+            // The control's root element uses the control as its DataContext, so its XAML bindings
+            // resolve against its own properties. Bindings a host puts on this control resolve
+            // against the host's inherited DataContext.
+            if (this.Content is FrameworkElement root) root.DataContext = this;
         }
 
         /// <summary>
