@@ -172,7 +172,7 @@ namespace BrineNor
             {
                 // Sorting is chosen by the header's displayed text, so renaming a column header in
                 // the XAML disables its sort. Sorting is always ascending.
-                string header = headerClicked.Content.ToString();
+                string header = headerClicked.Content?.ToString();
 
                 switch (header)
                 {
