@@ -245,6 +245,8 @@ namespace BrineNor
 
         private void DrawRoads()
         {
+            if (MainBitmap == null)
+                return;
             using (var bmpCanvas = new SKCanvas(MainBitmap))
             foreach (var road in Planshet.Roads)
             {
@@ -286,7 +288,10 @@ namespace BrineNor
             ScrollUpdateTimer.Stop();
 
             if (!this.IsLoaded)
+            {
+                ScrollUpdateTimer.Start();
                 return;
+            }
             
             try
             {
@@ -332,7 +337,10 @@ namespace BrineNor
             ReDrawTimer.Stop();
 
             if (!this.IsLoaded)
+            {
+                ReDrawTimer.Start();
                 return;
+            }
 
             try
             {
@@ -465,6 +473,8 @@ namespace BrineNor
       
         void DrawCurves(RecSession s, DepthDiapason diap)
         {
+            if (MainBitmap == null)
+                return;
             var pl = this.Planshet;
             PlanshetDrawingContext context = new PlanshetDrawingContext(pl, UnitConvert, RecordSession, DepthPosition, HeightPix);
             var tasks = pl.GetDrawingTasks(context, s, diap);
@@ -733,6 +743,8 @@ namespace BrineNor
                         var c = curves[curveNum];
 
                         var cell = CreateTableCell(c, TableVisible, UnitConvert);
+                        if (cell == null)
+                            continue;
                         cell.Width = w / scale;
                         cell.Visibility = road.Visible ? Visibility.Visible : Visibility.Collapsed;
 
