@@ -376,7 +376,7 @@ namespace BrineNor
       /// </summary>
       private async void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
       {
-         if (_isClosing) return; // защита от повторных попыток закрытия пока данные сохранются
+         if (_isClosing) { e.Cancel = true; return; } // защита от повторных попыток закрытия пока данные сохранются
          e.Cancel = true;
          _isClosing = true;
          if (!await ConfirmExit())
