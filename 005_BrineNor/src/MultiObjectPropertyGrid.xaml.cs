@@ -143,6 +143,7 @@ namespace BrineNor
 		}
 		public async Task SetSelectedObjects( params object[] objects )
 		{
+			BuildComplited = false;
 			Objects = objects;
 			var l = new List<PropertyDescriptor>();
 			Dictionary<string, int> order = new Dictionary<string, int>();
