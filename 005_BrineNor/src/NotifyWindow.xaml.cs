@@ -36,7 +36,7 @@ namespace BrineNor
             // Closing is turned into hiding, so the shared window instance stays usable for later
             // messages.
             e.Cancel = true;
-            Hide();
+            HideWindow();
         }
 
         static NotifyWindow()
