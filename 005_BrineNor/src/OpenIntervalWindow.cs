@@ -49,7 +49,16 @@ namespace BrineNor
         /// When set, files whose name contains "[restore]" (in any letter case) are hidden,
         /// whatever the time filter is.
         /// </summary>
-        public bool HideRestore { get; set; }
+        private bool _HideRestore;
+        public bool HideRestore
+        {
+            get => _HideRestore;
+            set
+            {
+                _HideRestore = value;
+                UpdateFiles();
+            }
+        }
 
         /// <summary>
         /// Режим выбора файлов в списке
@@ -98,7 +107,7 @@ namespace BrineNor
         /// <summary>
         /// Выделенные файлы (если MultiSelect = true)
         /// </summary>
-        public List<string> SelectedFiles => FilesListBox.SelectedItems.Cast<string>().Select(file => Path.Combine(SelectedPath, file) + ".interval").ToList();
+        public List<string> SelectedFiles => FileOpenedInExplorer != null ? new List<string> { FileOpenedInExplorer } : FilesListBox.SelectedItems.Cast<string>().Select(file => Path.Combine(SelectedPath, file) + ".interval").ToList();
 
 
         public WindowCommand OkCmd => new WindowCommand(() => DialogResult = true, CanExecuteOK);
