@@ -15,6 +15,7 @@ namespace BrineNor
     public partial class PSUControllerControl : UserControl, INotifyPropertyChanged
     {
         private DispatcherTimer ConnectTimer = new DispatcherTimer();
+        private bool _Stopped;
         public PSUControllerControl(PSUController psu)
         {
             InitializeComponent();
@@ -77,7 +78,8 @@ namespace BrineNor
             if(PSU.Connected == false)
                 await PSU.TryConnect();
 
-            ConnectTimer.Start();
+            if (!_Stopped)
+                ConnectTimer.Start();
         }
 
         /// <summary>
@@ -146,6 +148,7 @@ namespace BrineNor
         /// </summary>
         public void Stop()
         {
+            _Stopped = true;
             ConnectTimer?.Stop();
         }
 
