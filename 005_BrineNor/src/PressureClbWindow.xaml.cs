@@ -199,7 +199,7 @@ namespace BrineNor
                 var gvc = new System.Windows.Controls.GridViewColumn()
                 {
                     Header = p.Value.ToString(),
-                    DisplayMemberBinding = new System.Windows.Data.Binding($"Value.PressureItems[{p.Value}].PressureCode")
+                    DisplayMemberBinding = new System.Windows.Data.Binding($"Value.PressureItems[{p.Value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)}].PressureCode")
                     {
                         Converter = new DoubleToStringConverter()
                     },
