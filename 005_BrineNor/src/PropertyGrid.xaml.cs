@@ -448,7 +448,7 @@ namespace BrineNor
             var descriptors = ac.GetProperties(context, GetPropertyValue(p), new Attribute[] { });
 
             List<FrameworkElement> elements = new List<FrameworkElement>();
-            foreach (PropertyDescriptor c in descriptors)
+            foreach (PropertyDescriptor c in descriptors ?? PropertyDescriptorCollection.Empty)
             {
                 elements.AddRange(AddArrayRow(c, row, context.Instance));
                 row++;
@@ -503,6 +503,7 @@ namespace BrineNor
         private async Task SetProps(Dictionary<string, List<PropertyDescriptor>> props)
         {
             // A rebuild discards all rows and controls, and the splitter has to be added again.
+            BuildComplited = false;
             MainGrid.RowDefinitions.Clear();
             MainGrid.Children.Clear();
             AddSplitter();
