@@ -25,7 +25,7 @@ public partial class PropertyGridWindow : Window
 
     public object GetPropertyGridValue()
     {
-        return SelectedObject;
+        return propertyGrid.SelectedObject;
     }
 
     private void CancelButton_Click(object sender, RoutedEventArgs e)
