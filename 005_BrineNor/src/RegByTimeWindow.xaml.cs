@@ -357,9 +357,6 @@ namespace BrineNor
             {
                 Chart.SetCursorPosition(null, ChartCursor);
             }
-            // The T key runs Test even while a text box has focus, because this handler sees keys
-            // in the preview phase.
-            if (e.Key == Key.T) Test();
         }
 
         private void TimeDiffDecimalUpDown_ValueChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
