@@ -61,6 +61,8 @@ namespace Registration3
 
         public static void ShowChatWindow()
         {
+            ChatWindow.MessageSent -= ChatWindow_MessageSent;
+            ChatWindow.MessageSent += ChatWindow_MessageSent;
             ChatWindow.Show();
         }
 
@@ -85,6 +87,7 @@ namespace Registration3
                 if (!ChatWindow.IsLoaded)
                 {
                     unread = await CloudClient.Instance.GetMessagesHistory(e.Message.SenderLogin);
+                    ChatWindow.MessageSent -= ChatWindow_MessageSent;
                     ChatWindow.MessageSent += ChatWindow_MessageSent;
                     ChatWindow.Show();
                 }
