@@ -128,7 +128,7 @@ namespace Registration3
 
                             progress_shown = ShowProgress("Ошибка", false);
                             using (var fs = File.OpenRead(open_dial.FileName))
-                            using (var f2 = File.OpenWrite(save_dial.FileName))
+                            using (var f2 = File.Create(save_dial.FileName))
                             {
                                 // Each pass reads one record and writes it back in the same order,
                                 // so the output keeps the record count and order of the source.

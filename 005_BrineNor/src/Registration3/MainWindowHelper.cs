@@ -1017,7 +1017,7 @@ namespace Registration3
                                     throw new Exception("Исходный и конечный файлы должны различаться");
                                 active = Progress.Show("Преобразование файла", false, false);
                                 using (FileStream stream = File.OpenRead(open.FileName))
-                                using (FileStream stream1 = File.OpenWrite(save.FileName))
+                                using (FileStream stream1 = File.Create(save.FileName))
                                 {
                                     // Records are read one after another until the end of the
                                     // stream; a truncated last record throws into the catch below.
