@@ -114,12 +114,13 @@ namespace Brideno
 
 		VoltageAutoControl VoltageAutoControl = null;
 		/// <summary>
-		/// The automatic voltage controller is created on the V3 registrator, not kept in this
+		/// The automatic voltage controller is created on the V3 registrator and kept in this
 		/// class's field.
 		/// </summary>
 		public override void CreateVoltageAutoControl()
 		{
-			V3.VoltageAutoControl = new Brideno.VoltageAutoControl();
+			VoltageAutoControl = new Brideno.VoltageAutoControl();
+			V3.VoltageAutoControl = VoltageAutoControl;
 		}
 		#endregion ////////////////////////////////////////////////////////////////////
 

@@ -25,9 +25,9 @@ namespace BrineNor.RegistratorUI
 
       public override void CreateVoltageAutoControl()
       {
-         // The control is stored on the registrator; the VoltageAutoControl field of this class is
-         // never assigned here.
-         V3.VoltageAutoControl = new VoltageAutoControl();
+         // The control is stored on the registrator and in the VoltageAutoControl field of this class.
+         VoltageAutoControl = new VoltageAutoControl();
+         V3.VoltageAutoControl = VoltageAutoControl;
       }
 
 
@@ -193,8 +193,7 @@ namespace BrineNor.RegistratorUI
             i = Registrator.UserDeviceSettings.VulkanI;
          }
 
-         // VoltageAutoControl is never set in this class, so this box is left unchecked unless the
-         // field is assigned elsewhere.
+         // VoltageAutoControl is set in CreateVoltageAutoControl; the box is checked while it works.
          if(VoltageAutoControl != null && VoltageAutoControl.Working)
          {
             vc.VoltageTuning_checkBox.Checked = true;
