@@ -39,7 +39,7 @@ namespace BrineNor
             }
             MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(text));
             var tr = new TextRange(this.RichTextBox.Document.ContentStart, this.RichTextBox.Document.ContentEnd);
-            this.RichTextBox.Selection.Load(ms, format);
+            tr.Load(ms, format);
         }
 
         public object GetPropertyGridValue()
