@@ -52,7 +52,7 @@ namespace BrineNor
                 for (int i = 0; i < selectionCount; i++)
                 {
                     System.Drawing.Color color = ColorCollection.GetColor(i + 1);
-                    if (i < spc.SelectionsColors.Count)
+                    if (spc != null && i < spc.SelectionsColors.Count)
                     {
                         color = spc.SelectionsColors[i].Color;
                     }
