@@ -58,7 +58,7 @@ namespace BrineNor
       HideTimer.Stop();
       HideTimer.Interval = TimeSpan.FromMilliseconds(time);
 
-      if (SplashWin == null || WindowClosed)
+      if (SplashWin == null)
         SplashWin = new SplashWindow() { Opacity = 0.0 };
       double T = mainWindow.Top;
       double L = mainWindow.Left;
