@@ -30,7 +30,11 @@ namespace BrineNor
     public void SetPropertyGridValue(object value)
     {
       if (value is float[])
+      {
         Porogs = (float[])value;
+        DataContext = null;
+        DataContext = this;
+      }
     }
 
     public float? P1P
