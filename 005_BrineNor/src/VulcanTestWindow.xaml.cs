@@ -55,10 +55,10 @@ public partial class VulcanTestWindow : Window, INotifyPropertyChanged
             UtoSet = (decimal)vulcan.UserDeviceSettings.VulkanU;
             ItoSet = (decimal)vulcan.UserDeviceSettings.VulkanI;
         }
+        Imm_Mode = Vulcan.GetDepthMode();
         this.DataContext = this;
         // This may run before layout, so Window_Loaded scrolls again.
         EventsScrollViewer.ScrollToEnd();
-        Imm_Mode = Vulcan.GetDepthMode();
     }
 
     /// <summary>
@@ -299,5 +299,9 @@ public partial class VulcanTestWindow : Window, INotifyPropertyChanged
     {
         Vulcan.UserDeviceSettings.FavoriteDataBChannels = KbControl.FavoriteKB;
         Vulcan.UserDeviceSettings.Save();
+        Vulcan.NewEvent -= Vulcan_NewEvent;
+        Vulcan.TestDataReceived -= OnTestDataReceived;
+        Vulcan.DataReceived -= OnProcessedDataReceived;
+        Registrator.GlobalRegComand -= OnGlobalRegCmd;
     }
 }
