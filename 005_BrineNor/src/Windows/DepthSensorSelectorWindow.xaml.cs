@@ -81,7 +81,7 @@ namespace BrineNor.Windows
          Reg3Config.Instance.V6DepthSensorType = DepthSensorType;
          Reg3Config.Save();
 
-         if(Talrezo.TalrezoConnected)
+         if(TalrezoConnected && Talrezo.TalrezoConnected)
          {
             Talrezo.CurrentTalrezo.Settings.SignalSource = SignalSource;
             Talrezo.CurrentTalrezo.Settings.SensorType = TalrezoSensorType;
