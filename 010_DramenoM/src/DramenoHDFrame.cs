@@ -131,7 +131,7 @@ namespace DramenoM
                         Header = new DramenoDataHeader(HeaderData.ToArray());
                         // Header.size counts the header too. Size 40 with a 12-byte header leaves
                         // 28 data bytes.
-                        DataSize = Header.size - HeaderData.Count;
+                        DataSize = Math.Max(0, Header.size - HeaderData.Count);
                     }
                 }
                 else

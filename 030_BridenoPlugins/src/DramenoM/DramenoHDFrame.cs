@@ -59,7 +59,7 @@ namespace DramenoM
                         this.Header = new DramenoDataHeader(HeaderBytes.ToArray());
                         // Header.size counts the whole frame, so the data block is what remains
                         // after the header bytes.
-                        DataCounter = Header.size - HeaderBytes.Count;
+                        DataCounter = Math.Max(0, Header.size - HeaderBytes.Count);
                     }
                     continue;
                 }
