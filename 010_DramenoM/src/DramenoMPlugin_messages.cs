@@ -532,6 +532,7 @@ namespace DramenoM
                                         // word of every frame is dropped, and extra words past the
                                         // buffer's end are discarded.
                                         tool.PartialBuffer = new UInt16[hdframe.Header.total_data_size / 2 + 1];
+                                        tool.PartialBufferIndex = 0;
 
                                         FirstPartialFrame(tool.DeviceType);
 
