@@ -101,7 +101,7 @@ namespace Tests
             // 28 spare bytes, length, tech size, data size, frequency (85 bytes, no mnemonics).
             var flash = new MemoryStream();
             var w = new BinaryWriter(flash);
-            w.Write((ushort)93); w.Write((ushort)ToolType.Ign43);
+            w.Write((ushort)85); w.Write((ushort)ToolType.Ign43);
             w.Write(System.Text.Encoding.ASCII.GetBytes("SN-0042".PadRight(12, '\0')));
             w.Write((byte)13); w.Write((byte)12); w.Write((ushort)2026);
             w.Write(System.Text.Encoding.ASCII.GetBytes("IGN-43".PadRight(16, '\0')));

@@ -75,7 +75,7 @@ namespace DramenoM
             List<HardFlashMnemInfo> mnems = new List<HardFlashMnemInfo>();
             // Invalid entries are still read so that later entries stay aligned. Only valid ones
             // are kept.
-            while (ms.Position < HardLength-8)
+            while (ms.Position <= HardLength-8)
             {
                 HardFlashMnemInfo mi = new HardFlashMnemInfo(br);
                 if (mi.Valid)
@@ -103,7 +103,7 @@ namespace DramenoM
                 // puts it at 250.
                 int active_end = active_dt + HardLength;
 
-                if (HardLength < active_end - 3)
+                if (HardLength < active_end - 3 && active_end < ms.Length - 3)
                 {
                     ms.Position = active_end;
                     int rec_dt = br.ReadUInt16();
