@@ -124,8 +124,8 @@ namespace DramenoM
                 {
                     curves.Add(new LineCurve() { Name = "S2_" + (i + 1).ToString(), Unit = "DB", RecordPoint = value });
                 }
-                // The last element of the depth-sorted array is never written as a data record.
-                for (int i = 0; i < arr.Length - 1; i++)
+                // Every element of the depth-sorted array is written as a data record.
+                for (int i = 0; i < arr.Length; i++)
                 {
                     OneStepRecord r = arr[i].GetRecord();
                     // Records must land on the session step grid to match the filler records.

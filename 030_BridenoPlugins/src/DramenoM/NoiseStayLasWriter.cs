@@ -344,7 +344,7 @@ namespace DramenoM
                 voltageIndex = (voltageIndex + 1);
             }
             int stepIndex = 0;
-            while ((stepIndex < sorted.Length - 1))
+            while ((stepIndex < sorted.Length))
             {
                 OneStepRecord stepRecord = sorted[stepIndex].ToRecord();
                 // Snaps the stop record onto the same depth grid as the filler records.
