@@ -112,6 +112,7 @@ namespace Brideno
 		}
 		protected override void OnPaint (PaintEventArgs pe)
 		{
+			Graphics graph = pe.Graphics;
 			graph.DrawImageUnscaled(MyBitmap,0,0);
 			// The needle angle is MinAngle plus Value times degrees per unit, so Minimum plays no
 			// part in the offset. With MinAngle 45, a sweep of 270 over a Maximum of 100 (2.7
@@ -131,8 +132,8 @@ namespace Brideno
 		{
 			prc2 = new PerfCounter();
 			// Width and Height are read here before any caller can resize the control, so len and
-			// rad follow the size the control has at construction. rad is Width minus three len,
-			// not a value derived from Height.
+			// rad start from the size the control has at construction; OnResize recomputes them.
+			// rad is Width minus three len, not a value derived from Height.
 			len = (int)Math.Floor(Convert.ToDouble(this.Height * 0.1));
 			rad = this.Width - len*3;
 			MyBitmap = new Bitmap(this.Width,this.Height);
@@ -162,6 +163,14 @@ namespace Brideno
 			// directly.
 			this.Angle = DegreesPerUnit(this.Max) * 360 ;
 			this.AngleStart = 180 - DegreesPerUnit(this.Max)*180;
+		}
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			len = (int)Math.Floor(Convert.ToDouble(this.Height * 0.1));
+			rad = this.Width - len*3;
+			if (this.Width > 0 && this.Height > 0)
+				MyBitmap = new Bitmap(this.Width,this.Height);
 		}
 		private void RedrawHandler(object a, EventArgs b)
 		{
@@ -314,7 +323,7 @@ namespace Brideno
 			canvas.DrawString(Convert.ToString(Max) , drawfontStart , Brushes.Red ,centerPoint.X-drawfontStart.Size*2.5f, centerPoint.Y);
 			canvas.DrawString(Convert.ToString(Convert.ToDecimal(UnitsForAngle(Convert.ToDouble(this.Angle-this.AngleStart) / 360))*Max) , drawfontStart , Brushes.Red ,lab.X-drawfontStart.Size*2.5f , lab.Y+len+drawfontStart.Size/2);
 			canvas.DrawString(Convert.ToString(Min), drawfontStart , Brushes.Red ,centerPoint.X-drawfontStart.Size/1.5f , 5);
-			int Angle = 45;
+			float Angle = 45;
 			decimal ss = Max * Convert.ToDecimal(DegreesPerUnit(this.Max));
 			decimal SmallSt = 0;
 			decimal count = 5;
@@ -359,7 +368,7 @@ namespace Brideno
                 {
                 	canvas.FillEllipse(Brushes.Firebrick, centerPoint.X - 1, centerPoint.Y - rad / 2 - len*0.25f, 1, 1);
                 }
-                Angle += (int)DivideAngle(Convert.ToDecimal(this.Angle - this.AngleStart),(int)Max/2) * (int)SmallStep / 8;
+                Angle += (float)(Convert.ToDecimal(this.Angle - this.AngleStart) / (Max / 2) * SmallStep / 8);
             }
 			
 			RotateFormat.Alignment = StringAlignment.Center; 
@@ -390,12 +399,12 @@ namespace Brideno
 		}
 		public void SetValue(decimal value)
       	{
-         	// Repaints only when the value changes, the same rule as the Value setter. OnPaint is
-         	// called with null here, and it never reads its argument.
+         	// Repaints only when the value changes, the same rule as the Value setter. The control
+         	// is invalidated so the background is repainted before the needle.
          	if (value != Value1)
          	{
          		Value1 = value;
-         		this.OnPaint(null);
+         		this.Invalidate();
          	}
       }
 
