@@ -31,9 +31,9 @@ namespace Brideno
                     if (t.GetField(context.PropertyDescriptor.Name).GetValue(context.Instance).GetType() == typeof(System.Boolean))
                     {
                         BooleanConverterNamesAttribute attr = (BooleanConverterNamesAttribute)o;
-                        // The text comes from the field's current value, not from the value
-                        // argument.
-                        return attr.GetValue((bool)t.GetField(context.PropertyDescriptor.Name).GetValue(context.Instance));
+                        // The text comes from the value argument when it is a bool, otherwise
+                        // from the field's current value.
+                        return attr.GetValue(value is bool ? (bool)value : (bool)t.GetField(context.PropertyDescriptor.Name).GetValue(context.Instance));
                     }
                 }
             }
