@@ -55,8 +55,8 @@ namespace Brideno
 			// Copies at most the smaller of the element count and the array length, and stops
 			// early if the stream runs out; unfilled slots keep their old values.
 			var len = x.Count > arr.Length ? arr.Length : x.Count;
-			// Reading continues from the stream's current position, so a second call on the same
-			// element reads after the first one's end.
+			// Reading starts from the beginning of the element's stream on every call.
+			x.Data.Position = 0;
 			for(var i = 0; i < len && x.Data.Position < x.Data.Length; i++)
 				arr[i] = x.Data.ReadSingle();
 			
@@ -92,7 +92,8 @@ namespace Brideno
 				var date = element.Mnem.Replace(TIME_MNEM, "");
 				// Expects "dd.MM.yyyy HH:mm:ss" after the prefix is removed: characters 0-9 are
 				// the date, 11-18 the time, e.g. "TIME.01.02.2020 13:45:07". A shorter mnemonic
-				// throws here.
+				// yields no date.
+				if (date.Length < 19) return null;
 				var time = date.Substring(11, 8);
 				date = date.Substring(0, 10);
 				DateTime ret = DateTime.ParseExact(date, "dd.MM.yyyy", System.Globalization.CultureInfo.InvariantCulture);
