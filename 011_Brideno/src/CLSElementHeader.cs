@@ -115,9 +115,10 @@ namespace Brideno
 			Unit = t.Unit;
 			Mnem = t.Mnem;
 			// DataType is assigned before Count, so a parsed Count survives even for the clustered
-			// type. DefualtVal is not copied.
+			// type.
 			DataType = t.DataType;
 			Count = t.Count;
+			DefualtVal = t.DefualtVal;
 			Desc = t.Desc;
 		}
     }
