@@ -84,7 +84,7 @@ namespace Brideno
             foreach (var sn in l)
             {
                 var frame = cls.GetFrameByNum(sn.ToString());
-                foreach (var i in p.Items)
+                foreach (var i in p.Items ?? new CLStoCONSTConverterConstItem[0])
                 {
                     SetConst(sn.ToString(), frame, col, i);
                 }

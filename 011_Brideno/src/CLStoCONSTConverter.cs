@@ -90,7 +90,7 @@ public class CLStoCONSTConverter
         foreach (int sn in createdCurves)
         {
             CLSDataFrame frame = ((CLS)cls).GetFrameByNum(sn.ToString());
-            CLStoCONSTConverterConstItem[] items = ((CLStoCONSTConverterProfile)profile).Items;
+            CLStoCONSTConverterConstItem[] items = ((CLStoCONSTConverterProfile)profile).Items ?? Array.Empty<CLStoCONSTConverterConstItem>();
             for (int i = 0; i < items.Length; i++)
             {
                 CLStoCONSTConverterConstItem? item = items[i];
