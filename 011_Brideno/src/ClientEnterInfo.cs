@@ -66,8 +66,15 @@ namespace Brideno
         {
             ClientEnterInfo res = new ClientEnterInfo();
             byte[] b = new byte[34];
-            // The return value is ignored, so a short read leaves trailing bytes zero.
-            s.Read(b, 0, 34);
+            // Reads until all 34 bytes arrive; if the stream ends early the remaining bytes stay zero.
+            int read = 0;
+            while (read < 34)
+            {
+                int n = s.Read(b, read, 34 - read);
+                if (n <= 0)
+                    break;
+                read += n;
+            }
             res._testConnection = BitConverter.ToBoolean(b, 0);
             res._watcher = BitConverter.ToBoolean(b, 1);
             // All 32 bytes are decoded, so zero padding stays in the name.
