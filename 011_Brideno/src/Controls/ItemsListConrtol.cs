@@ -192,7 +192,9 @@ namespace Brideno.Controls
 
         protected override void Dispose(bool disposing)
         {
-            
+            if (disposing && components != null)
+                components.Dispose();
+            base.Dispose(disposing);
         }
 
         void InitializeComponent()

@@ -64,6 +64,11 @@ namespace Brideno.Plugins
         [System.Diagnostics.DebuggerNonUserCode]
         protected override void Dispose(bool disposing)
         {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         [System.Diagnostics.DebuggerStepThrough]

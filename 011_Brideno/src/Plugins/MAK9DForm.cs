@@ -50,6 +50,11 @@ namespace Brideno.Plugins
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         private System.ComponentModel.IContainer components;

@@ -40,6 +40,11 @@ namespace Brideno.Registrators
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         #region Component Designer generated code
