@@ -154,6 +154,8 @@ namespace Brideno.Controls.Registration {
                     switch (MessageBox.Show(
                         "В выбранной тарировке присутствуют бракованные записи. Вы уверены, что их необходимо удалить?",
                         "Внимание", MessageBoxButtons.YesNo, MessageBoxIcon.Question)) {
+                        case DialogResult.Yes:
+                            break;
                         case DialogResult.No:
                         default:
                             return;
