@@ -107,7 +107,7 @@ namespace Brideno.Controls.Registration
 					break;
 
 				case CURVE_T.CURVE_SCURVE:
-					this.i_MetrologyData.Text = this._curveConstants.Data.Replace(Environment.NewLine, "; ");
+					this.i_MetrologyData.Text = (this._curveConstants.Data ?? string.Empty).Replace(Environment.NewLine, "; ");
 					break;
 				case CURVE_T.CURVE_BIN:
                 case CURVE_T.CURVE_XML:
