@@ -72,9 +72,8 @@ namespace Brideno.Controls.Registration
             {
                 this.wellInfo.ExamList.Add(nextRefer);
             }
-            // RemainExamList is not cleared here, so these entries are added to whatever it
-            // already holds.
-            foreach (var nextRefer in from en in examList where en != null orderby en.NumOrder select en)
+            // RemainExamList is not cleared here; entries it does not yet hold are added to it.
+            foreach (var nextRefer in from en in examList where en != null && !this.wellInfo.RemainExamList.Contains(en) orderby en.NumOrder select en)
             {
                 this.wellInfo.RemainExamList.Add(nextRefer);
             }
