@@ -82,9 +82,9 @@ namespace Brideno.Controls.Registrators
 				return;
 			for (int i=0; i<cUtils.GAIN_PART_COUNT; i++)
 			{
-				// The search runs over this control's own Controls collection and a missing tag is
+				// The search runs over the gain group's Controls collection and a missing tag is
 				// skipped.
-				var trk = FindTrackByTag(Controls, i);
+				var trk = FindTrackByTag(gainGroupBox.Controls, i);
 				if (trk!=null)
 					trk.Value = (double)gain[i];
 			}
@@ -92,7 +92,7 @@ namespace Brideno.Controls.Registrators
 			{
 				// Threshold tracks carry tags starting at GAIN_PART_COUNT, so the search offsets
 				// the index to reach them.
-				var trk = FindTrackByTag(Controls, i+cUtils.GAIN_PART_COUNT);
+				var trk = FindTrackByTag(porogGroupBox.Controls, i+cUtils.GAIN_PART_COUNT);
 				if (trk!=null)
 					trk.Value = (double)porog[i];
 			}
