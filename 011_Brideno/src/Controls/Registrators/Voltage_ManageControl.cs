@@ -138,6 +138,7 @@ namespace Brideno.Controls.Registrators
             byte funcIndex;
             byte[] uU = new byte[2];
             byte[] iU = new byte[2];
+            byte[] delayU = new byte[2];
             // Each case consumes its command byte plus its operands by advancing i; the loop's own
             // i++ then moves past the last operand to the next command byte.
             for (int i = 0; i < e.ResiveData.Length; i++)
@@ -154,13 +155,12 @@ namespace Brideno.Controls.Registrators
                                 return;
                             }
 
-                            // The two Delay bytes land in uU, the same buffer PACn uses for
-                            // voltage, so the post-loop check below reads whichever of the two
-                            // came last.
+                            // The two Delay bytes are kept in their own buffer, apart from uU,
+                            // which PACn uses for voltage.
                             i++;
-                            uU[0] = e.ResiveData[i];
+                            delayU[0] = e.ResiveData[i];
                             i++;
-                            uU[1] = e.ResiveData[i];
+                            delayU[1] = e.ResiveData[i];
                             break;
                         }
 
