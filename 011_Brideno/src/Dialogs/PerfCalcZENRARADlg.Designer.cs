@@ -210,7 +210,7 @@ namespace Brideno.Dialogs
             this.dropPVRBtn.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.dropPVRBtn.Location = new System.Drawing.Point(0, 155);
             this.dropPVRBtn.Name = "dropPVRBtn";
-            this.dropPVRBtn.Size = new System.Drawing.Size(150, 20);
+            this.dropPVRBtn.Size = new System.Drawing.Size(115, 20);
             this.dropPVRBtn.TabIndex = 3;
             this.dropPVRBtn.Text = "Drop pvr";
             this.dropPVRBtn.UseVisualStyleBackColor = true;
@@ -286,7 +286,7 @@ namespace Brideno.Dialogs
             // findC88BTN
             // 
             this.findC88BTN.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.findC88BTN.Location = new System.Drawing.Point(150, 180);
+            this.findC88BTN.Location = new System.Drawing.Point(116, 155);
             this.findC88BTN.Name = "findC88BTN";
             this.findC88BTN.Size = new System.Drawing.Size(33, 20);
             this.findC88BTN.TabIndex = 0;
