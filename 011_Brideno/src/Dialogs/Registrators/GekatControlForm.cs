@@ -17,6 +17,14 @@ namespace Brideno.Dialogs.Registrators
 		#region Windows Form Designer generated code
 		protected override void Dispose( bool disposing )
 		{
+			if( disposing )
+			{
+				if (components != null) 
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
 		}
 
 		private void InitializeComponent()
