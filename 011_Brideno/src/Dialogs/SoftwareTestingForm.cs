@@ -20,6 +20,11 @@ namespace Brideno.Dialogs
 		}
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
 		}
 		private void InitializeComponent()
 		{
