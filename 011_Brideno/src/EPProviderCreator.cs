@@ -140,17 +140,16 @@ namespace Brideno
         {
             int len1 = data.GetLength(0);
             int len2 = data.GetLength(1);
-            object[] ldata = new object[len1 * len2];
-            int index = 0;
+            object[][] ldata = new object[len1][];
             for (int i1 = 0; i1 < len1; i1++)
             {
+                ldata[i1] = new object[len2];
                 for (int i2 = 0; i2 < len2; i2++)
                 {
-                    ldata[index] = data[i1, i2];
-                    index++;
+                    ldata[i1][i2] = data[i1, i2];
                 }
             }
-            Worksheet.Cells[GetAdrByPos(p1) + ":" + GetAdrByPos(p2)].LoadFromCollection(ldata);
+            Worksheet.Cells[GetAdrByPos(p1) + ":" + GetAdrByPos(p2)].LoadFromArrays(ldata);
         }
     }
 }
