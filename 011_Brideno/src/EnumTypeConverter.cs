@@ -59,12 +59,13 @@ namespace Brideno {
         if (value == null)
           return null;
         lock (typeof(EnumTypeConverter)) {
-          if (!descrEnumDictionary.TryGetValue((string)value, out intVal))
+          string key = (context != null && context.PropertyDescriptor != null ? context.PropertyDescriptor.PropertyType.ToString() : "") + ":" + (string)value;
+          if (!descrEnumDictionary.TryGetValue(key, out intVal))
             if (context.PropertyDescriptor != null) {
               // Parses against the property's own enum type when a descriptor is available.
-              descrEnumDictionary.Add((string)value, intVal = Enum.Parse(context.PropertyDescriptor.PropertyType, (string)value));
+              descrEnumDictionary.Add(key, intVal = Enum.Parse(context.PropertyDescriptor.PropertyType, (string)value));
             } else {
-              descrEnumDictionary.Add((string)value, intVal = Enum.Parse(typeof(int), (string)value));
+              descrEnumDictionary.Add(key, intVal = Enum.Parse(typeof(int), (string)value));
             }
         }
         return intVal;
