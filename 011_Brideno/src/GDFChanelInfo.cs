@@ -138,7 +138,8 @@ namespace Brideno
 				(byte)DataType
 			};
 			memoryStream.Write(array, 0, array.Length);
-			array = BitConverter.GetBytes(_position);
+			array = new byte[_byteCount - 32 - 1];
+			BitConverter.GetBytes(_position).CopyTo(array, 0);
 			memoryStream.Write(array, 0, array.Length);
 			return memoryStream.ToArray();
 		}
