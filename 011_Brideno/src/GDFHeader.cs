@@ -258,7 +258,10 @@ namespace Brideno
 			byte[] array = new byte[1];
 			while (true)
 			{
-				stream.Read(array, 0, array.Length);
+				if (stream.Read(array, 0, array.Length) == 0)
+				{
+					break;
+				}
 				if ((array[0] == 0) | ((stream.Position % 8) == 0))
 				{
 					break;
