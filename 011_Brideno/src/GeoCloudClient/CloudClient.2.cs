@@ -116,6 +116,7 @@ namespace Brideno.GeoCloudClient
                         if (jd.RootElement.TryGetProperty("access_token", out var t1))
                         {
                             // Stored on the shared client, so later requests carry the token.
+                            httpClient.DefaultRequestHeaders.Remove("Authorization");
                             httpClient.DefaultRequestHeaders.Add("Authorization", "bearer " + t1.GetString());
                         }
                         else
