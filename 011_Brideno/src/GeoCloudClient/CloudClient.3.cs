@@ -37,7 +37,7 @@ namespace Brideno.GeoCloudClient
         {
             if (Connected)
             {
-                var response = await HttpClient.GetAsync("/Home/SetEvenement/");
+                var response = await HttpClient.PostAsJsonAsync("Home/SetEvenement/", evenement);
                 if (response.IsSuccessStatusCode)
                 {
                     // The body is read as a JSON boolean and returned as the server's verdict.
