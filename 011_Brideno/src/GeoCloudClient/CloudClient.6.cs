@@ -95,13 +95,18 @@ namespace Brideno.GeoCloudClient
             // next tick; it is restarted afterwards even when GeoCloud is disabled.
             stationExchangeTimer.Stop();
 
-            if (Reg3Config.Instance.UseGeoCloud)
+            try
             {
-                await CloudClient.Instance.DoStationExhangeJob();
+                if (Reg3Config.Instance.UseGeoCloud)
+                {
+                    await CloudClient.Instance.DoStationExhangeJob();
+                }
             }
-
-            // If the awaited job throws, this line is never reached and the timer stays stopped.
-            stationExchangeTimer.Start();
+            finally
+            {
+                // The timer is restarted also when the awaited job throws.
+                stationExchangeTimer.Start();
+            }
         }
     }
 }
