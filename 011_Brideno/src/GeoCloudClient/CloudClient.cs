@@ -102,7 +102,7 @@ namespace Brideno.GeoCloudClient
             // The message is sent as JSON in the query string. '&', '/' and '=' are replaced with
             // the markers $amp$, $slh$ and $eqq$, so the server must reverse these same three
             // replacements before parsing.
-            var url = $"api/chat/BroadCastMsgAsync?msg={msg.ToJson().Replace("&", "$amp$").Replace("/", "$slh$").Replace("=", "$eqq$")}";
+            var url = $"api/chat/BroadCastMsgAsync?msg={Uri.EscapeDataString(msg.ToJson().Replace("&", "$amp$").Replace("/", "$slh$").Replace("=", "$eqq$"))}";
             var res = await HttpClient.PostAsync(url, null);
             // The send is logged before the status check, so a rejected send is still logged as
             // sent before EnsureSuccessStatusCode throws.
@@ -126,10 +126,9 @@ namespace Brideno.GeoCloudClient
             if(!conn)
             {
                 await Reconnect_Hub();
-                // This blocks the calling thread in 100 ms steps until the hub reports Connected.
-                // If Reconnect_Hub failed and only logged, the state never changes and the loop
-                // does not end.
-                while(!HubConnected) { Thread.Sleep(100); }
+                // This waits in 100 ms steps until the hub reports Connected, and stops waiting
+                // if Reconnect_Hub failed and left the hub missing or disconnected.
+                while(!HubConnected && hubConnection != null && hubConnection.State != HubProxy.HubConnectionState.Disconnected) { await Task.Delay(100); }
             }
         }
 
@@ -349,7 +348,12 @@ namespace Brideno.GeoCloudClient
         {
             if (MainForm != null)
             {
-                // The size is read from MainForm without thread marshalling, and each capture
+                if (MainForm.InvokeRequired)
+                {
+                    MainForm.Invoke(new Action(captureDesktop));
+                    return;
+                }
+                // The form is drawn on its UI thread, and each capture
                 // replaces last_capture without disposing the previous bitmap.
                 var b = new Bitmap(MainForm.Width, MainForm.Height);
                 MainForm.DrawToBitmap(b, new Rectangle(0, 0, MainForm.Width, MainForm.Height));
