@@ -4,7 +4,7 @@ namespace Brideno
     {
         public object RegistryGetValue(string keyName, string valueName, object defaultValue)
         {
-            return Microsoft.Win32.Registry.GetValue(keyName, valueName, null);
+            return Microsoft.Win32.Registry.GetValue(keyName, valueName, defaultValue);
         }
     }
 }
