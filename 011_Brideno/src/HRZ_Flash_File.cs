@@ -42,13 +42,13 @@ namespace Brideno
             { return null; }
 
             // Get the blocks of data
-            if (size < 1024)
+            if (adr % 1024 + size <= 1024)
             {
                 numBytes = 1024;
             }
             else
             {
-                numBytes = size;
+                numBytes = (int)(adr % 1024) + size;
             }
 
             // round address to block boundary
@@ -63,8 +63,8 @@ namespace Brideno
                 return null;
             }
 
-            // Requests under 1024 bytes are read as one whole block and the requested slice copied
-            // out, starting at the offset inside that block. For example, adr 1500 and size 100
+            // Requests are read from the rounded-down block start (at least one whole block) and the
+            // requested slice copied out, starting at the offset inside that block. For example, adr 1500 and size 100
             // reads block 1024..2047 and returns bytes 476..575 of it.
             if (size < numBytes)
             {
@@ -77,9 +77,8 @@ namespace Brideno
                 return result;
             }
 
-            // Requests of 1024 bytes or more return the buffer read from the rounded-down block
-            // start, so a caller whose address is not a multiple of 1024 gets data from that block
-            // boundary, not from adr.
+            // Requests of 1024 bytes or more starting on a block boundary return the buffer as read,
+            // since it begins at adr and holds exactly size bytes.
             return fullBlockData;
         }
     #endregion
