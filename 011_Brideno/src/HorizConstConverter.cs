@@ -241,8 +241,8 @@ namespace Brideno
 
                                 // The stored value is written as invariant exponent text, so the
                                 // decimal point is always '.'. The config value is read with
-                                // double.Parse in the current culture.
-                                string str2 = string.Format(CultureInfo.InvariantCulture, "{0:e}", double.Parse(str.Substring(str.LastIndexOf('=') + 1)));
+                                // double.Parse with either ',' or '.' as the decimal separator.
+                                string str2 = string.Format(CultureInfo.InvariantCulture, "{0:e}", double.Parse(str.Substring(str.LastIndexOf('=') + 1).Replace(',', '.'), CultureInfo.InvariantCulture));
 
                                 // Inserts the polynomial value after the second ';' in the same
                                 // way, so the field count grows by one. Example: "a;b;c" with 0.5
