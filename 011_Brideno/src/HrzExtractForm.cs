@@ -523,7 +523,7 @@ namespace Brideno
 
                         // FindDataStart throws when it reaches the end of the source. The empty
                         // catch below then treats this header as unusable and the scan goes on.
-                        long num2 = FindDataStart(hrzHeader, num);
+                        long num2 = FindDataStart(hrzHeader, num + 1024L);
                         if (useProgress)
                         {
                             Progress.Close();
