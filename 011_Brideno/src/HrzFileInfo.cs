@@ -56,7 +56,7 @@ namespace Brideno
         /// FromRegMemory tells a file listed in recorder memory apart from one opened from disk by
         /// the path constructor.
         /// </summary>
-        public bool FromRegMemory { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return true; } [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { } }
+        public bool FromRegMemory { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return fromRegMemory; } [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { fromRegMemory = value; } }
 
         /// <summary>
         /// RealTimeStepS is a step in seconds held as a double; it is set from outside after
@@ -153,7 +153,7 @@ namespace Brideno
         /// <summary>
         /// Check SettingsFound before reading Settings, because Settings can be null.
         /// </summary>
-        public bool SettingsFound { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return true; } }
+        public bool SettingsFound { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return Settings != null; } }
 
         public HorizDeviceSettings Settings { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return null; } }
 
@@ -194,6 +194,7 @@ namespace Brideno
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public HrzFileInfo(string name, uint size, int adr, HrzHeader header)
         {
+            fromRegMemory = true;
         }
 
         /// <summary>
