@@ -260,8 +260,8 @@ namespace Brideno
 
                 int tmpint = (int)timeInterval.startDepth;
                 // The start offset is the larger of the stored time and the step's start time,
-                // taken as milliseconds since DateTime.MinValue.
-                double actualStart = Math.Max(times[timeInterval.startDepth], start.AddSeconds((int)timeInterval.startDepth * _TimeStep).Subtract(DateTime.MinValue).TotalSeconds * 1000);
+                // taken as milliseconds since the start time.
+                double actualStart = Math.Max(times[timeInterval.startDepth], start.AddSeconds((int)timeInterval.startDepth * _TimeStep).Subtract(start).TotalSeconds * 1000);
 
                 HrzHeader hdr;
                 // This seek is relative to the current position, so both streams move forward from
@@ -277,8 +277,8 @@ namespace Brideno
                     // pass, once in the condition and once in the body. Each key used must be
                     // present in times, or the indexer throws KeyNotFoundException. The loop stops
                     // after 30,000,000 passes even if the values never differ.
-                    while ((int)(actualStart = Math.Max(times[tmpint], start.AddSeconds(n * _TimeStep).Subtract(DateTime.MinValue).TotalSeconds * 1000)) !=
-                        (int)Math.Max(times[tmpint += 1], start.AddSeconds(n * _TimeStep + _TimeStep).Subtract(DateTime.MinValue).TotalSeconds * 1000))
+                    while ((int)(actualStart = Math.Max(times[tmpint], start.AddSeconds(n * _TimeStep).Subtract(start).TotalSeconds * 1000)) !=
+                        (int)Math.Max(times[tmpint += 1], start.AddSeconds(n * _TimeStep + _TimeStep).Subtract(start).TotalSeconds * 1000))
                     {
                         tmpint += 1;
                         if (++i >= 30000000) break;
@@ -290,11 +290,11 @@ namespace Brideno
                     // once tmpint exceeds it.
                     if (tmpint > tmp1)
                         break;
-                    fin.Seek((long)actualStart, SeekOrigin.Current);
-                    fout.Seek((long)actualStart, SeekOrigin.Current);
+                    fin.Seek(headerSize + (long)actualStart, SeekOrigin.Begin);
+                    fout.Seek((long)actualStart, SeekOrigin.Begin);
 
-                    // Each read is followed by a seek back by PageSize. Without it, the next
-                    // relative seek would start one page later.
+                    // Each read is followed by a seek back by PageSize, so the stream stays at
+                    // the position the read started from.
                     fin.Read(block, 0, PageSize);
                     fin.Seek(-PageSize, SeekOrigin.Current);
                     SetData(block, rd);
@@ -404,9 +404,9 @@ namespace Brideno
                         short y = 0;
                         for (int j = 0; j < rd.table.Columns.Count - 1; j++)
                         {
-                            short z = 0;
+                            short z = short.MinValue;
                             for (int k = 0; k < 2; k++)
-                                z = (short)(10 * Convert.ToDouble(rd.table.Rows[0][j * 2 + 1 + k]));
+                                z = Math.Max(z, (short)(10 * Convert.ToDouble(rd.table.Rows[0][j * 2 + 1 + k])));
                             y = (short)(10 * Convert.ToDouble(rd.table.Rows[0][rd.table.Columns.Count - 1]));
                             // DataBOffset ends up as the last column whose scaled value exceeds
                             // the scaled value in the final column.
