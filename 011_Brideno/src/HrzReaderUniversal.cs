@@ -154,7 +154,7 @@ namespace Brideno
                 // ИНТЕРВАЛ. БЕГАЕМ ПО ГЛУБИНЕ
                 bool firststep = false;
 
-                if (!DoNotSaveInterval)
+                if (!DoNotSaveInterval && times != null)
                 {
 
                     bool zavershit = false;
@@ -242,10 +242,12 @@ namespace Brideno
 
                     // The reader must release the source file before it can be moved.
                     hr.Dispose();
-                    // The original file is renamed, not overwritten: the Remove call cuts text
-                    // right after the last backslash, so this path keeps the folder and gets
-                    // "nab.bin" appended; it throws if that target already exists.
-                    File.Move(hrzFileInfo.FilePath, hrzFileInfo.FilePath.Remove(hrzFileInfo.FilePath.LastIndexOf(@"\") + 1, hrzFileInfo.FilePath.LastIndexOf(@"\") + 3) + "nab.bin");
+                    // The original file is renamed, not overwritten: the Remove call cuts up to
+                    // (last backslash index + 3) characters right after that backslash, at most the
+                    // whole file name, and "nab.bin" is appended; it throws if that target already
+                    // exists.
+                    int nameStart = hrzFileInfo.FilePath.LastIndexOf(@"\") + 1;
+                    File.Move(hrzFileInfo.FilePath, hrzFileInfo.FilePath.Remove(nameStart, Math.Min(nameStart + 2, hrzFileInfo.FilePath.Length - nameStart)) + "nab.bin");
                     // The copy made before conversion takes the original name, so the source file
                     // content survives under its own path while a backup name holds the moved
                     // file.
