@@ -103,6 +103,7 @@ namespace Brideno
         /// </summary>
         public void Save(string file, Brideno.Registration.IntervalInfo info)
         {
+            Save_RegistredData();
             LASReader rdr = new LASReader();
 
             // The start and end depths are set only when there are at least two steps.
