@@ -137,9 +137,9 @@ namespace Brideno
 			string _p;
 			do
 			{
-				// The first name has no suffix and the second is Porog1, while SetPorogs writes
-				// Porog then Porog2, so the two numbering schemes differ.
-				_p = i > 0 ? _Porog + i : _Porog;
+				// The first name has no suffix and the second is Porog2, matching the names
+				// SetPorogs writes.
+				_p = i > 0 ? _Porog + (i + 1) : _Porog;
 				i++;
 				if (GetValue(_p) != null)
 					p.Add(Convert.ToSingle(GetValue(_p))); 
@@ -182,7 +182,7 @@ namespace Brideno
 			string _gain;
 			do
 			{
-				_gain = i > 0 ? _Gain + i : _Gain;
+				_gain = i > 0 ? _Gain + (i + 1) : _Gain;
 				i++;
 				if (GetValue(_gain) != null)
 					gains.Add(Convert.ToSingle(GetValue(_gain)));
@@ -309,7 +309,7 @@ namespace Brideno
 						string value = "";
 						if (pair.Length == 2)
 							value = pair[1];
-						else
+						else if (pair.Length > 2)
 						{
 							for (int i = 1; i < pair.Length; ) 
 							{
