@@ -126,19 +126,26 @@ namespace Brideno
 					{
 						Intervals.RemoveAt(selindex);
 						selindex = -1;
+						Invalidate();
+						if (seth != null) seth(this, new IntervalsSetEventargs(Intervals.ToArray()));
 						return;
 					}
 					if ((selindex == 0) && (tcur < StartTime))
 					{
 						Intervals.RemoveAt(selindex);
 						selindex = -1;
+						Invalidate();
+						if (seth != null) seth(this, new IntervalsSetEventargs(Intervals.ToArray()));
 						return;
 					}
+					Invalidate();
+					if (seth != null) seth(this, new IntervalsSetEventargs(Intervals.ToArray()));
 				}
 			}
 		}
 		private void IntervalSelectorPicture_MouseUp(object sender, MouseEventArgs e)
 		{
+			IsDrag = false;
 		}
 
 		private void IntervalSelectorPicture_MouseDown(object sender, MouseEventArgs e)
