@@ -32,7 +32,7 @@ namespace Brideno
                         ind = (i as ItemIndexAttribute).Index;
             // Out-of-range indexes fall back to the base conversion.
             if(ind >= 0 && ind < pis.Length)
-            return pis[ind].GetValue(value, null);
+            return destinationType == typeof(string) ? Convert.ToString(pis[ind].GetValue(value, null), culture) : pis[ind].GetValue(value, null);
 
             return base.ConvertTo(context, culture, value, destinationType);
         }
