@@ -160,7 +160,7 @@ namespace Brideno.MIR
                 }
             }
             // Temperature word sits 4 bytes after the GIS field, high byte first.
-            answr["Temp"] = (0.3 * (p.Data[6 + RasNum * 2 + 5 + 1] + p.Data[6 + RasNum * 2 + 4] * 256) - 54.986);
+            answr["Temp"] = (0.3 * (p.Data[6 + RasNum * 2 + 4 + 1] + p.Data[6 + RasNum * 2 + 4] * 256) - 54.986);
             answr["Izm"] = (0.2449 * (p.Data[6 + RasNum * 2 + 3 + 1] + p.Data[6 + RasNum * 2 + 2] * 256));
             // KF is taken from the third-to-last byte, read through Lenght, not Data.Length.
             answr["KF"] = (p.Data[p.Lenght - 4 + 1]);
