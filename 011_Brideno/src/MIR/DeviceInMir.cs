@@ -65,6 +65,7 @@ namespace Brideno.MIR
         public Dictionary<string, double> PrepareData(Dictionary<string, double> dic)
         {
             double DataPoint1 = Consts["NAZPointsKF"];
+            bool kfScaled = false;
             // NAZPointsKF is overwritten below with one of these two edge values, so this block
             // runs again only while PotOpros is 1.
             if (DataPoint1 < 0.0000001 || DataPoint1 > 0.999995 || PotOpros == 1)
@@ -98,9 +99,10 @@ namespace Brideno.MIR
                 }
                 else
                 {
-                    // This packet already gets KF*4-2 here, and the check after this block applies
-                    // it again while PotOpros stays 1.
+                    // This packet already gets KF*4-2 here, so the check after this block skips it
+                    // for this packet.
                     dic["KF"] = dic["KF"] * 4 - 2;
+                    kfScaled = true;
                     Consts[$"{(DataPoint == 1 ? "k" : "s")}_p1_KF"] = 1;
                     Consts[$"{(DataPoint == 1 ? "s" : "k")}_p1_KF"] = 2;
                 }
@@ -112,11 +114,12 @@ namespace Brideno.MIR
                 dic["NAZU1"] = Consts["NAZCUB1"];
                 dic["NAZU2"] = Consts["NAZCUB2"];
             }
-            if (PotOpros == 1)
+            if (PotOpros == 1 && !kfScaled)
             {
                 dic["KF"] = dic["KF"] * 4 - 2;
             }
-            dic["KW"] = Math.Truncate(dic["KW"]);
+            if (dic.ContainsKey("KW"))
+                dic["KW"] = Math.Truncate(dic["KW"]);
             // Expects NAZU2 whenever NAZU1 is present; the average of the two scaled values
             // becomes NAZU.
             if (dic.ContainsKey("NAZU1"))
