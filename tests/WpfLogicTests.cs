@@ -37,29 +37,10 @@ namespace Tests
         }
 
         // The WPF ChartControl shows its ChartViewModel's bitmap: a curve added with auto scale on
-        // fits the scales to its points and is drawn in its colour.
+        // fits the scales to its points and is drawn in its colour, as one line through all of
+        // them (the segment from the second point to the third is there too).
         [Fact]
         public void ChartModelFitsTheScalesAndDrawsTheCurve()
-        {
-            var model = new ChartViewModel();
-            model.OnSizeChanged(200, 100);
-            var curve = new ChartCurve2D("c", 2, SKColors.Red, 2);
-            model.AddCurve(curve);
-            curve.SetData(new double[] { 0, 1000 }, new double[] { 500, 600 });
-            model.ProcessAutoSacale(true);
-            model.BuildBitmapObjects();
-
-            Assert.True(model.XScale.Min < 0 && model.XScale.Max > 1000);
-            Assert.True(model.YScale.Min < 500 && model.YScale.Max > 600 && model.YScale.Max < 700);
-            var bmp = model.Bitmap;
-            Assert.Contains(Enumerable.Range(0, bmp.Width).SelectMany(x => Enumerable.Range(0, bmp.Height).Select(y => bmp.GetPixel(x, y))),
-                p => p.Red > 200 && p.Green < 50);
-        }
-
-        // A curve of three points is drawn as one line through all of them: the segment from the
-        // second point to the third is there too.
-        [Fact]
-        public void ChartModelDrawsEverySegmentOfTheCurve()
         {
             var model = new ChartViewModel();
             model.OnSizeChanged(200, 100);
@@ -69,6 +50,8 @@ namespace Tests
             model.ProcessAutoSacale(true);
             model.BuildBitmapObjects();
 
+            Assert.True(model.XScale.Min < 0 && model.XScale.Max > 1000);
+            Assert.True(model.YScale.Min < 500 && model.YScale.Max > 600 && model.YScale.Max < 700);
             var bmp = model.Bitmap;
             Assert.Contains(Enumerable.Range(bmp.Width * 2 / 3, bmp.Width / 3).SelectMany(x => Enumerable.Range(0, bmp.Height).Select(y => bmp.GetPixel(x, y))),
                 p => p.Red > 200 && p.Green < 50);
