@@ -49,9 +49,8 @@ namespace Brideno.MIR
 
             var answr = new Dictionary<string, double>();
 
-            // Masking the fraction byte and dividing by 256 always gives 0 here, so depth keeps
-            // 0.1 resolution.
-            depth = (p.Data[1] + (p.Data[0] << 8) + (p.Data[2] & 0xfe) / 256) / 10.0;
+            // The masked third byte is the fraction, in 1/256 steps.
+            depth = (p.Data[1] + (p.Data[0] << 8) + (p.Data[2] & 0xfe) / 256.0) / 10.0;
             // Averages two little-endian words; integer division drops the half.
             answr["NKWC"] = ((p.Data[4 + RasNum * 2] + p.Data[5 + RasNum * 2] * 256) + (p.Data[12 + RasNum * 2] + p.Data[13 + RasNum * 2] * 256)) / 2;
             answr["GIS"] = (((p.Data[6 + RasNum * 2] + p.Data[7 + RasNum * 2] * 256) + (p.Data[10 + RasNum * 2] + p.Data[11 + RasNum * 2] * 256)) / 2);

@@ -55,9 +55,8 @@ namespace Brideno.MIR
         public override Dictionary<string, double> GetData(MIRPacket p)
         {
             Dictionary<string, double> data = new Dictionary<string, double>();
-            // The third byte over 256 is integer division and always adds 0, so depth has 0.01
-            // resolution.
-            depth = (p.Data[1] + (p.Data[0] << 8) + (p.Data[2]) / 256) / 100.0;
+            // The third byte is the fraction, in 1/256 steps.
+            depth = (p.Data[1] + (p.Data[0] << 8) + (p.Data[2]) / 256.0) / 100.0;
             // Channel fields start after a fixed 45-byte header and are little-endian 16-bit
             // words.
             int index = 13+32;

@@ -18,9 +18,8 @@ namespace Brideno.MIR
         {
             double voltage;
             double value;
-            // Operator precedence applies the scale factor only to the first-byte term, not to the
-            // whole sum.
-            voltage = (packet.Data[offset + 2] + (packet.Data[offset + 3] << 8)) * 256 + packet.Data[offset + 1] + (packet.Data[offset] * 4096) * 0.0001 * ((0.4996 - 0.00009155) / (128 - 0.00009155));
+            // The scale factor applies to the whole sum of the byte terms.
+            voltage = ((packet.Data[offset + 2] + (packet.Data[offset + 3] << 8)) * 256 + packet.Data[offset + 1] + (packet.Data[offset] * 4096)) * 0.0001 * ((0.4996 - 0.00009155) / (128 - 0.00009155));
             value = scale - (voltage - zero) * 500.05;
             // Results under 20 clamp to 0 and results over 1000 to 999.9 before the exponential.
             if (value < 20)
@@ -49,7 +48,7 @@ namespace Brideno.MIR
         {
             var answr = new Dictionary<string, double>();
 
-            depth = (p.Data[1] + (p.Data[0] << 8) + (p.Data[2] >> 4) / 16) / 10.0;
+            depth = (p.Data[1] + (p.Data[0] << 8) + (p.Data[2] >> 4) / 16.0) / 10.0;
 
             // For a byte, shifting by 32 is masked to 0 by C# shift rules, so this is the byte
             // shifted left by 2.
@@ -113,7 +112,7 @@ namespace Brideno.MIR
             answr["Lmk"] = (p.Data[7 + 43 * 2] + (p.Data[7 + 42 * 2] << 8)) * 180.0 / 32768;
 
             answr["Temp"] = 0.209 * (p.Data[9 + 48 * 2 - 1] + p.Data[9 + 48 * 2 - 2] * 256) - 30;
-            answr["Temp0"] = 327.7 * (p.Data[9 + 51 * 2 - 1] + p.Data[9 + 51 * 2 - 2] * 256) - 30;
+            answr["Temp0"] = (p.Data[9 + 51 * 2 - 1] + p.Data[9 + 51 * 2 - 2] * 256) / 327.7 - 30;
 
             answr["DGAM"] = (0.10335 * (p.Data[7 + 44 * 2] + (p.Data[7 + 47 * 2] << 8)));
             answr["SP50"] = (0.04593 * (p.Data[7 + 46 * 2] + (p.Data[7 + 45 * 2] << 8)));
