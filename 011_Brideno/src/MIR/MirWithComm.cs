@@ -128,7 +128,7 @@ namespace Brideno.MIR
             this.fileName = fileName;
             // FileShare.ReadWrite lets other processes keep writing to the file while it is being
             // read.
-            fstrm = new FileStream( fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+            fstrm = new FileStream( fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             Serrials = new List<int>(1);
             brdr = new BinaryReader(fstrm);
             //Добавить данные файла в "Cache"
@@ -262,7 +262,7 @@ namespace Brideno.MIR
                 get { return adress; }
                 set { adress = value; }
             }
-            private static List<MIRPacket[]> totalCache = new List<MIRPacket[]>();
+            private List<MIRPacket[]> totalCache = new List<MIRPacket[]>();
             //Размер массива для хранения пакетов в отпимизированом режиме
             public static int PacketArraySize = 1000;
 
@@ -281,9 +281,9 @@ namespace Brideno.MIR
             /// <param name="data">Массив пакетов</param>
             public RecordIndexer(uint adr, BinaryReader br, MIRPacket[] data)
             {
-                // Every array is also kept in the static totalCache, so the WeakReference target
-                // stays reachable and IsAlive remains true for as long as the list holds it.
-                MirWithComm.RecordIndexer.totalCache.Add(data);
+                // Every array is also kept in this record's totalCache, so the WeakReference target
+                // stays reachable and IsAlive remains true for as long as the record holds it.
+                totalCache.Add(data);
                 this.adress = adr;
                 wr = new WeakReference(data);
                 this.br = br;
