@@ -43,7 +43,7 @@ namespace Brideno
       if (destinationType == typeof(string))
       {
         // A ParameterData without a Name is shown as "Not assigned".
-        if (((ParameterData)value).Name == null)
+        if (value == null || ((ParameterData)value).Name == null)
           return "Not assigned";
         else
           return ((ParameterData)value).Name;
