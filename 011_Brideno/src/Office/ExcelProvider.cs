@@ -65,12 +65,13 @@ namespace Brideno.Office
             {
 
                 // Выделить номер строки  и столбца
-                char ch1 = adr.Substring(0, 1).ToUpper()[0];
-                // Only one column letter is read, so "AB12" fails to parse and is reported as an
-                // address error; GetAdrByPos can produce two letters that this cannot read back.
-                string str1 = adr.Substring(1, adr.Length - 1);
-                // 'A' (65) maps to column 0, 'Z' to 25.
-                int c = (int)ch1 - 65; // 1..26   0..25
+                int n = 0;
+                while (n < adr.Length && char.IsLetter(adr[n])) n++;
+                // All leading letters form the column, so "AB12" is read as written by GetAdrByPos.
+                string str1 = adr.Substring(n);
+                // 'A' (65) maps to column 0, 'Z' to 25, "AA" to 26.
+                int c = -1;
+                foreach (char ch1 in adr.Substring(0, n).ToUpper()) c = (c + 1) * 26 + ((int)ch1 - 65); // 1..26   0..25
                 int r = int.Parse(str1) - 1;
 
                 SheetPosition res = new SheetPosition();
