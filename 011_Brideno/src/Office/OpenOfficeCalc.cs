@@ -286,7 +286,7 @@ namespace Brideno.Office
     public void SetValueByName(string name, string val)
     {
       // Every failure here, including a missing sheet or a name that is not a single cell, is
-      // swallowed, so the write is silently dropped.
+      // passed on to the caller, so the write is never dropped silently.
       try
       {
         if (this.XSheet == null)
@@ -295,6 +295,7 @@ namespace Brideno.Office
       }
       catch
       {
+        throw;
       }
     }
 
