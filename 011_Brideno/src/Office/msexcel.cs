@@ -15,15 +15,18 @@ namespace Brideno.Office
         #region Common Constructors
 
         /// <summary>
-        /// Closes the workbook and quits the application but keeps both references, so a second
-        /// Close calls them again on objects that are already closed.
+        /// Closes the workbook and quits the application, then clears both references, so a second
+        /// Close does not call them again on objects that are already closed.
         /// </summary>
         public override void Close()
         {
-            if (workbookXL != null) { workbookXL.Close(Type.Missing, Type.Missing, Type.Missing); }
+            if (workbookXL != null) { workbookXL.Close(Type.Missing, Type.Missing, Type.Missing); workbookXL = null; }
 
             if (appXL != null)
+            {
                 appXL.Quit();
+                appXL = null;
+            }
         }
 
         public override void Create()
@@ -44,7 +47,7 @@ namespace Brideno.Office
             Worksheet worksheetXL;
 
             for (int i = 0; i < 2; i++)
-                worksheetXL = (Worksheet)workbookXL.Worksheets[wsh.Count];
+                worksheetXL = (Worksheet)wsh.Add(Type.Missing, wsh[wsh.Count], Type.Missing, Type.Missing);
 
             // The sheet names are cached here and read by SelectSheet, HasList and GetSheetCount,
             // so they must be refreshed after any sheet is added, removed or renamed.
