@@ -156,10 +156,15 @@ public class OpenOfficeCalc : ExcelProvider
     public override void Close()
     {
         ((XCloseable)this.Document).close(false);
+        this.Document = null;
     }
 
     private void Load(string url)
     {
+        if (this.Document != null)
+        {
+            this.Close();
+        }
         XComponentContext context = uno.util.Bootstrap.bootstrap();
         XMultiServiceFactory factory = (XMultiServiceFactory)context.getServiceManager();
         XComponentLoader loader = (XComponentLoader)factory.createInstance("com.sun.star.frame.Desktop");
