@@ -77,7 +77,7 @@ namespace Brideno.Ofiice
         }
         public string GetAdrByPos(SheetPosition p)
         {
-            return $"{GetColumnName(p.Col)}{p.Row + 1}";
+            return $"{GetColumnName(p.Col + 1)}{p.Row + 1}";
         }
         public abstract void OpenFile(string fileName);
         public abstract void Create();
