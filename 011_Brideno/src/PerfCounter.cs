@@ -46,7 +46,7 @@ namespace Brideno
             // Ticks divided by ticks per second gives seconds. Example: 5,000,000 ticks at
             // 10,000,000 per second gives 0.5. Without a prior Start, startTime is 0 and the
             // result is time since the counter's origin.
-            return ((float)endTime - startTime) / f;
+            return (float)((double)(endTime - startTime) / f);
         }
 
         /// <summary>
