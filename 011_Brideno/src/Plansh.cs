@@ -30,9 +30,18 @@ namespace Brideno
                 // curve rather than merging into it.
                 c.Sets.Clear();
                 // Points come as entries split by ";", each read as "plot:type-constants-pairs",
-                // where pairs are "digital:value". Because the whole string is split on ";" first,
-                // each entry's pairs part holds at most one pair.
-                string[] arr = points.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
+                // where pairs are "digital:value". After splitting the whole string on ";", pieces
+                // without "-" are further pairs of the preceding entry and are joined back to it.
+                string[] raw = points.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
+                List<string> merged = new List<string>();
+                foreach (string piece in raw)
+                {
+                    if (!piece.Contains("-") && merged.Count > 0)
+                        merged[merged.Count - 1] += ";" + piece;
+                    else
+                        merged.Add(piece);
+                }
+                string[] arr = merged.ToArray();
                 string[] one;
                 string[] str;
                 string space = "32767;32640.0;32513.688;...;0.303129;0.1515645;0.0000636";
