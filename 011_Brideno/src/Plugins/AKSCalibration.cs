@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -79,9 +80,9 @@ namespace Brideno.Plugins
                 var lst = FloatValues.Where(i => i.Name == "LTool");
                 if (lst.Count() == 0)
                     return;
-                // The dot is turned into a comma before Convert.ToSingle, which parses with the
-                // current culture. Input is therefore read as comma-decimal.
-                lst.First().Value = Convert.ToSingle(value.Replace(".",","));
+                // A comma is turned into a dot before Convert.ToSingle, which parses with the
+                // invariant culture. Input is therefore accepted as comma- or dot-decimal.
+                lst.First().Value = Convert.ToSingle(value.Replace(",","."), CultureInfo.InvariantCulture);
             }
         }
         /// <summary>
@@ -447,20 +448,20 @@ namespace Brideno.Plugins
 
 
         /// <summary>
-        /// Each byte becomes the char with the same code. The bytes are not decoded through the
-        /// 1251 Encoding. Reading stops at a NUL or at the end of the stream. The byte read when
+        /// The bytes are decoded through the 1251 Encoding. Reading stops at a NUL or at the end
+        /// of the stream. The byte read when
         /// Position reaches Length is not appended.
         /// </summary>
         public string ReadNulTermString(Stream s)
         {
-            string res = "";
-            char read = (char)s.ReadByte();
-            while (read != '\0' && read > 0 && s.Position < s.Length)
+            var res = new List<byte>();
+            int read = s.ReadByte();
+            while (read > 0 && s.Position < s.Length)
             {
-                res += read;
-                read = (char)s.ReadByte();
+                res.Add((byte)read);
+                read = s.ReadByte();
             }
-            return res;
+            return Encoding.GetString(res.ToArray());
         }
 
         /// <summary>
