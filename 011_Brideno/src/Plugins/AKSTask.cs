@@ -72,9 +72,9 @@ namespace Brideno.Plugins
         {
             get
             {
-                // Both named error states are 1 and 2, so this test is false for them. It is true
+                // Both named error states are 1 and 2, so this test is true for them. It is false
                 // for any value of 7 or more, including the large named task states.
-                return (int) State >= 7;
+                return (int) State < 7;
             }
         }
         /// <summary>
