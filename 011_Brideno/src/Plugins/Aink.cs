@@ -122,11 +122,12 @@ namespace Brideno.Plugins
 			// and throws.
 			for (int i = 0; i < source.Length; i++)
 			{
-				// Three bytes per sample, high byte first, written from offset 0. Marker bytes at
-				// 0 and 0xf then overwrite the first and sixth samples' bytes.
-				data[i * 3] = (byte) ((source[i] >> 16) & 0xff);
-				data[(i * 3) + 1] = (byte) ((source[i] >> 8) & 0xff);
-				data[(i * 3) + 2] = (byte) (source[i] & 0xff);
+				// Three bytes per sample, high byte first, written right after the marker at
+				// startInFrame.
+				int pos = this.startInFrame + 1 + (i * 3);
+				data[pos] = (byte) ((source[i] >> 16) & 0xff);
+				data[pos + 1] = (byte) ((source[i] >> 8) & 0xff);
+				data[pos + 2] = (byte) (source[i] & 0xff);
 			}
 			data[0] = 0x55;
 			data[0xf] = 0xbb;
