@@ -680,16 +680,14 @@ namespace Brideno.Plugins
             int next = FindMarker(d, marker + 1);
 
             Dictionary<int, int> res = new Dictionary<int, int>();
-            // FindMarker returns d.Length when nothing is found, which is never greater than the
-            // last marker, so the loop ends after the last marker pair; an array with fewer than
-            // two markers gives an empty result.
-            while (next > marker)
+            // FindMarker returns d.Length when nothing is found, so the loop ends after the last
+            // marker pair; an array with fewer than two markers gives an empty result.
+            while (next < d.Length)
             {
                 int marker1 = (ushort)(d[next] & 0x3fff);
                 int marker0 = (d[marker] & 0x3fff);
-                // The index difference between two markers is masked to 14 bits, so the key stays
-                // in 0..0x3FFF even when the word values wrap.
-                int markerIndex = (ushort)((d[next] - d[marker]) & 0x3fff);
+                // The key is the position of the marker word in the channel array.
+                int markerIndex = marker;
                 // Marker counters are 14-bit and wrap, so a smaller next counter is lifted by
                 // 0x4000 before subtracting; for example 0x3FFE then 0x0011 gives 0x4011 - 0x3FFE
                 // - 1 = 18.
@@ -876,8 +874,10 @@ namespace Brideno.Plugins
                             s = s.Replace('\0', ' ');
                             s = s.Trim();
                             rc.Package = s;
-                            RegData r = new RegData();
-                            r[item.Mnem + "_ID"] = s;
+                            lock (_locker)
+                            {
+                                Current.Plt[item.Mnem + "_ID"] = s;
+                            }
                         }
                         catch
                         {
