@@ -87,11 +87,11 @@ namespace Brideno.Plugins
 
             long upc = items[0].Upc;
 
-            // A new entry is added only when no undeleted active entry exists for the old code's
+            // A new entry is added only when an undeleted active entry exists for the old code's
             // UPC.
             List<AsmEntry> aes = asm.ActiveEntries.Where((f) => f.Deleted == 0 && f.Upc == upc).ToList();
             
-            if(aes.Count == 0)
+            if(aes.Count != 0)
             {
                 items = AksAsm.GetItems(itemcode);
                 if (items == null)
