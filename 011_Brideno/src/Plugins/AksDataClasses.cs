@@ -84,9 +84,9 @@ namespace Brideno.Plugins
 		/// </param>
 		public void Read(Stream s, int size)
 		{
-			// Disposing the BinaryReader also closes the stream passed in, so the stream cannot be
+			// The BinaryReader leaves the stream passed in open, so the stream can still be
 			// used after this call returns.
-			using (BinaryReader br = new BinaryReader(s))
+			using (BinaryReader br = new BinaryReader(s, new System.Text.UTF8Encoding(), true))
 			{
 				Read(br, size);
 			}
