@@ -37,6 +37,8 @@ namespace Brideno.Plugins
             {
                 this.sns.AddValue(val);
                 this.sns.Update();
+                this.err?.AddValue(val);
+                this.err?.Update();
             }
         }
 
