@@ -172,11 +172,12 @@ namespace Brideno.Plugins
                 frm.Close();
 
 
-            // In calibration mode the gain control is switched to the neutral scheme and the
-            // existing form is started again.
+            // In calibration mode the gain control is switched to the neutral scheme and a
+            // new form is opened and started.
             if (FirstCalibration || SecondCalibration)
             {
                 GainControl.CurrentAUP = GKS.GKSGainControl.Scheme.Neutral;
+                frm = new GammaFrm(firstCal, secondCal, "GKS"); frm.Show();
                 frm.start();
             }
             else if (GarteDex.My.MyProject.Application.ActiveUser.Type == Brideno.DataBase.UserType.Administrator ||
@@ -258,18 +259,17 @@ namespace Brideno.Plugins
             fs.Dispose();
 
             MemoryStream Header = new System.IO.MemoryStream();
-            Header.Write(GetHeader(), 0, (int)GetHeader().Length);
             // With no calibration record, the header is written twice so that the header part of
             // the .dat file keeps the same size.
             if (CalibrationData1 == null) 
             {
+                Header.Write(GetHeader(), 0, (int)GetHeader().Length);
                 Header.Write(GetHeader(), 0, (int)GetHeader().Length);
             }
             else
             {
                 // The second calibration block is written before the first, while the CRC is
                 // computed over the first block and then the second.
-                Header.Write(CalibrationData1[1], 0, (int)CalibrationData1[1].Length);
                  
                 crcNext = 0;
                 
@@ -284,6 +284,8 @@ namespace Brideno.Plugins
                 }
 
                 crcNext = crc.Value;
+                Header.Write(GetHeader(), 0, (int)GetHeader().Length);
+                Header.Write(CalibrationData1[1], 0, (int)CalibrationData1[1].Length);
                  
                 Header.Write(CalibrationData1[0], 0, (int)CalibrationData1[0].Length);
             }
@@ -425,17 +427,18 @@ namespace Brideno.Plugins
                         EndDepth = (long)raw.DepthCM;
                         // The speed uses the time since the previous step; a zero elapsed time
                         // gives infinity.
-                        Speed = StepCount / ((float)(EndtTime - StartTime).TotalSeconds * 60);
+                        Speed = StepCount / ((float)(EndtTime - StartTime).TotalMinutes);
                         WriteWPFile();
                         StartTime = DateTime.Now;
                     }
                 }
                 else if (IsCalibrationMode)
                 {
-                    CalibrationData1[0] = CalibrationData[FirstCalibration ? 0 : 1];
-                    CalibrationData1[1] = CalibrationData[FirstCalibration ? 2 : 3];
-                    frm.AddBuffer(CalibrationData[firstCalibrationCount - 1]);
-                    frm.AddBuffer(CalibrationData[secondCalibrationCount - 1]);
+                    CalibrationData1 = new List<byte[]> { CalibrationData[FirstCalibration ? 0 : 1], CalibrationData[FirstCalibration ? 2 : 3] };
+                    if (firstCalibrationCount > 0)
+                        frm.AddBuffer(CalibrationData[firstCalibrationCount - 1]);
+                    if (secondCalibrationCount > 0)
+                        frm.AddBuffer(CalibrationData[secondCalibrationCount - 1]);
                     frm.GetData();
                     CurrentFile = workFile;
                     for (int i = 0; i < RegChNum; i++)
