@@ -56,10 +56,10 @@ namespace Brideno.Plugins
 
         public override void StartRegistring()
         {
-            // This path has no "BRIDENO" prefix, unlike the one StartRecord writes, so it is
+            // This path has the same "BRIDENO" prefix as the one StartRecord writes, so it is
             // resolved relative to the working directory as written.
-            if(File.Exists(this.elDocName + "\\RAWDATA.DAT"))
-                fs = File.Open(this.elDocName + "\\RAWDATA.DAT", FileMode.Open);
+            if(File.Exists("BRIDENO\\" + this.elDocName + "\\RAWDATA.DAT"))
+                fs = File.Open("BRIDENO\\" + this.elDocName + "\\RAWDATA.DAT", FileMode.Open);
         }
 
         public override void StopRegistring()
