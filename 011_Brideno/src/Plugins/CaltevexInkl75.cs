@@ -90,9 +90,8 @@ namespace Brideno.Plugins
                     if (File.Exists(Application.StartupPath + "\\Config.txt"))
                     {
                         string[] str = File.ReadAllLines(Application.StartupPath + "\\Config.txt");
-                        // Contains on a string array compares whole lines, so this branch runs
-                        // only when some line is exactly "Uз1T1".
-                        if (str.Contains("Uз1T1"))
+                        // This branch runs when some line contains "Uз1T1".
+                        if (str.Any(s => s.Contains("Uз1T1")))
                         {
                             try
                             {
@@ -151,8 +150,8 @@ namespace Brideno.Plugins
                             }
                             catch (Exception ex) { }
                         }
-                        // Again a whole-line match on the key alone.
-                        if (str.Contains("Hе1T1"))
+                        // Again a match on any line containing the key.
+                        if (str.Any(s => s.Contains("Hе1T1")))
                         {
                             try
                             {
