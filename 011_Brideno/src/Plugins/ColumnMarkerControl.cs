@@ -131,7 +131,7 @@ namespace Brideno.Plugins
 				btReset.Visible = false;
             	UseRefAngle = rd.m.LVLReflAngle;
             	MarkerValue = rd.m.LVLOffset;
-				InternalPipeDiam = rd.c.CriticalInclAngle;
+				InternalPipeDiam = !rd.m.IsPR ? rd.c.CriticalInclAngle/2 : rd.c.CriticalInclAngle;
 				InternalMaxCapacity = rd.c.LimitingDepth;
 			}
 		}
