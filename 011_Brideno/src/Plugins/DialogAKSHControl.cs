@@ -124,6 +124,8 @@ namespace Brideno.Plugins
 			// responding for that time.
 			Thread.Sleep(5000);
 			this.SetParameter(0, 0, 100);
+			this.channelsGroupBox.Enabled = true;
+			this.startButton.Enabled = true;
 			this.SetState(2);
 		}
 
