@@ -233,7 +233,7 @@ namespace Brideno.Plugins
                             // The buffer is sized by PointCount. CopyTo throws if the raw wave
                             // holds more samples than that.
                             double[] dummyData2 = new double[raw.Last().PointCount];
-                            (chanelInRawOrNull as WaveChannelInfo).Value.CopyTo(dummyData2, 0);
+                            (chanelInRawOrNull as WaveChannelInfo).Value.Select(x => (double)x).ToArray().CopyTo(dummyData2, 0);
 
                             int sKts = GarteDex.Main.calcKfDrobKts1(dummyData2, dummyData2.Length);
                             double vv = GarteDex.Main.calcHfDrobKts2(sKts);
