@@ -48,7 +48,11 @@ namespace Brideno.Plugins
       // The width was just assigned, so only a missing image or a changed height makes a new
       // bitmap here.
       if (pictBox.Image == null || pictBox.Width != width || pictBox.Image.Height != height)
+      {
+        var oldImage = pictBox.Image;
         pictBox.Image = new Bitmap(width, height);
+        oldImage?.Dispose();
+      }
 
       var g = Graphics.FromImage(pictBox.Image);
       g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -150,7 +154,9 @@ namespace Brideno.Plugins
     {
       // Dropping the image makes DrawDril build a new bitmap at the new width, since its own check
       // only compares heights.
+      var oldImage = pictureBox1.Image;
       pictureBox1.Image = null;
+      oldImage?.Dispose();
       if (drilResults != null)
         DrawDril(drilResults);
     }

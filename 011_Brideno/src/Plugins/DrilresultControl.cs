@@ -150,6 +150,10 @@ namespace Brideno.Plugins
 				}
 				this._results = res;
 	
+				if (this._picplot.Width <= 0 || this._picplot.Height <= 0)
+				{
+					return;
+				}
 				Bitmap bitmap = new Bitmap(this._picplot.Width, this._picplot.Height);
 				Graphics graphics = Graphics.FromImage(bitmap);
 	
@@ -253,7 +257,12 @@ namespace Brideno.Plugins
 					graphics = null;
 		
 				}
+				Image oldImage = this._picplot.Image;
 				this._picplot.Image = bitmap;
+				if (oldImage != null)
+				{
+					oldImage.Dispose();
+				}
 				this._picplot.Update();
 			}
 	
