@@ -119,21 +119,22 @@ namespace Brideno.Plugins
                 }
                 mmax = istep;
             }
+            double sum = 0;
             for (int i = 0; i < n; i++)
             {
-                // Max and Min are taken on magnitude * 4, but Avg adds the plain magnitude, so the
-                // division below by n*4 mixes the two scales.
+                // Max and Min are taken on magnitude * 4, but Avg is the mean of the plain
+                // magnitude.
                 ushort val = (ushort)(int)(Math.Sqrt(A[i] * A[i] + B[i] * B[i]) * 4);
                 if (val > Max)
                     Max = val;
                 if(val < Min)
                     Min = val;
-                // Avg is a ushort, so the running sum wraps past 65535.
-                Avg += (ushort)(Math.Sqrt(A[i] * A[i] + B[i] * B[i]));
+                // The running sum is kept in a double so it does not wrap.
+                sum += Math.Sqrt(A[i] * A[i] + B[i] * B[i]);
             }
 
-            // For n = 64 the divisor is 256. The ushort cast wraps once n*4 exceeds 65535.
-            Avg /= (ushort)(n*4);
+            // For n = 64 the divisor is 64.
+            Avg = (ushort)(sum / n);
 
             for (int i = 0; i < n; i++)
             {
