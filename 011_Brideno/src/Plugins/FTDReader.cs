@@ -204,9 +204,17 @@ namespace Brideno.Plugins
 
             // Both commands are sent to the same handle. The 512-byte read between them happens
             // before the block reads start.
-            SendCmd(0x80, ftHandle);  // даем команду на чтение памяти
-            ReadData(512);
-            SendCmd(0x83, ftHandle);  // даем команду на чтение памяти
+            try
+            {
+                SendCmd(0x80, ftHandle);  // даем команду на чтение памяти
+                ReadData(512);
+                SendCmd(0x83, ftHandle);  // даем команду на чтение памяти
+            }
+            catch
+            {
+                Close(ftHandle);
+                throw;
+            }
 
             byte[] buffer;
 
@@ -227,7 +235,7 @@ namespace Brideno.Plugins
                     for (int i = 1; i <= cnt; i++)
                     {
                         // The abort flag is checked only between blocks. A block already in
-                        // progress finishes, and the trailing read still runs after the break.
+                        // progress finishes, and the trailing read is skipped after the break.
                         if (AbortReading)
                             break;
 
@@ -241,8 +249,11 @@ namespace Brideno.Plugins
                     // The final read requests the remainder less 10 bytes. The remainder counts
                     // whole blocks by cBuf, not by what was written. If Size is an exact multiple
                     // of cBuf, the count becomes -10.
-                    buffer = ReadData(Convert.ToInt32(Size - readed) - 10);   // в последнем блоке отрезаем 10 байт
-                    stream.Write(buffer, 0, buffer.Length);
+                    if (!AbortReading)
+                    {
+                        buffer = ReadData(Convert.ToInt32(Size - readed) - 10);   // в последнем блоке отрезаем 10 байт
+                        stream.Write(buffer, 0, buffer.Length);
+                    }
                 }
 
             }
