@@ -26,7 +26,7 @@ namespace Brideno.Plugins
 
                 // A particle is usable only if at least one of its spectra has more than 100 line
                 // points; shorter or null line data counts as no spectrum.
-                particles = asmPlt.Particles.Where( x => x.Spectr != null && x.Spectr.Where( y => y.LineData != null && y.LineData.Length > 100 ).Any() ).ToList();
+                particles = asmPlt.Particles.Where( x => x.Spectr != null && x.Spectr.Where( y => y != null && y.LineData != null && y.LineData.Length > 100 ).Any() ).ToList();
                 if( particles.Any() )
                 {
                     if( Name == "KLP" )
@@ -39,7 +39,7 @@ namespace Brideno.Plugins
                             // A KLP particle with several non-null spectra is kept only if at
                             // least two of them are full (over 100 points); a single-spectrum
                             // particle is never dropped here.
-                            particles.RemoveAll( x => x.Spectr.Count(a => a != null) > 1 && x.Spectr.Where( y => y.LineData != null && y.LineData.Length > 100 ).Count() < 2 );
+                            particles.RemoveAll( x => x.Spectr.Count(a => a != null) > 1 && x.Spectr.Where( y => y != null && y.LineData != null && y.LineData.Length > 100 ).Count() < 2 );
                         }
                     }
                     else
@@ -311,8 +311,8 @@ namespace Brideno.Plugins
                         {
                             string el1;
 
-                            el1 = spc.Elements == null ? "" : spc.Elements;
-                            Analysis.SetSpectr(particle, spc);
+                            el1 = spc == null || spc.Elements == null ? "" : spc.Elements;
+                            if (spc != null) Analysis.SetSpectr(particle, spc);
                             Brideno.Registration.Spectr mySpc = particle.Spectr.FirstOrDefault();
 
                             // Stops after the current spectrum once the particle's first spectrum

@@ -21,7 +21,7 @@ namespace Brideno.Plugins
         {
             if( feed != null )
             {
-                particles = asmPlt.Particles.Where( x => x.Spectr != null && x.Spectr.Where( y => y.LineData != null && y.LineData.Length > 100 ).Any() ).ToList();
+                particles = asmPlt.Particles.Where( x => x.Spectr != null && x.Spectr.Where( y => y != null && y.LineData != null && y.LineData.Length > 100 ).Any() ).ToList();
                 if( particles.Any() )
                 {
                     particles.RemoveAll( x => x.Acoustics == null || !x.Acoustics.Exists( a => a.A == 1 && a.Data != null && a.Data.Length > 0 ) );

@@ -31,10 +31,10 @@ namespace Brideno.Plugins
         {
             // This works on the particles list already held, not on asmPlt.Particles, and does not
             // filter it.
-            bool hasSpectrs = particles.Where(x => x.Spectr != null && x.Spectr.Where(y => y.LineData != null && y.LineData.Length > 100).Any()).Count() > 0;
+            bool hasSpectrs = particles.Where(x => x.Spectr != null && x.Spectr.Where(y => y != null && y.LineData != null && y.LineData.Length > 100).Any()).Count() > 0;
             if (hasSpectrs)
             {
-                ta_spec.SpecCount = particles.Where(x => x.Spectr != null && x.Spectr.Where(y => y.LineData != null && y.LineData.Length > 100).Any()).Count();
+                ta_spec.SpecCount = particles.Where(x => x.Spectr != null && x.Spectr.Where(y => y != null && y.LineData != null && y.LineData.Length > 100).Any()).Count();
                 FrameSize = spectrCount - asmPlt.SkipEnd;
                 // With channel 1 acoustics one frame is 950 samples per wave, doubled when SuPone
                 // is non-zero and doubled again when PhaseSetup is above 1; for example 950 × 2 ×
@@ -63,7 +63,7 @@ namespace Brideno.Plugins
                 // The particle is chosen by lineCorrector + lineCounter, so that sum must be a
                 // valid index into particles.
                 Particle particle = particles[spec.lineCorrector + spec.lineCounter];
-                spec.SpecKoef = Analysis.FindKoef(particle.Spectr.First(x => x.LineData != null).LineData);
+                spec.SpecKoef = Analysis.FindKoef(particle.Spectr.First(x => x != null && x.LineData != null).LineData);
 
                       Line[]   Line0                  = new Analysis().ParseDLFWord2(spec.SpecKoef);
                       int[]   fullSpec                 = Line0.Select(l => (int)l.LineData.Sum()).ToArray();
