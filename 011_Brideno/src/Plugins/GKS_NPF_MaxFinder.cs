@@ -119,14 +119,14 @@ namespace Brideno.Plugins
         /// <summary>
         /// Sums channels from SumL/dE + U1 to SumR/dE + U1 inclusive, both ends rounded to the
         /// nearest channel; e.g. SumL 100, SumR 120, dE 10, U1 50 sums channels 60..62. U1 comes
-        /// from the last successful FindMax, and the bounds are not clamped to the array.
+        /// from the last successful FindMax, and the bounds are clamped to the array.
         /// </summary>
         public double GetIntSum(float[] sp, double dE)
         {//рассчитывает сумму интенсивности в указанном диапазоне энергий
             double val = 0;
             double l = SumL / dE + U1;
             double r = SumR / dE + U1;
-            for (int i = _toRoundAfter(l, 0); i <= _toRoundBefore(r, 0); i++)
+            for (int i = Math.Max(_toRoundAfter(l, 0), 0); i <= Math.Min(_toRoundBefore(r, 0), sp.Length - 1); i++)
                 val += sp[i];
             return val;
         }
@@ -167,7 +167,7 @@ namespace Brideno.Plugins
             // order of these two calls decides which window U1 refers to.
             double[] _l = CalcCorelLigth();
             float[] _f = SelectMaxByKoef();
-            if (_f == null)
+            if (_f == null || correl_matr == null)
                 return idx;
             double[] _s = SolveMatrix(_toRoundBefore(speed, 0), _f);
             double ress = SearchSubLigth(_l, _s);
@@ -281,6 +281,7 @@ namespace Brideno.Plugins
             double[] matr_ub00 = GaussMatrix1();// Первая производная Гауссовой крыши
 
             double[] matr_ub000 = GaussMatrix2();// Вторая производная Гауссовой крыши
+            double[] correl_matr = new double[MatrixLength];
             correl_matr[0] = SumOfSquares(matr_ub0);
             correl_matr[1] = SumOfFourthPowers(matr_ub0);
 
@@ -336,19 +337,20 @@ namespace Brideno.Plugins
             float[] max_sp = new float[MatrixLength];
             double[] max_matr = new double[MatrixLength];
             double max = 0;
+            int start = Matrix_pos;
            
             // Slides back from the current Matrix_pos down to 0, reading BackgroundMap and
             // BackgroundArray from offset Matrix_pos - i; the window with the highest positive
             // Pearson correlation wins and stores its values.
-            for (int i = Matrix_pos; i >= 0; i--) 
+            for (int i = start; i >= 0; i--) 
             {
                 double av_s = 0;
                 double del = 0;
                 for (int j = 0; j < MatrixLength; j++)
                 {
-                    max_matr[j] = BackgroundMap[j + Matrix_pos - i];
-                    max_sp[j] = BackgroundArray[j + Matrix_pos - i];
-                    av_s += BackgroundArray[j + Matrix_pos - i];
+                    max_matr[j] = BackgroundMap[j + start - i];
+                    max_sp[j] = BackgroundArray[j + start - i];
+                    av_s += BackgroundArray[j + start - i];
                 }
                 av_s = av_s / MatrixLength;
                 
@@ -388,7 +390,7 @@ namespace Brideno.Plugins
 
                     if (av_del > max)
                     {
-                        Matrix_pos = i;
+                        Matrix_pos = start - i;
                         max = av_del;
                         for (int n = 0; n < MatrixLength; n++)
                         {
