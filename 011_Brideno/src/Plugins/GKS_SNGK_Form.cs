@@ -83,10 +83,10 @@ namespace Brideno.Plugins
             // Inverse of the scroll mapping, but it subtracts the trackbar Minimum rather than
             // MinGain and multiplies by Maximum rather than Maximum + 1. A round trip may
             // therefore not land on the same position.
-            Gain1_trackBar.Value = (int) (
+            Gain1_trackBar.Value = Math.Max(Gain1_trackBar.Minimum, Math.Min(Gain1_trackBar.Maximum, (int) (
                 ((double) gain - Gain1_trackBar.Minimum)
                 *Gain1_trackBar.Maximum/(MaxGain - MinGain)
-                );
+                )));
         }
 
         protected override void Gain1_trackBar_ValueChanged(object sender, EventArgs e)
@@ -96,10 +96,9 @@ namespace Brideno.Plugins
 
         protected override void Porog1_trackBar_Scroll(object sender, EventArgs e)
         {
-            // Scales the trackbar position to 0..4096 before the byte cast, so any result above
-            // 255 wraps. With Maximum 100 and Value 5 the result is 204; with Value 10 it is 409,
-            // which wraps to 153.
-            threshold = (byte) ((Porog1_trackBar.Value*4096)/Porog1_trackBar.Maximum);
+            // Scales the trackbar position to 0..255 before the byte cast. With Maximum 100 and
+            // Value 5 the result is 12; with Value 10 it is 25.
+            threshold = (byte) ((Porog1_trackBar.Value*byte.MaxValue)/Porog1_trackBar.Maximum);
             var buf = new List<byte> {0x3f, 0x49, 0x6b, 0x4d, hi(threshold)};
             sendPribor(Cmd.GetCommand("GKS_SNGK_set_porog", buf.ToArray()));
             porog1_label.Text = threshold + "";
@@ -134,7 +133,14 @@ namespace Brideno.Plugins
             // reports a gain that differs from the local value.
             if (gain != g && z_Ok)
             {
-                UpDateTrackbars();
+                if (Gain1_trackBar.InvokeRequired)
+                {
+                    Gain1_trackBar.Invoke(new Action(UpDateTrackbars));
+                }
+                else
+                {
+                    UpDateTrackbars();
+                }
             }
             z_Ok = true;
             // The impulse count is big-endian in status bytes 9 and 10.
