@@ -74,6 +74,10 @@ namespace Brideno.Plugins
             // below.
             byte adr = (byte)arrd[23];
             long portion = PortionCounter.GetPortion(adr);
+            if (arrd.Length < 27)
+            {
+                Array.Resize(ref arrd, 27);
+            }
             Array.Copy(BitConverter.GetBytes(dt.TimeMode), 0, arrd, 21, 2);
             Array.Copy(BitConverter.GetBytes(portion), 0, arrd, 23, 4);
 
