@@ -373,10 +373,8 @@ namespace Brideno.Plugins
         /// </summary>
         public void SetAdditionalCmdPrm(string cmd)
         {
-            // Does nothing once the parameter string has any non-empty remainder after the
-            // digits-and-'&' prefix. Since GetPrmString always appends the commas, this remainder
-            // is non-empty for any settings, so the call returns here.
-            if (!string.IsNullOrEmpty(GetAdditionalCmdPrm()))
+            // Does nothing once the parameter string already carries a digits-and-'&' prefix.
+            if (digRegex.IsMatch(GetPrmString()))
                 return;
             string prm = GetPrmString();
             // Splits the string into the leading "digits&" prefix and the rest. For a parameter
