@@ -40,7 +40,7 @@ namespace Brideno.Plugins
             
         private void decreaseButton_Click(object sender, System.EventArgs e) // Убавить
         {
-            ChangeUsil((int)Usil_numericUpDown.Minimum / 2);
+            ChangeUsil(-(int)Usil_numericUpDown.Maximum / 2);
         }
             
         private void ChangeUsil(int delta)
