@@ -78,8 +78,8 @@ namespace Brideno.Plugins
             // calibration row.
             Katushka kat = this.Plan.Board.Svjaz[(uint)data.GetChannelForCounter(0)].Katushka;
 
-            // Only RT values 0..10 have a row. For any other value ClbText keeps whatever the
-            // previous call left in it, which is null on the very first call.
+            // Only RT values 0..10 have a row. For any other value the calibration is not
+            // calculated.
             switch (kat.RT)
             {
                 case 0:
@@ -116,7 +116,7 @@ namespace Brideno.Plugins
                     ClbText = "{\"Z14\", {0.79939,-0.090165,-0.090164,-0.12113,-0.13117,-0.13117}, 0.79939, 7.4051,\"\"}";
                     break;
                 default:
-                    break;
+                    return;
             }
 
             // Koef is refilled with 16 floats from the module config memory on every call, before
