@@ -53,17 +53,17 @@ namespace Brideno.Plugins
 
         private double GetMediana(ushort[] sample, int pos_in_bigger_sample, int length_out)
         {
-            ushort[] array = new ushort[length_out];
-            Array.Copy(sample, array, length_out);
+            ushort[] array = new ushort[Math.Min(length_out, sample.Length - pos_in_bigger_sample)];
+            Array.Copy(sample, pos_in_bigger_sample, array, 0, array.Length);
             if (pos_in_bigger_sample + length_out > sample.Length)
             {
                 Array.Sort(array);
                 // Casting 0.45 to ushort truncates it to 0, so nothing is added.
                 return (array[array.Length / 2] + ((ushort)0.45));
             }
-            // Sorts the caller's array in place, reordering it for later use.
-            Array.Sort(sample);
-            return (sample[(pos_in_bigger_sample + length_out) / 2] + ((ushort)0.45));
+            // Sorts the copied window, leaving the caller's array in its order.
+            Array.Sort(array);
+            return (array[array.Length / 2] + ((ushort)0.45));
         }
 
         public override void ChannelsCalculated(RegistredData data, RegData raw)
