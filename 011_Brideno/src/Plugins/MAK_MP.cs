@@ -115,8 +115,7 @@ namespace Brideno.Plugins
 
             var line = Str(info.id);
 
-            // The list is never cleared here, so each interval line repeats all readings gathered
-            // so far.
+            // Each interval line holds the readings gathered since the previous interval.
             foreach (var d in _mlist)
             {
                 line += string.Format("{0}{1}\t{2}\t{3}", 
@@ -127,6 +126,7 @@ namespace Brideno.Plugins
             }
 
             Kernel.IO.FileManager.WriteLine(line);
+            _mlist.Clear();
             
         }
     }
