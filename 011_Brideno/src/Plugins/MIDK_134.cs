@@ -55,8 +55,8 @@ namespace Brideno.Plugins
 
         private float[] ParseXmlValues(string text)
         {
-            // Each non-greedy {...} match is loaded as XML on its own, and a match that is not
-            // well-formed XML throws here. The method always returns null, so callers get only
+            // The text between the braces of each non-greedy {...} match is loaded as XML on its
+            // own, and text that is not well-formed XML throws here. The method always returns null, so callers get only
             // that validation effect.
             MatchCollection matchCollection = Regex.Matches(text, "(\\{(.)*?\\})");
             XmlDocument xmlDocument = new XmlDocument();
@@ -65,7 +65,7 @@ namespace Brideno.Plugins
             foreach (object obj in matchCollection)
             {
                 Match match = (Match)obj;
-                xmlDocument.LoadXml(match.Value);
+                xmlDocument.LoadXml(match.Value.Substring(1, match.Value.Length - 2));
             }
             return null;
         }
