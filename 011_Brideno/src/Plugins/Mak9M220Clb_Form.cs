@@ -30,6 +30,7 @@ namespace Brideno.Plugins
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Mak9M220Clb_Form()
         {
+            InitializeComponent();
             // The array order sets which control each index refers to: index 0 is numericUpDown6,
             // index 1 is numericUpDown7, then numericUpDown5 down to numericUpDown1 at index 6.
             // This is not the order of the control names. Any code that maps array positions to
