@@ -12,13 +12,14 @@ namespace Brideno.Plugins
     public class MarkaForm : Form
     {
         /// <summary>
-        /// The constructor never calls InitializeComponent, so none of the designer settings below
+        /// The constructor calls InitializeComponent, so the designer settings below
         /// are applied.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MarkaForm() : base()
         {
-
+            this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+            InitializeComponent();
         }
 
         private System.ComponentModel.IContainer components = null;
