@@ -102,7 +102,7 @@ namespace Brideno.Plugins
                             }
                             else
                             {
-                                if (flagAllEquals)
+                                if (flagAllEquals || br.BaseStream.Position >= fileStream.Length)
                                 {
                                     break;
                                 }
