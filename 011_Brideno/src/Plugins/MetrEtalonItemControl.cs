@@ -168,7 +168,9 @@ namespace Brideno.Plugins
 #if ORIGINAL_API // for an older caller: 030's MetrEtalonControl hands every reading here, not the chosen reference
             // Reassigning PltName re-reads the file state, so complited ends up true only when the
             // saved file exists.
-            etalon = val;Etalon = etalon;complited = true;PltName = PltName;
+            etalon = val;Etalon = etalon;complited = true;
+            string p = System.IO.Path.Combine(RegPaths.RegistrationDataPath, PltName + "\\" + CurveName + "_Etalon.xml");System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(p));System.IO.File.WriteAllText(p, ValuesToString());
+            PltName = PltName;
             MessageBox.Show("Эталонное значение установлено!");
 #else
             // MetrEtalonControl hands on every reading; it reaches the measuring dialog while one is open.
