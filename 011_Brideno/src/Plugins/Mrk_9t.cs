@@ -18,8 +18,8 @@ namespace Brideno.Plugins
 
         private string StartName;
         private bool Start;
-        private ushort[] TempMrkRange;
-        private double[] TempMrkDepth;
+        private ushort[] TempMrkRange = new ushort[256];
+        private double[] TempMrkDepth = new double[3000];
         private int MrkCountRecord;
         private double MrkMin;
         private int configCountRecord;
@@ -76,7 +76,7 @@ namespace Brideno.Plugins
 
          data.PanelMasterState.MRK_Range = raw.Range;
          // Range indexes a 256-entry array and depth is truncated to an index below 3000; both
-         // arrays exist only after StartRecord has run once.
+         // arrays are replaced by StartRecord for each run.
          TempMrkRange[raw.Range]++;
          TempMrkDepth[(int)raw.Depth]++;
          if (Start)
