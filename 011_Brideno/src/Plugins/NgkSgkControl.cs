@@ -38,9 +38,9 @@ namespace Brideno.Plugins
             {
                 // Maximum is set before Value, because a Value above Maximum throws. Any exception
                 // is swallowed, so the controls keep their designer defaults.
-                this.nudSgkAdr.Maximum = this.Cfg.SgkAdr;
+                this.nudSgkAdr.Maximum = Math.Max(this.nudSgkAdr.Maximum, this.Cfg.SgkAdr);
                 this.nudSgkAdr.Value = this.Cfg.SgkAdr;
-                this.nudSgkCmd.Maximum = this.Cfg.SgkCmd;
+                this.nudSgkCmd.Maximum = Math.Max(this.nudSgkCmd.Maximum, this.Cfg.SgkCmd);
                 this.nudSgkCmd.Value = this.Cfg.SgkCmd;
                 this.nudSgkEnergy.Value = 12000M;
             }
@@ -117,8 +117,8 @@ namespace Brideno.Plugins
                     this.gbxSgkData.Visible = true;
                     this.nudSgkCmd.Value = ((GekSession)rd.sessions[3]).GekRxMessage.AckInRyle;
                     // The received value is scaled by 60 before display; a result above the
-                    // control's Maximum of 100000 makes the Value setter throw.
-                    this.nudSgkEnergy.Value = ((GekSession)rd.sessions[3]).GekRxMessage.NgkRealEnergy * 60.0M;
+                    // control's Maximum of 100000 is clamped, because the Value setter throws above it.
+                    this.nudSgkEnergy.Value = Math.Min(((GekSession)rd.sessions[3]).GekRxMessage.NgkRealEnergy * 60.0M, this.nudSgkEnergy.Maximum);
                 }
                 else
                 {
