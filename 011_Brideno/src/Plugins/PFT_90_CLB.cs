@@ -147,7 +147,8 @@ namespace Brideno.Plugins {
     public bool Complited {
       get {
         // Only the first temperature and the first irradiance are checked. Empty Temps or Rads
-        // arrays, as made by GetDefaultCLB, throw here.
+        // arrays, as made by GetDefaultCLB, give false.
+        if(Temps.Length == 0 || Rads.Length == 0) return(false);
         return(IsComplited(Temps[0], Rads[0])); // Проверим только первую температуру первую облученность  
       }
     }
@@ -186,7 +187,7 @@ namespace Brideno.Plugins {
         sw.WriteLine(chpref);
 
         // Записать кадры температур
-		ResRads = new Dictionary<decimal, Dictionary<decimal, double[]>>();  // Реконструировать
+		if(ResRads == null) ResRads = new Dictionary<decimal, Dictionary<decimal, double[]>>();  // Реконструировать
 		// The loops stop one short of each array's length, so the last temperature and the last
 		// irradiance are not read.
 		for(int i = 0; i < temps.Length - 1; i++) {
@@ -272,8 +273,8 @@ namespace Brideno.Plugins {
     	
     	public bool OK {
     		get {
-    			// K is never set inside this class, so this stays false unless a caller sets K.
-    			return(K>0);    			
+    			// True once two different bracketing keys have been set.
+    			return(T1 != T2);    			
     		}
     	}
     	
@@ -296,7 +297,7 @@ namespace Brideno.Plugins {
         // The scan runs over adjacent pairs of Res values, in the dictionary's enumeration order.
         // A pair that brackets a, with the lower value at or below a and the higher at or above,
         // is accepted only after a pair lying wholly above a has been seen.
-        while((i+1) < values.Count && (failed || found)) {
+        while((i+1) < values.Count && !found) {
             if(values[i] > a && values[i+1] > a && failed) {
                 failed = false;
                 found = false;
