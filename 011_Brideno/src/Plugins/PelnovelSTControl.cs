@@ -44,8 +44,9 @@ namespace Brideno.Plugins
         }
         private void button1_Click(object sender, EventArgs args)
         {
-            // Throws if the calibration form field was never assigned.
-            clbForm.Close();
+            // Closes the calibration form only if one has been assigned.
+            if (clbForm != null)
+                clbForm.Close();
         }
         
 
@@ -57,6 +58,7 @@ namespace Brideno.Plugins
         }
         public PelnovelSTControl()
         {
+            InitializeComponent();
         }
 
         /// <summary> 
