@@ -26,8 +26,8 @@ namespace Brideno.Plugins
         }
 
         /// <summary>
-        /// Sample standard deviation (divisor n-1), but the mean is taken over absolute values
-        /// while deviations use signed values. With one element the divisor is zero, so the result
+        /// Sample standard deviation (divisor n-1), with the mean and deviations both taken over
+        /// signed values. With one element the divisor is zero, so the result
         /// is NaN (0/0). An empty array returns 0. Example: {1, 3} gives mean 2 and sqrt((1+1)/1) ≈
         /// 1.414.
         /// </summary>
@@ -37,7 +37,7 @@ namespace Brideno.Plugins
             double middleValue=0d;
             for (int i = 0; i < a.Length; i++)
             {
-                middleValue += Math.Abs(a[i]);
+                middleValue += a[i];
             }
             middleValue = middleValue / a.Length;
             double result = 0d;
