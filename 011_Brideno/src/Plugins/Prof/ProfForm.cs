@@ -59,7 +59,7 @@ namespace Brideno.Plugins.Prof
                 heatCurve.Line.IsAntiAlias = true;
 
                 currentCurve = pane.AddCurve("",
-                    curve1, Color.Black, SymbolType.None);
+                    new PointPairList(), Color.Black, SymbolType.None);
                 currentCurve.Line.Width = 1.5f;
                 currentCurve.Line.IsAntiAlias = true;
                 currentCurve.Line.Style = System.Drawing.Drawing2D.DashStyle.Dash;
@@ -163,6 +163,7 @@ namespace Brideno.Plugins.Prof
                 AddPpl(curve1, presetTemp);
                 AddPpl(curve2, minT);
                 AddPpl(curve3, maxT);
+                AddPpl((PointPairList)currentCurve.Points, curentTemp);
 
                 // Only the last 100 ticks are shown, although each list keeps up to 300 points.
                 GraphControl.GraphPane.XAxis.Scale.Max = curTimerCnt;
