@@ -141,11 +141,11 @@ namespace Brideno.Plugins
 					// The first line of StartTimes.sts is split on spaces and needs at least seven
 					// fields, or the indexing below throws.
 					string[] strArrs = strArrays[0].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-					sAS90STSDatum.Number = Convert.ToUInt16(strArrs[4]);
-					// The fields are reordered into year-month-day hour:minute:second; field 4
-					// serves both as the shift number and as the minutes.
+					sAS90STSDatum.Number = Convert.ToUInt16(strArrs[0]);
+					// The fields are reordered into year-month-day hour:minute:second; field 0
+					// is the shift number and field 4 the minutes.
 					string str5 = string.Format("{0}-{1}-{2} {3}:{4}:{5}", new object[] { strArrs[6], strArrs[2], strArrs[1], strArrs[3], strArrs[4], strArrs[5] });
-					sAS90STSDatum.StartFrom = DateTime.ParseExact(str5, "yyyy-M-d h:m:s", System.Globalization.CultureInfo.InvariantCulture);
+					sAS90STSDatum.StartFrom = DateTime.ParseExact(str5, "yyyy-M-d H:m:s", System.Globalization.CultureInfo.InvariantCulture);
 				}
 				// Shift numbers 1111 and 1110 stop the method before the session times are
 				// touched.
@@ -154,10 +154,10 @@ namespace Brideno.Plugins
 					return;
 				}
 				this.recSession.OneStepTime.Type = this.config.DefStsNumber;
-				this.recSession.OneStepTime.SASShiftStart = sAS90STSDatum.Date.ToOADate();
+				this.recSession.OneStepTime.SASShiftStart = sAS90STSDatum.StartFrom.ToOADate();
 				// The shift end is the start plus Times.InSeconds; for example, 3 hours gives
 				// 10800 s.
-				this.recSession.OneStepTime.SASShiftEnd = sAS90STSDatum.Date.AddSeconds((double)this.recSession.OneStepTime.Times.InSeconds).ToOADate();
+				this.recSession.OneStepTime.SASShiftEnd = sAS90STSDatum.StartFrom.AddSeconds((double)this.recSession.OneStepTime.Times.InSeconds).ToOADate();
 				this.recSession.OneStepTime.SASShifted = false;
 				if (this.recSession.OneStepTime.Type != 0)
 				{
@@ -374,10 +374,10 @@ namespace Brideno.Plugins
 				{
 					if (this.recSession.OneStepTime.AnalogAlarms != null && this.recSession.OneStepTime.AnalogAlarms[i].NPCounter > 0)
 					{
-						this.recSession.OneStepTime.AlarmLastSeconds[i] = this.recSession.OneStepTime.AnalogSeconds[i];
-						// AlarmLastSeconds is copied from AnalogSeconds on the line before, so
-						// this difference is always 0.
+						// The difference is taken before AlarmLastSeconds is updated from
+						// AnalogSeconds.
 						this.recSession.OneStepTime.AlarmAnalogSeconds[i] = this.recSession.OneStepTime.AnalogSeconds[i] - this.recSession.OneStepTime.AlarmLastSeconds[i];
+						this.recSession.OneStepTime.AlarmLastSeconds[i] = this.recSession.OneStepTime.AnalogSeconds[i];
 						if (this.recSession.OneStepTime.AnalogAlarmNP != null && this.recSession.OneStepTime.AnalogAlarmNP[i].NPCounter > 0)
 						{
 							this.recSession.OneStepTime.AnalogFirstAlarmEd[i] = this.recSession.OneStepTime.AnalogAlarms[i].Avr;
