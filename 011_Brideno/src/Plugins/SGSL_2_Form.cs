@@ -50,9 +50,9 @@ namespace Brideno.Plugins
         #region " Запуск/Завершение программы "
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            // Returning true marks every key as handled, so no accelerator, mnemonic or dialog key
-            // reaches the form or its controls.
-            return true;
+            // Keys are passed on to the default processing, so accelerators, mnemonics and dialog
+            // keys reach the form and its controls.
+            return base.ProcessCmdKey(ref msg, keyData);
         }
         public SGSL_2_Form()
         {
@@ -177,6 +177,9 @@ namespace Brideno.Plugins
         #region " Форма "
         protected override void Dispose(bool disposing)
         {
+            if (disposing && (components != null))
+                components.Dispose();
+            base.Dispose(disposing);
         }
 
         #region Windows Form Designer generated code
