@@ -210,10 +210,10 @@ namespace Brideno.Plugins
                         // 5, so b must not be empty.
                         x = ((i >= b.Count) ? (b[(int)Math.Round((double)b.Count/2.0)].X + 5.0 * (double)(i - checked(b.Count - 1))) : b[i].X);
                     }
-                    // The sum is divided by the bucket count, not by the number of samples in the
-                    // bucket.
-                    double num7 = num5/(double)num;
+                    // The sum is divided by the number of samples in the bucket.
+                    double num7 = num5/(double)(num4 - num3);
                     SetPoint(checked(i + 1), x, num7);
+                    pointPairList.Add(x, num7);
                 }
                 return pointPairList;
             }
