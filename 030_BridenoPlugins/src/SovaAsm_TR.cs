@@ -79,7 +79,7 @@ namespace Brideno.Plugins
                             {
                                 // A new clock second restarts the count base, so frames within one
                                 // second are spaced by Cicle.
-                                if (prevDate != null && lasTime.Value != prevDate.Value)
+                                if (prevDate == null || lasTime.Value != prevDate.Value)
                                 {
                                     prevDate = lasTime.Value;
                                     firstCount = cnt;

@@ -85,13 +85,13 @@ namespace Brideno.Plugins
                                 // changes, the packet's index becomes the new anchor. Later
                                 // packets in the same second are offset from the anchor by
                                 // MsPerIndex per index step.
-                                if (lastTime.HasValue && t.Value != lastTime.Value)
+                                if (!lastTime.HasValue || t.Value != lastTime.Value)
                                 {
                                     lastTime = t.Value;
                                     lastIndex = index;
                                 }
-                                // On the very first valid packet the anchor index is still 0, so
-                                // the offset uses the raw index.
+                                // The very first valid packet also becomes the anchor, so its
+                                // offset is zero.
                                 lastTime = t.Value;
                                 if (lastTime.HasValue)
                                 {
@@ -103,7 +103,7 @@ namespace Brideno.Plugins
                                 if (t.Value <= timeInterval.End_Time && t.Value >= timeInterval.Begin_Time)
                                 {
                                     var dt = t.Value.ToOADate();
-                                    int ind = 0;
+                                    int ind = depths.Length - 1;
                                     // The loop stops at the first row later than the packet time
                                     // and steps back one row to the row that precedes it.
                                     for (int i = 1; i < depths.Length; i++)
@@ -114,7 +114,7 @@ namespace Brideno.Plugins
                                             break;
                                         }
                                     }
-                                    var depth = depths[ind];
+                                    var depth = depthTimes[ind];
                                     // The last row has no following row, so its depth is taken as
                                     // is.
                                     if (ind < depths.Length - 1)
