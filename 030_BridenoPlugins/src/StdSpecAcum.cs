@@ -19,7 +19,7 @@ namespace Brideno.Plugins
 
 	public class StdSpecAcum : BasePlugin
 	{
-		private IStdSpecSumControl control;
+		protected IStdSpecSumControl control;
 
 		/// <summary>
 		/// Builds a new panel on every call. min and max default to 1 and 300, and a value that
@@ -102,13 +102,14 @@ namespace Brideno.Plugins
 		}
 
 		/// <summary>
-		/// The panel is not stored in the base field, so StartRecord and StopRecord do not toggle
-		/// it, and no counter event is subscribed.
+		/// The panel is also stored in the base field, so StartRecord and StopRecord toggle it; no
+		/// counter event is subscribed.
 		/// </summary>
 		public override object GetControl(object param)
 		{
 			var ctrl = PluginUIService.Instance.CreateSpectrsPanel<IStdSpecSumControl>();
 			ctrl.Init(PriborConfig, false);
+			base.control = ctrl;
 			return ctrl;
 		}
 

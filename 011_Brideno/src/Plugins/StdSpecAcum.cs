@@ -53,6 +53,6 @@ namespace Brideno.Plugins
       if (control != null) ControlManager.timer2.Tick -= control.OnCounter;
     }
 
-    private StdSpecSumControl sumControl = default;
+    protected StdSpecSumControl sumControl = default;
   }
 }

@@ -7,8 +7,8 @@ using Brideno.Registration;
 namespace Brideno.Plugins
 {
   /// <summary>
-  /// Variant with a save-to-file button and a 15 to 120 time range; it keeps its own sumControl,
-  /// separate from the base class field.
+  /// Variant with a save-to-file button and a 15 to 120 time range; it keeps its own sumControl
+  /// and also stores it in the base class field.
   /// </summary>
   public class StdSpecAcumKb : StdSpecAcum
   {
@@ -60,7 +60,7 @@ namespace Brideno.Plugins
           }
         }
       };
-      sumControl = CreateControl();
+      base.sumControl = sumControl = CreateControl();
       if (sumControl != null)
       {
         sumControl.Parent = rif;
