@@ -19,7 +19,7 @@ namespace Brideno.Plugins
                 // passes through unchanged.
                 if (raw.Log.Length == 71)
                     //Идентификатор
-                    raw.Log[3] = Convert.ToByte((Convert.ToInt16(raw.Log[3])) + 0x80);
+                    raw.Log[3] = (byte)(raw.Log[3] | 0x80);
             }
         }
         public override int StatusChNum
