@@ -31,6 +31,11 @@ namespace Brideno.Controls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 namespace Brideno.Plugins
 {
     /// <summary>
-    /// Panel with command, period and value selection lists. All handlers, Dispose and
+    /// Panel with command, period and value selection lists. All handlers and
     /// InitializeComponent have empty bodies, so the fields are never created and stay null.
     /// </summary>
     public class VAK2011Control : UserControl
@@ -63,11 +63,15 @@ namespace Brideno.Plugins
         #region Dispose
 
         /// <summary>
-        /// The override never calls base.Dispose and never disposes components, so all base-class
-        /// disposal is skipped.
+        /// The override disposes components when present and then calls base.Dispose.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
         }
         #endregion
 
