@@ -41,7 +41,7 @@ namespace Brideno.Plugins
                 // True when at most one part is still missing, e.g. with 300 / 15 = 20 parts and
                 // 19 sums collected; the looser 0.750 limit applies only then.
                 bool flag2 = ((this.TotalCount / this.PartSize) - this.Sums.Count) <= 1;
-                return (flag || (flag2 && (this.TotalSum <= new decimal(750, 0, 0, false, 3))));
+                return (this.Sums.Count > 0) && (flag || (flag2 && (this.TotalSum <= new decimal(750, 0, 0, false, 3))));
             }
         }
 
