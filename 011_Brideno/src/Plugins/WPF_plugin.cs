@@ -76,10 +76,10 @@ namespace Brideno.Plugins
                 }
             }
 
-            // Once a positive series has been stored, this call and every later one return here,
-            // so the channel decoding below runs only while Serrie is negative. If a parsed header
+            // While the header is still wanted (Serrie negative), the call returns here, so the
+            // channel decoding below runs once a positive series has been stored. If a parsed header
             // carries a series of 0, later calls stop at the first check instead.
-            if (Serrie > 0) return;
+            if (Serrie < 0) return;
             //////////// ПРежня обработка
             if ((head >= 0x7001) && (head <= 0x7010))
             {
