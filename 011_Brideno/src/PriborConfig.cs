@@ -1186,9 +1186,9 @@ namespace Brideno
                     errorihg["Разбор макросов: " + macroFunctions] = mac;
                 foreach (var ch in chanels)
                 {
-                    // Only values that are boxed as uint count as error codes. A double from the
-                    // dictionary does not match, so err is null and the entry is skipped.
-                    var err = (object)ch.Value as uint?;
+                    // Only whole, non-negative values that fit a uint count as error codes. Any
+                    // other value leaves err null, and the entry is skipped.
+                    var err = ch.Value >= 0 && ch.Value <= uint.MaxValue && ch.Value == Math.Floor(ch.Value) ? (uint?)ch.Value : null;
                     if (err == null)
                         continue;
                     var ec = ErrorCodes.V3Instance.GetError((byte)err);
