@@ -99,11 +99,11 @@ namespace Brideno
         }        
         public LasInfo(string line)
         {
-            // Expects "MNEM.UNITS DATA : DESCRIPTION" but splits on colons: units run up to the
-            // first colon, data is the shortest text up to the next colon, and the rest is the
+            // Expects "MNEM.UNITS DATA : DESCRIPTION": units run up to the first whitespace or
+            // colon, data is the shortest text up to the next colon, and the rest is the
             // description. A line that does not match leaves all four fields null rather than
             // throwing.
-            Match m = Regex.Match(line, @"^\s*(\w+)[\.\:]([^\:]*)\:\s*(.*?)\:(.*)$");
+            Match m = Regex.Match(line, @"^\s*(\w+)[\.\:]([^\s\:]*)\s*(.*?)\:(.*)$");
             if (m.Success)
             {
                 _MNEM = m.Groups[1].Value.Trim();
@@ -188,7 +188,9 @@ namespace Brideno
         {
             // Shallow copy of the list object, so the new collection and this one share the same
             // LasInfo instances.
-            return MemberwiseClone() as IItemsCollection;
+            var result = new LasInfoCollection();
+            result.AddRange(this);
+            return result;
         }
 
         public object NewItem()

@@ -65,7 +65,9 @@ namespace Brideno.Plugins
         public IItemsCollection Clone()
         {
             // A shallow copy: the clone shares the same item objects with this collection.
-            return (IItemsCollection)this.MemberwiseClone();
+            var result = new Lannolix2AutoTesterItems();
+            result.AddRange(this);
+            return result;
         }
 
         /// <summary>
