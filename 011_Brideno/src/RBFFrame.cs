@@ -21,7 +21,7 @@ namespace Brideno
 
 		/// <summary>
 		/// Fields with DataSize above 1 are written as raw elements with no length prefix. Only
-		/// float[] and Int32[] are written; any other array type writes nothing.
+		/// float[], Int32[] and Byte[] are written; any other array type writes nothing.
 		/// </summary>
 		private void Write(RBFMneminic m, BinaryWriter bw, object o)
 		{
@@ -40,6 +40,10 @@ namespace Brideno
 					{
 						bw.Write(f);
 					}
+				}
+				else if (o.GetType() == typeof(Byte[]))
+				{
+					bw.Write((Byte[])o);
 				}
 				return;
 			}
@@ -83,8 +87,8 @@ namespace Brideno
 				if (m.DataSize > 1)
 				{
 					// Element count is DataSizeBytes / 4. For example, a float field of size 3
-					// gives 12 bytes and reads 3 floats. A Byte field always reports 1 byte, so d
-					// is 0 and the byte array comes out empty.
+					// gives 12 bytes and reads 3 floats. A Byte field always reports 1 byte, so
+					// its element count is taken from DataSize instead.
 					int d = m.DataSizeBytes / 4;
 					switch (m.Type)
 					{
@@ -95,8 +99,8 @@ namespace Brideno
 							this.data.Add(m.Name, idata);
 							break;
 						case RBFMnemonicType.RBF_MIME_Byte:
-							Byte[] bdata = new Byte[d];
-							for (int i = 0; i < d; i++)
+							Byte[] bdata = new Byte[m.DataSize];
+							for (int i = 0; i < m.DataSize; i++)
 								bdata[i] = br.ReadByte();
 							this.data.Add(m.Name, bdata);
 							break;
@@ -109,9 +113,12 @@ namespace Brideno
 					}
 					continue;
 				}
-				// Bool fields are not read back here, although Write packs them.
+				// Bool fields are read back as the single byte that Write packs.
 				switch (m.Type)
 				{
+					case RBFMnemonicType.RBF_MIME_Bool:
+						this.data.Add(m.Name, br.ReadBoolean());
+						break;
 
 					case RBFMnemonicType.RBF_MIME_Byte:
 						data.Add(m.Name, br.ReadByte());
