@@ -160,6 +160,7 @@ namespace Brideno
             {
                 h.Mnemonics.Add(RBFMneminic.Deserrialize(s));
             }
+            h.UpdateOffsets();
             return h;
         }
         /// <summary>

@@ -86,10 +86,10 @@ namespace Brideno
 
 			for (int it = 0; it < i; it++)
 			{
-				// Fields added here do not get their offsets updated, so every offset stays 0
-				// after loading.
+				// Offsets of the fields added here are computed once all are loaded.
 				header.mnemonics.Add(RBFMneminic.Deserrialize(s));
 			}
+			header.UpdateMnemonicsOffset();
 
 			return header;
 
