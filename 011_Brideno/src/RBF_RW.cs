@@ -39,7 +39,7 @@ namespace Brideno
 
 		/// <summary>
 		/// Replaces both header and frames. Every line after the first two becomes a frame,
-		/// including an empty last line left by a trailing newline.
+		/// except an empty last line left by a trailing newline.
 		/// </summary>
 		public void Load(string fileName)
 		{
@@ -48,7 +48,9 @@ namespace Brideno
 			myHeader.Parse(txt);
             // Skip(2) steps over the header line and the count line that Write emits, so the count
             // itself is never read back.
-            var lines = txt.Split(new [] { "\r\n", "\r", "\n" }, StringSplitOptions.None).Skip(2);
+            var lines = txt.Split(new [] { "\r\n", "\r", "\n" }, StringSplitOptions.None).Skip(2).ToList();
+            if (lines.Count > 0 && lines[lines.Count - 1].Length == 0)
+                lines.RemoveAt(lines.Count - 1);
 			myFrames=new List<RBFFrame>();
             foreach (var line in lines)
             {
