@@ -84,7 +84,7 @@ namespace Brideno
             {
                 try
                 {
-                    cultureStr = File.ReadAllText(langFilePath);
+                    cultureStr = File.ReadAllText(langFilePath).Trim();
                     forceLang = true;
                 }
                 catch { }
