@@ -353,7 +353,10 @@ namespace Brideno
 		{
 			string text = Path.Combine(Data.WindowsCommonAppDataPath, "4dance.bin\\hdd5");
 			UpdateButtonsState();
-			updateServerUrl = urlTextBox.Text;
+			if (string.IsNullOrEmpty(updateServerUrl))
+			{
+				updateServerUrl = yesRadioButton.Checked ? "http://downloads.example/DownloadsOwn/Reg3/" : "http://203.0.113.10/downloads/reg3/";
+			}
 			if (!WorkerManager.IAmTheOnlyOne)
 			{
 				Toast.Create(this, 10, "Another process is using the data");
