@@ -55,7 +55,9 @@ namespace Brideno
 			{
 				Serrialize(memoryStream);
 				memoryStream.Position = 0L;
-				return Deserialize(memoryStream);
+				RegData copy = Deserialize(memoryStream);
+				copy._Mark = _Mark == null ? null : new MMark(_Mark.Code);
+				return copy;
 			}
 		}
 
