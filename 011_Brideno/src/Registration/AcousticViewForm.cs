@@ -340,9 +340,9 @@ namespace Brideno.Registration
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            // Returning true marks every command key as handled, so no shortcut or dialog key
-            // reaches the child controls.
-            return true;
+            // Command keys go through the default processing, so shortcut and dialog keys reach
+            // the child controls.
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void OpenHelp(bool value)
@@ -1031,11 +1031,11 @@ namespace Brideno.Registration
 
 
                 double AltGas = 48.247;
-                // Math.Log is the natural logarithm, not log10, so these dB-style figures scale by
-                // ln. The first AP value is used only as the divisor on the next line.
-                AP = Math.Round(20 * Math.Log(Ad1 / 1000.0 / 1.03 / (0.1 / (0.09 + TLMS * 2.38))) + AltGas + 6 - 12, 1);
-                AP = Math.Round(20 * Math.Log(Ad2 / 1000.0 / AP) + AltGas + 3 - 4, 1);
-                AK = Math.Round(20 * Math.Log((Ad3 / 1000.0) / 1.03 / (0.4 / (0.52 + 1.38 * (TLMS + TAMS)))) + AltGas + 6.5 - 2.4, 1);
+                // Math.Log10 gives these figures in decibels. The first AP value is used only as
+                // the divisor on the next line.
+                AP = Math.Round(20 * Math.Log10(Ad1 / 1000.0 / 1.03 / (0.1 / (0.09 + TLMS * 2.38))) + AltGas + 6 - 12, 1);
+                AP = Math.Round(20 * Math.Log10(Ad2 / 1000.0 / AP) + AltGas + 3 - 4, 1);
+                AK = Math.Round(20 * Math.Log10((Ad3 / 1000.0) / 1.03 / (0.4 / (0.52 + 1.38 * (TLMS + TAMS)))) + AltGas + 6.5 - 2.4, 1);
                 #endregion
             }
 
@@ -1261,7 +1261,7 @@ namespace Brideno.Registration
                         for (int i = Start; i < End; i++)
                         {
 
-                            if (Data[i] >= porog && Data[i] > Data[indx])
+                            if (Data[i] >= porog && (indx == 0 || Data[i] > Data[indx]))
                             {
                                 indx = i;
                             }
