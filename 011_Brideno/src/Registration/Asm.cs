@@ -155,7 +155,7 @@ namespace Brideno.Registration
 						radius = Math.Max(Math.Sqrt((halfRadius * halfRadius) - (minDistance * minDistance)), radius);
 						for (int i = 0; i <= stepCount; i++)
 						{
-							double position = (i * angleStep) * 3.1415926535897931;
+							double position = (i * angleStep) * 180.0;
 							position /= 180.0;
 							// Both the start and end angles shift the offset. The loop below folds
 							// the sum down into (0, 360], so a result of exactly 360 stays 360.
@@ -178,10 +178,8 @@ namespace Brideno.Registration
 							}
 							previousWorkingSet = workingSet;
 							workingSet = Environment.WorkingSet;
-							// Placement for this center stops after more than 5000 additions, or
-							// as soon as the process working set reads the same as on the previous
-							// step.
-							if ((addedCount > 0x1388) || (workingSet == previousWorkingSet))
+							// Placement for this center stops after more than 5000 additions.
+							if (addedCount > 0x1388)
 							{
 								break;
 							}
@@ -263,7 +261,7 @@ namespace Brideno.Registration
 
 			foreach (PltAsmEntry asm in (!this.AcumChannelsFromPlt ? (from s in this.selected
 										   where s is PltAsmEntry
-										   select s.AntenaCenter) : _selected.AsEnumerable<AsmEntry>()))
+										   select s) : _selected.AsEnumerable<AsmEntry>()))
 			{
 				decimal angleStep;
 				decimal nextAngle;
