@@ -1059,9 +1059,8 @@ namespace Brideno.Plugins
             }
 
             // Walks the table as (address/status, length) word pairs starting at word 17; a zero
-            // address ends it, so a table with no terminator reads data[i + 1] past the end when
-            // the last pair is incomplete.
-            for (int i = 17; i < data.Length;) // Пропуск секции информации о состоянии датчиков
+            // address or the end of the data ends it, and a last word without its pair is not read.
+            for (int i = 17; i + 1 < data.Length;) // Пропуск секции информации о состоянии датчиков
             {
                 // Low byte is the instrument address, high byte the receive status; status 0xA0
                 // marks the instrument as received OK.

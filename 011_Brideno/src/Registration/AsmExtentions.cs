@@ -32,9 +32,9 @@ namespace Brideno.Registration
             }
 
             // Each bus entry spans two words, from word 17 on: low byte of the first is the
-            // address, its high byte the status, the second the data length. An odd tail would
-            // read past the array.
-            for (int i = 17; i < data.Length; i += 2)
+            // address, its high byte the status, the second the data length. A last word without
+            // its pair is not read.
+            for (int i = 17; i + 1 < data.Length; i += 2)
             {
                 int adr = data[i] & 0xFF;
                 int kln = data[i] >> 8;
