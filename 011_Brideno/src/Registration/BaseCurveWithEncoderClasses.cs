@@ -625,7 +625,7 @@ namespace Brideno.Registration
                 decimal tmp = RecordPointCm < 0 ? 0 : RecordPointCm;
 
                 // Это расстояние, на которое ушла головка с точки записи (в см)
-                decimal absOffset = step / 10.0M - tmp * 100.0M - CurveSizeCm  + RecordPointOffset * 100.0M;
+                decimal absOffset = step / 10.0M - tmp - CurveSizeCm  + RecordPointOffset * 100.0M;
                 // The head offset is converted to depth units by dividing by uc.DepthInCm, and the
                 // cast to int drops the fraction toward zero. A DepthInCm of zero throws here, and
                 // the catch below turns it into an offset of 0.
