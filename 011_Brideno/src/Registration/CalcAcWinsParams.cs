@@ -49,7 +49,7 @@ namespace Brideno.Registration
                 double Term = V1 + V2;
                 double LambdaX = Math.Sqrt(Math.Abs(Term));
                 double dc = D_Well;
-                double angle = Math.Asin(wellDiameter / dc) * (180.0 / Math.PI); // Перевод в градусы
+                double angle = Math.Asin(wellDiameter / dc); // Угол в радианах
 
                 // Расчет длин волн с учётом разных условий
                 if (Vi > CList[0])
@@ -66,8 +66,8 @@ namespace Brideno.Registration
                     // Расчет вторых корней
                     double inverseVi = 1 / Math.Pow(Vi, 2);
 
-                    double dw1 = 1 / Math.Sqrt(V1 - inverseVi) / (2.0 * Math.Cos(angle)) + 1 / Math.Sqrt(V1 - inverseVi) / (2.0 * Math.Cos(angle));
-                    double dw2 = 1 / Math.Sqrt(V1 - inverseVi) / (2.0 * Math.Cos(angle)) + 1 / Math.Sqrt(V1 - inverseVi) / (2.0 * Math.Cos(angle));
+                    double dw1 = 1 / Math.Sqrt(1 / V1 - inverseVi) / (2.0 * Math.Cos(angle)) + 1 / Math.Sqrt(1 / V1 - inverseVi) / (2.0 * Math.Cos(angle));
+                    double dw2 = 1 / Math.Sqrt(1 / V1 - inverseVi) / (2.0 * Math.Cos(angle)) + 1 / Math.Sqrt(1 / V1 - inverseVi) / (2.0 * Math.Cos(angle));
 
                     dw1List.Add(dw1);
                     dw2List.Add(dw2);
