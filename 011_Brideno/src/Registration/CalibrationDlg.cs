@@ -39,6 +39,7 @@ namespace Brideno.Registration
         int _stepTo;
         int _startIndex;
         bool _isPaused;
+        bool _isIntervalSet;
 
         #region objects
         private System.ComponentModel.IContainer components;
@@ -180,10 +181,11 @@ namespace Brideno.Registration
 
                         _timer.Enabled = true;
 
-                        // The interval is derived only while it is still zero, so later entries
+                        // The interval is derived only on the first entry, so later entries
                         // into manual mode keep the first computed value.
-                        if (_timer.Interval == 0)
+                        if (!_isIntervalSet)
                         {
+                            _isIntervalSet = true;
                             _timer.Interval = (int)MNyIsxykgfU.HsnaE24Hcxf
                                 (
                                 _planshet.Cfg.Dvsa,
