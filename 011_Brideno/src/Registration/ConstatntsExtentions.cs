@@ -165,7 +165,7 @@ namespace Brideno.Registration
             p.StartInfo.FileName = fileName;
             // Quotes are removed from the device name because it sits inside the quoted argument
             // string.
-            p.StartInfo.Arguments = deviceName?.Replace("\"", "") + "\" \"" + App + ".txt\"";
+            p.StartInfo.Arguments = "\"" + deviceName?.Replace("\"", "") + "\" \"" + App + ".txt\"";
             p.Start();
             // The helper must finish before its output file is read.
             p.WaitForExit();
