@@ -83,13 +83,14 @@ namespace Brideno.Registration
             get { return _StepCount; }
             set
             {
+                int oldStepCount = _StepCount;
                 _StepCount = value;
                 foreach (CurveClb clb in Collection)
                 {
-                    if (value < _StepCount)
-                        clb.Source.Source.RemoveRange(value - 1, _StepCount - value);
-                    else if (value > _StepCount)
-                        clb.Source.AddMore(value - _StepCount);
+                    if (value < oldStepCount)
+                        clb.Source.Source.RemoveRange(value - 1, oldStepCount - value);
+                    else if (value > oldStepCount)
+                        clb.Source.AddMore(value - oldStepCount);
                     // Target is given the step count this setter has just stored.
                     clb.Target.StepCount = _StepCount;
                 }
