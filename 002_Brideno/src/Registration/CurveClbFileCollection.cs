@@ -21,11 +21,14 @@ namespace Brideno.Registration
         }
 
         /// <summary>
-        /// Returns this same list, not a copy.
+        /// Returns a new list holding the same items, so adding or removing items in the clone
+        /// leaves the original intact.
         /// </summary>
         public IItemsCollection Clone()
         {
-            return this;
+            CurveClbFileCollection copy = new CurveClbFileCollection();
+            copy.AddRange(this);
+            return copy;
         }
 
         public object NewItem()
