@@ -108,8 +108,8 @@ namespace Brideno.Registration
 
         public bool DepthInDiapason(Int64 depth)
         {
-            // Only Down is compared, and the comparison is strict.
-            return depth > (Int64)Down;
+            // Both bounds are compared inclusively; Up holds the smaller value.
+            return depth >= (Int64)Up && depth <= (Int64)Down;
         }
 
         public override string ToString()
