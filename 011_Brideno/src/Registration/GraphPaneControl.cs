@@ -304,9 +304,8 @@ namespace Brideno.Registration
 
 		protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, Keys keyData)
 		{
-			// Returning true marks every command key as handled, so none reaches the base handling
-			// or the parent form.
-			return true;
+			// Command keys are passed on to the base handling and the parent form.
+			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
 		public void DrawData(OneStepRecord odr, RecSession session)
