@@ -92,6 +92,7 @@ namespace Brideno.Registration
                     // the file to restore.
                     m_ElectronicMeterIntervals = new string[] { openFileDialog.FileName };
                     m_bCancel = false;
+                    m_bComplete = false;
                     if (Options.PersonsDevDescriptionPath == "")
                     {
                         Options.DevDescriptionsPath = Path.GetDirectoryName(openFileDialog.FileName);
