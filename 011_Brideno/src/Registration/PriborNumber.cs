@@ -103,10 +103,11 @@ namespace Brideno.Registration
                 }
             }
 
-            // The stored date is overwritten even with null, so a later dated number is compared
-            // against null and clears the list.
-            dt = newDT;
-            if (dt != null)
+            // The stored date is kept when the number is undated, so a later dated number is
+            // compared against the last known timestamp.
+            if (newDT != null)
+                dt = newDT;
+            if (newDT != null)
             {
                 if (Inners == null)
                     Inners = new List<InnerNumber>();
@@ -135,7 +136,7 @@ namespace Brideno.Registration
 
         /// <summary>
         /// With an empty source the first entry is returned. With addDate the ";date" suffix from
-        /// InnerNumber.ToString is appended, with every occurrence of the number removed from that
+        /// InnerNumber.ToString is appended, with the leading number removed from that
         /// string.
         /// </summary>
         public string GetNumber(string source, bool addDate)
@@ -147,7 +148,7 @@ namespace Brideno.Registration
             foreach (var inner in Inners)
             {
                 if (inner.Name == source)
-                    return inner.Number + (addDate ? inner.ToString().Replace(inner.Number, "") : "");
+                    return inner.Number + (addDate ? inner.ToString().Substring((inner.Number ?? "").Length) : "");
             }
             return null;
         }
