@@ -69,6 +69,7 @@ namespace Brideno.Registration.Print
             // are enabled. If it returns true, setting DialogResult closes a modal dialog.
             if (!Printer.PrintStart(Text))
             {
+                stopButton.Visible = true;
                 stopButton.Enabled = true;
                 messageButton.Enabled = true;
             }
