@@ -109,7 +109,14 @@ namespace Brideno.Registration
         public int MaskIntColor
         {
             get { return maskColInt; }
-            set { maskColInt = value; }
+            set
+            {
+                maskColInt = value;
+                if (mask != null)
+                {
+                    mask.SetColor(MaskColor);
+                }
+            }
         }
 
 
