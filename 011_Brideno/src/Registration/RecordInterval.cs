@@ -232,6 +232,8 @@ namespace Brideno.Registration
             writer.Write((int)info.ConfigID);
             long skipfield = writer.BaseStream.Position;
             writer.Write((int)0); // Длина поля фильтров
+            writer.Write((int)info.FilterStatus);
+            suiBld(info.FilePath, writer);
 
             if (recInterval.ProgressBarEnabled)
                 m_ShowProgressInSplash(60);
@@ -282,12 +284,11 @@ namespace Brideno.Registration
             writer.Write((int)4);
             writer.Write((int)info.RecordCount);
 
+            long afterCount = writer.BaseStream.Position;
             int allLen = (int)IntervalInfo.GetFiltersLength(info.FilePath);
             writer.BaseStream.Position = skipfield;
             writer.Write(allLen);
-            writer.Write((int)info.FilterStatus);
-            suiBld(info.FilePath, writer);
-            writer.BaseStream.Position = afterDates;
+            writer.BaseStream.Position = afterCount;
 
             if (recInterval.ProgressBarEnabled)
                 m_ShowProgressInSplash(80);
@@ -315,15 +316,12 @@ namespace Brideno.Registration
                 path = path.Substring(0, path.Length - 1) + "[" + lastDigit + "]";
             }
 
-            path = path + ".pdf";       
+            path = path + ".xlsx";       
 
             string tryPath = path;
             try
             {
-                using (StreamWriter writer = new StreamWriter(path))
-                {
-                    Header.WriteLas(writer, this, prms);
-                }
+                RecordIntervalExtentions.SaveToDataExcel(this, path, false, prms);
             }
             catch (Exception e)
             {
