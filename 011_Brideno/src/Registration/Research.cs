@@ -151,8 +151,7 @@ namespace Brideno.Registration
 		}
 		/// <summary>
 		/// If a board of the current method already has this interval number, the interval replaces
-		/// the one on the first matching board of the first method Find returns, which may be a
-		/// method other than the current one. Otherwise it goes to the first board of the current
+		/// the one on the first matching board of the current method. Otherwise it goes to the first board of the current
 		/// method, which must have at least one board. Nothing happens when CurrentMethod is null.
 		/// </summary>
 		public void AddInterval(IntervalInfo info)
@@ -160,7 +159,7 @@ namespace Brideno.Registration
 			if (CurrentMethod != null)
 				if (CurrentMethod.Planshets.Exists(p => p.CurrentInterval.IntervalNumber == info.IntervalNumber))
 				{
-					ResearchMethod rm = Methods.Find(m => m.Planshets.Exists(delegate(Planshet p) { return p.CurrentInterval.IntervalNumber == info.IntervalNumber; }));
+					ResearchMethod rm = CurrentMethod;
 					foreach (Planshet plt in rm.Planshets)
 						if (plt.CurrentInterval.IntervalNumber == info.IntervalNumber)
 						{
