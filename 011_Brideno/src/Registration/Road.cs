@@ -249,7 +249,7 @@ namespace Brideno.Registration
                 // The clone is inserted before removing the old item, so the new road takes the
                 // same index. If oldRoad is not in the list, IndexOf gives -1 and Insert throws.
                 Insert(idx, ((Road)newRoad).Clone() as Road);
-                RemoveAt(idx);
+                RemoveAt(idx + 1);
             }
             else
                 throw new Exception("Not a Road");
