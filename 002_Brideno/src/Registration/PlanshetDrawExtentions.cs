@@ -931,6 +931,9 @@ namespace Brideno.Registration
             if (values == null) return null;
             if (values.Length != sv.PointsCount) return null;
             double[] color_data = new double[size];
+            // A single sensor fills the whole row with its value.
+            if (sv.PointsCount == 1)
+                return Enumerable.Repeat(values[0], size).ToArray();
             // Spreads PointsCount samples over size pixels with linear interpolation between
             // neighbouring samples. For example, 5 points over 100 pixels gives step 25: pixels
             // 0–24 blend point 0 toward point 1, and so on.

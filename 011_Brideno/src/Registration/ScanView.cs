@@ -170,9 +170,16 @@ namespace Brideno.Registration
 
             double[] resVal = new double[h];
 
+            if (PointsCount == 1)
+            {
+                for (int j = 0; j < resVal.Length; j++)
+                    resVal[j] = curV[0];
+                return resVal;
+            }
+
             // With N sensors there are N-1 gaps, so each gap spans h/(N-1) pixels; e.g. h=100, N=5
-            // gives step 25 and gaps start at 0, 25, 50, 75. PointsCount of 1 divides by zero
-            // here, and 0 or less gives a negative step.
+            // gives step 25 and gaps start at 0, 25, 50, 75. PointsCount of 1 fills the whole row
+            // with that sensor's value above, and 0 or less gives a negative step.
             decimal step = (decimal)h / (decimal)(PointsCount - 1);
 
             int xl = 0;
