@@ -121,7 +121,12 @@ namespace Brideno.Registration
         }
         private void GoButton_Click(object sender, EventArgs e)
         {
-            decimal num = Convert.ToDecimal(depthTextBox.Text);
+            decimal num;
+            if (!decimal.TryParse(depthTextBox.Text, out num))
+            {
+                depthTextBox.Focus();
+                return;
+            }
             if (MM_checkBox.Checked)
             {
                 num *= (decimal)1000;
