@@ -46,11 +46,11 @@ namespace Brideno.Registration
 				_internalHistory["VariableTau2"].Clear();
 				_internalHistory["VariableTau2"].AddRange(data.VariableHistory["VariableTau2"]);
 				
-				// Once there are more than 5 samples, the oldest 10 are dropped from both series
-				// in step.
+				// Once there are more than 5 samples, up to the oldest 10 are dropped from both
+				// series in step.
 				if(_internalHistory["VariableTau1"].Count > 5)
 				{
-					for(int i = 0; i < 10; i++)
+					for(int i = 0; i < 10 && _internalHistory["VariableTau1"].Count > 0 && _internalHistory["VariableTau2"].Count > 0; i++)
 					{
 						_internalHistory["VariableTau1"].RemoveAt(0);
 						_internalHistory["VariableTau2"].RemoveAt(0);
