@@ -84,6 +84,7 @@ namespace Brideno.Registration
                 // turned by 90 degrees.
                 if (sz.Width >= w)
                 {
+                    gr.TranslateTransform(Width, 0.0F);
                     gr.RotateTransform(90.0F);
                 }
                 Brush brush1 = new SolidBrush(Color.White);
@@ -120,9 +121,9 @@ namespace Brideno.Registration
                 while (v1 >= 0M)
                 {
                     cm = v1;
-                    // The centimetre value is used directly as the pixel coordinate, rounded to
-                    // the nearest integer.
-                    coord = Convert.ToInt32(cm);
+                    // The centimetre value is scaled by PixelPerCM to the pixel coordinate,
+                    // rounded to the nearest integer.
+                    coord = Convert.ToInt32(cm * PixelPerCM);
 
                     gr.DrawLine(Pens.Black, rightOffset, coord, rightOffset - indent, coord);
                     v1 -= _devideValue;
