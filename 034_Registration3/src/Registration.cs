@@ -410,6 +410,12 @@ namespace Registration3
         {
             var ps = Plugins;
 
+            // Reading PriborCfg may load the config through its setter, which loads the plugins
+            // itself; they are then not loaded a second time.
+            List<string> libs = PriborCfg.Libs.ToList();
+            if (Plugins != ps)
+                return;
+
             for (int pIndex = 0; pIndex < ps.Length; pIndex++)
             {
                 ps[pIndex].Close();
@@ -417,7 +423,6 @@ namespace Registration3
 
             List<IRegPlugin> l = new List<IRegPlugin>();
 
-            List<string> libs = PriborCfg.Libs.ToList();
             libs.AddRange(Reg3Config.Instance.CommonLibs);
 
 

@@ -306,6 +306,13 @@ namespace Registration3
 
 		public static void LoadPlugins()
 		{
+			// Reading the configuration may load it through the PriborCfg setter, which loads the
+			// plugins itself; in that case they are not loaded a second time.
+			var loaded = Plugins;
+			_ = PriborCfg;
+			if (Plugins != loaded)
+				return;
+
 			// Old plugins are closed before new ones are created, so two instances never run at
 			// once.
 			foreach (var plugin in Plugins)
