@@ -208,10 +208,9 @@ namespace Brideno
                 {
                     FileStream fs = new FileStream(driverName,
                         FileMode.Open, FileAccess.Read);
-                    fs.Read(dv, 0, 48);
+                    fs.Read(dv, 0, dv.Length);
                     // Reads the 4-byte offset stored at 0x3c in the file header, which locates the
-                    // PE signature; only the first 48 bytes were read into dv, so the offset is
-                    // taken from a zeroed part of the buffer unless the read covers it.
+                    // PE signature; the whole of dv is read, so the bytes at 0x3c are covered.
                     int i = BitConverter.ToInt32(dv, 0x3c);
                     // 24 bytes skip the PE signature and file header, and 116 more reach the data
                     // directory table of a 32-bit optional header; the further 8 skip the first
