@@ -37,6 +37,7 @@ namespace Brideno
 
         public void StartReceiveStatusTimer(int period, Action onStartReceiveStatusTimer)
         {
+            statusTimer?.Stop();
             statusTimer = GlobalUI.UI.CreateTimer(period);
             statusTimer.Tick += (s, e) => onStartReceiveStatusTimer();
             statusTimer.Start();

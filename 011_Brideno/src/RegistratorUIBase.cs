@@ -46,8 +46,12 @@ namespace Brideno
         {
             this.onSTimer = onReceiveStatusTimer;
 
-            // Calling this again creates a new timer without stopping the old one, so both keep
-            // ticking into the latest callback.
+            // Calling this again stops and disposes the previous timer before creating a new one.
+            if (statusTimer != null)
+            {
+                statusTimer.Stop();
+                statusTimer.Dispose();
+            }
             statusTimer = new Timer();
             // Timer.Interval must be positive, so a zero or negative period throws here.
             statusTimer.Interval = period;
@@ -197,6 +201,8 @@ namespace Brideno
 					this.deviceControlDlg = new DeviceControlDlg(priborCommand, this.Registrator.LastCommands, this.Registrator.DeviceCommandValues);
 					// Subscribed before Show so the dialog sees UI changes from its first frame.
 					this.Registrator.UIChanged += new EventHandler<EventArgs>(this.deviceControlDlg.OnUIChanged);
+					DeviceControlDlg dlg = this.deviceControlDlg;
+					dlg.FormClosed += (s, args) => this.Registrator.UIChanged -= new EventHandler<EventArgs>(dlg.OnUIChanged);
 					this.deviceControlDlg.Show();
 					Utils.ActivateWindow(this.deviceControlDlg);
 				}

@@ -77,6 +77,8 @@ namespace Brideno
             DeviceControlDlg = new DeviceControlDlg(cc, Registrator.LastCommands, Registrator.DeviceCommandValues);
             // Keeps the dialog in step with the registrator's UIChanged events.
             Registrator.UIChanged += DeviceControlDlg.OnUIChanged;
+            var dlg = DeviceControlDlg;
+            dlg.FormClosed += (s, e) => Registrator.UIChanged -= dlg.OnUIChanged;
             DeviceControlDlg.Show();
             UIUtils.ActivateWindow(DeviceControlDlg);
           }

@@ -72,6 +72,8 @@ namespace Brideno
                     {
                         DeviceControlDlg = new DeviceControlDlg(cc, Registrator.LastCommands, Registrator.DeviceCommandValues);
                         Registrator.UIChanged += DeviceControlDlg.OnUIChanged;
+                        var dlg = DeviceControlDlg;
+                        dlg.FormClosed += (s, e) => Registrator.UIChanged -= dlg.OnUIChanged;
                         DeviceControlDlg.Show();
                         UIUtils.ActivateWindow(DeviceControlDlg);
                     }
