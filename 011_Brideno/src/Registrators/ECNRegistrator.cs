@@ -55,7 +55,12 @@ namespace Brideno.Registrators
       {
         testForm.AsyncWorker("Подготовка", 5, () => { Connect(PriborConfig.Default, param); });
       }
-      catch (Exception) { }
+      catch (Exception)
+      {
+        if (port != null)
+          port.Close();
+        throw;
+      }
       ushort devBoundsReal = 0;
       try
       {
@@ -158,8 +163,17 @@ namespace Brideno.Registrators
           byte[] framePack = new byte[1] { 0xC4 };
           wrt.Write(framePack);
           // With ReadTimeout at 1000 ms, a silent device makes ReadUInt16 throw TimeoutException,
-          // which ends the loop instead of retrying.
-          ushort result = rdr.ReadUInt16();
+          // which is retried until the last attempt.
+          ushort result = 0;
+          try
+          {
+            result = rdr.ReadUInt16();
+          }
+          catch (TimeoutException)
+          {
+            if (i == 24)
+              throw;
+          }
           if (result == 0xD2D2)
           {
             form.devFound = "Регистратор\nподключен";
