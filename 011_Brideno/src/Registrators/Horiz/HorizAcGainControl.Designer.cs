@@ -119,6 +119,8 @@ namespace Brideno.Registrators.Horiz
                 this.AcGainUpDown.Minimum = new decimal(new int[] { 0, 0, 0, 0 }) - AcGainChange.Value;
                 this.AcGainUpDown.Maximum = (10 - AcGainChange.Value);
             };
+            this.AcGainUpDown.Minimum = new decimal(new int[] { 0, 0, 0, 0 }) - AcGainChange.Value;
+            this.AcGainUpDown.Maximum = (10 - AcGainChange.Value);
 
             this.AcGainUpDown.ValueChanged += new EventHandler(this.AcGainUpDown_ValueChanged);
             
