@@ -262,7 +262,7 @@ namespace Brideno.Registrators.Horiz
             decimal offset = 0, linkOffset = 0;
             foreach (HorizAsmItem item in Items)
             {
-                if (item.MethodAsm != null)
+                if (item.MethodAsm != null && item.MethodAsm[0] != null && item.MethodAsm[1] != null && item.MethodAsm[2] != null)
                 {
                     decimal m = item.Items[0].TotalLen - item.MethodAsm[0].RecPoint + linkOffset;
                     decimal centerLen = (decimal)item.MethodAsm[2].RecPoint - item.Items[0].TotalLen;
