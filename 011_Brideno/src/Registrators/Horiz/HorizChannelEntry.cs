@@ -44,7 +44,7 @@ namespace Brideno.Registrators.Horiz
             // BinaryRecord bit 0 is compared with 1, so the 127 XOR is applied only when that bit
             // reads above 1.
             var b2 = new BinaryRecord((b1[0] > 1) ? b1.Value ^ 127 : b1.Value);
-            var res = b2[7] % 2 + 2 * b2[6] % 2 + 4 * b2[5] % 2 + 8 * b2[4] % 2 + 16 * b2[3] % 2 + 32 * b2[2] % 2 + 64 * b2[1] % 2;
+            var res = b2[7] % 2 + 2 * (b2[6] % 2) + 4 * (b2[5] % 2) + 8 * (b2[4] % 2) + 16 * (b2[3] % 2) + 32 * (b2[2] % 2) + 64 * (b2[1] % 2);
 
             return [(ushort)res];
         }
