@@ -279,9 +279,9 @@ namespace Brideno.Registrators.Horiz
 
             for (int i = 0; i < 4; ++i)
             {
-                // i / 3 is 0 for i in 0..2 and 1 for i = 3, so the first three outputs read bytes
-                // 0..2 and the fourth reads bytes 3..5.
-                var N = (i / 3) + 0;
+                // Output i reads its own three bytes, 3 * i to 3 * i + 2, so the four outputs
+                // cover bytes 0..11.
+                var N = i;
                 int iSignal = (channels[N * 3 + 0][6] << 8) + (channels[N * 3 + 0][5] << 7) + (channels[N * 3 + 0][4] << 6) + (channels[N * 3 + 0][3] << 5) +
                               (channels[N * 3 + 1][2] << 4) + (channels[N * 3 + 1][1] << 3) + (channels[N * 3 + 1][0] << 2) + (channels[N * 3 + 2][0] << 1) + channels[N * 3 + 2][1];
 
@@ -338,9 +338,8 @@ namespace Brideno.Registrators.Horiz
 
 
         /// <summary>
-        /// This override reads only sub-channels 4, 3 and 2 of each copy, giving 3 words per copy
-        /// instead of ResultWordCountPerCh, and ignores ZeroShift, so TotalWordCount does not match
-        /// the returned length.
+        /// This override reads sub-channels 4, 3, 2 and 1 of each copy, in that order, giving
+        /// ResultWordCountPerCh words per copy, and ignores ZeroShift.
         /// </summary>
         public override ushort[] ReadData(byte[] buf)
         {
@@ -351,7 +350,7 @@ namespace Brideno.Registrators.Horiz
                 var b = new List<ushort>();
 
                 var chunk = buf.Skip(i * ChSizeBytes).Take(ChSizeBytes);
-                for (var ii = 4; ii > 1; ii--)
+                for (var ii = 4; ii > 0; ii--)
                 {
                     b.Add(Jro(chunk.ToArray(), ii));
                 }
