@@ -243,7 +243,7 @@ namespace Brideno.Registrators.Horiz
 				{
 					tsx.readDataAtTnew();
                     firstSectors.Add(tsx);
-                    sPos = acStartS - hp.AcStartS;
+                    sPos = acStartS;
 				}
 
 
@@ -253,7 +253,7 @@ namespace Brideno.Registrators.Horiz
 				{
 					tsx.readDataAtTnew();
                     secondSectors.Add(tsx);
-                    sPos = acStartS - hp.AcStartS;
+                    sPos = acStartS;
 				}
 				hp.Lpipevl = firstSectors;
 				hp.Rpipevl = secondSectors;
