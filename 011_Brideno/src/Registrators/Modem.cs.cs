@@ -73,7 +73,7 @@ namespace Brideno.Registrators
                 // so 0 can mean either no reply or a real zero.
                 while (true)
                 {
-                    if (port.BytesToRead > 0)
+                    if (port.BytesToRead >= 6)
                     {
                         modeByte = br.ReadByte();
                         if (modeByte == 0x49)
@@ -165,7 +165,7 @@ namespace Brideno.Registrators
             Stopwatch sw = Stopwatch.StartNew();
             while (true)
             {
-                if (port.BytesToRead > 0)
+                if (port.BytesToRead >= 11)
                 {
                     // The && short-circuits, so a non-0x41 byte is thrown away without reading the
                     // next one, and the loop keeps scanning until the 500 ms timeout.
@@ -197,10 +197,10 @@ namespace Brideno.Registrators
             Stopwatch sw = Stopwatch.StartNew();
             while (true)
             {
-                if (port.BytesToRead > 0)
+                if (port.BytesToRead >= 10)
                 {
-                    // Unlike GetParams, the first non-matching header here ends the wait at once
-                    // and returns zero factors, leaving any remaining bytes in the buffer.
+                    // As in GetParams, a non-matching header byte is dropped and the loop keeps
+                    // scanning until the 500 ms timeout.
                     if (br.ReadByte() == 0x41 &&
                         br.ReadByte() == 8)
                     {
@@ -211,8 +211,6 @@ namespace Brideno.Registrators
                         p.Kf = BitConverter.ToInt32(kf, 0);
                         return p;
                     }
-                    else
-                        break;
                 }
                 if (sw.ElapsedMilliseconds > 500)
                 {
@@ -250,7 +248,7 @@ namespace Brideno.Registrators
                 Stopwatch sw = Stopwatch.StartNew();
                 while (true)
                 {
-                    if (port.BytesToRead > 0)
+                    if (port.BytesToRead >= 5)
                     {
                         if (br.ReadByte() == 0x41 &&
                             br.ReadByte() == 3)
@@ -554,7 +552,7 @@ namespace Brideno.Registrators
             // Commands are dash-separated text such as "SetPPKParam-Depth-1500". A missing token
             // or a non-number makes the indexing or parsing throw, and that exception reaches the
             // caller.
-            string[] toks = cmd.Param.ToString().Split('-');
+            string[] toks = SplitParam(cmd.Param.ToString());
             if (cmd.Type == RegCommandType.SetPPKParam)
             {
                 switch (toks[0])
@@ -611,6 +609,19 @@ namespace Brideno.Registrators
             }
             return false;
         }
+        private static string[] SplitParam(string s)
+        {
+            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
+            string[] parts = s.Split('-');
+            for (int i = 0; i < parts.Length; i++)
+            {
+                if (parts[i].Length == 0 && i + 1 < parts.Length)
+                    list.Add("-" + parts[++i]);
+                else
+                    list.Add(parts[i]);
+            }
+            return list.ToArray();
+        }
         public PPK30DepthInfo ReadDepth()
         {
             if (!connected)
@@ -625,14 +636,15 @@ namespace Brideno.Registrators
                 Global.Count = 0;
                 ReadMode();
                 TenseParams TenseParams = new TenseParams();
-                TenseParams.CfAmplify = (GetTenseParams().Cf);
-                // Each GetTenseParams call is a separate round trip, so Cf and Kf can come from
-                // different replies.
-                TenseParams.CfPhaseShift = ((float)(GetTenseParams().Kf) / 1000);
+                PPKTenseParams tp = GetTenseParams();
+                TenseParams.CfAmplify = (tp.Cf);
+                // Cf and Kf come from the same reply.
+                TenseParams.CfPhaseShift = ((float)(tp.Kf) / 1000);
                 RegCommands.Add("SetPPKParam-Depth-" + Global.RegData.Depth);
                 RegCommands.Add("SetPPKParam-SelsWidth-" + Global.Settings.SelsWidth);
-                // The Kf value queued here is always 1, not the value just read back.
-                RegCommands.Add("SetPPKParam-TenseFactor-" + TenseParams.CfAmplify + "-" + 1);
+                // The factors just read back are queued, unless the read gave no reply.
+                if (tp.Cf != 0 || tp.Kf != 0)
+                    RegCommands.Add("SetPPKParam-TenseFactor-" + tp.Cf + "-" + tp.Kf);
                 RegCommands.Add("SetPPKParam-TenseFilterTime-" + Global.Settings.TauTense);
             }
             else
