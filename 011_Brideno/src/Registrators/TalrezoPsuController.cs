@@ -62,7 +62,11 @@ namespace Brideno.Registrators
             for (int t = 12; t <= 300; t += 12)
                 tt.Add(t);
             if (Connected)
-                tt = Talrezo.CurrentTalrezo.Settings.GetVoltages().Select(v => (decimal)v).ToList();
+            {
+                var voltages = Talrezo.CurrentTalrezo.Settings.GetVoltages();
+                if (voltages != null)
+                    tt = voltages.Select(v => (decimal)v).ToList();
+            }
             return tt.ToArray();
         }
 
