@@ -108,9 +108,9 @@ namespace Brideno.Registrators
             for (int u = 12; u <= 300; u += 12)
                 voltages.Add((decimal)u);
 
-            // When Talrezo is connected, its own voltage list fully replaces the default list.
+            // When Talrezo is connected and reports a voltage list, that list fully replaces the default list.
             if (Talrezo.TalrezoConnected)
-                voltages = Talrezo.CurrentTalrezo.Settings.GetVoltages().Select(dm => (decimal)dm).ToList();
+                voltages = Talrezo.CurrentTalrezo.Settings.GetVoltages()?.Select(dm => (decimal)dm).ToList() ?? voltages;
 
             return voltages.ToArray();
         }
