@@ -154,9 +154,9 @@ namespace Brideno
         int selectedIndex = this.ItemsList.SelectedIndex;
 
 
-        // A selection past the last entry is ignored, so the values are only read by a valid
-        // index.
-        if (selectedIndex > Items.ItemCount - 1)
+        // No selection or a selection past the last entry is ignored, so the values are only read
+        // by a valid index.
+        if (selectedIndex < 0 || selectedIndex > Items.ItemCount - 1)
           return;
 
         String item = Items.Values[selectedIndex];
