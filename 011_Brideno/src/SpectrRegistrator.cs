@@ -696,16 +696,16 @@ namespace Brideno
                 mWriter.Write(command_to_write);
                 mWriter.Flush();
 
-                // mReceiveState tracks the exchange: 0 stopped, 1 idle and ready, 2 awaiting
-                // reply, 3 after a read, 4 after a write or front byte. Only state 1 allows a new
-                // request.
+                // mReceiveState tracks the exchange: 0 stopped, 1 idle and ready (also after a
+                // completed read), 2 awaiting reply, 4 after a write or front byte. Only state 1
+                // allows a new request.
                 mReceiveState = 2;
 
                 // Reads the payload plus four framing bytes and blocks up to the 500 ms
                 // ReadTimeout set in Connect.
                 readValues = mReader.ReadBytes(count + 4);
 
-                mReceiveState = 3;
+                mReceiveState = 1;
 
                 // Only the last two bytes of the payload are passed on; a reply shorter than count
                 // bytes makes this index throw.
@@ -733,9 +733,9 @@ namespace Brideno
                 {
                     Byte[] params_bytes = new byte[count];
 
-                    // Only indexes 0 and 2 of the payload are filled, with the two bytes from
+                    // Only indexes 0 and 1 of the payload are filled, with the two bytes from
                     // ConvertParam; the other bytes stay 0.
-                    for (i = 0; i < count / 2; i++)
+                    for (i = 0; i < count; i++)
                     {
                         byte a, b;
 
@@ -743,10 +743,10 @@ namespace Brideno
                         switch (i)
                         {
                             case 0:
-                                params_bytes[i * 2] = a;
+                                params_bytes[i] = a;
                                 break;
                             case 1:
-                                params_bytes[i * 2] = b;
+                                params_bytes[i] = b;
                                 break;
                         }
                     }
