@@ -38,9 +38,8 @@ namespace Brideno
               o.GetType().GetCustomAttributes(typeof(TxtFormatterAttribute), false)
               .SingleOrDefault() as TxtFormatterAttribute;
 
-            // A TxtFormatter attribute with no Name set makes Name.Length throw on a null
-            // reference.
-            if (att2 != null && att2.Name.Length > 0) name = att2.Name;
+            // A TxtFormatter attribute with no Name set leaves the earlier name in place.
+            if (att2 != null && !string.IsNullOrEmpty(att2.Name)) name = att2.Name;
             return name;
         }
 
@@ -77,7 +76,7 @@ namespace Brideno
             {
                 // Value types and strings print as "Name: value"; any other property recurses into
                 // its own object text after the colon.
-                var result2 = list.Aggregate(string.Empty, (sum, next) => sum + ((next.Type.IsValueType || next.Type == typeof(string)) ? string.Format("{0}: {1}\n", next.Name, next.Value) : string.Format("{0}:{1}", next.Name, ObjectToTxt(next.Value))));
+                var result2 = list.Aggregate(string.Empty, (sum, next) => sum + ((next.Type.IsValueType || next.Type == typeof(string)) ? string.Format("{0}: {1}\n", next.Name, next.Value) : string.Format("{0}:{1}", next.Name, next.Value == null ? "" : ObjectToTxt(next.Value))));
                 result = string.Format("{0}{1}", result2, '\n');
             }
             else
@@ -90,13 +89,13 @@ namespace Brideno
                     if (null != cnt && cnt.RepeatCount == 2)
                     {
                         // A RepeatCount of 2 prints the same constant twice, each copy formatted
-                        // through ObjectToTxt.
+                        // from its Value.
                         var col = Enumerable.Repeat(cnt, 2);
-                        var result2 = col.Aggregate(string.Empty, (sum, next) => sum + ObjectToTxt(next));
+                        var result2 = col.Aggregate(string.Empty, (sum, next) => sum + next.Value.ToString());
                         result = string.Format("{0}{1}", result2, '\n');
                     }
                     else
-                        result = cnt.Value.ToString();
+                        result = cnt != null ? cnt.Value.ToString() : "";
                 }
                 else
                     return "";
