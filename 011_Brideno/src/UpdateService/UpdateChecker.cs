@@ -175,18 +175,18 @@ namespace Brideno.UpdateService
 
         public string MakePltDownLoadLink(string cat, string name)
         {
-            string f = Path.Combine(PlanshPath, cat, name + Brideno.RegPaths.PlanshetDownloadExtension);
+            string f = CombineWithinBase(PlanshPath, Path.Combine(cat, name + Brideno.RegPaths.PlanshetDownloadExtension));
             string pltName = PltDownloadItemHelper.CreateItem(f, SettingsPath).PlanshetName.Replace('+', '_');
 
             string nm = (cat + "+" + pltName);
 
-            string path = Path.Combine(UpdateServerConfig.Instance.PltDownloadLocalPath, nm);
+            string path = CombineWithinBase(UpdateServerConfig.Instance.PltDownloadLocalPath, nm);
             if (Directory.Exists(path))
                 Directory.Delete(path, true);
             Directory.CreateDirectory(path);
 
             string dest = nm + Brideno.RegPaths.PlanshetDownloadExtension;
-            string downFile = Path.Combine(UpdateServerConfig.Instance.PltDownloadLocalPath, dest);
+            string downFile = CombineWithinBase(UpdateServerConfig.Instance.PltDownloadLocalPath, dest);
             if (File.Exists(downFile))
                 File.Delete(downFile);
             Brideno.Export.ExportPlanshet(f, path, false, true, false, SettingsPath);
@@ -195,7 +195,7 @@ namespace Brideno.UpdateService
             Zip(path, downFile);
             Directory.Delete(path, true);
 
-            return UpdateServerConfig.Instance.PltDownloadLink + pltName + Brideno.RegPaths.PlanshetDownloadExtension;
+            return UpdateServerConfig.Instance.PltDownloadLink + dest;
         }
 
         static void Zip(string source, string dest)
@@ -496,7 +496,8 @@ namespace Brideno.UpdateService
             if (f.Length == 0)
                 return null;
 
-            f = f.OrderByDescending(x => Brideno.HorizRegistrator.ExtractFirmwareVerFromFile(Path.GetFileNameWithoutExtension(x), RegPaths.HorizFirmwareFilePattern)).ToArray();
+            string verPattern = patern == RegPaths.HorizFirmwareFile150Pattern ? RegPaths.HorizFirmwareFile150Pattern : RegPaths.HorizFirmwareFilePattern;
+            f = f.OrderByDescending(x => Brideno.HorizRegistrator.ExtractFirmwareVerFromFile(Path.GetFileNameWithoutExtension(x), verPattern)).ToArray();
             return f[0];
         }
 
@@ -805,7 +806,7 @@ namespace Brideno.UpdateService
         }
         string GetFullPltFileName(string category, string name)
         {
-            return Path.Combine(SettingsPath, RegPaths.PlanshetFileName + category + "\\" + name + RegPaths.PlanshetDownloadExtension);
+            return CombineWithinBase(SettingsPath, RegPaths.PlanshetFileName + category + "\\" + name + RegPaths.PlanshetDownloadExtension);
         }
         string GetCacheFileName(int name)
         {
