@@ -430,10 +430,7 @@ namespace Brideno.UpdateService {
                         {
                             var ms = new MemoryStream();
                             xml.Serialize(ms, dc);
-                            foreach (CurveConstants cc in dc.Collection)
-                            {
-                                checker.LoadConsts(category, ms.ToArray());
-                            }
+                            checker.LoadConsts(category, ms.ToArray());
                         });
                     }
                 }

@@ -291,8 +291,7 @@ namespace Brideno.UpdateService
                         {
                             MemoryStream stream = new MemoryStream();
                             xml.Serialize(stream, dc);
-                            foreach (CurveConstants curve in dc.Collection)
-                                checker.LoadConsts(name, stream.ToArray());
+                            checker.LoadConsts(name, stream.ToArray());
                         });
                     }
                 }
