@@ -80,13 +80,13 @@ namespace Brideno.UpdateService
         {
             lock (locker)
             {
+                // Reading Instance loads the configuration (and sets FileName) if it is not cached.
+                UpdateServerConfig inst = Instance;
                 // FileMode.Create truncates any existing file before serializing, so a failure
                 // midway leaves a partial file.
                 using (FileStream xmlFile = new FileStream(FileName, FileMode.Create))
                 {
-                    // Writes _inst directly rather than Instance, so after Reload, or before the
-                    // first load, it serializes null.
-                    new XmlSerializer(typeof(UpdateServerConfig)).Serialize(xmlFile, _inst);
+                    new XmlSerializer(typeof(UpdateServerConfig)).Serialize(xmlFile, inst);
                 }
             }
         }
