@@ -81,7 +81,7 @@ namespace Brideno
                 Int64? val = (Int64?)context.PropertyDescriptor.GetValue(context.Instance);
                 if (val.HasValue)
                 {
-                    string strValue = string.Format("{0:X}", val.Value);
+                    string strValue = string.Format("{0:X16}", val.Value);
                     int index = 14;
                     while (index > 0)
                     {
