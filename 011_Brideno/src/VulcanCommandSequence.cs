@@ -48,8 +48,8 @@ namespace Brideno
         }
         
         /// <summary>
-        /// Text that is not a number from 0 to 65535, such as "-1" or "70000", becomes address 0
-        /// with no error.
+        /// Text that is not a number from 0 to 65535, such as "-1" or "70000", is rejected with a
+        /// FormatException.
         /// </summary>
         private ushort ParseAddress(string a)
         {
@@ -57,7 +57,7 @@ namespace Brideno
             if (ushort.TryParse(a, out result))
                 return result;
 
-            return 0;
+            throw new FormatException();
         }
     }
 }
