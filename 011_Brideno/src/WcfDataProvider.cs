@@ -87,13 +87,18 @@ namespace Brideno
         private static void OnClientError(object err)
         {
         }
+        private static IWcfDataProviderEvents[] SnapshotClients()
+        {
+            lock (accessClients)
+                return accessClients.ToArray();
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void raise_ProcRawDataReceived(RegData rd)
         {
             List<IWcfDataProviderEvents> bad_clients = new List<IWcfDataProviderEvents>();
             // The loop walks a snapshot so that removing a client below, or a subscription
             // arriving during a reentrant callback, cannot invalidate the enumeration.
-            IWcfDataProviderEvents[] a_cl = accessClients.ToArray();
+            IWcfDataProviderEvents[] a_cl = SnapshotClients();
             foreach (IWcfDataProviderEvents p_cl in a_cl)
             {
                 try
@@ -118,7 +123,7 @@ namespace Brideno
             {
                 // A client may have been removed already by another broadcast running reentrantly,
                 // so membership is checked before removal.
-                if (accessClients.Contains(p_cl))
+                lock (accessClients) if (accessClients.Contains(p_cl))
                     accessClients.Remove(p_cl);
             }
         }
@@ -127,7 +132,7 @@ namespace Brideno
         {
             List<IWcfDataProviderEvents> bad_clients = new List<IWcfDataProviderEvents>();
             // Same snapshot-and-prune pattern as the raw data broadcast.
-            foreach (IWcfDataProviderEvents p_cl in accessClients.ToArray())
+            foreach (IWcfDataProviderEvents p_cl in SnapshotClients())
             {
                 try
                 {
@@ -144,7 +149,7 @@ namespace Brideno
             }
             foreach (IWcfDataProviderEvents p_cl in bad_clients)
             {
-                if (accessClients.Contains(p_cl))
+                lock (accessClients) if (accessClients.Contains(p_cl))
                     accessClients.Remove(p_cl);
             }
         }
@@ -152,7 +157,7 @@ namespace Brideno
         private static void raise_RawDataReceived(RegData rd)
         {
             List<IWcfDataProviderEvents> bad_clients = new List<IWcfDataProviderEvents>();
-            IWcfDataProviderEvents[] a_cl = accessClients.ToArray();
+            IWcfDataProviderEvents[] a_cl = SnapshotClients();
             foreach (IWcfDataProviderEvents p_cl in a_cl)
             {
                 try
@@ -171,7 +176,7 @@ namespace Brideno
             }
             foreach (IWcfDataProviderEvents p_cl in bad_clients)
             {
-                if (accessClients.Contains(p_cl))
+                lock (accessClients) if (accessClients.Contains(p_cl))
                     accessClients.Remove(p_cl);
             }
         }
@@ -179,7 +184,7 @@ namespace Brideno
         private static void raise_CurvesCalc(Dictionary<string, double> ccurs)
         {
             List<IWcfDataProviderEvents> bad_clients = new List<IWcfDataProviderEvents>();
-            foreach (IWcfDataProviderEvents p_cl in accessClients.ToArray())
+            foreach (IWcfDataProviderEvents p_cl in SnapshotClients())
             {
                 try
                 {
@@ -196,7 +201,7 @@ namespace Brideno
             }
             foreach (IWcfDataProviderEvents p_cl in bad_clients)
             {
-                if (accessClients.Contains(p_cl))
+                lock (accessClients) if (accessClients.Contains(p_cl))
                     accessClients.Remove(p_cl);
             }
         }
@@ -206,7 +211,7 @@ namespace Brideno
         {
             // Status changes follow the same snapshot-and-prune pattern, indexing the snapshot
             // instead of enumerating it.
-            IWcfDataProviderEvents[] a_cl = accessClients.ToArray();
+            IWcfDataProviderEvents[] a_cl = SnapshotClients();
             List<IWcfDataProviderEvents> bad_clients = new List<IWcfDataProviderEvents>();
             for (int i = 0; i < a_cl.Length; ++i)
             {
@@ -226,7 +231,7 @@ namespace Brideno
             }
             foreach (IWcfDataProviderEvents p_cl in bad_clients)
             {
-                if (accessClients.Contains(p_cl))
+                lock (accessClients) if (accessClients.Contains(p_cl))
                     accessClients.Remove(p_cl);
             }
         }
@@ -234,7 +239,7 @@ namespace Brideno
         private static void raise_Recording(bool reg)
         {
             List<IWcfDataProviderEvents> bad_clients = new List<IWcfDataProviderEvents>();
-            IWcfDataProviderEvents[] a_cl = accessClients.ToArray();
+            IWcfDataProviderEvents[] a_cl = SnapshotClients();
             for (int i = 0; i < a_cl.Length; ++i)
             {
                 var p_cl = a_cl[i];
@@ -253,7 +258,7 @@ namespace Brideno
             }
             foreach (IWcfDataProviderEvents p_cl in bad_clients)
             {
-                if (accessClients.Contains(p_cl))
+                lock (accessClients) if (accessClients.Contains(p_cl))
                     accessClients.Remove(p_cl);
             }
         }
@@ -261,7 +266,7 @@ namespace Brideno
         private static void raise_RegestratorConnected(Boolean conn)
         {
             List<IWcfDataProviderEvents> bad_clients = new List<IWcfDataProviderEvents>();
-            IWcfDataProviderEvents[] a_cl = accessClients.ToArray();
+            IWcfDataProviderEvents[] a_cl = SnapshotClients();
             for (int i = 0; i < a_cl.Length; ++i)
             {
                 var p_cl = a_cl[i];
@@ -280,7 +285,7 @@ namespace Brideno
             }
             foreach (IWcfDataProviderEvents p_cl in bad_clients)
             {
-                if (accessClients.Contains(p_cl))
+                lock (accessClients) if (accessClients.Contains(p_cl))
                     accessClients.Remove(p_cl);
             }
         }
@@ -354,7 +359,7 @@ namespace Brideno
             // Calling this twice from one session adds the callback twice, and that client then
             // receives each event twice.
             IWcfDataProviderEvents client_ev = OperationContext.Current.GetCallbackChannel<IWcfDataProviderEvents>();
-            accessClients.Add(client_ev);
+            lock (accessClients) accessClients.Add(client_ev);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -425,18 +430,19 @@ namespace Brideno
             {
                 // Clients are told only when a previous planshet exists and the name differs; the
                 // first assignment raises nothing, and assigning null throws once one is set.
-                if (planshet != null && planshet.Name != value.Name)
-                    _Plt_changed();
-                // The notification goes out before the field is updated, so a client querying the
-                // status from its callback still sees the old planshet.
+                var changed = planshet != null && planshet.Name != value.Name;
+                // The field is updated before the notification goes out, so a client querying the
+                // status from its callback sees the new planshet.
                 planshet = value;
+                if (changed)
+                    _Plt_changed();
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void _Plt_changed()
         {
-            var acc = accessClients.ToArray();
+            var acc = SnapshotClients();
             var arr = new List<IWcfDataProviderEvents>();
             foreach (var item in acc)
             {
@@ -456,7 +462,7 @@ namespace Brideno
 
             foreach (var item in arr)
             {
-                if (accessClients.Contains(item))
+                lock (accessClients) if (accessClients.Contains(item))
                     accessClients.Remove(item);
             }
         }
