@@ -234,7 +234,7 @@ namespace ZedGraph
 
 			PaneList paneList = master.PaneList;
 
-			if ( paneList.Count > 0 && rows > 0 && rows <= paneList.Count * columns ) {
+			if ( paneList.Count > 0 && rows > 0 && columns > 0 ) {
 				// Extra panes are dropped from the end and missing ones are appended, so the count
 				// always equals rows times columns.
 				while ( paneList.Count > rows * columns ) {
