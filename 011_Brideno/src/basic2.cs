@@ -21,9 +21,8 @@ namespace Brideno
 
 		public LogRecorder(String fileName)
 		{
-			// OpenOrCreate keeps any existing content and starts writing at offset 0, so shorter
-			// new text leaves the old file tail in place.
-			this.fw = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Write);
+			// Create replaces any existing content, so each log starts from an empty file.
+			this.fw = new FileStream(fileName, FileMode.Create, FileAccess.Write);
 			this.writer = new StreamWriter(this.fw);
 		}
 		#endregion
