@@ -99,7 +99,12 @@ namespace LISConverter
 
 		public Settings()
 		{
-			this.SettingChanging += new System.Configuration.SettingChangingEventHandler(this.SettingChangingEventHandler);
+			this.PropertyChanged += new global::System.ComponentModel.PropertyChangedEventHandler(this.SettingChangedEventHandler);
+		}
+
+		private void SettingChangedEventHandler(object sender, global::System.ComponentModel.PropertyChangedEventArgs e)
+		{
+			this.Save();
 		}
 
 		private void SettingChangingEventHandler(object sender, System.Configuration.SettingChangingEventArgs e)
