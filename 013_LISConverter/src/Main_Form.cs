@@ -704,6 +704,7 @@ namespace LISConverter
             SaveFileDialog openFileDialog = new SaveFileDialog();
             openFileDialog.Filter = "LIS files (*.lis)|*.lis|GDF files (*.gdf)|*.gdf";
             openFileDialog.DefaultExt = defExt;
+            openFileDialog.FilterIndex = defExt == "gdf" ? 2 : 1;
             if (openFileDialog.ShowDialog() != DialogResult.OK) return;
             string ext = Path.GetExtension(openFileDialog.FileName).ToUpper().Trim('.');
             // Every extension other than GDF, including a missing one, goes to the LIS writer.
@@ -891,6 +892,10 @@ namespace LISConverter
                     this.State_Label.Text = "Архивирование файла (может занять несколько минут).";
                     Application.DoEvents();
                     string tarCmds = "a -tgzip \"" + gdfFileName +"\" \"" + tempFileName + "\"";
+                    using (System.Diagnostics.Process arc = System.Diagnostics.Process.Start(pathTo7Zip, tarCmds))
+                    {
+                        arc.WaitForExit();
+                    }
                     if (File.Exists(tempFileName)) File.Delete(tempFileName);
                 }
                 Application.DoEvents();
@@ -899,6 +904,10 @@ namespace LISConverter
                 MessageBox.Show(gdfFileName + "\r\nУспешно сохранён.", this.Text);
             }
             catch (GDFException ex)
+            {
+                MessageBox.Show("Не удалось создать файл GDF \r\n" + ex.Message);
+            }
+            catch (ArgumentException ex)
             {
                 MessageBox.Show("Не удалось создать файл GDF \r\n" + ex.Message);
             }
@@ -1103,7 +1112,7 @@ namespace LISConverter
         private void конвертироватьВGDFToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Main_tabControl.SelectedTab = GDT2LIStabPage;
-            this.ConvertGDT("*.gdf");
+            this.ConvertGDT("gdf");
         }
 
         /// <summary>
