@@ -10,7 +10,7 @@ namespace ZendaRo.CO73
 		double[] outBuf = new double[512];
 		uint AvgCnt = 10;
 		uint WriteIdx = 0;
-		uint ActualCnt = 1;
+		uint ActualCnt = 0;
 
 		public AvgDataSource(ushort startL, ushort startM, ushort startS, ushort cntL, ushort cntM, ushort cntS, uint avgCnt = 10) :
 			base( startL, startM, startS, cntL, cntM, cntS )
