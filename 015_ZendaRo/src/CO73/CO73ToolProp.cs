@@ -223,11 +223,12 @@ namespace ZendaRo.CO73
         }
 
         /// <summary>
-        /// Sums channels start..stop inclusive. Returns 0 when the range is reversed. Indices past
-        /// the source's Count are not checked here.
+        /// Sums channels start..stop inclusive. Returns 0 when the range is reversed. The stop
+        /// index is limited to the last channel of the source.
         /// </summary>
         private double CalcSum(int datas_idx, int start, int stop)
         {
+            if (stop >= this.datas[datas_idx].Count) stop = this.datas[datas_idx].Count - 1;
             bool flag = start > stop;
             double result;
             if (flag)
