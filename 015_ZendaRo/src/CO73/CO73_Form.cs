@@ -53,11 +53,13 @@ namespace ZendaRo.CO73
 		}
 
 		/// <summary>
-		/// Cancels the close and only hides, so the window is reused and the menu check stays in
-		/// step.
+		/// On a user close, cancels the close and only hides, so the window is reused and the menu
+		/// check stays in step.
 		/// </summary>
 		private void SettingsForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			if( e.CloseReason != CloseReason.UserClosing )
+				return;
 			SettingsWindowMenuItem1.Checked = false;
 			SettingsForm.Hide();
 			e.Cancel = true;
