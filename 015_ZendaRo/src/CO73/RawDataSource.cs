@@ -97,9 +97,9 @@ namespace ZendaRo.CO73
 		{
 			get
 			{
-				// The bound check ignores kbBase, so an index that passes can still be past the
-				// end of the array once kbBase is added.
-				if( regB == null || !( regB.Length > start + index ) )
+				// The bound check includes kbBase, so an index that passes stays within the
+				// array once kbBase is added.
+				if( regB == null || !( regB.Length > start + index + kbBase ) )
 					return 0.0;
 				else
 					return regB[start + index + kbBase];
