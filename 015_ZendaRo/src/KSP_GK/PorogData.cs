@@ -307,10 +307,10 @@ namespace ZendaRo.KSP_GK
                 vz_x[i] = p_x[i + p_s];
                 vz_y[i] = p_y[i + p_s];
             }
-            // Averaging runs after the slice copy so it smooths only the selected range; both
-            // calls use v_avg as the width.
+            // Averaging runs after the slice copy so it smooths only the selected range; each
+            // call uses its own scan's width.
             MakeAvg(pz_x, pz_y, v_avg);
-            MakeAvg(vz_x, vz_y, v_avg);
+            MakeAvg(vz_x, vz_y, p_avg);
 
             FileInfo fi = new FileInfo(fileName);
             if (fi.Exists)
