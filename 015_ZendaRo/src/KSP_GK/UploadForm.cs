@@ -94,7 +94,7 @@ namespace ZendaRo.KSP_GK
 
             // This is restored after FillPages so that the index refers to the sheet names of the
             // template, not to the designer's letter list.
-            this.PatternPage.SelectedIndex = Properties.Settings.Default.PageIndex;
+            this.PatternPage.SelectedIndex = Math.Min(Properties.Settings.Default.PageIndex, this.PatternPage.Items.Count - 1);
             this.HV_SumNI.Value = Properties.Settings.Default.HvSumCh;
             // The handlers are called explicitly because assigning a NumericUpDown the value it
             // already holds raises no ValueChanged. Without these calls the binned buffers would
@@ -313,7 +313,8 @@ namespace ZendaRo.KSP_GK
             // HV_CountNI_ValueChanged, which runs the same check again.
             if (hv_interval_start + hv_interval_count > this.HV_CurChannelCount)
             {
-                hv_interval_count = this.HV_CurChannelCount - hv_interval_start;
+                hv_interval_count = Math.Max(this.HV_CurChannelCount - hv_interval_start, (int)this.HV_CountNI.Minimum);
+                this.HV_StartNI.Value = this.HV_CurChannelCount - hv_interval_count;
                 this.HV_CountNI.Value = hv_interval_count;
             }
 
@@ -330,7 +331,8 @@ namespace ZendaRo.KSP_GK
             // inside the buffers.
             if (porog_interval_start + porog_interval_count > this.Porog_CurChannelCount)
             {
-                porog_interval_count = this.Porog_CurChannelCount - porog_interval_start;
+                porog_interval_count = Math.Max(this.Porog_CurChannelCount - porog_interval_start, (int)this.Porog_CountNI.Minimum);
+                this.Porog_StartNI.Value = this.Porog_CurChannelCount - porog_interval_count;
                 this.Porog_CountNI.Value = porog_interval_count;
             }
 
