@@ -18,6 +18,10 @@ namespace Spectr.CO73.Model
             _ENERGY = rhs._ENERGY;
             _CPS = rhs._CPS;
             E0 = rhs.E0;
+            Photo = rhs.Photo;
+            HalfPair = rhs.HalfPair;
+            Pair = rhs.Pair;
+            EThreshold = rhs.EThreshold;
         }
         System.Globalization.NumberFormatInfo nfi = new System.Globalization.NumberFormatInfo();
         public double EThreshold { get; set; } = 0.1;
@@ -195,12 +199,12 @@ namespace Spectr.CO73.Model
         }
 
         /// <summary>
-        /// Binary record layout: Int16 E0, photo, half, pair, threshold, Int32 count, then
+        /// Binary record layout: Int32 E0, photo, half, pair, threshold, Int32 count, then
         /// energy/count pairs; must match WriteBin field for field.
         /// </summary>
         public void ReadBin(System.IO.BinaryReader br)
         {
-            E0 = br.ReadInt16();
+            E0 = br.ReadInt32();
             Photo = br.ReadDouble();
             HalfPair = br.ReadDouble();
             Pair = br.ReadDouble();
@@ -217,7 +221,7 @@ namespace Spectr.CO73.Model
 
         public void WriteBin(System.IO.BinaryWriter bw)
         {
-            // E0 is an int, so this writes four bytes while ReadBin reads an Int16.
+            // E0 is an int, so this writes four bytes, matching the Int32 that ReadBin reads.
             bw.Write(E0);
             bw.Write(Photo);
             bw.Write(HalfPair);
@@ -251,6 +255,7 @@ namespace Spectr.CO73.Model
                     Res._CPS[i] += _CPS[i * cnt + j];
                 }
             }
+            Res.E0 = E0;
             Res.Photo = _CPS[E0 / 10];
             if (Res.E0 > 1072)
             {
