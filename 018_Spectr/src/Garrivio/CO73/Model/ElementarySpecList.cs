@@ -179,6 +179,8 @@ namespace Spectr.CO73.Model
                 if (Keys[i] - Keys[i - 1] > step)
                     Missing.Add(Keys[i - 1] + step);
             }
+            MissingE = Missing.ToArray();
+            MissingCnt = Missing.Count;
             foreach (var el in Values)
             {
                 foreach (var e in el._ENERGY)
@@ -239,14 +241,14 @@ namespace Spectr.CO73.Model
             for (int i = 0; i < newCnt; i++)
             {
                 var elm = new ElementarySpec();
-                elm._CPS = new double[newCnt];
-                for (int j = 0; j < newCnt; j++)
+                elm._CPS = new double[Values[i * cnt].GetScaled(cnt)._CPS.Length];
+                for (int j = 0; j < elm._CPS.Length; j++)
                     elm._CPS[j] = 0;
                 for (int j = 0; j < cnt; j++)
                 {
                     var oldEl = Values[i * cnt + j].GetScaled(cnt);
                     elm._ENERGY = oldEl._ENERGY;
-                    for (int k = 0; k < newCnt; k++)
+                    for (int k = 0; k < elm._CPS.Length; k++)
                         elm._CPS[k] += oldEl._CPS[k];
                 }
                 Res.Add(this.Keys[i * cnt], elm);
