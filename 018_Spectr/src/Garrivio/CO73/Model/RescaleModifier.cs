@@ -76,7 +76,7 @@ namespace Spectr.CO73.Model
             // it.
             if (end < start)
             {
-                res[i, j] = src[i, start - 1] * (cnto1 - cnto);
+                res[i, j] = ((start >= 1 && start - 1 < src.ColCount) ? src[i, start - 1] * (cnto1 - cnto) : 0);
             }
             else
             {
