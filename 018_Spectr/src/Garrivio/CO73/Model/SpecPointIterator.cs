@@ -199,10 +199,11 @@ namespace Spectr.CO73.Model
 
         public IProcessIterator GetFullCopy()
         {
-            // Counts are copied but energy scales are not, so the copy has default scales.
-            SpecPointIterator Dst = new SpecPointIterator(rowCount, colCount);
+            // Counts and energy scales are copied; the copy keeps the row type.
+            SpecPointIterator Dst = (this is TimePointIterator) ? new TimePointIterator(rowCount, colCount) : new SpecPointIterator(rowCount, colCount);
             for (int i = 0; i < rowCount; i++)
             {
+                Dst.SetScale(i, Data[i].ScaleStep, Data[i].Scale0);
                 for (int j = 0; j < colCount; j++)
                     Dst[i, j] = this[i, j];
             }
