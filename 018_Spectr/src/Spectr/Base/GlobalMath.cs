@@ -85,7 +85,7 @@ namespace Spectr.Base
             }
             // Passes chnl/10 as a, so the energy computed in GetResolution reduces to max/10 and
             // the result is a percentage.
-            return GetResolution(src, 0, chnl, chnl / 10, 0, 0.2);
+            return GetResolution(src, 0, chnl, chnl / 10.0, 0, 0.2);
         }
 
         /// <summary>
@@ -107,7 +107,7 @@ namespace Spectr.Base
             // searching for the peak.
             LSQLinFit(src, row, col0, col1, out double ka, out double kb);
             IProcessIterator dat = new DoubleIterator(1, src.ColCount);
-            for (int i = col0; i < col1; i++) dat[0, i] = src[row, i] - (ka * i + kb);
+            for (int i = 0; i < src.ColCount; i++) dat[0, i] = src[row, i] - (ka * i + kb);
             // dat has a single row, so all further reads use row 0.
             row = 0;
             ResData rd = new ResData();
