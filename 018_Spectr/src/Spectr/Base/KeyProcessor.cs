@@ -46,7 +46,7 @@ namespace Spectr.Base
         {
             if (ActionList.ContainsKey(key))
             {
-                List<Action> acl = ActionList[key];
+                List<Action> acl = new List<Action>(ActionList[key]);
                 foreach (Action ac in acl) ac.Invoke();
             }
         }
