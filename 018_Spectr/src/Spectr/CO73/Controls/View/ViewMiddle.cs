@@ -220,6 +220,9 @@ namespace Spectr.CO73.Controls.View
 
         private void ViewMiddle_Resize(object sender, EventArgs e)
         {
+            // The bottom panel is shown first, so the Visible state of its charts can be read.
+            panel1.Visible = true;
+
             // Timing and gamma share one row, so the panel is split into at most three equal rows.
             int a = 0;
             if (graphControl1.Visible) a++;
@@ -260,7 +263,7 @@ namespace Spectr.CO73.Controls.View
 
             if (!graphControl3.Visible && !graphControl4.Visible)
             {
-                // The panel is hidden here, but no branch in this method shows it again.
+                // The panel is hidden here and shown again at the start of this method.
                 panel1.Visible = false;
             }
 
