@@ -284,13 +284,15 @@ namespace Spectr.CO73.Model
 
         /// <summary>
         /// Inverse of CToE: counts whole channels while the remainder is greater than the current
-        /// width, so a time on a boundary maps to the lower channel. Scale0 of 0 or less never
-        /// leaves the loop.
+        /// width, so a time on a boundary maps to the lower channel. Scale0 of 0 or less gives
+        /// channel 0.
         /// </summary>
         public override double EToC(double time)
         {//time -- 0 1 2 4 8
             int ret = 0;
             double kstep = Scale0;
+            if (kstep <= 0)
+                return ret;
             int i = 0;
             int j = (int)(ScaleStep + 0.1);
             while (time > kstep)
