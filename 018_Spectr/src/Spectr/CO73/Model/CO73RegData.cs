@@ -495,8 +495,8 @@ namespace Spectr.CO73.Model
                 return time;
             }
             /// <summary>
-            /// A TimeChanelInit of 0 keeps the width at 0, so any positive time never leaves the
-            /// loop.
+            /// A TimeChanelInit of 0 keeps the width at 0, so the loop is not entered and 0 is
+            /// returned.
             /// </summary>
             public int GetTimeIdx(double time)
             {
@@ -504,7 +504,7 @@ namespace Spectr.CO73.Model
                 double kstep = TimeChanelInit;
                 int i = 0;
                 int j = TimeChanelTwice;
-                while (time > kstep)
+                while (time > kstep && kstep > 0)
                 {
                     time -= kstep;
                     ret++;
