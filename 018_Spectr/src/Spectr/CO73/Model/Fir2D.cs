@@ -23,6 +23,8 @@ namespace Spectr.CO73.Model
 		/// </summary>
 		private double[][] _firCoeffs = GetFlatFirPreset(7, 1);
 
+		private double[][] _userCoeffs;
+
 		private double _firSigmaX = 1;
 		private double _firSigmaY = 1;
 
@@ -70,6 +72,7 @@ namespace Spectr.CO73.Model
 				// current window.
 				_widthY = value.Length;
 				_widthX = value.Length > 0 ? value[0].Length : 0;
+				_userCoeffs = value;
 				FirPreset = FirType.Пользовательский;
 			}
 		}
@@ -116,13 +119,18 @@ namespace Spectr.CO73.Model
 
 		/// <summary>
 		/// Rebuilds the coefficients from the preset, then multiplies them by separable window
-		/// weights. For a user-defined preset the window multiplies the stored matrix again on each
-		/// change, so repeated changes compound.
+		/// weights. For a user-defined preset the window multiplies a copy of the given matrix,
+		/// fitted to the current widths.
 		/// </summary>
 		protected virtual void OnFirChanged()
 		{
 			switch (_firPreset)
 			{
+				case FirType.Пользовательский:
+					if (_userCoeffs == null)
+						_userCoeffs = _firCoeffs;
+					_firCoeffs = GetUserFirPreset(_userCoeffs, _widthX, _widthY);
+					break;
 				case FirType.Плоский:
 					_firCoeffs = GetFlatFirPreset(_widthX, _widthY);
 					_firSigmaX = _firSigmaY = 1;
@@ -180,6 +188,18 @@ namespace Spectr.CO73.Model
 		}
 
 		public IPointList[] Curves { get; private set; }
+
+		private static double[][] GetUserFirPreset(double[][] coeffs, int WidthX, int WidthY)
+		{
+			var res = new double[WidthY][];
+			for (int j = 0; j < WidthY; j++)
+			{
+				res[j] = new double[WidthX];
+				for (int i = 0; i < WidthX && j < coeffs.Length && i < coeffs[j].Length; i++)
+					res[j][i] = coeffs[j][i];
+			}
+			return res;
+		}
 
 		protected static double[] GetSinWin(int width)
 		{
@@ -354,6 +374,7 @@ namespace Spectr.CO73.Model
 		{
 			var p = data as threadId;
 			var Ncols = p.Src.ColCount;
+			if (p.Dst != null)
 			for (int y = 0; y < Ncols; y++)
 			{
 				p.Id1 = y;
