@@ -56,6 +56,10 @@ namespace Spectr.CO73.Model
 				// Modify returns.
 				Data.FreeData(pars[2]);
 				var res = Modifier.Modify(data, callback);
+				if (res == null)
+				{
+					return MethodErrorCode.NoData;
+				}
 				Data.SetData(pars[2], res.GetRawData);
 				return MethodErrorCode.Ok;
 			}
