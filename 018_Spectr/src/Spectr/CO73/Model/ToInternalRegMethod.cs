@@ -81,14 +81,14 @@ namespace Spectr.CO73.Model
 					tmp2.Data[t] = 0;
 				}
 
-				// If bin 11 of spec1 is zero after background removal, k becomes infinite or NaN.
+				// If bin 11 of spec1 is zero after background removal, k is unusable and every bin is set to 1.
 				var k = tmp.Data[11] / tmp2.Data[11];
 				var td = co73RegData[i].GetTime(spec0);
 				for (int t = 0; t < tmp.Length; t++)
 				{
 					// Bins at or below 100 counts in either spectrum are set to 1 rather than
 					// divided; the result is stored times 10000, so a ratio of 1 becomes 10000.
-					if (tmp.Data[t] > 100 && tmp2.Data[t] > 100) td.Data[t] = tmp2.Data[t]*k / tmp.Data[t];
+					if (tmp2.Data[11] > 0 && tmp.Data[t] > 100 && tmp2.Data[t] > 100) td.Data[t] = tmp2.Data[t]*k / tmp.Data[t];
 					else td.Data[t] = 1;
 					td.Data[t] *= 10000;
 				}			
