@@ -32,7 +32,7 @@ namespace Spectr.CO73.Modifiers
             IProcessIterator resI;
             if (src[0] is DoubleIterator) resI = new DoubleIterator(rows, cols);
             else if (src[0] is SpecPointIterator) resI = new SpecPointIterator(rows, cols);
-            else resI = null;
+            else throw new ArgumentException("Unsupported iterator type.", "src");
             for (int i = 0; i < rows; i++)
             {
                 // Rows run on the thread pool and this method returns before they finish; the
