@@ -64,7 +64,7 @@ namespace Spectr.CO73.Modifiers
 		{
 			var tids = id as threadId;
 			DoEmd(tids.Src, tids.Dst, tids.Id0, tids.Vertical);
-			tids.Finish(tids.Id0, tids.Src.RowCount);
+			tids.Finish(tids.Id0, tids.Vertical ? tids.Src.ColCount : tids.Src.RowCount);
 		}
 		private void GetMinMaxSets(IProcessIterator src, int row, out double[] minX, out double[] minY, out double[] maxX, out double[] maxY)
 		{
@@ -197,7 +197,7 @@ namespace Spectr.CO73.Modifiers
 			for (int j = 0; j < tPt - 1; j++)
 			{
 				double A = iMF[i, j];
-				double T = Math.Sqrt(resid[i, j]) * thres;
+				double T = Math.Sqrt(Math.Abs(resid[i, j])) * thres;
 				if (Math.Abs(A) > T)
 					F = true;
 				if (A * iMF[i, j + 1] <= 0)
