@@ -40,10 +40,12 @@ namespace Spectr.CO73.ViewModels
             get { return _mainForm; }
             set { 
                 IMainForm oldValue = _mainForm;
+                ClearInterface(_curMode);
                 _mainForm = value;
 
                 // A new form rebuilds the UI sets because each set is bound to the form.
                 OnMainFormChanged(oldValue, _mainForm);
+                ConstructInterface(_curMode);
             }
         }
 
