@@ -171,7 +171,9 @@ namespace Spectr.Graphs
             t.FontSpec.Fill.IsVisible = false;
             // The bounding box comes back in pixels and is converted to axis units so it can shift
             // a location given in axis coordinates.
-            SizeF sz = t.FontSpec.BoundingBox(zg.CreateGraphics(), s, gp.CalcScaleFactor());
+            SizeF sz;
+            using (Graphics g = zg.CreateGraphics())
+                sz = t.FontSpec.BoundingBox(g, s, gp.CalcScaleFactor());
             gp.ReverseTransform(sz.ToPointF(), out double x1, out double y1);
             gp.ReverseTransform(new PointF(0, 0), out double x0, out double y0);
             sz.Width = (float)(x1 - x0);

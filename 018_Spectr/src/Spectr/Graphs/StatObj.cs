@@ -80,7 +80,9 @@ namespace Spectr.Graphs
             t.FontSpec.IsBold = true;
             t.FontSpec.Size = ts;
             t.FontSpec.Fill.IsVisible = false;
-            SizeF sz = t.FontSpec.BoundingBox(zg.CreateGraphics(), s, gp.CalcScaleFactor());
+            SizeF sz;
+            using (Graphics g = zg.CreateGraphics())
+                sz = t.FontSpec.BoundingBox(g, s, gp.CalcScaleFactor());
             gp.ReverseTransform(sz.ToPointF(), out double x1, out double y1);
             gp.ReverseTransform(new PointF(0, 0), out double x0, out double y0);
             sz.Width = (float)(x1 - x0);
