@@ -189,7 +189,7 @@ namespace Spectr.Graphs
 			if (o is CO73.Model.CurveData) res = new CurvePointList(name);
 			if (o is CO73.Model.VCurveData) res = new VCurvePointList(name);
 			if(o is CO73.Model.SpecData[]) res = new SpecPointDataList(name);
-			if (res != null) navigatorList.Add(res as IEnumPointList);
+			if (res is IEnumPointList) navigatorList.Add(res as IEnumPointList);
 			return res as IPointList;
 		}
 
@@ -453,9 +453,7 @@ namespace Spectr.Graphs
 
 		public void Set(int idx)
 		{
-			// The upper bound is exclusive here, so the last record can be reached only through
-			// Last or Next.
-			if (_data != null && idx < _data.GetUpperBound(0) && idx >= 0) _idx = idx;
+			if (_data != null && idx <= _data.GetUpperBound(0) && idx >= 0) _idx = idx;
 		}
 		public object GetRawData()
 		{
@@ -525,7 +523,7 @@ namespace Spectr.Graphs
 
 		public void Set(int idx)
 		{
-			if (_data != null && idx < _data.GetUpperBound(0) && idx >= 0) _idx = idx;
+			if (_data != null && idx <= _data.GetUpperBound(0) && idx >= 0) _idx = idx;
 		}
 		public void SetX(int idx)
 		{
