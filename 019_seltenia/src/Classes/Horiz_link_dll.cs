@@ -115,6 +115,7 @@ namespace seltenia.Classes
                 if (!active_th)
                 {
                     active_th = true;
+                    workTr = true;
                     tr_BackgroundWorker.RunWorkerAsync();
                 }
             }
@@ -554,21 +555,11 @@ namespace seltenia.Classes
 	    #endregion
 
         /// <summary>
-        /// The arrays are sized after the worker is started, so the first pass of the loop can race
-        /// with their creation.
+        /// The arrays are sized before the worker is started, so the first pass of the loop sees
+        /// them.
         /// </summary>
         public void start(int colMod, bool starnow)
         {
-
-            if (starnow)
-            {
-                workTr = true;
-                tr_BackgroundWorker = new System.ComponentModel.BackgroundWorker();
-                tr_BackgroundWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(tr_BackgroundWorker_DoWork);
-                tr_BackgroundWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(tr_BackgroundWorker_RunWorkerCompleted);
-                tr_BackgroundWorker.RunWorkerAsync();
-            } 
-            
             // colM sets the valid range of module numbers for set_ID.
             colM = colMod;
             U_ = new float[colM];
@@ -581,6 +572,16 @@ namespace seltenia.Classes
             modul_time = new DateTime[colM];
 
             active_th = true;
+
+            if (starnow)
+            {
+                workTr = true;
+                tr_BackgroundWorker = new System.ComponentModel.BackgroundWorker();
+                tr_BackgroundWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(tr_BackgroundWorker_DoWork);
+                tr_BackgroundWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(tr_BackgroundWorker_RunWorkerCompleted);
+                tr_BackgroundWorker.RunWorkerAsync();
+            } 
+            
         }
 
         private void tr_BackgroundWorker_RunWorkerCompleted(object sender,System.ComponentModel.RunWorkerCompletedEventArgs e)
@@ -686,8 +687,9 @@ namespace seltenia.Classes
             {
                 if (n0 != n)
                 {
-                    n0 = n;
                     er = Set_module(n);
+                    if (er == 0)
+                        n0 = n;
                     bool resultyt = er_mes(er, true);
                     System.Threading.Thread.Sleep(50); 
                     return er;
