@@ -76,7 +76,7 @@ namespace seltenia.Classes
 
 
         /// <summary>
-        /// Each call adds another Tick handler, so repeated starts raise the event several times
+        /// Repeated calls keep a single Tick handler, so the event is raised once
         /// per tick.
         /// </summary>
         public bool StartTest(bool OpenWindow)
@@ -84,6 +84,7 @@ namespace seltenia.Classes
             try
             {
                 
+                TestTimer.Tick -= new EventHandler(TestTimer_Tick);
                 TestTimer.Tick += new EventHandler(TestTimer_Tick);
                 TestTimer.Interval = 1000;
                 TestTimer.Enabled = true;
