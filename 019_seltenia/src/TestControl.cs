@@ -306,6 +306,7 @@ namespace seltenia
 
             // Column i of the grid holds parameter i, so each grid needs at least Param_count
             // columns.
+            SGReg.ColumnCount = this.registrs[num].Param_count;
             for (int i = 0; i < this.registrs[num].Param_count; i++)
             {
                 SGReg[i, 0].Value = NameReg[i];
