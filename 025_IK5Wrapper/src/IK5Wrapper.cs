@@ -387,10 +387,10 @@ namespace IK5Wrapper
                       k    = new Double[probesCount, 2],
                       phi  = new Double[probesCount, 2];
             // Calibration5Matrix overwrites the ZERO, IM and PHASE fields read from Coeffs just
-            // before, so attributes in Coeffs only survive if the matrix step is skipped; the
-            // per-probe quality array is not checked, so a probe whose fit failed still gets zero
-            // phase and zero coefficients.
+            // before, so attributes in Coeffs only survive if the matrix step is skipped; if the
+            // fit fails for any probe, the load returns false.
             Boolean[] quality = Calibration5Matrix(matrix, zero, k, phi);
+            if (quality.Contains(false)) return false;
 
 			// Probe 0 is the 0.25 spacing, which the field names call 03; the probe order 0.25,
 			// 0.5, 0.85, 1.26, 2.05 must match the column blocks of the matrix.
