@@ -49,7 +49,8 @@ namespace Brideno
             wc.DownloadDataCompleted += (sender, e) =>
             {
                 complited = true;
-                rslt = e.Result;
+                if (e.Error == null && !e.Cancelled)
+                    rslt = e.Result;
             };
 
             wc.DownloadProgressChanged += (sender, e) => { Progress.SetValue(e.ProgressPercentage); };
