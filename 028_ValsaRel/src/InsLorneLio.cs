@@ -357,7 +357,7 @@ namespace ValsaRel
 
             // When true, the matrix is computed from the misalignment angles; when false, the
             // matrix read from the Delta block is copied as is.
-            if (settingDeltaA)
+            if (settingDeltaA || !IsAxelerometersDeltaSet)
             {
                 SetDelta(ref minTar.A, WarpAlphaAX, WarpAlphaAY, WarpAlphaAZ, WarpBettaAX, WarpBettaAY, WarpBettaAZ);
             }
@@ -378,7 +378,7 @@ namespace ValsaRel
             minTar.F.ay_p = AmplitudePositiveFY;
             minTar.F.az_p = AmplitudePositiveFZ;
 
-            if (settingDeltaF)
+            if (settingDeltaF || !IsFerrozondsDeltaSet)
             {
                 SetDelta(ref minTar.F, WarpAlphaFX, WarpAlphaFY, WarpAlphaFZ, WarpBettaFX, WarpBettaFY, WarpBettaFZ);
             }
@@ -437,7 +437,7 @@ namespace ValsaRel
 
             try
             {
-                using (FileStream fileStream = new FileStream(fileAddress, FileMode.Open))
+                using (FileStream fileStream = new FileStream(fileAddress, FileMode.Open, FileAccess.Read))
                 {
                     // The extension check is case-sensitive. Any name not ending in .ins, not only
                     // .clb, is read as a text calibration file.
