@@ -26,6 +26,15 @@ namespace Tests
             Assert.Contains(new RemotingRegData().CurveInfo, c => c.Name == "GK" && c.Value == 12.5);
         }
 
+        // Plug-ins step or split a sample through RegData.Clone (LAS_1mm, MIG36K, ShipK, ...): the
+        // copy keeps the sample's depth mark.
+        [Fact]
+        public void RegDataCloneKeepsTheMark()
+        {
+            var rd = new RegData(new ushort[1], new ushort[4]) { Mark = new MMark { MMPresent = true } };
+            Assert.True(rd.Clone().Mark.MMPresent);
+        }
+
         // UIPropertiesUtil sets ScanViewPalettEditor on ScanView.ScanViewPalett: the grid's form
         // edits a copy, which OK hands back and Cancel drops.
         [Fact]

@@ -110,6 +110,25 @@ namespace Tests
         }
 
         /// <summary>
+        /// A BaseGKS plug-in's speed (written into the .dat header) is the depth step over the minutes
+        /// since the previous step: one step a minute gives the step.
+        /// </summary>
+        [Fact]
+        public void Gks43SpeedIsTheStepPerMinute()
+        {
+            var gks = (BaseGKS)Made.Plugin("Brideno : Plugins.GKS_43 : 0");
+            int step = Reg3Config.Instance.Step;
+            gks.StartRecord();
+            typeof(BaseGKS).GetField("StartTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(gks, DateTime.Now.AddMinutes(-1));
+            var rd = Frame(258, (0, 5));
+            rd.DepthCM = step;
+            gks.JustReceived(rd);
+            gks.RegDataReceived(rd);
+            float speed = (float)typeof(BaseGKS).GetField("Speed", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gks);
+            Assert.InRange(speed, 0.9f * step, 1.1f * step);
+        }
+
+        /// <summary>
         /// The EnergyAutonom GGK-LP plug-in's config string points the tool's TCP link (by default the
         /// tool's own 192.168.1.1:23) at a listener on this machine; the tool made as the panel's
         /// connect makes it sends its gain there (address byte, command, 1, the 16-bit gain) and
