@@ -171,5 +171,39 @@ namespace Tests
             }
             Assert.Equal(MethodErrorCode.NoData, Processor.Process("CO73.SaveRegFile", new[] { file, "nothing" }));
         }
+
+        [Fact]
+        public void ElementarySpecListWriteBinReadsBack()
+        {
+            var list = new ElementarySpecList(1500, 1530, 1, 10, false);
+            var ms = new MemoryStream();
+            var bw = new BinaryWriter(ms);
+            list.WriteBin(bw);
+            bw.Flush();
+
+            var back = new ElementarySpecList(ms.ToArray());
+            Assert.Equal(list.Keys, back.Keys);
+            foreach (var e in list.Keys)
+            {
+                Assert.Equal(list[e].E0, back[e].E0);
+                Assert.Equal(list[e].Photo, back[e].Photo);
+                Assert.Equal(list[e].HalfPair, back[e].HalfPair);
+                Assert.Equal(list[e]._CPS, back[e]._CPS);
+            }
+        }
+
+        [Fact]
+        public void GetResMeasuresAPeakInTheFirstTenPoints()
+        {
+            var pts = new ZedGraph.PointPairList();
+            for (int i = 0; i < 200; i++)
+                pts.Add(i * 10, 1 + 1000 * Math.Exp(-(i - 5) * (i - 5) / (2 * 1.5 * 1.5)));
+            var rd = Spectr.Base.GlobalMath.GetRes(new ZedGraph.LineItem("peak", pts, System.Drawing.Color.Red, ZedGraph.SymbolType.None), 50);
+
+            Assert.NotNull(rd);
+            Assert.Equal(5, rd.PeakPos);
+            // FWHM 2.355 * 1.5 = 3.5 channels at channel 5.
+            Assert.InRange(rd.Resolution, 60, 80);
+        }
     }
 }
