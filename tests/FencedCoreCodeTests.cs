@@ -45,6 +45,44 @@ namespace Tests
             File.Delete(rd);
         }
 
+        class TimesSeen : SovaAsm_TR
+        {
+            public readonly System.Collections.Generic.List<RegistredData> Frames = new System.Collections.Generic.List<RegistredData>();
+            public override void ChannelsCalculated(RegistredData data, RegData raw) { Frames.Add(data); }
+        }
+
+        // Frames of the first clock second, whose cycle count k_cnt is not 0: the first one is that
+        // second itself, the next one 8 × 125 ms later, and their depths follow the time table.
+        [Fact]
+        public void SovaTrMergeTimesTheFirstSecondFromItsFirstFrame()
+        {
+            var cfg = new PriborConfig();
+            string[] names = { "k_year", "k_month", "k_day", "k_hour", "k_minute", "k_second", "k_cnt" };
+            for (int i = 0; i < names.Length; i++)
+                cfg.Chanels.Add(new ChanelInfo(names[i], "kb" + (21 + i)) { Mask = "FFFF" });
+            var plugin = new TimesSeen();
+            plugin.Activate("0", new Planshet { PriborName = "SovaFirstSecond" }, cfg);
+            string rd = Path.GetTempFileName();
+            using (var fs = File.Create(rd))
+                foreach (ushort cnt in new ushort[] { 40, 48 })
+                {
+                    var frame = new RegData(new ushort[0], new ushort[30]) { HasNewData = true };
+                    new ushort[] { 24, 5, 6, 10, 0, 0, cnt }.CopyTo(frame.DataB, 20);
+                    frame.DataB[29] = 0x0300;
+                    frame.Serrialize(fs);
+                }
+            DateTime t0 = new DateTime(2024, 5, 6, 10, 0, 0);
+            var times = new System.Collections.Generic.Dictionary<double, double> { { t0.ToOADate(), 100 }, { t0.AddMinutes(1).ToOADate(), 110 } };
+            Func<string[]> written = () => Directory.Exists(RegPaths.IntervalsPath) ? Directory.GetFiles(RegPaths.IntervalsPath, "*SovaFirstSecond*") : new string[0];
+
+            plugin.Sved(rd, new LasDepthTimeInterval(t0.ToOADate(), t0.AddMinutes(1).ToOADate(), times), times).GetAwaiter().GetResult();
+
+            Assert.Equal(new[] { t0, t0.AddSeconds(1) }, plugin.Frames.Select(f => f.Time));
+            Assert.Equal(10000, plugin.Frames[0].DepthCM);
+            foreach (string file in written()) File.Delete(file);
+            File.Delete(rd);
+        }
+
         [Fact]
         public void CalibrationSettingsStartHandsTheDialogToItsHost()
         {
