@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Brideno;
 using Brideno.Plugins;
 using Brideno.Registration;
@@ -53,6 +54,19 @@ namespace Tests
             new MakAsmAutoEntry { StartWord = 20 }.PrepareAsmPlt(plt);
             Assert.Equal(new[] { 23, 322 }, new[] { plt.Acoustics[0].WaveStartChannel, plt.Acoustics[1].WaveStartChannel });
             Assert.Equal(299, plt.Acoustics[1].WaveLengthChannel);
+        }
+
+        // The recorder's bus table (address/status, length pairs from word 17) may run to the end
+        // of the data without a zero address; a last word without its pair is not a module.
+        [Fact]
+        public void Lannolix2AutoTableEndsWithTheData()
+        {
+            var data = new ushort[20];
+            data[17] = 0xA005;
+            data[18] = 4;
+            data[19] = 0x0006;
+            var table = Lannolix2AutoFormModel.GetAsmAutoDetectEntries(data, new Asm(), 0, 600).Result;
+            Assert.Equal(new[] { 5 }, table.Select(e => e.Adress));
         }
 
         [Fact]
