@@ -61,6 +61,19 @@ namespace Tests
             Assert.Equal((10 + 30) / (2 * 10.0) * 60000, data.Chanels["gk"]);
         }
 
+        // A scan view with a single sensor (PointsCount 1): its row is drawn in that sensor's value.
+        [Fact]
+        public void ScanViewWithOneSensorFillsItsRowWithThatSensor()
+        {
+            var session = new RecSession(10);
+            session.Start(Made.TempFile("scan.dat"), false);
+            var rec = new OneStepRecord(1000);
+            rec.CurvesData["S1"] = 7.5;
+            session.AddRecord(rec);
+            var scan = new ScanView { SourceCurveName = "S", PointsCount = 1 };
+            Assert.Equal(Enumerable.Repeat(7.5, 4), scan.GetScanData(session, 1000, 4));
+        }
+
         static RecSession GkSession(params long[] missing)
         {
             var session = new RecSession(10);
