@@ -83,7 +83,7 @@ namespace Brideno.Registrators
             // read has succeeded.
             if (!Connecting)
             {
-                if (ReadyToStart)
+                if (ReadyToStart && (Worker == null || !Worker.IsBusy))
                 {
                     Start();
                 }

@@ -140,7 +140,7 @@ namespace Brideno.Registrators
                 return;
             // The polling worker starts only after an earlier ConnectProc completed a read; the
             // first call just probes the link.
-            if (ConnectTrying)
+            if (ConnectTrying && (worker == null || !worker.IsBusy))
                 ThreadByteReceiver();
             Thread t = new Thread(new ThreadStart(ConnectProc));
             t.Start();
