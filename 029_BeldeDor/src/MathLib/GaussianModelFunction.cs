@@ -47,7 +47,7 @@ namespace BeldeDor.MathLib
             double ampl = p[2];
             // These are the analytic partial derivatives of f with respect to mu, sigma and c.
             // grad must already be sized for three entries.
-            grad[0] = f(x, mean, width, ampl) * (x - mean) / width;
+            grad[0] = f(x, mean, width, ampl) * (x - mean) / (width * width);
             grad[1] = f(x, mean, width, ampl) * ((x - mean) * (x - mean) / (width * width) - 1) / width;
             grad[2] = f(x, mean, width, 1);
         }
