@@ -58,22 +58,21 @@ namespace BeldeDor.MathLib
                                          double passbandAttenuation,
                                          double stopbandAttenuation)
         {
-            // The stopband-labelled checks actually pass passbandAttenuation and
-            // passbandFrequency. As a result, only the passband values are validated here.
+            // Both the passband and the stopband values are validated here.
             ThrowHelper.ThrowIfNonPositive(passbandAttenuation, "passbandAttenuation");
             ThrowHelper.ThrowIfNonPositive(passbandFrequency, "passbandFrequency");
-            ThrowHelper.ThrowIfNonPositive(passbandAttenuation, "stopbandAttenuation");
-            ThrowHelper.ThrowIfNonPositive(passbandFrequency, "stopbandFrequency");
+            ThrowHelper.ThrowIfNonPositive(stopbandAttenuation, "stopbandAttenuation");
+            ThrowHelper.ThrowIfNonPositive(stopbandFrequency, "stopbandFrequency");
 
             ThrowHelper.ThrowIfNaN(passbandAttenuation, "passbandAttenuation");
             ThrowHelper.ThrowIfNaN(passbandFrequency, "passbandFrequency");
-            ThrowHelper.ThrowIfNaN(passbandAttenuation, "stopbandAttenuation");
-            ThrowHelper.ThrowIfNaN(passbandFrequency, "stopbandFrequency");
+            ThrowHelper.ThrowIfNaN(stopbandAttenuation, "stopbandAttenuation");
+            ThrowHelper.ThrowIfNaN(stopbandFrequency, "stopbandFrequency");
 
             ThrowHelper.ThrowIfInfinity(passbandAttenuation, "passbandAttenuation");
             ThrowHelper.ThrowIfInfinity(passbandFrequency, "passbandFrequency");
-            ThrowHelper.ThrowIfInfinity(passbandAttenuation, "stopbandAttenuation");
-            ThrowHelper.ThrowIfInfinity(passbandFrequency, "stopbandFrequency");
+            ThrowHelper.ThrowIfInfinity(stopbandAttenuation, "stopbandAttenuation");
+            ThrowHelper.ThrowIfInfinity(stopbandFrequency, "stopbandFrequency");
         }
 
 
