@@ -69,10 +69,13 @@ namespace Brideno.Plugins
 
             var fn = dir + FilePrefix + @"_" + Brideno.StringExtentions.GetDateString(true) + @".DLT";
 
+            if (dlts.Count == 0)
+                return;
+
             using (var fs = new System.IO.FileStream(fn, System.IO.FileMode.Create))
             {
                 // Max and Min throw on an empty dictionary, so an interval with no stored blocks
-                // fails here. They must run before Marker, because the header reads both fields.
+                // writes no file. They must run before Marker, because the header reads both fields.
                 KadrMaxNum = this.dlts.Max(_ => _.Key);
                 KadrMinNum = this.dlts.Min(_ => _.Key);
 
