@@ -219,6 +219,12 @@ namespace Brideno.Plugins
             // Bytes 126 and 127 of the frame carry the probe parameters shown on the form.
             form.SetParams(b[126], b[127]);
 
+            depth = raw.DepthCM;
+            // The raw data file and the spectra both get the depth minus the Nabeg offset when
+            // correction is on.
+            if (recording && Registrator.CurrentConnected && Registrator.Current.MMCorrectionEnabled)
+                depth -= raw.Nabeg;
+
             foreach (var s in spectrs)
             {
                 s.ReadData(b);
@@ -230,19 +236,13 @@ namespace Brideno.Plugins
                     s.ClearAccumulated();
 
                 if (recording)
-                    s.RecordSpectr(raw.DepthCM);
+                    s.RecordSpectr(depth);
             }
 
             form.SetSum(spectrs);
 
             if (recording)
             {
-                depth = raw.DepthCM;
-                // The raw data file gets the depth minus the Nabeg offset when correction is on,
-                // while the spectra above get the uncorrected DepthCM.
-                if (Registrator.CurrentConnected && Registrator.Current.MMCorrectionEnabled)
-                    depth -= raw.Nabeg;
-
                 writer.AddData(b, depth);
             }
 
