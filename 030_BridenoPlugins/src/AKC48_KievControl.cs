@@ -42,12 +42,12 @@ namespace Brideno.Plugins
                 return;
 
             string[] parts = response.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length <= 1)
+            if (parts.Length <= 2)
                 return;
 
-            string portNumberStr = parts[1];
+            string portNumberStr = parts[2];
             int portNumber = 0;
-            // The device reports the active output as parts[1], from 0 to 3, matching the radio
+            // The device reports the active output as parts[2], from 0 to 3, matching the radio
             // button Tags "0" to "3". A reply like "0 0 2" selects D3. Any value out of range
             // leaves the selection unchanged.
             if (int.TryParse(portNumberStr, out portNumber) && portNumber >= 0 && portNumber <= 3)
@@ -159,9 +159,8 @@ namespace Brideno.Plugins
                 {
                     return null;
                 }
-                // BinaryWriter.Write(string) prefixes the text with its length, so "0 1\r" goes
-                // out as four bytes preceded by a length byte of 4.
-                new System.IO.BinaryWriter(serialPort.BaseStream).Write(command + "\r");
+                // The command text goes out as is, followed by a carriage return.
+                serialPort.Write(command + "\r");
                 // The 100 ms pause gives the device time to answer before the read. A single Read
                 // returns whatever has arrived by then, up to 1024 bytes, so a longer or slower
                 // reply can come back cut short.
