@@ -9,9 +9,9 @@ namespace Brideno.Plugins
     public class AKC4MA: VAK32
     {
         /// <summary>
-        /// Static, so every AKC4MA instance feeds whichever panel GetSidePanelControl created last.
+        /// Per instance, so each AKC4MA instance feeds the panel its own GetSidePanelControl created last.
         /// </summary>
-        static AKC8CM_Status_Control stc = new AKC8CM_Status_Control();
+        AKC8CM_Status_Control stc = new AKC8CM_Status_Control();
 
 
         protected override string PrmName

@@ -10,12 +10,12 @@ namespace Brideno.Plugins
 {
     public class AKC8CM : VAK32
     {        
-        private static AKC8CM_Status_Control m_StatusCtrl = new AKC8CM_Status_Control();
+        private AKC8CM_Status_Control m_StatusCtrl = new AKC8CM_Status_Control();
 
         public override object GetSidePanelControl()
         {
-            // A new control replaces the static one on each call, so RegDataReceived updates only
-            // the most recently returned panel.
+            // A new control replaces this instance's one on each call, so RegDataReceived updates
+            // only the panel this instance returned last.
             m_StatusCtrl = new AKC8CM_Status_Control();
             return m_StatusCtrl;
         }
