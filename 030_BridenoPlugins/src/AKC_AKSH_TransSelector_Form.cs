@@ -84,9 +84,8 @@ namespace Brideno.Plugins
                 {
                     for (int track = 1; track <= 2; track++)
                     {
-                        // The format string has only placeholder {0}, so only road appears; track
-                        // and tunnel are passed but never shown.
-                        string item = string.Format("2치+{0} (1번)", road, track, tunnel);
+                        // The format string shows road, track and tunnel, so every entry differs.
+                        string item = string.Format("{2}치+{0} ({1}번)", road, track, tunnel);
                         targets.Add(item);
                     }
                 }
@@ -129,7 +128,7 @@ namespace Brideno.Plugins
             button2.Name = "button1";
             button2.Size = new System.Drawing.Size(75, 23);
             button2.TabIndex = 5;
-            button2.Text = "적용";
+            button2.Text = "취소";
             button2.UseVisualStyleBackColor = true;
             button2.Click += new EventHandler(CancelButton_Click);
 
