@@ -34,10 +34,9 @@ base.OnLoad  (e) ;   }
         {
             Object[] objArray;
             this.comboBox9_freq.Items.Clear();
-            // This branch reads the MonNCH property, not the monNCH argument. SetMode's monCH flag
-            // therefore has no effect on which list is loaded, so set MonNCH before calling
-            // SetMode.
-            if (!this.MonNCH)
+            // This branch reads the monNCH argument, so SetMode's monCH flag selects which list is
+            // loaded.
+            if (!monNCH)
             {
                 objArray = AKC_MAK_MP_WorkMode.FreqNames;
             }
