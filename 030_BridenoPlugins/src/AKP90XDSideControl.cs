@@ -103,6 +103,7 @@ namespace Brideno.Plugins
                int num1 = (int)valueOrDefault;
                return code == num1 & nullable4.HasValue;
            }));
+            this.OnPropertyChanged("SelectedMonoGain");
             val = val2;
             num = 0.0;
             this.DipAuto = val.GetValueOrDefault() > num & val.HasValue;
@@ -115,6 +116,7 @@ namespace Brideno.Plugins
                int num2 = (int)valueOrDefault;
                return code == num2 & nullable5.HasValue;
            }));
+            this.OnPropertyChanged("SelectedDipGain");
             // If several modes share the value, the last one wins; no match keeps the previous
             // selection.
             foreach (KeyValuePair<string, int> receiveMode in this.ReceiveModes)
