@@ -382,7 +382,7 @@ namespace Brideno.Plugins
                 for (int i = 1; i < 200; i++)
                 {
                     string s = p[0, i];
-                    if (s.StartsWith("W"))
+                    if (s != null && s.StartsWith("W"))
                     {
                         AKP90XD_WaveType w = new AKP90XD_WaveType();
                         w.ShortSize = int.Parse(p[1, i]);
