@@ -159,7 +159,8 @@ namespace Brideno.Plugins
                 {
                     string[] strs = DateStr.Split('.');
                     int d, m, y;
-                    if (strs.Length == 3 && int.TryParse(strs[0], out d) && int.TryParse(strs[1], out m) && int.TryParse(strs[2], out y))
+                    if (strs.Length == 3 && int.TryParse(strs[0], out d) && int.TryParse(strs[1], out m) && int.TryParse(strs[2], out y)
+                        && y >= 1 && y <= 9999 && m >= 1 && m <= 12 && d >= 1 && d <= DateTime.DaysInMonth(y, m))
                         return new DateTime(y, m, d);
                 }
                 return null;
@@ -374,7 +375,7 @@ namespace Brideno.Plugins
                 mbw.Write((ushort)(252 | i << 8 | k << 12));
                 mbw.Write(block);
                 mbw.Write((ushort)65535);
-                if (last)
+                if (last || (i + 1) * blockSize >= bytes.Length)
                     break;
             }
             File.WriteAllBytes(fileName + ".231", mb.ToArray());
