@@ -194,9 +194,9 @@ namespace Brideno.Plugins
             vreg.SendCommandToV6("0000 0000 0000");
             // The wait is split into 100 steps of millisec/100 ms each so the progress bar can
             // advance; with 5000 ms that is 100 sleeps of 50 ms.
-            for (int n = 0; n < millisec / 100; n++)
+            for (int n = 0; n < 100; n++)
             {
-                Progress.SetValue(n, millisec/100);
+                Progress.SetValue(n, 100);
                 Thread.Sleep(millisec / 100);
             }
         }
