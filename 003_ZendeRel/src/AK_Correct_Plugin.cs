@@ -11,9 +11,9 @@ namespace ZendeRel
     public class AK_Correct: Brideno.BasePlugin
     {
         /// <summary>
-        /// Static, so all instances share the most recently created control.
+        /// Held per instance, so each instance keeps the control it created last.
         /// </summary>
-        static AK_Correct_Control AK_Correct_Control;
+        AK_Correct_Control AK_Correct_Control;
         private AKCorrectParams EtalonParams = null;
         /// <summary>
         /// Keeps a window of past values per channel name across calls.

@@ -28,10 +28,10 @@ namespace Brideno.Plugins
 		private AKCorrectParams EtalonParams;
 
 		/// <summary>
-		/// Static, so it is shared by all instances. Each GetAcControl call replaces it with a new
+		/// Held per instance. Each GetAcControl call replaces it with a new
 		/// panel and subscribes handlers on that panel.
 		/// </summary>
-		private static IAK_Correct_Control AK_Correct_Control;
+		private IAK_Correct_Control AK_Correct_Control;
 
 		#region Plugin Property Override methods
 
@@ -42,6 +42,7 @@ namespace Brideno.Plugins
 		public override object GetAcControl(object param)
 		{
 			AK_Correct_Control = PluginUIService.Instance.CreateAcousticPanel<IAK_Correct_Control>();
+			AK_Correct_Control.IsCorrectionOn = EtalonParams.Enabled;
 
 			AK_Correct_Control.CorrectPressed += AK_Correct_Control_CorrectPressed;
 			AK_Correct_Control.CorrectionOnOffChanged += AK_Correct_Control_CorrectionOnOffChanged;
