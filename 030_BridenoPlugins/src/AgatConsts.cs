@@ -107,7 +107,7 @@ namespace Brideno.Plugins
                 var curveIds = new
                 {
                     DeviceName = deviceName,
-                    DeviceNumStr = _numbers[deviceName]
+                    DeviceNumStr = _numbers.First(n => n.Value != "?" && n.Key.ToUpper().Trim() == deviceName.ToUpper()).Value
                 };
                 var curveNames = new List<string>();
                 foreach (var item in _agatConstItems.Where(i => i.DeviceName == curveIds.DeviceName))
