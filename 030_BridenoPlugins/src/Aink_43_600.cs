@@ -307,14 +307,16 @@ namespace Brideno.Plugins
         public override void WritingInterval(string fileName, IntervalInfo info, RecSession session)
         {
             base.WritingInterval(fileName, info, session);
+            if (frames.Count == 0)
+                return;
             string path = RegPaths.RecordedDataPath + PriborConfig.Name + "\\";
             Directory.CreateDirectory(path);
             string resFileName = path + FilePrefix + "_" + StringExtentions.GetDateString(true) + ".aink";
             FileStream fs = new FileStream(resFileName, FileMode.Create);
             try
             {
-                // Max and Min throw on an empty dictionary, so an interval with no stored steps
-                // fails here after the output file has been created.
+                // Max and Min need a non-empty dictionary; an interval with no stored steps
+                // returns before the output file is created.
                 fullNum = frames.Keys.Max();
                 startNum = frames.Keys.Min();
 
