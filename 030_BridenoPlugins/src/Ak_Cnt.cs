@@ -105,7 +105,7 @@ namespace Brideno.Plugins
             // With startMks 100, delta 4 and a start of 300, the offset is 50.
             var from = (window1.Start - startMks) / delta;
             var to = (window1.End - startMks) / delta;
-            if (from < 0 || to < 0 || from >= data.Length || to >= data.Length)
+            if (from < 0 || to < 0 || from + start1 > data.Length || to + start1 > data.Length)
                 return;
 
             var arrival = 0;
@@ -156,8 +156,12 @@ namespace Brideno.Plugins
             from = (window2.Start - startMks) / delta;
             to = (window2.End - startMks) / delta;
 
-            // The second window's bounds are not range-checked the way the first window's are.
-            for (var i = start2 - 1 + from; i <= length + start2 - 1; i++)
+            // The second window's bounds are range-checked the same way as the first window's.
+            if (from < 0 || to < 0 || from + start2 > data.Length || to + start2 > data.Length)
+                return;
+            // The second wave's scans stop at its last sample, which the length check above keeps
+            // inside the record.
+            for (var i = start2 - 1 + from; i < length + start2 - 1; i++)
                 if (data[i] > threshold)
                 {
                     arrival = i;
@@ -166,7 +170,7 @@ namespace Brideno.Plugins
 
             if (arrival != 0)
             {
-                for (var i = arrival; i <= start2 - 1 + length; i++)
+                for (var i = arrival; i < start2 - 1 + length; i++)
                     if (data[i] < 0)
                     {
                         negative = i;
@@ -206,9 +210,9 @@ namespace Brideno.Plugins
                     IntervalTime = interval;
                 }
 
-                // The negated comparisons also reject NaN, so an amplitude that was never found
+                // The comparisons also reject NaN, so an amplitude that was never found
                 // produces no attenuation.
-                if (!(Wave2FirstAmplitude <= 0) && !(Wave1FirstAmplitude <= 0))
+                if (Wave2FirstAmplitude > 0 && Wave1FirstAmplitude > 0)
                 {
                     // Attenuation is in dB per unit of base, computed as 20*log10(A1/A2)/base.
                     // With A1 = 1000, A2 = 100 and base 0.5, that gives 40. It is clamped to
