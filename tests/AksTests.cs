@@ -55,8 +55,8 @@ namespace Tests
 
                 Assert.Equal(10000, raw.DataA.Length);
                 Assert.Equal(new ushort[] { 1, 2, 3, 4, 0x0C00, 11, 12, 0 }, raw.DataA.Take(8).ToArray());
-                // The first answer differs from the start value, so it is not taken as received.
-                Assert.False(AksAsm.LastReceiveOK);
+                // The first answer differs from the start value, so it is taken as received.
+                Assert.True(AksAsm.LastReceiveOK);
             }
             finally
             {

@@ -193,7 +193,7 @@ namespace Brideno.Plugins
                 // least two words here.
                 int cmdAnswerID = answer[answer.Length - 2];
 
-                LastReceiveOK = (cmdAnswerID == PPe3B5LkRN);
+                LastReceiveOK = (cmdAnswerID != PPe3B5LkRN);
 
                 // When Rbs3qCR12l is set, a packet whose answer id is the same as the previous one
                 // still reaches the buffer rebuild but is marked as having no new data.
