@@ -97,8 +97,8 @@ namespace Brideno.Plugins
             }
 
             Planshet tplt = Planshet.FromFile(PathHelper.Template);
-            // Set before the curves are copied, so every curve with a positive MaxTrack gets 6.
-            plt.Options.MaxTrack = 6;
+            // Set before the curves are copied, so every curve with a positive MaxTrack gets maxTrack.
+            plt.Options.MaxTrack = maxTrack;
             var dict = new Dictionary<string, string>();
 
             foreach (ChanelInfo ci in tplt.Channels)
