@@ -185,16 +185,16 @@ namespace Brideno.Plugins
 							// Packets outside the chosen time interval are dropped before depth or
 							// speed is touched, so they never reach the output file.
 							if(oad < interval.BeginTime || oad > interval.EndTime) continue;
-							int ind = 0;
+							if(x.Length == 0) continue;
+							int ind = x.Length - 1;
 							// Picks the table row just below the packet time; if no row is later,
-							// ind stays 0 and, with more than one row, the first segment is
-							// extrapolated.
+							// ind stays at the last row and its depth is used.
 							for(int i=1;i < x.Length;i++) if(x[i] > oad)
 								{
 									ind = i - 1;
 									break;
 								}
-							var p1 = x[ind];
+							var p1 = y[ind];
 							if(ind < x.Length - 1)
 							{
 								int i2 = ind + 1;
