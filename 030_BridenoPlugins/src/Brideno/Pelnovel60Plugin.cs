@@ -267,8 +267,8 @@ namespace Brideno
             GetChannelCalc(ImnType.Pelnovel60, XB, YB, ZB, pitch, yaw, g_nRegion, sensitivitySearch, &Az, &Azerr, &gamma, &gammaerr, &sigmaB, &dTreg);
 
             // With a reper channel configured, a sample enters the averages only when sigmaB lies
-            // within 0.98 to 1.02; without one, every sample is averaged.
-            if (Math.Abs(sigmaB - 1) < 0.02 || !ReperChanCOS)
+            // within Variation of 1; without one, every sample is averaged.
+            if (Math.Abs(sigmaB - 1) < Variation || !ReperChanCOS)
             {
                 argPelengN.AddValue(Az);
                 argPelengErrN.AddValue(Azerr);
