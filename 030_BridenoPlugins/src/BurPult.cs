@@ -97,6 +97,8 @@ namespace Brideno.Plugins
         {
             // Matching is a case-insensitive substring test and takes the first key found, so a
             // short name can match several curves.
+            if (BurPult.tenseCurveName == null)
+                return;
             string tenseKey = a.CurvesData.Keys.FirstOrDefault(c => c.ToLower().Contains(BurPult.tenseCurveName.ToLower()));
 
             if (tenseKey != null)
