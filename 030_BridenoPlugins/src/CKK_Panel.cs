@@ -69,9 +69,11 @@ namespace Brideno.Plugins
         {
             int next_start;
             int wait_time;
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            SerialPort port = serialPort1;
             try
             {
-                while (worked && !bw.CancellationPending && serialPort1 != null && serialPort1.IsOpen)
+                while (worked && !worker.CancellationPending && port != null && port.IsOpen && port == serialPort1)
                 {
                     wait_time = 250;
                     switch (calcType)
@@ -90,7 +92,7 @@ namespace Brideno.Plugins
 
                     // The wait is split into ten slices so that a cancel request is noticed within
                     // one slice: 50 ms for the external panel and 25 ms for the internal one.
-                    for (next_start = 0; next_start < 10 && !bw.CancellationPending; next_start++)
+                    for (next_start = 0; next_start < 10 && !worker.CancellationPending; next_start++)
                     {
                         System.Threading.Thread.Sleep(wait_time / 10);
                     }
@@ -100,11 +102,12 @@ namespace Brideno.Plugins
             }
             finally
             {
-                worked = false;
-                if (serialPort1 != null)
+                if (!worker.CancellationPending)
+                    worked = false;
+                if (port != null)
                 {
-                    if (serialPort1.IsOpen)
-                        serialPort1.Close();
+                    if (port.IsOpen)
+                        port.Close();
 
                 }
             }
@@ -126,14 +129,14 @@ namespace Brideno.Plugins
                 // touches the port before a new one is opened.
                 worked = false;
 
-                if (serialPort1 != null)
-                    serialPort1.Close();
-
                 if (bw != null)
                 {
                     if (bw.IsBusy)
                         bw.CancelAsync();
                 }
+
+                if (serialPort1 != null)
+                    serialPort1.Close();
 
                 ports = SerialPort.GetPortNames().ToList();
                 if (ports.Count == 0)
@@ -162,6 +165,10 @@ namespace Brideno.Plugins
                 Thread.Sleep(50);
 
                 buffer = new byte[128];
+                if (serialPort1.BytesToRead == 0)
+                {
+                    throw new Exception(Strings.Sensor_not_recognized);
+                }
                 serialPort1.BaseStream.Read(buffer, 0, 128);
                 // The reply is decoded as code page 1251, and the panel type is chosen from the
                 // text prefix alone.
