@@ -9,7 +9,7 @@ namespace Brideno.Plugins
 		public override void ChannelsCalculated(RegistredData data, RegData raw)
 		{
 			var c_OffsetBNakopl_Nachalo = 6225;
-			if (raw.HasNewData == true && raw.DataB.Length > c_OffsetBNakopl_Nachalo)
+			if (raw.HasNewData == true && raw.DataB.Length > c_OffsetBNakopl_Nachalo + 1)
 			{
 				// The low byte of element 6225 becomes the high byte, and the high byte of element
 				// 6226 becomes the low byte.
