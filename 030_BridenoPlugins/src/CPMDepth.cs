@@ -67,7 +67,7 @@ namespace Brideno.Plugins
                 if (_lineCurve.RecordPoint > 0)
                 {
                     // A record point of 1.2 with a shift of 0.3 gives "A=1.5" for curve A.
-                    sb.Append(string.Format("{0}={1}", _lineCurve.Name, _lineCurve.RecordPoint + shift));
+                    sb.Append(string.Format("{0}={1} ", _lineCurve.Name, _lineCurve.RecordPoint + shift));
                 }
             }
             return sb.ToString().Trim();
