@@ -107,6 +107,8 @@ namespace Brideno.Plugins
             // Start and end depths are set on the writer before MakeHeader is called in
             // StopRecord.
             writer.StartDepth = lastDepth;
+            skip = true;
+            counter = int.MaxValue;
             write = true;
         }
 
