@@ -74,6 +74,7 @@ namespace Brideno.Plugins
         {
             // Each assignment raises ValueChanged, which sends and saves unless lockUpdate is
             // true.
+            GKS_Test.Checked = Config.GKSTest;
             GKS_Gain.Value = Config.GksGain;
             ISNGKS_Delay.Value = Config.ISNGKS_Dalay;
             ISNGKS_Porog.Value = Config.ISNGKS_Porog;
