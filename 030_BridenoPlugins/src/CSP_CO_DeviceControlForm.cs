@@ -231,9 +231,9 @@ namespace Brideno.Plugins
         void x_up_btn_Click(object sender, EventArgs e)
         {
             int xa = (int)this.xa_dt.Value;
-            // The numeric value is appended as typed, and the string is not closed with ']'. The
+            // The numeric value is appended as typed, and the string is closed with ']'. The
             // recorder receives the text exactly as it is built here.
-            RunVulcanCommand("R[CSP_XA]P[" + xa);
+            RunVulcanCommand("R[CSP_XA]P[" + xa + "]");
         }
 
         private void x_down_btn_Click(object sender, EventArgs e)
