@@ -221,7 +221,7 @@ namespace Brideno.Plugins
             for (int i = 0; i <= 2; i++)
             {
                 _magnet[i] = ExtendSign(d[i]);
-                _accel[i] = (uint)d[4 + i];
+                _accel[i] = (ushort)d[4 + i];
             }
 
             // The raw temperature word is scaled and offset into degrees with this linear formula.
@@ -263,10 +263,12 @@ namespace Brideno.Plugins
 
             // Rows 1..3 of A and rows 0..2 of Rot are applied here as 3x3 matrices to the
             // accelerometer and magnetometer vectors.
+            var accel = (double[])_accel.Clone();
+            var magnet = (double[])_magnet.Clone();
             for (int i = 0; i <= 2; i++)
             {
-                _accel[i] = _accel[0] * A[i + 1, 0] + _accel[1] * A[i + 1, 1] + _accel[2] * A[i + 1, 2];
-                _magnet[i] = _magnet[0] * Rot[i, 0] + _magnet[1] * Rot[i, 1] + _magnet[2] * Rot[i, 2];
+                _accel[i] = accel[0] * A[i + 1, 0] + accel[1] * A[i + 1, 1] + accel[2] * A[i + 1, 2];
+                _magnet[i] = magnet[0] * Rot[i, 0] + magnet[1] * Rot[i, 1] + magnet[2] * Rot[i, 2];
             }
 
             Steklo();
