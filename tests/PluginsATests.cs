@@ -197,7 +197,7 @@ namespace Tests
             var waves = plugin.Planshet.Curves.OfType<Acoustic>().ToList();
             var mode = new Caltevex_AKSH_Mode();
             Assert.Equal(mode.Names, waves.Select(w => w.Name).ToArray());
-            Assert.Equal(34 + mode.Size + 1, waves[1].WaveStartChannel);
+            Assert.Equal(34 + mode.Size, waves[1].WaveStartChannel);
             Assert.Equal(mode.Names.Length + 1, plugin.Planshet.Curves.OfType<LineCurve>().Single(c => c.Name == "GK").Road);
         }
             [Fact]

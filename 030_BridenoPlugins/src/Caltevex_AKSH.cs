@@ -119,7 +119,7 @@ namespace Brideno.Plugins
                 var c = ac as Curve;
                 // Next channel starts one past the end of this wave, so with 34 and a size of 128
                 // the second wave starts at 162.
-                waveChannel += pointsCount + 1;
+                waveChannel += pointsCount;
                 pl.Roads.AddRoad(delta);
                 pl.Curves.Add(c);
             }
