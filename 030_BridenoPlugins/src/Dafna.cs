@@ -37,7 +37,7 @@ namespace Brideno.Plugins
 		static void worker_DoWork (object sender , DoWorkEventArgs e)
 		{
 			while (true) {
-				if(_bw.CancellationPending)
+				if(((BackgroundWorker)sender).CancellationPending)
 					break;
 				// Until the side panel supplies an open port, the worker polls every 100 ms
 				// instead of reading.
