@@ -161,11 +161,12 @@ namespace Brideno.Plugins
 
             LoadGetDataFunc(lib);
 
-            // The address configuration is loaded before calibration is called, and both run only
-            // after every entry point has been resolved.
+            // The address configuration is loaded before calibration is called, unless calibration
+            // is disabled, and both run only after every entry point has been resolved.
             LoadKompFunc(RegPaths.ConstPath);
 
-            CalibrCallFunc(0);
+            if (!calibDisabled)
+                CalibrCallFunc(0);
 
             // This flag is set only after all calls return, so a failure part way through makes
             // the next StartRegistring try the whole load again.
