@@ -37,8 +37,8 @@ namespace Brideno.Plugins
         {
             bool has_new_akt73_time;
             int akt73_1 = raw.DataB[30];
-            // A packet is handled only when word 30 equals the value seen in the previous packet.
-            has_new_akt73_time = akt73_1 == akt73_time_10_of_sec;
+            // A packet is handled only when word 30 differs from the value seen in the previous packet.
+            has_new_akt73_time = akt73_1 != akt73_time_10_of_sec;
             akt73_time_10_of_sec = akt73_1;
             if (has_new_akt73_time && raw.HasNewData)
             {
