@@ -50,10 +50,10 @@ namespace Brideno.Plugins.Drameno76
                 // readings divide by zero and yield infinity or NaN instead of throwing.
                 double bx_K = 19.62 / (bx_accel_0g - bx_accel_1g);
                 double bx_C = (bx_K * bx_accel_0g) * -1 + 9.81;
-                double by_K = 19.62 / (bz_accel_0g - bz_accel_1g);
-                double by_C = (by_K * bz_accel_0g) * -1 + 9.81;
-                double bz_K = 19.62 / (by_accel_0g - by_accel_1g);
-                double bz_C = (bz_K * by_accel_0g) * -1 + 9.81;
+                double by_K = 19.62 / (by_accel_0g - by_accel_1g);
+                double by_C = (by_K * by_accel_0g) * -1 + 9.81;
+                double bz_K = 19.62 / (bz_accel_0g - bz_accel_1g);
+                double bz_C = (bz_K * bz_accel_0g) * -1 + 9.81;
 
                 double Ax = bx_C + bx_K * bx_accel;
                 double Ay = by_C + by_K * by_accel;
