@@ -9,6 +9,7 @@ namespace DramenoM
 	public partial class DramenoMControl : UserControl
 	{
 		bool LoadingMode = false;
+		bool LoadingModeApplied = false;
 		int PrevCrcErrCount = 0;
 		int SmAdress = 0;
 
@@ -30,10 +31,11 @@ namespace DramenoM
 
 		public void SetLoadingMode(bool isLoading)
 		{
-			// Visibility is only toggled on a change of state, so repeated calls with the same
-			// value leave the panels as they are.
-			if (isLoading != LoadingMode)
+			// Visibility is applied on the first call and then only on a change of state, so
+			// repeated calls with the same value leave the panels as they are.
+			if (!LoadingModeApplied || isLoading != LoadingMode)
 			{
+				LoadingModeApplied = true;
 				LoadingAsm_label.Visible = isLoading;
 				Tools_groupBox.Visible = !isLoading;
 			}

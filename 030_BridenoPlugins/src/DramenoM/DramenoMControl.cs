@@ -15,6 +15,7 @@ namespace DramenoM
     public class DramenoMControl : UserControl
     {
         private bool isLoading;
+        private bool loadingModeApplied;
         private int crcErrorCount;
         private int oldZu;
         private int smToolType = 1;
@@ -55,10 +56,11 @@ namespace DramenoM
 
         public void SetLoadingMode(bool isLoading)
         {
-            // Visibility is only toggled on a change, so repeated calls with the same value leave
-            // any other changes to these controls in place.
-            if (isLoading != this.isLoading)
+            // Visibility is applied on the first call and then only on a change, so repeated calls
+            // with the same value leave any other changes to these controls in place.
+            if (!this.loadingModeApplied || isLoading != this.isLoading)
             {
+                this.loadingModeApplied = true;
                 this.groupBox_detectors.Visible = !isLoading;
                 this.loadingModeLabel.Visible = isLoading;
             }
