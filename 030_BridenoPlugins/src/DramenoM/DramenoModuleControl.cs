@@ -26,7 +26,7 @@ namespace DramenoM
 			InitializeComponent();
 			grpName.Text = hf.Name;
 			lblInfo.Text = string.Format(
-				"Addr: {0}, Type: {1}, Len:{2} mm", hf.DeviceNumber, hf.Adress, hf.DeviceType, hf.LenMM);
+				"Addr: {1}, Type: {2}, Len:{3} mm", hf.DeviceNumber, hf.Adress, hf.DeviceType, hf.LenMM);
 
 			DramenoCmdDesc[] cmds = hf.Commands;
 			for (int i = 0; i < cmds.Length; i++)
