@@ -533,6 +533,7 @@ namespace DramenoM
                                         // buffer's end are discarded.
                                         tool.PartialBuffer = new UInt16[hdframe.Header.total_data_size / 2 + 1];
                                         tool.PartialBufferIndex = 0;
+                                        tool.PartialBufferStarted = true;
 
                                         FirstPartialFrame(tool.DeviceType);
 
@@ -545,11 +546,11 @@ namespace DramenoM
                                     for (int i = 0; i < words.Length - 1; i++)
                                     {
                                         int index = i + tool.PartialBufferIndex;
-                                        if (index < tool.PartialBuffer.Length) tool.PartialBuffer[index] = words[i];
+                                        if (tool.PartialBufferStarted && index < tool.PartialBuffer.Length) tool.PartialBuffer[index] = words[i];
                                     }
                                     
                                     tool.PartialBufferIndex += (words.Length - 1);
-                                    if (hdframe.Header.current_part_no == hdframe.Header.total_parts - 1)
+                                    if (tool.PartialBufferStarted && hdframe.Header.current_part_no == hdframe.Header.total_parts - 1)
                                     {
                                         
                                         
@@ -557,6 +558,7 @@ namespace DramenoM
                                         // when the last part arrives.
                                         for (int i = 0; i < tool.PartialBuffer.Length; i++) ResultDataB[i + adr] = tool.PartialBuffer[i];
                                         tool.PartialBufferIndex = 0;
+                                        tool.PartialBufferStarted = false;
 
                                     }
                                 }

@@ -1015,7 +1015,7 @@ namespace Brideno.Plugins
 											hk.PartialBufferIndex = 0;
 
 										}
-										hk.PartsReceived.Add(hdf.Header.current_part_no);
+										hk.PartsReceived?.Add(hdf.Header.current_part_no);
 
 
 										if (hk.PartialBufferStarted)
@@ -1037,9 +1037,10 @@ namespace Brideno.Plugins
 										}
 										hk.PartialBufferIndex += udata.Length - 1;
 
-										// The buffer is published only when the last part arrives,
-										// whether or not every earlier part was received.
-										if (hdf.Header.current_part_no == hdf.Header.total_parts - 1)
+										// The buffer is published only when the last part arrives
+										// after a part 0, whether or not every part between them
+										// was received.
+										if (hk.PartialBufferStarted && hdf.Header.current_part_no == hdf.Header.total_parts - 1)
 										{
 											ushort[] preparedData = PrepareDataB(hk.DeviceType, hk.PartialBuffer);
 
