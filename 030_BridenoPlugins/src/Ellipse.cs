@@ -187,7 +187,10 @@ namespace Brideno.Plugins
 			if (gauss(a1, b1, koefs) != 0)
 				return 1;
 
-			calc_ellips(koefs, ref ctx, ref cty, ref alfa, ref a, ref b, ref e, s);
+			if (calc_ellips(koefs, ref ctx, ref cty, ref alfa, ref a, ref b, ref e, s) != 0)
+				return 1;
+
+			s = (float)Math.PI * a * b;
 
 			return 0;
 		}
@@ -226,7 +229,8 @@ namespace Brideno.Plugins
 
 			float cx = 0, cy = 0, alpha = 0, ea = 0, eb = 0, ee = 0, s = 0;
 
-			ellips(rr, skip, ref cx, ref cy, ref alpha, ref ea, ref eb, ref ee, ref s);
+			if (ellips(rr, skip, ref cx, ref cy, ref alpha, ref ea, ref eb, ref ee, ref s) != 0)
+				return new EllipseCalcData();
 
 			return new EllipseCalcData() { A = ea, B = eb, E = ee, S = s };
 		}
