@@ -57,8 +57,9 @@ namespace Brideno.Plugins
             }
             finally
             {
-                // Runs on success and failure alike, but btnConnect is only re-enabled on the
-                // success path, so after a failed connect it stays disabled.
+                // Runs on success and failure alike, so btnConnect is re-enabled after a
+                // failed connect as well.
+                btnConnect.Enabled = true;
                 this.Enabled = true;
             }
         }
