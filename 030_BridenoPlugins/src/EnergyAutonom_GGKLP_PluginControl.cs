@@ -136,7 +136,9 @@ namespace Brideno.Plugins
                 {
                     for (int i = 0; i < 100; i++)
                     {
+                        var removed = this.OutPanel.Controls[0];
                         this.OutPanel.Controls.RemoveAt(0);
+                        removed.Dispose();
                     }
                 }
                 this.OutPanel.Controls.Add(label);
