@@ -96,7 +96,7 @@ namespace Brideno.Plugins
 					// At the Nyquist order (rank == N/2) the cosine term alternates sign per
 					// sample and is halved like A[0]; SumSeries already added it in full, so this
 					// corrects it toward the halved weight.
-					RealResult[i] += Math.Pow(-1.0, i) * A[_halfLength] / 2.0;
+					RealResult[i] -= Math.Pow(-1.0, i) * A[_halfLength] / 2.0;
 				}
 				// Casting truncates toward zero; negative or above 65535 results are not clamped.
 				_transformed[i] = (ushort)RealResult[i];
