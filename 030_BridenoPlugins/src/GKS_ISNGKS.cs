@@ -109,6 +109,7 @@ namespace Brideno.Plugins
             // Clears buffers left from any previous recording before new samples are added.
             data.Clear();
             headers.Clear();
+            limit = int.MaxValue;
             writer.StartDepth = depth;
             recording = true;
         }
