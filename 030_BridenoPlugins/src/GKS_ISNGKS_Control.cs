@@ -51,8 +51,8 @@ namespace Brideno.Plugins
       {
          switch (code)
          {
-            case 0: return Color.Green;
-            case 1: return Color.Red;
+            case 0: return Color.Red;
+            case 1: return Color.Green;
             case 2: return Color.Yellow;
             default: return Color.Black;
          }
@@ -73,6 +73,7 @@ namespace Brideno.Plugins
       private void SetParams()
       {
          numGainGKS.Value = config.GksGain;
+         cbTest.Checked = config.GKSTest;
          cbISNGKS.Checked = config.ISGKS_Test;
          cbGenerator.Checked = config.ISNGKS_Generator;
          numKoefImp.Value = config.ISNGKS_Koef;
