@@ -127,6 +127,9 @@ namespace Brideno.Plugins
             // 200. The control keeps this in step with numTime.
             progressFrame.Maximum = cfgNow.Time * 40;
             numGksGain.Value = cfgNow.GksGain;
+            chkMspgAuto.Checked = cfgNow.MSPGAuto;
+            chkMspgTest.Checked = cfgNow.MSPGTest;
+            chkGksTest.Checked = cfgNow.GKSTest;
         }
 
         public void SetData(Brideno.RegData rd)
