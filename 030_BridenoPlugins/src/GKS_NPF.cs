@@ -215,14 +215,17 @@ namespace Brideno.Plugins
             bool counterReset = raw.Counter < LastCounter;
             if (!IsMT)
             {
-                // Only the non-MT path stores the counter here, so in MT mode LastCounter is never
-                // updated by this method.
+                // The non-MT path stores the counter on every call; the MT path stores it when it
+                // changes.
                 LastCounter = raw.Counter;
                 return counterReset;
             }
 
             if (LastCounter != raw.Counter)
+            {
+                LastCounter = raw.Counter;
                 return true;
+            }
 
             if (raw.Counter == -1)
                 return raw.HasNewData;
