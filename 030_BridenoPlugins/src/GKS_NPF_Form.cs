@@ -189,6 +189,7 @@ namespace Brideno.Plugins {
         /// </summary>
         private void GKS_NPF_Form_FormClosing(object sender, FormClosingEventArgs e) {
             e.Cancel = !real_close;
+            if (e.Cancel) Hide();
         }
     }
 }
