@@ -46,13 +46,13 @@ namespace Brideno.Plugins
             if (e.Command.Param is PriborCommand)
             {
                 PriborCommand pc = e.Command.Param as PriborCommand;
-                // Follows gain values pushed by the recorder; values outside 0..Maximum are
+                // Follows gain values pushed by the recorder; values outside Minimum..Maximum are
                 // dropped. Setting Value does not raise Scroll, so nothing is sent back or saved.
                 if (pc.CommandName == "GattV")
                 {
                     // Unboxing throws unless Value holds a boxed int.
                     int gg = (int)pc.Value;
-                    if (gg < 0 || gg > Gain1_trackBar.Maximum)
+                    if (gg < Gain1_trackBar.Minimum || gg > Gain1_trackBar.Maximum)
                     { return; }
                     Gain1_trackBar.Value = gg;
                 }
