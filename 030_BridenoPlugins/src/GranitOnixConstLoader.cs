@@ -274,11 +274,11 @@ namespace Brideno.Plugins
             {
                 System.Text.StringBuilder report = new System.Text.StringBuilder();
 
-                LoadChannelsGroup(Directory.GetFiles(fileName, "ИУ"), "", caleConstLoadItems, report);
+                LoadChannelsGroup(Directory.GetFiles(fileName, "*ИУ*"), "", caleConstLoadItems, report);
 
-                LoadChannelsGroup(Directory.GetFiles(fileName, "Корректирующие"), "Корректирующие", sensConstLoadItems, report);
+                LoadChannelsGroup(Directory.GetFiles(fileName, "*Корректирующие*"), "Корректирующие", sensConstLoadItems, report);
 
-                LoadChannelsGroup(Directory.GetFiles(fileName, "Агрессивные"), "", constLoadItems, report);
+                LoadChannelsGroup(Directory.GetFiles(fileName, "*Агрессивные*"), "", constLoadItems, report);
 
                 // The report overwrites any previous one in the chosen folder and is written even
                 // when some loads failed.
