@@ -87,9 +87,9 @@ namespace Brideno.Plugins
                     HorizConnectedDeviceInfo inf = Horiz.CurrentModuleState.ConnectedDeviceInfo;
                     // An assembly reports two numbers: the first two variable instruments get
                     // Serial and Serial2. With fewer than two, the inner numbers are only cleared.
-                    if (inf.Settings.IsAsm)
+                    if (inf.Settings != null && inf.Settings.IsAsm)
                     {
-                        data.Chanels.Set("k_num2", inf.Serial);
+                        data.Chanels.Set("k_num2", inf.Serial2);
                         Planshet.PriborNumber.Inners.Clear();
                         string[] vars = Planshet.GetVariblePribors();
                         if(vars.Length >=2)//AsmAzimutZenit
