@@ -84,9 +84,9 @@ namespace Brideno.Plugins
             // The dwell time is chosen before the flip: numericUpDown3 seconds after moving to the
             // first position, numericUpDown4 seconds after the second; a value of 12 gives a 12000
             // ms interval.
-            timerMotion.Interval = secondPosition
+            timerMotion.Interval = Math.Max(1, secondPosition
              ? ToInt(Multiply(GetNumericValue(numericUpDown4), 1000m))
-             : ToInt(Multiply(GetNumericValue(numericUpDown3), 1000m));
+             : ToInt(Multiply(GetNumericValue(numericUpDown3), 1000m)));
 
             // Stopping only takes effect at a step that would move to the first position, so after
             // Stop the device still makes its move to the second position before Go is enabled
