@@ -93,9 +93,8 @@ namespace Brideno.Plugins
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void SetRadiation(bool rad, int count)
 		{
-			// The rad argument is not read; any call shows the label, and nothing in this form
-			// hides it again.
-			lbRadiation.Visible = true;
+			// The rad argument decides whether the label is shown or hidden.
+			lbRadiation.Visible = rad;
 			lbRadiation.Text = Utils.Loc("Radiation", "Dt_IgnFrm", null) + count.ToString();
 		}
 
