@@ -88,7 +88,7 @@ namespace Brideno.Plugins
 			// for knam30 and knam60.
 			fonData.f30 = (int)raw.DataB[29] >> 8;
 			fonData.f60 = (int)raw.DataB[29] & byte.MaxValue;
-			fonData.f2000 = (int)(raw.DataB[34] & byte.MaxValue);
+			fonData.f2000 = (int)raw.DataB[34] >> 8;
 			fonData.knam30 = (int)raw.DataB[33] >> 8;
 			fonData.knam60 = (int)raw.DataB[33] & byte.MaxValue;
 			fonData.knam2000 = (int)raw.DataB[34] & byte.MaxValue;
