@@ -124,11 +124,11 @@ namespace Brideno.Plugins
 			// gets 10.
 			for (int i = 1; i < 5; i++)
 			{
-				// Only indices 1 to 4 of the breakpoint and slope arrays are read here.
+				// Only breakpoint indices 1 to 4 and slope indices 0 to 3 are read here.
 				double num33 = num32 - array2[5 - i];
 				if (num33 > 0.0)
 				{
-					num5 += num33 * array3[5 - i];
+					num5 += num33 * array3[4 - i];
 					num32 = array2[5 - i];
 				}
 			}
@@ -139,7 +139,7 @@ namespace Brideno.Plugins
 				double num33 = num32 - array2[5 - i];
 				if (num33 > 0.0)
 				{
-					num6 += num33 * array4[5 - i];
+					num6 += num33 * array4[4 - i];
 					num32 = array2[5 - i];
 				}
 			}
@@ -149,16 +149,20 @@ namespace Brideno.Plugins
 				double num33 = num32 - array2[5 - i];
 				if (num33 > 0.0)
 				{
-					num7 += num33 * array5[5 - i];
+					num7 += num33 * array5[4 - i];
 					num32 = array2[5 - i];
 				}
 			}
-			num5 = num5 * num11 + num6 * num14 + num7 * num17;
-			num6 = num5 * num12 + num6 * num15 + num7 * num18;
+			double num34 = num5 * num11 + num6 * num14 + num7 * num17;
+			double num35 = num5 * num12 + num6 * num15 + num7 * num18;
 			num7 = num5 * num13 + num6 * num16 + num7 * num19;
-			num = num * num23 + num2 * num26 + num3 * num29;
-			num2 = num * num24 + num2 * num27 + num3 * num30;
+			num5 = num34;
+			num6 = num35;
+			double num36 = num * num23 + num2 * num26 + num3 * num29;
+			double num37 = num * num24 + num2 * num27 + num3 * num30;
 			num3 = num * num25 + num2 * num28 + num3 * num31;
+			num = num36;
+			num2 = num37;
 			this.x = this.Atan2(num6, num7);
 			this.y = this.Atan2(Math.Sqrt(Math.Pow(num7, 2.0) + Math.Pow(num6, 2.0)), num5);
 			this.z = this.Atan2(num2 * Math.Cos(this.x) - num3 * Math.Sin(this.x), num * Math.Sin(this.y) - (num2 * Math.Sin(this.x) + num3 * Math.Cos(this.x)) * Math.Cos(this.y));
