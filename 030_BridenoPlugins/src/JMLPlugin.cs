@@ -86,7 +86,7 @@ namespace Brideno.Plugins
             {
                 // Places the fitted curve after the raw data: fit channel j goes to sample 2000 +
                 // j.
-                array[j + 2000] = (ushort)g_fmass[j];
+                array[j + 2000] = (ushort)Math.Min(g_fmass[j], (int)ushort.MaxValue);
             }
             raw.DataB = array;
         }
