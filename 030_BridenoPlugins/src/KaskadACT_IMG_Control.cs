@@ -122,7 +122,7 @@ namespace Brideno.Plugins
             }
             
             polarPoints.Clear();
-            for (int i = 1; i < listX.Count; i++)
+            for (int i = 0; i < listX.Count; i++)
             {
                 polarPoints.Add(listX[i], listY[i]);
             }
