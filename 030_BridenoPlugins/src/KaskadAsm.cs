@@ -69,9 +69,9 @@ namespace Brideno.Plugins
 			foreach (PriborCommand vulcanCommand in cfg.VulcanCommands)
 			{
 				string text4 = vulcanCommand.CommandName.Trim().ToLower();
-				// Only commands named for UVZ001 or Psp530 get the rebuilt command; the name is
-				// lowercased first, so the mixed-case "Psp530" prefix never matches.
-				if (text4.StartsWith("СК UVZ001") || text4.StartsWith("Psp530"))
+				// Only commands named for UVZ001 or Psp530 get the rebuilt command; the prefixes
+				// are compared without regard to case.
+				if (text4.StartsWith("СК UVZ001", StringComparison.OrdinalIgnoreCase) || text4.StartsWith("Psp530", StringComparison.OrdinalIgnoreCase))
 				{
 					vulcanCommand.Command = command;
 				}
@@ -273,7 +273,7 @@ namespace Brideno.Plugins
 		{
 			foreach (PriborCommand current in this.PriborConfig.VulcanCommands)
 			{
-				if (current.CommandName.Trim().ToLower().StartsWith("СК UVZ001"))
+				if (current.CommandName.Trim().ToLower().StartsWith("СК UVZ001", StringComparison.OrdinalIgnoreCase))
 				{
 					return current.Command;
 				}
@@ -299,6 +299,10 @@ namespace Brideno.Plugins
 				{
 					Thread.Sleep(100);
 					ushort[] data = this.rawData;
+					if (data == null)
+					{
+						continue;
+					}
 					int current = data[30];
 					int next = data[31];
 					// Succeeds once word 30 holds steady across polls while word 31 exceeds the
