@@ -786,7 +786,14 @@ namespace Brideno.Plugins
             // and mnemonics are entered by the user instead.
             if (Registrator.Current is FileRegistrator || Registrator.Current is VulcanTrainRegistrator)
             {
-                await ShowMnemAndNumberSelector(LastDataForID);
+                try
+                {
+                    await ShowMnemAndNumberSelector(LastDataForID);
+                }
+                finally
+                {
+                    ReadingIds = false;
+                }
                 return;
             }
             var logPath = Path.Combine(RegPaths.BackUpPath, "KaskadIdLOG");
