@@ -56,7 +56,7 @@ namespace Brideno.Plugins
 			{
 				numSonds = result;
 			}
-			if (base.ArgParams.ContainsKey("CLSPATH") && base.ArgParams["CLSPATH"].ToLower().EndsWith("CLSPATH"))
+			if (base.ArgParams.ContainsKey("CLSPATH") && base.ArgParams["CLSPATH"].Trim().ToLower().EndsWith(".cls"))
 			{
 				ClsName = base.ArgParams["CLSPATH"].Trim();
 			}
@@ -113,7 +113,7 @@ namespace Brideno.Plugins
 				// Curves are grouped seven per road: indices 0-6 go to road 1, 7-13 to road 2,
 				// 14-20 to road 3, and 21-26 to road 4.
 				lineCurve.Road = i / 7 + 1;
-				lineCurve.Expression = "CR(" + text2.ToLower();
+				lineCurve.Expression = "CR(" + text2.ToLower() + ")";
 				plt.Curves.Add(lineCurve);
 			}
 		}
