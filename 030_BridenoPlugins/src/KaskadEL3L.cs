@@ -77,9 +77,9 @@ namespace Brideno.Plugins
                 return;
             }
 
-            // Passes 0 as the processing code, the slow mode per the import comment, rather than
-            // the CoefficientProceing value read from arguments in Activate.
-            int result = CalcClbKoef(f, instrNum, 0);
+            // Passes the CoefficientProceing value read from arguments in Activate as the
+            // processing code.
+            int result = CalcClbKoef(f, instrNum, CoefficientProceing);
             isCoded = result == 0;
 
             if (isCoded) return;
