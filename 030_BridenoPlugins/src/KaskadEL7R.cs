@@ -44,7 +44,7 @@ namespace Brideno.Plugins
       base.ClsName = "<unreadable>";
       // ClsName is replaced only when the key is present and its lowercased value passes the
       // suffix check.
-      if (base.ArgParams.ContainsKey("СетьЭталон") && base.ArgParams["СетьЭталон"].ToLower().EndsWith("СетьЭталон"))
+      if (base.ArgParams.ContainsKey("СетьЭталон") && base.ArgParams["СетьЭталон"].ToLower().EndsWith("СетьЭталон".ToLower()))
         base.ClsName = base.ArgParams["СетьЭталон"].Trim();
       int result;
       // The address changes only when the argument parses as an integer; otherwise the constructor
