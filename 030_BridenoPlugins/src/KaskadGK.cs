@@ -83,9 +83,9 @@ namespace Brideno.Plugins
         /// <returns></returns>
         private int GetTypeIndxByMnem()
         {
-            // A null Mnem throws here. Any mnemonic whose length is not 4 falls back to index 1.
+            // A null Mnem throws here. Any mnemonic shorter than 4 characters falls back to index 1.
             string text = base.Mnem.ToUpper();
-            if (text.Length != 4)
+            if (text.Length < 4)
             {
                 return 1;
             }
@@ -95,39 +95,37 @@ namespace Brideno.Plugins
             {
                 case 'B':
                     return 1;
-                case 'C':
+                case '2':
                     if (text == "GK-2")
                         return 2;
                     break;
-                case 'D':
+                case 'N':
                     if (text == "GR/N-3")
                         return 3;
                     break;
-                case 'E':
+                case '1':
                     if (text == "GК-1S")
                         return 4;
-                    break;
-                case 'F':
-                    if (text == "GК-3S")
-                        return 5;
-                    break;
-                case 'H':
-                    if (text == "GК-5S")
-                        return 6;
-                    break;
-                case 'I':
-                    if (text == "GК-6S")
-                        return 7;
-                    break;
-                case 'J':
-                    if (text == "GК-9S")
-                        return 8;
-                    break;
-                case 'K':
                     if (text == "GК-10S")
                         return 9;
                     break;
-                case 'S':
+                case '3':
+                    if (text == "GК-3S")
+                        return 5;
+                    break;
+                case '5':
+                    if (text == "GК-5S")
+                        return 6;
+                    break;
+                case '6':
+                    if (text == "GК-6S")
+                        return 7;
+                    break;
+                case '9':
+                    if (text == "GК-9S")
+                        return 8;
+                    break;
+                case '4':
                     if (text == "GК-4S")
                         return 10;
                     break;
