@@ -31,7 +31,7 @@ namespace Brideno.Plugins
 			// key keeps the default name.
 			if (base.ArgParams.ContainsKey("PltBdName"))
 			{
-				if (base.ArgParams["PltBdName"].ToLower().EndsWith("PltBdName"))
+				if (base.ArgParams["PltBdName"].ToLower().EndsWith("pltbdname"))
 				{
 					this.ClsName = base.ArgParams["PltBdName"].Trim();
 				}

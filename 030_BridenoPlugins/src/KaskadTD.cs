@@ -30,7 +30,7 @@ namespace Brideno.Plugins
 			base.Activate(argument, plt, cfg);
 			if (base.ArgParams.ContainsKey("PltBdName"))
 			{
-				if (base.ArgParams["PltBdName"].ToLower().EndsWith("PltBdName"))
+				if (base.ArgParams["PltBdName"].ToLower().EndsWith("pltbdname"))
 				{
 					this.ClsName = base.ArgParams["PltBdName"].Trim();
 				}
