@@ -8,13 +8,13 @@ namespace Brideno.Plugins
 
 		private bool calibrationLoaded;
 
-		private static float[] sinAcceScale;
+		private float[] sinAcceScale;
 
-		private static float[] sinAcceNull;
+		private float[] sinAcceNull;
 
-		private static float[] all2AcceNull;
+		private float[] all2AcceNull;
 
-		private static float[] all2AcceScale;
+		private float[] all2AcceScale;
 
 		private string[] channelNames;
 
@@ -122,6 +122,10 @@ namespace Brideno.Plugins
 		public Kaskad_BKZ_EL7Y()
 		{
 			jqf9C4uwty1npQ2wttN.rLb46Nu87TrXedVwKyt.aCjOhQvz3achN();
+			this.sinAcceScale = new float[16];
+			this.sinAcceNull = new float[16];
+			this.all2AcceNull = new float[16];
+			this.all2AcceScale = new float[16];
 			this.channelNames = new string[]
 			{
 				GetString(76664),
@@ -159,10 +163,6 @@ namespace Brideno.Plugins
 		static Kaskad_BKZ_EL7Y()
 		{
 			jqf9C4uwty1npQ2wttN.rLb46Nu87TrXedVwKyt.aCjOhQvz3achN();
-			Kaskad_BKZ_EL7Y.sinAcceScale = new float[16];
-			Kaskad_BKZ_EL7Y.sinAcceNull = new float[16];
-			Kaskad_BKZ_EL7Y.all2AcceNull = new float[16];
-			Kaskad_BKZ_EL7Y.all2AcceScale = new float[16];
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
