@@ -76,7 +76,12 @@ namespace Brideno.Plugins
                 }
                 list.Add((short)raw.DataB[i]);
             }
-            // list.Max throws on an empty list, e.g. when maxCount is 0 or DataB is empty.
+            // list.Max throws on an empty list, e.g. when maxCount is 0 or DataB is empty, so no
+            // channels are set then.
+            if (list.Count == 0)
+            {
+                return;
+            }
             Utils.Set(data.Chanels, "R23max", list.Max());
             Utils.Set(data.Chanels, "R23min", list.Min());
             if (maxCount == 100)
