@@ -208,11 +208,10 @@ namespace Brideno.Plugins
             if (Driling)
             {
                 // Depth is sent in whole steps of 0.15 and truncated, so 1.00 m gives 6. A value
-                // of 256 steps or more (38.4 m) is outside the byte range, and the decimal-to-byte
-                // cast throws.
-                DrilDref = (byte)(Math.Abs(DrilDepth) / StepSize);
+                // of 256 steps or more (38.4 m) is outside the byte range and is sent as 255.
+                DrilDref = (byte)Math.Min(Math.Abs(DrilDepth) / StepSize, 255M);
             }
-            Depth = (byte)(Math.Abs(m_Results.Position) / StepSize);
+            Depth = (byte)Math.Min(Math.Abs(m_Results.Position) / StepSize, 255M);
             wr.Write(Depth);
             wr.Write(DrilDref);
             byte flag1, flag2;
