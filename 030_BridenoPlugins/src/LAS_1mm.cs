@@ -102,6 +102,12 @@ namespace Brideno.Plugins
                     list.Add(lineCurve1);
                 }
             }
+            foreach (OneStepRecord pending in this.pendingRecords)
+            {
+                pending.DestIndex = this.recSession.RoundToStep((long)this.lastDepth);
+                this.recSession.AddRecord(pending);
+            }
+            this.pendingRecords.Clear();
             // The written range runs from the smallest to the largest index the session holds.
             DepthDiapason depthDiapason = new DepthDiapason(this.recSession.MinIndex, this.recSession.MaxIndex);
             this.recSession.SaveCurvesToLAS(depthDiapason, list.ToArray(), text2, false, info, new LasWritingParams(), true);
