@@ -31,6 +31,8 @@ namespace Brideno.Plugins
             // lw must exist before PrepareTemplate runs, because the template copies its blocks
             // into lw.
             PrepareTemplate();
+            ls.Clear();
+            Start_depth = Stop_Depth = 0;
             initialized = true;
         }
 
@@ -123,6 +125,7 @@ namespace Brideno.Plugins
                 // Stop_Depth, so the range is from the first shot to the last one, not from the
                 // minimum to the maximum depth.
                 Start_depth = s.Depth_CM;
+                Stop_Depth = s.Depth_CM;
             }
             else
             {
