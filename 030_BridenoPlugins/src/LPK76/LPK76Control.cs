@@ -171,6 +171,7 @@ namespace Brideno.Plugins.LPK76
             // that brings the count exactly to ClbCount.
             if (frames.Count == specClbControl.ClbCount)
             {
+                calibrationStarted = false;
                 var fileName = $"{LPK76Plugin.RecPath}\\Calibrate {StringExtentions.GetDateString(true)}_{lPK76Plugin.Planshet.Name}.apci";
                 // FileMode.Create overwrites a file of the same name. Frames are written back to
                 // back with no separators or headers, so a reader must know the frame length to
