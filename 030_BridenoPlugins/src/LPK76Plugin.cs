@@ -417,7 +417,10 @@ namespace Brideno.Plugins
 
             // All buffered records are written back to back with no file header, which is the
             // layout OpenClbSpec reads.
-            using (FileStream fs = new FileStream($"{RecPath}//{StringExtentions.GetDateString(true)}//{Planshet.Name}.clb", FileMode.Create))
+            string dir = $"{RecPath}//{StringExtentions.GetDateString(true)}";
+            Directory.CreateDirectory(dir);
+
+            using (FileStream fs = new FileStream($"{dir}//{Planshet.Name}.clb", FileMode.Create))
             {
                 foreach (var item in allData)
                 {
