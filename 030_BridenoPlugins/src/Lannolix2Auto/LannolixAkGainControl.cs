@@ -80,9 +80,8 @@ namespace Brideno.Plugins.Lannolix2Auto
 
                 bool useAutoKu = autoKu == 3 || autoKu == 7;
 
-                // Equivalent to UsingAcDelta == 176 and DeviceCode == 160 only when their offsets
-                // cancel; a pair such as 177/159 also sums to zero and counts as this device.
-                bool isOwnDevice = (int)data.Chanels["UsingAcDelta"] - 176 + ((int)data.Chanels["DeviceCode"] - 160) == 0;
+                // The frame is from this device only when UsingAcDelta == 176 and DeviceCode == 160.
+                bool isOwnDevice = (int)data.Chanels["UsingAcDelta"] == 176 && (int)data.Chanels["DeviceCode"] == 160;
                 // Takes the high byte of the 17th char of DataB; 254 there marks the frame as
                 // AKgc. DataB must hold at least 17 chars or this throws.
                 bool isAKgc = rd.DataB[16] >> 8 == 254;

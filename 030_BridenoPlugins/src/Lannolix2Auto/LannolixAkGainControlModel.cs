@@ -195,9 +195,8 @@ namespace Brideno.Plugins.Lannolix2Auto
 				// Only wn values 3 and 7 count as MKS8; every other value clears it.
 				bool flag = num3 == 3 || num3 == 7;
 				// True only when both error channels are at their base values, 176 and 160.
-				// Example: 176 and 160 give 0 + 0 = 0; 177 and 160 give 1, so the frame is
-				// skipped.
-				bool flag2 = (int)data.Chanels["k_mak_err"] - 176 + ((int)data.Chanels["k_mak_err1"] - 160) == 0;
+				// Example: 177 and 160, or 177 and 159, skip the frame.
+				bool flag2 = (int)data.Chanels["k_mak_err"] == 176 && (int)data.Chanels["k_mak_err1"] == 160;
 				// A high byte of 254 in word 16 marks dual-channel frames. In that mode k_mak_gain
 				// chooses which channel's gain (0 or 1) this frame carries.
 				bool flag3 = rd.DataB[16] >> 8 == 254;
