@@ -111,13 +111,13 @@ namespace Brideno.Plugins.Lannolix2Auto
 			{
 				return _ModeDiv4;
 			}
-			// The command is sent before the field is stored, so ModeDivCheckedChanged reads the
-			// old value of this property. It sees the new value only after a second radio setter
-			// changes another flag.
+			// The field is stored before the command is sent, so ModeDivCheckedChanged reads the
+			// new value of this property.
 			set
 			{
 				if (value != _ModeDiv4)
 				{
+					_ModeDiv4 = value;
 					ModeDivCheckedChanged();
 				}
 				_ModeDiv4 = value;
@@ -135,6 +135,7 @@ namespace Brideno.Plugins.Lannolix2Auto
 			{
 				if (value != _ModeDiv2)
 				{
+					_ModeDiv2 = value;
 					ModeDivCheckedChanged();
 				}
 				_ModeDiv2 = value;
@@ -152,6 +153,7 @@ namespace Brideno.Plugins.Lannolix2Auto
 			{
 				if (value != _ModeFull)
 				{
+					_ModeFull = value;
 					ModeDivCheckedChanged();
 				}
 				_ModeFull = value;
