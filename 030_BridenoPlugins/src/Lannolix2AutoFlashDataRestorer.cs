@@ -51,7 +51,7 @@ namespace Brideno.Plugins
         {
             base.PreparePlanshet(p);
             planshet = p;
-            MakAsmAutoEntry makAsmAutoEntry = asmTable
+            MakAsmAutoEntry makAsmAutoEntry = asmTable?
                 .Where(t => t.PltEntry != null)
                 .FirstOrDefault(t => ((PltAsmEntry)t.PltEntry).Planshet.Name == StaticName) as MakAsmAutoEntry;
             int wavelenghtNm = 950;
@@ -66,7 +66,7 @@ namespace Brideno.Plugins
             }
             // The first acoustic channel's Delta alone decides between the 8 ms and the regular
             // wave settings.
-            if (p.Acoustics[0].Delta == 4M)
+            if (p.Acoustics.Count > 0 && p.Acoustics[0].Delta == 4M)
             {
                 makAsmAutoEntry.MakeWaveProps8Ms(wavelenghtNm, p.Acoustics);
                 return;
