@@ -132,8 +132,9 @@ namespace Brideno.Plugins
 
       string configPath = (string) ConcatThree(GetCfgPath(), GetAsmPriborName(asm), GetResourceString(20796));
       PriborConfig config = (PriborConfig) LoadPriborConfig(configPath);
-      // The configuration is saved with no channels before the dialog, so it stays cleared even if
-      // the selection is cancelled.
+      // The configuration is saved with no channels before the dialog; if the selection is
+      // cancelled, the previous channels are put back.
+      ChanelInfoCollection savedChannels = ObjectExtensions.CloneXml<ChanelInfoCollection>((object) config.Chanels);
       config.Chanels.Clear();
       SaveSerializedObject(config);
       AssemblySelectorForm selectorForm = new AssemblySelectorForm(asm);
@@ -166,6 +167,11 @@ namespace Brideno.Plugins
           planshet.Save();
           this.Lannolix2AutoStatus.Planshet = planshet;
         }
+      }
+      else
+      {
+        config.Chanels.AddRange(savedChannels);
+        SaveSerializedObject(config);
       }
       // The status and settings are updated whether or not an assembly was chosen.
       SetStatusTable(this.Lannolix2AutoStatus, entries);

@@ -630,7 +630,7 @@ namespace Brideno.Plugins
                         if (module != null)
                         {
                             
-                            MonoModuleLabelText = "Одиночный режим для " + module.PltEntry.Planshet.Name;
+                            MonoModuleLabelText = "Одиночный режим для " + (module.PltEntry == null ? "Не определён" : module.PltEntry.Planshet.Name);
 
                             // In single mode the instrument's words arrive from word 17; they are
                             // copied out, the rest of the frame is zeroed, and they are written
@@ -1296,7 +1296,8 @@ namespace Brideno.Plugins
 
                 // The channel list of the device config is cleared and saved before the assembly
                 // editor opens; the detected channels are added back only if the editor returns an
-                // assembly.
+                // assembly, otherwise the previous list is restored.
+                var savedChanels = cfg.Chanels.CloneXml<ChanelInfoCollection>();
                 cfg.Chanels.Clear();
                 cfg.Save();
 
@@ -1353,6 +1354,11 @@ namespace Brideno.Plugins
                         newPlt.Save();
                         Lannolix2AutoStatus.SendNewPlanshet(newPlt);
                     }
+                }
+                else
+                {
+                    cfg.Chanels.AddRange(savedChanels);
+                    cfg.Save();
                 }
                 // The table is stored and saved even when the assembly editor was cancelled.
                 this.Lannolix2AutoStatus.Table = autoEn;
