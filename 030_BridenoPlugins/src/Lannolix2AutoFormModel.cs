@@ -426,6 +426,7 @@ namespace Brideno.Plugins
         }
         void RunMtReceiveSet(object sender, DoWorkEventArgs e)
         {
+            BackgroundWorker MTBGW = (BackgroundWorker)sender;
             var logStr = "Настройка связи\r\n";
 
             try
@@ -507,7 +508,7 @@ namespace Brideno.Plugins
         {
             for (int i = 0; i < 30; i++)
             {
-                WaitNewData(MTBGW, 200, 10, 1);
+                WaitNewData(w, 200, 10, 1);
                 // A high byte of 0xD0 in word 0 is taken as a good link; any other value fails the
                 // whole check at once. The loop runs 30 times whatever count is passed.
                 if ((CurrentFrame.DataB[0] >> 8) != 0xd0)
@@ -516,7 +517,7 @@ namespace Brideno.Plugins
                 }
 
                 var gStr = "Усиление: " + g.ToString() + "\r\n";
-                MTBGW.ReportProgress(0, prefStr + gStr + "Цикл проверки: " + i.ToString());
+                w.ReportProgress(0, prefStr + gStr + "Цикл проверки: " + i.ToString());
             }
             return true;
         }

@@ -437,6 +437,7 @@ namespace Brideno.Plugins
         /// </summary>
         void RunMtReceiveSet(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
+            BackgroundWorker MTBGW = (BackgroundWorker)sender;
             Suspend = true;
             if (Registrator.CurrentConnected)
             {
