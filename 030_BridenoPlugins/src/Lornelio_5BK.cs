@@ -122,10 +122,14 @@ namespace Brideno.Plugins
         {
             bool flag = Progress.Show("автотест", false);
             StringBuilder log = new StringBuilder();
+            string constFile = this.ConstFileName;
+            byte[] savedConst = File.Exists(constFile) ? File.ReadAllBytes(constFile) : null;
+            bool applied = false;
             try
             {
                 // All channels are zeroed before measuring, so the ten samples are calculated with
-                // zero constants. If the test is cancelled or declined, the zeros remain.
+                // zero constants. If the test is cancelled or declined, the finally block restores
+                // the previous constants.
                 this.ResertConstantsFromSource();
                 string[] channels = this.GetChannels();
                 Dictionary<string, List<double>> values = new Dictionary<string, List<double>>();
@@ -202,11 +206,13 @@ namespace Brideno.Plugins
                     Progress.Close();
                 }
 
-                // Answering No leaves the zeroed constants in place.
+                // Answering No restores the previous constants in the finally block.
                 if (MessageBox.Show(message + "Сохранить полученные константы?", "Вопрос", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 {
                     return;
                 }
+
+                applied = true;
 
                 foreach (string key in averages.Keys)
                 {
@@ -221,6 +227,17 @@ namespace Brideno.Plugins
                 if (flag)
                 {
                     Progress.Close();
+                }
+
+                if (!applied)
+                {
+                    if (savedConst != null)
+                        File.WriteAllBytes(constFile, savedConst);
+                    else if (File.Exists(constFile))
+                        File.Delete(constFile);
+
+                    this.Planshet.ReadConstants(false);
+                    this.SendNewPlanshet(this.Planshet);
                 }
             }
         }

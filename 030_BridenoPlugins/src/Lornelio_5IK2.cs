@@ -149,6 +149,9 @@ namespace Brideno.Plugins
         {
             bool show = Progress.Show("Ðàñ÷åò ïî íåäåëüíèêàì çàâåðøåí...", false);
             StringBuilder sb = new StringBuilder();
+            string constFile = RegPaths.ConstPath + NameReg + ".xml";
+            byte[] savedConst = File.Exists(constFile) ? File.ReadAllBytes(constFile) : null;
+            bool applied = false;
 
             try
             {
@@ -182,8 +185,8 @@ namespace Brideno.Plugins
 
                         if (Progress.Canceling)
                         {
-                            // Cancelling exits before any averages are saved, but ResetRegisters
-                            // has already run by then, so every offset stays at zero.
+                            // Cancelling exits before any averages are saved. The finally block
+                            // then restores the offsets that were in place before the reset.
                             return;
                         }
                     }
@@ -259,13 +262,15 @@ namespace Brideno.Plugins
 
                 if (MessageBox.Show("Ïðèìåíèòü ðåçóëüòàòû: \r\n" + mes, "Ïðîâåðêà êàñàòåëüíûõ", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
+                    applied = true;
+
                     foreach (var d in result.Keys)
                     {
                         CorRegisters(d, result[d]);
                     }
 
-                    // The constants are reloaded and resent only when the user accepts. If the
-                    // user declines, the zeroed offsets written by ResetRegisters stay in force.
+                    // The constants are reloaded and resent here when the user accepts. If the
+                    // user declines, the finally block restores the previous offsets.
                     Planshet.ReadConstants(false);
 
                     SendNewPlanshet(Planshet);
@@ -277,6 +282,18 @@ namespace Brideno.Plugins
                 {
                     Progress.Close();
 
+                }
+
+                if (!applied)
+                {
+                    if (savedConst != null)
+                        File.WriteAllBytes(constFile, savedConst);
+                    else if (File.Exists(constFile))
+                        File.Delete(constFile);
+
+                    Planshet.ReadConstants(false);
+
+                    SendNewPlanshet(Planshet);
                 }
             }
         }
