@@ -171,10 +171,10 @@ namespace Brideno.Plugins
 
             // The negated comparison also catches NaN, so a NaN or out-of-range sum falls back to
             // the current voltage.
-            if (F1 < 0 || !(F1 <= 4095))
+            if (F1 < 900 || !(F1 <= 1800))
                 F1 = U1;
 
-            if (F2 < 0 || !(F2 <= 4095))
+            if (F2 < 900 || !(F2 <= 1800))
                 F2 = dU1;
 
             bool isAuto = ctrl.Auto_checkBox.Checked;
