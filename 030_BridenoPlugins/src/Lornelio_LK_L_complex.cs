@@ -55,11 +55,11 @@ namespace Brideno.Plugins
 
                             double fAmp = b + this._ConvertFromDigitalToFreq(data.FloatArray["FeuCA"], 108d);
 
-                            // A corrected value outside 0..4095 is dropped and the plain channel
-                            // frequency is kept instead.
-                            if (fx < 0 || fx > 4095)
+                            // A corrected value whose setting would fall outside 0..4095 is dropped
+                            // and the plain channel frequency is kept instead.
+                            if (fx < this._ConvertFromDigitalToFreq(0d) || fx > this._ConvertFromDigitalToFreq(4095d))
                                 fx = a;
-                            if (fAmp < 0 || fAmp > 4095)
+                            if (fAmp < this._ConvertFromDigitalToFreq(0d) || fAmp > this._ConvertFromDigitalToFreq(4095d))
                                 fAmp = b;
 
                             if (c.Auto_checkBox.Checked && !double.IsNaN(fx) && !double.IsNaN(fAmp))
