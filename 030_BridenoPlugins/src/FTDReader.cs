@@ -33,7 +33,7 @@ namespace Brideno.Plugins
 		private static extern FT_Result FT_SetFlowControl( int Handle, ushort FlowControl, byte XOn, byte XOff );
 	
 		[DllImport(@"FTD2XX.dll", EntryPoint = @"FT_Purge")]
-		private static extern FT_Result FT_Purge( int Handle, ulong Mask );
+		private static extern FT_Result FT_Purge( int Handle, uint Mask );
 
 		[DllImport(@"FTD2XX.dll", EntryPoint = @"FT_Write")]
 		private static extern FT_Result FT_Write( int Handle, byte [] pBuffer, uint BytesToWrite, out uint BytesWritten );

@@ -96,7 +96,7 @@ namespace Brideno.Plugins
         
 
         [DllImport("FTD2XX.dll", EntryPoint = "FT_Purge")]
-        extern static private FtStatus FT_Purge(int p0, UInt64 p1);
+        extern static private FtStatus FT_Purge(int p0, UInt32 p1);
         
 
         [DllImport("FTD2XX.dll", EntryPoint = "FT_Write")]

@@ -21,7 +21,7 @@ namespace Brideno.Plugins
         static extern FT_RESULT FT_SetFlowControl(int ftHandle, ushort usFlowControl, byte uXon, byte uXoff);
 
         [DllImport("FTD2XX.dll")]
-        static extern FT_RESULT FT_Purge(int ftHandle, ulong dwMask);
+        static extern FT_RESULT FT_Purge(int ftHandle, uint dwMask);
 
         [DllImport("FTD2XX.dll")]
         unsafe static extern FT_RESULT FT_Write(int ftHandle, byte* lpBuffer, uint dwBytesToWrite, uint* lpdwBytesWritten);

@@ -203,7 +203,7 @@ namespace Brideno.Plugins
 			byte xoff);
 
 		[DllImport("FTD2XX.dll", EntryPoint = "FT_Purge")]
-		private static extern MAK_MP_Reader.FtStatus FT_Purge(int deviceHandle, ulong mask);
+		private static extern MAK_MP_Reader.FtStatus FT_Purge(int deviceHandle, uint mask);
 
 		/// <summary>
 		/// bytesWritten reports what the driver actually accepted, which can be less than
