@@ -161,15 +161,6 @@ namespace Brideno.Plugins
         /// </summary>
         public void Calc(double[] k)
         {
-            k[1] = 7357;
-            k[2] = 6626;
-            k[3] = 4325;
-            k[4] = 12679;
-            k[5] = 7335;
-            k[6] = 7425;
-            k[7] = 7123;
-            k[8] = 9220;
-
             // Each channel is taken relative to k[1].
             m_Mag1 = k[3] - k[1];
             m_Acc1 = k[4] - k[1];
