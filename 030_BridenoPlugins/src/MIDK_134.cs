@@ -136,9 +136,9 @@ namespace Brideno.Plugins
                 // written second then first.
                 bw.Write((float)constsTh[0]); bw.Write((float)constsTh[1]);
                 ms.Position = 507;
-                // BinaryWriter.Write(string) writes a length prefix before the encoded text,
-                // unlike WriteStr, which writes bare bytes.
-                bw.Write("КОНЕЦ");
+                // WriteStr writes bare bytes with no length prefix, unlike
+                // BinaryWriter.Write(string), so the marker ends exactly at the end of the block.
+                WriteStr(bw, "КОНЕЦ");
             }
             var result = new MemoryStream();
             result.Write(res, 0, res.Length);
