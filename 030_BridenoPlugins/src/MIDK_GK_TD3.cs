@@ -123,8 +123,8 @@ namespace Brideno.Plugins
             bw.Write((float)gk[1]); // scale gk
             bw.Write((float)press[1]);
             bw.Write((float)press[0]);
-            bw.Write((float)iZL[1]);
-            bw.Write((float)iZL[0]);
+            bw.Write((float)iZS[1]);
+            bw.Write((float)iZS[0]);
             // This padding brings the end of the block to 508 bytes, so "~BIN" fills bytes
             // 508..511.
             bw.Write(new byte[265]);
