@@ -121,8 +121,8 @@ namespace Brideno.Plugins
 				using (FileStream fileStream = System.IO.File.OpenRead(FileName))
 				{
 					// Offset assumes each stored record holds ZondCount frames of FrameSizeBytes;
-					// the product is computed in int before the cast to long.
-					fileStream.Position = (long)(num * ZondCount * FrameSizeBytes);
+					// the product is computed in long.
+					fileStream.Position = (long)num * ZondCount * FrameSizeBytes;
 					for (int i = 0; i < ZondCount; i++)
 					{
 						MMPFrame mMPFrame = new MMPFrame(fileStream);
