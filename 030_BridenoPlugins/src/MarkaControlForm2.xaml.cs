@@ -59,7 +59,7 @@ namespace Brideno.Plugins
         private void YAP_Button_Click(object sender, RoutedEventArgs e)
         {
             //YAP=52 (34 hex)
-            Marka.SentCmdVer2(0xA00, 0x34, new ushort[] { (ushort)((GainToCode(Gains.INGKS2Gain3) & 0xFFF) | 0x1000) });
+            Marka.SentCmdVer2(0xA00, 0x34, new ushort[] { (ushort)((GainToCode(Gains.INGKSGain) & 0xFFF) | 0x1000) });
         }
 
         private void INGKS1_Button_Click(object sender, RoutedEventArgs e)
