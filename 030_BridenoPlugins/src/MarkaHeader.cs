@@ -284,9 +284,9 @@ namespace Brideno.Plugins
 
 			for(int i = 0; i < gain.Length; i++)
 			{
-				// Each gain uses the current culture's decimal format and is cut or padded to 6
+				// Each gain is written with a dot decimal separator and is cut or padded to 6
 				// characters.
-				mess = gain[i].ToString();
+				mess = gain[i].ToString().Replace(",", ".");
 				RecWritef( mem, mess,6);
 			}
 
