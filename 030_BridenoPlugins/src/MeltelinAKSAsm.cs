@@ -255,8 +255,10 @@ namespace Brideno.Plugins
             foreach (PltAsmEntry pltAsmEntry in asm.Selected.Where<AsmEntry>((Func<AsmEntry, bool>)(a => a is PltAsmEntry)).Cast<PltAsmEntry>().ToList<PltAsmEntry>())
             {
                 MeltelinAksAsmItemParam meltelinParams = this.GetMeltelinParams(pltAsmEntry.Planshet);
-                // Each selected module must have its parameters present, or this throws; the
+                // Modules without parameters are skipped; the
                 // device cycle is the sum of all module Time values.
+                if (meltelinParams == null)
+                    continue;
                 int time = meltelinParams.Time;
                 val += time;
                 ChanelInfoCollection chanelInfoCollection2 = pltAsmEntry.Planshet.Channels.CloneXml() as ChanelInfoCollection;
