@@ -33,11 +33,11 @@ namespace Brideno.Plugins
         }
 
         /// <summary>
-        /// Reports support for KaskadAsmUniversalItemParam rather than the item type it holds.
+        /// Reports support for the item type it holds.
         /// </summary>
         public bool DataTypeSupported(Type type)
         {
-            return type == typeof(KaskadAsmUniversalItemParam);
+            return type == typeof(MeltelinAksAsmItemParam);
         }
 
         public object GetItem(string name)
