@@ -280,9 +280,8 @@ namespace Brideno.Plugins
 				cycle = this.MeltelinParams.Cycle;
 			}
 
-			// The configured base cycle is sent, not the possibly longer summed cycle that is
-			// stored in DeviceCicle just below.
-			SendCycle(this.MeltelinParams.Cycle);
+			// The same cycle that is stored in DeviceCicle just below is sent to the device.
+			SendCycle(cycle);
 
 			cfg.DeviceCicle = cycle;
 
@@ -564,7 +563,7 @@ namespace Brideno.Plugins
 
 			System.Threading.Thread.Sleep(100);
 
-			SendCycle(this.MeltelinParams.Cycle);
+			SendCycle(CalculateCycleOnDl());
 		}
 
 
