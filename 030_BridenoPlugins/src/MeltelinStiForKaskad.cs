@@ -26,6 +26,10 @@ namespace Brideno.Plugins
         {
             get
             {
+                if (KaskadAsmUniversal.ActivePlugin == null)
+                {
+                    return 0;
+                }
                 KaskadAsmUniversalItemParam module = KaskadAsmUniversal.ActivePlugin.GetModule(ModuleName);
                 if (module != null)
                 {
