@@ -64,7 +64,7 @@ namespace Brideno.Plugins
             this.button1.TabIndex = 3;
             this.button1.Text = "Сбросить КТ";
             this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.CalculateButton_Click);
+            this.button1.Click += new System.EventHandler(this.ResetButton_Click);
             // 
             // button2
             // 
@@ -74,7 +74,7 @@ namespace Brideno.Plugins
             this.button2.TabIndex = 2;
             this.button2.Text = "Расчитать";
             this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.ResetButton_Click);
+            this.button2.Click += new System.EventHandler(this.CalculateButton_Click);
             // 
             // MetrEtalonControlKV
             // 
