@@ -8,10 +8,10 @@ namespace Brideno.Plugins
   {
     private int depth = 4;
     /// <summary>
-    /// Static, so every instance shares the panel last built by GetSidePanelControl, and values
-    /// from any instance go to that one panel.
+    /// The panel last built by this instance's GetSidePanelControl; values from this instance
+    /// go to that panel.
     /// </summary>
-    private static MetrEtalonControlKV control;
+    private MetrEtalonControlKV control;
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void Activate(string argument, Registration.Planshet plt, PriborConfig cfg)
     {
@@ -26,11 +26,11 @@ namespace Brideno.Plugins
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override object GetSidePanelControl()
     {
-      MetrEtalonKV.control = new MetrEtalonControlKV(this.CurveName, this.Planshet.Name, this.depth)
+      this.control = new MetrEtalonControlKV(this.CurveName, this.Planshet.Name, this.depth)
       {
         Tag = (object) ("Метре-к стр:" + this.CurveName + "- v 0,6")
       };
-      return (System.Windows.Forms.Control) MetrEtalonKV.control;
+      return (System.Windows.Forms.Control) this.control;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -43,19 +43,19 @@ namespace Brideno.Plugins
       oneStepRecord.CalculateCurves(this.Planshet);
       // Skips the update while no panel exists, after it is closed, or when this record has no
       // value for the chosen curve.
-      if (MetrEtalonKV.control == null || MetrEtalonKV.control.IsDisposed || !oneStepRecord.CurvesData.ContainsKey(this.CurveName))
+      if (this.control == null || this.control.IsDisposed || !oneStepRecord.CurvesData.ContainsKey(this.CurveName))
         return;
       double val = oneStepRecord.CurvesData[this.CurveName];
-      MetrEtalonKV.control.SetValue(val);
+      this.control.SetValue(val);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void SetVaribles(VaribleCollection cv)
     {
       // Without a panel nothing is added to the recording's variables.
-      if (MetrEtalonKV.control == null)
+      if (this.control == null)
         return;
-      foreach (VaribleEntry varible in (IEnumerable<VaribleEntry>) MetrEtalonKV.control.GetaVaribles())
+      foreach (VaribleEntry varible in (IEnumerable<VaribleEntry>) this.control.GetaVaribles())
         cv.Set(varible.Name, varible.Data);
     }
   }
