@@ -44,7 +44,7 @@ namespace Brideno.Plugins
 
         public override void RegistratorConnected()
         {
-            Menu?.Command?.CanExecute(null);
+            Menu?.Command?.RaiseCanExecuteChanged();
             // Any window still open from an earlier connection is closed when the logger
             // reconnects.
             ClbWindow?.Close();
