@@ -51,6 +51,7 @@ namespace Brideno.Plugins
             if (IsFirst == true)
             {
                 timeStab = time;
+                currDepth = depth;
                 IsFirst = false;
             }
 
