@@ -31,10 +31,11 @@ namespace Brideno.Plugins
 		public override void ChannelsCalculated(RegistredData data, RegData raw)
 		{
 			curTime = raw.Time;
-			// Elapsed time since the last StartRecord, or since construction, in milliseconds. It
-			// is not a per-packet interval.
+			// Rate from the interval between this packet and the previous one, in packets per second;
+			// two packets stamped with the same time give 0.
 			TimeSpan sp = raw.Time - lastTime;
-			double d = sp.TotalMilliseconds;
+			lastTime = raw.Time;
+			double d = sp.TotalSeconds > 0 ? 1.0 / sp.TotalSeconds : 0;
 			Utils.Set(data.Chanels, "Скорость сканирования(кс/с)", d);
 		}
 
