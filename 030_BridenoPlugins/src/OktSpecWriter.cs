@@ -137,6 +137,7 @@ namespace Brideno.Plugins
             if (a.Length > len - 1) a = a.Substring(0, len - 1);
             a += "&&&&&&&&&&&&&&&&" + "&&&&&&&&&&&&&&&&" + "&&&&&&&&&&&&&&&&" + "&&&&&&&&&&&&&&&&" + "&&&&&&&&&&&&&&&&";
             while (a.Length < len) a += "&";
+            a = a.Substring(0, len);
             return enc.GetBytes(a);
         }
     }
