@@ -43,6 +43,7 @@ namespace Brideno.Plugins
             }
             else
             {
+                clb = PFT_90_CLB.GetDefaultCLB();
                 SentTextMessage("ОШИБКА", "Файл для счета не найден "+ eff_id,Brideno.NotifyIconType.Error);
                 return;
             }
