@@ -248,10 +248,11 @@ namespace Brideno.Plugins
 			decimal[] temps = Temps;
 			foreach (decimal num in temps)
 			{
-				// Each temperature block is written as a header line, then a line per reference
+				// Each temperature block is written as a T= and a TE= header line, then a line per reference
 				// level followed by a line of RadCount "$nC=*value*;" entries. ResTemp must hold
 				// every temperature, or a KeyNotFoundException is thrown.
-				stringBuilder.AppendLine("T=*" + num + "*TE=*" + ResTemp[num]);
+				stringBuilder.AppendLine("T=*" + num);
+				stringBuilder.AppendLine("TE=*" + ResTemp[num]);
 				decimal[] rads = Rads;
 				foreach (decimal num2 in rads)
 				{
@@ -285,7 +286,7 @@ namespace Brideno.Plugins
 				if (text.StartsWith("T=*"))
 				{
 					string[] array2 = text.Split('=');
-					if (array2.Length == 2 && decimal.TryParse(StringExtentions.NormDecimal(array2[1]), out num))
+					if (array2.Length == 2 && decimal.TryParse(StringExtentions.NormDecimal(array2[1].Trim('*')), out num))
 					{
 						key = num;
 					}
@@ -293,7 +294,7 @@ namespace Brideno.Plugins
 				if (text.StartsWith("TE=*"))
 				{
 					string[] array3 = text.Split('=');
-					if (array3.Length == 2 && double.TryParse(StringExtentions.NormDecimal(array3[1]), out num3) && Temps.ToList().Contains(key))
+					if (array3.Length == 2 && double.TryParse(StringExtentions.NormDecimal(array3[1].Trim('*')), out num3) && Temps.ToList().Contains(key))
 					{
 						if (!ResTemp.ContainsKey(key))
 						{
@@ -308,7 +309,7 @@ namespace Brideno.Plugins
 				if (text.StartsWith("R=*"))
 				{
 					string[] array4 = text.Split('=');
-					if (array4.Length == 2 && decimal.TryParse(StringExtentions.NormDecimal(array4[1]), out num))
+					if (array4.Length == 2 && decimal.TryParse(StringExtentions.NormDecimal(array4[1].Trim('*')), out num))
 					{
 						key2 = num;
 					}
@@ -322,7 +323,7 @@ namespace Brideno.Plugins
 					for (int num4 = 0; num4 < array5.Length; num4++)
 					{
 						string[] array6 = array5[num4].Split('=');
-						if (array6.Length == 2 && double.TryParse(StringExtentions.NormDecimal(array6[1]), out num3))
+						if (array6.Length == 2 && double.TryParse(StringExtentions.NormDecimal(array6[1].Trim('*')), out num3))
 						{
 							list.Add(num3);
 						}
