@@ -42,7 +42,7 @@ namespace Brideno.Plugins
             // An empty number or "0" leaves initFile empty, which fails File.Exists, so the
             // fallbacks below still run.
             var number = Planshet.PriborNumber.GetNumber("Pelnovel36.ini");
-            if (number.Length > 0 && number.Trim() != "0")
+            if (!string.IsNullOrEmpty(number) && number.Trim() != "0")
                 initFile = constPath + "\\" + number + ".ini";
             // Lookup order: <number>.ini, then <number>.clb, each first in the constants folder
             // and then in its Pelnovel36 subfolder; the first existing file wins.
@@ -122,8 +122,8 @@ namespace Brideno.Plugins
             Calc36Data((int) c[2], (int) c[4], (int) c[6], (int) c[3], (int) c[5], (int) c[7], &Г, &µ, &Q1, &Q2,
                 &Тамп, &ЧКасательный);
             // With the filter off every reading is averaged; with it on, only readings whose
-            // amplitude lies within 0.02 of 1.
-            if (Math.Abs(Тамп - 1) < 0.02 || !amplitudeFilter)
+            // amplitude lies within amplitudeTolerance of 1.
+            if (Math.Abs(Тамп - 1) < amplitudeTolerance || !amplitudeFilter)
             {
                 gammaAvg.AddValue(Г);
                 muAvg.AddValue(µ);

@@ -115,7 +115,7 @@ namespace Brideno
             string number = Planshet.PriborNumber.GetNumber(clbPath);
             // Four prefix and extension combinations are tried in order, and the first existing
             // file wins; with no usable number the path stays empty and the search falls through.
-            if (number.Length > 0 && number.Trim() != NoNumber)
+            if (!string.IsNullOrEmpty(number) && number.Trim() != NoNumber)
                 path = clbDirectory + ClbPrefix + number + ClbExt;
             if (!File.Exists(path))
                 path = clbDirectory + ClbPrefix + number + ClbAltExt;
