@@ -42,9 +42,8 @@ namespace Brideno.Plugins
         {
             get
             {
-                // Average() over an empty sequence throws InvalidOperationException, so this fails
-                // when no point has a non-NaN Zenit, including when Points is empty.
-                return Points.Where(p => !Double.IsNaN(p.Zenit)).Select(p => p.Zenit).Average();
+                // When no point has a non-NaN Zenit, including when Points is empty, this returns NaN.
+                return Points.Where(p => !Double.IsNaN(p.Zenit)).Select(p => p.Zenit).DefaultIfEmpty(Double.NaN).Average();
             }
         }
 
@@ -52,7 +51,7 @@ namespace Brideno.Plugins
         {
             get
             {
-                return Points.Where(p => !Double.IsNaN(p.Azimut)).Select(p => p.Azimut).Average();
+                return Points.Where(p => !Double.IsNaN(p.Azimut)).Select(p => p.Azimut).DefaultIfEmpty(Double.NaN).Average();
             }
         }
 
@@ -60,7 +59,7 @@ namespace Brideno.Plugins
         {
             get
             {
-                return Points.Where(p => !Double.IsNaN(p.N)).Select(p => p.N).Average();
+                return Points.Where(p => !Double.IsNaN(p.N)).Select(p => p.N).DefaultIfEmpty(Double.NaN).Average();
             }
         }
 
@@ -68,7 +67,7 @@ namespace Brideno.Plugins
         {
             get
             {
-                return Points.Where(p => !Double.IsNaN(p.Vizir)).Select(p => p.Vizir).Average();
+                return Points.Where(p => !Double.IsNaN(p.Vizir)).Select(p => p.Vizir).DefaultIfEmpty(Double.NaN).Average();
             }
         }
         /// <summary>
