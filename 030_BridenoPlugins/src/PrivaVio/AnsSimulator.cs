@@ -12,10 +12,10 @@ namespace PrivaVio
         private static byte[] _lastUtcRegisters2S = new byte[8];
 
         /// <summary>
-        /// Stays null until the first WRITE_REG_PARAMETER, so READ_REG_PARAMETER before any write
-        /// fails on its property access.
+        /// Holds default values until the first WRITE_REG_PARAMETER, so READ_REG_PARAMETER before any write
+        /// returns those defaults.
         /// </summary>
-        private static REG_PARAMETER _lastClockRegParam;
+        private static REG_PARAMETER _lastClockRegParam = new REG_PARAMETER();
 
         /// <summary>
         /// Симулятор посылки команд устройству
