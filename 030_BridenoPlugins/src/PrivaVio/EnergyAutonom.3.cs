@@ -16,7 +16,7 @@ namespace PrivaVio
             await semaphoreSlim.WaitAsync();
             try
             {
-                await SendComand(cmd, ToolAdr, 2, Array.Empty<byte>());
+                await SendComand(cmd, ToolAdr, adr, Array.Empty<byte>());
                 var answer = await ReadBsiAns(adr);
                 if (answer.Kvit.Value != 0)
                     throw new Exception(String.Format("Прибор не разрешил произвести операцию {0} с прибором {1}: {2}", cmd, adr, answer.Kvit));
