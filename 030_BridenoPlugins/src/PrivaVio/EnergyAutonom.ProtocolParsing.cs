@@ -53,7 +53,7 @@ namespace PrivaVio
                         sumOK = false;
                     MemReadHeader32 hdr = new MemReadHeader32(new MemoryStream(ans.Data));
                     // An empty chunk also clears the flag, since All is true on no elements.
-                    if (hdr.Data.All(x => x == 0))
+                    if (hdr.Data.All(x => x == 0xFF))
                         notFF = false;
                     flashBlockBuffer.AddRange(hdr.Data);
                 }
