@@ -327,8 +327,8 @@ namespace Brideno.Plugins
                 // Write parsed data back to the shared buffer
                 IntPtr Source = prm.ModB;
                 // The output starts 1000 four-byte values past the start of the shared block, byte
-                // offset 4000. Going through ToInt32 assumes the address fits in 32 bits.
-                IntPtr Target = (IntPtr)(Source.ToInt32() + OutputOffset * 4);
+                // offset 4000. Going through ToInt64 keeps the full address in 64-bit processes.
+                IntPtr Target = (IntPtr)(Source.ToInt64() + OutputOffset * 4);
                 // Writes exactly 24 ints, so the converted data is expected to hold no more than
                 // 24 values, the same count as the raw block read in GetPriborData.
                 Marshal.Copy(DataArr, 0, Target, 24);
