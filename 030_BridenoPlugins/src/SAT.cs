@@ -15,7 +15,7 @@ namespace Brideno.Plugins
         {
             // GetData may return null for a depth with no record; then nothing is redrawn.
             OneStepRecord rec = (OneStepRecord)s.GetData(depth);
-            if (rec == null) return;
+            if (rec == null || _form == null || _form.IsDisposed) return;
             Analyze(rec.AcData);
 
             
