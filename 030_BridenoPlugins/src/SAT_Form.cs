@@ -128,9 +128,9 @@ namespace Brideno.Plugins
             // one unit spans equal pixels on both axes and the curve stays circular.
             p.XAxis.Scale.Min = p.YAxis.Scale.Min;
             if (div >= 1)
-                p.XAxis.Scale.Max = p.YAxis.Scale.Max * div;
+                p.XAxis.Scale.Max = p.XAxis.Scale.Min + (p.YAxis.Scale.Max - p.YAxis.Scale.Min) * div;
             else
-                p.YAxis.Scale.Max = p.XAxis.Scale.Max / div;
+                p.YAxis.Scale.Max = p.YAxis.Scale.Min + (p.XAxis.Scale.Max - p.XAxis.Scale.Min) / div;
         }
         PointPairList FillDataFromShortArray(short[] pA, PointPairList list, double div)
         {
@@ -153,9 +153,6 @@ namespace Brideno.Plugins
         }
         private void chkManual_CheckedChanged(object sender, System.EventArgs e)
         {
-            // The ratio is rounded to a whole number whenever manual mode is toggled, which drops
-            // the fraction from an auto-calculated value.
-            numRatio.Value = Math.Round(numRatio.Value);
             // The two value fields are editable only in manual mode, when SetData stops
             // overwriting them.
             numReference.Enabled = numRatio.Enabled = chkManual.Checked;
