@@ -224,8 +224,8 @@ namespace Brideno.Plugins
 
                 t.Font = new Font("Verdana", 8, FontStyle.Bold);
                 t.ForeColor = b.Color;
-                t.Top = 20;
-                t.Left = 20 + i2 * 70;
+                t.Top = 16 + (i2 % 4) * 20;
+                t.Left = 10 + (i2 / 4) * 290;
                 t.Visible = true;
             }
         }
@@ -381,11 +381,10 @@ namespace Brideno.Plugins
 
             // Relative imbalance of windows 1 and 2, in -1..1 for positive averages. Averages 60
             // and 40 give 0.2; with Koef 10 the dead band is 0.1, so gain moves up. When both
-            // averages are 0 the result is NaN, the comparison is false and the code goes on as if
-            // d were negative.
+            // averages are 0 the result is NaN, which is treated as inside the dead band.
             double d = (int1 - int2) / (int1 + int2);
 
-            if (Math.Abs(d) <= k / 100)
+            if (double.IsNaN(d) || Math.Abs(d) <= k / 100)
             {
                 dGain_label.Text = "";
                 return;
