@@ -76,6 +76,7 @@ namespace Brideno.Plugins
                 newdata[1] = (ushort)sh2;
                 newdata[2] = (ushort)sh3;
                 newdata[3] = data[1];
+                newdata[4] = (ushort)sh5;
                 var nrd = rd.Clone();
                 nrd.DataB = newdata;
                 list.Add(nrd);
