@@ -63,6 +63,7 @@ namespace Brideno.Plugins
         {
             var t = SyvetiaCard.Instance;
             stepComboBox.Items.Clear();
+            okButton.Enabled = false;
             foreach (var step in t.Tasks.Tasks[taskComboBox.SelectedIndex].Steps.Steps)
             {
                 stepComboBox.Items.Add(step.Name + " - " + step.Description);
