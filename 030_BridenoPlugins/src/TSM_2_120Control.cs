@@ -65,6 +65,7 @@ namespace Brideno.Plugins
 		void OnButtonRunClick(object sender, EventArgs e)
 		{
             buttonRun.Visible = false;
+            btStop.Visible = true;
             ShowFullMode();
             // This runs after ShowFullMode, so SelectMode sees the new FullMode value.
             this.TSM_2_120.SelectMode();
@@ -91,6 +92,7 @@ namespace Brideno.Plugins
 		private void btStop_Click(object sender, EventArgs e)
 		{
             btStop.Visible = false;
+            buttonRun.Visible = true;
             ShowNoiseMode();
             this.TSM_2_120.SelectMode();
             panelStateIndication.Visible = true;
