@@ -104,9 +104,11 @@ public override void RegistratorDisconnected()
                 SendCurvesInfo();
                 SentTextMessage("TCPRegParamSend", "Соединение установлено", NotifyIconType.Info);
             }
-            catch (SocketException se)
+            catch (Exception se) when (se is SocketException || se is IOException)
             {
                 // Leaving the client null lets SendData retry the connection after 20 seconds.
+                if (tcpClient != null)
+                    tcpClient.Close();
                 tcpClient = null;
                 string outString = "Ошибка установки связи с адресом " + HostName + ":" + 8001 + ": " + "Ошибка отправки: " + se.Message;
                 SentTextMessage("TCPRegParamSend", outString, NotifyIconType.Error);
