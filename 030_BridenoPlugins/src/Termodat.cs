@@ -31,8 +31,7 @@ namespace Brideno.Plugins
                 {
                     bw.CancelAsync();
                     // Gives the cancelled worker time to see the flag before bw is replaced; its
-                    // loop reads the static bw, so it may end up checking the new worker's flag
-                    // instead.
+                    // loop checks its own worker's flag, so it still stops after bw is replaced.
                     Thread.Sleep(500);
                 }
             }
@@ -51,12 +50,13 @@ namespace Brideno.Plugins
 
         private static void Bw_DoWork(object sender, DoWorkEventArgs e)
         {
+            BackgroundWorker worker = (BackgroundWorker)sender;
             // Waits about 500 ms in 5 ms steps before the first poll, so a cancel is noticed
             // within one step.
             for(int i=0;i<100;i++)
             {
                 Thread.Sleep(5);
-                if (bw.CancellationPending)
+                if (worker.CancellationPending)
                     return;
             }
 
@@ -92,7 +92,7 @@ namespace Brideno.Plugins
                 for (int i = 0; i < 100; i++)
                 {
                     Thread.Sleep(5);
-                    if (bw.CancellationPending)
+                    if (worker.CancellationPending)
                         return;
                 }
 
