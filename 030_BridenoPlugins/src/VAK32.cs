@@ -188,6 +188,8 @@ namespace Brideno.Plugins
                 reg.DoSendDepthCmd = true;
             if (reg != null)
                 reg.SendDepthStep = VAK32Prm.DepthStep;
+            if (reg != null && VAK32Prm.ModeByTime)
+                reg.SendDepthStep = 0;
 
             // Connecting opens the settings dialog whenever this class offers the settings menu.
             if (HasPrmMenu)
