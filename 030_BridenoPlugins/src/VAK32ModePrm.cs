@@ -218,13 +218,14 @@ namespace Brideno.Plugins
 
 		public byte[] ToArray(int depth, bool mm, byte headCode)
 		{
-			// This produces a 22-byte packet. The 10- and 12-bit fields are packed across byte
-			// boundaries, so the shifts here must match the tool's layout exactly.
+			// This produces a 21-byte packet; DepthStep is not in it, the registrator gets it as
+			// SendDepthStep. The 10- and 12-bit fields are packed across byte boundaries, so the
+			// shifts here must match the tool's layout exactly.
 			MemoryStream stream = new MemoryStream();
 			BinaryWriter writer = new BinaryWriter(stream);
 			writer.Write(headCode);
 			// The low nibble holds ModeCount and the high nibble holds the 0-based mode index.
-			writer.Write((byte)(ModeCount | ((ModeNumber - 1) << 4)));
+			writer.Write((byte)((ModeCount & 0xF) | ((ModeNumber - 1) << 4)));
 			// The low 5 bits hold VKNum and bits 5 and up hold RxType.
 			writer.Write((byte)(VKNum | ((int)RxType) << 5));
 			int rxDelay = Rx_Delay;
