@@ -93,6 +93,7 @@ namespace Brideno.Plugins
             // so no frame is ever written.
             double interval = 1000.0 / FrameRate;
 
+            lock (writer)
             if (Recording)
             {
                 TimeSpan td=DateTime.Now-lastFrame;
@@ -113,23 +114,27 @@ namespace Brideno.Plugins
         {
             if (control != null) control.RecordOnOff(true);
 
-            Recording = true;
-
             string well = WellInfo.CurrentWellInfo.Well.NormalizeFileName();
             string filename = Path.Combine(RegPaths.RecordedDataPath, String.Concat(new[] { @"Video.", StringExtentions.GetDateString(true), @"-", this.Planshet.Name, @".", well, @".mp4" }));
 
-            writer.Open(filename, vWidth, vHeight, FrameRate, VideoCodec.MPEG4, BitRate);
+            lock (writer)
+            {
+                writer.Open(filename, vWidth, vHeight, FrameRate, VideoCodec.MPEG4, BitRate);
+                Recording = true;
+            }
         }
 
         public override void StopRecord()
         {
-            // The writer is closed before the flag clears, so a frame arriving meanwhile can still
-            // reach a closed writer.
-            writer.Close();
+            // The flag clears and the writer closes under the lock the frame handler takes, so no
+            // frame reaches a closed writer.
+            lock (writer)
+            {
+                Recording = false;
+                writer.Close();
+            }
 
             if (control != null) control.RecordOnOff(false);
-
-            Recording = false;
         }
 
         public override void RegistratorDisconnected()
