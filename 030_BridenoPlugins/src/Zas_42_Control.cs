@@ -27,12 +27,19 @@ namespace Brideno.Plugins
             if (Zas_TSH_OPV.Active != null)
             {
                 Zas_TSH_OPV.Active.PropertyChanged += Active_PropertyChanged;
+                subscribedActive = Zas_TSH_OPV.Active;
             }
         }
 
+        private Zas_TSH_OPV subscribedActive;
+
         private void Zas_TSH_OPV_ActivePropertyChanged(object sender, EventArgs e)
         {
-            Zas_TSH_OPV.Active.PropertyChanged += Active_PropertyChanged;
+            if (subscribedActive != null)
+                subscribedActive.PropertyChanged -= Active_PropertyChanged;
+            subscribedActive = Zas_TSH_OPV.Active;
+            if (subscribedActive != null)
+                subscribedActive.PropertyChanged += Active_PropertyChanged;
         }
 
         
