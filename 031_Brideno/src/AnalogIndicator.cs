@@ -220,12 +220,12 @@ namespace Brideno
         {
             // With Minimum 0, Maximum 100 and the default 30°..330° sweep, value 50 maps to
             // 50/100*300 + 30 = 180°, straight up.
-            return (double)value / ((double)Maximum - (double)Minimum) * (_MaxAngle - _MinAngle) + _MinAngle;
+            return ((double)value - (double)Minimum) / ((double)Maximum - (double)Minimum) * (_MaxAngle - _MinAngle) + _MinAngle;
         }
 
         private decimal AngleToValue(double angle)
         {
-            return (decimal)(angle - _MinAngle) / ((decimal)_MaxAngle - (decimal)_MinAngle) * (Maximum - Minimum);
+            return (decimal)(angle - _MinAngle) / ((decimal)_MaxAngle - (decimal)_MinAngle) * (Maximum - Minimum) + Minimum;
         }
 
         /// <summary>
