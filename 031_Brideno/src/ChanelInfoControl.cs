@@ -28,7 +28,7 @@ namespace Brideno
             {
                 this._ChanelInfo.ChanelName = this.DestChanel_textBox.Text;
                 this._ChanelInfo.ChanelSource = this.SourceChanel_textBox.Text;
-                this._ChanelInfo.ProcessingType = ProcessingType.Complex;
+                this._ChanelInfo.ProcessingType = (ProcessingType)this.ProcessingType_comboBox.SelectedItem;
                 return this._ChanelInfo;
             }
             set
