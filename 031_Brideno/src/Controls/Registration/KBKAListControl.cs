@@ -66,7 +66,8 @@ namespace Brideno.Controls.Registration
             if (dataGridView.Rows.Count != data.Length)
             {
                 dataGridView.Rows.Clear();
-                dataGridView.Rows.Add(data.Length);
+                if (data.Length > 0)
+                    dataGridView.Rows.Add(data.Length);
             }
 
             Data = data;
