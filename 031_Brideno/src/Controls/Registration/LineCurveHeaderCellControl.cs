@@ -51,9 +51,9 @@ namespace Brideno.Controls.Registration
 
         private void SetLightStyle()
         {
-            SetFontStyle(Name_label, FontStyle.Regular);
+            SetFontStyle(Name_label, _Selected ? FontStyle.Italic : FontStyle.Regular);
             SetFontStyle(SmallModeValue_label, FontStyle.Regular);
-            SetFontStyle(Value_label, FontStyle.Regular);
+            SetFontStyle(Value_label, _Selected ? FontStyle.Italic : FontStyle.Regular);
             BorderStyle = BorderStyle.None;
        }
 
@@ -158,6 +158,7 @@ namespace Brideno.Controls.Registration
             foreach (Control c in MarksLeft_panel.Controls.Cast<Control>().Where(c => c != SmallModeValue_label).ToArray())
             {
                 MarksLeft_panel.Controls.Remove(c);
+                c.Dispose();
             }
         }
 
