@@ -247,11 +247,17 @@ namespace Brideno.Controls.Registration
             Above_tableLayoutPanel.SuspendLayout();
             // The above table is always emptied. Track tables are emptied only on rebuild and
             // otherwise reuse cells in place.
+            var oldAboveControls = Above_tableLayoutPanel.Controls.Cast<Control>().ToList();
             Above_tableLayoutPanel.Controls.Clear();
+            foreach (var oldControl in oldAboveControls)
+                oldControl.Dispose();
             if (reBuild)
             {                
                 
+                var oldTrackControls = Tracks_tableLayoutPanel.Controls.Cast<Control>().ToList();
                 Tracks_tableLayoutPanel.Controls.Clear();               
+                foreach (var oldControl in oldTrackControls)
+                    oldControl.Dispose();
             }
 
             bool smallMode = TableSize == Brideno.Registration.TableSize.Small;
@@ -298,7 +304,8 @@ namespace Brideno.Controls.Registration
                     // place.
                     if (!road.Visible) width = 0;
 
-                    Tracks_tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, width));
+                    if (!road.Above)
+                        Tracks_tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, width));
 
                     // Curve.Road is 1-based while trNum is 0-based.
                     Brideno.Registration.Curve[] cs = Planshet.DrawingCurves.Where(c => c.Road == trNum + 1).ToArray();
