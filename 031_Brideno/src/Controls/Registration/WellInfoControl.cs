@@ -53,7 +53,7 @@ namespace Brideno.Controls.Registration
       Addit_propertyGrid.SelectedObject = rs;
       GridItem root = Addit_propertyGrid.SelectedGridItem;
       // Climbs to the root so that every top-level item gets expanded.
-      while (root.Parent != null)
+      while (root != null && root.Parent != null)
         root = root.Parent;
       if (root != null)
         foreach (GridItem gi in root.GridItems)
@@ -182,7 +182,7 @@ namespace Brideno.Controls.Registration
             // appends the entries under RegPaths.ReferPath that the goal contains but the well
             // lacks, with empty values, comparing names case-insensitively. All other entries are
             // dropped. For example, well A, B and goal A, C give A, then C with "".
-            if (Reg3Config.Instance.FillReferDataFromGloal)
+            if (Reg3Config.Instance.FillReferDataFromGloal && SelectedWellInfo != null)
             {
               var ri = SelectedWellInfo.ReferInfo;
               var goalRefers = ri.Data.Where((d) => goal.ContainsRefer(d.Name)).ToList();
