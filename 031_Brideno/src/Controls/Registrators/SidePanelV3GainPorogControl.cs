@@ -104,7 +104,7 @@ namespace Brideno.Controls.Registrators
           ctrl.Type == GainPorogType.Porog ? RegCommandType.SetFromNaborPorog : RegCommandType.SetFromNaborGain,
           ctrl.GainPorogNumber + 1, (decimal)ctrl.Value);
       if (V3 != null)
-        if (V3 == V3)
+        if (V3 == Registrator.Current)
           Registrator.SendRegComand(cmd, this);
     }
   }
