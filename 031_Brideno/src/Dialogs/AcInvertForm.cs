@@ -70,6 +70,7 @@ namespace Brideno.Dialogs
                     }
                 }
                 SelectedFiles_label.Text = str;
+                Waves_checkedListBox.Items.Clear();
                 foreach (var w in waves)
                 {
                     Waves_checkedListBox.Items.Add(w, true);
