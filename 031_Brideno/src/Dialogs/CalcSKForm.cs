@@ -70,7 +70,7 @@ namespace Brideno.Dialogs
         {
             get
             {
-                if (RegistredDepth != null && RealDepth != null)
+                if (RegistredDepth != null && RealDepth != null && RealDepth.Value != 0)
                 {
                     var val = CurrentSk * RegistredDepth.Value / RealDepth.Value;
                     if (val > 10 && val < 10000)
