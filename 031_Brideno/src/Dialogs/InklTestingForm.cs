@@ -99,9 +99,11 @@ namespace Brideno.Dialogs
         {
             if (Results.Count == InklTestParams.TestCount)
             {
-                // Spread is max minus min of the per-position averages. Azimuths 10.2, 11.0, 10.5
+                // Spread is max minus min of the per-position averages (azimuth also measured across
+                // north, the smaller is taken). Azimuths 10.2, 11.0, 10.5
                 // and 11.8 give 1.60, which passes the default 2.
-                var az_delta = Results.Max(r => r.Azimut) - Results.Min(r => r.Azimut);
+                var az_delta = Math.Min(Results.Max(r => r.Azimut) - Results.Min(r => r.Azimut),
+                    Results.Max(r => r.Azimut < 180 ? r.Azimut + 360 : r.Azimut) - Results.Min(r => r.Azimut < 180 ? r.Azimut + 360 : r.Azimut));
                 var zen_delta = Results.Max(r => r.Zenit) - Results.Min(r => r.Zenit);
                 var ni_delta = Results.Max(r => r.N) - Results.Min(r => r.N);
 
