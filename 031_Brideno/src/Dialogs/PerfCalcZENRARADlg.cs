@@ -31,7 +31,7 @@ namespace Brideno.Dialogs
             // the saved values. Each key must match its counterpart in FormClosing.
             UIUtils.LoadValue(UP_X_numericUpDown, this.Text + @"UP_X_numericUpDown");
             UIUtils.LoadValue(DOWN_Y_numericUpDown, this.Text + @"DOWN_Y_numericUpDown");
-            UIUtils.LoadValue(REP_F_numericUpDown, this.Text + REP_F_numericUpDown);
+            UIUtils.LoadValue(REP_F_numericUpDown, this.Text + @"REP_F_numericUpDown");
             UIUtils.LoadValue(GK_N_numericUpDown, this.Text + @"GK_N_numericUpDown");
             // The as-cast yields null when nothing is stored or the stored object has another
             // type. In that case the module list starts empty.
@@ -208,7 +208,7 @@ namespace Brideno.Dialogs
         {
             UIUtils.SaveValue(UP_X_numericUpDown, this.Text + @"UP_X_numericUpDown");
             UIUtils.SaveValue(DOWN_Y_numericUpDown, this.Text + @"DOWN_Y_numericUpDown");
-            UIUtils.SaveValue(REP_F_numericUpDown, this.Text + REP_F_numericUpDown);
+            UIUtils.SaveValue(REP_F_numericUpDown, this.Text + @"REP_F_numericUpDown");
             UIUtils.SaveValue(GK_N_numericUpDown, this.Text + @"GK_N_numericUpDown");
             UserSettings.Set(this.Text + @"Modules", Modules);
         }
