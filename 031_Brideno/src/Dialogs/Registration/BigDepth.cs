@@ -346,6 +346,8 @@ namespace Brideno.Dialogs.Registration
             {
                 var item = sender as ToolStripMenuItem;
 
+                item.DropDownItems.Clear();
+
                 foreach (var curve in Plt.LineCurves)
                 {
                     var new_item = new ToolStripMenuItem(curve.Name)
