@@ -241,7 +241,7 @@ namespace Brideno.Dialogs.Registration
                 var max_mark = marks.Max(m => m.Depth);
                 var min_mark = marks.Min(m => m.Depth);
 
-                for (long ind = src_session.MinIndex; ind < src_session.MaxIndex; ind += src_session.Step)
+                for (long ind = src_session.MinIndex; ind <= src_session.MaxIndex; ind += src_session.Step)
                 {
                     var depth = (decimal)ind / 100;
 
