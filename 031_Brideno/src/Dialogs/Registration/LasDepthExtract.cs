@@ -151,13 +151,14 @@ namespace Brideno.Dialogs.Registration
             if (sinfo != null)
             {
                 // DATE is read as day/month/year. If it is absent or unparsable, today's date is
-                // passed to FloatTimeToDateTime instead. An impossible date such as 31/02 makes
-                // the DateTime constructor throw.
+                // passed to FloatTimeToDateTime instead. An impossible date such as 31/02 is
+                // treated as unparsable.
                 string[] ds = sinfo.DATA.Trim().Split('/');
                 int day = 0;
                 int mon = 0;
                 int year = 0;
-                if ((ds.Length == 3) && int.TryParse(ds[0], out day) && int.TryParse(ds[1], out mon) && int.TryParse(ds[2], out year))
+                if ((ds.Length == 3) && int.TryParse(ds[0], out day) && int.TryParse(ds[1], out mon) && int.TryParse(ds[2], out year)
+                    && year >= 1 && year <= 9999 && mon >= 1 && mon <= 12 && day >= 1 && day <= DateTime.DaysInMonth(year, mon))
                     date = new DateTime(year, mon, day);
             }
             foreach (float[] daRow in las.DataArray)
@@ -171,7 +172,7 @@ namespace Brideno.Dialogs.Registration
                 // The reference keys are compared as OLE Automation dates, so the row time is
                 // converted to the same units.
                 double val = time.Value.ToOADate();
-                int itemsIdx = 0;
+                int itemsIdx = Math.Max(0, keys.Length - 2);
                 // Picks the segment whose left key is the last one not greater than val. The scan
                 // relies on keys being in ascending time order.
                 for (int ik = 1; ik < keys.Length; ik++)
@@ -182,7 +183,7 @@ namespace Brideno.Dialogs.Registration
                         break;
                     }
                 }
-                double dt = keys[itemsIdx];
+                double dt = values[itemsIdx];
                 if (itemsIdx < keys.Length - 1)
                 {
                     int ii = itemsIdx + 1;
@@ -205,8 +206,9 @@ namespace Brideno.Dialogs.Registration
             }
             #endregion
             #region Перераспределяем
-            // If no row fell inside the interval, Min throws. The catch in MakeFiles_button_Click
-            // then stops the whole run, including the remaining files.
+            // If no row fell inside the interval, nothing is written for it.
+            if (dataValues.Count == 0)
+                return;
             int s = (int)RecSession.RoundToStep(dataValues.Keys.Min(), step);
             int e = (int)RecSession.RoundToStep(dataValues.Keys.Max(), step);
             List<float[]> vals = new List<float[]>();
