@@ -125,6 +125,8 @@ namespace Brideno.Dialogs.Registration
         /// </summary>
         private void OK()
         {
+            if (listBox.SelectedItem == null)
+                return;
             string file = listBox.SelectedItem.ToString();
             if (Planshets.ContainsKey(file))
                 SelectedFile = Planshets[file];
