@@ -128,7 +128,14 @@ namespace Brideno.Dialogs.Registrators
 		{
 			if(!AktorGekat.Connected)
 			{
-				await AktorGekat.ConnectAsync();
+				try
+				{
+					await AktorGekat.ConnectAsync();
+				}
+				catch(Exception)
+				{
+					// Connect_timer keeps retrying while disconnected.
+				}
 			}
 			AktorControl.ExchangeActive = GekatControl.ExchangeActive = Kronos_aktorGekatControl.ExchangeActive = false;
 			if(e.TabPage == Aktor_tabPage)
@@ -178,7 +185,14 @@ namespace Brideno.Dialogs.Registrators
 		{			
 			if(!AktorGekat.Connected)
 			{
-				await AktorGekat.ConnectAsync();
+				try
+				{
+					await AktorGekat.ConnectAsync();
+				}
+				catch(Exception)
+				{
+					// The next tick tries again.
+				}
 			}
 		}
 	}
