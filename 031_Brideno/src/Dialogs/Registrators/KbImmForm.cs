@@ -24,7 +24,8 @@ namespace Brideno.Dialogs.Registrators
 
         private void LoadGroups()
         {
-            // The folder must exist when the form is built, or GetDirectories throws.
+            // The folder is created if missing, since GetDirectories throws when it does not exist.
+            Directory.CreateDirectory(FilesPath);
             var dirs = Directory.GetDirectories(FilesPath);
             Group_comboBox.Items.Clear();
             Group_comboBox.Items.AddRange(dirs.Select(d => Path.GetFileNameWithoutExtension(d)).ToArray());
