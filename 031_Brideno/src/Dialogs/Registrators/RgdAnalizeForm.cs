@@ -312,6 +312,7 @@ namespace Brideno.Dialogs.Registrators
 			if (Suspend)
 				return;
 			set.Status = "--";
+			set.Q = 0;
 			set.Points.Clear();
 			set.CurvePoints.Clear();
 			// Only checked items of this set contribute points.
@@ -347,9 +348,9 @@ namespace Brideno.Dialogs.Registrators
 					var Q = S * 24 * Math.PI * diff / 4.0;
 					set.Q = Q;
 					set.Status = string.Format("A = {0:0.0000}; B = {1:0.0000}, Vпот = {2:0.00} м/ч;  Q = {3:0.00}", a, b, S, Q);
-					UpdateStatus();
 				}
 			}
+			UpdateStatus();
 			zedGraphControl.UpdateCurves();
 		}
 
