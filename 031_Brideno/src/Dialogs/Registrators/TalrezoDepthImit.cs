@@ -114,7 +114,14 @@ namespace Brideno.Dialogs.Registrators
             if (CommonA485Exchange.Connected)
             {
                 // Runs on a pool thread so the blocking sleeps and reads do not freeze the form.
-                await Task.Run(() => SendCmdsTH(cmds));
+                try
+                {
+                    await Task.Run(() => SendCmdsTH(cmds));
+                }
+                catch (TimeoutException)
+                {
+                    MessageBox.Show("Не удалось установить режим, Ясон не ответил", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
             else
             {
@@ -165,8 +172,8 @@ namespace Brideno.Dialogs.Registrators
                         bool ans_ok = false;
 
                         // Each command gets up to three tries. A timeout just starts the next try,
-                        // and after three misses the loop moves on to the next command without
-                        // reporting it.
+                        // and after three misses the exchange stops and the failure is passed to
+                        // the caller.
                         for (int i = 0; i < 3; i++)
                         {
                             try
@@ -187,6 +194,8 @@ namespace Brideno.Dialogs.Registrators
 
                             }
                         }
+                        if (!ans_ok)
+                            throw new TimeoutException();
                     }
                 }
             }
