@@ -93,6 +93,8 @@ namespace Brideno.Dialogs.Registrators
         private void TalrezoForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             Connect_timer.Stop();
+            Brideno.Registrators.Talrezo.DataReceived -= Talrezo_DataReceived;
+            Brideno.Registrators.Talrezo.Closed -= Talrezo_Closed;
         }
 
         private void установитьГлубинуToolStripMenuItem_Click(object sender, EventArgs e)
