@@ -41,6 +41,7 @@ namespace Brideno
         int* pSrc = (int*)ptr.ToPointer();
         int* pDst = (int*)ptr2.ToPointer();
         int rowLength = source.Width;
+        int dstRowLength = dest.Width;
 
         int ixBeg = area.X;
         int ixEnd = area.X + area.Width;
@@ -50,13 +51,14 @@ namespace Brideno
         {
           for (int ix = ixBeg; ix < ixEnd; ix++)
           {
-            // Both bitmaps use the source width as the row length. For example, with width 100,
+            // Each bitmap uses its own width as the row length. For example, with width 100,
             // pixel (3,2) has index 3 + 2*100 = 203.
             int index = ix + iy * rowLength;
-            // Indexes below zero or past the last source pixel are skipped rather than throwing.
-            if (index >= 0 && index < length)
+            int dstIndex = ix + iy * dstRowLength;
+            // Indexes below zero or past the last source pixel, and pixels outside the destination, are skipped rather than throwing.
+            if (index >= 0 && index < length && ix >= 0 && ix < dstRowLength && iy >= 0 && iy < dest.Height)
             {
-              pDst[index] = pSrc[index];
+              pDst[dstIndex] = pSrc[index];
             }
           }
         }

@@ -166,6 +166,7 @@ namespace Brideno
                 int* newpars = (int*)newiptr.ToPointer();                
 
                 int width = source.Width;
+                int dstWidth = dest.Width;
                 int areaw = area.X + area.Width;
                 int areaheight = area.Y + area.Height;
                 for (int i = area.Y; i < areaheight; i++)
@@ -174,10 +175,11 @@ namespace Brideno
                     {
                         //seek = w * y + x
                         int seek = j + i * width;
-                        // Offsets outside the source's pixel count are skipped, so an area that
-                        // extends past the bitmap does not read or write outside its buffer.
-                        if (seek >= 0 && seek < len)
-                            newpars[seek] = pars[seek];
+                        // Offsets outside the source's pixel count, and pixels outside dest, are
+                        // skipped, so an area that extends past either bitmap does not read or write
+                        // outside its buffer. dest rows use dest's own width.
+                        if (seek >= 0 && seek < len && j >= 0 && j < dstWidth && i >= 0 && i < dest.Height)
+                            newpars[j + i * dstWidth] = pars[seek];
                     }
                 }
             }
