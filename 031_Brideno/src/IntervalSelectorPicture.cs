@@ -291,8 +291,11 @@ namespace Brideno
         /// </summary>
         public void Init()
         {
+            Image oldImage = Main_pictureBox.Image;
+            g?.Dispose();
             Main_pictureBox.Image = new Bitmap(Width, Height);
             g = Graphics.FromImage(Main_pictureBox.Image);
+            oldImage?.Dispose();
 
             this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.OnMouseMove);
             this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.OnMouseUp);
