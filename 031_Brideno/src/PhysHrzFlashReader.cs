@@ -39,7 +39,7 @@ namespace Brideno
         {
             if (MtPhysDataReader != null)
             {
-                int RealSize = size;
+                int RealSize = (size + 1023) / 1024 * 1024;
 
                 // Только по 1024
                 if (size < 1024)
@@ -54,7 +54,7 @@ namespace Brideno
                 if (at + size > RealSize)
                     RealSize = (int)((at + size + 1023) / 1024 * 1024);
 
-                // When size is already at least 1024 and fits, the raw block is returned
+                // When size is already a multiple of 1024 and fits, the raw block is returned
                 // untrimmed.
                 byte[] Mass = MtPhysDataReader.ReadData(RealAdr, RealSize);
 
