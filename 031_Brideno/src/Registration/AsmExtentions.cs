@@ -116,6 +116,7 @@ namespace Brideno.Registration
 
             //Отметки
             g.DrawImage(entryPicture, new Rectangle(NamesWidth + LengthWidth + DiamWidth + WeightWidth + PicsWidth / 2 - entryDiam / 2, NextTop, entryDiam, entryHeight));
+            entryPicture.Dispose();
             string dets = es.GetName() + "\r\nL = " + es.Length + "м, D = " + es.Diam + "мм";
             if (es.Weight != 0)
               dets += "\r\nМ = " + es.Weight + "кг";
