@@ -109,9 +109,9 @@ namespace Brideno.Registration
                                 Color o = Color.FromArgb(pixels[p]);
                                 // A match needs the exact ARGB value, so anti-aliased or blended
                                 // pixels are not found.
-                                if (o == curves[0].LineColor)
+                                if (o.ToArgb() == curves[0].LineColor.ToArgb())
                                 { x1 = X; }
-                                if (o == curves[1].LineColor)
+                                if (o.ToArgb() == curves[1].LineColor.ToArgb())
                                 { x2 = X; }
                                 
                             }
