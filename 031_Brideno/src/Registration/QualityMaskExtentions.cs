@@ -20,7 +20,7 @@ namespace Brideno.Registration
             }
             try
             {
-                using (System.IO.FileStream f = new System.IO.FileStream(from, System.IO.FileMode.Open))
+                using (System.IO.FileStream f = new System.IO.FileStream(from, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
                 {
                     using (System.IO.FileStream t = new System.IO.FileStream(to, System.IO.FileMode.Create))
                     {
