@@ -50,8 +50,9 @@ namespace Brideno.Registration
         public ResearchForm()
         {
             InitializeComponent();
-            // This constructor shows whatever job is already current, so it only subscribes to
-            // that job's state changes.
+            // This constructor shows whatever job is already current and subscribes to that
+            // job's state changes.
+            ApplyResearch();
             Research.StateChanged += OnStateChanged;
         }
 
@@ -77,12 +78,14 @@ namespace Brideno.Registration
         }
 
         /// <summary>
-        /// The form is never closed by the user. Closing saves the job and hides the form, so the
-        /// same instance can be shown again.
+        /// The form is never closed by the user. Closing saves the job; a close by the user hides
+        /// the form, so the same instance can be shown again.
         /// </summary>
         void ResearchForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             Research.Save();
+            if (e.CloseReason != CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             Hide();
         }
@@ -142,7 +145,9 @@ namespace Brideno.Registration
 
             // The method rows are rebuilt on every refresh and stacked from y = 20. The current
             // method's row gets a border.
+            var oldRows = Tasks_panel.Controls.Cast<Control>().ToList();
             Tasks_panel.Controls.Clear();
+            oldRows.ForEach(c => c.Dispose());
             int y = 20;
             foreach (var t in Research.Methods)
             {
