@@ -264,5 +264,16 @@ namespace Tests
             Assert.Equal(24 * 2 + 23 * 1, data.Chanels["sum2000"]);   // channels 7..53
             Assert.Equal(24 * 2 + 23 * 1, data.Chanels["doze"]);
         }
+
+        [Fact]
+        public void Aink4350WritesNoDltFileForAnIntervalWithoutSteps()
+        {
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.AINK4350 : 0");
+            var info = new IntervalInfo { OtherFormatFiles = new List<string>() };
+
+            plugin.WritingInterval("x", info, null);
+
+            Assert.Empty(info.OtherFormatFiles);
+        }
     }
 }
