@@ -275,5 +275,15 @@ namespace Tests
 
             Assert.Empty(info.OtherFormatFiles);
         }
+
+        [Fact]
+        public void FftRebuildsTheSamplesWithTheNyquistTermAtHalfWeight()
+        {
+            var fft = new FFT(new ushort[] { 1, 3, 1, 3 }, 2);
+
+            fft.GetTransformedData();
+
+            Assert.Equal(new[] { 1.0, 3.0, 1.0, 3.0 }, fft.RealResult.Select(v => Math.Round(v, 6)).ToArray());
+        }
     }
 }
