@@ -277,6 +277,15 @@ namespace Tests
         }
 
         [Fact]
+        public void EllipseGivesTheAreaOfTheFittedCircle()
+        {
+            var fit = new Ellipse().Calc(Enumerable.Repeat(10.0, 8).ToArray());
+
+            Assert.Equal(10, fit.A, 3);
+            Assert.Equal(Math.PI * 100, fit.S, 2);
+        }
+
+        [Fact]
         public void FftRebuildsTheSamplesWithTheNyquistTermAtHalfWeight()
         {
             var fft = new FFT(new ushort[] { 1, 3, 1, 3 }, 2);
