@@ -182,6 +182,24 @@ namespace Tests
             Assert.Equal(262, plugin.FindedMax.CurrentMax);
             Assert.Equal(1, data.Chanels["th_rr"], 6);
         }
+
+        [Fact]
+        public void GksNpfMtTakesAFrameOnceWhileItsCounterStaysTheSame()
+        {
+            var plugin = (GKS_NPF)Made.Plugin("Brideno : Plugins.GKS_NPF : gks-npf_mt");
+            plugin.dE = 10;
+            var data = new RegistredData();
+            data.FloatArray["Speed"] = new float[300];
+            data.FloatArray["Spectr"] = Enumerable.Repeat(1f, 300).ToArray();
+            plugin.ChannelsCalculated(data, new RegData(new ushort[0], new ushort[0]) { Counter = 5 });
+            double first = data.Chanels["_Otrezki"];
+
+            // The same frame handed on again (counter unchanged) with other numbers in it.
+            data.FloatArray["Spectr"] = Enumerable.Repeat(3f, 300).ToArray();
+            plugin.ChannelsCalculated(data, new RegData(new ushort[0], new ushort[0]) { Counter = 5 });
+
+            Assert.Equal(first, data.Chanels["_Otrezki"]);
+        }
     
         [Fact]
         public void Sgsl2FormSumsTheSpectrumInsideEachGraphSelection()
