@@ -294,5 +294,21 @@ namespace Tests
 
             Assert.Equal(new[] { 1.0, 3.0, 1.0, 3.0 }, fft.RealResult.Select(v => Math.Round(v, 6)).ToArray());
         }
+
+        // The temperature correction walks five breakpoints with four slopes; with none set (all
+        // 0) a warm frame lies above the highest one and takes the top slope.
+        [Fact]
+        public void Inkl36GivesItsAnglesForAFrameAboveTheHighestBreakpoint()
+        {
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.Inkl36 : 0");
+            RegData raw = new RegData(new ushort[0], new ushort[9]);
+            raw.DataB[4] = 250;                                   // 25 degrees
+            var data = new RegistredData();
+
+            plugin.RegDataReceived(raw);
+            plugin.ChannelsCalculated(data, raw);
+
+            Assert.Equal(3, data.Chanels.Count);
+        }
     }
 }
