@@ -177,5 +177,20 @@ namespace Tests
             // The samples are handed on as signed values.
             Assert.Equal(1000, (short)raw.DataB[35]);
         }
+
+        // StopRecord writes the recorded frames into a folder named for the day and time.
+        [Fact]
+        public void Lpk76WritesItsRecordIntoANewDatedFolderOnStop()
+        {
+            IRegPlugin plugin = PluginCreator.CreateRegPlugin("Brideno : Plugins.LPK76Plugin : 0",
+                new Planshet { PriborName = "Test", Name = "LPK76" }, new PriborConfig());
+            var before = Directory.GetDirectories(LPK76Plugin.RecPath);
+
+            plugin.StartRecord();
+            plugin.StopRecord();
+
+            string dir = Assert.Single(Directory.GetDirectories(LPK76Plugin.RecPath).Except(before));
+            Assert.True(File.Exists(Path.Combine(dir, "LPK76.clb")));
+        }
     }
 }
