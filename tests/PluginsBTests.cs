@@ -192,5 +192,27 @@ namespace Tests
             string dir = Assert.Single(Directory.GetDirectories(LPK76Plugin.RecPath).Except(before));
             Assert.True(File.Exists(Path.Combine(dir, "LPK76.clb")));
         }
+
+        // Records at the last depth wait for the next depth to spread them; the interval's LAS
+        // still holds that depth.
+        [Fact]
+        public void Las1mmWritesTheLastDepthIntoItsLas()
+        {
+            var plt = new Planshet { PriborName = "Test", Name = "las1mm" };
+            IRegPlugin plugin = PluginCreator.CreateRegPlugin("Brideno : Plugins.LAS_1mm : 0", plt, new PriborConfig());
+            plugin.StartRecord();
+            foreach (int cm in new[] { 100, 100, 101 })
+                plugin.ChannelsCalculated(new RegistredData(), new RegData(new ushort[0], new ushort[4]) { HasNewData = true, DepthCM = cm });
+
+            string interval = Made.TempFile("x.interval");
+            var session = new RecSession(10);
+            session.Start(Made.TempFile("session.dat"), false);
+            plugin.WritingInterval(interval, new IntervalInfo(plt, new DepthDiapason(1000, 1010), session, WellInfo.CurrentWellInfo), session);
+            session.Close();
+
+            // The LAS goes next to the interval, one row a millimetre.
+            string las = Directory.GetFiles(Path.GetDirectoryName(interval)).Single(f => f != interval);
+            Assert.StartsWith("1.010 ", File.ReadAllLines(las).Last().Trim());
+        }
     }
 }
