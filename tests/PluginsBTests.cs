@@ -78,6 +78,20 @@ namespace Tests
             Assert.False(Lannolix2AutoStatus.IsTableData(new RegData(new ushort[0], new ushort[] { 0xD200 | 0x01 })));
         }
 
+        // A MIDK-1.34 file starts with a 512-byte text block and a 512-byte binary block; the
+        // binary block ends with the bare marker "КОНЕЦ" in its last five bytes.
+        [Fact]
+        public void Midk134BuildsTheFileHeaderEndingWithItsMarker()
+        {
+            var plugin = (MIDK_134)Made.Plugin("Brideno : Plugins.MIDK_134 : 0");
+            var info = new IntervalInfo { Diapason = new DepthDiapason(1000L, 2000L) };
+
+            byte[] header = plugin.GetHeader(info);
+
+            Assert.Equal(1024, header.Length);
+            Assert.Equal("КОНЕЦ", System.Text.Encoding.GetEncoding(866).GetString(header, 1019, 5));
+        }
+
         [Fact]
         public void Lpk76WidensTheFrameTo2048WordsAndPutsTheBackgroundPulseAt1000()
         {
