@@ -92,6 +92,24 @@ namespace Tests
             Assert.Equal("КОНЕЦ", System.Text.Encoding.GetEncoding(866).GetString(header, 1019, 5));
         }
 
+        // A tool standing at 1000 m from the first reading does not start moving; a jump of more
+        // than 2 cm does.
+        [Fact]
+        public void MovementDetectorTakesTheFirstReadingAsTheStandingDepth()
+        {
+            var detector = new MovementDetector();
+            int starts = 0;
+            detector.StartMoving += (s, e) => starts++;
+            var t = new DateTime(2024, 5, 6, 10, 0, 0);
+
+            detector.SetDepth(100000, t);
+            detector.SetDepth(100001, t.AddSeconds(1));
+            Assert.Equal(0, starts);
+
+            detector.SetDepth(100050, t.AddSeconds(2));
+            Assert.Equal(1, starts);
+        }
+
         [Fact]
         public void Lpk76WidensTheFrameTo2048WordsAndPutsTheBackgroundPulseAt1000()
         {
