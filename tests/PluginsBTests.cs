@@ -246,5 +246,19 @@ namespace Tests
             string las = Directory.GetFiles(Path.GetDirectoryName(interval)).Single(f => f != interval);
             Assert.StartsWith("1.010 ", File.ReadAllLines(las).Last().Trim());
         }
+
+        [Fact]
+        public void NnkGkLm43ScanSpeedIsPacketsPerSecondFromThePreviousPacket()
+        {
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.NNK_GK_LM_43_120 : 0");
+            var t0 = new DateTime(2020, 1, 1, 12, 0, 0);
+            var data = new RegistredData();
+
+            plugin.ChannelsCalculated(data, new RegData(new ushort[0], new ushort[0]) { Time = t0 });
+            plugin.ChannelsCalculated(data, new RegData(new ushort[0], new ushort[0]) { Time = t0.AddMilliseconds(100) });
+
+            // Packets 100 ms apart: ten a second.
+            Assert.Equal(10, data.Chanels["Скорость сканирования(кс/с)"], 6);
+        }
     }
 }
