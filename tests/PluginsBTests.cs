@@ -260,5 +260,25 @@ namespace Tests
             // Packets 100 ms apart: ten a second.
             Assert.Equal(10, data.Chanels["Скорость сканирования(кс/с)"], 6);
         }
+
+        [Fact]
+        public void OktSpecWriterHeaderFieldsKeepTheirFixedWidths()
+        {
+            var plugin = (OktSpecWriter)Made.Plugin("Brideno : Plugins.OktSpecWriter : 0");
+            WellInfo bak = WellInfo.CurrentWellInfo;
+            try
+            {
+                WellInfo.CurrentWellInfo = new WellInfo { Well = "W1", Fld = "F", Operator = "O" };
+                byte[] header = plugin.GetHeader();
+
+                // Fields of 10, 30, 30, 10, 12, 12, 16, 10 and 10 characters, each padded with '&'.
+                Assert.Equal(140, header.Length);
+                Assert.Equal("W1&&&&&&&&", System.Text.Encoding.ASCII.GetString(header, 70, 10));
+            }
+            finally
+            {
+                WellInfo.CurrentWellInfo = bak;
+            }
+        }
     }
 }
