@@ -280,5 +280,14 @@ namespace Tests
                 WellInfo.CurrentWellInfo = bak;
             }
         }
+
+        [Fact]
+        public void PelnovelTestResultReportsATestWithoutPoints()
+        {
+            string report = new PelnovelTestResult(1).ToString();
+
+            // No reading yet: the averages are NaN, the report is still written.
+            Assert.Contains("Zenit=" + double.NaN.ToString("0.000"), report);
+        }
     }
 }
