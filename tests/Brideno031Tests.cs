@@ -149,5 +149,47 @@ namespace Tests
             Assert.Same(plt, applied);
             Assert.Equal(DialogResult.OK, result);
         }
+
+        /// <summary>
+        /// Depth correction by magnetic marks (interval viewer → IntervalMMCorrectionForm, Correct):
+        /// marks at 10 and 20 m lie the set 10 m apart, so every record keeps its depth, the last
+        /// one too.
+        /// </summary>
+        [Fact]
+        public void MMCorrectionKeepsTheIntervalsLastRecord()
+        {
+            var plt = new Planshet { Name = "gk" };
+            plt.Roads.Add(new Road("1", 0, 6));
+            plt.Curves.Add(new LineCurve { Name = "GK", Road = 1 });
+            var session = new RecSession(10);
+            session.Start(Made.TempFile("session.dat"), false);
+            for (long d = 1000; d <= 2000; d += 10)
+            {
+                var rec = new OneStepRecord(d);
+                rec.CurvesData["GK"] = d / 100.0;
+                if (d == 1000 || d == 2000)
+                    rec.MM = new MMark { MMPresent = true };
+                session.AddRecord(rec);
+            }
+            var file = Made.TempFile("well.interval");
+            RecordInterval.WriteInterval(session, new IntervalInfo(plt, new DepthDiapason(1000, 2000), session), file, false, false);
+            session.Close();
+            var interval = new RecordInterval(file, false);
+
+            DialogResult result = DialogResult.None;
+            Run.UI(() =>
+            {
+                using (var dlg = new IntervalMMCorrectionForm(interval))
+                {
+                    dlg.Show();
+                    Find<Button>(dlg, "Correct_button").PerformClick();
+                    result = dlg.DialogResult;
+                }
+            });
+
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(2000, interval.Session.MaxIndex);
+            Assert.Equal(20.0, interval.Session.GetData(2000).CurvesData["GK"]);
+        }
     }
 }
