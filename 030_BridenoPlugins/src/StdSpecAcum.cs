@@ -109,18 +109,19 @@ namespace Brideno.Plugins
 		{
 			var ctrl = PluginUIService.Instance.CreateSpectrsPanel<IStdSpecSumControl>();
 			ctrl.Init(PriborConfig, false);
-			base.control = ctrl;
+			base.control = control = ctrl;
 			return ctrl;
 		}
 
 		public override void RegDataReceived(RegData raw)
 		{
 			// The counter is set before base processing runs.
-			raw.Counter = raw.DataB[KbNum];
+			if (KbNum >= 0 && KbNum < raw.DataB.Length)
+				raw.Counter = raw.DataB[KbNum];
 			base.RegDataReceived(raw);
 			if (control != null)
 			{
-				if (KbNum > 0 && KbNum < raw.DataB.Length)
+				if (KbNum >= 0 && KbNum < raw.DataB.Length)
 					control.SetCounter(raw.DataB[KbNum]);
 			}
 		}
