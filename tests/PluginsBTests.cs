@@ -190,6 +190,21 @@ namespace Tests
         }
 
         [Fact]
+        public void StdSpecAcumKbTakesTheCounterFromItsWordAndPassesAShorterFrame()
+        {
+            // kb is 1-based: kb=3 reads word 2.
+            IRegPlugin plugin = Made.Plugin("Brideno : Plugins.StdSpecAcumKb : kb=3");
+            RegData raw = new RegData(new ushort[0], new ushort[] { 1, 2, 42, 4 });
+            plugin.RegDataReceived(raw);
+            Assert.Equal(42, raw.Counter);
+
+            // A frame without that word keeps its counter.
+            RegData shortRaw = new RegData(new ushort[0], new ushort[] { 1, 2 }) { Counter = 7 };
+            plugin.RegDataReceived(shortRaw);
+            Assert.Equal(7, shortRaw.Counter);
+        }
+
+        [Fact]
         public void SovaS9NoiseAppendsTheAmplitudeSpectrumOfTheNoiseSamples()
         {
             IRegPlugin plugin = Made.Plugin("Brideno : Plugins.SovaS9NoiseBrideno : 0");
