@@ -99,6 +99,40 @@ namespace Tests
         public void LasDepthExtractPutsATimeLasOnTheSelectorsDepths()
         {
             string depthLas = DepthTimeLas();
+            var las = ExtractGk(depthLas);
+            Assert.Equal("DEPT", las.LasParams.CurvesInfo[0].MNEM);
+            Assert.Equal(1010f, las.DataArray.First()[0]);
+            Assert.Equal(1040f, las.DataArray.Last()[0]);
+            Assert.Equal(3001, las.DataArray.Count);
+            // 12:00:15 lies at 1015 m: its GK row (3) is there.
+            Assert.Equal(3f, las.DataArray[500][2]);
+        }
+
+        /// <summary>
+        /// Las depth extract over a depth-time file whose pace changes after 12:00:30 (1030 m, then
+        /// 1060 m at 12:00:40): the rows up to the interval's last reference time take their depth
+        /// from the last segment, so the file ends at 1060 m.
+        /// </summary>
+        [Fact]
+        public void LasDepthExtractTakesTheLastRowsFromTheLastSegment()
+        {
+            string depthLas = Made.TempFile("depth.las");
+            var depths = new[] { 1000, 1010, 1020, 1030, 1060, 1070 };
+            File.WriteAllLines(depthLas, new[] { "~V", "VERS. 2.0 : LAS", "~W", "DATE. 15/03/2021 : DATE", "~C",
+                "ETIM.S : ETIM", "TIME. : TIME", "DEPT.M : DEPT", "~A" }.Concat(Enumerable.Range(0, 6).Select(i => $"{i * 10} {120000 + i * 10} {depths[i]}")));
+            var las = ExtractGk(depthLas);
+            Assert.Equal(1010f, las.DataArray.First()[0]);
+            Assert.Equal(1060f, las.DataArray.Last()[0]);
+            // 12:00:40 (GK row 8) lies at 1060 m.
+            Assert.Equal(8f, las.DataArray.Last()[2]);
+        }
+
+        /// <summary>
+        /// Runs Las depth extract on a time LAS of GK every 5 s from 12:00:00 (rows 0..10), put on
+        /// depth by the given depth-time file, and reads the file it writes.
+        /// </summary>
+        private static LASReader ExtractGk(string depthLas)
+        {
             string timeLas = Path.Combine(Path.GetDirectoryName(depthLas), "gk.las");
             var rows = Enumerable.Range(0, 11).Select(i => $"{120000 + i * 5} {i}");
             File.WriteAllLines(timeLas, new[] { "~V", "VERS. 2.0 : LAS", "~W", "DATE. 15/03/2021 : DATE", "~C",
@@ -120,50 +154,7 @@ namespace Tests
             string result = Directory.GetFiles(Path.GetDirectoryName(depthLas), "*.las").Single(f => Path.GetFileName(f).StartsWith("gk["));
             var las = new LASReader();
             las.Load(result);
-            Assert.Equal("DEPT", las.LasParams.CurvesInfo[0].MNEM);
-            Assert.Equal(1010f, las.DataArray.First()[0]);
-            Assert.Equal(1040f, las.DataArray.Last()[0]);
-            Assert.Equal(3001, las.DataArray.Count);
-            // 12:00:15 lies at 1015 m: its GK row (3) is there.
-            Assert.Equal(3f, las.DataArray[500][2]);
-        }
-
-        /// <summary>
-        /// Las depth extract over a depth-time file whose pace changes after 12:00:30 (1030 m, then
-        /// 1060 m at 12:00:40): the rows up to the interval's last reference time take their depth
-        /// from the last segment, so the file ends at 1060 m.
-        /// </summary>
-        [Fact]
-        public void LasDepthExtractTakesTheLastRowsFromTheLastSegment()
-        {
-            string depthLas = Made.TempFile("depth.las");
-            var depths = new[] { 1000, 1010, 1020, 1030, 1060, 1070 };
-            File.WriteAllLines(depthLas, new[] { "~V", "VERS. 2.0 : LAS", "~W", "DATE. 15/03/2021 : DATE", "~C",
-                "ETIM.S : ETIM", "TIME. : TIME", "DEPT.M : DEPT", "~A" }.Concat(Enumerable.Range(0, 6).Select(i => $"{i * 10} {120000 + i * 10} {depths[i]}")));
-            string timeLas = Path.Combine(Path.GetDirectoryName(depthLas), "gk.las");
-            File.WriteAllLines(timeLas, new[] { "~V", "VERS. 2.0 : LAS", "~W", "DATE. 15/03/2021 : DATE", "~C",
-                "TIME. : TIME", "GK.UR : GK", "~A" }.Concat(Enumerable.Range(0, 11).Select(i => $"{120000 + i * 5} {i}")));
-            Run.UI(() =>
-            {
-                using (var dlg = new LasDepthExtract())
-                {
-                    dlg.Show();
-                    typeof(LasDepthExtract).GetMethod("AddFiles", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                        .Invoke(dlg, new object[] { new[] { timeLas } });
-                    OpenAndApply(Find<LasDepthTimeSelector>(dlg, "DepthTimeSelector"), depthLas);
-                    var make = Find<Button>(dlg, "MakeFiles_button");
-                    make.Enabled = true;
-                    make.PerformClick();
-                }
-            });
-
-            string result = Directory.GetFiles(Path.GetDirectoryName(depthLas), "*.las").Single(f => Path.GetFileName(f).StartsWith("gk["));
-            var las = new LASReader();
-            las.Load(result);
-            Assert.Equal(1010f, las.DataArray.First()[0]);
-            Assert.Equal(1060f, las.DataArray.Last()[0]);
-            // 12:00:40 (GK row 8) lies at 1060 m.
-            Assert.Equal(8f, las.DataArray.Last()[2]);
+            return las;
         }
     }
 }
