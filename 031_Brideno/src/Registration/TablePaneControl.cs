@@ -299,7 +299,10 @@ namespace Brideno.Registration
             // shorter value leaves no trailing digits.
             if (c.ClearRect != null)
             {
-                g.FillRectangle(new SolidBrush(ColorSettings.BackColor), (Rectangle)c.ClearRect);
+                using (var clearBrush = new SolidBrush(ColorSettings.BackColor))
+                {
+                    g.FillRectangle(clearBrush, (Rectangle)c.ClearRect);
+                }
 
                 pictureBox.Invalidate((Rectangle)c.ClearRect);
             }
@@ -337,7 +340,8 @@ namespace Brideno.Registration
                 fontStyle = FontStyle.Bold | FontStyle.Italic;
             }
 
-            var f = new Font("Tahoma", this.FontSize, fontStyle);
+            using (var f = new Font("Tahoma", this.FontSize, fontStyle))
+            {
 
 
             // The shared format's alignment must match the rectangle chosen above, or the text
@@ -345,6 +349,7 @@ namespace Brideno.Registration
             ValueTextFormat.Alignment = this.TableSize == TableSize.Middle ? StringAlignment.Far : StringAlignment.Near;
 
             g.DrawString(val, f, dd.ValueTextBrush, c.ValueTextPosition, ValueTextFormat);
+            }
 
             pictureBox.Invalidate((Rectangle)c.ClearRect);
         }
