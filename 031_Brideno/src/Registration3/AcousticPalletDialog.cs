@@ -243,7 +243,7 @@ namespace Registration3
                         decimal curr = i.Value - oldMin;
                         // Transparent entries keep their values. Math.Round on decimal rounds
                         // halves to even, so 2.5 becomes 2.
-                        i.Value = (int)Math.Round(min + curr / oldMax * (max - min));
+                        i.Value = (int)Math.Round(min + (oldMax == 0 ? 0 : curr / oldMax) * (max - min));
                     }
                 }
 
