@@ -72,8 +72,13 @@ namespace Registration3
             {
                 logStream.Close();
             }
-            // Each call starts a new temp file; the previous stream is closed but its file is left
-            // in place.
+            // The previous stream is closed; a temp file that PrepareOutputPath has not moved yet
+            // is reopened, so its frames are kept.
+            if (logFileName != null && File.Exists(logFileName))
+            {
+                logStream = new FileStream(logFileName, FileMode.Append);
+                return;
+            }
             logFileName = Path.GetTempFileName();
             logStream = new FileStream(logFileName, FileMode.Create);
         }

@@ -824,11 +824,16 @@ namespace Registration3
         string IntervalRdFileName;
         private void StartWritingIntervalRd()
         {
-            // A stream left open from an earlier start is closed before a new temporary file
-            // replaces it.
+            // A stream left open from an earlier start is closed. A temporary file that
+            // StopWritingIntervalRd has not moved yet is reopened, so its frames are kept.
             if (IntervalRdStream != null)
                 IntervalRdStream.Close();
 
+            if (IntervalRdFileName != null && File.Exists(IntervalRdFileName))
+            {
+                IntervalRdStream = new FileStream(IntervalRdFileName, FileMode.Append);
+                return;
+            }
             IntervalRdFileName = Path.GetTempFileName();
             IntervalRdStream = new FileStream(IntervalRdFileName, FileMode.Create);
         }

@@ -643,8 +643,7 @@ namespace Registration3
                         {
                             maxDepth = CurrentDepth;
                         }
-                        // A zero-length interval would make diapasonStep zero and the division
-                        // below would fail. The interval is widened to 100 units instead.
+                        // A zero-length interval is widened to 100 units.
                         if (minDepth == maxDepth)
                         {
                             maxDepth = interval.Depth + 100;
@@ -657,7 +656,7 @@ namespace Registration3
                         minDepth = xa;
                         maxDepth = xz;
 
-                        int diapasonStep = (int)(Math.Abs(minDepth - maxDepth) / outputStep);
+                        int diapasonStep = Math.Max(1, (int)(Math.Abs(minDepth - maxDepth) / outputStep));
                         int diapasonCounter = 0;
                         for (long depth = minDepth; depth <= maxDepth; depth += outputStep)
                         {
@@ -941,6 +940,11 @@ namespace Registration3
             }
             // Raw frames go to a temporary file while recording. StopWritingIntervalRd copies that
             // file next to the interval and then deletes it.
+            if (IntervalRdFileName != null && File.Exists(IntervalRdFileName))
+            {
+                IntervalRdStream = new FileStream(IntervalRdFileName, FileMode.Append);
+                return;
+            }
             IntervalRdFileName = Path.GetTempFileName();
             IntervalRdStream = new FileStream(IntervalRdFileName, FileMode.Create);
         }
