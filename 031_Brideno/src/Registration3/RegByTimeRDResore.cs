@@ -92,6 +92,7 @@ namespace Registration3
                             TimeRecordSession.AddRecord(record);
                             nextTime = nextTime.AddSeconds(timeStep);
                             record = new OneStepRecord(0);
+                            record.AddData(rdReg);
                         }
                         else
                         {
@@ -131,7 +132,8 @@ namespace Registration3
                     if (showProgress)
                         Progress.Close();
 
-                    MessageBox.Show("Файл сохранен по пути:\r\n" + path, "Восстановление через RD", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    if (TimeRecordSession.Count > 1)
+                        MessageBox.Show("Файл сохранен по пути:\r\n" + path, "Восстановление через RD", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             }
             catch (Exception e)
