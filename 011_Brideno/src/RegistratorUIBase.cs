@@ -24,9 +24,7 @@ namespace Brideno
 		[MethodImpl(MethodImplOptions.NoInlining)]
         public void ShowAktorGekatForm(AktorGekatMode mode, int aktorFreq)
         {
-			// The mode argument is ignored; the form always opens on the Aktor tab with the given
-			// frequency, as in RegistratorUIBase_WinForms.
-			AktorGekatForm.ShowAktorGekatForm(AktorGekatMode.Aktor, aktorFreq);
+			AktorGekatForm.ShowAktorGekatForm(mode, aktorFreq);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

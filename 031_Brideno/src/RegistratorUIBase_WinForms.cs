@@ -88,7 +88,7 @@ namespace Brideno
 
     public override void ShowAktorGekatForm(AktorGekatMode mode, int aktorFreq)
     {
-      AktorGekatForm.ShowAktorGekatForm(AktorGekatMode.Aktor, aktorFreq);
+      AktorGekatForm.ShowAktorGekatForm(mode, aktorFreq);
     }
 
   }

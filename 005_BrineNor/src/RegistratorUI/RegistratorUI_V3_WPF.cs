@@ -175,8 +175,7 @@ namespace BrineNor.RegistratorUI
 
       public override void ShowAktorGekatForm(AktorGekatMode mode, int aktorFreq)
       {
-         // The mode argument is ignored; the form is always opened in Aktor mode.
-         AktorGekatForm.ShowAktorGekatForm(AktorGekatMode.Aktor, aktorFreq);
+         AktorGekatForm.ShowAktorGekatForm(mode, aktorFreq);
       }
 
 
