@@ -79,7 +79,9 @@ namespace Brideno
 			VoltageSetForm = new VoltageSetForm(currentV, currentI, V3.CanSwitchSupplyRele(), Registrator.CurrentConfig.PowerMode);
             // The form listens for device data and forwards its commands back through the
             // registrator; both links are made before Show so no early data is missed.
-            Registrator.DataReceived += new EventHandler<DataReceiveEventArgs>(VoltageSetForm.OnDataReceived);
+            EventHandler<DataReceiveEventArgs> voltageDataHandler = new EventHandler<DataReceiveEventArgs>(VoltageSetForm.OnDataReceived);
+            Registrator.DataReceived += voltageDataHandler;
+            VoltageSetForm.FormClosed += (s, e) => Registrator.DataReceived -= voltageDataHandler;
 			VoltageSetForm.RegCommandSent += new EventHandler<RegCmdEventArgs>(Registrator.OnSendCommand);
 			VoltageSetForm.Show();
 			UIUtils.ActivateWindow(VoltageSetForm);

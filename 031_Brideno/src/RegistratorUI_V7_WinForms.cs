@@ -42,7 +42,9 @@ namespace Brideno
 			}
 
 			VoltageSetForm = new VoltageSetForm(currentV, currentI, false, Registrator.CurrentConfig.PowerMode);
-			Registrator.DataReceived += new EventHandler<DataReceiveEventArgs>(VoltageSetForm.OnDataReceived);
+			EventHandler<DataReceiveEventArgs> voltageDataHandler = new EventHandler<DataReceiveEventArgs>(VoltageSetForm.OnDataReceived);
+			Registrator.DataReceived += voltageDataHandler;
+			VoltageSetForm.FormClosed += (s, e) => Registrator.DataReceived -= voltageDataHandler;
 			VoltageSetForm.RegCommandSent += new EventHandler<RegCmdEventArgs>(Registrator.OnSendCommand);
 			VoltageSetForm.Show();
 			UIUtils.ActivateWindow(VoltageSetForm);

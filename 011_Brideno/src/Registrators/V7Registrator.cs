@@ -842,7 +842,9 @@ namespace Brideno.Registrators
             // Opens with the last remembered nonzero U/I, or 0/0 when no user settings exist.
             this.voltageForm = new VoltageSetForm(num, param2, false, this.CurrentConfig.PowerMode);
             this.voltageForm.RegCommandSent += new System.EventHandler<RegCmdEventArgs>(this.OnSendCommand);
-            this.DataReceived += new System.EventHandler<DataReceiveEventArgs>(this.voltageForm.OnDataReceived);
+            var voltageDataHandler = new System.EventHandler<DataReceiveEventArgs>(this.voltageForm.OnDataReceived);
+            this.DataReceived += voltageDataHandler;
+            this.voltageForm.FormClosed += (s, e) => this.DataReceived -= voltageDataHandler;
             this.voltageForm.Show();
             Utils.ActivateWindow(voltageForm);
         }
