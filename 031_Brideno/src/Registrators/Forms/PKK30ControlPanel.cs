@@ -19,8 +19,8 @@ namespace Brideno.Registrators.Forms
             set
             {
                 _PPK30 = value;
-                // Assigning Mode changes the checkboxes, and each changed box raises
-                // CheckedChanged, which writes a mode code back to the device. A null device
+                // Assigning Mode changes the checkboxes, and if any box changed, the resulting
+                // mode code is written back to the device once. A null device
                 // leaves the boxes as they were.
                 if (this.PPK30 != null)
                 {
@@ -29,17 +29,17 @@ namespace Brideno.Registrators.Forms
                 }
             }
         }
-        private void SpeedMinus_button_Click(object sender, EventArgs e) => this.PPK30.DecImmSpeed();
+        private void SpeedMinus_button_Click(object sender, EventArgs e) => this.PPK30?.DecImmSpeed();
 
-        private void SpeedPlus_button_Click(object sender, EventArgs e) => this.PPK30.IncImmSpeed();
+        private void SpeedPlus_button_Click(object sender, EventArgs e) => this.PPK30?.IncImmSpeed();
 
-        private void Revers_button_Click(object sender, EventArgs e) => this.PPK30.ImmReverse();
+        private void Revers_button_Click(object sender, EventArgs e) => this.PPK30?.ImmReverse();
 
-        private void ImmOn_button_Click(object sender, EventArgs e) => this.PPK30.ImmOn();
+        private void ImmOn_button_Click(object sender, EventArgs e) => this.PPK30?.ImmOn();
 
-        private void ImmOff_button_Click(object sender, EventArgs e) => this.PPK30.ImmOff();
+        private void ImmOff_button_Click(object sender, EventArgs e) => this.PPK30?.ImmOff();
 
-        private void ClearImmSpeed_button_Click(object sender, EventArgs e) => this.PPK30.ClearImmSpeed();
+        private void ClearImmSpeed_button_Click(object sender, EventArgs e) => this.PPK30?.ClearImmSpeed();
 
         public PPK30.MainMode Mode
         {
@@ -56,31 +56,48 @@ namespace Brideno.Registrators.Forms
                 сельсин_главн = сельсин_главн_checkBox.Checked,
                 ценаММГ = ценаММГ_checkBox.Checked
             };
-            // Boxes are set one at a time, so every box that changes sends the whole set of boxes
-            // as they stand at that moment.
+            // Boxes are set one at a time with sending held back; the finished set of boxes is
+            // then sent once if it differs from before.
             set
             {
                 PPK30.MainMode mode = value;
-                выход_метки_checkBox.Checked = mode.выход_метки;
-                имит_ммг_вкл_checkBox.Checked = mode.имит_ммг_вкл;
-                имитатор_включен_checkBox.Checked = mode.имитатор_включен;
-                корр_по_ммг_checkBox.Checked = mode.корр_по_ммг;
-                реверс_DK_checkBox.Checked = mode.реверс_DK;
-                реверс_sel_checkBox.Checked = mode.реверс_sel;
-                сельсин_главн_checkBox.Checked = mode.сельсин_главн;
-                ценаММГ_checkBox.Checked = mode.ценаММГ;
+                var before = this.Mode.Mode;
+                this._settingMode = true;
+                try
+                {
+                    выход_метки_checkBox.Checked = mode.выход_метки;
+                    имит_ммг_вкл_checkBox.Checked = mode.имит_ммг_вкл;
+                    имитатор_включен_checkBox.Checked = mode.имитатор_включен;
+                    корр_по_ммг_checkBox.Checked = mode.корр_по_ммг;
+                    реверс_DK_checkBox.Checked = mode.реверс_DK;
+                    реверс_sel_checkBox.Checked = mode.реверс_sel;
+                    сельсин_главн_checkBox.Checked = mode.сельсин_главн;
+                    ценаММГ_checkBox.Checked = mode.ценаММГ;
+                }
+                finally
+                {
+                    this._settingMode = false;
+                }
+                if (!Equals(before, this.Mode.Mode))
+                    this.PPK30?.SetModeCode(this.Mode.Mode);
             }
         }
         /// <summary>
         /// Shared by all eight mode boxes. It sends the complete code assembled from every box, not
         /// just the flag that changed.
         /// </summary>
-        private void Mode_checkBox_CheckedChanged(object sender, EventArgs e) => this.PPK30.SetModeCode(this.Mode.Mode);
+        private void Mode_checkBox_CheckedChanged(object sender, EventArgs e)
+        {
+            if (!this._settingMode)
+                this.PPK30?.SetModeCode(this.Mode.Mode);
+        }
 
         private void OnModeChanged(object sender, EventArgs e) => this.Mode = this.PPK30.CurrentMode;
 
         private void Query_button_Click(object sender, EventArgs e)
         {
+            if (this.PPK30 == null)
+                return;
             this.PPK30.QueryParams();
             // NumericUpDown.Value throws ArgumentOutOfRangeException outside Minimum..Maximum,
             // here -100000..100000. A device value beyond that stops this method, and later boxes
@@ -94,8 +111,8 @@ namespace Brideno.Registrators.Forms
         {
             // The decimal-to-int cast truncates toward zero, so 12.7 would send 12. The ±100000
             // range always fits in an int.
-            this.PPK30.SetWheelWidth((int)this.WheeWlidth_numericUpDown.Value);
-            this.PPK30.SetSelsWidth((int)this.SelsWidth_numericUpDown.Value);
+            this.PPK30?.SetWheelWidth((int)this.WheeWlidth_numericUpDown.Value);
+            this.PPK30?.SetSelsWidth((int)this.SelsWidth_numericUpDown.Value);
         }
         protected override void Dispose(bool disposing)
         {
@@ -573,6 +590,7 @@ namespace Brideno.Registrators.Forms
         #endregion
 
         private PPK30 _PPK30;
+        private bool _settingMode;
         private IContainer components;
         private Button SpeedPlus_button;
         private Button SpeedMinus_button;
