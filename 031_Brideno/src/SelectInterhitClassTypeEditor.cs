@@ -49,9 +49,9 @@ namespace Brideno
                     // name.
                     y.SetList(t1.Select(t => t.Name).ToArray());
                     svc.DropDownControl(y);
-                    // Unlike the file editor, the value is always replaced by SelectedClass, even
-                    // when nothing was chosen.
-                    value = y.SelectedClass;
+                    // The value is replaced by SelectedClass only when a class was chosen.
+                    if (y.SelectedClass != null && y.SelectedClass.ToString().Length > 0)
+                        value = y.SelectedClass;
                 }
             }
             return base.EditValue(context, provider, value);
