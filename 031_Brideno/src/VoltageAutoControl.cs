@@ -269,11 +269,19 @@ namespace Brideno
         ExpressionParser parser = new ExpressionParser();
         public void SetData(decimal lastU, RegData rd, PriborConfig config)
         {
+            if (Error)
+            {
+                return;
+            }
             int priborU = this.GetPriborU(rd, config);
+            if (Error)
+            {
+                return;
+            }
             SetData(priborU, (int)lastU, (int)rd.I);
         }
         /// <summary>
-        /// Any parse failure returns 0 without setting Error.
+        /// Any parse failure is passed on to the caller.
         /// </summary>
         private int GetPriborUFromChannel(double PriborChU)
         {
@@ -286,7 +294,7 @@ namespace Brideno
             }
             catch
             {
-                return 0;
+                throw;
             }
         }
 
@@ -345,6 +353,7 @@ namespace Brideno
             {
                 _NewU = cfg.StartU;
                 _NewI = cfg.MaxI;
+                _NeedToSet = true;
                 FirstCall = false;
             }
             else
