@@ -50,7 +50,7 @@ namespace Brideno
             this.v3PowerModeSwitchControl1.SetPowerSupplySwitch(releValue);
             // While the supply relay can be switched, manual voltage control is disabled on
             // external power.
-            if (this.v3PowerModeSwitchControl1.Visible && registrator.CanSwitchSupplyRele())
+            if (this.v3PowerModeSwitchControl1.Visible && registrator != null && registrator.CanSwitchSupplyRele())
             {
                 this.voltage_ManageControl1.Enabled = !registrator.IsExternalPower();
             }
