@@ -102,15 +102,14 @@ namespace Brideno.WinForms
         }
 
         /// <summary>
-        /// Shows the port selection dialog. The chosen port is read but not returned, so this
-        /// always returns null.
+        /// Shows the port selection dialog. Returns the chosen port on OK, otherwise null.
         /// </summary>
         public virtual string GetComPort()
         {
             ComPortSelectForm f = new ComPortSelectForm();
             if (f.ShowDialog() == DialogResult.OK)
             {
-                var port = f.Port;
+                return f.Port;
             };
 
             return null;
