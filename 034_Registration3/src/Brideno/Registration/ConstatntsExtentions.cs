@@ -189,7 +189,7 @@ namespace Brideno.Registration
             p.StartInfo.FileName = path;
             // Embedded quotes in the device name are escaped so the name reaches the exe as a
             // single argument. A null name becomes an empty argument.
-            p.StartInfo.Arguments = "\"" + (deviceName ?? "").Replace("\"", "\\\"") + "\" \"" + RegPaths.App + "\"";
+            p.StartInfo.Arguments = "\"" + (deviceName ?? "").Replace("\"", "\\\"") + "\" \"" + (RegPaths.App.EndsWith("\\") ? RegPaths.App + "\\" : RegPaths.App) + "\"";
 
             p.Start();
             // This blocks until the utility exits, and there is no timeout.
