@@ -30,7 +30,7 @@ namespace Brideno.Registration
                     res_planshet.Roads.AddRoad(8);
                     for (int i = 0; i < inters.Count; i++)
                     {
-                        var curve = inters[i].IntervalInfo.Planshet.Curves.GetItem(curveName) as LineCurve;
+                        var curve = (inters[i].IntervalInfo.Planshet.CloneXml() as Planshet).Curves.GetItem(curveName) as LineCurve;
                         if (curve != null)
                         {
                             curve.Road = road;
