@@ -28,7 +28,9 @@ namespace Registration3
 
             foreach (var type in types)
             {
-                // An abstract subclass cannot be instantiated, so a null result is skipped.
+                // An abstract subclass cannot be instantiated, so it is skipped.
+                if (type.IsAbstract)
+                    continue;
                 var obj = asm.CreateInstance(type.FullName) as CustomReg3Settings;
                 if (obj != null)
                 {

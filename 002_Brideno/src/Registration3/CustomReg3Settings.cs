@@ -28,7 +28,9 @@ namespace Registration3
                 .Where(t => t.IsSubclassOf(typeof(CustomReg3Settings))))
             {            
                 // CreateInstance needs a public parameterless constructor; abstract subclasses
-                // yield no instance and are passed over.
+                // cannot be instantiated and are passed over.
+                if (t.IsAbstract)
+                    continue;
                 var sett = asm.CreateInstance(t.FullName) as CustomReg3Settings;              
                 if (sett != null)
                 {

@@ -28,6 +28,8 @@ namespace Registration3
             {
                 // CreateInstance needs a public parameterless constructor; without one this throws
                 // rather than yielding null.
+                if (type.IsAbstract)
+                    continue;
                 var instance = assembly.CreateInstance(type.FullName) as CustomReg3Settings;
                 if (instance == null)
                     continue;
