@@ -336,6 +336,7 @@ namespace BrineNor
         {
             StatisticWindow form = new StatisticWindow(Helper.Planshet, Helper.Interval.Session);
             MainPanel.CursorWasSet += form.OnCursor;
+            form.Closed += (s, a) => MainPanel.CursorWasSet -= form.OnCursor;
             form.SetCursor += StatisticForm_SetCursor;
             form.Show();
         }

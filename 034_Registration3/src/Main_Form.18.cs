@@ -67,6 +67,7 @@ namespace Registration3
             // The statistics dialog and the graph follow each other's cursor through these two
             // subscriptions.
             F7hivriswE.CursorWasSet += dlg.OnCursor;
+            dlg.FormClosed += (s, a) => F7hivriswE.CursorWasSet -= dlg.OnCursor;
             dlg.SetCursor += OnCursorSet;
             dlg.Show();
 

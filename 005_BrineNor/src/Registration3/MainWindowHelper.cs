@@ -2338,6 +2338,7 @@ namespace Registration3
             {
                 StatisticForm = new BrineNor.StatisticWindow(this.Registration.Planshet, this.Registration.Session);
                 MainRegWindow.MainReg3Panel.CursorWasSet += StatisticForm.OnCursor;
+                StatisticForm.Closed += (s, e) => MainRegWindow.MainReg3Panel.CursorWasSet -= StatisticForm.OnCursor;
                 StatisticForm.SetCursor += (s, e) => { MainRegWindow.MainReg3Panel.SetCursor(e.Depth); };
                 StatisticForm.Show();
             }

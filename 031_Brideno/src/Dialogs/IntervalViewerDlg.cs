@@ -242,6 +242,7 @@ namespace Brideno.Dialogs
             // The statistics form follows the pane's cursor, and it can move the cursor back
             // through SetCursor.
             graphPane.CursorWasSet += frm.OnCursor;
+            frm.FormClosed += (s, a) => graphPane.CursorWasSet -= frm.OnCursor;
             frm.SetCursor += StatisticForm_SetCursor;
             frm.Show();
         }
