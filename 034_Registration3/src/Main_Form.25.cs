@@ -20,9 +20,9 @@ namespace Registration3
 		/// </summary>
 		private void LoadPlanshetData(string folder, string type, string curveName, bool calculate, string pointsName)
 		{
-			// File.Exists takes the pattern literally, so only a file actually named "*.crc" under
-			// this prefix is read; folder must end with a separator.
-			string configPath = folder + "*.crc";
+			// The first file ending in ".crc" found in folder, if any, supplies the overrides.
+			string[] configFiles = Directory.GetFiles(folder, "*.crc");
+			string configPath = configFiles.Length > 0 ? configFiles[0] : "";
 			if (File.Exists(configPath))
 			{
 				using (StreamReader configReader = new StreamReader(configPath, Encoding.GetEncoding(1251)))
