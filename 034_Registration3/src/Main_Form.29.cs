@@ -109,6 +109,11 @@ namespace Registration3
             // The nabeg change since the reference was taken by ReadDepthSettings. It only means
             // something after that method has stored a baseline.
             int nabegDiff = GetNabeg(data) - baselineDepthCm;
+            if (depthCm == data.DepthCM)
+            {
+                ShowMessageBox(Utils.Loc("DepthNotChanged", "The depth has not changed since the reference was stored.", null), caption);
+                return;
+            }
             decimal currentCoefficient = config.DepthCoefficient;
             // Percentage correction from the ratio of the nabeg change to the depth travelled
             // since the saved reference. For example, a reference at 10000 cm, current depth 9000
