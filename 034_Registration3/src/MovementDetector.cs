@@ -17,8 +17,8 @@ namespace Registration3
         private int _stabTimeSec = 5;
         private DateTime _lastEventTime;
         /// <summary>
-        /// _lastDepth starts at 0, so a first reading more than 2 away from 0 raises StartMoving at
-        /// once.
+        /// _lastDepth is taken from the first reading, so that reading alone does not raise
+        /// StartMoving.
         /// </summary>
         private bool _isFirst = true;
         private bool _isMoving;
@@ -77,6 +77,7 @@ namespace Registration3
             if (_isFirst)
             {
                 _lastEventTime = time;
+                _lastDepth = depth;
                 _isFirst = false;
             }
 

@@ -105,11 +105,12 @@ namespace Registration3
 
         public void SetDepth(Int64 depth, DateTime time)
         {
-            // Times come from the caller, and the first call sets the base. prevDepth starts at 0,
-            // so a first depth further than 2 from zero raises StartMoving.
+            // Times come from the caller, and the first call sets the base time and depth, so
+            // the first depth alone does not raise StartMoving.
             if (FirstTime)
             {
                 LastTimeMooving = time;
+                prevDepth = depth;
                 FirstTime = false;
             }
 
