@@ -66,7 +66,7 @@ namespace Registration3
                         depthTo = max;
                         // Integer division truncates, so a span that is not a multiple of step
                         // leaves a partial step that still runs through the loop.
-                        int stepCount = (int)(Math.Abs(depthFrom - depthTo) / step);
+                        int stepCount = Math.Max(1, (int)(Math.Abs(depthFrom - depthTo) / step));
                         int stepIndex = 0;
                         for (long depth = depthFrom; depth <= depthTo; depth += step)
                         {
@@ -74,8 +74,8 @@ namespace Registration3
                             // stepIndex/stepCount scaled to (Count - 3). With depths 1000..1100
                             // and step 10, stepCount is 10, so the middle step 5 picks index
                             // (Count - 3) / 2. Decimal division keeps the fraction before
-                            // truncation. stepCount is zero when the span is under one step, which
-                            // makes this division throw.
+                            // truncation. stepCount is at least one, so a span under one step
+                            // maps its single step to index zero.
                             int dataIndex = (int)((decimal)stepIndex / stepCount * (onPoint.Count - 3));
                             stepIndex++;
                             // The computed index can go past the records the point holds, or below
