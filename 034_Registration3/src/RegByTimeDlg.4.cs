@@ -9,6 +9,7 @@ using Brideno.Controls;
 using LineCurve = Brideno.Registration.LineCurve;
 using RegData = Brideno.RegData;
 using System.Text;
+using System.Globalization;
 
 namespace Registration3
 {
@@ -41,7 +42,7 @@ namespace Registration3
                 {
                     // The time column is the destination index divided by 100, e.g. index 1234 is
                     // written as 12.34.
-                    s.AppendFormat("{0},", GetDestIndex(r) / 100.0);
+                    s.AppendFormat(CultureInfo.InvariantCulture, "{0},", GetDestIndex(r) / 100.0);
                     foreach (LineCurve c in list)
                     {
                         double val;
@@ -51,7 +52,7 @@ namespace Registration3
                             // every row keeps the same column count.
                             val = -9999.0;
                         }
-                        s.AppendFormat(",{0}", val);
+                        s.AppendFormat(CultureInfo.InvariantCulture, ",{0}", val);
                     }
                     s.Append("\r\n");
                 }
