@@ -96,6 +96,7 @@ namespace Registration3
                             // already done on the previous record stay with the copy that was
                             // added to the session.
                             oneStepRecord = new OneStepRecord(0L);
+                            AddRegistredData(oneStepRecord, registredData);
                         }
                         else
                         {
@@ -124,8 +125,7 @@ namespace Registration3
                     fileName = (string)FormatFileName(intervalInfo, ((Reg3Config)GetReg3Config()).FileNameMask);
                     string path = (string)CombinePath(folder, ConcatThreeStrings(GetResourceString(45420), fileName, GetResourceString(7952)));
                     // Both the interval file and the plugins need at least two records. With zero
-                    // or one record nothing is written, but the success message below is still
-                    // shown.
+                    // or one record nothing is written and no success message is shown.
                     if (GetSessionCount(session) > 1)
                     {
                         WriteIntervalRecord(session, intervalInfo, path);
@@ -137,7 +137,8 @@ namespace Registration3
                     }
                     if (flag)
                         CloseProgress();
-                    ShowMessage(ConcatTwoStrings(GetResourceString(45432), path), GetResourceString(45484), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    if (GetSessionCount(session) > 1)
+                        ShowMessage(ConcatTwoStrings(GetResourceString(45432), path), GetResourceString(45484), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             }
             catch (Exception ex)
