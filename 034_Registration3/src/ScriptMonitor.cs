@@ -26,13 +26,14 @@ namespace Registration3
 
 		public ScriptMonitor(RegScriptCmd cmd)
 		{
-			// Only the first parameter containing '-' is taken as a range, so a negative bound
-			// like "-5-5" splits into three pieces and no range is set.
+			// Only the first parameter containing '-' is taken as a range. It is split at the
+			// first '-' after its first character, so "-5-5" gives the range -5 to 5.
 			string str = cmd.StringParams.FirstOrDefault(p => p.Contains("-"));
 			double val = 0;
 			if( str != null)
 			{
-				string[] exp = str.Split(new[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
+				int dash = str.IndexOf('-', 1);
+				string[] exp = dash < 0 ? new[] { str } : new[] { str.Substring(0, dash), str.Substring(dash + 1) };
 				if (exp.Length == 2)
 				{
 					// Both bounds must parse; otherwise no range is kept and only CheckValue can
@@ -88,7 +89,7 @@ namespace Registration3
 			else
 				if( t == "Int32")
 			{
-				object res = "Err";
+				object res = "0x";
 				int v = (int)val;
 				return res + $"{v:X}";
 			}
