@@ -62,7 +62,7 @@ namespace Registration3
                     foreach (Planshet planshet in planshets)
                     {
                         if (GetDeviceTypeCode(planshet.HorizDeviceSettings) != typeCode
-                            && !StringEquals(GetDeviceSerial(planshet.HorizDeviceSettings), serial))
+                            || !StringEquals(GetDeviceSerial(planshet.HorizDeviceSettings), serial))
                         {
                             continue;
                         }
@@ -109,9 +109,9 @@ namespace Registration3
                     int size = GetHeaderBlockSize(header);
                     byte[] block = new byte[size];
                     int count = 0;
-                    // A block is read only while more than one block size remains after the
-                    // current position, so the final full block is never copied.
-                    while (GetStreamPosition(input) < GetStreamLength(input) - size)
+                    // A block is read only while at least one full block size remains after the
+                    // current position, so a trailing partial block is not copied.
+                    while (GetStreamPosition(input) <= GetStreamLength(input) - size)
                     {
                         ReadStream(input, block, 0, size);
                         byte[] data = new byte[size];
