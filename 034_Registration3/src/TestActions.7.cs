@@ -256,9 +256,8 @@ namespace Registration3
                     f.Dispose();
             }
 
-            // Calls IsTime at every offset, so near the end of the buffer sh + 8 goes past the
-            // last index and throws IndexOutOfRangeException.
-            for (int i = 0; i < buff.Length; i++)
+            // Calls IsTime at every offset where sh + 8 stays inside the buffer.
+            for (int i = 0; i < buff.Length - 8; i++)
                 IsTime(buff, sh++);
         }
 
