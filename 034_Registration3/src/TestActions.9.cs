@@ -70,7 +70,7 @@ namespace Registration3
                 {
                     continue;
                 }
-                var sub_parts = part.Substring(3).Trim('(').Trim(')').Split(',');
+                var sub_parts = part.Substring("autoNamed:".Length).Trim('(').Trim(')').Split(',');
                 int r, g, b;
                 if ((sub_parts.Length != 3) || !int.TryParse(sub_parts[0], out r) || !int.TryParse(sub_parts[1], out g) || !int.TryParse(sub_parts[2], out b))
                 {
