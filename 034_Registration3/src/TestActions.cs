@@ -152,11 +152,12 @@ namespace Registration3
             int x = bits[2];
             int y = bits[4];
             // Bit positions above 15 read from the second word of each pair, elements 3 and 5
-            // instead of 2 and 4; b is still used unchanged as the shift count.
+            // instead of 2 and 4; b is reduced by 16 to give the shift count within that word.
             if (b > 15)
             {
                 x = bits[3];
                 y = bits[5];
+                b -= 16;
             }
             // A set bit in x divides the value by 16, and a set bit in y then negates it, so 32
             // with both bits set yields -2.
@@ -179,7 +180,9 @@ namespace Registration3
                     // The header starts at sector 27748 with 512-byte sectors; the long literal
                     // keeps the offset product from overflowing int.
                     f.Seek(27748 * 512L, SeekOrigin.Begin);
-                    f.Read(buf3s, 0, buf3s.Length);
+                    int total = 0, n;
+                    while (total < buf3s.Length && (n = f.Read(buf3s, total, buf3s.Length - total)) > 0)
+                        total += n;
 
                     var h3 = new HrzHeader(buf3s);
                     var date = h3.RTC_time_stopped;
@@ -189,7 +192,7 @@ namespace Registration3
                     // The header is written back over the start of the same buffer, so the output
                     // file holds the modified header followed by the unchanged remaining bytes.
                     h3.BinaryWrite(new BinaryWriter(rms1));
-                    f3.Write(buf3s, 0, buf3s.Length);
+                    f3.Write(buf3s, 0, total);
                 }
         }
 
