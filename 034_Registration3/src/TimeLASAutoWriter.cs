@@ -108,12 +108,19 @@ namespace Registration3
             _lasRegistrator = new Brideno.Registration.RecSession(RegByTimeDlg.ImmStep);
             _lasRegistrator.Start(System.IO.Path.GetTempFileName(), false);
             System.Threading.Thread clcThread = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(WriteLAS));
-            clcThread.Start(sess);
+            clcThread.Start(Tuple.Create(sess, _timeOfLastWriting));
         }
 
         public void WriteLAS(object prm)
         {
             Brideno.Registration.RecSession sess = prm as Brideno.Registration.RecSession;
+            DateTime intervalStart = _timeOfLastWriting;
+            Tuple<Brideno.Registration.RecSession, DateTime> sessInfo = prm as Tuple<Brideno.Registration.RecSession, DateTime>;
+            if (sessInfo != null)
+            {
+                sess = sessInfo.Item1;
+                intervalStart = sessInfo.Item2;
+            }
 
             if (sess == null)
                 return;
@@ -135,9 +142,9 @@ namespace Registration3
 
                     interval.RegistredByTime = true;
 
-                    // The name is built when the thread runs and reads _timeOfLastWriting at that
-                    // moment, which AddData may already have moved to the next interval's start.
-                    name = System.IO.Path.Combine(LASDirectory, "LAS" + _timeOfLastWriting.GetDateString(true) + GetResourceString(44152) + _plt.Name + @".las");
+                    // The name uses the interval start captured when the session was swapped out,
+                    // so later changes made by AddData do not affect it.
+                    name = System.IO.Path.Combine(LASDirectory, "LAS" + intervalStart.GetDateString(true) + GetResourceString(44152) + _plt.Name + @".las");
 
                     Brideno.LasWritingParams param = null;
                     // The LAS is written to a temporary file and moved only after a successful

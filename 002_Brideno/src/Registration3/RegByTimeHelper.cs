@@ -940,12 +940,14 @@ namespace Registration3
             // background thread.
             OpenNewSession();
             Thread t = new Thread(new ParameterizedThreadStart(WriteLAS));
-            t.Start(s);
+            t.Start(Tuple.Create(s, LastWriteTime));
         }
 
         public void WriteLAS(object prm)
         {
-            var sess = prm as RecSession;
+            var sessInfo = prm as Tuple<RecSession, DateTime>;
+            var sess = sessInfo != null ? sessInfo.Item1 : prm as RecSession;
+            var writeTime = sessInfo != null ? sessInfo.Item2 : LastWriteTime;
             if (sess == null || sess.Count == 0)
                 return;
             try
@@ -956,7 +958,7 @@ namespace Registration3
                 if (Registrator.Current != null)
                     info.RegistratorInfo = Registrator.Current.GetRecordInfo();
                 info.RegistredByTime = true;
-                string fileName = Path.Combine(WorkingPath, "[" + StringExtentions.GetDateString(LastWriteTime, true) + "] " + Plt.Name + ".las");
+                string fileName = Path.Combine(WorkingPath, "[" + StringExtentions.GetDateString(writeTime, true) + "] " + Plt.Name + ".las");
                 {
                     string tempFileName = Path.GetTempFileName();
                     // Saving errors are made to throw so that the catch block here handles them.
