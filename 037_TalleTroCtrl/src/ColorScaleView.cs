@@ -72,6 +72,7 @@ namespace TalleTro.Ctrl
                     UnsubscribeModel(_model);
                 }
                 _model = value;
+                InvalidatePalette();
                 OnPropertyChanged("Model");
                 if (_model != null)
                 {
@@ -267,6 +268,9 @@ namespace TalleTro.Ctrl
             GraphicsExtensions.DrawText(pe.Graphics, Model.MinValue.ToString("F1"), Font, solidBrush2, (Orientation == Orientation.Horizontal) ? 0 : ((base.Width - MarkerSize) / 2), (Orientation == Orientation.Vertical) ? 0 : ((base.Height - MarkerSize) / 2), ((Orientation == Orientation.Horizontal) ? ContentAlignment.MiddleLeft : ContentAlignment.TopCenter));
             solidBrush2.Color = InvertColor(Model.MaxColor);
             GraphicsExtensions.DrawText(pe.Graphics, Model.MaxValue.ToString("F1"), Font, solidBrush2, (Orientation == Orientation.Horizontal) ? base.Width : ((base.Width - MarkerSize) / 2), (Orientation == Orientation.Vertical) ? base.Height : ((base.Height - MarkerSize) / 2), (Orientation == Orientation.Horizontal) ? ContentAlignment.MiddleRight : ContentAlignment.BottomCenter);
+            solidBrush.Dispose();
+            solidBrush2.Dispose();
+            pen.Dispose();
         }
 
         /// <summary>
