@@ -600,12 +600,12 @@ namespace TalleTro.Ctrl
 				// For example, a width of 512 with 1024 values gives 0.5 px per value, so two
 				// values share each pixel column.
 				double rateX = (double) Width / Data.Length;
-				double rateY = Height / (max - min);
+				double rateY = max > min ? Height / (max - min) : 0;
 				double yz = min;
 				PointF[] points = new PointF[Data.Length];
 				for (int i = 0; i < Data.Length; i++)
 				{
-					points[i] = new Point((int) (i * rateX), (int) ((Data[i] - yz) * rateY));
+					points[i] = new Point((int) (i * rateX), Height - 1 - (int) ((Data[i] - yz) * rateY));
 				}
 				g.DrawLines(pen, points);
 			}
