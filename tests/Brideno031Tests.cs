@@ -191,5 +191,32 @@ namespace Tests
             Assert.Equal(2000, interval.Session.MaxIndex);
             Assert.Equal(20.0, interval.Session.GetData(2000).CurvesData["GK"]);
         }
+
+        /// <summary>
+        /// Automatic voltage control (Vulcan's AVC_ON): the first sample after Start asks for the
+        /// configured start voltage, so the registrator sends it.
+        /// </summary>
+        [Fact]
+        public void VoltageAutoControlAsksForTheStartVoltageOnTheFirstSample()
+        {
+            string bak = RegPaths.ExecutablePath;
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "avc" + Path.GetRandomFileName())).FullName;
+            RegPaths.ExecutablePath = Path.Combine(dir, "Registration3.exe");
+            var avc = new VoltageAutoControl();
+            new VoltageControlConfig { StartU = 40, DisaredU = 50, Tolerance = 2, VoltageChangeStep = 3, AccumFrameCount = 4, MaxRegistratorU = 62 }
+                .Save(Path.Combine(dir, "AvtoVoltageConfig", "dev.xml"));
+            try
+            {
+                Assert.True(avc.Start("dev"));
+                avc.SetData(30, 45, 10);
+                Assert.True(avc.NeedToSet);
+                Assert.Equal(40, avc.NewU);
+            }
+            finally
+            {
+                avc.Stop();
+                RegPaths.ExecutablePath = bak;
+            }
+        }
     }
 }
