@@ -218,5 +218,34 @@ namespace Tests
                 RegPaths.ExecutablePath = bak;
             }
         }
+
+        /// <summary>
+        /// The port dialog of GlobalUIWinForms (the A485 reader asks it when no port is stored):
+        /// the port chosen with OK is handed back.
+        /// </summary>
+        [Fact]
+        public void ComPortDialogHandsBackThePortChosenWithOk()
+        {
+            string port = null;
+            Run.UI(() =>
+            {
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    var dlg = Application.OpenForms.OfType<ComPortSelectForm>().FirstOrDefault();
+                    if (dlg == null || !dlg.Visible)
+                        return;
+                    timer.Stop();
+                    var box = Find<ComboBox>(dlg, "comboBox");
+                    box.SelectedIndex = box.Items.Add("COM3");
+                    Find<Button>(dlg, "OK_button").PerformClick();
+                };
+                timer.Start();
+                port = new Brideno.WinForms.GlobalUIWinForms().GetComPort();
+                timer.Dispose();
+            });
+
+            Assert.Equal("COM3", port);
+        }
     }
 }
