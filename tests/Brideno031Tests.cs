@@ -247,5 +247,25 @@ namespace Tests
 
             Assert.Equal("COM3", port);
         }
+
+        /// <summary>
+        /// The PPK30 panel before a device is given to it: mode boxes and buttons do nothing.
+        /// </summary>
+        [Fact]
+        public void Pkk30PanelWithoutDeviceTakesClicksQuietly()
+        {
+            Run.UI(() =>
+            {
+                using (var f = new Form())
+                {
+                    var panel = new Brideno.Registrators.Forms.PKK30ControlPanel();
+                    f.Controls.Add(panel);
+                    f.Show();
+                    Find<CheckBox>(panel, "выход_метки_checkBox").Checked ^= true;
+                    foreach (var name in new[] { "SpeedPlus_button", "ImmOn_button", "Query_button", "Set_button" })
+                        Find<Button>(panel, name).PerformClick();
+                }
+            });
+        }
     }
 }
