@@ -267,5 +267,28 @@ namespace Tests
                 }
             });
         }
+
+        /// <summary>
+        /// The voltage window with the supply switch shown (V3 in DC mode) takes device data while
+        /// the current registrator is no Vulcan.
+        /// </summary>
+        [Fact]
+        public void VoltageFormWithSupplySwitchTakesDataWithoutVulcan()
+        {
+            var current = Registrator.Current;
+            Registrator.Current = null;
+            try
+            {
+                Run.UI(() =>
+                {
+                    using (var f = new VoltageSetForm(0, 0, true, ToolPowerMode.DC))
+                    {
+                        f.Show();
+                        f.OnDataReceived(null, new DataReceiveEventArgs(new RegData(), 0));
+                    }
+                });
+            }
+            finally { Registrator.Current = current; }
+        }
     }
 }
