@@ -200,7 +200,7 @@ namespace BrineNor.Horiz
 
             if (FileMode)
             {
-                using (FileStream fs = File.Open(HrzFileInfo.FullFileName, System.IO.FileMode.Open))
+                using (FileStream fs = File.Open(HrzFileInfo.FullFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
                 {
                     fs.Position = streemStart;
                     // Near the end fewer than dataNum blocks, possibly none, are returned; with

@@ -282,7 +282,7 @@ namespace Brideno.Registrators.Horiz
 
             if (FileMode)
             {
-                using (FileStream fs = File.Open(this.HrzFileInfo.FullFileName, System.IO.FileMode.Open))
+                using (FileStream fs = File.Open(this.HrzFileInfo.FullFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
                 {
                     fs.Position = pos;
                     for (int i = 0; i < count; i++)
