@@ -55,8 +55,8 @@ namespace Brideno
             // pixel (3,2) has index 3 + 2*100 = 203.
             int index = ix + iy * rowLength;
             int dstIndex = ix + iy * dstRowLength;
-            // Indexes below zero or past the last source pixel, and pixels outside the destination, are skipped rather than throwing.
-            if (index >= 0 && index < length && ix >= 0 && ix < dstRowLength && iy >= 0 && iy < dest.Height)
+            // Pixels outside the source or the destination are skipped rather than throwing or wrapping into the next row.
+            if (index >= 0 && index < length && ix >= 0 && ix < rowLength && ix < dstRowLength && iy >= 0 && iy < dest.Height)
             {
               pDst[dstIndex] = pSrc[index];
             }

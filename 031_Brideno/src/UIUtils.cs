@@ -101,7 +101,7 @@ namespace Brideno
             if (UnitConvert.ScaleFactor <= 1)
                 return originalCursor;
 
-            float scaleFactor = 1;
+            float scaleFactor = (float)UnitConvert.ScaleFactor;
 
             int newWidth = (int)(originalCursor.Size.Width * scaleFactor);
             int newHeight = (int)(originalCursor.Size.Height * scaleFactor);
@@ -175,10 +175,10 @@ namespace Brideno
                     {
                         //seek = w * y + x
                         int seek = j + i * width;
-                        // Offsets outside the source's pixel count, and pixels outside dest, are
-                        // skipped, so an area that extends past either bitmap does not read or write
-                        // outside its buffer. dest rows use dest's own width.
-                        if (seek >= 0 && seek < len && j >= 0 && j < dstWidth && i >= 0 && i < dest.Height)
+                        // Pixels outside source or dest are skipped, so an area that extends past
+                        // either bitmap does not read or write outside its buffer nor wrap into the
+                        // next row. dest rows use dest's own width.
+                        if (seek >= 0 && seek < len && j >= 0 && j < width && j < dstWidth && i >= 0 && i < dest.Height)
                             newpars[j + i * dstWidth] = pars[seek];
                     }
                 }
