@@ -123,7 +123,7 @@ namespace Tests
                 typeof(RegScript).GetMethod("ApplyMonitorCommand", flags).Invoke(script, new object[] { cmd });
             typeof(RegScript).GetMethod("UpdateMonitors", flags).Invoke(script, new object[] { new RegData(new ushort[2], new ushort[] { 65535, 65535 }), new RegistredData() });
             Assert.Equal("#1:-1", script.Monitors[0].Result);
-            Assert.Equal("#2:ErrFFFF", script.Monitors[1].Result);
+            Assert.Equal("#2:0xFFFF", script.Monitors[1].Result);
         }
 
         /// <summary>
