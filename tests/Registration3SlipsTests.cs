@@ -126,6 +126,22 @@ namespace Tests
             Assert.Equal("#2:0xFFFF", script.Monitors[1].Result);
         }
 
+        /// <summary>Script kb_monitor with a range around zero: -5-5 passes 0 and flags 7.</summary>
+        [Fact]
+        public void ScriptByteMonitorKeepsTheMinusOfItsRange()
+        {
+            string scp = Made.TempFile("r.regscp");
+            File.WriteAllLines(scp, new[] { "kb_monitor 1 -5-5" });
+            var script = new RegScript(scp, "");
+            var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            typeof(RegScript).GetMethod("ApplyMonitorCommand", flags).Invoke(script, new object[] { script.Commands.Single() });
+            var update = typeof(RegScript).GetMethod("UpdateMonitors", flags);
+            update.Invoke(script, new object[] { new RegData(new ushort[1], new ushort[] { 0 }), new RegistredData() });
+            Assert.True(script.Monitors[0].OK);
+            update.Invoke(script, new object[] { new RegData(new ushort[1], new ushort[] { 7 }), new RegistredData() });
+            Assert.False(script.Monitors[0].OK);
+        }
+
         /// <summary>
         /// Registration3.exe in script mode: hrz_update_firmware asks the update server (none set
         /// here) through the client the program hands on, and hrz_update_firmware_usb without a
@@ -194,6 +210,38 @@ namespace Tests
             {
                 cfg.DepthCoefficient = 100;
             }
+        }
+
+        /// <summary>Compare to current at the stored depth tells so and leaves the coefficient.</summary>
+        [Fact]
+        public void CompareToCurrentAtTheStoredDepthLeavesTheCoefficient()
+        {
+            var cfg = Reg3Config.Instance;
+            cfg.DepthCoefficient = 100;
+            using (var form = new Main_Form())
+            {
+                Set(form, "depthCm", 9000);
+                Set(form, "baselineDepthCm", 0);
+                Set(form, "currentData", new RegData(new ushort[1], new ushort[1]) { DepthCM = 9000, Nabeg = 50 });
+                WithEnter(form, "ShowRegistrationReport");
+                Assert.Equal(100m, cfg.DepthCoefficient);
+            }
+        }
+
+        /// <summary>A closed statistics dialog no longer follows the graph's cursor.</summary>
+        [Fact]
+        public void ClosedStatisticsDialogLeavesTheGraphCursor()
+        {
+            string saved = RegPaths.ExecutablePath;
+            using (var form = FormWithPlanshet("R3"))
+            {
+                Field<ToolStripMenuItem>(form, "statistics_MenuItem").PerformClick();
+                var dlg = Application.OpenForms.OfType<Brideno.Dialogs.Registration.StatisticForm>().Single();
+                dlg.Close();
+                var handlers = Field<Delegate>(Field<GraphPaneControl>(form, "graphPane"), "CursorWasSet");
+                Assert.DoesNotContain(dlg, handlers?.GetInvocationList().Select(d => d.Target) ?? new object[0]);
+            }
+            RegPaths.ExecutablePath = saved;
         }
 
         /// <summary>
