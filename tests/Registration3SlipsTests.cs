@@ -228,6 +228,26 @@ namespace Tests
             }
         }
 
+        /// <summary>The constants import takes the curve name from the folder's .crc file.</summary>
+        [Fact]
+        public void ConstantsImportTakesTheCurveNameFromTheCrcFile()
+        {
+            string saved = RegPaths.ExecutablePath;
+            using (var form = FormWithPlanshet("R3"))
+            {
+                string folder = Path.GetDirectoryName(Made.TempFile("devn0012.gk"));
+                File.WriteAllText(Path.Combine(folder, "names.crc"), ".gk=GKNEW");
+                File.WriteAllLines(Path.Combine(folder, "devn0012.gk"), new[] { "1 2", "K1 K2" });
+                string constants = RegPaths.ConstPath + "pts#8570";
+                Directory.CreateDirectory(RegPaths.ConstPath);
+                new ConstantsCollection().Save(constants);
+                typeof(Main_Form).GetMethod("LoadPlanshetData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { folder, ".gk", "GK", false, "pts" });
+                var col = ConstantsCollection.FromFile(constants);
+                Assert.NotNull(col.GetCurveConstants("0012", "GKNEW"));
+            }
+            RegPaths.ExecutablePath = saved;
+        }
+
         /// <summary>A closed statistics dialog no longer follows the graph's cursor.</summary>
         [Fact]
         public void ClosedStatisticsDialogLeavesTheGraphCursor()
