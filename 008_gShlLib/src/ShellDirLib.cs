@@ -47,7 +47,7 @@ namespace gShlLib
             // FindConnectionPoint fails when the container has no connection point for this GUID,
             // and the exception leaves m_ConnectionPoint null.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint) ppCP;
+            this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
         }
     }
@@ -86,7 +86,7 @@ namespace gShlLib
                 0x5e, 120, 0x11, 0x90, 0x4d, 0x39, 0x48, 0x48, 0x9d, 0x11, 0xe0, 90, 0x2f, 240, 0x9f, 0xc9
              });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint) ppCP;
+            this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
         }
     }
@@ -209,7 +209,7 @@ namespace gShlLib
                 0xc2, 250, 0xf6, 0x8e, 0x17, 0xd7, 0xd8, 0x11, 0x89, 0x6b, 0, 4, 0xac, 0xc5, 3, 0xb1
              });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint) ppCP;
+            this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
         }
     }

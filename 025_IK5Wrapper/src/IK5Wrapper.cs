@@ -482,16 +482,16 @@ namespace IK5Wrapper
 		{
 
 			// инициализация выходных значений
-			ZI_025_A_MS = ZI_025_R_MS = (Single?)null;
-			ZI_050_A_MS = ZI_050_R_MS = (Single?)null;
-			ZI_075_A_MS = ZI_075_R_MS = (Single?)null;
-			ZI_125_A_MS = ZI_125_R_MS = (Single?)null;
-			ZI_200_A_MS = ZI_200_R_MS = (Single?)null;
-			ZI_025_A_OMM = ZI_025_R_OMM = (Single?)null;
-			ZI_050_A_OMM = ZI_050_R_OMM = (Single?)null;
-			ZI_075_A_OMM = ZI_075_R_OMM = (Single?)null;
-			ZI_125_A_OMM = ZI_125_R_OMM = (Single?)null;
-			ZI_200_A_OMM = ZI_200_R_OMM = (Single?)null;
+			ZI_025_A_MS = ZI_025_R_MS = null;
+			ZI_050_A_MS = ZI_050_R_MS = null;
+			ZI_075_A_MS = ZI_075_R_MS = null;
+			ZI_125_A_MS = ZI_125_R_MS = null;
+			ZI_200_A_MS = ZI_200_R_MS = null;
+			ZI_025_A_OMM = ZI_025_R_OMM = null;
+			ZI_050_A_OMM = ZI_050_R_OMM = null;
+			ZI_075_A_OMM = ZI_075_R_OMM = null;
+			ZI_125_A_OMM = ZI_125_R_OMM = null;
+			ZI_200_A_OMM = ZI_200_R_OMM = null;
 			
 			// copy "raw" data
 			Double A    , R    ;

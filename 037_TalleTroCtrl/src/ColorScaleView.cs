@@ -63,7 +63,7 @@ namespace TalleTro.Ctrl
             {
                 // Reference check, so reassigning the same instance never adds the handler a
                 // second time.
-                if ((object)_model == (object)value)
+                if (_model == value)
                 {
                     return;
                 }

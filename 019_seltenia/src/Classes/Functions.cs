@@ -82,7 +82,7 @@ namespace seltenia.Classes
         }
         public static ushort PreobrHLunsigned(byte a, byte b)
         {
-            return (ushort)(((byte)(a << 1) & 0x3f) * 0x100 + ((b << 7) & 0x100) + ((byte)(b) & 0x7F));
+            return (ushort)(((byte)(a << 1) & 0x3f) * 0x100 + ((b << 7) & 0x100) + (b & 0x7F));
         }
     }
 }

@@ -215,7 +215,7 @@ namespace seltenia.Classes
                             else if (z.Equals(Type.GetType("seltenia.Classes.Inter.IRegistr")))
                             {
                                 IRegistr ob = (IRegistr)Activator.CreateInstance(t);
-                                Registrs.Add((IRegistr)ob);
+                                Registrs.Add(ob);
                                 break;
                             }
 

@@ -82,7 +82,7 @@ namespace VideoCapture
 	        if (Module.IsWindow(hWnd) != 0)
 	            Module.SendMessageA(hWnd , WM_CAP_SET_PREVIEWRATE , (uint)iPreviewRate, 0);
 	        if (Module.IsWindow(hWnd) != 0)
-	            Module.SendMessageA(hWnd , WM_CAP_SET_SCALE , (uint)(bPreviewScalesIt ?  1u : 0u), 0);
+	            Module.SendMessageA(hWnd , WM_CAP_SET_SCALE , bPreviewScalesIt ?  1u : 0u, 0);
 	        // Only the result of the preview switch is returned; failures to set rate or scale are
 	        // not reported.
 	        return ((Module.IsWindow(hWnd) != 0 ? Module.SendMessageA(hWnd, WM_CAP_SET_PREVIEW , ((OnOf ? 1u : 0u)), 0) : 0) != 0);
@@ -149,7 +149,7 @@ namespace VideoCapture
                 b = (Bitmap)id.GetData(b.GetType());
                 
             }
-            return (Bitmap)b;
+            return b;
         }
     }
 }
