@@ -189,8 +189,7 @@ namespace GarteDex {
 
             // Adress may name one cell or an area such as A1:B3. A bad address throws a COM
             // exception, which only GetValue and SetValue wrap in ExcelException.
-            object currentCell = ws.get_Range(Adress, Missing.Value);
-            return currentCell;
+            return ws.get_Range(Adress, Missing.Value);
         }
 
         public object GetRange(string Adress1, string Adress2, string list)
@@ -202,8 +201,7 @@ namespace GarteDex {
             }
 
             // Adress1 and Adress2 are opposite corners of the rectangle.
-            object currentCell = ws.get_Range(Adress1, Adress2);
-            return currentCell;
+            return ws.get_Range(Adress1, Adress2);
         }
 
         public bool ListExists(string list)

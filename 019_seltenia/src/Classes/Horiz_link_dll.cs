@@ -379,8 +379,7 @@ namespace seltenia.Classes
 
                 fixed (byte* ddd = &b[0])
                 {
-                    bool resulttt = er_mes(SendString(ddd), true);
-                    return resulttt;
+                    return er_mes(SendString(ddd), true);
                 }
             }
             else
@@ -690,7 +689,7 @@ namespace seltenia.Classes
                     er = Set_module(n);
                     if (er == 0)
                         n0 = n;
-                    bool resultyt = er_mes(er, true);
+                    er_mes(er, true);
                     System.Threading.Thread.Sleep(50); 
                     return er;
                 }
