@@ -180,10 +180,10 @@ namespace TalleTro.Ctrl
         {
             // Hit window is one marker wide. With MarkerSize 10 and Width 200 it is 0.05, so a
             // click at x = 100 (0.5) hits stops between 0.475 and 0.525.
-            double num = MarkerSizeAsOffset();
-            Offset offset = Offset.Safe((double)PointToOffset(p) - num / 2.0);
-            Offset offset2 = Offset.Safe((double)PointToOffset(p) + num / 2.0);
-            if (Model.FindOffsetInRange(offset, offset2, out int index))
+            double markerWidth = MarkerSizeAsOffset();
+            Offset low = Offset.Safe((double)PointToOffset(p) - markerWidth / 2.0);
+            Offset high = Offset.Safe((double)PointToOffset(p) + markerWidth / 2.0);
+            if (Model.FindOffsetInRange(low, high, out int index))
             {
                 Model.Select(index);
             }
@@ -223,7 +223,7 @@ namespace TalleTro.Ctrl
             pe.Graphics.SmoothingMode = SmoothingMode.HighQuality;
             // The bar is drawn as 100 bands, matching the 100-step palette. Each band is widened
             // by half a pixel so rounding leaves no gaps between neighbours.
-            float num = Orientation == Orientation.Horizontal ? ((float)base.Width / 100f) : ((float)base.Height / 100f);
+            float bandSize = Orientation == Orientation.Horizontal ? ((float)base.Width / 100f) : ((float)base.Height / 100f);
             SolidBrush solidBrush = new SolidBrush(Color.Black);
             for (int i = 0; i < 100; i++)
             {
@@ -234,29 +234,29 @@ namespace TalleTro.Ctrl
                     // The bar leaves a MarkerSize strip along the bottom, or along the right edge
                     // when vertical, where the markers are drawn.
                     rect.Height = base.Height - MarkerSize;
-                    rect.Width = num + 0.5f;
-                    rect.X = (float)i * num;
+                    rect.Width = bandSize + 0.5f;
+                    rect.X = (float)i * bandSize;
                     rect.Y = 0f;
                 }
                 else
                 {
-                    rect.Height = num + 0.5f;
+                    rect.Height = bandSize + 0.5f;
                     rect.Width = base.Width - MarkerSize;
                     rect.X = 0f;
-                    rect.Y = (float)i * num;
+                    rect.Y = (float)i * bandSize;
                 }
                 pe.Graphics.FillRectangle(solidBrush, rect);
             }
             Pen pen = new Pen(Color.Black);
-            SolidBrush solidBrush2 = new SolidBrush(Color.Black);
+            SolidBrush labelBrush = new SolidBrush(Color.Black);
             foreach (ColorStop<Offset> model in Model)
             {
-                int num2 = (int)((double)model.Value * (double)((Orientation == Orientation.Horizontal) ? base.Width : base.Height));
+                int markerPos = (int)((double)model.Value * (double)((Orientation == Orientation.Horizontal) ? base.Width : base.Height));
                 solidBrush.Color = model.Color;
-                pe.Graphics.FillPolygon(solidBrush, Marker(num2));
-                solidBrush2.Color = InvertColor(model.Color);
+                pe.Graphics.FillPolygon(solidBrush, Marker(markerPos));
+                labelBrush.Color = InvertColor(model.Color);
                 // Label is centred on the stop along the axis and centred across the bar.
-                GraphicsExtensions.DrawText(pe.Graphics, ToValue((double)model.Value).ToString("F1"), Font, solidBrush2, (Orientation == Orientation.Horizontal) ? num2 : ((base.Width - MarkerSize) / 2), (Orientation == Orientation.Vertical) ? num2 : ((base.Height - MarkerSize) / 2), ContentAlignment.MiddleCenter);
+                GraphicsExtensions.DrawText(pe.Graphics, ToValue((double)model.Value).ToString("F1"), Font, labelBrush, (Orientation == Orientation.Horizontal) ? markerPos : ((base.Width - MarkerSize) / 2), (Orientation == Orientation.Vertical) ? markerPos : ((base.Height - MarkerSize) / 2), ContentAlignment.MiddleCenter);
             }
             if (Model.HasSelection)
             {
@@ -264,12 +264,12 @@ namespace TalleTro.Ctrl
                 // closes the triangle.
                 pe.Graphics.DrawLines(pen, Marker((int)((double)Model.SelectedOffset * (double)((Orientation == Orientation.Horizontal) ? base.Width : base.Height))));
             }
-            solidBrush2.Color = InvertColor(Model.MinColor);
-            GraphicsExtensions.DrawText(pe.Graphics, Model.MinValue.ToString("F1"), Font, solidBrush2, (Orientation == Orientation.Horizontal) ? 0 : ((base.Width - MarkerSize) / 2), (Orientation == Orientation.Vertical) ? 0 : ((base.Height - MarkerSize) / 2), ((Orientation == Orientation.Horizontal) ? ContentAlignment.MiddleLeft : ContentAlignment.TopCenter));
-            solidBrush2.Color = InvertColor(Model.MaxColor);
-            GraphicsExtensions.DrawText(pe.Graphics, Model.MaxValue.ToString("F1"), Font, solidBrush2, (Orientation == Orientation.Horizontal) ? base.Width : ((base.Width - MarkerSize) / 2), (Orientation == Orientation.Vertical) ? base.Height : ((base.Height - MarkerSize) / 2), (Orientation == Orientation.Horizontal) ? ContentAlignment.MiddleRight : ContentAlignment.BottomCenter);
+            labelBrush.Color = InvertColor(Model.MinColor);
+            GraphicsExtensions.DrawText(pe.Graphics, Model.MinValue.ToString("F1"), Font, labelBrush, (Orientation == Orientation.Horizontal) ? 0 : ((base.Width - MarkerSize) / 2), (Orientation == Orientation.Vertical) ? 0 : ((base.Height - MarkerSize) / 2), ((Orientation == Orientation.Horizontal) ? ContentAlignment.MiddleLeft : ContentAlignment.TopCenter));
+            labelBrush.Color = InvertColor(Model.MaxColor);
+            GraphicsExtensions.DrawText(pe.Graphics, Model.MaxValue.ToString("F1"), Font, labelBrush, (Orientation == Orientation.Horizontal) ? base.Width : ((base.Width - MarkerSize) / 2), (Orientation == Orientation.Vertical) ? base.Height : ((base.Height - MarkerSize) / 2), (Orientation == Orientation.Horizontal) ? ContentAlignment.MiddleRight : ContentAlignment.BottomCenter);
             solidBrush.Dispose();
-            solidBrush2.Dispose();
+            labelBrush.Dispose();
             pen.Dispose();
         }
 
