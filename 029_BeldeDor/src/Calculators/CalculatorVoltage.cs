@@ -31,7 +31,7 @@ namespace BeldeDor.Calculators
             }
             this.period = inputParameters.Period;
             this.UpdateK();
-            double value2 = this.Execute(value);
+            double smoothed = this.Execute(value);
             // Adjusts only for a voltage within 900–1800, a smoothed channel within 10–48, and a
             // deviation of at least the delta. Otherwise the measured voltage passes through
             // unchanged.
@@ -39,17 +39,17 @@ namespace BeldeDor.Calculators
             {
                 return;
             }
-            if ((value2 < 10.0) || (value2 > 0x30))
+            if ((smoothed < 10.0) || (smoothed > 0x30))
             {
                 return;
             }
-            if (Math.Abs((double) (value2 - this.sgrParameters.VoltageAmChannel)) < this.sgrParameters.VoltageAmChannelDelta)
+            if (Math.Abs((double) (smoothed - this.sgrParameters.VoltageAmChannel)) < this.sgrParameters.VoltageAmChannelDelta)
             {
                 return;
             }
             // The error is clamped to ±10 channels, square-rooted and halved, so the step is at
             // most about ±1.58. For example, an error of 4 gives +1.
-            double val = this.sgrParameters.VoltageAmChannel - value2;
+            double val = this.sgrParameters.VoltageAmChannel - smoothed;
             val = Math.Min(val, 10.0);
             val = Math.Max(val, -10.0);
             val = Math.Sqrt(Math.Abs(val)) * ((val < 0.0) ? -1.0 : 1.0);
