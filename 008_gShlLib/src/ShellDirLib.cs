@@ -166,8 +166,8 @@ namespace gShlLib
                             IgPaletteObjectEvents_SinkHelper helper = (IgPaletteObjectEvents_SinkHelper) this.m_aEventSinkHelpers[i];
                             if (helper.m_OnDlgApplyDelegate != null)
                             {
-                                bool flag = helper.m_OnDlgApplyDelegate.Equals(value);
-                                if (flag)
+                                bool sameHandler = helper.m_OnDlgApplyDelegate.Equals(value);
+                                if (sameHandler)
                                 {
                                     this.m_aEventSinkHelpers.RemoveAt(i);
                                     // Unadvise runs after the sink is dropped from the list, so if
