@@ -267,7 +267,7 @@ namespace seltenia
             // Any failure in this tick, such as a missing key, a short reply or a grid without
             // enough columns, is swallowed and the grids keep their last values.
             try {
-            int num =this.prop_bat["NumRegistr"];
+            int numRegistr =this.prop_bat["NumRegistr"];
             // The timer keeps running only while SendString_ reports success, so one failed send
             // stops polling until the interval is chosen again.
             test_timer.Enabled = this.horDlllink.SendString_("gd", this.numModul);
@@ -281,10 +281,10 @@ namespace seltenia
 
             // Array sizes come from Param_count and must match what ConvertSrcToKB and test_ev
             // expect.
-            ushort[] pr = new ushort[this.registrs[num].Param_count];
-            ushort[] PriborSource = new ushort[this.registrs[num].Param_count];
+            ushort[] pr = new ushort[this.registrs[numRegistr].Param_count];
+            ushort[] PriborSource = new ushort[this.registrs[numRegistr].Param_count];
 
-            this.registrs[num].ConvertSrcToKB(str, ref pr);
+            this.registrs[numRegistr].ConvertSrcToKB(str, ref pr);
 
             int numPribor = this.prop_bat["PribType1"];
 
@@ -292,22 +292,22 @@ namespace seltenia
              // type "PribType1".
              this.pribors[numPribor].ConvertSrcToKB(str, ref PriborSource);
 
-            string[] NameReg = new string[this.registrs[num].Param_count];
-            string[] ValueReg = new string[this.registrs[num].Param_count];
+            string[] NameReg = new string[this.registrs[numRegistr].Param_count];
+            string[] ValueReg = new string[this.registrs[numRegistr].Param_count];
 
             string[] NamePrib = new string[this.pribors[numPribor].Param_count];
             string[] ValuePrib = new string[this.pribors[numPribor].Param_count];
 
                 this.horizcom.test_ev(pr, PriborSource, 
                 ref NameReg, ref ValueReg, ref NamePrib, ref ValuePrib,
-                this.registrs[num].Param_count, 
+                this.registrs[numRegistr].Param_count, 
                 this.pribors[numPribor].Param_count);
 
 
             // Column i of the grid holds parameter i, so each grid needs at least Param_count
             // columns.
-            SGReg.ColumnCount = this.registrs[num].Param_count;
-            for (int i = 0; i < this.registrs[num].Param_count; i++)
+            SGReg.ColumnCount = this.registrs[numRegistr].Param_count;
+            for (int i = 0; i < this.registrs[numRegistr].Param_count; i++)
             {
                 SGReg[i, 0].Value = NameReg[i];
                 SGReg[i, 1].Value = ValueReg[i];                
