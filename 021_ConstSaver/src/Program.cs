@@ -36,9 +36,9 @@ namespace ConstSaver
 						Console.WriteLine("combine");
 						// All arguments are rescanned, so "file=" entries may come before or after
 						// "-combine"; ToLower also lowercases the path.
-						foreach (string param2 in args)
+						foreach (string arg in args)
 						{
-							string[] pars = param2.Trim().Trim('"').ToLower().Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
+							string[] pars = arg.Trim().Trim('"').ToLower().Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
 							if (pars.Length == 2 && pars[0] == "file" && File.Exists(pars[1]))
 							{
 								Console.WriteLine("file=" + pars[1]);
@@ -100,9 +100,9 @@ namespace ConstSaver
 						// The live file's curve constants are copied onto the backup copy, which
 						// is then saved over the live file, so curves survive while everything
 						// else reverts to the backup.
-						ConstantsCollection consts2 = ConstantsCollection.FromFile(f);
+						ConstantsCollection liveConsts = ConstantsCollection.FromFile(f);
 
-						foreach (var d in consts2.Collection)
+						foreach (var d in liveConsts.Collection)
 						{
 							foreach (var c in d.Collection)
 								consts.SetCurveConstants(d.Number, c);
