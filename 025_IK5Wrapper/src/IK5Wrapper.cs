@@ -1000,7 +1000,7 @@ namespace IK5Wrapper
                     }
 				}
 
-				List<String> result2 = new List<String>();
+				List<String> nonEmptyLines = new List<String>();
 				foreach (String s in result)
 				{
 					if (String.IsNullOrEmpty(s))
@@ -1008,10 +1008,10 @@ namespace IK5Wrapper
 					if (s.Trim().Length == 0 )
 						continue;
 
-					result2.Add(s);
+					nonEmptyLines.Add(s);
 				}
 
-				String[] mtr_str = result2.ToArray();
+				String[] mtr_str = nonEmptyLines.ToArray();
 				// Exactly 16 rows of 20 numbers are required; any other count rejects the whole
 				// matrix, and the stored matrix is left unchanged.
 				if (mtr_str.Length != matrixRows) return false;
