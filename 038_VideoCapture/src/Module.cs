@@ -17,19 +17,19 @@ static class Module
 {
     // Methods
     [DllImport("avicap32.dll"), SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int capGetDriverDescriptionA(uint p0, sbyte* p1, int p2, sbyte* p3, int p4);
+    public static extern unsafe int capGetDriverDescriptionA(uint wDriverIndex, sbyte* lpszName, int cbName, sbyte* lpszVer, int cbVer);
     /// <summary>
     /// Returns the message result as an int; callers treat zero as failure.
     /// </summary>
     [DllImport("user32.dll"), SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int SendMessageA(HWND__* p0, uint p1, uint p2, int p3);
+    public static extern unsafe int SendMessageA(HWND__* hWnd, uint Msg, uint wParam, int lParam);
     /// <summary>
     /// Nonzero means the handle still names an existing window.
     /// </summary>
     [DllImport("user32.dll"), SuppressUnmanagedCodeSecurity]
-    public static extern  unsafe int IsWindow(HWND__* p0);
+    public static extern  unsafe int IsWindow(HWND__* hWnd);
     [DllImport("avicap32.dll"), SuppressUnmanagedCodeSecurity]
-    public static extern unsafe HWND__* capCreateCaptureWindowA(sbyte* p0, uint p1, int p2, int p3, int p4, int p5, HWND__* p6, int p7);
+    public static extern unsafe HWND__* capCreateCaptureWindowA(sbyte* lpszWindowName, uint dwStyle, int x, int y, int nWidth, int nHeight, HWND__* hwndParent, int nID);
 }
 
 /// <summary>
