@@ -317,7 +317,7 @@ namespace TalleTro.Ctrl
             {
                 // Built only when null. Endpoints 0 and 1 take the model's min and max colors, and
                 // the stops fill the points between.
-                _palette = new DiscreteColorScale.Builder(100).Min(0.0, Model.MinColor).Max(1.0, Model.MaxColor)
+                _palette = new DiscreteColorScale.Builder(PaletteSize).Min(0.0, Model.MinColor).Max(1.0, Model.MaxColor)
                     .Offsets(Model)
                     .Build();
             }
