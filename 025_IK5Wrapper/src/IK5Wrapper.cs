@@ -791,8 +791,8 @@ namespace IK5Wrapper
 			if (k      == null) throw new ArgumentNullException("k");
 			if (phi    == null) throw new ArgumentNullException("phi");
 
-			Boolean[] quality = Enumerable.Repeat<Boolean>(true, 5).ToArray<Boolean>();
-			for (Int32 probe = 0; probe < 5; probe++ )
+			Boolean[] quality = Enumerable.Repeat<Boolean>(true, probesCount).ToArray<Boolean>();
+			for (Int32 probe = 0; probe < probesCount; probe++ )
 			{
 				// Row 15 holds the zero readings, with four columns per probe: A+, A−, R+ and R−.
 				// Rows probe·3 through probe·3+2 hold that probe's three calibration measurements.
