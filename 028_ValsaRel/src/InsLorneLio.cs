@@ -1026,7 +1026,7 @@ namespace ValsaRel
             float correctionX = 0f;
             float correctionY = 0f;
             float correctionZ = 0f;
-            if (temperatureCorrectionFerroCoeffs != null && temperatureCorrectionFerroCoeffs.X.Length == 4 && temperatureCorrectionFerroCoeffs.Y.Length == 4 && temperatureCorrectionFerroCoeffs.Z.Length == 4)
+            if (temperatureCorrectionFerroCoeffs != null && temperatureCorrectionFerroCoeffs.X.Length == temperatureCoeffsSize && temperatureCorrectionFerroCoeffs.Y.Length == temperatureCoeffsSize && temperatureCorrectionFerroCoeffs.Z.Length == temperatureCoeffsSize)
             {
                 correctionX = CalcTA(T, temperatureCorrectionFerroCoeffs.X);
                 correctionY = CalcTA(T, temperatureCorrectionFerroCoeffs.Y);
