@@ -147,7 +147,7 @@ namespace seltenia
             this.Name = "horizontal_form";
             this.Text = "АГС \"Горизонталь\" (ЗАО НПФ Сигма г.Уфа)";
             this.Load += new System.EventHandler(this.horizontal_form_Load);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Form1_FormClosed);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.horizontal_form_FormClosed);
             this.modules_tab_control.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();

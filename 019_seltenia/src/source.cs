@@ -407,7 +407,7 @@ namespace seltenia
         /// Stops the link once the window has closed, after the module controls have stopped using
         /// it.
         /// </summary>
-        private void Form1_FormClosed(object sender, FormClosedEventArgs e)
+        private void horizontal_form_FormClosed(object sender, FormClosedEventArgs e)
         {
             horizcom.Stop();
         }
