@@ -60,14 +60,14 @@ namespace ZendaRo.CO73
             {
                 // Work mode measures the averaged near and far sources at indices 14 and 19. Every
                 // other non-test mode uses indices 16 and 21.
-                this.res0 = GetResolution(datas[14], (double)ResBaseChanel, a, b,  0.2);
-                this.res1 = GetResolution(datas[19], (double)ResBaseChanel, a, b,  0.2);
+                this.res0 = GetResolution(datas[14], ResBaseChanel, a, b,  0.2);
+                this.res1 = GetResolution(datas[19], ResBaseChanel, a, b,  0.2);
 
             }
             else
             {
-                this.res0 = GetResolution(datas[16], (double)ResBaseChanel, a, b,  0.2);
-                this.res1 = GetResolution(datas[21], (double)ResBaseChanel, a, b,  0.2);
+                this.res0 = GetResolution(datas[16], ResBaseChanel, a, b,  0.2);
+                this.res1 = GetResolution(datas[21], ResBaseChanel, a, b,  0.2);
             }
         }
 
@@ -79,45 +79,41 @@ namespace ZendaRo.CO73
         private ResData GetResolution(RawDataSource data, double chnl, double a, double b, double maxRes)
         {
             // Half-width of the search window in channels, for example 100 * 0.2 = 20.
-            double num = chnl * maxRes;
+            double delta = chnl * maxRes;
             // Moves the centre down so the window's upper end lands on data.Count. Example: with
-            // Count 100, chnl 90 and num 18, the centre moves to 82.
-            bool flag = chnl + num >= (double)data.Count;
-            if (flag)
+            // Count 100, chnl 90 and delta 18, the centre moves to 82.
+            if (chnl + delta >= data.Count)
             {
-                chnl -= (chnl + num - (double)data.Count);
+                chnl -= (chnl + delta - data.Count);
             }
-            bool flag2 = chnl - num < 0.0;
-            if (flag2)
+            if (chnl - delta < 0.0)
             {
-                chnl -= (chnl + num);
+                chnl -= (chnl + delta);
             }
             ResData result = default(ResData);
             // The lower bound is clamped at 0 and the upper bound at Count-1, so the scan below
             // never indexes outside the spectrum.
-            int num2 = (int)((chnl > num) ? (chnl - num) : 0.0);
-            int num3 = (int)((chnl + num < (double)data.Count) ? (chnl + num) : ((double)data.Count - 1.0));
-            int num4 = num2;
-            double num5 = data[num2];
-            for (int i = num2 + 1; i <= num3; i++)
+            int windowStart = (int)((chnl > delta) ? (chnl - delta) : 0.0);
+            int windowEnd = (int)((chnl + delta < data.Count) ? (chnl + delta) : (data.Count - 1.0));
+            int maxIdx = windowStart;
+            double maxY = data[windowStart];
+            for (int i = windowStart + 1; i <= windowEnd; i++)
             {
-                bool flag3 = data[i] > num5;
-                if (flag3)
+                if (data[i] > maxY)
                 {
-                    num5 = data[i];
-                    num4 = i;
+                    maxY = data[i];
+                    maxIdx = i;
                 }
             }
             // Rescales the energy factor so that the channel the window was centred on maps onto
             // the peak found. Because b is 0, this factor cancels out of Resolution below.
             a *= chnl;
-            a /= (double)num4;
+            a /= maxIdx;
             // A maximum sitting on a window edge means no real peak was found inside the window.
             // The result is then the fixed value 100% with placeholder positions and amplitudes of
             // 1.
-            bool flag4 = num4 == num2 || num4 == num3;
             ResData result2;
-            if (flag4)
+            if (maxIdx == windowStart || maxIdx == windowEnd)
             {
                 result.RAmp = (result.LAmp = (result.PeakAmp = 1.0));
                 result.RPos = (result.LPos = (result.PeakPos = 1.0));
@@ -128,95 +124,90 @@ namespace ZendaRo.CO73
             {
                 // The valleys and half-height crossings are looked for only within ±20 channels of
                 // the peak, clamped to the spectrum.
-                num2 = ((num4 > 20) ? (num4 - 20) : 0);
-                num3 = ((num4 + 20 < data.Count) ? (num4 + 20) : (data.Count - 1));
-                result.PeakPos = (double)num4;
-                result.PeakAmp = num5;
-                int num6 = num4;
-                double num7 = num5;
+                windowStart = ((maxIdx > 20) ? (maxIdx - 20) : 0);
+                windowEnd = ((maxIdx + 20 < data.Count) ? (maxIdx + 20) : (data.Count - 1));
+                result.PeakPos = maxIdx;
+                result.PeakAmp = maxY;
+                int leftPos = maxIdx;
+                double leftY = maxY;
                 // The search starts two channels away from the peak so the peak's own neighbour
                 // can't be taken as the valley. The loop keeps the lowest value seen, and the
                 // earliest index wins on ties because the comparison is strict.
-                for (int j = num4 - 2; j >= num2; j--)
+                for (int j = maxIdx - 2; j >= windowStart; j--)
                 {
-                    bool flag5 = data[j] < num7;
-                    if (flag5)
+                    if (data[j] < leftY)
                     {
-                        num7 = data[j];
-                        num6 = j;
+                        leftY = data[j];
+                        leftPos = j;
                     }
                 }
-                result.LPos = (double)num6;
-                result.LAmp = num7;
-                int num8 = num4;
-                double num9 = num5;
-                // The right valley is searched the same way, but num3 is excluded here, unlike in
+                result.LPos = leftPos;
+                result.LAmp = leftY;
+                int rightPos = maxIdx;
+                double rightY = maxY;
+                // The right valley is searched the same way, but windowEnd is excluded here, unlike in
                 // the left scan.
-                for (int k = num4 + 2; k < num3; k++)
+                for (int k = maxIdx + 2; k < windowEnd; k++)
                 {
-                    bool flag6 = data[k] < num9;
-                    if (flag6)
+                    if (data[k] < rightY)
                     {
-                        num9 = data[k];
-                        num8 = k;
+                        rightY = data[k];
+                        rightPos = k;
                     }
                 }
-                result.RPos = (double)num8;
-                result.RAmp = num9;
+                result.RPos = rightPos;
+                result.RAmp = rightY;
                 // Each side has its own half-height level, taken midway between the peak and that
                 // side's valley. Example: peak 1000 with valley 200 gives a level of 600.
-                double num10 = (num5 + num7) / 2.0;
-                double num11 = (num5 + num9) / 2.0;
-                result.y0 = num10;
-                result.y1 = num11;
-                num6 = num2;
-                num8 = num3;
-                for (int l = num4 - 1; l >= num2; l--)
+                double halfMaxL = (maxY + leftY) / 2.0;
+                double halfMaxR = (maxY + rightY) / 2.0;
+                result.y0 = halfMaxL;
+                result.y1 = halfMaxR;
+                leftPos = windowStart;
+                rightPos = windowEnd;
+                for (int l = maxIdx - 1; l >= windowStart; l--)
                 {
                     // Takes the first channel left of the peak that lies below the level while its
                     // right neighbour lies above it. A channel exactly equal to the level never
                     // matches.
-                    bool flag7 = data[l] < num10 && data[l + 1] > num10;
-                    if (flag7)
+                    if (data[l] < halfMaxL && data[l + 1] > halfMaxL)
                     {
-                        num6 = l;
+                        leftPos = l;
                         break;
                     }
                 }
-                for (int m = num4 + 1; m < num3; m++)
+                for (int m = maxIdx + 1; m < windowEnd; m++)
                 {
-                    bool flag8 = data[m] < num11 && data[m - 1] > num11;
-                    if (flag8)
+                    if (data[m] < halfMaxR && data[m - 1] > halfMaxR)
                     {
-                        num8 = m;
+                        rightPos = m;
                         break;
                     }
                 }
-                double num12 = 0.0;
+                double width = 0.0;
                 // If either side never crosses its level, the width falls back to the whole ±20
                 // span and x0/x1 mark its ends instead of interpolated points.
-                bool flag9 = num6 == num2 || num8 == num3;
-                if (flag9)
+                if (leftPos == windowStart || rightPos == windowEnd)
                 {
-                    num12 = (double)(num3 - num2);
-                    result.x0 = (double)num2;
-                    result.x1 = (double)num3;
+                    width = windowEnd - windowStart;
+                    result.x0 = windowStart;
+                    result.x1 = windowEnd;
                 }
                 else
                 {
                     // Linear interpolation between the two channels that bracket the level gives
                     // fractional crossing positions. Example: data 500 then 700 at level 600 gives
-                    // x0 = num6 + 0.5.
-                    result.x0 = (double)num6 + (num10 - data[num6]) / (data[num6 + 1] - data[num6]);
-                    result.x1 = (double)(num8 - 1) + (num11 - data[num8 - 1]) / (data[num8] - data[num8 - 1]);
-                    num12 += result.x1;
-                    num12 -= result.x0;
+                    // x0 = leftPos + 0.5.
+                    result.x0 = leftPos + (halfMaxL - data[leftPos]) / (data[leftPos + 1] - data[leftPos]);
+                    result.x1 = rightPos - 1 + (halfMaxR - data[rightPos - 1]) / (data[rightPos] - data[rightPos - 1]);
+                    width += result.x1;
+                    width -= result.x0;
                 }
-                double num13 = a * result.PeakPos + b;
-                double num14 = num12 * a;
+                double mu = a * result.PeakPos + b;
+                double deltaMu = width * a;
                 // Width over position in percent. Example: peak 100 with x0 95.5 and x1 104.5
                 // gives 9 / 100 * 100 = 9%.
-                result.Resolution = num14 / num13 * 100.0;
+                result.Resolution = deltaMu / mu * 100.0;
                 result2 = result;
             }
             return result2;
@@ -229,20 +220,19 @@ namespace ZendaRo.CO73
         private double CalcSum(int datas_idx, int start, int stop)
         {
             if (stop >= this.datas[datas_idx].Count) stop = this.datas[datas_idx].Count - 1;
-            bool flag = start > stop;
             double result;
-            if (flag)
+            if (start > stop)
             {
                 result = 0.0;
             }
             else
             {
-                double num = 0.0;
+                double sum = 0.0;
                 for (int i = start; i <= stop; i++)
                 {
-                    num += (double)this.datas[datas_idx][i];
+                    sum += this.datas[datas_idx][i];
                 }
-                result = num;
+                result = sum;
             }
             return result;
         }
