@@ -264,8 +264,7 @@ namespace BrineNor
             var frm = new ShiftDepthWindow();
             if (frm.ShowDialogGetOwner() == true)
             {
-                var result = await Task.FromResult(frm.SelectedShift);
-                return result;
+                return await Task.FromResult(frm.SelectedShift);
             }
             return null;
         }

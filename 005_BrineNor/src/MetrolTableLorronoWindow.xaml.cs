@@ -33,8 +33,7 @@ namespace BrineNor
             Chart.XScaleValueToText = val =>
             {
                 var dt = DateTime.FromOADate(val);
-                var str = dt.ToLongTimeString();
-                return str;
+                return dt.ToLongTimeString();
             };
         }
         private void Model_NewMeasure(object sender, EventArgs e)

@@ -89,8 +89,7 @@ namespace BrineNor
             Chart.XScaleValueToText = val =>
             {
                 var dt = DateTime.FromOADate(val);
-                var str = dt.ToLongTimeString();
-                return str;
+                return dt.ToLongTimeString();
             };
             Chart.YScale.Auto = true;
             Chart.XScale.Auto = false;

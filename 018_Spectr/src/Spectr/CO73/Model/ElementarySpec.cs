@@ -122,8 +122,7 @@ namespace Spectr.CO73.Model
                 return Offset * s * s;
             }
             e = e / e0 * 7000;
-            double Res = offset/1000-0.5 * e * e/1000000000+0.18 * e * e * e/1000000000000;
-            return Res;
+            return offset/1000-0.5 * e * e/1000000000+0.18 * e * e * e/1000000000000;
         }
 
         public void ReadTallySinglePeak(string fileName) { ReadTally(fileName, true); }
