@@ -55,7 +55,7 @@ namespace BrineNor
    MainChart.SelectionChanged += Chart_SelectionChanged;
    // X values are sample indices. The label turns an index into time and truncates it to int, e.g.
    // index 100, Delta 0.5, WaveStartMks 20 gives "70" plus WaveUnits.
-   MainChart.XScaleValueToText = val => ((int)(val * (double)acoustic.Delta + (double)acoustic.WaveStartMks)).ToString() + acoustic.WaveUnits;
+   MainChart.XScaleValueToText = val => ((int)(val * (double)acoustic.Delta + acoustic.WaveStartMks)).ToString() + acoustic.WaveUnits;
 
 
    MainChart.ChartCursors.Add(MainCursor);

@@ -227,7 +227,7 @@ namespace BrineNor
 
             // The fit name passed here is the lower-cased combo text. The TXT, Excel and chart
             // paths pass SaveResultMode as stored.
-            var rslt = clb.GetMetrConstants((string)ResultType_comboBox.Text.ToLower());
+            var rslt = clb.GetMetrConstants(ResultType_comboBox.Text.ToLower());
             // If no fit result comes back, the constants are left as they were.
             if (rslt != null)
             {

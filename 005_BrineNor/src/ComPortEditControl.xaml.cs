@@ -15,7 +15,7 @@ namespace BrineNor
             // Port names are read once, at construction; a port added or removed later is not
             // listed until a new editor is created. A name that is missing can still be typed,
             // because the box is editable.
-            foreach (var d in System.IO.Ports.SerialPort.GetPortNames()) this.MainComboBox.Items.Add((object)d);
+            foreach (var d in System.IO.Ports.SerialPort.GetPortNames()) this.MainComboBox.Items.Add(d);
         }
 
         public event EventHandler<PropertyGridEditorPropertyCahngedEventArgs> PropertyGridValueChanged;

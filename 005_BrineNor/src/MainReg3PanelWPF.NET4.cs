@@ -382,7 +382,7 @@ namespace BrineNor
                 // The result is in device-independent units, so the point value is divided by
                 // ScaleFactor. It is null while UnitConvert is unset, and is clamped to the depth
                 // canvas so the red line stays visible.
-                double? dlp = (double?)UnitConvert?.DepthToPointsF(CurrentDepth -DepthPosition) / UnitConvert.ScaleFactor;
+                double? dlp = UnitConvert?.DepthToPointsF(CurrentDepth -DepthPosition) / UnitConvert.ScaleFactor;
                 if (dlp < 0) dlp = 0;
                 if (dlp > DepthCanvas.ActualHeight) dlp = DepthCanvas.ActualHeight;
 

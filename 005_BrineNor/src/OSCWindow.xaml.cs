@@ -298,7 +298,7 @@ namespace BrineNor
             {
                 // X is in microseconds, not sample index. For example, sample 10 at 4 µs per point
                 // sits at 40.
-                double x = (double)(i * MksPerPoint);
+                double x = i * MksPerPoint;
                 // The raw word is reinterpreted as a signed 16-bit value, then scaled so that
                 // AcpConst maps to 5 V. For example, with AcpConst 2048, raw 0xFC00 becomes -1024
                 // and plots at -2.5 V. If AcpConst is zero, every point becomes infinite or NaN.

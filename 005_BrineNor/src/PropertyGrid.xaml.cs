@@ -362,7 +362,7 @@ namespace BrineNor
                     // An element that is currently null is never overwritten from this box.
                     if (val != null)
                     {
-                        var converter = p.Converter as TypeConverter;
+                        var converter = p.Converter;
                         if (converter != null)
                             try
                             {
@@ -387,7 +387,7 @@ namespace BrineNor
                 editTb.Text = (string)val1;
             else if (val1 != null && p.Converter is TypeConverter)
             {
-                var converter = p.Converter as TypeConverter;
+                var converter = p.Converter;
                 var s = converter.ConvertTo(context, null, val1, typeof(string));
                 if (s != null)
                     editTb.Text = s.ToString();

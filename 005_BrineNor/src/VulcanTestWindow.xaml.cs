@@ -52,8 +52,8 @@ public partial class VulcanTestWindow : Window, INotifyPropertyChanged
         }
         if (vulcan.UserDeviceSettings != null)
         {
-            UtoSet = (decimal)vulcan.UserDeviceSettings.VulkanU;
-            ItoSet = (decimal)vulcan.UserDeviceSettings.VulkanI;
+            UtoSet = vulcan.UserDeviceSettings.VulkanU;
+            ItoSet = vulcan.UserDeviceSettings.VulkanI;
         }
         Imm_Mode = Vulcan.GetDepthMode();
         this.DataContext = this;
@@ -195,7 +195,7 @@ public partial class VulcanTestWindow : Window, INotifyPropertyChanged
             var v = value ? 1 : 0;
             // The device gets 1 or 0 before the local flag changes. Checking Down unchecks the
             // bound Up button, which writes false.
-            Registrator.SendRegComand(new RegCommand(RegCommandType.RcDepthReverse, (decimal)v), this);
+            Registrator.SendRegComand(new RegCommand(RegCommandType.RcDepthReverse, v), this);
             Vulcan.DepthReverse = value;
         }
     }

@@ -1283,7 +1283,7 @@ namespace Registration3
                     if (d.IsReady && d.Name.ToUpper() == drive)
                     {
                         // Bytes to MiB: divides by 1024 squared.
-                        return (decimal) d.AvailableFreeSpace / (decimal) Math.Pow(1024, 2);
+                        return d.AvailableFreeSpace / (decimal) Math.Pow(1024, 2);
                     }
                 }
             }
@@ -1418,7 +1418,7 @@ namespace Registration3
                                 await Progress.SetValueAsync(DataCount - proc.Session.MinIndex, stepCount);
                             }
 
-                            OneStepRecord record = proc.Session.GetData((long) DataCount);
+                            OneStepRecord record = proc.Session.GetData(DataCount);
                             if (record != null)
                             {
                                 this.Registration.Session.AddRecord(record);
@@ -1832,7 +1832,7 @@ namespace Registration3
 
         public async Task PlanshetSettings()
         {
-            Planshet plt = this.Registration.Planshet.GetClone() as Planshet;
+            Planshet plt = this.Registration.Planshet.GetClone();
 
             if (EditPlanshet(plt))
             {
@@ -2105,7 +2105,7 @@ namespace Registration3
         public void OnCursorSet(object sender, Brideno.Registration.SetCursorEventArgs e)
         {
             if (AcousticViewForm != null && AcousticViewForm.IsLoaded)
-                AcousticViewForm.DrawWaves((long) e.Depth, this.Registration.Session);
+                AcousticViewForm.DrawWaves(e.Depth, this.Registration.Session);
         }
 
         public BrineNor.MainReg3Window MainRegWindow { get; set; }
@@ -2220,7 +2220,7 @@ namespace Registration3
 
         public async Task ShowPriborConfig()
         {
-            PriborConfig cfg = this.Registration.PriborCfg.GetClone() as PriborConfig;
+            PriborConfig cfg = this.Registration.PriborCfg.GetClone();
             BrineNor.PriborConfigEditWindow wnd =
                 new BrineNor.PriborConfigEditWindow(cfg) {Title = cfg.Name};
             if (wnd.ShowDialogGetOwner() == true)

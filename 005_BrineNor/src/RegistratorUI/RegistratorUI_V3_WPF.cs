@@ -55,11 +55,11 @@ namespace BrineNor.RegistratorUI
          // then value, for example {2, 15.5}.
          if(e.Type == PorogGainChangedType.Porog)
          {
-            cmd = new RegCommand(RegCommandType.AcPorog, new decimal[] { (decimal)e.Num, (decimal)e.Value });
+            cmd = new RegCommand(RegCommandType.AcPorog, new decimal[] { e.Num, (decimal)e.Value });
          }
          else
          {
-            cmd = new RegCommand(RegCommandType.AcGain, new decimal[] { (decimal)e.Num, (decimal)e.Value });
+            cmd = new RegCommand(RegCommandType.AcGain, new decimal[] { e.Num, (decimal)e.Value });
          }
 
          Registrator.SendRegComand(cmd, this);
