@@ -362,7 +362,7 @@ namespace LISConverter
                 lvi.SubItems.Add(datum[i].Data_Size.ToString());
                 // Byte size of one value for this representation code. When it is zero or less,
                 // count stays 0 and the row is shown in red.
-                int size = LIS.GetLISValueSize((int)datum[i].ViewCode);
+                int size = LIS.GetLISValueSize(datum[i].ViewCode);
                 int count = 0;
                 if (size > 0)
                 {
@@ -633,7 +633,7 @@ namespace LISConverter
                     // DoEvents lets the status label repaint between channels.
                     Application.DoEvents();
                     // The configured step is cast to double through decimal.
-                    GDF_Reader.WriteGdt(info, DestPath + info.Name + ".gdt", (double)(decimal)Settings.Instance.CFG.DepthStepGDF);
+                    GDF_Reader.WriteGdt(info, DestPath + info.Name + ".gdt", (double)Settings.Instance.CFG.DepthStepGDF);
                     progressBar.Value += 1;
                 }
                 MessageBox.Show("Файлы успешно преобразованы.");
