@@ -792,7 +792,7 @@ namespace ZendaRo.KSP_GK
                     r.Style.Fill.PatternType = ExcelFillStyle.Solid;
                     r.Style.Fill.BackgroundColor.SetColor(Color.LightGray);
                 }
-                counts_col_num = (int)avg_hv_interval_x.Length;
+                counts_col_num = avg_hv_interval_x.Length;
                 double HVr = (double)this.HV_RatioNI.Value;
 
                 for (int i = 0; i < counts_col_num; i++)
@@ -890,7 +890,7 @@ namespace ZendaRo.KSP_GK
                 // The loop stops one column short, and the last column is written after it. The
                 // bordered range therefore reaches counts_col_num + 4, which covers every data
                 // column.
-                counts_col_num = (int)avg_porog_interval_x.Length - 1;
+                counts_col_num = avg_porog_interval_x.Length - 1;
                 for (int i = 0; i < counts_col_num; i++)
                 {
                     ws.Cells[start_row, 4 + i].Value = (int)avg_porog_interval_x[i];
