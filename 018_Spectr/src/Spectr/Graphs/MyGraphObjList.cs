@@ -101,8 +101,8 @@ namespace Spectr.Graphs
                 {
                     // The index moves through each list in turn: with counts 3 and 2, index 4
                     // gives item 1 of the second list.
-                    if (idx >= (l as List<GraphObj>).Count)
-                        idx -= (l as List<GraphObj>).Count;
+                    if (idx >= l.Count)
+                        idx -= l.Count;
                     else
                         return (l as List<GraphObj>)[idx];
                 }
@@ -119,7 +119,7 @@ namespace Spectr.Graphs
             get
             {
                 int n = 0;
-                foreach (var l in all) n += (l as List<GraphObj>).Count;
+                foreach (var l in all) n += l.Count;
                 n += (this as List<GraphObj>).Count;
                 return n;
             }

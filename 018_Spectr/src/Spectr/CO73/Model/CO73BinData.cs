@@ -22,11 +22,11 @@ namespace Spectr.CO73.Model
             // With Scale0 = 1 and ScaleStep = 2048, TimeData.CToE adds 1 per channel and doubles
             // the step only after 2048 channels, so every one of the 2048 time channels maps
             // linearly to its index.
-            ret.Scale0 = (ushort)1;
-            ret.ScaleStep = (ushort)2048;
+            ret.Scale0 = 1;
+            ret.ScaleStep = 2048;
             for (int i = 0; i < count; i++)
             {
-                ret[i] = (int)chan.GetTime(i);
+                ret[i] = chan.GetTime(i);
             };
             return ret;
         }
@@ -57,7 +57,7 @@ namespace Spectr.CO73.Model
             ret.ScaleStep = 11.15;
             for (int i = 0; i < count; i++)
             {
-                ret[i] = (int)chan.GetE(specidx, i);
+                ret[i] = chan.GetE(specidx, i);
             }
             ;
             return ret;
@@ -81,7 +81,7 @@ namespace Spectr.CO73.Model
             ret.ScaleStep = 14.6;
             for (int i = 0; i < count; i++)
             {
-                ret[i] = (int)chanGk.GetE(i);
+                ret[i] = chanGk.GetE(i);
             }
             ;
             return ret;

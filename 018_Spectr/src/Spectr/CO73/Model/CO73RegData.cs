@@ -25,7 +25,7 @@ namespace Spectr.CO73.Model
                 ret.ScaleStep = regs.TimeChanelTwice;
                 for (int i = 0; i < count; i++)
                 {
-                    ret[i] = (int)chan.GetTime(i);
+                    ret[i] = chan.GetTime(i);
                 };
                 return ret;
             }
@@ -48,7 +48,7 @@ namespace Spectr.CO73.Model
                 SpecData ret = new SpecData { Data = new double[count] };
                 for (int i = 0; i < count; i++)
                 {
-                    ret[i] = (int)chan.GetE(specidx, i);
+                    ret[i] = chan.GetE(specidx, i);
                 }
                 ;
                 return ret;
@@ -71,7 +71,7 @@ namespace Spectr.CO73.Model
             ret.ScaleStep = 14.6;
             for (int i = 0; i < count; i++)
             {
-                ret[i] = (int)channelGk.GetE(i);
+                ret[i] = channelGk.GetE(i);
             }
             ;
             return ret;
@@ -211,7 +211,7 @@ namespace Spectr.CO73.Model
             /// </summary>
             private int GetInt(int idx)
             {
-                return (((int)rd[idx + 1]) << 16) | (int)rd[idx];
+                return (rd[idx + 1] << 16) | rd[idx];
             }
             /// <summary>
             /// Big-word-first, the reverse of GetInt; Set(int, uint) writes little-word-first, so a
@@ -219,11 +219,11 @@ namespace Spectr.CO73.Model
             /// </summary>
             private uint GetUInt(int idx)
             {
-                return (((uint)rd[idx]) << 16) | (uint)rd[idx + 1];
+                return (((uint)rd[idx]) << 16) | rd[idx + 1];
             }
             private ushort GetUShort(int idx)
             {
-                return (ushort)rd[idx];
+                return rd[idx];
             }
             private bool GetBit(int idx, int bitidx)
             {

@@ -167,7 +167,7 @@ namespace Spectr.CO73.Model
             {
                 if (sIdx == sCnt) { Idx++; splLines = Lines[Idx].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries); sIdx = 0; sCnt = splLines.Length; }
                 _CPS[i] = double.Parse(splLines[sIdx++], nfi) *1000;
-                if (_ENERGY[i] == (int)E0) s = _CPS[i];
+                if (_ENERGY[i] == E0) s = _CPS[i];
                 // Every second token is skipped: each value is followed by a second number per bin
                 // that is not kept.
                 sIdx++;

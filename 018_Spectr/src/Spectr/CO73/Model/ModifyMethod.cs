@@ -36,7 +36,7 @@ namespace Spectr.CO73.Model
 			}
 			if (data is VCurveData)
 			{
-				return ProcessFilter(new IProcessIterator[]{new CurveIterator((CurveData)(data as VCurveData))}, pars, callback);
+				return ProcessFilter(new IProcessIterator[]{new CurveIterator(data as VCurveData)}, pars, callback);
 			}
 			if (data is CurveData)
 			{
