@@ -223,7 +223,7 @@ namespace BrineNor
         {
             InitializeComponent();
             
-            ReDrawTimer.Interval = TimeSpan.FromMilliseconds(200);
+            ReDrawTimer.Interval = TimeSpan.FromMilliseconds(ReDrawTimerInterval);
             ReDrawTimer.Tick += ReDrawTimer_Tick;
             ReDrawTimer.Start();
            
