@@ -112,13 +112,11 @@ namespace ZendaRo.CO73
             // A maximum sitting on a window edge means no real peak was found inside the window.
             // The result is then the fixed value 100% with placeholder positions and amplitudes of
             // 1.
-            ResData result2;
             if (maxIdx == windowStart || maxIdx == windowEnd)
             {
                 result.RAmp = (result.LAmp = (result.PeakAmp = 1.0));
                 result.RPos = (result.LPos = (result.PeakPos = 1.0));
                 result.Resolution = 100.0;
-                result2 = result;
             }
             else
             {
@@ -208,9 +206,8 @@ namespace ZendaRo.CO73
                 // Width over position in percent. Example: peak 100 with x0 95.5 and x1 104.5
                 // gives 9 / 100 * 100 = 9%.
                 result.Resolution = deltaMu / mu * 100.0;
-                result2 = result;
             }
-            return result2;
+            return result;
         }
 
         /// <summary>
