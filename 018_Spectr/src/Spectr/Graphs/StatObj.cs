@@ -284,13 +284,13 @@ namespace Spectr.Graphs
             if (chnl - delta < 0) chnl -= chnl + delta;
             var r = new Spectr.Base.GlobalMath.ResData();
 
-            int b1 = (int)((chnl > delta) ? chnl - delta : 0);
-            int b2 = (int)((chnl + delta < data.Count) ? chnl + delta : data.Count - 1);
+            int windowStart = (int)((chnl > delta) ? chnl - delta : 0);
+            int windowEnd = (int)((chnl + delta < data.Count) ? chnl + delta : data.Count - 1);
 
             // 1. найдем положение максимума вблизи
-            int maxIdx = b1;
-            double maxY = data[b1].Y;
-            for (int i = b1 + 1; i <= b2; i++)
+            int maxIdx = windowStart;
+            double maxY = data[windowStart].Y;
+            for (int i = windowStart + 1; i <= windowEnd; i++)
                 if (data[i].Y > maxY)
                 {
                     maxY = data[i].Y;
@@ -301,15 +301,15 @@ namespace Spectr.Graphs
             a /= maxIdx;
 
             // A maximum on the window edge is treated as no peak, and null is returned.
-            if (maxIdx == b1 || maxIdx == b2)
+            if (maxIdx == windowStart || maxIdx == windowEnd)
             {
                 return null;
             }
 
             // 2. найдем полуширину на максимальной высоте
             delta *= 2;
-            b1 = maxIdx > delta ? maxIdx - (int)delta : 0;
-            b2 = maxIdx + delta < data.Count ? (int)(maxIdx + delta) : data.Count - 1;
+            windowStart = maxIdx > delta ? maxIdx - (int)delta : 0;
+            windowEnd = maxIdx + delta < data.Count ? (int)(maxIdx + delta) : data.Count - 1;
 
             r.PeakPos = maxIdx;
             r.PeakAmp = maxY;
@@ -317,7 +317,7 @@ namespace Spectr.Graphs
             double leftY = maxY;
             // The left and right minima are searched from two channels away from the peak, within
             // a window twice as wide as before.
-            for (int i = maxIdx - 2; i >= b1; i--)
+            for (int i = maxIdx - 2; i >= windowStart; i--)
                 if (data[i].Y < leftY)
                 {
                     leftY = data[i].Y;
@@ -329,7 +329,7 @@ namespace Spectr.Graphs
 
             int rightPos = maxIdx;
             double rightY = maxY;
-            for (int i = maxIdx + 2; i < b2; i++)
+            for (int i = maxIdx + 2; i < windowEnd; i++)
                 if (data[i].Y < rightY)
                 {
                     rightY = data[i].Y;
@@ -348,9 +348,9 @@ namespace Spectr.Graphs
             r.y1 = halfMaxR;
 
             // 0. Найдем точки на полувысоте
-            leftPos = b1;
-            rightPos = b2;
-            for (int i = maxIdx - 1; i >= b1; i--)
+            leftPos = windowStart;
+            rightPos = windowEnd;
+            for (int i = maxIdx - 1; i >= windowStart; i--)
             {
                 if (data[i].Y < halfMax && data[i + 1].Y > halfMax)
                 {
@@ -359,7 +359,7 @@ namespace Spectr.Graphs
                 }
             }
 
-            for (int i = maxIdx + 1; i < b2; i++)
+            for (int i = maxIdx + 1; i < windowEnd; i++)
             {
                 if (data[i].Y < halfMaxR && data[i - 1].Y > halfMaxR)
                 {
@@ -370,11 +370,11 @@ namespace Spectr.Graphs
 
             double halfWidth = 0;
             // If a side does not cross its half height, the whole window width is used instead.
-            if (leftPos == b1 || rightPos == b2)
+            if (leftPos == windowStart || rightPos == windowEnd)
             {
-                halfWidth = b2 - b1;
-                r.x0 = b1;
-                r.x1 = b2;
+                halfWidth = windowEnd - windowStart;
+                r.x0 = windowStart;
+                r.x1 = windowEnd;
             }
             else
             {
