@@ -15,7 +15,7 @@ namespace Registration3
 {
     /// <summary>
     /// The call wrappers that the other Main_Form files call and that no file held, in the form of
-    /// those in Main_Form.35: object parameters cast to the type the callers pass.
+    /// those in Main_Form.RegDataWrappers: object parameters cast to the type the callers pass.
     /// </summary>
     public partial class Main_Form
     {

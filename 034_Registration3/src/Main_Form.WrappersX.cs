@@ -3,7 +3,7 @@ using Brideno;
 namespace Registration3
 {
     /// <summary>
-    /// Call wrappers that Main_Form.2 … Main_Form.19 call and that no file held, in the form of
+    /// Call wrappers that Main_Form.ScriptCommandDispatch … Main_Form.RoadsMenu call and that no file held, in the form of
     /// those in Main_Form.Wrappers.
     /// </summary>
     public partial class Main_Form
