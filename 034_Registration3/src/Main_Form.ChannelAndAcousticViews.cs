@@ -131,7 +131,7 @@ namespace Registration3
             gpcControl.Refresh();
         }
 
-        private void OnSetDepthClick2(object sender, EventArgs e)
+        private void OnJumpToDepthClick(object sender, EventArgs e)
         {
             SetDepthDlg dlg = new SetDepthDlg();
             try

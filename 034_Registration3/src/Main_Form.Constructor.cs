@@ -23,7 +23,7 @@ namespace Registration3
             startTime = DateTime.Now;
             dataTimer = new Timer();
             ServerChatForm = new RalnoRia.ChatWindow();
-            WferYKc1aV = new Dictionary<string, double>();
+            channelValues = new Dictionary<string, double>();
             lastRecordTime = DateTime.Now;
             dataRecorder = new DataRecorder();
             notifier = new NotifyProc();

@@ -65,7 +65,7 @@ namespace Registration3
                 // channel, but only for curves with a save channel and data in this record;
                 // warnings below are evaluated against that table.
                 if (GetStringLength(GetSaveChannel(lineCurve)) > 0 && a.CurvesData.ContainsKey(((Brideno.Registration.Curve)lineCurve).Name))
-                    Utils.Set<double>((IDictionary<string, double>)this.WferYKc1aV, ((Brideno.Registration.LineCurve)lineCurve).SaveChanel, (double)a.CurvesData[(string)GetCurveName(lineCurve)]);
+                    Utils.Set<double>((IDictionary<string, double>)this.channelValues, ((Brideno.Registration.LineCurve)lineCurve).SaveChanel, (double)a.CurvesData[(string)GetCurveName(lineCurve)]);
             }
             List<string> stringList = new List<string>();
             foreach (Warning warning in ((List<Warning>)((Brideno.Registration.Planshet)GetPlanshet()).Warnings))
@@ -73,7 +73,7 @@ namespace Registration3
                 // A warning is listed when it fires, unless it is limited to registration time and
                 // registration is off; one carrying an error text is listed even when it did not
                 // fire.
-                bool occurred = warning.IsOccur(this.WferYKc1aV) && (IsRegistering() || !GetWarningOnlyWhenRegistering(warning));
+                bool occurred = warning.IsOccur(this.channelValues) && (IsRegistering() || !GetWarningOnlyWhenRegistering(warning));
                 if (!occurred && GetStringLength(GetWarningError(warning)) <= 0)
                     continue;
                 string text = GetStringLength(GetWarningMessage(warning)) == 0 ? (string)LookupString(3770) : (string)GetWarningMessage(warning);
@@ -200,11 +200,11 @@ namespace Registration3
       }));
             // Depth, speed, tension, current and voltage are stored in the shared value table that
             // warning checks read.
-            Utils.Set<double>((IDictionary<string, double>)this.WferYKc1aV, (string)LookupString(5288), a.Depth_M);
-            Utils.Set<double>((IDictionary<string, double>)this.WferYKc1aV, (string)LookupString(5302), (double)GetSpeed(a));
-            Utils.Set<double>((IDictionary<string, double>)this.WferYKc1aV, (string)LookupString(5316), (double)GetTense(a));
-            Utils.Set<double>((IDictionary<string, double>)this.WferYKc1aV, (string)LookupString(5330), (double)GetIValue(a));
-            Utils.Set<double>((IDictionary<string, double>)this.WferYKc1aV, (string)LookupString(5336), (double)GetUValue(a));
+            Utils.Set<double>((IDictionary<string, double>)this.channelValues, (string)LookupString(5288), a.Depth_M);
+            Utils.Set<double>((IDictionary<string, double>)this.channelValues, (string)LookupString(5302), (double)GetSpeed(a));
+            Utils.Set<double>((IDictionary<string, double>)this.channelValues, (string)LookupString(5316), (double)GetTense(a));
+            Utils.Set<double>((IDictionary<string, double>)this.channelValues, (string)LookupString(5330), (double)GetIValue(a));
+            Utils.Set<double>((IDictionary<string, double>)this.channelValues, (string)LookupString(5336), (double)GetUValue(a));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

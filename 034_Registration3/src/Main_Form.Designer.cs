@@ -34,7 +34,7 @@ namespace Registration3
         private System.Windows.Forms.ToolStripMenuItem oscMenuItem;
         private System.Windows.Forms.ToolStripMenuItem MenuItem05;
         private System.Windows.Forms.ToolStripMenuItem IntervalsMenu;
-        private System.Windows.Forms.ToolStripMenuItem pRii5DTEN4;
+        private System.Windows.Forms.ToolStripMenuItem workPluginsMenuItem;
         private System.Windows.Forms.ToolStripMenuItem modeMenuItem;
         private System.Windows.Forms.ToolStripMenuItem offMenuItem;
         private System.Windows.Forms.ToolStripMenuItem upMenuItem;
@@ -272,8 +272,8 @@ namespace Registration3
         private System.Windows.Forms.ToolStripMenuItem MenuItem33;
         private System.Windows.Forms.ToolStripMenuItem lgwEadb2Fi;
         private System.Windows.Forms.ToolStripMenuItem NslBXtatCD;
-        private System.Windows.Forms.ToolStripMenuItem AhBovi3P1X;
-        private System.Windows.Forms.ToolStripMenuItem MRdic4J6Ot;
+        private System.Windows.Forms.ToolStripMenuItem exportToolItem;
+        private System.Windows.Forms.ToolStripMenuItem recordToolItem;
         private System.Windows.Forms.ToolStripMenuItem IodiJtsale;
         private System.Windows.Forms.ToolStripMenuItem WlaiZmRax4;
         private System.Windows.Forms.ToolStripMenuItem yEiolBSHcs;
@@ -349,7 +349,7 @@ namespace Registration3
             this.MenuItem05 = new System.Windows.Forms.ToolStripMenuItem("Intervals");
             this.MenuItem05.DropDownOpening += new System.EventHandler(this.BuildSessionMenu);
             this.IntervalsMenu = new System.Windows.Forms.ToolStripMenuItem("Interval plug-ins");
-            this.pRii5DTEN4 = new System.Windows.Forms.ToolStripMenuItem("Work plug-ins");
+            this.workPluginsMenuItem = new System.Windows.Forms.ToolStripMenuItem("Work plug-ins");
             this.modeMenuItem = new System.Windows.Forms.ToolStripMenuItem("Depth imitation");
             this.modeMenuItem.CheckOnClick = true;
             this.offMenuItem = new System.Windows.Forms.ToolStripMenuItem("Off", null, this.OnDepthModeClicked);
@@ -381,7 +381,7 @@ namespace Registration3
             this.channelsMenu = new System.Windows.Forms.ToolStripMenuItem("Channels");
             this.samplesMenuItem = new System.Windows.Forms.ToolStripMenuItem("Samples");
             this.samplesMenuItem.DropDown.Opening += new System.ComponentModel.CancelEventHandler(this.UpdateSamplesMenu);
-            this.configMenuItem = new System.Windows.Forms.ToolStripMenuItem("Acoustic windows", null, this.OnPriborConfigClick2);
+            this.configMenuItem = new System.Windows.Forms.ToolStripMenuItem("Acoustic windows", null, this.OnAcousticWindowsConfigClick);
             this.uDsimLdfUM = new System.Windows.Forms.ToolStripMenuItem("Pallets");
             this.uDsimLdfUM.DropDownOpening += new System.EventHandler(this.OnPalletMenuOpening);
             this.helpMenuItem = new System.Windows.Forms.ToolStripMenuItem("Side panels");
@@ -486,7 +486,7 @@ namespace Registration3
             this.wellInfo_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Well info...", null, this.OnWellInfoClick);
             this.stop_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Stop...", null, this.OnStopClick);
             this.registrationRefresh_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Registration refresh...", null, this.OnRegistrationRefresh);
-            this.setDepthClick2_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Set depth click2...", null, this.OnSetDepthClick2);
+            this.setDepthClick2_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Set depth click2...", null, this.OnJumpToDepthClick);
             this.subscribeBigDepth_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Subscribe big depth...", null, this.SubscribeBigDepth);
             this.statistics_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Statistics...", null, this.ShowStatistics);
             this.stopPlugins_MenuItem = new System.Windows.Forms.ToolStripMenuItem("Stop plugins...", null, this.StopPlugins);
@@ -607,15 +607,15 @@ namespace Registration3
             this.MenuItem33 = new System.Windows.Forms.ToolStripMenuItem();
             this.lgwEadb2Fi = new System.Windows.Forms.ToolStripMenuItem();
             this.NslBXtatCD = new System.Windows.Forms.ToolStripMenuItem();
-            this.AhBovi3P1X = new System.Windows.Forms.ToolStripMenuItem();
-            this.MRdic4J6Ot = new System.Windows.Forms.ToolStripMenuItem();
+            this.exportToolItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.recordToolItem = new System.Windows.Forms.ToolStripMenuItem();
             this.IodiJtsale = new System.Windows.Forms.ToolStripMenuItem();
             this.WlaiZmRax4 = new System.Windows.Forms.ToolStripMenuItem();
             this.yEiolBSHcs = new System.Windows.Forms.ToolStripMenuItem();
             this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.PlanshetMenu, this.DeviceMenu, this.RegistrationMenu, this.ViewMenu, this.ExportMenu, calibrationTopMenu, this.ToolsMenu, this.SettingsMenu, this.HelpMenu });
             this.PlanshetMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.PlanshetMenu2, this.devicesMenu, this.devicesMenu2, this.formsMenu, this.roadsMenuItem, this.processPlanshet_MenuItem, this.saveAsPlanshet_MenuItem, this.openPlanshet_MenuItem, this.constantManager_MenuItem, this.importRegDataPrompt_MenuItem, this.importRegDataSilent_MenuItem, this.saveCurvesAsLas_MenuItem, this.processSession_MenuItem, this.curveErrors_MenuItem, this.openIntervalDialog_MenuItem, this.selectRoadsToOrder_MenuItem, this.addRoad_MenuItem, this.editCurves_MenuItem, this.importFile_MenuItem, this.loadLasFiles_MenuItem, this.recalculateCurves_MenuItem, this.lasToHrzForm_MenuItem, this.changeLasStep_MenuItem, this.reloadPlanshet_MenuItem, this.save_MenuItem, this.regDataToLas_MenuItem, this.mirImport_MenuItem, this.openAssembly_MenuItem, this.newAssembly_MenuItem, this.loadPlanshetLabel_MenuItem, this.saveRegDataFile_MenuItem, this.openLoadConstsToServer_MenuItem, this.importServerConstants_MenuItem, this.findMatchingPlanshetFiles_MenuItem, this.openRecentPlanshet_MenuItem, this.CalibrationMenu, this.openPlanshet_MenuItem2, this.newPlanshet_MenuItem, this.editPlanshet_MenuItem, this.addInterval_MenuItem, this.openRegistrationFile_MenuItem, this.importRegistrationFile_MenuItem });
             this.DeviceMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.registratorMenu, this.registratorMenuItem, this.talrezoMenuItem, this.legacyMenuItem, this.oscMenuItem, this.disconnect_MenuItem, this.connectTcpClient_MenuItem, this.sync_MenuItem, this.registratorApply_MenuItem, this.talrezoFormOpen_MenuItem, this.askReset_MenuItem, this.loadDevices_MenuItem, this.aktorModeTwo_MenuItem, this.aktorForm_MenuItem, this.aktorModeThree_MenuItem, this.registratorSetup_MenuItem, this.resetGraph_MenuItem, this.actorPower_MenuItem, this.resetVoltage_MenuItem, this.lasDepthExtract_MenuItem, this.extractMtPart_MenuItem, this.restoreFromBackup_MenuItem, this.openLannolixFlashRestore_MenuItem, this.editDeviceConstants_MenuItem, this.flashRestoreForm_MenuItem, this.restore_MenuItem, this.restoreAll_MenuItem, this.sas90Restore_MenuItem, this.sap1Restore_MenuItem, this.amk2000Restore_MenuItem, this.lannolix2Restore_MenuItem, this.graphPaneReset_MenuItem, this.openEventLog_MenuItem, this.extract_MenuItem, this.confirmRegistratorReset_MenuItem, this.editChargeModes_MenuItem, this.formatDrive_MenuItem, this.showServiceWindow_MenuItem, this.registratorStatusCheck_MenuItem, this.registratorAction_MenuItem, this.setRegistratorState_MenuItem, this.registratorOperation_MenuItem, this.loadFirmware_MenuItem, this.disconnect_MenuItem2, this.readerForm_MenuItem, this.openKbImmForm_MenuItem, this.restoreDataByTime_MenuItem, this.openPressureWindow_MenuItem, this.renumberChannels_MenuItem, this.connectionStatus_MenuItem, this.reset_MenuItem });
-            this.RegistrationMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.MenuItem05, this.IntervalsMenu, this.pRii5DTEN4, this.modeMenuItem, this.recordMenuItem, this.ChartMenu, this.shiftDepth_MenuItem, this.depthImitOpen_MenuItem, this.exit_MenuItem, this.setDepth_MenuItem, this.regByTime_MenuItem, this.close_MenuItem, this.clearDepth_MenuItem, this.wellInfo_MenuItem, this.stop_MenuItem, this.registrationRefresh_MenuItem, this.setDepthClick2_MenuItem, this.subscribeBigDepth_MenuItem, this.statistics_MenuItem, this.stopPlugins_MenuItem, this.remoteDepthForm_MenuItem, this.refreshClick2_MenuItem, this.refreshPlanshet_MenuItem, this.research_MenuItem, this.refresh_MenuItem, this.warningMenu_MenuItem, this.closeSession_MenuItem, this.refreshGraphPane_MenuItem, this.refresh_MenuItem2 });
+            this.RegistrationMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.MenuItem05, this.IntervalsMenu, this.workPluginsMenuItem, this.modeMenuItem, this.recordMenuItem, this.ChartMenu, this.shiftDepth_MenuItem, this.depthImitOpen_MenuItem, this.exit_MenuItem, this.setDepth_MenuItem, this.regByTime_MenuItem, this.close_MenuItem, this.clearDepth_MenuItem, this.wellInfo_MenuItem, this.stop_MenuItem, this.registrationRefresh_MenuItem, this.setDepthClick2_MenuItem, this.subscribeBigDepth_MenuItem, this.statistics_MenuItem, this.stopPlugins_MenuItem, this.remoteDepthForm_MenuItem, this.refreshClick2_MenuItem, this.refreshPlanshet_MenuItem, this.research_MenuItem, this.refresh_MenuItem, this.warningMenu_MenuItem, this.closeSession_MenuItem, this.refreshGraphPane_MenuItem, this.refresh_MenuItem2 });
             this.modeMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.offMenuItem, this.upMenuItem, this.downMenuItem, this.stopMenuItem });
             this.ViewMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.viewMenuItem, this.gridMenuItem, this.rulerMenuItem, this.depthScrollMenuItem, this.AutoScaleMenu, this.channelsMenu, this.samplesMenuItem, this.configMenuItem, this.uDsimLdfUM, this.helpMenuItem, this.confirmRender_MenuItem, this.openChannelsView_MenuItem, this.acousticsIfAvailable_MenuItem, this.renderGraph_MenuItem, this.openCompareConstants_MenuItem, this.compareCurves_MenuItem, this.disableSidePanels_MenuItem, this.setDefaultWindowSize_MenuItem });
             this.ExportMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.ExportMenu2, this.exportMenuItem, this.ExportDataMenu, this.printReport_MenuItem, this.exportSessionData_MenuItem, this.saveCurvesAsGdt_MenuItem, this.reportClick2_MenuItem, this.processFolderFiles_MenuItem, this.copyFoldersWithProgress_MenuItem, this.importFolder_MenuItem, this.convertFile_MenuItem, this.launchFolderFiles_MenuItem, this.exportIntervals_MenuItem, this.exportLineCurves_MenuItem, this.selectFolderAndProcess_MenuItem, this.selectFolderAndWriteReport_MenuItem, this.browseFolder_MenuItem, this.exportPlanshets_MenuItem, this.exportCurrentPlanshet_MenuItem, this.intervalToJmk_MenuItem, this.reportSettings_MenuItem, this.exportPlanshetReport_MenuItem, this.openAbfConverter_MenuItem, this.exportConfigReport_MenuItem, this.copyFilesWithProgress_MenuItem, this.report_MenuItem, this.exportDataMenu_MenuItem2, this.importCurveFolder_MenuItem, this.export_MenuItem, this.clearTempFolder_MenuItem });

@@ -39,7 +39,7 @@ namespace Registration3
         /// <summary>The planshet and device configuration of the registration, as the form's own.</summary>
         private Planshet Planshet => Registration.Planshet;
         private PriborConfig PriborConfig => Registration.PriborCfg;
-        private Dictionary<string, double> WferYKc1aV;
+        private Dictionary<string, double> channelValues;
         private DataRecorder dataRecorder;
         private NotifyProc notifier;
         private Queue<RegData> pendingData;
@@ -49,7 +49,7 @@ namespace Registration3
         private bool errorReportShown;
         private bool alarmPending;
         private bool blinkState;
-        private int Bt6rCnSkog;
+        private int simulatedCounter;
         private int sequenceNumber;
         private int exportCount;
         private int baselineDepthCm;

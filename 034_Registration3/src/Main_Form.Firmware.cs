@@ -215,11 +215,11 @@ namespace Registration3
             PlanshetForms planshetForms = PlanshetForms.Load(planshet);
             foreach (PlanshetForm planshetForm in planshetForms.Forms)
             {
-                ToolStripMenuItem toolStripMenuItem3 = new ToolStripMenuItem(planshetForm.Name);
-                toolStripMenuItem3.Tag = planshetForm;
-                toolStripMenuItem3.Checked = planshet.CurrentForm == planshetForm.Name;
-                toolStripMenuItem3.Click += OpenPlanshetFormFromMenu;
-                this.formsMenu.DropDownItems.Add(toolStripMenuItem3);
+                ToolStripMenuItem formMenuItem = new ToolStripMenuItem(planshetForm.Name);
+                formMenuItem.Tag = planshetForm;
+                formMenuItem.Checked = planshet.CurrentForm == planshetForm.Name;
+                formMenuItem.Click += OpenPlanshetFormFromMenu;
+                this.formsMenu.DropDownItems.Add(formMenuItem);
             }
             if (this.formsMenu.DropDownItems.Count > 0)
             {

@@ -43,7 +43,7 @@ namespace Registration3
 				}
 				SetRegistrationMainForm(this);
 				Registration.NewDataAtDepth += new EventHandler<NewDataAtDepthEventArgs>(OnNewDataAtDepth);
-				Registration.DataCalcByTimer += new EventHandler<NewDataAtDepthEventArgs>(OnNewDataAtDepth2);
+				Registration.DataCalcByTimer += new EventHandler<NewDataAtDepthEventArgs>(OnDataCalcByTimer);
 				SetGraphRecordSession(graphPane, Registration.Session);
 				Registration.MainPanel = graphPane;
 				SetMainGraphicsHq(graphPane.MainGraph, GetGraphicsHq(Reg3Config.Instance));

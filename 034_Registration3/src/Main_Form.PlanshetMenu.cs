@@ -115,7 +115,7 @@ namespace Registration3
                                  && !Registration.Planshet.IsAssembly;
         }
 
-        private void OnPriborConfigClick2(object sender, EventArgs e)
+        private void OnAcousticWindowsConfigClick(object sender, EventArgs e)
         {
             // The dialog edits an XML clone, so cancelling leaves the layout's settings as they
             // were.

@@ -78,7 +78,7 @@ namespace Registration3
             FillMenuItems(this.PlanshetMenu2, regPlugins.Where(x => x.Category == PluginMenuCategory.Planshet).ToArray());
             FillMenuItems(this.IntervalsMenu, regPlugins.Where(x => x.Category == PluginMenuCategory.Registration).ToArray());
             FillMenuItems(this.ExportMenu2, regPlugins.Where(x => x.Category == PluginMenuCategory.File).ToArray());
-            FillMenuItems(this.pRii5DTEN4, regPlugins.Where(x => x.Category == PluginMenuCategory.Registrator).ToArray());
+            FillMenuItems(this.workPluginsMenuItem, regPlugins.Where(x => x.Category == PluginMenuCategory.Registrator).ToArray());
             FillMenuItems(this.ToolsMenu, regPlugins.Where(x => x.Category == PluginMenuCategory.Utils).ToArray());
             FillMenuItems(this.HelpMenu, regPlugins.Where(x => x.Category == PluginMenuCategory.Development).ToArray());
         }

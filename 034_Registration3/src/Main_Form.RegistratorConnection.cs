@@ -131,7 +131,7 @@ namespace Registration3
                 SetRecordStepCm(GetCurrentRegistrator(), GetSessionStep(GetSession()));
                 // The marks-per-metre value comes from a separate setting when depth is kept in
                 // feet; in metres it carries the depth coefficient (%) as Compare to current sends it.
-                Registrator.Current.SkIn1M = GetConfigDepthUnits(GetConfigInstance()) == DepthUnits.Ft ? GetMillimeterSkIn1M(GetConfigInstance()) : GetDefaultSkIn1M(GetConfigInstance()) * 100 / Reg3Config.Instance.DepthCoefficient;
+                Registrator.Current.SkIn1M = GetConfigDepthUnits(GetConfigInstance()) == DepthUnits.Ft ? GetSkIn1Unit(GetConfigInstance()) : GetSkIn1M(GetConfigInstance()) * 100 / Reg3Config.Instance.DepthCoefficient;
                 SetMmCorrectionEnabled(GetCurrentRegistrator(), GetMmDepthCorrect(GetConfigInstance()));
                 // The mark step is scaled by 100. For example, a step of 0.5 gives 50 and a step
                 // of 10 gives 1000.
@@ -158,11 +158,11 @@ namespace Registration3
                 AttachPlugins(Registrator.Current, Registration.Plugins);
                 bool enabled;
                 // Each capability sets both the toolbar item and its matching menu item.
-                SetToolStripItemEnabled(MRdic4J6Ot, enabled = CanRecord(GetCurrentRegistrator()));
+                SetToolStripItemEnabled(recordToolItem, enabled = CanRecord(GetCurrentRegistrator()));
                 recordMenuItem.Enabled = enabled;
                 SetToolStripItemEnabled(recordButton, enabled = CanView(GetCurrentRegistrator()));
                 viewMenuItem.Enabled = enabled;
-                SetToolStripItemEnabled(AhBovi3P1X, enabled = CanExport(GetCurrentRegistrator()));
+                SetToolStripItemEnabled(exportToolItem, enabled = CanExport(GetCurrentRegistrator()));
                 SetToolStripItemEnabled(exportMenuItem, enabled);
                 yEiolBSHcs.Enabled = true;
                 SetToolStripItemEnabled(oscMenuItem, GetCurrentRegistrator().OSCSuported);

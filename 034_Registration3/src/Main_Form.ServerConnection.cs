@@ -210,7 +210,7 @@ namespace Registration3
       RefreshLevelDisplay(GetDepthCm(e.Data));
     }
 
-    private void OnNewDataAtDepth2(object sender, NewDataAtDepthEventArgs e)
+    private void OnDataCalcByTimer(object sender, NewDataAtDepthEventArgs e)
     {
       OneStepRecord record = (OneStepRecord)e.Record;
       MobileAppServer.SetData(record);

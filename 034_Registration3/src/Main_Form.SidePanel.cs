@@ -29,21 +29,21 @@ namespace Registration3
             if (sender is Brideno.PlanshCfgComplect)
             {
                 // Nothing is saved or shown when this check fails.
-                if (!BNY1kR5BOWNkJNT5rml(GetConfigInstance()))
+                if (!GetReceiveSettings(GetConfigInstance()))
                     return;
 
                 string comName, message;
                 Brideno.PlanshCfgComplect pccom = sender as Brideno.PlanshCfgComplect;
                 comName = (string)LookupString(44160);
                 // The file path is the config path, then comName, then a fixed suffix.
-                SaveSerializedObject(xVhNDK0k0UF693KlxXG(pccom), string.Concat((string)GetConfigPath(), comName, (string)LookupString(5730)));
-                ((Planshet)a1Ymy00GxMLZgEwqyxt(pccom)).PriborName = comName;
-                h0ietI0RrjgjB8gQUNN(xVhNDK0k0UF693KlxXG(pccom));
+                SaveSerializedObject(GetComplectPriborCfg(pccom), string.Concat((string)GetConfigPath(), comName, (string)LookupString(5730)));
+                ((Planshet)GetComplectPlanshet(pccom)).PriborName = comName;
+                SetRegistrationPriborCfg(GetComplectPriborCfg(pccom));
                 // Runs after the save, so the tablet is switched only once its configuration has
                 // been written.
                 SetPlanshet2(pccom.Planshet);
 
-                message = (string)ConcatFourStrings(LookupString(44176), GetXmlObjectName(a1Ymy00GxMLZgEwqyxt(pccom)), LookupString(44262), ((XmlSerrializedObject)xVhNDK0k0UF693KlxXG(pccom)).Name);
+                message = (string)ConcatFourStrings(LookupString(44176), GetXmlObjectName(GetComplectPlanshet(pccom)), LookupString(44262), ((XmlSerrializedObject)GetComplectPriborCfg(pccom)).Name);
 
                 ShowNotification(LookupString(44288), message, NotifyIconType.Info);
             }
@@ -54,15 +54,15 @@ namespace Registration3
         {
             CloseChannelsView();
             SetToolStripItemText(statusLabel, LocalizeText2(LookupString(44318), LookupString(44348), null));
-            SetToolStripItemEnabled(MRdic4J6Ot, false);
+            SetToolStripItemEnabled(recordToolItem, false);
             SetToolStripItemEnabled(recordMenuItem, false);
             recordButton.Enabled = false;
-            // The inner assignment disables AhBovi3P1X and also passes false to exportMenuItem, so
+            // The inner assignment disables exportToolItem and also passes false to exportMenuItem, so
             // both end up disabled.
-            SetToolStripItemEnabled(exportMenuItem, AhBovi3P1X.Enabled = false);
+            SetToolStripItemEnabled(exportMenuItem, exportToolItem.Enabled = false);
             SetToolStripItemEnabled(oscMenuItem, false);
             yEiolBSHcs.Enabled = false;
-            cx5gZD0hHYNdYLFUpWp(dataRecorder);
+            StopDataRecord(dataRecorder);
             RefreshConnectionState();
 
             // A form that is already disposed is not closed again.
@@ -74,9 +74,9 @@ namespace Registration3
             // Every plugin is handled, not just those that gave a side panel control.
             IRegPlugin[] plugins = (IRegPlugin[])GetPlugins();
             for (int i = 0; i < plugins.Length; i++)
-                ca1pX90NRufcCGcufMj(plugins[i]);
+                StopPluginRegistring(plugins[i]);
 
-            R2G7lA0OfthCeT0yp7f(F7hivriswE);
+            DisableGraphSidePanels(F7hivriswE);
             SetItemVisible(helpMenuItem, false);
             ResetTablePane(GetTablePane(F7hivriswE));
             SetItemVisible(registratorMenuItem, false);
@@ -84,9 +84,9 @@ namespace Registration3
             // The remoting call runs only when remoting start is enabled and the WCF provider has
             // started.
             if (IsRemotingStartEnabled(GetConfigInstance()) && Brideno.WcfDataProvider.Startred)
-                HPLdcn5gkCppKVFkq5l(false);
+                SetWcfRegistring(false);
 
-            aIj3TV0Whcgj74jykFU();
+            StopToolRuningHours();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -95,7 +95,7 @@ namespace Registration3
             // Plugins are reloaded before the panel is rebuilt, because BuildSidePanel reads
             // GetPlugins.
             Registration.LoadPlugins();
-            R2G7lA0OfthCeT0yp7f(F7hivriswE);
+            DisableGraphSidePanels(F7hivriswE);
             BuildSidePanel();
         }
 
@@ -119,8 +119,8 @@ namespace Registration3
             r = (Registrator)GetCurrentRegistrator();
 
             pan = new Panel();
-            xOZx8H0Qf4KixaV6M5R(pan, true);
-            dPQsQN08nWQ6BrXlby6(pan, AutoSizeMode.GrowAndShrink);
+            SetControlAutoSize(pan, true);
+            SetPanelAutoSizeMode(pan, AutoSizeMode.GrowAndShrink);
             pan.AutoScroll = true;  //чтобы не вылезало вниз если много компонентов
 
             guiControls = new List<Control>();
@@ -140,15 +140,15 @@ namespace Registration3
                     // The WPF control is hosted in an ElementHost so it can sit inside the
                     // WinForms group box.
                     System.Windows.Forms.Integration.ElementHost wpfControl = new System.Windows.Forms.Integration.ElementHost();
-                    xOZx8H0Qf4KixaV6M5R(wpfControl, true);
-                    x3xDqv0VhkSTxAcKFkO(wpfControl, W5QZvX075r1OJROZNu0(control));
-                    ewI2sN0Uw3TBoaMHbjh(wpfControl, control);
+                    SetControlAutoSize(wpfControl, true);
+                    SetControlTag(wpfControl, GetWpfElementTag(control));
+                    SetElementHostChild(wpfControl, control);
                     ctr = wpfControl;
                 }
 
                 // A WinForms control is used only when the plugin gives no WPF control.
                 if (ctr == null) //если нет WPF контрола
-                    ctr = (Control)gBtOYW0HHPsoGh7mO68(p);
+                    ctr = (Control)GetPluginSidePanelControl(p);
 
                 // A plugin with neither a WPF nor a WinForms control is skipped and does not count
                 // toward pluginCount.
@@ -157,15 +157,15 @@ namespace Registration3
 
                 // Tags are read with ToString below, so a null Tag is replaced first.
                 if (ctr.Tag == null)
-                    x3xDqv0VhkSTxAcKFkO(ctr, "");
+                    SetControlTag(ctr, "");
 
                 // Group boxes take this Tag as their key in controlsDic, where Add throws on a
                 // duplicate, so a clashing plugin Tag gets the suffix appended until it is unique.
                 // Only plugin controls are checked this way.
-                while (objs.Contains(Ii79mh053UJxZr1RyBg(ctr).ToString()))
-                    ctr.Tag = ConcatStrings(Ii79mh053UJxZr1RyBg(ctr).ToString(), LookupString(5502));
+                while (objs.Contains(GetControlTag(ctr).ToString()))
+                    ctr.Tag = ConcatStrings(GetControlTag(ctr).ToString(), LookupString(5502));
 
-                objs.Add(Ii79mh053UJxZr1RyBg(ctr).ToString());
+                objs.Add(GetControlTag(ctr).ToString());
                 guiControls.Add(ctr);
                 hasPluginControls = true;
                 pluginCount++;
@@ -174,47 +174,47 @@ namespace Registration3
             // Only a VulcanRegistrator adds the voltage control.
             if (r is VulcanRegistrator)
             {
-                Voltage_ManageControl _v4 = (Voltage_ManageControl)AQXwru00dIiWal3yTeZ(r as VulcanRegistrator);
-                RXGtHv0sf24K8d4G3Dt(_v4);
+                Voltage_ManageControl _v4 = (Voltage_ManageControl)GetVulcanVoltageControl(r as VulcanRegistrator);
+                EnableControlAutoSize(_v4);
                 guiControls.Add(_v4);
-                x3xDqv0VhkSTxAcKFkO(_v4, LocalizeText2(LookupString(44390), LookupString(44408), LookupString(44450)));
+                SetControlTag(_v4, LocalizeText2(LookupString(44390), LookupString(44408), LookupString(44450)));
             }
 
-            Control guiElement = zZbqkr0myBfcLBL5mks(r.RegistratorUIHelper) as Control;
+            Control guiElement = GetRegistratorDeviceControl(r.RegistratorUIHelper) as Control;
             if (guiElement != null)
             {
                 guiControls.Add(guiElement);
-                x3xDqv0VhkSTxAcKFkO(guiElement, LocalizeText2(Resources2.Strings.FqYXV7RdmY(44514), Resources2.Strings.FqYXV7RdmY(44546), LookupString(44588)));
+                SetControlTag(guiElement, LocalizeText2(Resources2.Strings.FqYXV7RdmY(44514), Resources2.Strings.FqYXV7RdmY(44546), LookupString(44588)));
             }
 
             var sysControl = new Brideno.Controls.Registration.SidePanelKBControl(Brideno.Registrator.Current);
             guiControls.Add(sysControl);
-            x3xDqv0VhkSTxAcKFkO(sysControl, LocalizeText2(LookupString(44636), LookupString(44666), LookupString(44688)));
+            SetControlTag(sysControl, LocalizeText2(LookupString(44636), LookupString(44666), LookupString(44688)));
 
             // Top-down flow stacks the group boxes vertically, and AutoSize lets the outer
             // scrolling panel measure them.
             sidePanel = new FlowLayoutPanel();
-            Furnxu0uMpF58I3owdj(sidePanel, FlowDirection.TopDown);
+            SetFlowDirection(sidePanel, FlowDirection.TopDown);
             sidePanel.AutoSize = true;
             sidePanel.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            UkBZRbHx6nWraHsEKGO(YUePVVHP9ZxswYIQLUJ(pan), sidePanel);
+            AddToControls(GetChildControls(pan), sidePanel);
 
             //--Размещаем панельки
-            for (int j = 0; j < B2WZMx0e5eFiIiUVxV2(guiControls); j++)
+            for (int j = 0; j < GetControlListCount(guiControls); j++)
             {
                 gb = new GroupBox();
                 gb.AutoSize = true;
-                adXU3u0nShS1PaxtL31(gb, DockStyle.Fill);
+                SetControlDock(gb, DockStyle.Fill);
 
-                ((Control.ControlCollection)YUePVVHP9ZxswYIQLUJ(gb)).Add(guiControls[j]);
+                ((Control.ControlCollection)GetChildControls(gb)).Add(guiControls[j]);
                 // Offsets the control inside the group box so it sits below the caption.
-                nw0MoU0Tjp7C4vbImed(guiControls[j], new Point(6, 20));
+                SetControlLocation(guiControls[j], new Point(6, 20));
 
-                x3xDqv0VhkSTxAcKFkO(gb, Ii79mh053UJxZr1RyBg(guiControls[j]));
-                if (Ii79mh053UJxZr1RyBg(gb) != null)
-                    gb.Text = Ii79mh053UJxZr1RyBg(gb).ToString();
+                SetControlTag(gb, GetControlTag(guiControls[j]));
+                if (GetControlTag(gb) != null)
+                    gb.Text = GetControlTag(gb).ToString();
 
-                ((Control.ControlCollection)YUePVVHP9ZxswYIQLUJ(sidePanel)).Add(gb);
+                ((Control.ControlCollection)GetChildControls(sidePanel)).Add(gb);
                 gb.Visible = false;
 
                 // Plugin controls are added to guiControls first, so the first pluginCount boxes
@@ -225,10 +225,10 @@ namespace Registration3
 
                 // Tags of the non-plugin controls are not deduplicated. If one matches a plugin
                 // Tag, Add throws and the side panel is not built.
-                controlsDic.Add(Ii79mh053UJxZr1RyBg(gb).ToString(), gb);
+                controlsDic.Add(GetControlTag(gb).ToString(), gb);
             }
 
-            G88q7n06ifNoML2eRx6(sidePanel, new Padding(3, 3, 20, 3));
+            SetControlPadding(sidePanel, new Padding(3, 3, 20, 3));
 
             // With no controls at all, the side panel is left unchanged and the help item stays
             // hidden.

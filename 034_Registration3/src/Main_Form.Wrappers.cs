@@ -131,30 +131,30 @@ namespace Registration3
         internal static bool CheckPlugin(object a, object b, object c) => ((IRegPlugin)a).BeforeConnectToRegistrator((Planshet)b, (PriborConfig)c).GetAwaiter().GetResult();
         internal static bool HasOscPlugin(object a) => ((IRegPlugin)a).HasOSC;
         internal static void StartPluginRegistration(object a) => ((IRegPlugin)a).StartRegistring();
-        internal static void ca1pX90NRufcCGcufMj(object a) => ((IRegPlugin)a).StopRegistring();
+        internal static void StopPluginRegistring(object a) => ((IRegPlugin)a).StopRegistring();
         internal static void RunDeviceControlButton(object a) => ((IRegPlugin)a).DeviceControlButton();
-        internal static object gBtOYW0HHPsoGh7mO68(object a) => ((IRegPlugin)a).GetSidePanelControl();
+        internal static object GetPluginSidePanelControl(object a) => ((IRegPlugin)a).GetSidePanelControl();
 
         // side panel controls
-        internal static void xOZx8H0Qf4KixaV6M5R(object a, bool b) => ((Control)a).AutoSize = b;
-        internal static void dPQsQN08nWQ6BrXlby6(object a, AutoSizeMode b) => ((Panel)a).AutoSizeMode = b;
-        internal static void x3xDqv0VhkSTxAcKFkO(object a, object b) => ((Control)a).Tag = b;
-        internal static object Ii79mh053UJxZr1RyBg(object a) => ((Control)a).Tag;
-        internal static object W5QZvX075r1OJROZNu0(object a) => ((System.Windows.FrameworkElement)a).Tag;
-        internal static void ewI2sN0Uw3TBoaMHbjh(object a, object b) => ((System.Windows.Forms.Integration.ElementHost)a).Child = (System.Windows.UIElement)b;
-        internal static void Furnxu0uMpF58I3owdj(object a, FlowDirection b) => ((FlowLayoutPanel)a).FlowDirection = b;
-        internal static void G88q7n06ifNoML2eRx6(object a, Padding b) => ((Control)a).Padding = b;
-        internal static object YUePVVHP9ZxswYIQLUJ(object a) => ((Control)a).Controls;
-        internal static void UkBZRbHx6nWraHsEKGO(object a, object b) => ((Control.ControlCollection)a).Add((Control)b);
-        internal static int B2WZMx0e5eFiIiUVxV2(object a) => ((List<Control>)a).Count;
-        internal static void adXU3u0nShS1PaxtL31(object a, DockStyle b) => ((Control)a).Dock = b;
-        internal static void nw0MoU0Tjp7C4vbImed(object a, Point b) => ((Control)a).Location = b;
-        internal static void R2G7lA0OfthCeT0yp7f(object a) => ((GraphPaneControl)a).DisableAllSidePanels();
+        internal static void SetControlAutoSize(object a, bool b) => ((Control)a).AutoSize = b;
+        internal static void SetPanelAutoSizeMode(object a, AutoSizeMode b) => ((Panel)a).AutoSizeMode = b;
+        internal static void SetControlTag(object a, object b) => ((Control)a).Tag = b;
+        internal static object GetControlTag(object a) => ((Control)a).Tag;
+        internal static object GetWpfElementTag(object a) => ((System.Windows.FrameworkElement)a).Tag;
+        internal static void SetElementHostChild(object a, object b) => ((System.Windows.Forms.Integration.ElementHost)a).Child = (System.Windows.UIElement)b;
+        internal static void SetFlowDirection(object a, FlowDirection b) => ((FlowLayoutPanel)a).FlowDirection = b;
+        internal static void SetControlPadding(object a, Padding b) => ((Control)a).Padding = b;
+        internal static object GetChildControls(object a) => ((Control)a).Controls;
+        internal static void AddToControls(object a, object b) => ((Control.ControlCollection)a).Add((Control)b);
+        internal static int GetControlListCount(object a) => ((List<Control>)a).Count;
+        internal static void SetControlDock(object a, DockStyle b) => ((Control)a).Dock = b;
+        internal static void SetControlLocation(object a, Point b) => ((Control)a).Location = b;
+        internal static void DisableGraphSidePanels(object a) => ((GraphPaneControl)a).DisableAllSidePanels();
         internal static void ResetTablePane(object a) => ((Control)a).Refresh();
 
         // planshet and device config
-        internal static object a1Ymy00GxMLZgEwqyxt(object a) => ((PlanshCfgComplect)a).Planshet;
-        internal static object xVhNDK0k0UF693KlxXG(object a) => ((PlanshCfgComplect)a).PriborCfg;
+        internal static object GetComplectPlanshet(object a) => ((PlanshCfgComplect)a).Planshet;
+        internal static object GetComplectPriborCfg(object a) => ((PlanshCfgComplect)a).PriborCfg;
         internal static object GetPriborName(object a) => ((Planshet)a).PriborName;
         internal static object GetDeviceSettings(object a) => ((Planshet)a).HorizDeviceSettings;
         internal static object FindCurve(object a, object b) => ((CurvesCollection)a).GetItem((string)b);
@@ -182,7 +182,6 @@ namespace Registration3
         internal static bool IsRemotingStartEnabled(object a) => ((Reg3Config)a).DoStartRemoting;
         internal static bool IsWcfProviderStarted() => WcfDataProvider.Startred;
         internal static void SetWcfRegistring(bool a) => WcfDataProvider.Registring = a;
-        internal static void HPLdcn5gkCppKVFkq5l(bool a) => WcfDataProvider.Registring = a;
         internal static void SetScale(object a, int b) => ((Reg3Config)a).Scale = b;
         internal static void SetResolution(object a, int b) => ((Reg3Config)a).Resolution = b;
         internal static object GetServerAddress(object a) => ((Reg3Config)a).ServerAdress;
@@ -191,7 +190,7 @@ namespace Registration3
         internal static bool IsSetDepthOnConnect(object a) => ((Reg3Config)a).SetDepthAtLoadDriver;
         internal static bool IsRecordingEnabled(object a) => ((Reg3Config)a).RecordRawData;
         internal static bool GetReceivePlanshetConfig(object a) => ((Reg3Config)a).ReceiveSettings;
-        internal static bool BNY1kR5BOWNkJNT5rml(object a) => ((Reg3Config)a).ReceiveSettings;
+        internal static bool GetReceiveSettings(object a) => ((Reg3Config)a).ReceiveSettings;
         internal static bool GetRunMobileAppSupport(object a) => ((Reg3Config)a).RunMobileAppSuport;
         internal static object GetLastRawDataPath(object a) => ((Reg3Config)a).LastRawDataPath;
         internal static object GetExportFolder(object a) => ((Reg3Config)a).LastExportPath;
@@ -216,7 +215,7 @@ namespace Registration3
         internal static void StopToolRunningHours() => ToolRuningHours.Stop();
         internal static void CloseSpectrsForm(object a) => ((Form)a).Close();
         internal static void SetRecorderFileName(object a, object b) => ((DataRecorder)a).StartRecord((string)b);
-        internal static void cx5gZD0hHYNdYLFUpWp(object a) => ((DataRecorder)a).StopRecord();
+        internal static void StopDataRecord(object a) => ((DataRecorder)a).StopRecord();
 
         // batch: planshet, config, dialogs
         internal static void SetPlanshet2(object a) => Registration.Planshet = (Planshet)a;
@@ -266,8 +265,8 @@ namespace Registration3
         internal static object GetGektorDriver(object a) => ((PriborConfig)a).GektorDriver;
         internal static object GetChatMessage(object a) => ((Brideno.GeoCloudClient.ChatMessageEventArgs)a).Message;
         internal static void SetSpectrsPlugins(object a, object b) => ((Brideno.Dialogs.SpectrsForm)a).SetPluginControl((IRegPlugin[])b);
-        internal static decimal GetMillimeterSkIn1M(object a) => ((Reg3Config)a).SkIn1Unit;
-        internal static decimal GetDefaultSkIn1M(object a) => ((Reg3Config)a).SkIn1M;
+        internal static decimal GetSkIn1Unit(object a) => ((Reg3Config)a).SkIn1Unit;
+        internal static decimal GetSkIn1M(object a) => ((Reg3Config)a).SkIn1M;
 
         // the shorter forms the files call
         void SetWcfRawData(object a) => WcfDataProvider.SetRawData((RegData)a);

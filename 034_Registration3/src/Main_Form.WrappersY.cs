@@ -93,10 +93,10 @@ namespace Registration3
         internal static void RunRegistratorOperation(object a) => ((HorizRegistrator)a).ReadAccData();
 
         // side panel and planshet config from the server
-        internal static void h0ietI0RrjgjB8gQUNN(object a) => Registration.PriborCfg = (PriborConfig)a;
-        internal static object AQXwru00dIiWal3yTeZ(object a) => ((VulcanRegistrator)a).GetVoltageControl();
-        internal static void RXGtHv0sf24K8d4G3Dt(object a) => ((Control)a).AutoSize = true;
-        internal static object zZbqkr0myBfcLBL5mks(object a) => ((IRegistratorUI)a).GetDeviceControlControl();
-        internal static void aIj3TV0Whcgj74jykFU() => ToolRuningHours.Stop();
+        internal static void SetRegistrationPriborCfg(object a) => Registration.PriborCfg = (PriborConfig)a;
+        internal static object GetVulcanVoltageControl(object a) => ((VulcanRegistrator)a).GetVoltageControl();
+        internal static void EnableControlAutoSize(object a) => ((Control)a).AutoSize = true;
+        internal static object GetRegistratorDeviceControl(object a) => ((IRegistratorUI)a).GetDeviceControlControl();
+        internal static void StopToolRuningHours() => ToolRuningHours.Stop();
     }
 }

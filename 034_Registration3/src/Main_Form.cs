@@ -54,8 +54,8 @@ namespace Registration3
         {
             // Keeps the simulated counter within 0 to 10 before it is written into the frame and
             // sent as the counter.
-            if (Bt6rCnSkog > 10)
-                Bt6rCnSkog = 0;
+            if (simulatedCounter > 10)
+                simulatedCounter = 0;
 
             // Each channel first gets a random value from im_min up to, but not including,
             // ImMaxVal. The rules below may then overwrite it.
@@ -103,7 +103,7 @@ namespace Registration3
                 if (ss[0].StartsWith((string)Resources2.Strings.FqYXV7RdmY(3736)))
                 {
                     // This rule copies the current simulated counter into the channel.
-                    fake_img[counter_index - 1] = (ushort)Bt6rCnSkog;
+                    fake_img[counter_index - 1] = (ushort)simulatedCounter;
                     continue;
                 }
 
@@ -140,7 +140,7 @@ namespace Registration3
             SetMark(sdd, new MMark());
             sdd.HasNewData = true;
             SetTime(sdd, GetNow());
-            SetCounter(sdd, Bt6rCnSkog);
+            SetCounter(sdd, simulatedCounter);
 
             // Every third call is marked as having no new data, so the counter only moves on the
             // other two calls.
@@ -149,7 +149,7 @@ namespace Registration3
                 sdd.HasNewData = false;
 
             if (sdd.HasNewData)
-                Bt6rCnSkog++;
+                simulatedCounter++;
 
             return sdd;
         }
