@@ -201,8 +201,8 @@ namespace Registration3
             // Depth, speed, tension, current and voltage are stored in the shared value table that
             // warning checks read.
             Utils.Set<double>((IDictionary<string, double>)this.channelValues, (string)LookupString(5288), a.Depth_M);
-            Utils.Set<double>((IDictionary<string, double>)this.channelValues, (string)LookupString(5302), (double)GetSpeed(a));
-            Utils.Set<double>((IDictionary<string, double>)this.channelValues, (string)LookupString(5316), (double)GetTense(a));
+            Utils.Set<double>((IDictionary<string, double>)this.channelValues, (string)LookupString(5302), GetSpeed(a));
+            Utils.Set<double>((IDictionary<string, double>)this.channelValues, (string)LookupString(5316), GetTense(a));
             Utils.Set<double>((IDictionary<string, double>)this.channelValues, (string)LookupString(5330), (double)GetIValue(a));
             Utils.Set<double>((IDictionary<string, double>)this.channelValues, (string)LookupString(5336), (double)GetUValue(a));
         }

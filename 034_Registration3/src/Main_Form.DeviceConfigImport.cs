@@ -96,7 +96,7 @@ namespace Registration3
             System.Windows.Forms.OpenFileDialog ofd = null; try { ofd = new System.Windows.Forms.OpenFileDialog();
                       SetFileFilter(ofd, LookupString(12662));
                       if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
-                        string cfgPath = string.Concat((string)GetConfigPath(), (string)GetPlanshetNameFromPath(GetFileName(ofd)),
+                        string cfgPath = string.Concat(GetConfigPath(), (string)GetPlanshetNameFromPath(GetFileName(ofd)),
                           (string)LookupString(5730));
                         // Unlike the folder import, no exception is caught here, so a failure
                         // leaves this handler before the completion message.

@@ -34,7 +34,7 @@ namespace Registration3
                     }
                     else
                     {
-                        ofd.InitialDirectory = (string)GetAppPath();
+                        ofd.InitialDirectory = GetAppPath();
                     }
                     if (ofd.ShowDialog() == DialogResult.OK)
                     {

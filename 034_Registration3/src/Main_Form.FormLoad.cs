@@ -118,7 +118,7 @@ namespace Registration3
 				detailStatusLabel.Text = "";
 				statusLabel3.Text = "";
 				Process.GetCurrentProcess().PriorityClass = ProcessPriorityClass.High;
-				statusWellInfo.Text = (string)GetGisGoalType(WellInfo.CurrentWellInfo);
+				statusWellInfo.Text = GetGisGoalType(WellInfo.CurrentWellInfo);
 
 				InitializeWorker();
 
@@ -143,7 +143,7 @@ namespace Registration3
 
 			// Runs after the finally block, so the session starts only when loading returned
 			// normally; the early return on a cancelled chart sheet skips it.
-			StartRecSession(Registration.Session, (string)GetAppPath() + (string)LookupString(6176), planshetLoaded);
+			StartRecSession(Registration.Session, GetAppPath() + (string)LookupString(6176), planshetLoaded);
 			// A non-empty store file with a restored chart sheet means the last session left
 			// unsaved data: the operator either reloads it or truncates the file to zero length.
 			if (planshetLoaded && GetStreamLength(Registration.Session.StoreFile) > 0L)
@@ -214,9 +214,9 @@ namespace Registration3
 			}
 			// Window state is saved before validation, so it is stored even when the close is
 			// refused.
-			StoreUserSetting(this.Name + "Size", (object)Size);
-			StoreUserSetting(this.Name + "Location", (object)Location);
-			StoreUserSetting(this.Name + "$this.WindowState", (object)WindowState);
+			StoreUserSetting(this.Name + "Size", Size);
+			StoreUserSetting(this.Name + "Location", Location);
+			StoreUserSetting(this.Name + "$this.WindowState", WindowState);
 			if (ValidateRegistration())
 			{
 				InvokeFormClosed(this, EventArgs.Empty);

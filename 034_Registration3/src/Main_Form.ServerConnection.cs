@@ -141,7 +141,7 @@ namespace Registration3
         return;
       if (tcpClient.Connected == false)
         return;
-      tcpClient.EnqueueData((object) new PlanshCfgComplect(Registration.Planshet, Registration.PriborCfg));
+      tcpClient.EnqueueData(new PlanshCfgComplect(Registration.Planshet, Registration.PriborCfg));
     }
 
     private void OnTcpDataReceived(object a, TCPDataReceivedEventArgs b)
@@ -155,7 +155,7 @@ namespace Registration3
         &&
         (b.Data as TcpClientSettingsRequest).ClientName == Brideno.Reg3Config.Instance.NetName)
       {
-        tcpClient.EnqueueData((object) new PlanshCfgComplect(Registration.Planshet, Registration.PriborCfg));
+        tcpClient.EnqueueData(new PlanshCfgComplect(Registration.Planshet, Registration.PriborCfg));
       }
     }
 

@@ -36,7 +36,7 @@ namespace Registration3
                 Brideno.PlanshCfgComplect pccom = sender as Brideno.PlanshCfgComplect;
                 comName = (string)LookupString(44160);
                 // The file path is the config path, then comName, then a fixed suffix.
-                SaveSerializedObject(GetComplectPriborCfg(pccom), string.Concat((string)GetConfigPath(), comName, (string)LookupString(5730)));
+                SaveSerializedObject(GetComplectPriborCfg(pccom), string.Concat(GetConfigPath(), comName, (string)LookupString(5730)));
                 ((Planshet)GetComplectPlanshet(pccom)).PriborName = comName;
                 SetRegistrationPriborCfg(GetComplectPriborCfg(pccom));
                 // Runs after the save, so the tablet is switched only once its configuration has

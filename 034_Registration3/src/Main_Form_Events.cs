@@ -42,7 +42,7 @@ namespace Registration3
 			string pluginsPath = string.Concat(RegPaths.IntervalsPath, fileName, "/");
 			// The folder path is shortened after the mask and intervals root are joined, so the
 			// limit applies to the full path.
-			pluginsPath = (string)LimitFileNameLength(pluginsPath);
+			pluginsPath = LimitFileNameLength(pluginsPath);
 
 			IRegPlugin[] plugins = (IRegPlugin[])GetPlugins();
 			// Every plug-in writes into the same folder before the session gets its interval

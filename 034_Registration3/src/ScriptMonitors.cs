@@ -71,7 +71,7 @@ namespace Registration3
 
         public override string GetSourceStr()
         {
-            return string.Format("#{0}", (object)this.RdNum);
+            return string.Format("#{0}", this.RdNum);
         }
 
         public override double GetValue(RegData rd, RegistredData data)

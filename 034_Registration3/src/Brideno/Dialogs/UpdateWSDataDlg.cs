@@ -66,7 +66,7 @@ namespace Brideno.Dialogs
             {
                 if (components != null)
                 {
-                    DisposeObject((object)components);
+                    DisposeObject(components);
                 }
             }
             base.Dispose(disposing);
@@ -255,50 +255,50 @@ namespace Brideno.Dialogs
             browseButton = new System.Windows.Forms.Button();
             planLabel = new System.Windows.Forms.Label();
             planGroupBox.SuspendLayout();
-            SuspendControlLayout((object)this);
+            SuspendControlLayout(this);
 
-            SetLocation((object)updateButton, new System.Drawing.Point(12, 107));
-            SetControlName((object)updateButton, GetString(812));
-            SetSize((object)updateButton, new System.Drawing.Size(81, 34));
-            SetTabIndex((object)updateButton, 0);
+            SetLocation(updateButton, new System.Drawing.Point(12, 107));
+            SetControlName(updateButton, GetString(812));
+            SetSize(updateButton, new System.Drawing.Size(81, 34));
+            SetTabIndex(updateButton, 0);
             updateButton.Text = StringTable.Strings.FqYXV7RdmY(842);
-            SetUseVisualStyleBackColor((object)updateButton, true);
-            AddClickHandler((object)updateButton, new System.EventHandler(OnUpdateClick));
+            SetUseVisualStyleBackColor(updateButton, true);
+            AddClickHandler(updateButton, new System.EventHandler(OnUpdateClick));
 
-            ((System.Windows.Forms.Control.ControlCollection)GetControlCollection((object)planGroupBox)).Add((System.Windows.Forms.Control)browseButton);
-            AddControl(GetControlCollection((object)planGroupBox), (object)planLabel);
-            SetLocation((object)planGroupBox, new System.Drawing.Point(12, 12));
+            ((System.Windows.Forms.Control.ControlCollection)GetControlCollection(planGroupBox)).Add((System.Windows.Forms.Control)browseButton);
+            AddControl(GetControlCollection(planGroupBox), planLabel);
+            SetLocation(planGroupBox, new System.Drawing.Point(12, 12));
             planGroupBox.Name = StringTable.Strings.FqYXV7RdmY(862);
-            SetSize((object)planGroupBox, new System.Drawing.Size(221, 71));
-            SetTabIndex((object)planGroupBox, 1);
-            SetTabStop((object)planGroupBox, false);
-            SetText((object)planGroupBox, GetString(884));
+            SetSize(planGroupBox, new System.Drawing.Size(221, 71));
+            SetTabIndex(planGroupBox, 1);
+            SetTabStop(planGroupBox, false);
+            SetText(planGroupBox, GetString(884));
 
-            SetLocation((object)browseButton, new System.Drawing.Point(6, 42));
+            SetLocation(browseButton, new System.Drawing.Point(6, 42));
             browseButton.Name = (string)GetString(918);
-            SetSize((object)browseButton, new System.Drawing.Size(75, 23));
-            SetTabIndex((object)browseButton, 1);
-            SetText((object)browseButton, GetString(962));
-            SetUseVisualStyleBackColor((object)browseButton, true);
-            AddClickHandler((object)browseButton, new System.EventHandler(OnBrowseClick));
+            SetSize(browseButton, new System.Drawing.Size(75, 23));
+            SetTabIndex(browseButton, 1);
+            SetText(browseButton, GetString(962));
+            SetUseVisualStyleBackColor(browseButton, true);
+            AddClickHandler(browseButton, new System.EventHandler(OnBrowseClick));
 
-            SetAutoSize((object)planLabel, true);
-            SetLocation((object)planLabel, new System.Drawing.Point(6, 16));
-            SetControlName((object)planLabel, GetString(976));
-            SetSize((object)planLabel, new System.Drawing.Size(114, 13));
-            SetTabIndex((object)planLabel, 0);
-            SetText((object)planLabel, GetString(1006));
+            SetAutoSize(planLabel, true);
+            SetLocation(planLabel, new System.Drawing.Point(6, 16));
+            SetControlName(planLabel, GetString(976));
+            SetSize(planLabel, new System.Drawing.Size(114, 13));
+            SetTabIndex(planLabel, 0);
+            SetText(planLabel, GetString(1006));
 
-            SetAutoScaleDimensions((object)this, new System.Drawing.SizeF(6f, 13f));
-            SetAutoScaleMode((object)this, System.Windows.Forms.AutoScaleMode.Font);
-            SetClientSize((object)this, new System.Drawing.Size(269, 150));
-            AddControl(this.Controls, (object)planGroupBox);
-            AddControl(GetChildControls((object)this), (object)updateButton);
-            SetFormName((object)this, GetString(1044));
-            SetStartPosition((object)this, System.Windows.Forms.FormStartPosition.CenterScreen);
-            SetText((object)this, GetString(1078));
+            SetAutoScaleDimensions(this, new System.Drawing.SizeF(6f, 13f));
+            SetAutoScaleMode(this, System.Windows.Forms.AutoScaleMode.Font);
+            SetClientSize(this, new System.Drawing.Size(269, 150));
+            AddControl(this.Controls, planGroupBox);
+            AddControl(GetChildControls(this), updateButton);
+            SetFormName(this, GetString(1044));
+            SetStartPosition(this, System.Windows.Forms.FormStartPosition.CenterScreen);
+            SetText(this, GetString(1078));
             planGroupBox.ResumeLayout(false);
-            PerformControlLayout((object)planGroupBox);
+            PerformControlLayout(planGroupBox);
             this.ResumeLayout(false);
         }
     }
