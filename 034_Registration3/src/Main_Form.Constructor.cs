@@ -63,7 +63,7 @@ namespace Registration3
             // The cursor readout is always updated first; the wave view is redrawn only while that
             // window is open, so a closed or disposed view is skipped instead of drawn into.
             if (acousticViewForm == null || acousticViewForm.IsDisposed) return;
-            acousticViewForm.DrawWaves((long)e.Depth, F7hivriswE.RecordSession);
+            acousticViewForm.DrawWaves((long)e.Depth, graphPane.RecordSession);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -108,37 +108,37 @@ namespace Registration3
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void MainPanelRender()
         {
-            F7hivriswE.Render();
+            graphPane.Render();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void MainPanelTablePaneRender()
         {
-            F7hivriswE.TablePane.Render();
+            graphPane.TablePane.Render();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void MainPanelTablePaneDrawDataToTable(OneStepRecord osr)
         {
-            F7hivriswE.TablePane.DrawDataToTable(osr);
+            graphPane.TablePane.DrawDataToTable(osr);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void MainPanelDrawData(OneStepRecord odr, RecSession session)
         {
-            F7hivriswE.DrawData(odr, session);
+            graphPane.DrawData(odr, session);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetPlanshet(Planshet plt)
         {
-            F7hivriswE.Planshet = plt;
+            graphPane.Planshet = plt;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetRegistring(bool registring)
         {
-            F7hivriswE.Registring = registring;
+            graphPane.Registring = registring;
         }
 
 

@@ -116,7 +116,7 @@ namespace Registration3
             // Toggles the indicator colour only if new data arrived since the last tick;
             // alarmPending is cleared on every tick, so the blinking stops one tick after data
             // stops.
-            if (this.F7hivriswE != null && this.alarmPending)
+            if (this.graphPane != null && this.alarmPending)
             {
                 this.blinkState = !this.blinkState;
                 this.blinkStatusLabel.ForeColor = this.blinkState ? GetDarkGreenColor() : GetLightGreenColor();
@@ -167,8 +167,8 @@ namespace Registration3
             if (!IsToolButtonChecked(this.ClearButton))
             {
                 SetDepthCm(a, ConvertToInt(this.depthValue));
-                if (DecimalNotEquals(this.yoor0DEHH6, Decimal.Zero))
-                    SetSpeed(a, (double)ConvertToDouble(this.yoor0DEHH6));
+                if (DecimalNotEquals(this.imitationSpeed, Decimal.Zero))
+                    SetSpeed(a, (double)ConvertToDouble(this.imitationSpeed));
             }
             ReceiveRegData(a);
             // The depth label shows the current depth with the clear button checked, otherwise the
@@ -210,7 +210,7 @@ namespace Registration3
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnFormLoad2(object a, EventArgs b)
         {
-            this.F7hivriswE.UnitConvert = new Brideno.Registration.UnitConvert(((Brideno.Reg3Config)GetConfigInstance()).Scale, GetResolutionScaled(Brideno.Reg3Config.Instance));
+            this.graphPane.UnitConvert = new Brideno.Registration.UnitConvert(((Brideno.Reg3Config)GetConfigInstance()).Scale, GetResolutionScaled(Brideno.Reg3Config.Instance));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

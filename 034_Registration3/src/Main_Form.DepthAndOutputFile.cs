@@ -68,8 +68,8 @@ namespace Registration3
                     // truncates, so 123.456 m gives 12345, not the rounded value used for
                     // imitation.
                     long depth = (long)(frm.SelectedDepth * 100);
-                    if (GetGoToDepthFlag(frm) && ((DepthDiapason)GetBrowsableDepth(F7hivriswE)).DepthInDiapason(depth))
-                        JumpGraphToDepth(F7hivriswE, depth);
+                    if (GetGoToDepthFlag(frm) && ((DepthDiapason)GetBrowsableDepth(graphPane)).DepthInDiapason(depth))
+                        JumpGraphToDepth(graphPane, depth);
                 }
             }
             finally
@@ -193,7 +193,7 @@ namespace Registration3
             if (GetSuggestClearDataOnStart(Reg3Config.Instance) && ShowQuestionMessageBox("", WindowCaption, false))
             {
                 Registration.ClearData();
-                F7hivriswE.Render();
+                graphPane.Render();
             }
             planshetLabel = null;
 

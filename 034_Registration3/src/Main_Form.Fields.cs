@@ -59,7 +59,7 @@ namespace Registration3
         private int ThresholdLevel;
         private long lastRecordNumber;
         private decimal depthValue;
-        private decimal yoor0DEHH6;
+        private decimal imitationSpeed;
         private DepthImitationMode depthImitationMode;
         private RegData currentData;
         private RegData RegDataSource;

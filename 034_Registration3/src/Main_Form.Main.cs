@@ -162,7 +162,7 @@ namespace Registration3
             // registration and the chart are not started.
             if (!CheckNecessaryWells())
                 return;
-            ResetTablePane(F7hivriswE.TablePane);
+            ResetTablePane(graphPane.TablePane);
             var planshet = (Planshet)GetPlanshet();
             var plugins = (IRegPlugin[])GetPlugins();
             // Plugins get BeforeGetSerialNumbers before StartupSequence, because
@@ -180,7 +180,7 @@ namespace Registration3
             // AutoScaleMenu is checked just above, so the depth scroll bar is disabled whenever
             // this method gets this far.
             if (AutoScaleMenu.Checked)
-                SetControlEnabled(F7hivriswE.DepthScrollBar, false);
+                SetControlEnabled(graphPane.DepthScrollBar, false);
             SetToolStripItemText(statusLabel2, LocalizeText2(LookupString(9098), LookupString(9120), LookupString(9140)));
             statusLabel2.ForeColor = GetRedColor();
             foreach (Brideno.Registration.Spectr spectr in planshet.Spectrs)

@@ -149,8 +149,8 @@ namespace Registration3
 					}
 					// Runs after the stream is closed, so a read failure skips the jump and render
 					// and leaves the view unmoved.
-					JumpGraphToDepth(F7hivriswE, atLoad);
-					F7hivriswE.Render();
+					JumpGraphToDepth(graphPane, atLoad);
+					graphPane.Render();
 				}
 				finally
 				{
@@ -241,8 +241,8 @@ namespace Registration3
 			// Refresh tick runs before rendering so the graph and table pane draw the refreshed
 			// plot sheet.
 			OnRefreshTick2(this, null);
-			F7hivriswE.Render();
-			RenderTablePane(GetTablePane(F7hivriswE));
+			graphPane.Render();
+			RenderTablePane(GetTablePane(graphPane));
 		}
 
 		private void OnIntervalToJmkClick(object a, EventArgs e)

@@ -177,7 +177,7 @@ namespace Registration3
                 if (CanSetDepth(GetCurrentRegistrator()) && IsSetDepthOnConnect(GetConfigInstance()))
                     SetDepthAndSendCommand();
                 BuildSidePanel();
-                ResetTablePane(GetTablePane(F7hivriswE));
+                ResetTablePane(GetTablePane(graphPane));
                 // The plugin list is fetched again rather than reusing the one checked at the
                 // start.
                 plugins = (IRegPlugin[])GetPlugins();

@@ -117,8 +117,8 @@ namespace Registration3
                 }
 
                 SortRoads(planshet.Roads);
-                F7hivriswE.Render();
-                ((TablePaneControl2)GetTablePane(F7hivriswE)).Render(true);
+                graphPane.Render();
+                ((TablePaneControl2)GetTablePane(graphPane)).Render(true);
             }
         }
 
@@ -154,8 +154,8 @@ namespace Registration3
                 }
 
                 planshet.Roads.OrderRoads();
-                F7hivriswE.Render();
-                ((TablePaneControl2)GetTablePane(F7hivriswE)).Render();
+                graphPane.Render();
+                ((TablePaneControl2)GetTablePane(graphPane)).Render();
             }
         }
 
@@ -164,8 +164,8 @@ namespace Registration3
         {
             if (SelectTracks(Registration.Planshet))
             {
-                F7hivriswE.Render();
-                ((TablePaneControl2)GetTablePane(F7hivriswE)).Render();
+                graphPane.Render();
+                ((TablePaneControl2)GetTablePane(graphPane)).Render();
             }
         }
 
@@ -179,8 +179,8 @@ namespace Registration3
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 SetPlanshetCurves(Registration.Planshet, ((Planshet)dlg.Planshet).Curves);
-                RenderTablePane(GetTablePane(F7hivriswE));
-                F7hivriswE.Render();
+                RenderTablePane(GetTablePane(graphPane));
+                graphPane.Render();
             }
         }
 

@@ -165,7 +165,7 @@ namespace Registration3
 
                     // The pane is redrawn and the processor closed even after a cancel, so records
                     // added before the cancel stay shown.
-                    RenderGraphPane(F7hivriswE);
+                    RenderGraphPane(graphPane);
                     CloseDataProcessor(processor);
                     // The temporary file is deleted only after the processor that writes to it is
                     // closed.
@@ -210,7 +210,7 @@ namespace Registration3
             // The depth is reset only after the user confirms clearing all data.
             depthValue = 0;
             ResetAppData();
-            F7hivriswE.Render();
+            graphPane.Render();
         }
 
         void OnRefreshRequested(object sender, EventArgs args)

@@ -76,9 +76,9 @@ namespace Registration3
             for (int i = 0; i < plugins.Length; i++)
                 StopPluginRegistring(plugins[i]);
 
-            DisableGraphSidePanels(F7hivriswE);
+            DisableGraphSidePanels(graphPane);
             SetItemVisible(helpMenuItem, false);
-            ResetTablePane(GetTablePane(F7hivriswE));
+            ResetTablePane(GetTablePane(graphPane));
             SetItemVisible(registratorMenuItem, false);
 
             // The remoting call runs only when remoting start is enabled and the WCF provider has
@@ -95,7 +95,7 @@ namespace Registration3
             // Plugins are reloaded before the panel is rebuilt, because BuildSidePanel reads
             // GetPlugins.
             Registration.LoadPlugins();
-            DisableGraphSidePanels(F7hivriswE);
+            DisableGraphSidePanels(graphPane);
             BuildSidePanel();
         }
 
@@ -234,7 +234,7 @@ namespace Registration3
             // hidden.
             if (controlsDic.Count > 0)
             {
-                F7hivriswE.SetSidePanel(pan, controlsDic); //на контейнер с компонентами, размеры панели
+                graphPane.SetSidePanel(pan, controlsDic); //на контейнер с компонентами, размеры панели
                 SetItemVisible(helpMenuItem, true);
             }
         }

@@ -231,7 +231,7 @@ namespace Registration3
             ДопускПерфоратора_Form form = new ДопускПерфоратора_Form();
             // Each new tolerance form subscribes to cursor changes, and a new form is created on
             // every call.
-            F7hivriswE.CursorWasSet += form.OnCursor;
+            graphPane.CursorWasSet += form.OnCursor;
             form.Show();
         }
 

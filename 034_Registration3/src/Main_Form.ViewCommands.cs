@@ -14,7 +14,7 @@ namespace Registration3
     {
         void RenderGraph(object sender, EventArgs e)
         {
-            F7hivriswE.Render();
+            graphPane.Render();
         }
 
         void OnIdle(object sender, EventArgs e)
@@ -66,8 +66,8 @@ namespace Registration3
             StatisticForm dlg = new StatisticForm(Registration.Planshet, Registration.Session);
             // The statistics dialog and the graph follow each other's cursor through these two
             // subscriptions.
-            F7hivriswE.CursorWasSet += dlg.OnCursor;
-            dlg.FormClosed += (s, a) => F7hivriswE.CursorWasSet -= dlg.OnCursor;
+            graphPane.CursorWasSet += dlg.OnCursor;
+            dlg.FormClosed += (s, a) => graphPane.CursorWasSet -= dlg.OnCursor;
             dlg.SetCursor += OnCursorSet;
             dlg.Show();
 
@@ -77,8 +77,8 @@ namespace Registration3
         {
             // During registration, manual depth scrolling is allowed only while auto scale is off.
             if (Registration.Registring)
-                SetControlEnabled(GetDepthScrollBar(F7hivriswE), !IsMenuItemChecked(AutoScaleMenu));
-            SetDepthLocked(F7hivriswE, IsMenuItemChecked(AutoScaleMenu));
+                SetControlEnabled(GetDepthScrollBar(graphPane), !IsMenuItemChecked(AutoScaleMenu));
+            SetDepthLocked(graphPane, IsMenuItemChecked(AutoScaleMenu));
             activeMenuItem.Checked = IsMenuItemChecked(AutoScaleMenu);
         }
 
@@ -94,19 +94,19 @@ namespace Registration3
                 return;
             SetResolution(Reg3Config.Instance, interval);
             SaveReg3Config();
-            RenderTablePane(GetTablePane(F7hivriswE), true);
+            RenderTablePane(GetTablePane(graphPane), true);
         }
 
         private void SyncGridOptions(object sender, EventArgs e)
         {
-            SetGraphTableVisible(F7hivriswE, gridMenuItem.Checked);
+            SetGraphTableVisible(graphPane, gridMenuItem.Checked);
             gridCheckMenuItem.Checked = gridMenuItem.Checked;
-            SaveUserSetting(Resources2.Strings.FqYXV7RdmY(5584), IsTableVisible(F7hivriswE));
+            SaveUserSetting(Resources2.Strings.FqYXV7RdmY(5584), IsTableVisible(graphPane));
         }
 
         private void OnCursorSet(object sender, SetCursorEventArgs e)
         {
-            SetGraphicsCursor(GetMainGraph(F7hivriswE), e.Depth);
+            SetGraphicsCursor(GetMainGraph(graphPane), e.Depth);
         }
 
         void RestoreDepthPosition(object s, EventArgs e)
@@ -114,7 +114,7 @@ namespace Registration3
             // The combo is disabled while the scale is applied and enabled again at the end, so a
             // second selection cannot start mid-update.
             channelCombo.Enabled = false;
-            Brideno.Registration.DepthDiapason dd = F7hivriswE.DepthDiapason;
+            Brideno.Registration.DepthDiapason dd = graphPane.DepthDiapason;
             // The centre is taken before the scale changes so the same depth stays in view after
             // the jump below. Example: Up 1000 and Down 1200 give a centre of 1100.
             int centerDepth = (int)(GetDepthDiapasonUp(dd) + (GetDepthDiapasonDown(dd) - dd.Up) / 2L);
@@ -124,9 +124,9 @@ namespace Registration3
             SetScale(GetConfigInstance(), ParseInt(SubstringFrom(glubstr, 3)));
             SaveReg3Config();
             SyncChannelMenu();
-            F7hivriswE.JumpToDepth(centerDepth);
-            RenderGraphPane(F7hivriswE);
-            FocusControl(F7hivriswE);
+            graphPane.JumpToDepth(centerDepth);
+            RenderGraphPane(graphPane);
+            FocusControl(graphPane);
             SetToolStripItemEnabled(channelCombo, true);
         }
 
@@ -258,8 +258,8 @@ namespace Registration3
             // - 1.
             RemoveRoadAt(pl.Roads, sod - 1);
             pl.Roads.OrderRoads();
-            RenderGraphPane(F7hivriswE);
-            RenderTablePane(GetTablePane(F7hivriswE), true);
+            RenderGraphPane(graphPane);
+            RenderTablePane(GetTablePane(graphPane), true);
         }
 
         void UpdateSamplesMenu(object sender, CancelEventArgs e)

@@ -34,9 +34,9 @@ namespace Registration3
                 // The cast truncates, so a width of 101 with a factor of 1.5 becomes 151.
                 channelCombo.Width = (int)(channelCombo.Width * GetUiScaleFactor());
 
-                SetGraphUnitConvert(F7hivriswE, new UnitConvert(GetScale(Reg3Config.Instance), GetResolutionScaled(GetConfigInstance())));
-                SetGraphColorSettings(F7hivriswE, GetColorSettings(GetConfigInstance()));
-                SetGraphScrolling(F7hivriswE, GetScrolling(GetConfigInstance()));
+                SetGraphUnitConvert(graphPane, new UnitConvert(GetScale(Reg3Config.Instance), GetResolutionScaled(GetConfigInstance())));
+                SetGraphColorSettings(graphPane, GetColorSettings(GetConfigInstance()));
+                SetGraphScrolling(graphPane, GetScrolling(GetConfigInstance()));
 
                 UpdateStatusText();
                 statusLabel2.Text = (string)GetIdleState();
@@ -135,14 +135,14 @@ namespace Registration3
             // default in place.
             bool? th = (bool?)Brideno.UserSettings.Get("RulerH");
             // This assignment sets the menu check mark and the ruler visibility to the same value.
-            if (th != null) depthScrollMenuItem.Checked = F7hivriswE.HRulerVisible = th.Value;
+            if (th != null) depthScrollMenuItem.Checked = graphPane.HRulerVisible = th.Value;
             bool? tv = (bool?)Brideno.UserSettings.Get("RulerV");
-            if (tv != null) rulerMenuItem.Checked = F7hivriswE.VRulerVisible = tv.Value;
+            if (tv != null) rulerMenuItem.Checked = graphPane.VRulerVisible = tv.Value;
 
             bool? vertlast = (bool?)Brideno.UserSettings.Get("VertToLastRegData");
             if (vertlast != null)
             {
-                SetGraphTableVisible(F7hivriswE, vertlast.Value);
+                SetGraphTableVisible(graphPane, vertlast.Value);
                 gridMenuItem.Checked = vertlast.Value;
             }
         }

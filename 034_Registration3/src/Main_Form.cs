@@ -183,14 +183,14 @@ namespace Registration3
             {
                 case DepthImitationMode.Up:
                     depthValue = depthValue - value;
-                    yoor0DEHH6 = -GetDepthSpeed(Reg3Config.Instance);
+                    imitationSpeed = -GetDepthSpeed(Reg3Config.Instance);
                     break;
                 case DepthImitationMode.Down:
                     depthValue = depthValue + value;
-                    yoor0DEHH6 = GetDepthSpeed(Reg3Config.Instance);
+                    imitationSpeed = GetDepthSpeed(Reg3Config.Instance);
                     break;
                 case DepthImitationMode.Stop:
-                    yoor0DEHH6 = 0M;
+                    imitationSpeed = 0M;
                     break;
             }
         }

@@ -46,13 +46,13 @@ namespace Registration3
 						((RecSession)GetSession()).Step = GetConfigStep(Reg3Config.Instance);
 						if (IsRegistratorConnected())
 							SetRecordStepCm(Registrator.Current, GetSessionStep(GetSession()));
-						RenderGraphPane(F7hivriswE);
+						RenderGraphPane(graphPane);
 					}
 				}
 
 				// These settings are pushed to the registrator on every confirmed edit, even when
 				// unchanged.
-				SetMainGraphicsHq(GetMainGraph(F7hivriswE), Reg3Config.Instance.GraphicsHQ);
+				SetMainGraphicsHq(GetMainGraph(graphPane), Reg3Config.Instance.GraphicsHQ);
 
 				// Установка автосмещения
 				if (IsRegistratorConnected())
@@ -64,23 +64,23 @@ namespace Registration3
 				// Saved only after the step decision, so a declined step change is never
 				// persisted.
 				Reg3Config.Save();
-				SetGraphColorSettings(F7hivriswE, GetColorSettings(Reg3Config.Instance));
+				SetGraphColorSettings(graphPane, GetColorSettings(Reg3Config.Instance));
 
 				// A full table re-render is needed only when the resolution or header style
 				// changed.
 				bool fullRender = false;
 				if (GetConfigResolution(Reg3Config.Instance) != bakResolution)
 				{
-					F7hivriswE.SetResolution(GetResolutionScaled(Reg3Config.Instance));
+					graphPane.SetResolution(GetResolutionScaled(Reg3Config.Instance));
 					PopulateResolutions(GetConfigResolution(Reg3Config.Instance));
 					fullRender = true;
 				}
 				if (Reg3Config.Instance.HeaderLightStyle != bakHeaderLightStyle)
 					fullRender = true;
 
-				SetGraphScrolling(F7hivriswE, Reg3Config.Instance.Scrollig);
-				RenderGraphPane(F7hivriswE);
-				((TablePaneControl2)GetTablePane(F7hivriswE)).Render(fullRender);
+				SetGraphScrolling(graphPane, Reg3Config.Instance.Scrollig);
+				RenderGraphPane(graphPane);
+				((TablePaneControl2)GetTablePane(graphPane)).Render(fullRender);
 
 				UpdateStatusText();
 				BuildRegistratorMenu();

@@ -37,7 +37,7 @@ namespace Registration3
 			foreach (var acoustic in Registration.Planshet.Acoustics)
 				acoustic.ClearPalett();
 
-			RenderGraphPane(F7hivriswE);
+			RenderGraphPane(graphPane);
 		}
 	}
 }

@@ -24,19 +24,19 @@ namespace Registration3
 			}
 
 			//Remove the existing pallet menu items, if any
-			ClearToolStripItems(uDsimLdfUM.DropDownItems);
+			ClearToolStripItems(palletsMenuItem.DropDownItems);
 
 			//Add a list of paletts
 			foreach (var pallettName in paletts)
 			{
 				var item = new ToolStripMenuItem(pallettName);
 				item.Click += new EventHandler(EditPalletClick);
-				uDsimLdfUM.DropDownItems.Add(item);
+				palletsMenuItem.DropDownItems.Add(item);
 			}
 
 			//Separator before the pallet creation item
-			if (GetArrangedElementCount(uDsimLdfUM.DropDownItems) > 0)
-				uDsimLdfUM.DropDownItems.Add(new ToolStripSeparator());
+			if (GetArrangedElementCount(palletsMenuItem.DropDownItems) > 0)
+				palletsMenuItem.DropDownItems.Add(new ToolStripSeparator());
 
 			//Add a menu item to support pallets creation
 			var menuCreatePallet = new ToolStripMenuItem(Brideno.Utils.Loc("пказрвыальваипавло",
@@ -44,7 +44,7 @@ namespace Registration3
 				"теереремм"));
 			// The create item is always last, even with no pallets.
 			menuCreatePallet.Click += new EventHandler(AddPalletClick);
-			uDsimLdfUM.DropDownItems.Add(menuCreatePallet);
+			palletsMenuItem.DropDownItems.Add(menuCreatePallet);
 		}
 		#endregion
 	}
