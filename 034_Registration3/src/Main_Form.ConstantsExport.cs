@@ -75,8 +75,8 @@ namespace Registration3
 				{
 					string text = array[i];
 					string newFileName = (string)GetPlanshetNameFromPath(text) + (string)LookupString(13482);
-					string text2 = string.Concat(GetRecordedDataPath(), Resources2.Strings.GetString(5874), newFileName);
-					Planshet.Decode_ConstFile(text, text2);
+					string decodedPath = string.Concat(GetRecordedDataPath(), Resources2.Strings.GetString(5874), newFileName);
+					Planshet.Decode_ConstFile(text, decodedPath);
 					// The post-increment passes the count before this file, so the value lags one
 					// step behind the files already decoded.
 					SetProgressValueRange(processed++, openIntervalDlg.SelectedFiles.Length);

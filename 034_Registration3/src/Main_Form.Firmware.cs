@@ -98,10 +98,10 @@ namespace Registration3
                     }
                     // CurrentModuleState is read here without the null check made just above, so a
                     // connected device with no module state throws and the error box reports it.
-                    string text2 = horizRegistrator.CurrentModuleState.Calibrations.IsAR150 ? updateLoader.GetHorizFirmware150(version, b2, text, out num) : updateLoader.GetHorizFirmware(version, b2, text, out num);
+                    string firmwarePath = horizRegistrator.CurrentModuleState.Calibrations.IsAR150 ? updateLoader.GetHorizFirmware150(version, b2, text, out num) : updateLoader.GetHorizFirmware(version, b2, text, out num);
                     // The service must return both a firmware path and a positive version; a zero
                     // version counts as nothing found even when a path came back.
-                    if (text2 == null || !(num > 0m))
+                    if (firmwarePath == null || !(num > 0m))
                     {
                         throw new Exception(Resources2.Strings.FqYXV7RdmY(21074));
                     }
@@ -118,15 +118,15 @@ namespace Registration3
                     {
                         return;
                     }
-                    string text3 = Resources2.Strings.FqYXV7RdmY(20868) + version.ToString() + Resources2.Strings.FqYXV7RdmY(20948) + num.ToString() + Resources2.Strings.FqYXV7RdmY(20992);
-                    if (!ShowQuestionMessageBox(text3.Replace(Resources2.Strings.FqYXV7RdmY(21044), Resources2.Strings.FqYXV7RdmY(10376)), Resources2.Strings.FqYXV7RdmY(21050), false))
+                    string confirmText = Resources2.Strings.FqYXV7RdmY(20868) + version.ToString() + Resources2.Strings.FqYXV7RdmY(20948) + num.ToString() + Resources2.Strings.FqYXV7RdmY(20992);
+                    if (!ShowQuestionMessageBox(confirmText.Replace(Resources2.Strings.FqYXV7RdmY(21044), Resources2.Strings.FqYXV7RdmY(10376)), Resources2.Strings.FqYXV7RdmY(21050), false))
                     {
                         return;
                     }
                     // The progress window is shown again only for the load itself, after the
                     // operator has agreed.
                     flag = Brideno.Progress.Show(Resources2.Strings.FqYXV7RdmY(20596), false);
-                    LoadFirmware(horizRegistrator, text2);
+                    LoadFirmware(horizRegistrator, firmwarePath);
                     // The pause gives the controller time after loading before its state is read
                     // back for the report below.
                     Thread.Sleep(5000);

@@ -17,13 +17,13 @@ namespace Registration3
             if (TimeRegistring)
                 AddOneStepRecord(currentPoint, currentRecord);
 
-            // flag2 limits list repaints and graph refreshes to at most one per 200 ms of record
+            // repaintDue limits list repaints and graph refreshes to at most one per 200 ms of record
             // time, while buffers and values are still updated on every record.
-            bool flag2 = false;
+            bool repaintDue = false;
             TimeSpan ts = currentRecord.Time - lastUpdateTime;
             if (ts.TotalMilliseconds > 200)
             {
-                flag2 = true;
+                repaintDue = true;
                 lastUpdateTime = currentRecord.Time;
             }
 
@@ -69,7 +69,7 @@ namespace Registration3
                     clItem.Value = lastrd.CurvesData[curveName];
                 }
 
-                if (flag2)
+                if (repaintDue)
                 {
                     curveList.SuspendLayout();
                     curveList.Invalidate();
@@ -77,7 +77,7 @@ namespace Registration3
                 }
             }
 
-            if (flag2)
+            if (repaintDue)
                 UpdateCurves2(graphControl);
         }
 
