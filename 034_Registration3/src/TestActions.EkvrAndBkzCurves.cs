@@ -77,8 +77,7 @@ namespace Registration3
             int intA = (int)a;
             // Keeps bits 0-5, shifts bits 7-13 down one place to 6-12 and moves bit 15 to bit 13,
             // so input bits 6 and 14 are dropped; 0x80 becomes 0x40 and 0x8000 becomes 0x2000.
-            ushort ushortA = (ushort)((intA & 0b111111) | ((intA & 0b11111110000000) >> 1) | ((intA & 0x8000) >> 2));
-            return ushortA;
+            return (ushort)((intA & 0b111111) | ((intA & 0b11111110000000) >> 1) | ((intA & 0x8000) >> 2));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
