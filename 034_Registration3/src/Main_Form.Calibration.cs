@@ -224,7 +224,7 @@ namespace Registration3
             // Starting a calibration from the settings dialog routes back to RunCalibration, which
             // gets this dialog as its sender.
             d.StartCalibration += this.RunCalibration;
-            d.PlanshetChanged += this.OnRefreshTick2;
+            d.PlanshetChanged += this.MarkPlanshetChanged;
             ShowControl(d);
         }
 

@@ -125,7 +125,7 @@ namespace Registration3
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnDataReceived2(object a, DataReceiveEventArgs b)
+        private void OnTestDataReceived(object a, DataReceiveEventArgs b)
         {
             if (Brideno.Reg3Config.Instance.DoStartRemoting && IsWcfProviderStarted())
                 this.SetWcfRawData(GetReceivedData(b));
@@ -208,7 +208,7 @@ namespace Registration3
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnFormLoad2(object a, EventArgs b)
+        private void OnScaleResolutionChanged(object a, EventArgs b)
         {
             this.graphPane.UnitConvert = new Brideno.Registration.UnitConvert(((Brideno.Reg3Config)GetConfigInstance()).Scale, GetResolutionScaled(Brideno.Reg3Config.Instance));
         }
@@ -231,7 +231,7 @@ namespace Registration3
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnRefreshTick2(object a, EventArgs b)
+        private void MarkPlanshetChanged(object a, EventArgs b)
         {
             // Marks the planshet as changed on every tick so it is serialized again.
             SetSerializedChanged(GetPlanshet(), true);

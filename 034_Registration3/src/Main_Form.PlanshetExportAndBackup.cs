@@ -240,7 +240,7 @@ namespace Registration3
 			RefreshPlanshet(GetPlanshet());
 			// Refresh tick runs before rendering so the graph and table pane draw the refreshed
 			// plot sheet.
-			OnRefreshTick2(this, null);
+			MarkPlanshetChanged(this, null);
 			graphPane.Render();
 			RenderTablePane(GetTablePane(graphPane));
 		}

@@ -217,7 +217,7 @@ namespace Registration3
             GetCurrentRegistrator().ReceiveStatusChanged += OnReceiveStatusChanged;
             GetCurrentRegistrator().TextMessage += OnServerTextMessage;
             GetCurrentRegistrator().DataReceived += OnDataReceived;
-            GetCurrentRegistrator().TestDataReceived += OnDataReceived2;
+            GetCurrentRegistrator().TestDataReceived += OnTestDataReceived;
             GetCurrentRegistrator().Disconnected += RefreshMenuState;
             GetCurrentRegistrator().MMRaised += OnMMRaised;
             IRegPlugin[] plugins = (IRegPlugin[])GetPlugins();

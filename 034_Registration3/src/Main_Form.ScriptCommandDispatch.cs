@@ -39,7 +39,7 @@ namespace Registration3
                         OnRefreshRequested(this, EventArgs.Empty);
                         if (Brideno.Registrator.CurrentConnected)
                         {
-                            Brideno.Registrator.Current.DataReceived += OnDataReceived3;
+                            Brideno.Registrator.Current.DataReceived += OnScriptDataReceived;
                         }
                         break;
 

@@ -166,7 +166,7 @@ namespace Registration3
             }
         }
 
-        private void OnDataReceived3(object sender, DataReceiveEventArgs e)
+        private void OnScriptDataReceived(object sender, DataReceiveEventArgs e)
         {
             // Data arriving while no script runs is dropped, and repeated packets without new data
             // do not touch the monitors.

@@ -44,8 +44,8 @@ namespace Registration3
                 RebuildRecentMenu();
                 BuildRegistratorMenu();
 
-                // From here on, every change of scale or resolution runs OnFormLoad2 again.
-                Reg3Config.ScaleResolutionChanged += new EventHandler<EventArgs>(OnFormLoad2);
+                // From here on, every change of scale or resolution runs OnScaleResolutionChanged again.
+                Reg3Config.ScaleResolutionChanged += new EventHandler<EventArgs>(OnScaleResolutionChanged);
                 Registration.NewDataAtDepth += new EventHandler<NewDataAtDepthEventArgs>(CloudClient.Instance.OnData);
                 Registration.DataCalcByTimer += new EventHandler<NewDataAtDepthEventArgs>(CloudClient.Instance.OnData);
                 SetCloudClientMainForm(CloudClient.Instance, this);

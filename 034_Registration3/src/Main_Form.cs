@@ -161,7 +161,7 @@ namespace Registration3
             // Both events get the same RegData instance.
             OnDataReceived(this, new DataReceiveEventArgs(data, 0));
 #pragma warning restore CS0618 // Тип или член устарел
-            OnDataReceived2(this, new DataReceiveEventArgs(data, 0));
+            OnTestDataReceived(this, new DataReceiveEventArgs(data, 0));
         }
 
         private void UpdateDepthImitation(object sender, EventArgs e)
