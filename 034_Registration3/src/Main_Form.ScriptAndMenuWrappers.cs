@@ -3,8 +3,8 @@ using Brideno;
 namespace Registration3
 {
     /// <summary>
-    /// Call wrappers that Main_Form.ScriptCommandDispatch … Main_Form.RoadsMenu call and that no file held, in the form of
-    /// those in Main_Form.Wrappers.
+    /// Call wrappers that the script-command, panel and menu pieces of Main_Form call and that no file held,
+    /// in the form of those in Main_Form.Wrappers.
     /// </summary>
     public partial class Main_Form
     {

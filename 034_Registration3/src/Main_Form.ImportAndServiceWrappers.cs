@@ -12,7 +12,7 @@ using Brideno.Registrators;
 namespace Registration3
 {
     /// <summary>
-    /// The call wrappers that Main_Form.FolderImport … Main_Form.UpdateLoading and Main_Form.RegistrationFileOpening call and that no file
+    /// The call wrappers that the import, registrator-service and update pieces of Main_Form call and that no file
     /// held, in the form of those in Main_Form.Wrappers: object parameters cast to the type the
     /// callers pass, each handing on to the core member that does the work.
     /// </summary>
