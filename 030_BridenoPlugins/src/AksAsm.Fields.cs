@@ -4,7 +4,7 @@ using Brideno.Registration;
 
 namespace Brideno.Plugins
 {
-    // The fields and properties that AksAsm's pieces (AksAsm.cs .. AksAsm.6.cs) use and that no
+    // The fields and properties that AksAsm's pieces (AksAsm.cs, AksAsm.*.cs) use and that no
     // piece declares, written once from their uses.
     public partial class AksAsm : BasePlugin
     {
