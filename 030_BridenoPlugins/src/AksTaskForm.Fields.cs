@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace Brideno.Plugins
 {
-    // The declarations that AksTaskForm's pieces (AksTaskForm.cs .. AksTaskForm.7.cs) use and that
+    // The declarations that AksTaskForm's pieces (AksTaskForm.cs, AksTaskForm.*.cs) use and that
     // no piece holds, written once from their uses.
     public partial class AksTaskForm : Form
     {

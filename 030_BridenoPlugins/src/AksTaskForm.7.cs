@@ -1,8 +1,0 @@
-using Brideno.Registration;
-
-namespace Brideno.Plugins
-{
-    public partial class AksTaskForm : System.Windows.Forms.Form
-    {
-    }
-}
