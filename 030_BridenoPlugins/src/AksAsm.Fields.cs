@@ -9,11 +9,11 @@ namespace Brideno.Plugins
     public partial class AksAsm : BasePlugin
     {
         /// <summary>Answer id of the last accepted reply (RegDataReceived); starts at int.MaxValue.</summary>
-        int PPe3B5LkRN;
+        int lastAnswerId;
         /// <summary>Set by SendCmd: a command was sent, so a repeated answer id carries no new data.</summary>
-        bool Rbs3qCR12l;
+        bool cmdSent;
         /// <summary>First word of the last command sent; its echo is dropped once.</summary>
-        int VES3xKpBt0;
+        int lastCmdWord;
 
         /// <summary>
         /// Reads the module table from the last reply: AsmTable is rebuilt from the headers found in it.
@@ -46,18 +46,18 @@ namespace Brideno.Plugins
 
         public partial class AksAsmItem
         {
-            int NESO9xgOKHP;
-            int CgCO9qSuk3C;
-            int jdaO9uj4oIf;
-            int n1oO9lEnNKE;
-            decimal wxHO9V0QTL6;
-            decimal CZeO9FqBbF6;
-            decimal lrMO9Kf4HQK;
-            string isbO9RePKTb;
-            bool RraO9igfPFA;
-            string hTYO9mAnOac;
-            bool tprO9ToTU2I;
-            bool y0OO9kYPYp8;
+            int _WordCount;
+            int _Adress;
+            int _Cycle;
+            int _SN;
+            decimal _Len;
+            decimal _Diam;
+            decimal _Weight;
+            string _ShortName;
+            bool _NoClb;
+            string _DataProcString;
+            bool _HasSourceAct;
+            bool _NeedSetCycle;
 
             public string Name { get; set; }
             public int UpperAddress { get; set; }

@@ -14,11 +14,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return NESO9xgOKHP;
+					return _WordCount;
 				}
 				set
 				{
-					NESO9xgOKHP = value;
+					_WordCount = value;
 				}
 			}
 
@@ -26,11 +26,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return CgCO9qSuk3C;
+					return _Adress;
 				}
 				set
 				{
-					CgCO9qSuk3C = value;
+					_Adress = value;
 				}
 			}
 
@@ -38,11 +38,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return jdaO9uj4oIf;
+					return _Cycle;
 				}
 				set
 				{
-					jdaO9uj4oIf = value;
+					_Cycle = value;
 				}
 			}
 
@@ -62,11 +62,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return n1oO9lEnNKE;
+					return _SN;
 				}
 				set
 				{
-					n1oO9lEnNKE = value;
+					_SN = value;
 				}
 			}
 
@@ -74,11 +74,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return wxHO9V0QTL6;
+					return _Len;
 				}
 				set
 				{
-					wxHO9V0QTL6 = value;
+					_Len = value;
 				}
 			}
 
@@ -86,11 +86,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return CZeO9FqBbF6;
+					return _Diam;
 				}
 				set
 				{
-					CZeO9FqBbF6 = value;
+					_Diam = value;
 				}
 			}
 
@@ -98,11 +98,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return lrMO9Kf4HQK;
+					return _Weight;
 				}
 				set
 				{
-					lrMO9Kf4HQK = value;
+					_Weight = value;
 				}
 			}
 
@@ -122,11 +122,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return isbO9RePKTb;
+					return _ShortName;
 				}
 				set
 				{
-					isbO9RePKTb = value;
+					_ShortName = value;
 				}
 			}
 
@@ -134,11 +134,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return RraO9igfPFA;
+					return _NoClb;
 				}
 				set
 				{
-					RraO9igfPFA = value;
+					_NoClb = value;
 				}
 			}
 
@@ -146,11 +146,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return hTYO9mAnOac;
+					return _DataProcString;
 				}
 				set
 				{
-					hTYO9mAnOac = value;
+					_DataProcString = value;
 				}
 			}
 
@@ -158,11 +158,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return tprO9ToTU2I;
+					return _HasSourceAct;
 				}
 				set
 				{
-					tprO9ToTU2I = value;
+					_HasSourceAct = value;
 				}
 			}
 
@@ -170,11 +170,11 @@ namespace Brideno.Plugins
 			{
 				get
 				{
-					return y0OO9kYPYp8;
+					return _NeedSetCycle;
 				}
 				set
 				{
-					y0OO9kYPYp8 = value;
+					_NeedSetCycle = value;
 				}
 			}
 

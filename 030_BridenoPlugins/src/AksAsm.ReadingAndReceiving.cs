@@ -177,11 +177,11 @@ namespace Brideno.Plugins
 
             raw.CRCOK(-1);
 
-            // A reply whose second word matches the pending VES3xKpBt0 value is taken as already
+            // A reply whose second word matches the pending lastCmdWord value is taken as already
             // handled; the value is cleared, so only the first matching packet is suppressed.
-            if (VES3xKpBt0 != 0 && ((ushort[])raw.DataA)[1] == VES3xKpBt0)
+            if (lastCmdWord != 0 && ((ushort[])raw.DataA)[1] == lastCmdWord)
             {
-                VES3xKpBt0 = 0;
+                lastCmdWord = 0;
                 raw.HasNewData = false;
             }
 
@@ -193,16 +193,16 @@ namespace Brideno.Plugins
                 // least two words here.
                 int cmdAnswerID = answer[answer.Length - 2];
 
-                LastReceiveOK = (cmdAnswerID != PPe3B5LkRN);
+                LastReceiveOK = (cmdAnswerID != lastAnswerId);
 
-                // When Rbs3qCR12l is set, a packet whose answer id is the same as the previous one
+                // When cmdSent is set, a packet whose answer id is the same as the previous one
                 // still reaches the buffer rebuild but is marked as having no new data.
-                if (!LastReceiveOK && Rbs3qCR12l)
+                if (!LastReceiveOK && cmdSent)
                 {
                     raw.HasNewData = false;
                 }
 
-                PPe3B5LkRN = cmdAnswerID;
+                lastAnswerId = cmdAnswerID;
                 regData = (RegData)raw.Clone();
 
                 if (CB != null)

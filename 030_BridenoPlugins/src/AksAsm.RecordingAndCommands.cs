@@ -15,7 +15,7 @@ namespace Brideno.Plugins
         {
             timer1 = new Timer();
             config = new AksAsmConfig();
-            PPe3B5LkRN = int.MaxValue;
+            lastAnswerId = int.MaxValue;
         }
 
         private AksAsmItem[] CreateAsmItems(ushort[] data)
@@ -130,9 +130,9 @@ namespace Brideno.Plugins
                 str = string.Concat(str, "0x", w.ToString("X2"), " ");
             }
             SendRevcmd(str);
-            Rbs3qCR12l = true;
+            cmdSent = true;
             if (words.Length > 0)
-                this.VES3xKpBt0 = words[0];
+                this.lastCmdWord = words[0];
         }
 
         private void SendRevcmd(string str)
