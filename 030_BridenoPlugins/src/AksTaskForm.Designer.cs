@@ -9,14 +9,14 @@ namespace Brideno.Plugins
     // where the code gives none.
     public partial class AksTaskForm : Form
     {
-        private Label zMj7cns6Sq, C5iD9vDVfJ, pxADG0mJL5, zMED1jgkWT, aYD7Og3SvW, R7PDW76JVn;
-        private Label TOe7HM8lcP, xRU7Mo1GpR, Sip7Iu2cZq, PyH7riijDu, V8B7DhqdPn, hPD7sGU1Tl;
-        private Button W4mDbE4EE3, LKaDnCA6Vw, XIr7pATHNL;
-        private NumericUpDown oOS7QkuIr5, RlW7A0eRNT;
-        private CheckBox HtS776T6u1;
-        private FlowLayoutPanel GjXDPfPgd9;
-        private GroupBox MUw7LUxNJ9;
-        private Panel FyU7jpyuAK;
+        private Label lblLink, lblToolClock, lblTask, lblTool, lblCalibration, lblError;
+        private Label lblState, lblRemaining, lblStart, lblEnd, V8B7DhqdPn, lblSourceActivity;
+        private Button btnAutonomTest, btnReadLongMem, btnSetAgc;
+        private NumericUpDown nudAgcNumber, nudAgcValue;
+        private CheckBox chkManualAgc;
+        private FlowLayoutPanel commandsPanel;
+        private GroupBox stateGroupBox;
+        private Panel remainingPanel;
 
         private static Label Caption(string text) => new Label { Text = text, AutoSize = true, Margin = new Padding(3, 6, 3, 3) };
 
@@ -38,23 +38,23 @@ namespace Brideno.Plugins
             // The tool: link state, clock, tool, task, calibration date, last command, error.
             var toolBox = new GroupBox { Text = "Tool", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
             var toolTable = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Location = new Point(6, 18) };
-            zMj7cns6Sq = new Label { Name = "zMj7cns6Sq", AutoSize = true };
-            C5iD9vDVfJ = new Label { Name = "C5iD9vDVfJ", AutoSize = true };
-            zMED1jgkWT = new Label { Name = "zMED1jgkWT", AutoSize = true };
-            pxADG0mJL5 = new Label { Name = "pxADG0mJL5", AutoSize = true };
-            aYD7Og3SvW = new Label { Name = "aYD7Og3SvW", AutoSize = true };
+            lblLink = new Label { Name = "lblLink", AutoSize = true };
+            lblToolClock = new Label { Name = "lblToolClock", AutoSize = true };
+            lblTool = new Label { Name = "lblTool", AutoSize = true };
+            lblTask = new Label { Name = "lblTask", AutoSize = true };
+            lblCalibration = new Label { Name = "lblCalibration", AutoSize = true };
             label9 = new Label { Name = "label9", AutoSize = true };
             V8B7DhqdPn = new Label { Name = "V8B7DhqdPn", AutoSize = true, Visible = false };
-            hPD7sGU1Tl = new Label { Name = "hPD7sGU1Tl", Text = "Source activity", AutoSize = true, Visible = false };
-            toolTable.Controls.Add(Caption("Link:"), 0, 0); toolTable.Controls.Add(zMj7cns6Sq, 1, 0);
-            toolTable.Controls.Add(Caption("Tool clock:"), 0, 1); toolTable.Controls.Add(C5iD9vDVfJ, 1, 1);
-            toolTable.Controls.Add(Caption("Tool:"), 0, 2); toolTable.Controls.Add(zMED1jgkWT, 1, 2);
-            toolTable.Controls.Add(Caption("Task:"), 0, 3); toolTable.Controls.Add(pxADG0mJL5, 1, 3);
-            toolTable.Controls.Add(Caption("Calibration:"), 0, 4); toolTable.Controls.Add(aYD7Og3SvW, 1, 4);
+            lblSourceActivity = new Label { Name = "lblSourceActivity", Text = "Source activity", AutoSize = true, Visible = false };
+            toolTable.Controls.Add(Caption("Link:"), 0, 0); toolTable.Controls.Add(lblLink, 1, 0);
+            toolTable.Controls.Add(Caption("Tool clock:"), 0, 1); toolTable.Controls.Add(lblToolClock, 1, 1);
+            toolTable.Controls.Add(Caption("Tool:"), 0, 2); toolTable.Controls.Add(lblTool, 1, 2);
+            toolTable.Controls.Add(Caption("Task:"), 0, 3); toolTable.Controls.Add(lblTask, 1, 3);
+            toolTable.Controls.Add(Caption("Calibration:"), 0, 4); toolTable.Controls.Add(lblCalibration, 1, 4);
             toolTable.Controls.Add(Caption("Command:"), 0, 5); toolTable.Controls.Add(label9, 1, 5);
-            toolTable.Controls.Add(V8B7DhqdPn, 0, 6); toolTable.Controls.Add(hPD7sGU1Tl, 1, 6);
+            toolTable.Controls.Add(V8B7DhqdPn, 0, 6); toolTable.Controls.Add(lblSourceActivity, 1, 6);
             toolBox.Controls.Add(toolTable);
-            R7PDW76JVn = new Label { Name = "R7PDW76JVn", AutoSize = true, ForeColor = Color.Red };
+            lblError = new Label { Name = "lblError", AutoSize = true, ForeColor = Color.Red };
 
             // The task: tool group, start, pause (days, hours, minutes) and end.
             groupBox5 = new GroupBox { Text = "Group", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
@@ -86,42 +86,42 @@ namespace Brideno.Plugins
             taskBox.Controls.Add(taskTable);
 
             // The task state: start and end times and the countdown.
-            MUw7LUxNJ9 = new GroupBox { Name = "MUw7LUxNJ9", Text = "State", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
+            stateGroupBox = new GroupBox { Name = "stateGroupBox", Text = "State", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
             var stateTable = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Location = new Point(6, 18) };
-            TOe7HM8lcP = new Label { Name = "TOe7HM8lcP", AutoSize = true };
-            Sip7Iu2cZq = new Label { Name = "Sip7Iu2cZq", AutoSize = true };
-            PyH7riijDu = new Label { Name = "PyH7riijDu", AutoSize = true };
-            xRU7Mo1GpR = new Label { Name = "xRU7Mo1GpR", AutoSize = true, Location = new Point(6, 18) };
-            FyU7jpyuAK = new Panel { Name = "FyU7jpyuAK", AutoSize = true, Height = 20 };
-            FyU7jpyuAK.Controls.Add(xRU7Mo1GpR);
-            FyU7jpyuAK.Paint += StatePanel_Paint;
-            stateTable.Controls.Add(Caption("State:"), 0, 0); stateTable.Controls.Add(TOe7HM8lcP, 1, 0);
-            stateTable.Controls.Add(Caption("Start:"), 0, 1); stateTable.Controls.Add(Sip7Iu2cZq, 1, 1);
-            stateTable.Controls.Add(Caption("End:"), 0, 2); stateTable.Controls.Add(PyH7riijDu, 1, 2);
-            stateTable.Controls.Add(Caption("Remaining:"), 0, 3); stateTable.Controls.Add(FyU7jpyuAK, 1, 3);
-            MUw7LUxNJ9.Controls.Add(stateTable);
+            lblState = new Label { Name = "lblState", AutoSize = true };
+            lblStart = new Label { Name = "lblStart", AutoSize = true };
+            lblEnd = new Label { Name = "lblEnd", AutoSize = true };
+            lblRemaining = new Label { Name = "lblRemaining", AutoSize = true, Location = new Point(6, 18) };
+            remainingPanel = new Panel { Name = "remainingPanel", AutoSize = true, Height = 20 };
+            remainingPanel.Controls.Add(lblRemaining);
+            remainingPanel.Paint += StatePanel_Paint;
+            stateTable.Controls.Add(Caption("State:"), 0, 0); stateTable.Controls.Add(lblState, 1, 0);
+            stateTable.Controls.Add(Caption("Start:"), 0, 1); stateTable.Controls.Add(lblStart, 1, 1);
+            stateTable.Controls.Add(Caption("End:"), 0, 2); stateTable.Controls.Add(lblEnd, 1, 2);
+            stateTable.Controls.Add(Caption("Remaining:"), 0, 3); stateTable.Controls.Add(remainingPanel, 1, 3);
+            stateGroupBox.Controls.Add(stateTable);
 
             // AGC of the tool.
             var agcBox = new GroupBox { Text = "AGC", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
             var agc = new FlowLayoutPanel { AutoSize = true, Location = new Point(6, 18) };
-            oOS7QkuIr5 = new NumericUpDown { Name = "oOS7QkuIr5", Maximum = 3, Width = 50 };
-            HtS776T6u1 = new CheckBox { Name = "HtS776T6u1", Text = "Manual", AutoSize = true };
-            HtS776T6u1.CheckedChanged += ManualAgcCheckBox_CheckedChanged;
-            RlW7A0eRNT = new NumericUpDown { Name = "RlW7A0eRNT", Maximum = 255, Width = 60, Enabled = false };
-            XIr7pATHNL = HandlerButton("Set AGC", SetAgcButton_Click);
-            agc.Controls.AddRange(new Control[] { oOS7QkuIr5, HtS776T6u1, RlW7A0eRNT, XIr7pATHNL });
+            nudAgcNumber = new NumericUpDown { Name = "nudAgcNumber", Maximum = 3, Width = 50 };
+            chkManualAgc = new CheckBox { Name = "chkManualAgc", Text = "Manual", AutoSize = true };
+            chkManualAgc.CheckedChanged += ManualAgcCheckBox_CheckedChanged;
+            nudAgcValue = new NumericUpDown { Name = "nudAgcValue", Maximum = 255, Width = 60, Enabled = false };
+            btnSetAgc = HandlerButton("Set AGC", SetAgcButton_Click);
+            agc.Controls.AddRange(new Control[] { nudAgcNumber, chkManualAgc, nudAgcValue, btnSetAgc });
             agcBox.Controls.Add(agc);
 
             // Commands.
-            GjXDPfPgd9 = new FlowLayoutPanel { Name = "GjXDPfPgd9", AutoSize = true, MaximumSize = new Size(560, 0) };
+            commandsPanel = new FlowLayoutPanel { Name = "commandsPanel", AutoSize = true, MaximumSize = new Size(560, 0) };
             but_start = HandlerButton("Start", StartButton_Click);
-            W4mDbE4EE3 = HandlerButton("Autonom test", btnAutonomTest_Click);
-            W4mDbE4EE3.Enabled = false;
-            LKaDnCA6Vw = HandlerButton("Read long memory", btnReadLongMem_Click);
-            LKaDnCA6Vw.Enabled = false;
-            GjXDPfPgd9.Controls.AddRange(new Control[]
+            btnAutonomTest = HandlerButton("Autonom test", btnAutonomTest_Click);
+            btnAutonomTest.Enabled = false;
+            btnReadLongMem = HandlerButton("Read long memory", btnReadLongMem_Click);
+            btnReadLongMem.Enabled = false;
+            commandsPanel.Controls.AddRange(new Control[]
             {
-                but_start, W4mDbE4EE3, LKaDnCA6Vw,
+                but_start, btnAutonomTest, btnReadLongMem,
                 HandlerButton("Clear archive", btnClearArchive_Click),
                 HandlerButton("Restore", btnRestore_Click),
                 HandlerButton("Service", btnService_Click),
@@ -131,7 +131,7 @@ namespace Brideno.Plugins
                 HandlerButton("Show calibrations", ShowCalibrations_Click),
             });
 
-            main.Controls.AddRange(new Control[] { toolBox, groupBox5, taskBox, MUw7LUxNJ9, agcBox, GjXDPfPgd9, R7PDW76JVn });
+            main.Controls.AddRange(new Control[] { toolBox, groupBox5, taskBox, stateGroupBox, agcBox, commandsPanel, lblError });
             Controls.Add(main);
             Text = "AKS task";
             ClientSize = new Size(900, 620);

@@ -25,15 +25,15 @@ namespace Brideno.Plugins
             numPlanshStr = "";
             RamsizeStr = "";
 #if ORIGINAL_API
-            if (wmsDL47Niq != null) {
-                numPlanshStr = wmsDL47Niq.NumPlansh;
-                RamsizeStr = wmsDL47Niq.RamSize.ToString();
+            if (toolItem != null) {
+                numPlanshStr = toolItem.NumPlansh;
+                RamsizeStr = toolItem.RamSize.ToString();
             }
 #endif
             bVisible = Progress.Show("Считывание долговременной памяти", false);
 
             try {
-                GjXDPfPgd9.Enabled = false;
+                commandsPanel.Enabled = false;
 
                 // Commands 92,11 and 92,12 are sent before the address byte, in this order, and
                 // each reply is read so that it does not stay in the input buffer.
@@ -92,7 +92,7 @@ namespace Brideno.Plugins
                 counter0501.ReadData(2, false, 100);
 
                 SetConnectionFinally(old_position);
-                GjXDPfPgd9.Enabled = true;
+                commandsPanel.Enabled = true;
                 if (bVisible) Progress.Close();
             }
 
@@ -110,18 +110,18 @@ namespace Brideno.Plugins
 
             bVisible = Progress.Show("Очистка архива", false);
             try {
-                GjXDPfPgd9.Enabled = false;
+                commandsPanel.Enabled = false;
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(1000);
                 Application.DoEvents();
 
                 // When no key is detected or no device description is loaded, the method returns
                 // without an error, and finally still re-enables the controls.
-                if (!counter0501.KeyDetect() || wmsDL47Niq == null)
+                if (!counter0501.KeyDetect() || toolItem == null)
                     return;
 
                 //адрес
-                addr = wmsDL47Niq.Adress;
+                addr = toolItem.Adress;
                 // Word 0 packs the device address above bit 10 with the low flag bits 0x7c and
                 // 0x300. For address 2 that is (2<<10)|0x37c = 0xB7C; the polling command later
                 // drops 0x300.
@@ -175,7 +175,7 @@ namespace Brideno.Plugins
                 }
             }
             finally {
-                GjXDPfPgd9.Enabled = true;
+                commandsPanel.Enabled = true;
                 if (bVisible) Progress.Close();
             }
         }
@@ -188,13 +188,13 @@ namespace Brideno.Plugins
 
             // This reuses the archive-clearing caption for the controller check.
             bVisible = Progress.Show("Очистка архива", false);
-            R7PDW76JVn.Visible = false;
-            R7PDW76JVn.Text = "";
+            lblError.Visible = false;
+            lblError.Text = "";
             oldCursor = this.Cursor;
             position = GetAksId();
             try {
                 this.Cursor = Cursors.WaitCursor;
-                GjXDPfPgd9.Enabled = false;
+                commandsPanel.Enabled = false;
 
                 counter0501.SendData(new byte[] { 92, 11 });
                 System.Threading.Thread.Sleep(100);
@@ -218,8 +218,8 @@ namespace Brideno.Plugins
                 UpdateKeyInfo();
             }
             catch (Exception ex) {
-                R7PDW76JVn.Visible = true;
-                R7PDW76JVn.Text = ex.Message;
+                lblError.Visible = true;
+                lblError.Text = ex.Message;
             }
             finally {
                 counter0501.SendData(new byte[] { 0, 21 });
@@ -229,7 +229,7 @@ namespace Brideno.Plugins
                 counter0501.ReadData(2, false, 100);
 
                 SetConnectionFinally(position);
-                GjXDPfPgd9.Enabled = true;
+                commandsPanel.Enabled = true;
                 this.Cursor = oldCursor;
                 if (bVisible) Progress.Close();
             }
@@ -265,9 +265,9 @@ namespace Brideno.Plugins
 
         void btnAutonomTest_Click(object a, EventArgs b)
         {
-            if (wmsDL47Niq == null) return;
+            if (toolItem == null) return;
 
-            var f = new AksAutonomTestForm(wmsDL47Niq.Plt) { Text = "Автономная работа : " + wmsDL47Niq.Plt.Name };
+            var f = new AksAutonomTestForm(toolItem.Plt) { Text = "Автономная работа : " + toolItem.Plt.Name };
             f.ShowDialog();
         }
 

@@ -38,9 +38,9 @@ namespace Brideno.Plugins
 			{
 				State = HorizNotifyState.NoTask;
 			}
-			MUw7LUxNJ9.Enabled = State != HorizNotifyState.NoTask;
-			Sip7Iu2cZq.Text = startTime.ToLongTimeString();
-			PyH7riijDu.Text = endTime.ToLongTimeString();
+			stateGroupBox.Enabled = State != HorizNotifyState.NoTask;
+			lblStart.Text = startTime.ToLongTimeString();
+			lblEnd.Text = endTime.ToLongTimeString();
 			string text = string.Concat(new string[5]
 			{
 				ControlBreakTime.Hours.ToString(""),
@@ -54,7 +54,7 @@ namespace Brideno.Plugins
 			{
 				text = string.Concat(ControlBreakTime.Days.ToString(), "", text);
 			}
-			xRU7Mo1GpR.Text = text;
+			lblRemaining.Text = text;
 		}
 
 		public HorizNotifyState State
@@ -93,9 +93,9 @@ namespace Brideno.Plugins
 					color = Color.Green;
 					break;
 			}
-			FyU7jpyuAK.Visible = ((State == HorizNotifyState.Waiting) || State == HorizNotifyState.Recording);
-			TOe7HM8lcP.Text = $"{State}";
-			xRU7Mo1GpR.ForeColor = (TOe7HM8lcP.ForeColor = color);
+			remainingPanel.Visible = ((State == HorizNotifyState.Waiting) || State == HorizNotifyState.Recording);
+			lblState.Text = $"{State}";
+			lblRemaining.ForeColor = (lblState.ForeColor = color);
 			Focus();
 			// The window is restored from minimized only while the task is running.
 			if (State == HorizNotifyState.Recording)
@@ -125,7 +125,7 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SetAgcButton_Click(object sender, EventArgs e)
 		{
-			SetAgc(Convert.ToInt32(oOS7QkuIr5.Value), (int)RlW7A0eRNT.Value);
+			SetAgc(Convert.ToInt32(nudAgcNumber.Value), (int)nudAgcValue.Value);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -133,10 +133,10 @@ namespace Brideno.Plugins
 		{
 			// The button stays disabled for the whole transfer and is re-enabled in finally even
 			// when the transfer throws.
-			XIr7pATHNL.Enabled = false;
+			btnSetAgc.Enabled = false;
 			try
 			{
-				if (!HtS776T6u1.Checked)
+				if (!chkManualAgc.Checked)
 				{
 					value = agc;
 				}
@@ -146,7 +146,7 @@ namespace Brideno.Plugins
 				int data = agc & 3 | value << 8;
 				// The unit's Adress goes into bits 10 and up with 983 in the low ten bits, so
 				// Adress 3 gives 3072 | 983 = 4055. The ushort cast keeps only the low 16 bits.
-				int address = wmsDL47Niq.Adress << 10 | 983;
+				int address = toolItem.Adress << 10 | 983;
 				ushort[] addrData = new ushort[3]
 				{
 					(ushort)address,
@@ -165,14 +165,14 @@ namespace Brideno.Plugins
 			}
 			finally
 			{
-				XIr7pATHNL.Enabled = true;
+				btnSetAgc.Enabled = true;
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ManualAgcCheckBox_CheckedChanged(object sender, EventArgs e)
 		{
-			RlW7A0eRNT.Enabled = HtS776T6u1.Checked;
+			nudAgcValue.Enabled = chkManualAgc.Checked;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

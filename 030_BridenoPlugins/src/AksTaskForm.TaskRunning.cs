@@ -10,16 +10,16 @@ namespace Brideno.Plugins {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RunTask(int task) {
-            zMj7cns6Sq.Text = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(1052);
+            lblLink.Text = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(1052);
             System.Windows.Forms.Cursor st = this.Cursor;
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             string noData = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(1052);
-            C5iD9vDVfJ.Text = noData;
-            zMED1jgkWT.Text = pxADG0mJL5.Text = noData;
-            aYD7Og3SvW.Text = noData;
-            wmsDL47Niq = null;
-            R7PDW76JVn.Text = "";
-            W4mDbE4EE3.Enabled = false;
+            lblToolClock.Text = noData;
+            lblTool.Text = lblTask.Text = noData;
+            lblCalibration.Text = noData;
+            toolItem = null;
+            lblError.Text = "";
+            btnAutonomTest.Enabled = false;
             try {
                 // Command byte is 6 plus the task number, so task 1 sends 7; a task number that
                 // makes the sum pass 255 wraps when cast to byte.
@@ -36,14 +36,14 @@ namespace Brideno.Plugins {
                 Brideno.Progress.SetValue(4, 5);
                 System.Threading.Thread.Sleep(500);
                 Brideno.Progress.SetValue(5, 5);
-                zMj7cns6Sq.Text = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25084);
-                zMj7cns6Sq.ForeColor = System.Drawing.Color.Green;
+                lblLink.Text = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25084);
+                lblLink.ForeColor = System.Drawing.Color.Green;
                 LoadTaskInfo();
                 // The button is re-enabled only after the whole sequence and LoadTaskInfo succeed;
                 // on any exception it stays disabled and the message is shown in the status label.
-                W4mDbE4EE3.Enabled = true;
+                btnAutonomTest.Enabled = true;
             } catch (Exception ex) {
-                R7PDW76JVn.Text = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25120) + ex.Message;
+                lblError.Text = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25120) + ex.Message;
             } finally {
                 // The saved cursor is restored on both success and failure, so the wait cursor
                 // never stays behind.
@@ -83,12 +83,12 @@ namespace Brideno.Plugins {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ResetDevice() {
             string noData = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(1052);
-            C5iD9vDVfJ.Text = noData;
-            pxADG0mJL5.Text = noData;
-            zMED1jgkWT.Text = noData;
-            wmsDL47Niq = null;
-            R7PDW76JVn.Text = "";
-            W4mDbE4EE3.Enabled = false;
+            lblToolClock.Text = noData;
+            lblTask.Text = noData;
+            lblTool.Text = noData;
+            toolItem = null;
+            lblError.Text = "";
+            btnAutonomTest.Enabled = false;
             // The UI fields are cleared even when the link is absent or the check fails; only the
             // two device commands depend on it.
             if (counter0501 != null && IsReaderConnected(counter0501)) {
@@ -102,8 +102,8 @@ namespace Brideno.Plugins {
                 System.Threading.Thread.Sleep(100);
                 counter0501.ReadData(2, false, 100);
             }
-            zMj7cns6Sq.Text = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25166);
-            zMj7cns6Sq.ForeColor = System.Drawing.Color.Red;
+            lblLink.Text = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25166);
+            lblLink.ForeColor = System.Drawing.Color.Red;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void StartSelectedTask() {
@@ -113,8 +113,8 @@ namespace Brideno.Plugins {
             try {
                 // Both buttons are disabled for the whole run; the start button is re-enabled only
                 // on the success path.
-                but_start.Enabled = W4mDbE4EE3.Enabled = false;
-                R7PDW76JVn.Text = "";
+                but_start.Enabled = btnAutonomTest.Enabled = false;
+                lblError.Text = "";
                 InitReader(counter0501);
                 Brideno.Progress.SetValue(1, 5);
                 if (!IsReaderConnected(counter0501)) {
@@ -140,7 +140,7 @@ namespace Brideno.Plugins {
                 }
                 but_start.Enabled = true;
             } catch(Exception ex) {
-                R7PDW76JVn.Text = (string)GetExceptionMessage(ex);
+                lblError.Text = (string)GetExceptionMessage(ex);
             } finally {
                 if (z) {
                     Brideno.Progress.Close();
@@ -157,62 +157,62 @@ namespace Brideno.Plugins {
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadTaskInfo() {
-            pxADG0mJL5.Text = "";
-            wmsDL47Niq = null;
+            lblTask.Text = "";
+            toolItem = null;
             Config = null;
             string noData = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(1052);
-            C5iD9vDVfJ.Text = noData;
-            pxADG0mJL5.Text = noData;
-            zMED1jgkWT.Text = noData;
-            aYD7Og3SvW.Text = noData;
-            pxADG0mJL5.ForeColor = System.Drawing.Color.Black;
-            wmsDL47Niq = ReadBitBuf485();
-            if (wmsDL47Niq != null) {
+            lblToolClock.Text = noData;
+            lblTask.Text = noData;
+            lblTool.Text = noData;
+            lblCalibration.Text = noData;
+            lblTask.ForeColor = System.Drawing.Color.Black;
+            toolItem = ReadBitBuf485();
+            if (toolItem != null) {
                 AksAsm.PreparePlanshet(
-                    (Brideno.Registration.Planshet)GetItemPlt(wmsDL47Niq),
-                    (string)GetItemMnem(wmsDL47Niq),
-                    (string)GetItemShortName(wmsDL47Niq),
+                    (Brideno.Registration.Planshet)GetItemPlt(toolItem),
+                    (string)GetItemMnem(toolItem),
+                    (string)GetItemShortName(toolItem),
                     0,
                     5);
                 if (FileExists(ConfigPath)) {
                     Config = Brideno.PriborConfig.FromFile(ConfigPath);
                 }
-                SetPriborChannels(Config, GetPlanshetChannels(GetItemPlt(wmsDL47Niq)));
+                SetPriborChannels(Config, GetPlanshetChannels(GetItemPlt(toolItem)));
                 ReadCalibrations();
-                if (GetItemPlt(wmsDL47Niq) != null) {
-                    V8B7DhqdPn.Visible = StringContains(GetObjectName(GetItemPlt(wmsDL47Niq)), HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25230));
+                if (GetItemPlt(toolItem) != null) {
+                    V8B7DhqdPn.Visible = StringContains(GetObjectName(GetItemPlt(toolItem)), HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25230));
                 }
                 // The serial-number default and the extra label are filled only when Clb is set.
-                if (wmsDL47Niq.Clb != null) {
-                    SaveItemConsts(wmsDL47Niq);
-                    ((Brideno.Registration.PriborNumber)GetPriborNumber(GetItemPlt(wmsDL47Niq))).Default = wmsDL47Niq.SN.ToString();
-                    ReadPlanshetConstants(wmsDL47Niq.Plt, false);
-                    aYD7Og3SvW.Text = (string)GetCalibrationDate(GetItemCalibration(wmsDL47Niq));
+                if (toolItem.Clb != null) {
+                    SaveItemConsts(toolItem);
+                    ((Brideno.Registration.PriborNumber)GetPriborNumber(GetItemPlt(toolItem))).Default = toolItem.SN.ToString();
+                    ReadPlanshetConstants(toolItem.Plt, false);
+                    lblCalibration.Text = (string)GetCalibrationDate(GetItemCalibration(toolItem));
                 }
-                SetControlVisible(hPD7sGU1Tl, wmsDL47Niq.HasSourceAct);
-                AksData = (AksDataProc)TryCreateDataProc(GetItemDataProcString(wmsDL47Niq));
+                SetControlVisible(lblSourceActivity, toolItem.HasSourceAct);
+                AksData = (AksDataProc)TryCreateDataProc(GetItemDataProcString(toolItem));
             }
-            // This runs after the null-check block, so it uses wmsDL47Niq even when that value is
+            // This runs after the null-check block, so it uses toolItem even when that value is
             // null.
-            zMED1jgkWT.Text = (string)Concat3(
-                GetObjectName(wmsDL47Niq.Plt),
+            lblTool.Text = (string)Concat3(
+                GetObjectName(toolItem.Plt),
                 HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(20850),
-                GetItemSN(wmsDL47Niq).ToString());
+                GetItemSN(toolItem).ToString());
             System.Threading.Thread.Sleep(500);
             SendCommand7D();
-            AKSTask task = ReadTask(GetItemAdress(wmsDL47Niq));
+            AKSTask task = ReadTask(GetItemAdress(toolItem));
             if (task == null) {
-                pxADG0mJL5.Text = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25246);
-                LKaDnCA6Vw.Enabled = false;
+                lblTask.Text = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(25246);
+                btnReadLongMem.Enabled = false;
                 return;
             }
-            pxADG0mJL5.Text = task.ToString();
+            lblTask.Text = task.ToString();
             if (HasTaskError(task)) {
-                pxADG0mJL5.ForeColor = System.Drawing.Color.Red;
+                lblTask.ForeColor = System.Drawing.Color.Red;
             }
             // The button is enabled for any task state except NoTask, including tasks flagged as
             // red above.
-            LKaDnCA6Vw.Enabled = !(GetTaskState(task) == AKSTask.TaskState.NoTask);
+            btnReadLongMem.Enabled = !(GetTaskState(task) == AKSTask.TaskState.NoTask);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AksTaskForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e) {

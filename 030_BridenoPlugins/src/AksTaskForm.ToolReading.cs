@@ -38,31 +38,31 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ReadCalibrations()
 		{
-			if (!counter0501.Connected || wmsDL47Niq == null || (object)Config == null)
+			if (!counter0501.Connected || toolItem == null || (object)Config == null)
 			{
 				return;
 			}
-			wmsDL47Niq.GetNum();
+			toolItem.GetNum();
 			Dictionary<int, string> commands = new Dictionary<int, string>();
-			string[] clbFiles = wmsDL47Niq.Plt.GetVariblePribors();
-			if (wmsDL47Niq.MultiClb)
+			string[] clbFiles = toolItem.Plt.GetVariblePribors();
+			if (toolItem.MultiClb)
 			{
 				foreach (string clbFile in clbFiles)
 				{
-					int clbNum = wmsDL47Niq.GetVariantIndex(clbFile);
+					int clbNum = toolItem.GetVariantIndex(clbFile);
 					// Command word: GetNum() in bits 10 and up, bit 0x80 set, calibration number
 					// in the low bits. For example, GetNum()=2 and clbNum=5 give 2<<10|0x80|5 =
 					// 0x885. Two files with the same number make Add throw.
-					commands.Add(wmsDL47Niq.Adress << 10 | 0x80 | clbNum, clbFile);
+					commands.Add(toolItem.Adress << 10 | 0x80 | clbNum, clbFile);
 				}
 			}
 			else if (clbFiles.Length != 0)
 			{
-				commands.Add(wmsDL47Niq.ReadClbCmd, clbFiles[0]);
+				commands.Add(toolItem.ReadClbCmd, clbFiles[0]);
 			}
 			else
 			{
-				commands.Add(wmsDL47Niq.ReadClbCmd, wmsDL47Niq.Plt.Name);
+				commands.Add(toolItem.ReadClbCmd, toolItem.Plt.Name);
 			}
 			foreach (int cmd in commands.Keys)
 			{
@@ -104,17 +104,17 @@ namespace Brideno.Plugins
 				{
 					continue;
 				}
-				wmsDL47Niq.Clb = calibration;
-				calibration.Adress = wmsDL47Niq.Adress;
+				toolItem.Clb = calibration;
+				calibration.Adress = toolItem.Adress;
 				calibration.FileName = clbFile;
 				if (calibration.SN.Length == 0)
 				{
-					calibration.SN = wmsDL47Niq.SN.ToString();
+					calibration.SN = toolItem.SN.ToString();
 				}
 #if ORIGINAL_API
 				// Refresh the planshet's serialized copy before saving the file, so both hold the
 				// same calibration.
-				wmsDL47Niq.Planshet.ClbData[clbFile] = calibration.Serialize();
+				toolItem.Planshet.ClbData[clbFile] = calibration.Serialize();
 #endif
 				calibration.Save(clbFile);
 				// The cache is keyed by command word, and a reread replaces the entry for that
@@ -133,13 +133,13 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ReadToolTestData()
 		{
-			if (!counter0501.Connected || wmsDL47Niq == null || (object)Config == null)
+			if (!counter0501.Connected || toolItem == null || (object)Config == null)
 			{
 				return;
 			}
-			int num = wmsDL47Niq.Adress;
+			int num = toolItem.Adress;
 			List<ushort> list = new List<ushort>();
-			for (int i = 0; i < wmsDL47Niq.ResCnt; i++)
+			for (int i = 0; i < toolItem.ResCnt; i++)
 			{
 				// Result blocks are read with commands 3, 4, ... in the low bits, one per ResCnt.
 				int cmd = num << 10 | 3 + i;
@@ -162,20 +162,20 @@ namespace Brideno.Plugins
 			ushort[] values = list.ToArray();
 			if (AksData != null)
 			{
-				values = (ushort[])AksData.ProcData(values, 18, wmsDL47Niq.Plt);
+				values = (ushort[])AksData.ProcData(values, 18, toolItem.Plt);
 			}
 			RegistredData registredData = new RegistredData(new RegData(new ushort[16], values)
 			{
 				HasNewData = true
-			}, Config, (Planshet)wmsDL47Niq.Plt);
+			}, Config, (Planshet)toolItem.Plt);
 			if (AksData != null)
 			{
 				AksData.ProcData(registredData);
 			}
 			OneStepRecord oneStepRecord = new OneStepRecord(0L);
 			oneStepRecord.AddData(registredData);
-			oneStepRecord.CalculateChanels(Config, wmsDL47Niq.Plt);
-			oneStepRecord.CalculateCurves(wmsDL47Niq.Plt);
+			oneStepRecord.CalculateChanels(Config, toolItem.Plt);
+			oneStepRecord.CalculateCurves(toolItem.Plt);
 			CurrentToolTestData = oneStepRecord;
 		}
 
@@ -185,35 +185,35 @@ namespace Brideno.Plugins
 			UpdateTaskTime();
 			try
 			{
-				if (counter0501.Connected && wmsDL47Niq != null)
+				if (counter0501.Connected && toolItem != null)
 				{
-					C5iD9vDVfJ.ForeColor = Color.Black;
-					DateTime now = ReadDateTime(wmsDL47Niq.Adress);
-					C5iD9vDVfJ.Text = now.ToShortDateString() + TextDrawer._0003FF46(25302) + now.ToLongTimeString();
+					lblToolClock.ForeColor = Color.Black;
+					DateTime now = ReadDateTime(toolItem.Adress);
+					lblToolClock.Text = now.ToShortDateString() + TextDrawer._0003FF46(25302) + now.ToLongTimeString();
 					TimeSpan timeSpan = now.Subtract(DateTime.Now);
 					// Drift over three seconds in either direction flags the clock and turns the
 					// label red.
 					ControlRiseng = Math.Abs(timeSpan.TotalSeconds) > 3d;
-					C5iD9vDVfJ.ForeColor = (ControlRiseng ? Color.Red : Color.Black);
+					lblToolClock.ForeColor = (ControlRiseng ? Color.Red : Color.Black);
 					ReadToolTestData();
 				}
 			}
 			catch (Exception)
 			{
-				C5iD9vDVfJ.Text = TextDrawer._00023342(1052);
+				lblToolClock.Text = TextDrawer._00023342(1052);
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SendCommand49()
 		{
-			if (!counter0501.Connected || wmsDL47Niq == null)
+			if (!counter0501.Connected || toolItem == null)
 			{
 				return;
 			}
 			// 0x300 sets bits 8 and 9 alongside the 0x49 command code. The instrument number is in
 			// bits 10 and up.
-			int num = wmsDL47Niq.Adress << 10 | 0x49 | 0x300;
+			int num = toolItem.Adress << 10 | 0x49 | 0x300;
 			ushort[] array = new ushort[3];
 			array[0] = (ushort)num;
 			array[1] = 1;
@@ -227,9 +227,9 @@ namespace Brideno.Plugins
 		{
 			try
 			{
-				if (counter0501.Connected && wmsDL47Niq != null)
+				if (counter0501.Connected && toolItem != null)
 				{
-					int num = wmsDL47Niq.Adress << 10 | 0x7D | 0x300;
+					int num = toolItem.Adress << 10 | 0x7D | 0x300;
 					ushort[] array = new ushort[3];
 					array[0] = (ushort)num;
 					array[1] = 1;

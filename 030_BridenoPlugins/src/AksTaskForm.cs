@@ -14,7 +14,7 @@ namespace Brideno.Plugins
 	public partial class AksTaskForm : Form
 	{
 		private FTDReader counter0501=null;
-		private AksAsmItem wmsDL47Niq;
+		private AksAsmItem toolItem;
 		private PriborConfig Config;
 		private static Dictionary<int,AKSCalibration> AksCalibrations;
 		private AksDataProc AksData;
