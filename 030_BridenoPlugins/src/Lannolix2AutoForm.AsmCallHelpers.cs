@@ -150,12 +150,12 @@ namespace Brideno.Plugins
 
         internal static void ProcessAutoDetectEntry(object owner, object entry)
         {
-            ((qChZLfirEojBmeiCAio)owner).GEeOdjPE9vo((AsmAutoDetectEntry)entry);
+            ((ValveModule)owner).SetDetectEntry((AsmAutoDetectEntry)entry);
         }
 
         internal static void ProcessPlanshet(object owner, object planshet)
         {
-            ((qChZLfirEojBmeiCAio)owner).qGWOdHKlE8n((Planshet)planshet);
+            ((ValveModule)owner).SetPlanshet((Planshet)planshet);
         }
 
         internal static object GetPluginPriborConfig(object plugin)
@@ -165,7 +165,7 @@ namespace Brideno.Plugins
 
         internal static void ProcessPriborConfig(object owner, object config)
         {
-            ((qChZLfirEojBmeiCAio)owner).PrTOdLuquF6((PriborConfig)config);
+            ((ValveModule)owner).SetPriborConfig((PriborConfig)config);
         }
 
         internal static int GetConfigOpenVoltage(object config)
@@ -175,12 +175,12 @@ namespace Brideno.Plugins
 
         internal static void ShowTimeLeft(object owner, int timeLeft)
         {
-            ((qChZLfirEojBmeiCAio)owner).MGXOdBOHbaT(timeLeft);
+            ((ValveModule)owner).SetAuxValue(timeLeft);
         }
 
         internal static void ShowTimeElapsed(object owner, int timeElapsed)
         {
-            ((qChZLfirEojBmeiCAio)owner).YXdOdx7EKDi(timeElapsed);
+            ((ValveModule)owner).SetCode(timeElapsed);
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace Brideno.Plugins
         /// </summary>
         private static void SetAction(object owner, ValveAction action)
         {
-            ((qChZLfirEojBmeiCAio)owner).Action = action;
+            ((ValveModule)owner).Action = action;
         }
 
         /// <summary>
@@ -234,37 +234,37 @@ namespace Brideno.Plugins
         /// </summary>
         private static ValveAction GetAction(object owner)
         {
-            return ((qChZLfirEojBmeiCAio)owner).Action;
+            return ((ValveModule)owner).Action;
         }
 
         internal static object GetModuleName(object owner)
         {
-            return ((qChZLfirEojBmeiCAio)owner).ModuleName;
+            return ((ValveModule)owner).ModuleName;
         }
 
         internal static object GetControllerName(object owner)
         {
-            return ((qChZLfirEojBmeiCAio)owner).JV1c4i7KoJs();
+            return ((ValveModule)owner).GetCodePrefix();
         }
 
         internal static bool GetControllerFlag(object owner)
         {
-            return ((qChZLfirEojBmeiCAio)owner).DlBc4yOVRSI();
+            return ((ValveModule)owner).NeedsCheck();
         }
 
         internal static int GetControllerInterval(object owner)
         {
-            return ((qChZLfirEojBmeiCAio)owner).uJ5c41NrFjj();
+            return ((ValveModule)owner).GetCoreValue();
         }
 
         internal static long GetControllerElapsed(object owner)
         {
-            return ((qChZLfirEojBmeiCAio)owner).Crkc4mGu8JU();
+            return ((ValveModule)owner).GetParamValue();
         }
 
         internal static OpenClosePowerType GetControllerPowerType(object owner)
         {
-            return ((qChZLfirEojBmeiCAio)owner).cwLOdXLMkxT();
+            return ((ValveModule)owner).GetOpenClose();
         }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace Brideno.Plugins
 
         internal static int GetControllerCloseVoltage(object owner)
         {
-            return ((qChZLfirEojBmeiCAio)owner).KgtOdQcFmkd();
+            return ((ValveModule)owner).GetAuxValue();
         }
 
         /// <summary>
@@ -290,7 +290,7 @@ namespace Brideno.Plugins
 
         internal static bool CheckRegData(object owner, object regData)
         {
-            return ((qChZLfirEojBmeiCAio)owner).VWRO6z7gac0((RegData)regData);
+            return ((ValveModule)owner).IsReplyError((RegData)regData);
         }
 
         internal static short GetRegDataI(object regData)
@@ -306,7 +306,7 @@ namespace Brideno.Plugins
 
         internal static object GetControllerElapsedValue(object owner)
         {
-            return ((qChZLfirEojBmeiCAio)owner).lQnc4o5QChY();
+            return ((ValveModule)owner).GetDoneText();
         }
 
         /// <summary>
@@ -326,7 +326,7 @@ namespace Brideno.Plugins
 
         internal static int GetControllerOpenVoltage(object owner)
         {
-            return ((qChZLfirEojBmeiCAio)owner).KNmOdfTREIm();
+            return ((ValveModule)owner).GetDataOffset();
         }
 
         /// <summary>

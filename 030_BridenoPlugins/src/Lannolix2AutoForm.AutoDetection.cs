@@ -24,20 +24,20 @@ namespace Brideno.Plugins
       Asm asm = XmlSerrializedObject.FromFile<Asm>(asmFile);
       int timeout = 600;
       Lannolix2AutoTablesData entries = null;
-      if (this.UghOOBMY1YB.HasValue)
+      if (this.telemetryZoneSize.HasValue)
       {
         // An explicit timeout setting is used one less than its value, and detection runs only
         // once.
-        timeout = this.UghOOBMY1YB.Value - 1;
-        entries = Lannolix2AutoFormModel.GetAsmAutoDetectEntries((ushort[]) GetDataB(this.ynJOOD6VGUZ), asm, this.MTVersion, timeout).Result;
+        timeout = this.telemetryZoneSize.Value - 1;
+        entries = Lannolix2AutoFormModel.GetAsmAutoDetectEntries((ushort[]) GetDataB(this.tableFrame), asm, this.MTVersion, timeout).Result;
       }
       else
       {
-        // Without an explicit setting the timeout is 600, raised to 2000 only when MOEOOX3osIH is
+        // Without an explicit setting the timeout is 600, raised to 2000 only when lastFrame is
         // set and MTVersion is at least 20.
-        if (this.MOEOOX3osIH != null && this.MTVersion >= 20)
+        if (this.lastFrame != null && this.MTVersion >= 20)
           timeout = 2000;
-        entries = Lannolix2AutoFormModel.GetAsmAutoDetectEntries((ushort[]) GetDataB(this.ynJOOD6VGUZ), asm, this.MTVersion, timeout).Result;
+        entries = Lannolix2AutoFormModel.GetAsmAutoDetectEntries((ushort[]) GetDataB(this.tableFrame), asm, this.MTVersion, timeout).Result;
         if (this.MTVersion >= 25 && entries.Count > 0 && entries.Where(e => e.PltEntry != null).Count() > 0)
         {
           // Half of the total detected word count plus 64. For example, 200 words gives (200 + 64)
@@ -48,15 +48,15 @@ namespace Brideno.Plugins
           // Otherwise the earlier timeout is kept for the repeat.
           if (600 - estimated >= 100)
             timeout = 600;
-          entries = Lannolix2AutoFormModel.GetAsmAutoDetectEntries((ushort[]) GetDataB(this.ynJOOD6VGUZ), asm, this.MTVersion, timeout).Result;
+          entries = Lannolix2AutoFormModel.GetAsmAutoDetectEntries((ushort[]) GetDataB(this.tableFrame), asm, this.MTVersion, timeout).Result;
         }
       }
 
       StringBuilder text = new StringBuilder((string) GetResourceString(106628));
       foreach (AsmAutoDetectEntry entry in entries)
         text.AppendFormat((string) GetResourceString(106670), entry.PltEntry == null ? (object) GetResourceString(106750) : (object) GetSerializedName(entry.PltEntry.Planshet), (object) GetEntryAdress(entry), (object) GetEntryDataLength(entry));
-      this.xknOOUAe7h5.Text = text.ToString();
-      this.wK2OJ0qDNmv(text.ToString());
+      this.logTextBox.Text = text.ToString();
+      this.AppendLog(text.ToString());
 
       // Each entry's channel numbers are shifted by the word counts of all entries before it.
       // Entries without a board entry still advance the offset. For example, "AI5" after entries
@@ -175,8 +175,8 @@ namespace Brideno.Plugins
       }
       // The status and settings are updated whether or not an assembly was chosen.
       SetStatusTable(this.Lannolix2AutoStatus, entries);
-      SetConfigTable(this.URXOOj9RWC4, entries);
-      SavePluginConfig(this.URXOOj9RWC4, Lannolix2AutoForm.ConfigFile);
+      SetConfigTable(this.formConfig, entries);
+      SavePluginConfig(this.formConfig, Lannolix2AutoForm.ConfigFile);
     }
   }
 }

@@ -77,14 +77,14 @@ namespace Brideno.Plugins
                 SetLoad(config.Load, 500, config);
                 System.Threading.Thread.Sleep(500);
 
-                var waitSec = URXOOj9RWC4.MaxOpenTimeS;
+                var waitSec = formConfig.MaxOpenTimeS;
                 var msr = 10000;
                 // One initial read before polling starts.
                 Wait(bw, 500, 20, 1);
                 for (int n = 0; n < msr; ++n)
                 {
                     Wait(bw, 500, 20, 2);
-                    var data = MOEOOX3osIH;
+                    var data = lastFrame;
                     // The result is ignored; the call only counts invalid reads and may request a
                     // reconnect.
                     CheckReadErrors(data, bw);

@@ -67,7 +67,7 @@ public partial class Lannolix2AutoForm : Form
 		// 110726, joined with no separator. Any separator must already be part of one of the two
 		// parts.
 		ConfigFile = (string)ConcatTwo(GetUserDeviceSettingsPath(), GetResourceString(110726));
-		PehOOQZOVer = true;
+		readSendsCommand = true;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -147,13 +147,13 @@ public partial class Lannolix2AutoForm : Form
 	{
 		// The static instance is null until a form has been stored there. Callers test this before
 		// using GetInstance.
-		return Lannolix2AutoForm.dBjMlSW7UntgysfHF25l == null;
+		return Lannolix2AutoForm.instance == null;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static Lannolix2AutoForm GetInstance()
 	{
-		return Lannolix2AutoForm.dBjMlSW7UntgysfHF25l;
+		return Lannolix2AutoForm.instance;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -560,7 +560,7 @@ public partial class Lannolix2AutoForm : Form
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static void ApplyDecoderText(object a, object b)
 	{
-		((qChZLfirEojBmeiCAio)a).iQ9c4kwxUBd((string)b);
+		((ValveModule)a).OnCommand((string)b);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -572,19 +572,19 @@ public partial class Lannolix2AutoForm : Form
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static void ApplyDecoderNumber(object a, int b)
 	{
-		((qChZLfirEojBmeiCAio)a).JWjOdDyw9QO(b);
+		((ValveModule)a).SetDataOffset(b);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private static ValveState DecodeData(object a, object b)
 	{
-		return ((qChZLfirEojBmeiCAio)a).qT2c48m34ZG((RegData)b);
+		return ((ValveModule)a).GetValveState((RegData)b);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static bool CanDecodeData(object a, object b)
 	{
-		return ((qChZLfirEojBmeiCAio)a).FmRc4GtfwDZ((RegData)b);
+		return ((ValveModule)a).IsBatteryLow((RegData)b);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

@@ -18,7 +18,7 @@ namespace Brideno.Plugins
         /// <summary>
         /// The form last made; IsInstanceNull/GetInstance read it.
         /// </summary>
-        static Lannolix2AutoForm dBjMlSW7UntgysfHF25l;
+        static Lannolix2AutoForm instance;
 
         /// <summary>
         /// Path of the form's settings file (set by the static constructor).
@@ -29,22 +29,22 @@ namespace Brideno.Plugins
         /// Whether a table read sends the read command to the tool first (an unasked table frame
         /// starts a read that does not).
         /// </summary>
-        static bool PehOOQZOVer;
+        static bool readSendsCommand;
 
         /// <summary>
         /// The form's settings.
         /// </summary>
-        Lannolix2AutoConfig URXOOj9RWC4 = new Lannolix2AutoConfig();
+        Lannolix2AutoConfig formConfig = new Lannolix2AutoConfig();
 
         /// <summary>
         /// Worker of the assembly table read (AutoWorker_DoWork).
         /// </summary>
-        BackgroundWorker gByOOf2954G;
+        BackgroundWorker asmWorker;
 
         /// <summary>
         /// Worker of a test item run.
         /// </summary>
-        BackgroundWorker bKnOOAeh9nH;
+        BackgroundWorker testWorker;
 
         /// <summary>
         /// Worker of an automatic open/close step (bw_DoWork).
@@ -54,34 +54,34 @@ namespace Brideno.Plugins
         /// <summary>
         /// The last frame received, and whether a new one came since Wait last cleared the flag.
         /// </summary>
-        RegData MOEOOX3osIH;
+        RegData lastFrame;
         volatile bool dataUpdated;
 
         /// <summary>
         /// The table frame taken by the last read; null when the read failed.
         /// </summary>
-        RegData ynJOOD6VGUZ;
+        RegData tableFrame;
 
         /// <summary>
-        /// While set, table frames received OK are collected in iiyOO3lWw5s; the last one is the table used.
+        /// While set, table frames received OK are collected in tableFrames; the last one is the table used.
         /// </summary>
-        bool Q85OOadsGxb;
-        readonly List<RegData> iiyOO3lWw5s = new List<RegData>();
+        bool collectTableFrames;
+        readonly List<RegData> tableFrames = new List<RegData>();
 
         /// <summary>
         /// Size of the telemetry data zone read after a table (word 2045 of a full frame); null when unknown.
         /// </summary>
-        int? UghOOBMY1YB;
+        int? telemetryZoneSize;
 
         /// <summary>
         /// Set while a table read runs, so that table frames do not start another.
         /// </summary>
-        bool tSQOO7d9RGt;
+        bool tableReading;
 
         /// <summary>
         /// Set when a test item failed or was cancelled; RunAllTestItems then skips the rest.
         /// </summary>
-        bool uy9OOhD9Dq9;
+        bool testFailed;
 
         /// <summary>
         /// Bad frames in a row (ReadResponse) and unreadable reads in a row (CheckReadErrors).
@@ -96,9 +96,9 @@ namespace Brideno.Plugins
         DateTime eventStart;
 
         /// <summary>
-        /// Preset commands of the detector, by the name shown in ilaOOFMO2rg.
+        /// Preset commands of the detector, by the name shown in presetComboBox.
         /// </summary>
-        readonly Dictionary<string, string> dJUOOEZhDIL = new Dictionary<string, string>();
+        readonly Dictionary<string, string> presetCommands = new Dictionary<string, string>();
 
         bool realClose;
 
@@ -107,7 +107,7 @@ namespace Brideno.Plugins
         public Lannolix2AutoForm()
         {
             InitializeComponent();
-            dBjMlSW7UntgysfHF25l = this;
+            instance = this;
             LoadConfig();
         }
 
@@ -115,21 +115,21 @@ namespace Brideno.Plugins
 
         public int MTVersion { get; set; }
 
-        public Lannolix2AutoTablesData Table => URXOOj9RWC4.Table;
+        public Lannolix2AutoTablesData Table => formConfig.Table;
 
         /// <summary>
         /// The same settings as the WPF window's Lannolix2AutoConfig, copied to and from the form's own.
         /// </summary>
         Brideno.Plugins.Lannolix2AutoConfig ILannolix2AutoForm.Config
         {
-            get => new Brideno.Plugins.Lannolix2AutoConfig { PowerType = (Lannolix2Auto.OpenClosePowerType)URXOOj9RWC4.PowerType, OpenVoltage = URXOOj9RWC4.OpenVoltage, CloseVoltage = URXOOj9RWC4.CloseVoltage, MaxOpenTimeS = URXOOj9RWC4.MaxOpenTimeS, Table = URXOOj9RWC4.Table };
+            get => new Brideno.Plugins.Lannolix2AutoConfig { PowerType = (Lannolix2Auto.OpenClosePowerType)formConfig.PowerType, OpenVoltage = formConfig.OpenVoltage, CloseVoltage = formConfig.CloseVoltage, MaxOpenTimeS = formConfig.MaxOpenTimeS, Table = formConfig.Table };
             set
             {
-                URXOOj9RWC4.PowerType = (OpenClosePowerType)value.PowerType;
-                URXOOj9RWC4.OpenVoltage = value.OpenVoltage;
-                URXOOj9RWC4.CloseVoltage = value.CloseVoltage;
-                URXOOj9RWC4.MaxOpenTimeS = value.MaxOpenTimeS;
-                URXOOj9RWC4.Table = value.Table;
+                formConfig.PowerType = (OpenClosePowerType)value.PowerType;
+                formConfig.OpenVoltage = value.OpenVoltage;
+                formConfig.CloseVoltage = value.CloseVoltage;
+                formConfig.MaxOpenTimeS = value.MaxOpenTimeS;
+                formConfig.Table = value.Table;
             }
         }
 
@@ -139,14 +139,14 @@ namespace Brideno.Plugins
             {
                 try
                 {
-                    URXOOj9RWC4 = LoadPluginConfig(ConfigFile, typeof(Lannolix2AutoConfig)) as Lannolix2AutoConfig ?? new Lannolix2AutoConfig();
+                    formConfig = LoadPluginConfig(ConfigFile, typeof(Lannolix2AutoConfig)) as Lannolix2AutoConfig ?? new Lannolix2AutoConfig();
                 }
                 catch
                 { }
             }
             else
             {
-                URXOOj9RWC4.Save(ConfigFile);
+                formConfig.Save(ConfigFile);
             }
         }
 
@@ -183,14 +183,14 @@ namespace Brideno.Plugins
         {
             if (!rd.HasNewData)
                 return;
-            MOEOOX3osIH = rd;
-            if (Q85OOadsGxb && CheckReceiveOK(rd) && CheckData(rd))
-                iiyOO3lWw5s.Add(rd.Clone());
+            lastFrame = rd;
+            if (collectTableFrames && CheckReceiveOK(rd) && CheckData(rd))
+                tableFrames.Add(rd.Clone());
             dataUpdated = true;
             statusLabel.Text = CheckReceiveOK(rd) ? "MT: OK" : "MT: error";
             statusLabel.ForeColor = CheckReceiveOK(rd) ? GetDarkGreenColor() : GetRedColor();
             // A table frame that nobody asked for starts a read that sends no command.
-            if (!tSQOO7d9RGt && CheckData(rd))
+            if (!tableReading && CheckData(rd))
                 StartReadAsm(false);
         }
 
@@ -210,17 +210,17 @@ namespace Brideno.Plugins
         /// </summary>
         void StartReadAsm(bool sendCmd)
         {
-            PehOOQZOVer = sendCmd;
-            tSQOO7d9RGt = true;
+            readSendsCommand = sendCmd;
+            tableReading = true;
             if (Lannolix2AutoStatus != null)
                 SetSuspendPlugins(Lannolix2AutoStatus, true);
-            if (gByOOf2954G != null)
-                CancelWorker(gByOOf2954G);
-            gByOOf2954G = NewWorker(AutoWorker_DoWork, AutoWorker_RunWorkerCompleted);
-            ynJOOD6VGUZ = null;
-            naqOOy3SWxZ.Enabled = false;
-            kt2OOR9L8sm.Visible = true;
-            RunWorker(gByOOf2954G);
+            if (asmWorker != null)
+                CancelWorker(asmWorker);
+            asmWorker = NewWorker(AutoWorker_DoWork, AutoWorker_RunWorkerCompleted);
+            tableFrame = null;
+            buttonsPanel.Enabled = false;
+            cancelButton.Visible = true;
+            RunWorker(asmWorker);
         }
 
         BackgroundWorker NewWorker(DoWorkEventHandler work, RunWorkerCompletedEventHandler completed)
@@ -248,14 +248,14 @@ namespace Brideno.Plugins
             else if (state is string text)
             {
                 SetStatusText(text);
-                wK2OJ0qDNmv(text);
+                AppendLog(text);
             }
         }
 
         void Cancel_Click(object sender, EventArgs e)
         {
-            uy9OOhD9Dq9 = true;
-            foreach (var worker in new[] { gByOOf2954G, bKnOOAeh9nH, bw })
+            testFailed = true;
+            foreach (var worker in new[] { asmWorker, testWorker, bw })
                 if (worker != null)
                     CancelWorker(worker);
         }
@@ -306,14 +306,14 @@ namespace Brideno.Plugins
         /// <summary>
         /// A frame whose relay (word 3 bit 0) is in the ПС position, as the WPF model's IsPSState reads it.
         /// </summary>
-        bool OeyOJYNIF8N(RegData rd)
+        bool IsPSState(RegData rd)
         {
             return (rd.DataB[3] & 1) == 0;
         }
 
-        void wK2OJ0qDNmv(string text)
+        void AppendLog(string text)
         {
-            xknOOUAe7h5.AppendText(DateTime.Now.ToLongTimeString() + "\r\n" + text + "\r\n\r\n");
+            logTextBox.AppendText(DateTime.Now.ToLongTimeString() + "\r\n" + text + "\r\n\r\n");
         }
 
         void SetStatusText(string text)
@@ -326,7 +326,7 @@ namespace Brideno.Plugins
         /// </summary>
         void SetLoad(int load, int ms, AutoStep step)
         {
-            int u = step.Action == ValveAction.Закрытие ? URXOOj9RWC4.CloseVoltage : URXOOj9RWC4.OpenVoltage;
+            int u = step.Action == ValveAction.Закрытие ? formConfig.CloseVoltage : formConfig.OpenVoltage;
             ReportWorkerProgress(bw, 0, new RegCommand(RegCommandType.SetVoltage, new decimal[] { load == 0 ? 0 : u, load }));
             if (ms > 0)
                 SleepThread(ms);
@@ -338,22 +338,22 @@ namespace Brideno.Plugins
         /// </summary>
         void StartTestItem(bool stable, TestItemType type)
         {
-            if (bKnOOAeh9nH != null && IsWorkerBusy(bKnOOAeh9nH))
+            if (testWorker != null && IsWorkerBusy(testWorker))
                 return;
             string name = type.GetType().Name.Replace("TestType", "") + (stable ? "" : " (unstable)");
             TestState result = TestState.NotTested;
-            bKnOOAeh9nH = NewWorker((s, e) =>
+            testWorker = NewWorker((s, e) =>
             {
-                Attempt(name + ": waiting for the result...", bKnOOAeh9nH);
+                Attempt(name + ": waiting for the result...", testWorker);
                 Identify(rd => GetTestState(rd, type) != TestState.NotTested, 20, name + ": no result.", null);
-                result = GetTestState(MOEOOX3osIH, type);
+                result = GetTestState(lastFrame, type);
             }, (s, e) =>
             {
                 if (e.Error != null)
-                    uy9OOhD9Dq9 = true;
+                    testFailed = true;
                 SetStatusText(e.Error != null ? e.Error.Message : name + ": " + result);
             });
-            RunWorker(bKnOOAeh9nH);
+            RunWorker(testWorker);
         }
 
         /// <summary>
@@ -367,9 +367,9 @@ namespace Brideno.Plugins
             }
         }
 
-        private sealed partial class JekDb7if3SaFN9VwGXs
+        private sealed partial class ModuleMatch
         {
-            public qChZLfirEojBmeiCAio tFfOd4o8oMN;
+            public ValveModule Module;
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace Brideno.Plugins
         /// </summary>
         private class AutoStep
         {
-            public qChZLfirEojBmeiCAio Module;
+            public ValveModule Module;
             public ValveAction Action;
             public int Temperature;
             public string Command;
@@ -387,15 +387,15 @@ namespace Brideno.Plugins
             public int CoreOffset;
             public int Load;
 
-            public int CoreValue => Module.uJ5c41NrFjj();
-            public long ParamValue => Module.Crkc4mGu8JU();
+            public int CoreValue => Module.GetCoreValue();
+            public long ParamValue => Module.GetParamValue();
 
             public bool IsConnected(RegData rd) => Lannolix2AutoStatus.ReceiveOK(rd);
-            public bool IsCommandAccepted(RegData rd) => Lannolix2AutoStatus.ReceiveOK(rd) && !Module.VWRO6z7gac0(rd);
+            public bool IsCommandAccepted(RegData rd) => Lannolix2AutoStatus.ReceiveOK(rd) && !Module.IsReplyError(rd);
             public bool IsReturned(RegData rd) => IsCommandAccepted(rd);
             public bool IsStopped(RegData rd) => Lannolix2AutoStatus.ReceiveOK(rd);
-            public bool IsStateUnknown(RegData rd) => !Lannolix2AutoStatus.ReceiveOK(rd) || Module.VWRO6z7gac0(rd);
-            public ValveState GetState(RegData rd) => Module.qT2c48m34ZG(rd);
+            public bool IsStateUnknown(RegData rd) => !Lannolix2AutoStatus.ReceiveOK(rd) || Module.IsReplyError(rd);
+            public ValveState GetState(RegData rd) => Module.GetValveState(rd);
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ public partial class Lannolix2AutoForm : Form
 		Vulcan = 1
 	}
 
-	private sealed partial class JekDb7if3SaFN9VwGXs
+	private sealed partial class ModuleMatch
 	{
 		internal bool IsDetectedEntryAccepted(AsmAutoDetectEntry entry)
 		{
@@ -41,7 +41,7 @@ public partial class Lannolix2AutoForm : Form
 			{
 				return false;
 			}
-			return tFfOd4o8oMN.zlFc43XDg3s(entry);
+			return Module.IsForTool(entry);
 		}
 	}
 
@@ -128,7 +128,7 @@ public partial class Lannolix2AutoForm : Form
 	{
 		public Lannolix2AutoForm Form;
 
-		public qChZLfirEojBmeiCAio Device;
+		public ValveModule Device;
 
 		public Func<RegData, bool> FirstPredicate;
 
@@ -136,24 +136,24 @@ public partial class Lannolix2AutoForm : Form
 
 		internal bool IsAcceptedUnmarked(RegData data)
 		{
-			return IsAccepted(data) && !Form.OeyOJYNIF8N(data);
+			return IsAccepted(data) && !Form.IsPSState(data);
 		}
 
 		internal bool IsAcceptedConfirmed(RegData data)
 		{
 			// Confirmed and unconfirmed split on the same device test and both exclude packets the
 			// first device check flags.
-			return IsAccepted(data) && !Device.VWRO6z7gac0(data) && Device.FmRc4GtfwDZ(data);
+			return IsAccepted(data) && !Device.IsReplyError(data) && Device.IsBatteryLow(data);
 		}
 
 		internal bool IsAcceptedUnconfirmed(RegData data)
 		{
-			return IsAccepted(data) && !Device.VWRO6z7gac0(data) && !Device.FmRc4GtfwDZ(data);
+			return IsAccepted(data) && !Device.IsReplyError(data) && !Device.IsBatteryLow(data);
 		}
 
 		internal bool IsAcceptedMarked(RegData data)
 		{
-			return IsAccepted(data) && Form.OeyOJYNIF8N(data);
+			return IsAccepted(data) && Form.IsPSState(data);
 		}
 
 		/// <summary>
@@ -162,7 +162,7 @@ public partial class Lannolix2AutoForm : Form
 		/// </summary>
 		private bool IsAccepted(RegData data)
 		{
-			return Form.ReadResponse(data, Form.bKnOOAeh9nH) && Lannolix2AutoStatus.ReceiveOK(data);
+			return Form.ReadResponse(data, Form.testWorker) && Lannolix2AutoStatus.ReceiveOK(data);
 		}
 	}
 }

@@ -41,7 +41,7 @@ namespace Brideno.Plugins
 
         void TryToIdentify(Func<RegData, bool> layerStart, int attemptCount, string error, Func<RegData, bool> TextCommand, bool noException)
         {
-            Wait(bKnOOAeh9nH,
+            Wait(testWorker,
                                   500,
                                   20,
                                   1,
@@ -49,7 +49,7 @@ namespace Brideno.Plugins
 
             for (int i = 0; i < attemptCount; i++)
             {
-                Wait(bKnOOAeh9nH,
+                Wait(testWorker,
                                       500,
                                       20,
                                       2,
@@ -58,9 +58,9 @@ namespace Brideno.Plugins
                 // The command is re-sent before each check, so a failed attempt repeats the
                 // command rather than only polling again.
                 if (TextCommand != null)
-                    TextCommand(MOEOOX3osIH);
+                    TextCommand(lastFrame);
 
-                if (layerStart(MOEOOX3osIH))
+                if (layerStart(lastFrame))
                     return;
             }
 
@@ -107,7 +107,7 @@ namespace Brideno.Plugins
             {
                 ((Registrator)Registrator.Current).PerformComand(new RegCommand(Brideno.RegCommandType.SetVoltage, new decimal[]
                 {
-                        cC3OO4ZltXm.U, cC3OO4ZltXm.I
+                        voltageControl.U, voltageControl.I
                 }), null);
             }
         }
@@ -167,10 +167,10 @@ namespace Brideno.Plugins
             // Selections with no entry in the command table are ignored; SelectedItem is
             // dereferenced directly, so nothing must be selected only if that case is handled
             // elsewhere.
-            if (!dJUOOEZhDIL.ContainsKey(ilaOOFMO2rg.SelectedItem.ToString()))
+            if (!presetCommands.ContainsKey(presetComboBox.SelectedItem.ToString()))
                 return;
 
-            ((Registrator)Registrator.Current).PerformComand(new RegCommand(dJUOOEZhDIL[ilaOOFMO2rg.SelectedItem.ToString()]), null);
+            ((Registrator)Registrator.Current).PerformComand(new RegCommand(presetCommands[presetComboBox.SelectedItem.ToString()]), null);
             // The half-second pause separates the preset command from the start command, so the
             // detector is not started before the preset is sent.
             Thread.Sleep(500);
@@ -181,12 +181,12 @@ namespace Brideno.Plugins
         {
             StartTestItem(stable, legalityLevel);
 
-            if (bKnOOAeh9nH != null)
+            if (testWorker != null)
             {
                 // Blocks until the worker finishes while still pumping messages, so the window
                 // stays responsive and the next item in a sequence starts only after this one
                 // ends.
-                while (bKnOOAeh9nH.IsBusy)
+                while (testWorker.IsBusy)
                 {
                     Thread.Sleep(50);
                     Application.DoEvents();
@@ -197,15 +197,15 @@ namespace Brideno.Plugins
         void SaveConfig(object sender, EventArgs e)
         {
             // The dialog edits a clone, so cancelling leaves the current settings untouched.
-            ConfigForm configForm = new ConfigForm(URXOOj9RWC4.CloneXml(),
+            ConfigForm configForm = new ConfigForm(formConfig.CloneXml(),
                 false,
                 PropertySort.NoSort);
             if (configForm.ShowDialog() == DialogResult.OK)
             {
                 // The as-cast yields null if the dialog returns another type, and that null would
                 // then be saved.
-                URXOOj9RWC4 = configForm.SelectedObject as Lannolix2AutoForm.Lannolix2AutoConfig;
-                URXOOj9RWC4.Save(ConfigFile);
+                formConfig = configForm.SelectedObject as Lannolix2AutoForm.Lannolix2AutoConfig;
+                formConfig.Save(ConfigFile);
             }
         }
 
@@ -217,18 +217,18 @@ namespace Brideno.Plugins
             DateTime ownDateTime = DateTime.Now;
             // The flag is cleared before the run and checked after each item; once set, the
             // remaining items are skipped and no elapsed time is reported.
-            uy9OOhD9Dq9 = false;
+            testFailed = false;
 
             AddTestItem(stable, new AcceptTestType());
-            if (uy9OOhD9Dq9)
+            if (testFailed)
                 return;
 
             AddTestItem(stable, new RejectTestType());
-            if (uy9OOhD9Dq9)
+            if (testFailed)
                 return;
 
             AddTestItem(stable, new UnstableTestType());
-            if (uy9OOhD9Dq9)
+            if (testFailed)
                 return;
 
             AddTestItem(stable, new EmptyTestType());
@@ -247,9 +247,9 @@ namespace Brideno.Plugins
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (ODhOOldqiWG != null))
+            if (disposing && (components != null))
             {
-                ODhOOldqiWG.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -9,23 +9,23 @@ namespace Brideno.Plugins
 {
     public partial class Lannolix2AutoForm : Form
     {
-        private partial class w4m3xAiHMqhyxGT2yoF : Lannolix2AutoForm.qChZLfirEojBmeiCAio
+        private partial class Mag2TkModule : Lannolix2AutoForm.ValveModule
         {
-            public override int uJ5c41NrFjj()
+            public override int GetCoreValue()
             {
-                return (!WcPOd8rmeYM) ? base.uJ5c41NrFjj() : 141825;
+                return (!isIda) ? base.GetCoreValue() : 141825;
             }
 
-            public override string JV1c4i7KoJs()
+            public override string GetCodePrefix()
             {
-                // Output is a newline, the hexadecimal value of U9YOdAuMCCw(), a table string, the
+                // Output is a newline, the hexadecimal value of GetCode(), a table string, the
                 // confirmation text and a closing table string.
-                return "\n" + Convert.ToString(U9YOdAuMCCw(), 16) + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(167000) + GetConfirmDescription() + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(167014);
+                return "\n" + Convert.ToString(GetCode(), 16) + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(167000) + GetConfirmDescription() + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(167014);
             }
 
-            public override string lQnc4o5QChY()
+            public override string GetDoneText()
             {
-                return "\n" + Convert.ToString(U9YOdAuMCCw(), 16) + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(167000) + GetWriteDescription() + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(167014);
+                return "\n" + Convert.ToString(GetCode(), 16) + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(167000) + GetWriteDescription() + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(167014);
             }
 
             private string GetConfirmDescription()
@@ -35,53 +35,53 @@ namespace Brideno.Plugins
 
             private string GetIdleConfirmDescription()
             {
-                return (!WcPOd8rmeYM) ? "подтв.зап." : "подтв.зап Ins ";
+                return (!isIda) ? "подтв.зап." : "подтв.зап Ins ";
             }
 
             private string GetActionConfirmDescription()
             {
-                return (!WcPOd8rmeYM) ? "подтв.зап." : HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(167062);
+                return (!isIda) ? "подтв.зап." : HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(167062);
             }
 
             private string GetWriteDescription()
             {
-                if (WcPOd8rmeYM)
+                if (isIda)
                 {
                     return "запись ин-та";
                 }
                 return "запись данных";
             }
 
-            public override void iQ9c4kwxUBd(string a)
+            public override void OnCommand(string a)
             {
                 // This flag must be set before the base call, since the offset, the descriptions
-                // and uJ5c41NrFjj all read it. The extension match ignores case, so "a.ida" also
+                // and GetCoreValue all read it. The extension match ignores case, so "a.ida" also
                 // counts.
-                WcPOd8rmeYM = a.ToUpper().EndsWith(".IDA");
-                base.iQ9c4kwxUBd(a);
+                isIda = a.ToUpper().EndsWith(".IDA");
+                base.OnCommand(a);
             }
 
             /// <summary>
-            /// The flag byte sits one position later for ".IDA" files, so with KNmOdfTREIm()
+            /// The flag byte sits one position later for ".IDA" files, so with GetDataOffset()
             /// returning 2 it is read at index 7 instead of 6.
             /// </summary>
             private int GetFlagsOffset()
             {
-                return (!WcPOd8rmeYM) ? 5 : 6;
+                return (!isIda) ? 5 : 6;
             }
 
-            public override Lannolix2AutoForm.ValveState qT2c48m34ZG(RegData a)
+            public override Lannolix2AutoForm.ValveState GetValveState(RegData a)
             {
                 // A record too short to hold the flag byte is classified as Intermediate instead of
                 // throwing on the index.
-                if (GetFlagsOffset() + KNmOdfTREIm() >= a.DataB.Length)
+                if (GetFlagsOffset() + GetDataOffset() >= a.DataB.Length)
                 {
                     return Lannolix2AutoForm.ValveState.Intermediate;
                 }
                 // Bit 0 clear classifies as Closed; with bit 0 set, bit 1 chooses Intermediate
                 // (set) or Open (clear). Example: flags 0x03 gives Intermediate, 0x01 gives
                 // Open.
-                int num = a.DataB[GetFlagsOffset() + KNmOdfTREIm()];
+                int num = a.DataB[GetFlagsOffset() + GetDataOffset()];
                 if ((num & 1) == 0)
                 {
                     return Lannolix2AutoForm.ValveState.Closed;
@@ -93,9 +93,9 @@ namespace Brideno.Plugins
                 return Lannolix2AutoForm.ValveState.Open;
             }
 
-            public override bool FmRc4GtfwDZ(RegData a)
+            public override bool IsBatteryLow(RegData a)
             {
-                int num = GetFlagsOffset() + KNmOdfTREIm();
+                int num = GetFlagsOffset() + GetDataOffset();
                 if (num >= a.DataB.Length)
                 {
                     return false;
@@ -115,28 +115,28 @@ namespace Brideno.Plugins
             }
         }
 
-        private class j6DpQLiL7rnkMcafhuR : Lannolix2AutoForm.qChZLfirEojBmeiCAio
+        private class Mag2RkModule : Lannolix2AutoForm.ValveModule
         {
-            public override bool FmRc4GtfwDZ(RegData a)
+            public override bool IsBatteryLow(RegData a)
             {
-                int num = 3 + KNmOdfTREIm();
+                int num = 3 + GetDataOffset();
                 if (num >= a.DataB.Length)
                 {
                     return false;
                 }
-                // Returns true only when bit 5 of the byte at 3 + KNmOdfTREIm() is clear, which is
+                // Returns true only when bit 5 of the byte at 3 + GetDataOffset() is clear, which is
                 // the same byte the classifier reads.
                 return (a.DataB[num] >> 5 & 1) == 0;
             }
 
-            public override bool DlBc4yOVRSI()
+            public override bool NeedsCheck()
             {
                 return true;
             }
 
-            public override Lannolix2AutoForm.ValveState qT2c48m34ZG(RegData a)
+            public override Lannolix2AutoForm.ValveState GetValveState(RegData a)
             {
-                int num = 3 + KNmOdfTREIm();
+                int num = 3 + GetDataOffset();
                 if (num >= a.DataB.Length)
                 {
                     return Lannolix2AutoForm.ValveState.Intermediate;
@@ -166,10 +166,10 @@ namespace Brideno.Plugins
         }
 
         /// <summary>
-        /// Inherits all byte decoding from j6DpQLiL7rnkMcafhuR and changes only the displayed
+        /// Inherits all byte decoding from Mag2RkModule and changes only the displayed
         /// module name.
         /// </summary>
-        private class MJCAWeiefHXuBvbdhle : Lannolix2AutoForm.j6DpQLiL7rnkMcafhuR
+        private class Mag2EdModule : Lannolix2AutoForm.Mag2RkModule
         {
             public override string ModuleName
             {

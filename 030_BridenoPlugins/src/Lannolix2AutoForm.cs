@@ -18,22 +18,22 @@ namespace Brideno.Plugins
 			string msg = "No data.";
 			try
 			{
-				UghOOBMY1YB = null;
+				telemetryZoneSize = null;
 
 				var reggiAlt = new RegCommand("CO:0000:");
-				Q85OOadsGxb = true;
-				iiyOO3lWw5s.Clear();
+				collectTableFrames = true;
+				tableFrames.Clear();
 
-				if (PehOOQZOVer)
+				if (readSendsCommand)
 				{
-					Wait(gByOOf2954G, 100, 20, 2);
-					gByOOf2954G.ReportProgress(0, msg + " Waiting for CVT...");
+					Wait(asmWorker, 100, 20, 2);
+					asmWorker.ReportProgress(0, msg + " Waiting for CVT...");
 				}
 
-				gByOOf2954G.ReportProgress(0, msg + " Waiting for ACK");
+				asmWorker.ReportProgress(0, msg + " Waiting for ACK");
 
 				int attempt = 0;
-				gByOOf2954G.ReportProgress(0, reggiAlt);
+				asmWorker.ReportProgress(0, reggiAlt);
 
 				while (true)
 				{
@@ -42,36 +42,36 @@ namespace Brideno.Plugins
 					if (attempt++ > 15)
 						throw new Exception("ACK timeout received.");
 
-					Wait(gByOOf2954G, 100, 40, 2);
-					if (ReadResponse(MOEOOX3osIH, gByOOf2954G) && CheckData(MOEOOX3osIH) && CheckReceiveOK(MOEOOX3osIH))
+					Wait(asmWorker, 100, 40, 2);
+					if (ReadResponse(lastFrame, asmWorker) && CheckData(lastFrame) && CheckReceiveOK(lastFrame))
 					{
-						ynJOOD6VGUZ = MOEOOX3osIH.Clone();
+						tableFrame = lastFrame.Clone();
 					}
 
 					// Keep waiting while disconnected or while the response is a CVT, even after
 					// an acknowledge has been stored.
-					if (!CheckReceiveOK(MOEOOX3osIH) || CheckData(MOEOOX3osIH) || ynJOOD6VGUZ == null)
+					if (!CheckReceiveOK(lastFrame) || CheckData(lastFrame) || tableFrame == null)
 						continue;
 
 					break;
 				}
 
-				Q85OOadsGxb = false;
+				collectTableFrames = false;
 
 				// If acknowledges were collected while the flag was set, the last one replaces the
 				// clone.
-				if (iiyOO3lWw5s.Count > 0)
+				if (tableFrames.Count > 0)
 				{
-					ynJOOD6VGUZ = iiyOO3lWw5s[iiyOO3lWw5s.Count - 1];
+					tableFrame = tableFrames[tableFrames.Count - 1];
 				}
 
 				// The version at index 50 is taken only when index 49 holds 0x7788.
-				if (ynJOOD6VGUZ.DataB[49] == 0x7788)
+				if (tableFrame.DataB[49] == 0x7788)
 				{
-					MTVersion = ynJOOD6VGUZ.DataB[50];
+					MTVersion = tableFrame.DataB[50];
 				}
 
-				gByOOf2954G.ReportProgress(0, msg + " Waiting for new data...");
+				asmWorker.ReportProgress(0, msg + " Waiting for new data...");
 
 				attempt = 0;
 				while (true)
@@ -79,48 +79,48 @@ namespace Brideno.Plugins
 					if (attempt++ > 20)
 						throw new Exception("No data.");
 
-					Wait(gByOOf2954G, 100, 40, 2);
-					if (!CheckData(MOEOOX3osIH))
+					Wait(asmWorker, 100, 40, 2);
+					if (!CheckData(lastFrame))
 						break;
 				}
 
-				if (MOEOOX3osIH.DataB.Length >= 2048)
+				if (lastFrame.DataB.Length >= 2048)
 				{
-					int value = MOEOOX3osIH.DataB[2045];
+					int value = lastFrame.DataB[2045];
 					// Values outside 601 to 2001 leave the setting null, as it was cleared at the
 					// start.
 					if (value >= 601 && value <= 2001)
-						UghOOBMY1YB = value;
+						telemetryZoneSize = value;
 				}
 			}
 			catch (Exception ex)
 			{
-				ynJOOD6VGUZ = null;
-				gByOOf2954G.ReportProgress(0, "Exception: " + ex.Message);
+				tableFrame = null;
+				asmWorker.ReportProgress(0, "Exception: " + ex.Message);
 				throw;
 			}
 			finally
 			{
-				Q85OOadsGxb = false;
-				iiyOO3lWw5s.Clear();
+				collectTableFrames = false;
+				tableFrames.Clear();
 			}
 		}
 		
 		private void AutoWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs args)
 		{
-			naqOOy3SWxZ.Enabled = true;
-			kt2OOR9L8sm.Visible = false;
-			if (ynJOOD6VGUZ != null)
+			buttonsPanel.Enabled = true;
+			cancelButton.Visible = false;
+			if (tableFrame != null)
 			{
-				ApplyAutoDetection(ynJOOD6VGUZ);
+				ApplyAutoDetection(tableFrame);
 			}
 			SetSuspendPlugins(this.Lannolix2AutoStatus, false);
-			tSQOO7d9RGt = false;
+			tableReading = false;
 
 			if (MTVersion > 0)
 			{
-				drPO0MpIQqO.Visible = true;
-				drPO0MpIQqO.Text = "Master Tools Version: " + MTVersion;
+				versionLabel.Visible = true;
+				versionLabel.Text = "Master Tools Version: " + MTVersion;
 			}
 		}
 	}
