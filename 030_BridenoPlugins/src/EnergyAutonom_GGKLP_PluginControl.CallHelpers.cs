@@ -287,7 +287,7 @@ namespace Brideno.Plugins
 		internal static bool IsInstanceNull()
 		{
 			// Reports whether the static instance field has not been assigned yet.
-			if (EnergyAutonom_GGKLP_PluginControl.iOLbF0Baxqj75IsWcbgd == null) {
+			if (EnergyAutonom_GGKLP_PluginControl.instance == null) {
 				return true;
 			}
 			return false;
@@ -298,7 +298,7 @@ namespace Brideno.Plugins
 		{
 			// Returns the static instance field, which may be null. Call IsInstanceNull first when
 			// that matters.
-			return EnergyAutonom_GGKLP_PluginControl.iOLbF0Baxqj75IsWcbgd;
+			return EnergyAutonom_GGKLP_PluginControl.instance;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

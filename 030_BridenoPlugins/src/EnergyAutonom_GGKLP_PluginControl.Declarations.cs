@@ -17,7 +17,7 @@ namespace Brideno.Plugins
         /// <summary>
         /// The panel last made (IsInstanceNull/GetInstance).
         /// </summary>
-        private static EnergyAutonom_GGKLP_PluginControl iOLbF0Baxqj75IsWcbgd;
+        private static EnergyAutonom_GGKLP_PluginControl instance;
 
         private System.Windows.Forms.ComboBox cmbComPort;
         private System.Windows.Forms.Button btnConnect;
@@ -46,7 +46,7 @@ namespace Brideno.Plugins
         {
             frames = new List<float[]>();
             InitializeComponent();
-            iOLbF0Baxqj75IsWcbgd = this;
+            instance = this;
             VisibleChanged += EnergyAutonom_GGKLP_PluginControl_VisibleChanged;
             RefreshPorts();
         }

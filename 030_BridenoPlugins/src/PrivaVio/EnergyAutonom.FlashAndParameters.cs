@@ -16,7 +16,7 @@ namespace PrivaVio
     {
         protected EnergyAutonom()
         {
-            Db6svI0kfm = new byte[1024];
+            simAnswerData = new byte[1024];
             semaphoreSlim = new SemaphoreSlim(1, 1);
         }
 
@@ -454,7 +454,7 @@ namespace PrivaVio
                     byte[] bytes2 = BitConverter.GetBytes(val);
                     this._port.Write(bytes2, 0, 2);
                 }
-                ampG39tf.dGgBVstyr2KDIWZVEbJ B = new ampG39tf.dGgBVstyr2KDIWZVEbJ();
+                ampG39tf.ValueAnswer B = new ampG39tf.ValueAnswer();
                 return await Task.Run(() =>
                 {
                     if (this._tcpClient != null && this._tcpClient.Connected)
@@ -463,13 +463,13 @@ namespace PrivaVio
                         int num = 0;
                         // This re-reads the status with a 10 ms pause each time until the status
                         // word reported by GetOkStatus becomes zero.
-                        for (int i = 0; (i > 5) || B.NcadNscus.Item2 != 0;)
+                        for (int i = 0; (i > 5) || B.Status.Item2 != 0;)
                         {
                             GetOkStatus(_tcpClient.GetStream(), adr, cmd, B);
                             Thread.Sleep(10);
                             num++;
                         }
-                        ans = B.minn5ldm9;
+                        ans = B.Answer;
                         // There is a 50 ms gap before the next command is allowed on the link.
                         Thread.Sleep(50);
                         return ans;
@@ -478,13 +478,13 @@ namespace PrivaVio
                     {
                         GetOkStatus(_port.BaseStream, adr, cmd, B);
                         int num = 0;
-                        for (int i = 0; (i > 5) || B.NcadNscus.ByteArray[0] != 0;)
+                        for (int i = 0; (i > 5) || B.Status.ByteArray[0] != 0;)
                         {
                             GetOkStatus(_port.BaseStream, adr, cmd, B);
                             Thread.Sleep(10);
                             num++;
                         }
-                        ans = B.minn5ldm9;
+                        ans = B.Answer;
                         Thread.Sleep(50);
                         return ans;
                     }
@@ -527,16 +527,16 @@ namespace PrivaVio
                 {
                     this._port.Write(buff, 0, 2);
                 }
-                Queue<ampG39tf.tkTyFTp1I> BuffQueue = new Queue<ampG39tf.tkTyFTp1I>();
+                Queue<ampG39tf.ReadPacket> BuffQueue = new Queue<ampG39tf.ReadPacket>();
                 return await Task.Run(() =>
                 {
                     if (_tcpClient != null && this._tcpClient.Connected)
                     {
                         BuffQueue.Clear();
                         StreamResolveBus(_tcpClient.GetStream(), adr, cmd, BuffQueue);
-                        foreach (ampG39tf.tkTyFTp1I onE6YrpG1 in BuffQueue)
+                        foreach (ampG39tf.ReadPacket packet in BuffQueue)
                         {
-                            ampG39tf.tkTyFTp1I B = onE6YrpG1;
+                            ampG39tf.ReadPacket B = packet;
                             if (B != null && B.packetType == DXSTATUS.OK && B.Result)
                                 return B.ParseValue<ushort>();
                         }
@@ -546,9 +546,9 @@ namespace PrivaVio
                     {
                         BuffQueue.Clear();
                         StreamResolveBus(this._port.BaseStream, adr, cmd, BuffQueue);
-                        foreach (ampG39tf.tkTyFTp1I onE6YrpG1 in BuffQueue)
+                        foreach (ampG39tf.ReadPacket packet in BuffQueue)
                         {
-                            ampG39tf.tkTyFTp1I B = onE6YrpG1;
+                            ampG39tf.ReadPacket B = packet;
                             if (B != null && B.packetType == DXSTATUS.OK && B.Result)
                                 return B.ParseValue<ushort>();
                         }
@@ -688,7 +688,7 @@ namespace PrivaVio
             {
                 regData.DataB[i] = (char)reader.ReadUInt16();
             }
-            CI51YxEiAdK5QWnRAeq(regData, -1);
+            SetCounter(regData, -1);
             return regData;
         }
 

@@ -11,7 +11,7 @@ public abstract partial class EnergyAutonom
 {
     /// <summary>
     /// Waits 300 ms, then zeroes the reply's Kvit and three flag states and replaces its data with
-    /// Db6svI0kfm, so this reply object reads as cleared.
+    /// simAnswerData, so this reply object reads as cleared.
     /// </summary>
     private async Task ResetAnsAsync(BUPAns ans)
     {
@@ -20,7 +20,7 @@ public abstract partial class EnergyAutonom
         ans.Flag1 = new Flag1State(0);
         ans.Flag2 = new Flag2State(0);
         ans.Flag3 = new Flag3State(0);
-        ans.Data = Db6svI0kfm;
+        ans.Data = simAnswerData;
     }
 
     public async Task<REG_PARAMETER_ANS> RegParameter(DateTime start, DateTime? end, decimal step)

@@ -31,7 +31,7 @@ namespace PrivaVio
         /// <summary>
         /// Answer data of a reset in simulation, and of a BSI answer completed in simulation.
         /// </summary>
-        private byte[] Db6svI0kfm = new byte[1024];
+        private byte[] simAnswerData = new byte[1024];
         private byte[] bsiData = new byte[0];
 
         /// <summary>
@@ -346,28 +346,28 @@ namespace PrivaVio
         /// <summary>
         /// Sends a command with its address byte and 16-bit value; the answer is one BsiAns.
         /// </summary>
-        private void GetOkStatus(Stream s, byte adr, BsiCommand cmd, ampG39tf.dGgBVstyr2KDIWZVEbJ status)
+        private void GetOkStatus(Stream s, byte adr, BsiCommand cmd, ampG39tf.ValueAnswer status)
         {
             var ans = new BsiAns();
             ans.Read(s);
-            status.minn5ldm9 = ans;
-            status.NcadNscus = new ampG39tf.StatusWord(ans.Kvit.Value);
+            status.Answer = ans;
+            status.Status = new ampG39tf.StatusWord(ans.Kvit.Value);
         }
 
         /// <summary>
         /// Reads the answers to a read command into the queue: one packet per BSI answer, OK when its acknowledge is 0.
         /// </summary>
-        private void StreamResolveBus(Stream s, byte adr, BsiCommand cmd, System.Collections.Generic.Queue<ampG39tf.tkTyFTp1I> queue)
+        private void StreamResolveBus(Stream s, byte adr, BsiCommand cmd, System.Collections.Generic.Queue<ampG39tf.ReadPacket> queue)
         {
             var ans = new BsiAns();
             ans.Read(s);
-            queue.Enqueue(new ampG39tf.tkTyFTp1I(ans));
+            queue.Enqueue(new ampG39tf.ReadPacket(ans));
         }
 
         /// <summary>
         /// A frame read from the tool's memory is counted by no recorder.
         /// </summary>
-        private static void CI51YxEiAdK5QWnRAeq(Brideno.RegData rd, int counter)
+        private static void SetCounter(Brideno.RegData rd, int counter)
         {
             rd.Counter = counter;
         }

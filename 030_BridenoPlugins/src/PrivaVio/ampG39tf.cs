@@ -26,10 +26,10 @@ namespace PrivaVio.ampG39tf
     /// <summary>
     /// The answer to a command with a 16-bit value, and its status word (the acknowledge).
     /// </summary>
-    public class dGgBVstyr2KDIWZVEbJ
+    public class ValueAnswer
     {
-        public BsiAns minn5ldm9;
-        public StatusWord NcadNscus = new StatusWord(0);
+        public BsiAns Answer;
+        public StatusWord Status = new StatusWord(0);
     }
 
     public class StatusWord
@@ -47,11 +47,11 @@ namespace PrivaVio.ampG39tf
     /// <summary>
     /// A packet of a read command's answer: OK when its acknowledge is 0; its data is the value read.
     /// </summary>
-    public class tkTyFTp1I
+    public class ReadPacket
     {
         readonly byte[] data;
 
-        public tkTyFTp1I(BsiAns ans)
+        public ReadPacket(BsiAns ans)
         {
             data = ans.Data ?? new byte[0];
             Result = ans.Kvit.Value == 0;
