@@ -36,8 +36,7 @@ namespace Brideno.Plugins
                 {
                     continue;
                 }
-                PltAsmEntry dummy = tek;
-                return dummy;
+                return tek;
             }
 #endif
 

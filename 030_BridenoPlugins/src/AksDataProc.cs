@@ -48,8 +48,7 @@ public abstract class AksDataProc
 
         try
         {
-            var plg = Create(name);
-            return plg;
+            return Create(name);
         }
         catch
         {

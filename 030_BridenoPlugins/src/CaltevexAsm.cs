@@ -17,8 +17,7 @@ namespace Brideno.Plugins
             // then send and save nothing.
             if (File.Exists(path) && a.IsAssembly)
             {
-                var asmFile =  XmlSerrializedObject.FromFile<Asm>(path);
-                return asmFile;
+                return XmlSerrializedObject.FromFile<Asm>(path);
             }
             return null;
         }

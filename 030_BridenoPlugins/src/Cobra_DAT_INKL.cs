@@ -144,8 +144,7 @@ namespace Brideno.Plugins
         {
             // This sorts every frame for each output row; it returns null only when Frames is
             // empty.
-            var result = Frames.OrderBy(f=>Math.Abs(f.Depth-depth)).FirstOrDefault();
-            return result;
+            return Frames.OrderBy(f=>Math.Abs(f.Depth-depth)).FirstOrDefault();
         }
 
         private void AddLine(StringBuilder sb, decimal depth, int az, double zen)

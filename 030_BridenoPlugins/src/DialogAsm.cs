@@ -36,8 +36,7 @@ namespace Brideno.Plugins
             if (!File.Exists(file))
                 return null;
 
-            Asm a = Brideno.XmlSerrializedObject.FromFile<Asm>(file);
-            return a;
+            return Brideno.XmlSerrializedObject.FromFile<Asm>(file);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void AfterSetAsm(Brideno.Registration.Planshet plt, PriborConfig cfg, Registration.Asm asm)

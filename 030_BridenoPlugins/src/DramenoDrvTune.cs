@@ -90,8 +90,7 @@ namespace Brideno.Plugins
             }
 
             //Рассчет массива порогов
-            int[] Thres = CalcThresholds(MeanCenter, MeanMax, dibit_mode);
-            return Thres;
+            return CalcThresholds(MeanCenter, MeanMax, dibit_mode);
         }
 
     }

@@ -43,8 +43,7 @@ namespace Brideno.Plugins
             // The result is the decimal text of that 16-bit value, so it is always from 0 to
             // 65535.
             ms.Position = sNOffset + 4; // ИД номер читаем с 4 байта данных идентификационной записи
-            string res = br.ReadUInt16().ToString();
-            return res;
+            return br.ReadUInt16().ToString();
         }
         public async System.Threading.Tasks.Task ReadID()
         {

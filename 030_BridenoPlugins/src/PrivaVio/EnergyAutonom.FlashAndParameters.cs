@@ -668,8 +668,7 @@ namespace PrivaVio
             // multiple of that span. With adr 0 the read starts at offset 0.
             uint totalByteCount = (uint)MemoryAnalysis_ANS.BlockSize * (uint)MemoryAnalysis_ANS.BlockBlockframCount * (uint)adr;
             ushort size = 120;
-            byte[] numArray = await this.ReadFlash(totalByteCount, size);
-            return numArray;
+            return await this.ReadFlash(totalByteCount, size);
         }
 
         public RegData GetRegData(byte[] arr)
