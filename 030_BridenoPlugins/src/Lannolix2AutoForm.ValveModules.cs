@@ -81,12 +81,12 @@ namespace Brideno.Plugins
                 // Bit 0 clear classifies as Closed; with bit 0 set, bit 1 chooses Intermediate
                 // (set) or Open (clear). Example: flags 0x03 gives Intermediate, 0x01 gives
                 // Open.
-                int num = a.DataB[GetFlagsOffset() + GetDataOffset()];
-                if ((num & 1) == 0)
+                int flags = a.DataB[GetFlagsOffset() + GetDataOffset()];
+                if ((flags & 1) == 0)
                 {
                     return Lannolix2AutoForm.ValveState.Closed;
                 }
-                if ((num >> 1 & 1) != 0)
+                if ((flags >> 1 & 1) != 0)
                 {
                     return Lannolix2AutoForm.ValveState.Intermediate;
                 }
@@ -95,15 +95,15 @@ namespace Brideno.Plugins
 
             public override bool IsBatteryLow(RegData a)
             {
-                int num = GetFlagsOffset() + GetDataOffset();
-                if (num >= a.DataB.Length)
+                int index = GetFlagsOffset() + GetDataOffset();
+                if (index >= a.DataB.Length)
                 {
                     return false;
                 }
-                int num2 = a.DataB[num];
+                int flags = a.DataB[index];
                 // Returns true only when bit 2 of the flag byte is clear; a record too short for
                 // that byte gives false.
-                return (num2 >> 2 & 1) == 0;
+                return (flags >> 2 & 1) == 0;
             }
 
             public override string ModuleName
@@ -119,14 +119,14 @@ namespace Brideno.Plugins
         {
             public override bool IsBatteryLow(RegData a)
             {
-                int num = 3 + GetDataOffset();
-                if (num >= a.DataB.Length)
+                int index = 3 + GetDataOffset();
+                if (index >= a.DataB.Length)
                 {
                     return false;
                 }
                 // Returns true only when bit 5 of the byte at 3 + GetDataOffset() is clear, which is
                 // the same byte the classifier reads.
-                return (a.DataB[num] >> 5 & 1) == 0;
+                return (a.DataB[index] >> 5 & 1) == 0;
             }
 
             public override bool NeedsCheck()
@@ -136,20 +136,20 @@ namespace Brideno.Plugins
 
             public override Lannolix2AutoForm.ValveState GetValveState(RegData a)
             {
-                int num = 3 + GetDataOffset();
-                if (num >= a.DataB.Length)
+                int index = 3 + GetDataOffset();
+                if (index >= a.DataB.Length)
                 {
                     return Lannolix2AutoForm.ValveState.Intermediate;
                 }
-                int num2 = a.DataB[num];
+                int flags = a.DataB[index];
                 // Only the low two bits count: 1 gives Closed, 2 gives Open, and both
                 // 0 and 3 fall through to Intermediate.
-                int num3 = num2 & 3;
-                if (num3 == 1)
+                int state = flags & 3;
+                if (state == 1)
                 {
                     return Lannolix2AutoForm.ValveState.Closed;
                 }
-                if (num3 == 2)
+                if (state == 2)
                 {
                     return Lannolix2AutoForm.ValveState.Open;
                 }

@@ -189,67 +189,67 @@ namespace Brideno.Plugins.Lannolix2Auto
 			Dictionary<string, double> chanels = data.Chanels;
 			if (chanels.ContainsKey("k_mak_err") && chanels.ContainsKey("k_mak_err1") && chanels.ContainsKey("k_mak_ku") && chanels.ContainsKey("k_mak_gain") && chanels.ContainsKey("k_mak_wn"))
 			{
-				int num = (int)data.Chanels["k_mak_gain"];
-				int num2 = (int)data.Chanels["k_mak_ku"];
-				int num3 = (int)data.Chanels["k_mak_wn"];
+				int gainChannel = (int)data.Chanels["k_mak_gain"];
+				int ku = (int)data.Chanels["k_mak_ku"];
+				int waveNumber = (int)data.Chanels["k_mak_wn"];
 				// Only wn values 3 and 7 count as MKS8; every other value clears it.
-				bool flag = num3 == 3 || num3 == 7;
+				bool isMks8 = waveNumber == 3 || waveNumber == 7;
 				// True only when both error channels are at their base values, 176 and 160.
 				// Example: 177 and 160, or 177 and 159, skip the frame.
-				bool flag2 = (int)data.Chanels["k_mak_err"] == 176 && (int)data.Chanels["k_mak_err1"] == 160;
+				bool errOk = (int)data.Chanels["k_mak_err"] == 176 && (int)data.Chanels["k_mak_err1"] == 160;
 				// A high byte of 254 in word 16 marks dual-channel frames. In that mode k_mak_gain
 				// chooses which channel's gain (0 or 1) this frame carries.
-				bool flag3 = rd.DataB[16] >> 8 == 254;
-				bool flag4 = false;
-				if (flag2)
+				bool twoKu = rd.DataB[16] >> 8 == 254;
+				bool gainsComplete = false;
+				if (errOk)
 				{
-					if (flag3)
+					if (twoKu)
 					{
-						if (num == 0)
+						if (gainChannel == 0)
 						{
-							Gain1 = num2;
+							Gain1 = ku;
 						}
-						if (num == 1)
+						if (gainChannel == 1)
 						{
-							Gain2 = num2;
+							Gain2 = ku;
 						}
 					}
 					else
 					{
-						Gain1 = num2;
+						Gain1 = ku;
 					}
 					// Keeps the property setters below from sending commands while the model
 					// mirrors the tool's state.
 					SuspendCmd = true;
 					// In dual mode both gains must have arrived (neither is still -1) before the
 					// panel is filled and enabled.
-					if (flag3 && TwoKuSupported && Gain1 != -1 && Gain2 != -1)
+					if (twoKu && TwoKuSupported && Gain1 != -1 && Gain2 != -1)
 					{
 						KU1 = Gain1;
 						KU2 = Gain2;
-						flag4 = true;
+						gainsComplete = true;
 					}
-					if (!flag3 && Gain1 != -1)
+					if (!twoKu && Gain1 != -1)
 					{
 						KU1 = Gain1;
-						flag4 = true;
+						gainsComplete = true;
 					}
-					bool flag5 = TwoKU != flag3;
-					TwoKU = flag3;
-					if (flag5)
+					bool twoKuChanged = TwoKU != twoKu;
+					TwoKU = twoKu;
+					if (twoKuChanged)
 					{
 						UpdateAcousticViewForm();
 					}
 					// The MKS8 flag is taken from data only in single-channel mode.
-					if (flag != IsMKS8 && !flag3)
+					if (isMks8 != IsMKS8 && !twoKu)
 					{
-						IsMKS8 = flag;
+						IsMKS8 = isMks8;
 					}
 					SuspendCmd = false;
 				}
 				// The panel stays disabled until a complete set of gains has been read; any frame
 				// that fails the error check also disables it.
-				IsEnabled = flag4;
+				IsEnabled = gainsComplete;
 			}
 		}
 		
