@@ -95,57 +95,57 @@ namespace Brideno.Plugins
         /// </summary>
         private byte GetFlags()
         {
-            bool flag = DepthCM < 0;
-            int num;
+            bool negativeDepth = DepthCM < 0;
+            int beepBit;
             if (Beep)
             {
-                num = 1;
+                beepBit = 1;
             }
             else
             {
-                num = 0;
+                beepBit = 0;
             }
-            int num2 = num;
-            int num3;
+            int flagsToBeep = beepBit;
+            int soundBit;
             if (Sound)
             {
-                num3 = 2;
+                soundBit = 2;
             }
             else
             {
-                num3 = 0;
+                soundBit = 0;
             }
-            int num4 = num2 | num3;
-            int num5;
+            int flagsToSound = flagsToBeep | soundBit;
+            int depthBlinkBit;
             if (DepthBlink)
             {
-                num5 = 4;
+                depthBlinkBit = 4;
             }
             else
             {
-                num5 = 0;
+                depthBlinkBit = 0;
             }
-            int num6 = num4 | num5;
-            int num7;
+            int flagsToDepthBlink = flagsToSound | depthBlinkBit;
+            int tenseBlinkBit;
             if (TenseBlink)
             {
-                num7 = 8;
+                tenseBlinkBit = 8;
             }
             else
             {
-                num7 = 0;
+                tenseBlinkBit = 0;
             }
-            int num8 = num6 | num7;
-            int num9;
-            if (flag)
+            int flagsToTenseBlink = flagsToDepthBlink | tenseBlinkBit;
+            int negativeBit;
+            if (negativeDepth)
             {
-                num9 = 16;
+                negativeBit = 16;
             }
             else
             {
-                num9 = 0;
+                negativeBit = 0;
             }
-            return (byte)(num8 | num9);
+            return (byte)(flagsToTenseBlink | negativeBit);
         }
 
         /// <summary>
