@@ -150,7 +150,7 @@ namespace Brideno.Plugins
             PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if (propertyChanged == null)
                 return;
-            propertyChanged((object)this, new PropertyChangedEventArgs(propertyName));
+            propertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
 
         public Dictionary<string, int> ReceiveModes { get; set; } = new Dictionary<string, int>();
@@ -167,7 +167,7 @@ namespace Brideno.Plugins
             this.ReceiveModes = modes;
             if (this.ReceiveModes.Count > 0)
                 this.SelectedReceiveMode = this.ReceiveModes.Keys.FirstOrDefault<string>();
-            this.DataContext = (object)this;
+            this.DataContext = this;
         }
 
         public void SetTime(DateTime t)

@@ -213,7 +213,7 @@ namespace Brideno.Plugins
             }
 
             MessageBox.Show(string.Concat("Failed to set acoustic parameters. ",
-                                          string.Format("Device delta: {0}, length: {1}", (object)DeviceDelta(), (object)DeviceLen())),
+                                          string.Format("Device delta: {0}, length: {1}", DeviceDelta(), DeviceLen())),
                             base.Planshet.Name, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             // On failure the display is rebuilt from what the device reports, not from the
             // selection.

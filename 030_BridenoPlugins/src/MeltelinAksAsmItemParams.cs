@@ -43,17 +43,17 @@ namespace Brideno.Plugins
         public object GetItem(string name)
         {
             // Returns the first item with a matching name, or null.
-            return (object)this.Items.FirstOrDefault<MeltelinAksAsmItemParam>((Func<MeltelinAksAsmItemParam, bool>)(i => name == i.Name));
+            return this.Items.FirstOrDefault<MeltelinAksAsmItemParam>((Func<MeltelinAksAsmItemParam, bool>)(i => name == i.Name));
         }
 
         public IList GetList()
         {
-            return (IList)this.Items;
+            return this.Items;
         }
 
         public object NewItem()
         {
-            return (object)null;
+            return null;
         }
 
         public void SomePropertyChanged()

@@ -160,12 +160,12 @@ namespace Brideno.Plugins.Drameno76
     string format = (string)HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(162748);
     object[] args = new object[6]
     {
-     (object)Header.Address,
-     (object)Header.Type,
-     (object)Header.Stat,
-     (object)Header.PartsNum,
-     (object)Header.PartCurr,
-     (object)CRC_OK
+     Header.Address,
+     Header.Type,
+     Header.Stat,
+     Header.PartsNum,
+     Header.PartCurr,
+     CRC_OK
     };
     // PollPeriod, PacketSize and the payload are not part of the summary.
     return string.Format(format, args);
