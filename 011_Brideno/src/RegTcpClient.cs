@@ -376,7 +376,7 @@ namespace Brideno
 
 namespace Brideno
 {
-#if REPEATS // MMark, DepthStruct, V3Exception: repeats; built from 002_Brideno/src/MMark.cs, Brideno.2.cs, vulkan3.cs
+#if REPEATS // MMark, DepthStruct, V3Exception: repeats; built from 002_Brideno/src/MMark.cs, Brideno.RegistratorSettings.cs, vulkan3.cs
 	[Serializable]
 	public class MMark
 	{
