@@ -85,8 +85,7 @@ namespace Brideno.Registration
 		[DebuggerNonUserCode]
 		public string GetTableValueText(double val, bool onlyNumber = false)
 		{
-			bool flag = this.StatusView.Length > 0;
-			if (flag)
+			if (this.StatusView.Length > 0)
 			{
 				string statusText = this.GetStatusText(val);
 				if (statusText.Length > 0)
@@ -94,36 +93,34 @@ namespace Brideno.Registration
 					return statusText;
 				}
 			}
-			int num = Reg3Config.Instance.DecimapPieces;
+			int decimals = Reg3Config.Instance.DecimapPieces;
 			int? decimalPieces = this.DecimalPieces;
 			if (decimalPieces.HasValue)
 			{
-				num = decimalPieces.Value;
+				decimals = decimalPieces.Value;
 			}
-			if (num > 0 && num <= 15)
+			if (decimals > 0 && decimals <= 15)
 			{
-				val = Math.Round(val, num);
+				val = Math.Round(val, decimals);
 			}
-			double num2 = Math.Abs(val);
-			double num3 = 9.99999999999e+08;
-			double num4 = 1.0 / Math.Pow(10.0, (double)num);
+			double absVal = Math.Abs(val);
+			double maxPlainValue = 9.99999999999e+08;
+			double minPlainValue = 1.0 / Math.Pow(10.0, decimals);
 			string text = "";
-			bool flag2 = !(num2 <= num3) || (num2 > 0.0 && num2 < num4);
-			if (flag2)
+			if (!(absVal <= maxPlainValue) || (absVal > 0.0 && absVal < minPlainValue))
 			{
-				text = val.ToString("E" + num.ToString());
+				text = val.ToString("E" + decimals.ToString());
 			}
 			else
 			{
 				string format = "0.";
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < decimals; i++)
 				{
 					format += "0";
 				}
 				text = val.ToString(format);
 			}
-			bool flag3 = !onlyNumber && this.QualityDraw.Enabled && this.QualityDraw.ShowStatus;
-			if (flag3)
+			if (!onlyNumber && this.QualityDraw.Enabled && this.QualityDraw.ShowStatus)
 			{
 				QualityValueItem matchItem = this.QualityDraw.Items.GetMatchItem(val);
 				if (matchItem != null)
@@ -148,26 +145,26 @@ namespace Brideno.Registration
 			{
 				return null;
 			}
-			double num = 0.0;
-			double num2 = 0.0;
+			double total = 0.0;
+			double inRange = 0.0;
 			for (long index = s.MinIndex; index < s.MaxIndex; index++)
 			{
 				OneStepRecord oneStepRecord = s.GetData(index);
 				if (oneStepRecord != null && oneStepRecord.CurvesData.ContainsKey(this.Name))
 				{
-					num += 1.0;
-					double num3 = oneStepRecord.CurvesData[this.Name];
-					if (num3 >= this.ValueLimitation.MinValue && num3 <= this.ValueLimitation.MaxValue)
+					total += 1.0;
+					double curveValue = oneStepRecord.CurvesData[this.Name];
+					if (curveValue >= this.ValueLimitation.MinValue && curveValue <= this.ValueLimitation.MaxValue)
 					{
-						num2 += 1.0;
+						inRange += 1.0;
 					}
 				}
 			}
-			if (num == 0.0)
+			if (total == 0.0)
 			{
 				return null;
 			}
-			return (int)(100.0 * num2 / num);
+			return (int)(100.0 * inRange / total);
 		}
 
 		private string ConvertExpression(string s)
@@ -177,7 +174,7 @@ namespace Brideno.Registration
 
 		private void ApplyWSParam(string prm, string val)
 		{
-			decimal num = 0m;
+			decimal parsed = 0m;
 			if (prm == "consts")
 			{
 				string[] array = val.Split(new char[]
@@ -197,23 +194,23 @@ namespace Brideno.Registration
 			}
 			else if (prm == "c_start")
 			{
-				if (decimal.TryParse(StringExtentions.NormalizeDecimal(val), out num))
+				if (decimal.TryParse(StringExtentions.NormalizeDecimal(val), out parsed))
 				{
-					this.CountStart = num;
+					this.CountStart = parsed;
 				}
 			}
 			else if (prm == "c_cost")
 			{
-				if (decimal.TryParse(StringExtentions.NormalizeDecimal(val), out num))
+				if (decimal.TryParse(StringExtentions.NormalizeDecimal(val), out parsed))
 				{
-					this.ValueCost = num;
+					this.ValueCost = parsed;
 				}
 			}
 			else if (prm == "rec_point")
 			{
-				if (decimal.TryParse(StringExtentions.NormalizeDecimal(val), out num))
+				if (decimal.TryParse(StringExtentions.NormalizeDecimal(val), out parsed))
 				{
-					this.RecordPoint = num;
+					this.RecordPoint = parsed;
 				}
 			}
 		}
@@ -227,7 +224,7 @@ namespace Brideno.Registration
 			});
 			for (int i = 0; i < array.Length; i++)
 			{
-				string[] array2 = array[i].Trim(new char[]
+				string[] keyValue = array[i].Trim(new char[]
 				{
 					'\r',
 					' '
@@ -235,9 +232,9 @@ namespace Brideno.Registration
 				{
 					'='
 				}, 2, StringSplitOptions.RemoveEmptyEntries);
-				if (array2.Length == 2)
+				if (keyValue.Length == 2)
 				{
-					this.ApplyWSParam(array2[0].Trim(), array2[1].Trim());
+					this.ApplyWSParam(keyValue[0].Trim(), keyValue[1].Trim());
 				}
 			}
 		}
@@ -253,8 +250,7 @@ namespace Brideno.Registration
 			[DebuggerNonUserCode]
 			set
 			{
-				bool flag = this._VisibleInRegByTime != value;
-				if (flag)
+				if (this._VisibleInRegByTime != value)
 				{
 					this._VisibleInRegByTime = value;
 				}
@@ -276,14 +272,12 @@ namespace Brideno.Registration
 		public string GetLasDescription()
 		{
 			string text = this.RecordPoint.ToString("0.#") + ";" + this.Expression + ";" + this.Constants.ToOneString();
-			bool flag = this.Calibration != null;
-			if (flag)
+			if (this.Calibration != null)
 			{
 				bool enabled = this.Calibration.Enabled;
 				if (enabled)
 				{
-					bool flag2 = this.Calibration.CalibrationInfo != null;
-					if (flag2)
+					if (this.Calibration.CalibrationInfo != null)
 					{
 						for (int i = 0; i < this.Calibration.CalibrationInfo.Length; i++)
 						{
@@ -315,8 +309,7 @@ namespace Brideno.Registration
 			[DebuggerNonUserCode]
 			set
 			{
-				bool flag = this._CalibrationFile != value;
-				if (flag)
+				if (this._CalibrationFile != value)
 				{
 					this._CalibrationFile = value;
 				}
@@ -336,8 +329,7 @@ namespace Brideno.Registration
 			[DebuggerNonUserCode]
 			set
 			{
-				bool flag = this._CalibratonEnabled != value;
-				if (flag)
+				if (this._CalibratonEnabled != value)
 				{
 					this._CalibratonEnabled = value;
 				}
@@ -374,8 +366,7 @@ namespace Brideno.Registration
 			[DebuggerNonUserCode]
 			set
 			{
-				bool flag = this._ChannlesInfo != value;
-				if (flag)
+				if (this._ChannlesInfo != value)
 				{
 					this._ChannlesInfo = value;
 				}
@@ -395,8 +386,7 @@ namespace Brideno.Registration
 			[DebuggerNonUserCode]
 			set
 			{
-				bool flag = this._QualityDraw != value;
-				if (flag)
+				if (this._QualityDraw != value)
 				{
 					this._QualityDraw = value;
 				}
@@ -417,11 +407,9 @@ namespace Brideno.Registration
 			set
 			{
 				base.Name = value;
-				bool flag = value != "";
-				if (flag)
+				if (value != "")
 				{
-					bool flag2 = this.Mnemonic.Length == 0 || this.Mnemonic == "";
-					if (flag2)
+					if (this.Mnemonic.Length == 0 || this.Mnemonic == "")
 					{
 						this.Mnemonic = value;
 					}
@@ -442,8 +430,7 @@ namespace Brideno.Registration
 			[DebuggerNonUserCode]
 			set
 			{
-				bool flag = value != base.LineColor;
-				if (flag)
+				if (value != base.LineColor)
 				{
 					base.LineColor = value;
 				}
@@ -481,8 +468,7 @@ namespace Brideno.Registration
 			[DebuggerNonUserCode]
 			set
 			{
-				bool flag = this._LineWidth != value && value > 0 && value < 30;
-				if (flag)
+				if (this._LineWidth != value && value > 0 && value < 30)
 				{
 					this._LineWidth = value;
 				}
@@ -502,8 +488,7 @@ namespace Brideno.Registration
 			[DebuggerNonUserCode]
 			set
 			{
-				bool flag = this._RepFactor != value;
-				if (flag)
+				if (this._RepFactor != value)
 				{
 					this._RepFactor = value;
 				}
@@ -525,8 +510,7 @@ namespace Brideno.Registration
 			[DebuggerNonUserCode]
 			set
 			{
-				bool flag = this._FixedScale != value;
-				if (flag)
+				if (this._FixedScale != value)
 				{
 					this._FixedScale = value;
 				}
@@ -836,8 +820,7 @@ namespace Brideno.Registration
             get
             {
                 string text = "";
-                bool flag = this.AdditionalExpressions != null;
-                if (flag)
+                if (this.AdditionalExpressions != null)
                 {
                     for (int i = 0; i < this.AdditionalExpressions.Length; i++)
                     {
@@ -871,8 +854,8 @@ namespace Brideno.Registration
 			GDTWriter gdtwriter = base.GetGdtWriter(fileName);
 			gdtwriter.Params.Measure = this.Unit;
 			Color lineColor = this.LineColor;
-			int num = (int)lineColor.R + ((int)lineColor.G << 8) + ((int)lineColor.B << 16);
-			gdtwriter.Addit.Add("3156", num.ToString());
+			int colorRgb = lineColor.R + (lineColor.G << 8) + (lineColor.B << 16);
+			gdtwriter.Addit.Add("3156", colorRgb.ToString());
 			gdtwriter.Addit.Add("C_START", this.CountStart.ToString("0.#"));
 			gdtwriter.Addit.Add("C_COST", this.ValueCost.ToString("0.#"));
 			gdtwriter.Addit.Add("C_CETIN", "3");
@@ -904,11 +887,11 @@ namespace Brideno.Registration
 		public override string GetRulerLabelText(int labelNum, int labelCount)
 		{
 			string result = "";
-			double num;
+			double labelValue;
 			if (this.CurveScale == ScaleType.Logarithmic)
 			{
-				num = (double)(this.CountStart + (decimal)(labelNum / 2) * this.ValueCost);
-				num = Math.Pow(10.0, num);
+				labelValue = (double)(this.CountStart + (decimal)(labelNum / 2) * this.ValueCost);
+				labelValue = Math.Pow(10.0, labelValue);
 				if (labelNum % 2 != 0)
 				{
 					return "";
@@ -916,13 +899,13 @@ namespace Brideno.Registration
 			}
 			else
 			{
-				num = (double)(this.CountStart + (decimal)labelNum * this.ValueCost);
+				labelValue = (double)(this.CountStart + (decimal)labelNum * this.ValueCost);
 			}
-			num = Math.Round(num, 2);
-			result = num.ToString();
+			labelValue = Math.Round(labelValue, 2);
+			result = labelValue.ToString();
 			if (result.Length > 6)
 			{
-				result = num.ToString("0.#E+000");
+				result = labelValue.ToString("0.#E+000");
 			}
 			return result;
 		}
@@ -936,21 +919,20 @@ namespace Brideno.Registration
 			});
 			for (int i = 0; i < array.Length; i++)
 			{
-				string text2 = array[i];
-				string[] array2 = text2.Split(new string[]
+				string statusItem = array[i];
+				string[] parts = statusItem.Split(new string[]
 				{
 					"<->"
 				}, StringSplitOptions.RemoveEmptyEntries);
-				bool flag2 = array2.Length == 2;
-				if (flag2)
+				if (parts.Length == 2)
 				{
-					string text3 = array2[0].Trim(new char[]
+					string condition = parts[0].Trim(new char[]
 					{
 						' ',
 						'\r',
 						'\n'
 					}).ToLower();
-					string text = array2[1].Trim(new char[]
+					string statusName = parts[1].Trim(new char[]
 					{
 						' ',
 						'\r',
@@ -958,28 +940,26 @@ namespace Brideno.Registration
 					});
 					Dictionary<string, double> dictionary = new Dictionary<string, double>();
 					dictionary.Add("x", val);
-					double num = 0.0;
+					double conditionResult = 0.0;
 					try
 					{
-						bool flag3 = text3.Contains('?');
-						if (flag3)
+						if (condition.Contains('?'))
 						{
 							if (!double.IsNaN(val))
 							{
-								return text;
+								return statusName;
 							}
 							return "";
 						}
-						num = this.StatusParser.Parse(text3, dictionary);
+						conditionResult = this.StatusParser.Parse(condition, dictionary);
 					}
 					catch (Exception ex)
 					{
 						this.AddError("StatusViewParser Error: " + ex.Message);
 					}
-					bool flag4 = num == 1.0;
-					if (flag4)
+					if (conditionResult == 1.0)
 					{
-						return text;
+						return statusName;
 					}
 				}
 			}
@@ -1002,8 +982,7 @@ namespace Brideno.Registration
 			StringBuilder stringBuilder = new StringBuilder();
 			stringBuilder.AppendLine(StringExtentions.Loc("Expression", "Формула: ", "Düstur: ") + this.Expression);
 
-            bool flag2 = this.AdditionalExpressions.Length != 0;
-			if (flag2)
+			if (this.AdditionalExpressions.Length != 0)
 			{
 				stringBuilder.AppendLine(StringExtentions.Loc("Variables", "Вспомогательные формулы:", "Köməkçi düsturlar:"));
 				for (int i = 0; i < this.AdditionalExpressions.Length; i++)
@@ -1012,29 +991,25 @@ namespace Brideno.Registration
 					stringBuilder.AppendLine(value);
 				}
 			}
-			bool flag7 = this.SmoothingPointsCount > 1;
-			if (flag7)
+			if (this.SmoothingPointsCount > 1)
 			{
-				StringBuilder stringBuilder2 = stringBuilder;
 				string value = StringExtentions.Loc("ChangesByAveraging", "Изменяется усреднением по ", "Orta ilə dəyişir:");
-				int num = this.SmoothingPointsCount;
-				stringBuilder2.AppendLine(value + num.ToString() + StringExtentions.Loc("DotOfRecording", " точкам записи.", null));
+				int smoothingPoints = this.SmoothingPointsCount;
+				stringBuilder.AppendLine(value + smoothingPoints.ToString() + StringExtentions.Loc("DotOfRecording", " точкам записи.", null));
 			}
-			bool flag3 = this.Constants != null && this.Constants.Collection.Count > 0;
-			bool flag6 = this.Calibration != null && this.Calibration.Enabled;
-			bool flag4 = flag3 || flag6;
-			if (flag4)
+			bool hasConstants = this.Constants != null && this.Constants.Collection.Count > 0;
+			bool hasCalibration = this.Calibration != null && this.Calibration.Enabled;
+			if (hasConstants || hasCalibration)
 			{
 				stringBuilder.Append(StringExtentions.Loc("CalibrationTable", "Калибровочная таблица: ", "Kalibrləmə cədvəli:"));
-				string text = "Константа";
-				bool flag5 = this.ConstantSourse != null && this.ConstantSourse.Length > 0;
-				if (flag5)
+				string tableSource = "Константа";
+				if (this.ConstantSourse != null && this.ConstantSourse.Length > 0)
 				{
-					text = this.ConstantSourse;
+					tableSource = this.ConstantSourse;
 				}
-				stringBuilder.AppendLine(text);
+				stringBuilder.AppendLine(tableSource);
 			}
-			if (flag3)
+			if (hasConstants)
 			{
 				stringBuilder.AppendLine(StringExtentions.Loc("Constants", "Константы:", "Sabitlər:"));
 				foreach (Constant c in this.Constants.Collection)
@@ -1042,11 +1017,11 @@ namespace Brideno.Registration
 					stringBuilder.AppendLine(c.Expression);
 				}
 			}
-			if (flag6)
+			if (hasCalibration)
 			{
-				string text2 = this.Calibration.Date.ToShortDateString() + "," + this.Calibration.Date.ToShortTimeString();
-				string text3 = StringExtentions.Loc("PointsCount", "Точек: ", "Nöqtələr: ") + this.Calibration.CalibrationInfo.Length.ToString();
-				stringBuilder.AppendLine(StringExtentions.Loc("CalibrationDate", "Дата калибровки: ", null) + text2 + ", " + text3);
+				string calibrationDate = this.Calibration.Date.ToShortDateString() + "," + this.Calibration.Date.ToShortTimeString();
+				string pointsCount = StringExtentions.Loc("PointsCount", "Точек: ", "Nöqtələr: ") + this.Calibration.CalibrationInfo.Length.ToString();
+				stringBuilder.AppendLine(StringExtentions.Loc("CalibrationDate", "Дата калибровки: ", null) + calibrationDate + ", " + pointsCount);
 				int maxShown = 20;
 				int shown = 0;
 				ClbEntry[] calibrationInfo = this.Calibration.CalibrationInfo;
@@ -1061,8 +1036,7 @@ namespace Brideno.Registration
 					}
 				}
 			}
-			bool flag8 = this.SaveChanel.Length > 0;
-			if (flag8)
+			if (this.SaveChanel.Length > 0)
 			{
 				stringBuilder.AppendLine(StringExtentions.Loc("SaveChanel", "Канал для сохранения: ", "Kanal saxla: ") + this.SaveChanel);
 			}
