@@ -197,12 +197,12 @@ namespace Brideno
         /// </summary>
         public byte[] GetDataForGDF(double Depth)
         {
-            bool flag = false;
+            bool outOfRange = false;
             if (!(Depth >= Params.Roof && Depth <= Params.Foot))
             {
-                flag = true;
+                outOfRange = true;
             }
-            if (flag)
+            if (outOfRange)
             {
                 return new byte[dataSize];
             }
@@ -219,7 +219,7 @@ namespace Brideno
         {
             try
             {
-                bool flag = false;
+                bool outOfRange = false;
                 byte[] array = new byte[4];
                 // Copies the converted null value into 4 bytes in memory order, which depends on
                 // the host's endianness.
@@ -231,12 +231,12 @@ namespace Brideno
                 }
                 if (Depth < Params.Roof || !(Depth <= Params.Foot))
                 {
-                    flag = true;
+                    outOfRange = true;
                 }
                 switch (readParams.Format)
                 {
                     case 1:
-                        if (flag)
+                        if (outOfRange)
                         {
                             return array;
                         }
@@ -245,13 +245,13 @@ namespace Brideno
                     // labelled UInt32.
                     case 3:
                     case 5:
-                        if (flag)
+                        if (outOfRange)
                         {
                             return new byte[dataSize];
                         }
                         return GetSwapedUint16Data();
                     default:
-                        if (flag)
+                        if (outOfRange)
                         {
                             return new byte[dataSize];
                         }

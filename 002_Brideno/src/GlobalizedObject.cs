@@ -61,23 +61,23 @@ namespace Brideno
 		/// </summary>
 		protected virtual bool IsPropertyVisible(PropertyDescriptor pd, PropertyDescriptorCollection pdc)
 		{
-			bool flag = false;
-			bool flag2 = false;
+			bool anyFilterMatches = false;
+			bool hasFilter = false;
 			foreach (Attribute obj in pd.Attributes)
 			{
 				if (obj is DynamicPropertyFilterAttribute)
 				{
-					flag2 = true;
+					hasFilter = true;
 					DynamicPropertyFilterAttribute dynamicPropertyFilterAttribute = (DynamicPropertyFilterAttribute)obj;
 					// Substring match against ShowOn: a value "1" is found in a ShowOn of "10,20".
 					// Throws if the named property is absent or its value is null.
 					if (dynamicPropertyFilterAttribute.ShowOn.IndexOf(pdc[dynamicPropertyFilterAttribute.PropertyName].GetValue(this).ToString()) > -1)
 					{
-						flag = true;
+						anyFilterMatches = true;
 					}
 				}
 			}
-			return !flag2 || flag;
+			return !hasFilter || anyFilterMatches;
 		}
 
 		/// <summary>

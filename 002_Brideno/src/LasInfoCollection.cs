@@ -92,17 +92,17 @@ public class LasInfoCollection : List<LasInfo>, IItemsCollection
 		// them.
 		foreach (LasInfo item in (List<LasInfo>)col)
 		{
-			bool flag = false;
+			bool found = false;
 			foreach (LasInfo item2 in (List<LasInfo>)this)
 			{
 				if (item.MNEM == item2.MNEM)
 				{
 					item2.DATA = item.DATA;
-					flag = true;
+					found = true;
 					break;
 				}
 			}
-			if (!flag)
+			if (!found)
 			{
 				Add(item);
 			}

@@ -21,8 +21,7 @@ namespace Brideno.HorizProcessors
 			catch (Exception)
 			{
 			}
-			bool flag = p == null;
-			if (flag)
+			if (p == null)
 			{
 				try
 				{
@@ -50,8 +49,7 @@ namespace Brideno.HorizProcessors
 			{
 				// Separate relay conditions only when the two gains differ; equal gains collapse
 				// to one empty condition.
-				bool flag = hrz.Header.Gain1 != hrz.Header.Gain2;
-				if (flag)
+				if (hrz.Header.Gain1 != hrz.Header.Gain2)
 				{
 					result = new string[]
 					{
@@ -80,8 +78,7 @@ namespace Brideno.HorizProcessors
 		public virtual bool ConditionTrue(RegData rd, string condition)
 		{
 			// An empty condition matches every record.
-			bool flag = condition == "";
-			return flag || this.RelayCondition(rd.Rele) == condition;
+			return condition == "" || this.RelayCondition(rd.Rele) == condition;
 		}
 
 		private string RelayCondition(int a)
@@ -104,8 +101,7 @@ namespace Brideno.HorizProcessors
 		public Dictionary<string, string> GetParams(string paramStr)
 		{
 			Dictionary<string, string> res = new Dictionary<string, string>();
-			bool flag = paramStr != null;
-			if (flag)
+			if (paramStr != null)
 			{
 				// Input is lowercased, split on ';'; pieces without exactly one '=' are dropped,
 				// so "a=1;b;c=2=3" yields only a.
@@ -125,8 +121,7 @@ namespace Brideno.HorizProcessors
 					});
 					string key = dat[0].Trim();
 					// On duplicate keys the first value wins.
-					bool flag2 = !res.ContainsKey(key);
-					if (flag2)
+					if (!res.ContainsKey(key))
 					{
 						res.Add(key.ToLower(), dat[1].Trim());
 					}

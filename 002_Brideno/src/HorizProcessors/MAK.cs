@@ -46,8 +46,7 @@ namespace Brideno.HorizProcessors
 			ushort[] channels;
 			// An out-of-range relay gets a fresh buffer, so nothing accumulates across records for
 			// it.
-			bool flag = rele >= 0 && rele < buffers.Count;
-			if (flag)
+			if (rele >= 0 && rele < buffers.Count)
 			{
 				channels = buffers[rele];
 			}
@@ -57,15 +56,13 @@ namespace Brideno.HorizProcessors
 			}
 			for (int i = 0; i < channel4Offset; i++)
 			{
-				bool flag2 = i < channels.Length && i < rd.DataB.Length;
-				if (flag2)
+				if (i < channels.Length && i < rd.DataB.Length)
 				{
 					channels[i] = rd.DataB[i];
 				}
 			}
 			rd.DataB[channel4Offset] = 0;
-			bool flag3 = gain > 0 && gain <= 2;
-			if (flag3)
+			if (gain > 0 && gain <= 2)
 			{
 				for (int j = 0; j < channelPatternOffset; j++)
 				{
@@ -73,8 +70,7 @@ namespace Brideno.HorizProcessors
 					// of 1900 these end at 1999 and 3999.
 					int offset = j + 100 + (gain - 1) * 2000;
 					int source = j + channel4Offset;
-					bool flag4 = offset < channels.Length && source < rd.DataB.Length;
-					if (flag4)
+					if (offset < channels.Length && source < rd.DataB.Length)
 					{
 						channels[offset] = rd.DataB[source];
 					}

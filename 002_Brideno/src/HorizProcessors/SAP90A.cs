@@ -23,8 +23,7 @@ namespace Brideno.HorizProcessors
 		{
 			// Power-mode conditions apply only when PribParam is 2; otherwise one empty condition
 			// matches every record.
-			bool flag = hrz.Header.PribParam != 2;
-			if (flag)
+			if (hrz.Header.PribParam != 2)
 			{
 				return new string[] { "" };
 			}
@@ -33,14 +32,12 @@ namespace Brideno.HorizProcessors
 
 		public override bool ConditionTrue(RegData rd, string condition)
 		{
-			bool flag = condition.Length == 0;
-			if (flag)
+			if (condition.Length == 0)
 			{
 				return true;
 			}
 			int frame = (int)ValueAt(rd.DataB, 2);
-			bool flag2 = !this.conditions.ContainsKey(frame);
-			if (flag2)
+			if (!this.conditions.ContainsKey(frame))
 			{
 				return false;
 			}
@@ -51,8 +48,7 @@ namespace Brideno.HorizProcessors
 		{
 			int frame = (int)ValueAt(rd.DataB, 2);
 			ushort[] array;
-			bool flag = !this.buffers.ContainsKey(frame);
-			if (flag)
+			if (!this.buffers.ContainsKey(frame))
 			{
 				// Per-frame buffers are created here, and data is assembled into the buffer of its
 				// own frame.
@@ -62,8 +58,7 @@ namespace Brideno.HorizProcessors
 			int number = this.GetNumber(rd);
 			// Part numbers 1..11 each fill a 2000-slot window; part 11 ends at index 22098, inside
 			// the 22100 buffer.
-			bool flag2 = number > 0 && number <= 11 && rd.DataB.Length >= 4096;
-			if (flag2)
+			if (number > 0 && number <= 11 && rd.DataB.Length >= 4096)
 			{
 				for (int ch = 0; ch < 2000; ++ch)
 				{

@@ -128,16 +128,16 @@ public class DelayProcessor
       /// </summary>
       public void Process(RegistredData data, PriborConfig cfg)
       {
-            bool flag = false;
+            bool hasDelayChannel = false;
             foreach (ChanelInfo item in cfg.Chanels)
             {
                   if (item.ProcessingType == ProcessingType.Delay)
                   {
-                        flag = true;
+                        hasDelayChannel = true;
                         break;
                   }
             }
-            if (!flag)
+            if (!hasDelayChannel)
             {
                   return;
             }

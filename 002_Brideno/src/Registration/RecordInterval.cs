@@ -20,7 +20,7 @@ namespace Brideno.Registration
 
 		public void SaveTo1mmStepLas(string lasFile)
 		{
-			bool flag = Progress.Show(Localization.GetString(29584), false);
+			bool progressShown = Progress.Show(Localization.GetString(29584), false);
 			try
 			{
 				RecSession session = Session;
@@ -101,7 +101,7 @@ namespace Brideno.Registration
 			}
 			finally
 			{
-				if (flag)
+				if (progressShown)
 				{
 					Progress.Close();
 				}
@@ -208,11 +208,11 @@ namespace Brideno.Registration
 
 		public void LoadDataStSession(string fileName, RecSession s, bool canCancel = false)
 		{
-			bool flag = false;
+			bool progressShown = false;
 			if (ProgressBarEnabled)
 			{
 				string msg = Localization.GetString(29616);
-				flag = Progress.Show(StringExtentions.Loc(msg, Localization.GetString(29652), Localization.GetString(29688)), false);
+				progressShown = Progress.Show(StringExtentions.Loc(msg, Localization.GetString(29652), Localization.GetString(29688)), false);
 			}
 			try
 			{
@@ -238,7 +238,7 @@ namespace Brideno.Registration
 			}
 			finally
 			{
-				if (flag)
+				if (progressShown)
 				{
 					Progress.Close();
 				}
@@ -247,13 +247,13 @@ namespace Brideno.Registration
 
 		public void Load(string fileName, bool onlyInfo, bool canCancel = true)
 		{
-			bool flag = false;
+			bool progressShown = false;
 			try
 			{
 				string caption = StringExtentions.Loc(Localization.GetString(29616), Localization.GetString(29652), Localization.GetString(29688));
 				if (!onlyInfo && ProgressBarEnabled)
 				{
-					flag = Progress.Show(caption, false);
+					progressShown = Progress.Show(caption, false);
 				}
 				using (FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
 				{
@@ -264,7 +264,7 @@ namespace Brideno.Registration
 					int count = binaryReader.ReadInt32();
 					binaryReader.ReadInt32();
 					byte[] buffer = binaryReader.ReadBytes(count);
-					if (flag)
+					if (progressShown)
 					{
 						Progress.SetCaption(Localization.GetString(29730));
 					}
@@ -302,7 +302,7 @@ namespace Brideno.Registration
 			}
 			catch (Exception ex)
 			{
-				if (flag)
+				if (progressShown)
 				{
 					Progress.Close();
 				}
@@ -310,7 +310,7 @@ namespace Brideno.Registration
 			}
 			finally
 			{
-				if (flag)
+				if (progressShown)
 				{
 					Progress.Close();
 				}
@@ -352,10 +352,10 @@ namespace Brideno.Registration
 		{
 			info.FileName = fileName;
 			string msg = StringExtentions.Loc(Localization.GetString(29882), Localization.GetString(29918), Localization.GetString(29954));
-			bool flag = false;
+			bool progressShown = false;
 			if (showProgress)
 			{
-				flag = Progress.Show(msg, false);
+				progressShown = Progress.Show(msg, false);
 			}
 			try
 			{
@@ -440,7 +440,7 @@ namespace Brideno.Registration
 			{
 				// The progress window is closed before the wrap, and the finally block may close
 				// it a second time.
-				if (flag)
+				if (progressShown)
 				{
 					Progress.Close();
 				}
@@ -448,7 +448,7 @@ namespace Brideno.Registration
 			}
 			finally
 			{
-				if (flag)
+				if (progressShown)
 				{
 					Progress.Close();
 				}

@@ -156,7 +156,7 @@ namespace Brideno.Registration
         private static string[] ReadSection(string section)
 		{
 			List<string> list = new List<string>();
-			bool flag = false;
+			bool inSection = false;
 			string[] array = ReadConfigLines();
 			for (int i = 0; i < array.Length; i++)
 			{
@@ -165,13 +165,13 @@ namespace Brideno.Registration
 				// line itself is kept in the result.
 				if (text.StartsWith(section))
 				{
-					flag = true;
+					inSection = true;
 				}
 				else if (text.StartsWith(uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(158)))
 				{
-					flag = false;
+					inSection = false;
 				}
-				if (flag)
+				if (inSection)
 				{
                     list.Add(text);
 				}

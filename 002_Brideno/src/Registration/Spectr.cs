@@ -567,7 +567,7 @@ public class Spectr : Curve, ISpectr
 		// A spectrum is stored only when the counter has dropped below the last value seen by
 		// GetFloatArray, or is -1. Trimming still runs without a new spectrum, so lowering
 		// SumCount or SmoothCount shrinks the buffers on the next update.
-		bool flag = rd.Counter < lastCounter || rd.Counter == -1;
+		bool isNewSpectrum = rd.Counter < lastCounter || rd.Counter == -1;
 		float[] array = new float[SpectrLength];
 		for (int i = 0; i < SpectrLength; i++)
 		{
@@ -575,7 +575,7 @@ public class Spectr : Curve, ISpectr
 		}
 		if (SumCount > 0)
 		{
-			if (flag)
+			if (isNewSpectrum)
 			{
 				sumSpecs.Add(array);
 			}
@@ -587,7 +587,7 @@ public class Spectr : Curve, ISpectr
 		}
 		if (SmoothCount > 0)
 		{
-			if (flag)
+			if (isNewSpectrum)
 			{
 				smoothSpecs.Add(array);
 			}
