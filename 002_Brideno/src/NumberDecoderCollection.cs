@@ -57,19 +57,19 @@ namespace Brideno
                 return "";
             // Low byte is the number; bits 8-11 of the high byte index the 27-letter table, so
             // only its first 16 letters can be chosen. Example: 0x0305 gives 5 and index 3, "D".
-            int num10 = (int)data1 & (int)byte.MaxValue;
-            int index = (int)data1 >> 8 & 15;
+            int number = data1 & byte.MaxValue;
+            int index = data1 >> 8 & 15;
             char ch = "ABCDHEFGIJKLMNOPUQRSTUVXYZW".ToString()[index];
             // From the third register on, the whole high byte is taken as the letter itself, and a
             // code outside 65..122 falls back to 'A'.
             if (y > 1)
             {
-                int num11 = (int)data1 >> 8 & (int)byte.MaxValue;
-                if (num11 < 65 || num11 > 122)
-                    num11 = 65;
-                ch = (char)num11;
+                int letterCode = data1 >> 8 & byte.MaxValue;
+                if (letterCode < 65 || letterCode > 122)
+                    letterCode = 65;
+                ch = (char)letterCode;
             }
-            return num10.ToString() + " " + ch.ToString();
+            return number.ToString() + " " + ch.ToString();
         }
 
         static string GetSova3_K(ushort[] data, int y)
@@ -79,33 +79,33 @@ namespace Brideno
             ushort data1 = data[y];
             if (data1 == 0)
                 return "";
-            int num10 = (int)data1 & (int)byte.MaxValue;
-            int index = (int)data1 >> 8 & 15;
-            char num11 = "ABCDHEFGIJKLMNOPUQRSTUVXYZW".ToString()[index];
+            int number = data1 & byte.MaxValue;
+            int index = data1 >> 8 & 15;
+            char letter = "ABCDHEFGIJKLMNOPUQRSTUVXYZW".ToString()[index];
             if (y > 1)
             {
-                int code = (int)data1 >> 8 & (int)byte.MaxValue;
+                int code = data1 >> 8 & byte.MaxValue;
                 if (code < 65 || code > 122)
                     code = 65;
-                num11 = (char)code;
+                letter = (char)code;
             }
             // Pads the number to three digits with the letter attached, e.g. 7 and 'B' give
             // "007B".
-            return num10.ToString("000") + num11.ToString();
+            return number.ToString("000") + letter.ToString();
         }
         static string GetSova3_KRas(ushort[] data, int y)
         {
             if (y < 0 || y >= data.Length)
                 return "";
-            if ((int)data[y] != 0)
+            if (data[y] != 0)
             {
-                int num10 = (int)data[y] & (int)byte.MaxValue;
+                int number = data[y] & byte.MaxValue;
                 // Here the high byte is always read as a character code, whatever the register
                 // position; values outside 65..122 become 'A'.
-                int num11 = (int)data[y] >> 8 & (int)byte.MaxValue;
-                if (num11 < 65 || num11 > 122)
-                    num11 = 65;
-                return num10.ToString("000") + ((char)num11).ToString();
+                int letterCode = data[y] >> 8 & byte.MaxValue;
+                if (letterCode < 65 || letterCode > 122)
+                    letterCode = 65;
+                return number.ToString("000") + ((char)letterCode).ToString();
             }
             return "";
         }
@@ -113,13 +113,13 @@ namespace Brideno
         {
             if (y < 0 || y >= data.Length)
                 return "";
-            if ((int)data[y] != 0)
+            if (data[y] != 0)
             {
-                int num10 = (int)data[y] & (int)byte.MaxValue;
+                int number = data[y] & byte.MaxValue;
                 // Always uses the letter table, even for later registers.
-                int num11 = (int)data[y] >> 8 & 15;
-                char ch = "ABCDHEFGIJKLMNOPUQRSTUVXYZW".ToString()[num11];
-                return num10.ToString() + " " + ch.ToString();
+                int letterIndex = data[y] >> 8 & 15;
+                char ch = "ABCDHEFGIJKLMNOPUQRSTUVXYZW".ToString()[letterIndex];
+                return number.ToString() + " " + ch.ToString();
             }
             else
                 return "";

@@ -211,16 +211,16 @@ namespace Brideno.Registration
 
         public override string GetRulerLabelText(int labelNum, int labelCount)
         {
-            int num;
+            int viewMks;
             // Only the first and last ruler labels carry text, showing the view range. Labels in
             // between are blank.
             if (labelNum == 0)
-                num = StartViewMks;
+                viewMks = StartViewMks;
             else if (labelNum == labelCount - 1)
-                num = EndViewMks;
+                viewMks = EndViewMks;
             else
                 return "";
-            return num.ToString() + ", " + WaveUnits;
+            return viewMks.ToString() + ", " + WaveUnits;
         }
 
         /// <summary>
@@ -316,10 +316,10 @@ namespace Brideno.Registration
                         // example, 0x80FF gives -1 and then -128.
                         if (WaveStartChannel + index1 - 1 >= rd.DataB.Length) continue;
                         ushort i = rd.DataB[WaveStartChannel + index1 - 1];
-                        sbyte num1 = (sbyte)((int)i & byte.MaxValue);
-                        sbyte num2 = (sbyte)(((int)i >> 8) & byte.MaxValue);
-                        destinationArray[index1 * 2] = num1;
-                        destinationArray[index1 * 2 + 1] = num2;
+                        sbyte lowByte = (sbyte)(i & byte.MaxValue);
+                        sbyte highByte = (sbyte)((i >> 8) & byte.MaxValue);
+                        destinationArray[index1 * 2] = lowByte;
+                        destinationArray[index1 * 2 + 1] = highByte;
                     }
                     break;
                 case ArrayValueType.OneByteUnSing:
@@ -327,10 +327,10 @@ namespace Brideno.Registration
                     {
                         if (WaveStartChannel + index1 - 1 >= rd.DataB.Length) continue;
                         ushort j = rd.DataB[WaveStartChannel + index1 - 1];
-                        byte num1 = (byte)((int)j & byte.MaxValue);
-                        byte num2 = (byte)(((int)j >> 8) & byte.MaxValue);
-                        destinationArray[index1 * 2] = num1;
-                        destinationArray[index1 * 2 + 1] = num2;
+                        byte lowByte = (byte)(j & byte.MaxValue);
+                        byte highByte = (byte)((j >> 8) & byte.MaxValue);
+                        destinationArray[index1 * 2] = lowByte;
+                        destinationArray[index1 * 2 + 1] = highByte;
                     }
                     break;
                 case ArrayValueType.OneByteUnSingRevers:
@@ -338,12 +338,12 @@ namespace Brideno.Registration
                     {
                         if (WaveStartChannel + index1 - 1 >= rd.DataB.Length) continue;
                         ushort j = rd.DataB[WaveStartChannel + index1 - 1];
-                        byte num1 = (byte)((int)j & byte.MaxValue);
-                        byte num2 = (byte)(((int)j >> 8) & byte.MaxValue);
+                        byte lowByte = (byte)(j & byte.MaxValue);
+                        byte highByte = (byte)((j >> 8) & byte.MaxValue);
                         // Same as OneByteUnSing but with the two bytes of each word swapped: the
                         // high byte comes first.
-                        destinationArray[index1 * 2] = num2;
-                        destinationArray[index1 * 2 + 1] = num1;
+                        destinationArray[index1 * 2] = highByte;
+                        destinationArray[index1 * 2 + 1] = lowByte;
                     }
                     break;
                 case ArrayValueType.Float:

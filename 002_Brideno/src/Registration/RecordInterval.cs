@@ -85,18 +85,18 @@ namespace Brideno.Registration
 					prevDepth = depth;
 					prevIndex = nextIndex;
 				}
-				List<LineCurve> list2 = new List<LineCurve>();
+				List<LineCurve> lasCurves = new List<LineCurve>();
 				foreach (LineCurve item in IntervalInfo.Planshet.LineCurves)
 				{
 					if (item.SaveCurveToLas)
 					{
-						list2.Add(item);
+						lasCurves.Add(item);
 					}
 				}
 				// The interval's Diapason is overwritten with the millimetre range, so later
 				// exports of this interval use that range.
 				IntervalInfo.Diapason = new DepthDiapason(minDepth, maxDepth);
-				tempSession.SaveCurvesToLAS(IntervalInfo.Diapason, list2.ToArray(), lasFile, false, IntervalInfo, new LasWritingParams(), true);
+				tempSession.SaveCurvesToLAS(IntervalInfo.Diapason, lasCurves.ToArray(), lasFile, false, IntervalInfo, new LasWritingParams(), true);
 				tempSession.Close();
 			}
 			finally
@@ -373,27 +373,27 @@ namespace Brideno.Registration
 					Dictionary<string, double> lastValues = new Dictionary<string, double>();
 					// Records are written from Down to Up, so the file order is reversed relative
 					// to the depth axis.
-					for (long num = info.Diapason.Down; num >= info.Diapason.Up; num -= s.Step)
+					for (long depth = info.Diapason.Down; depth >= info.Diapason.Up; depth -= s.Step)
 					{
 						// A zero-length diapason would divide by zero when computing percent
 						// progress.
 						if (info.Diapason.Down != info.Diapason.Up)
 						{
-							Progress.SetValue((int)(100 * (info.Diapason.Down - num) / (info.Diapason.Down - info.Diapason.Up)));
+							Progress.SetValue((int)(100 * (info.Diapason.Down - depth) / (info.Diapason.Down - info.Diapason.Up)));
 						}
-						OneStepRecord record = s.GetData(num);
+						OneStepRecord record = s.GetData(depth);
 						// A missing step is filled only after at least one record has been
 						// written, using the first record found within DepthBreakThreshold ahead,
 						// cloned so the session data stays unchanged.
 						if (recoverMisses && record == null && lastRecord != null)
 						{
-							for (long num2 = num; num2 <= num + Curve.DepthBreakThreshold; num2 += s.Step)
+							for (long aheadDepth = depth; aheadDepth <= depth + Curve.DepthBreakThreshold; aheadDepth += s.Step)
 							{
-								record = s.GetData(num2);
+								record = s.GetData(aheadDepth);
 								if (record != null)
 								{
 									record = record.GetClone();
-									record.DestIndex = num;
+									record.DestIndex = depth;
 									break;
 								}
 							}

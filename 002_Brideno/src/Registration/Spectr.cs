@@ -539,20 +539,20 @@ public class Spectr : Curve, ISpectr
 		float[] array = new float[sp.Length];
 		// This is a Gaussian kernel with a radius of 6 points and sigma 2, weighted by
 		// 1/(sigma*sqrt(2π)). Points near the ends lose the weights that fall outside the array.
-		int num = 6;
-		float num2 = num * 2f / 6f;
-		double num3 = 1.0 / (num2 * Math.Pow(6.283185307179586, 0.5));
+		int radius = 6;
+		float sigma = radius * 2f / 6f;
+		double norm = 1.0 / (sigma * Math.Pow(6.283185307179586, 0.5));
 		for (int i = 0; i < sp.Length; i++)
 		{
-			double num4 = 0.0;
-			for (int j = i - num; j <= i + num; j++)
+			double sum = 0.0;
+			for (int j = i - radius; j <= i + radius; j++)
 			{
 				if (j >= 0 && j < sp.Length)
 				{
-					num4 += sp[j] * num3 * Math.Exp(0.0 - Math.Pow(j - i, 2.0) / (2.0 * Math.Pow(num2, 2.0)));
+					sum += sp[j] * norm * Math.Exp(0.0 - Math.Pow(j - i, 2.0) / (2.0 * Math.Pow(sigma, 2.0)));
 				}
 			}
-			array[i] = (float)num4;
+			array[i] = (float)sum;
 		}
 		return array;
 	}
