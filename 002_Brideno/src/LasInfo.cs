@@ -153,22 +153,22 @@ public class LasInfo
 		// The first dot ends the mnemonic and the last colon starts the description, so DATA may
 		// contain colons but the description may not. "STRT.M 100.5 : start" gives STRT, M, 100.5
 		// and start.
-		int num = line.IndexOf('.');
-		int num2 = line.LastIndexOf(':');
-		MNEM = line.Substring(0, num).Trim();
+		int dotPos = line.IndexOf('.');
+		int colonPos = line.LastIndexOf(':');
+		MNEM = line.Substring(0, dotPos).Trim();
 		// Units run from the dot up to the next space. A space straight after the dot means there
 		// are no units.
-		int num3 = line.IndexOf(' ', num);
-		if (num3 == num + 1)
+		int spacePos = line.IndexOf(' ', dotPos);
+		if (spacePos == dotPos + 1)
 		{
 			UNITS = "";
 		}
 		else
-			UNITS = line.Substring(num + 1, num3 - num - 1).Trim();
-		DATA = line.Substring(num3, num2 - num3).Trim();
-		if (num2 != line.Length)
+			UNITS = line.Substring(dotPos + 1, spacePos - dotPos - 1).Trim();
+		DATA = line.Substring(spacePos, colonPos - spacePos).Trim();
+		if (colonPos != line.Length)
 		{
-			DESCRIPTION = line.Substring(num2 + 1, line.Length - num2 - 1).Trim();
+			DESCRIPTION = line.Substring(colonPos + 1, line.Length - colonPos - 1).Trim();
 		}
 		else
 			DESCRIPTION = "";
@@ -180,8 +180,8 @@ public class LasInfo
 		string text = MNEM;
 		if (DESCRIPTION != null)
 		{
-			string text2 = DESCRIPTION.Trim();
-			if (text2.Length > 0)
+			string trimmedDescription = DESCRIPTION.Trim();
+			if (trimmedDescription.Length > 0)
 			{
 				text = text + " [" + DESCRIPTION + "]";
 			}

@@ -1211,18 +1211,18 @@ namespace Brideno
             // result may be empty.
             if (V3DriverB != null)
             {
-                string text2 = RegPaths.DrvPath + V3DriverB;
-                if (File.Exists(text2))
+                string driverPath = RegPaths.DrvPath + V3DriverB;
+                if (File.Exists(driverPath))
                 {
-                    var lastWriteTime = new FileInfo(text2).LastWriteTime;
+                    var lastWriteTime = new FileInfo(driverPath).LastWriteTime;
                     s = s + V3DriverB + "=" + lastWriteTime.ToShortDateString() + " " + lastWriteTime.ToShortTimeString() + "\r\n";
                 }
                 // The same V3DriverB name is also looked for in the Drv4 folder and reported as
                 // the additional driver.
-                text2 = RegPaths.Drv4Path + V3DriverB;
-                if (File.Exists(text2))
+                driverPath = RegPaths.Drv4Path + V3DriverB;
+                if (File.Exists(driverPath))
                 {
-                    var lastWriteTime2 = new FileInfo(text2).LastWriteTime;
+                    var lastWriteTime2 = new FileInfo(driverPath).LastWriteTime;
                     s = s + "Доп. драйвер" + " " + V3DriverB +
                         "=" + lastWriteTime2.ToShortDateString() + " " + lastWriteTime2.ToShortTimeString() + "\r\n";
                 }
@@ -1283,29 +1283,29 @@ namespace Brideno
             });
             for (int i = 0; i < array.Length; i++)
             {
-                string text = array[i];
+                string entry = array[i];
                 int i_value = 0;
-                string[] array2 = text.Split(new char[]
+                string[] nameAndSource = entry.Split(new char[]
                 {
 					'='
                 });
                 // Entries without exactly one '=' (including empty ones from a trailing ';') are
                 // ignored.
-                if (array2.Length == 2)
+                if (nameAndSource.Length == 2)
                 {
-                    string text2 = array2[1].Trim();
+                    string source = nameAndSource[1].Trim();
                     // A number after '=' is a 1-based index into rd.DataB; for example "Err=3"
                     // reads DataB[2]. Zero, negative or out-of-range indexes fall through to the
                     // channel-name lookup.
-                    if (int.TryParse(text2, out i_value) && rd.DataB.Length > i_value - 1 && i_value > 0)
+                    if (int.TryParse(source, out i_value) && rd.DataB.Length > i_value - 1 && i_value > 0)
                     {
                         // Dictionary.Add throws on a repeated key, so the same error name listed
                         // twice in ErrorsChannels makes the whole call fail.
-                        dictionary.Add(array2[0].Trim(), rd.DataB[i_value - 1].ToString());
+                        dictionary.Add(nameAndSource[0].Trim(), rd.DataB[i_value - 1].ToString());
                     }
-                    else if (chanels != null && chanels.ContainsKey(text2) && !double.IsNaN(chanels[text2]))
+                    else if (chanels != null && chanels.ContainsKey(source) && !double.IsNaN(chanels[source]))
                     {
-                        dictionary.Add(array2[0].Trim(), chanels[text2].ToString());
+                        dictionary.Add(nameAndSource[0].Trim(), chanels[source].ToString());
                     }
                 }
             }
@@ -1362,8 +1362,8 @@ namespace Brideno
                     {
                         value = this.DeviceCicle;
                     }
-                    int num = value;
-                    int num2;
+                    int cycle = value;
+                    int tauCount;
                     // Count is Tau divided by the cycle, rounded down but never below 1; for
                     // example Tau 250 with cycle 100 gives 2, Tau 50 with cycle 100 gives 1. No
                     // Tau, or a non-positive DeviceCicle, yields 0.
@@ -1372,14 +1372,14 @@ namespace Brideno
                         int? tau2 = chanelInfo.Tau;
                         // The guard tests DeviceCicle, not the divisor actually used, so a channel
                         // with its own Cicle of zero throws DivideByZeroException here.
-                        int i_value = tau2.Value / num;
-                        num2 = ((i_value == 0) ? 1 : i_value);
+                        int i_value = tau2.Value / cycle;
+                        tauCount = ((i_value == 0) ? 1 : i_value);
                     }
                     else
                     {
-                        num2 = 0;
+                        tauCount = 0;
                     }
-                    return num2;
+                    return tauCount;
                 }
             }
             // Unlike GetChannelTauCicle, an unknown channel name is an error here rather than

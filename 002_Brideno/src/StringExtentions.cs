@@ -23,8 +23,8 @@ namespace Brideno
             // Taking the last two digits first sends 11-14 to the many-form (e.g. 112 gives
             // "штук", not "штука"); the range up to 20 only repeats what the last-digit test would
             // also pick.
-            int num2 = num % 100;
-            if (num2 >= 10 && num2 <= 20)
+            int lastDigits = num % 100;
+            if (lastDigits >= 10 && lastDigits <= 20)
             {
                 ending = штук;
             }
@@ -32,11 +32,11 @@ namespace Brideno
             {
                 // Last digit picks the form: 1 singular, 2-4 the few-form, everything else
                 // (including 0) the many-form, so 21 gives "штука" and 25 "штук".
-                num2 = num % 10;
+                lastDigits = num % 10;
 
-                if (num2 == 1)
+                if (lastDigits == 1)
                     ending = штука;
-                else if (num2 > 1 && num2 <= 4)
+                else if (lastDigits > 1 && lastDigits <= 4)
                     ending = штуки;
                 else
                     ending = штук;

@@ -129,18 +129,18 @@ namespace Brideno.Registration
 			try
 			{
 				// Split on carriage return only; the leftover line feed is trimmed per line below.
-				string[] array2 = streamReader.ReadToEnd().Split(new char[] { '\r' }, StringSplitOptions.RemoveEmptyEntries);
-				for (int i = 0; i < array2.Length; i++)
+				string[] lines = streamReader.ReadToEnd().Split(new char[] { '\r' }, StringSplitOptions.RemoveEmptyEntries);
+				for (int i = 0; i < lines.Length; i++)
 				{
-					string text2 = array2[i].Trim(' ', '\n');
-					if (text2.Length <= 0)
+					string line = lines[i].Trim(' ', '\n');
+					if (line.Length <= 0)
 					{
                         continue;
 					}
 					// Lines starting with this marker are left out of the result.
-					if (!text2.StartsWith(uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(246)))
+					if (!line.StartsWith(uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(246)))
 					{
-						list.Add(text2);
+						list.Add(line);
 					}
 				}
                 array = list.ToArray();
@@ -198,19 +198,19 @@ namespace Brideno.Registration
 				// Fields are name, unit, script and count; empty fields are dropped before
 				// counting, so a missing field shifts the rest and a line with fewer than four is
 				// skipped.
-				string[] array2 = array[j].Split(new char[] { '*' }, StringSplitOptions.RemoveEmptyEntries);
-                if (array2.Length >= 4)
+				string[] fields = array[j].Split(new char[] { '*' }, StringSplitOptions.RemoveEmptyEntries);
+                if (fields.Length >= 4)
                 {
-                    string name = array2[0].Trim();
-                    string text = array2[2];
-                    string unit = array2[1].Trim();
+                    string name = fields[0].Trim();
+                    string script = fields[2];
+                    string unit = fields[1].Trim();
                     List<string> variants = new List<string>();
-                    int num2 = 0;
+                    int variantCount = 0;
                     // A count that does not parse leaves the entry with no variants rather than
                     // skipping it.
-                    if (int.TryParse(array2[3], out num2))
+                    if (int.TryParse(fields[3], out variantCount))
                     {
-                        variants = LoadVariants(text, num2);
+                        variants = LoadVariants(script, variantCount);
                     }
 
                     ReferEntry referEntry = new ReferEntry();
@@ -255,11 +255,10 @@ namespace Brideno.Registration
 
             string[] array = text.Split(new char[] { '\r' }, StringSplitOptions.RemoveEmptyEntries);
             List<string> list = new List<string>();
-            string[] array2 = array;
             // Lines are trimmed but kept even if empty after trimming.
-            foreach (string text2 in array2)
+            foreach (string line in array)
             {
-                list.Add(text2.Trim(' ', '\n'));
+                list.Add(line.Trim(' ', '\n'));
             }
             return list;
         }
@@ -318,15 +317,15 @@ namespace Brideno.Registration
 					continue;
 				}
 				ReferEntry referEntry = entries[referInfoData.Name.ToLower()];
-				string text = referEntry.VaribleName.Trim().ToLower();
-				string text2 = referInfoData.Data.Trim();
-				if (text2.Length <= 0)
+				string variableName = referEntry.VaribleName.Trim().ToLower();
+				string dataText = referInfoData.Data.Trim();
+				if (dataText.Length <= 0)
 				{
 					continue;
 				}
-                if (text.Length > 0)
+                if (variableName.Length > 0)
 				{
-                    Varibles.Set(text, text2);
+                    Varibles.Set(variableName, dataText);
 				}
 			}
 		}
