@@ -183,30 +183,30 @@ namespace Brideno
                 // Each numeric field is passed through StringExtentions.NormDecimal before
                 // TryParse. A field that fails to parse keeps its previous value, which here is
                 // zero, so one bad field does not stop the others.
-                if (decimal.TryParse(StringExtentions.NormDecimal(array[3].Trim()), out var result))
+                if (decimal.TryParse(StringExtentions.NormDecimal(array[3].Trim()), out var parsedCapacity))
                 {
-                    Nom_capacity = result;
+                    Nom_capacity = parsedCapacity;
                 }
                 // The date is kept as the trimmed text and is not parsed, so any format the device
                 // sends is passed through unchanged.
                 Date = array[4].Trim();
-                if (decimal.TryParse(StringExtentions.NormDecimal(array[5].Trim()), out var result2))
+                if (decimal.TryParse(StringExtentions.NormDecimal(array[5].Trim()), out var parsedWorkTime))
                 {
-                    Work_Time = result2;
+                    Work_Time = parsedWorkTime;
                 }
-                if (decimal.TryParse(StringExtentions.NormDecimal(array[6].Trim()), out var result3))
+                if (decimal.TryParse(StringExtentions.NormDecimal(array[6].Trim()), out var parsedAccumulated))
                 {
                     // The raw accumulated value is divided by 60 before it is stored, so the field
                     // never holds the reported number itself. For example, 1200 becomes 20.
-                    Accumulate_capacity = result3 / 60m;
+                    Accumulate_capacity = parsedAccumulated / 60m;
                 }
-                if (decimal.TryParse(StringExtentions.NormDecimal(array[7].Trim()), out var result4))
+                if (decimal.TryParse(StringExtentions.NormDecimal(array[7].Trim()), out var parsedMinTemp))
                 {
-                    MinTemp = result4;
+                    MinTemp = parsedMinTemp;
                 }
-                if (decimal.TryParse(StringExtentions.NormDecimal(array[8].Trim()), out var result5))
+                if (decimal.TryParse(StringExtentions.NormDecimal(array[8].Trim()), out var parsedMaxTemp))
                 {
-                    MaxTemp = result5;
+                    MaxTemp = parsedMaxTemp;
                 }
             }
         }

@@ -1547,30 +1547,30 @@ namespace Brideno
 						break;
 
 					case RegCommandType.Gain:
-						int num1 = (int)arr[0];
+						int gainNumber = (int)arr[0];
 						float gain = (float)arr[1];
-						if (num1 >= 1 && num1 <= 3)
+						if (gainNumber >= 1 && gainNumber <= 3)
 						{
-							this.CurrentGain[num1 - 1] = gain;
+							this.CurrentGain[gainNumber - 1] = gain;
 						}
-						this.v3.SetGain(num1, gain);
+						this.v3.SetGain(gainNumber, gain);
 						if (this.UserDeviceSettings != null)
 						{
 							this.CurrentGain.CopyTo(this.UserDeviceSettings.Gains, 0);
 							this.UserDeviceSettings.SaveGainPorogsDrvState(this.CurrentDriverB);
 						}
-						this.OnTextMessage(String.Format(ComLoc.GainNSet + " ({1})", num1, gain.ToString("0.00")));
+						this.OnTextMessage(String.Format(ComLoc.GainNSet + " ({1})", gainNumber, gain.ToString("0.00")));
 						break;
 					case RegCommandType.AcGain:
-						int num2 = CurrentConfig.V3AcGainNumber;
+						int acGainNumber = CurrentConfig.V3AcGainNumber;
 						float gain1 = (float)arr[0];
-						this.CurrentGain[num2 - 1] = gain1;
-						this.v3.SetGain(num2, gain1);
+						this.CurrentGain[acGainNumber - 1] = gain1;
+						this.v3.SetGain(acGainNumber, gain1);
 						if (this.UserDeviceSettings != null)
 						{
 							this.CurrentGain.CopyTo(this.UserDeviceSettings.Gains, 0);
 						}
-						this.OnTextMessage(String.Format(ComLoc.GainNSet + " ({1})", num2, gain1));
+						this.OnTextMessage(String.Format(ComLoc.GainNSet + " ({1})", acGainNumber, gain1));
 						break;
 					case RegCommandType.ResetGains:
 						for (int i = 1; i <= 3; i++)
