@@ -40,8 +40,7 @@ namespace Brideno
                         int len = pos2 - pos - 1;
                         if (pos >= 0 && pos2 > 0 && len > 0)
                         {
-                            var s = item.Substring(pos + 1, len);
-                            return s;
+                            return item.Substring(pos + 1, len);
                         }
                     }
                 }

@@ -109,7 +109,7 @@ namespace Brideno
                 TimeSpan timeSpan = new TimeSpan((long)(Work_Time * 60m * 1000m * 1000m * 10m));
                 // Only days, hours and minutes reach the format, so the seconds that come from a
                 // fractional Work_Time are dropped from the text.
-                return string.Format(uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(11336), (object)timeSpan.Days, (object)timeSpan.Hours, (object)timeSpan.Minutes);
+                return string.Format(uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(11336), timeSpan.Days, timeSpan.Hours, timeSpan.Minutes);
             }
         }
 

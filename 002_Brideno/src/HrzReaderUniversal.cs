@@ -139,8 +139,7 @@ namespace Brideno
                     var blocksBetween = (long)(lastPosition - firstPosition) / blockSize;
                     // Blocks 10 and 90 are 80 blocks apart. Times 8 s apart then give a step of
                     // 0.1 s.
-                    var step = (lastTime.Time - firstTime.Time).TotalSeconds / blocksBetween;
-                    return step;
+                    return (lastTime.Time - firstTime.Time).TotalSeconds / blocksBetween;
                 }
             }
             catch { }

@@ -952,8 +952,7 @@ namespace Brideno
 		{
 			get
 			{
-				var str = LastGetRele.ToString("X8") + "\r\n" + LastGetRele64.ToString("X16");
-				return str;
+				return LastGetRele.ToString("X8") + "\r\n" + LastGetRele64.ToString("X16");
 			}
 		}
 		protected override void CalcSpeed(RegData d)

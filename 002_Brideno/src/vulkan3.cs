@@ -437,8 +437,7 @@ public partial class Vulkan3 : Vulkan3Base
     /// </summary>
     short gain2code(float gain)
     {
-        var code = (short)(gain * 4096f / 21.24048f);
-        return code;
+        return (short)(gain * 4096f / 21.24048f);
     }
 
 

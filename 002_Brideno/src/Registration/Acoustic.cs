@@ -72,8 +72,7 @@ namespace Brideno.Registration
                 // The expression is evaluated against the channel values, and any positive result
                 // counts as true. A parse or evaluation error is treated as the condition failing
                 // rather than being passed on to the caller.
-                var result = gainParser.Parse(GainCondition, data.Chanels) > 0;
-                return result;
+                return gainParser.Parse(GainCondition, data.Chanels) > 0;
             }
             catch
             {
