@@ -36,16 +36,16 @@ public class LimitedDoubleConverter : NormDoubleConverter
 			object obj = base.ConvertFrom(context, culture, value);
 			if (obj is double && limiterAttribute != null)
 			{
-				double value2 = (double)obj;
+				double doubleValue = (double)obj;
 				// The negated comparisons also catch NaN, since NaN >= Min is false. With UseMin
 				// set, a parsed NaN becomes Min; with only UseMax set, it becomes Max.
-				if (limiterAttribute.UseMin && !(value2 >= limiterAttribute.Min))
+				if (limiterAttribute.UseMin && !(doubleValue >= limiterAttribute.Min))
 				{
 					obj = limiterAttribute.Min;
 				}
 				// Both checks test the original parsed value, so when UseMin and UseMax are both
 				// set and Min > Max, a value below Min ends up clamped to Max.
-				if (limiterAttribute.UseMax && !(value2 <= limiterAttribute.Max))
+				if (limiterAttribute.UseMax && !(doubleValue <= limiterAttribute.Max))
 				{
 					obj = limiterAttribute.Max;
 				}
@@ -94,15 +94,15 @@ public class LimitedInt32Converter : Int32Converter
 			object obj = base.ConvertFrom(context, culture, value);
 			if (obj is int && limiterAttribute != null)
 			{
-				int value2 = (int)obj;
-				if (limiterAttribute.UseMin && value2 < limiterAttribute.Min)
+				int intValue = (int)obj;
+				if (limiterAttribute.UseMin && intValue < limiterAttribute.Min)
 				{
 					// Min and Max are cast to int, which truncates toward zero. With Min 1.5, the
 					// input 1 fails the check against 1.5 and is then stored as 1, still below the
 					// declared limit.
 					obj = (int)limiterAttribute.Min;
 				}
-				if (limiterAttribute.UseMax && value2 > limiterAttribute.Max)
+				if (limiterAttribute.UseMax && intValue > limiterAttribute.Max)
 				{
 					obj = (int)limiterAttribute.Max;
 				}

@@ -150,22 +150,22 @@ namespace Brideno
                 _TableName = _TableName.Replace(uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(84), uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(102));
             }
 
-            string result2;
+            string localizedName;
             try
             {
                 // A missing table or assembly throws here; a missing key inside an existing table
                 // returns null instead of throwing.
-                result2 = new ResourceManager(_TableName, assembly).GetString(value);
+                localizedName = new ResourceManager(_TableName, assembly).GetString(value);
             }
             catch
             {
                 // After any failure this instance stays in plain mode, so later calls never retry
                 // the resource lookup.
                 IsSimple = true;
-                result2 = EngPropertyName;
+                localizedName = EngPropertyName;
             }
 
-            return result2;
+            return localizedName;
         }
   }
 

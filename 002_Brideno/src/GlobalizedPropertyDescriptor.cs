@@ -192,7 +192,7 @@ namespace Brideno
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				string str2;
+				string description;
 
                 if (_propKeyToDesc.ContainsKey(this.ID))
                 {
@@ -204,9 +204,9 @@ namespace Brideno
 					{
 						// A DescriptionAttribute ends the lookup even when IsRussian is false; the
 						// empty text is cached and the resource tables are never consulted.
-						str2 = StringExtentions.IsRussian ? (attr as DescriptionAttribute).Description : "";
-						_propKeyToDesc.Add(this.ID, str2);
-						return str2;
+						description = StringExtentions.IsRussian ? (attr as DescriptionAttribute).Description : "";
+						_propKeyToDesc.Add(this.ID, description);
+						return description;
 					}
 				}
 				if (!_IsLocalized)
@@ -218,26 +218,26 @@ namespace Brideno
 				{
                     // The explicit or derived key is tried first, then the base description text
                     // itself used as a key.
-                    str2 = rm.GetString(_descName);
-					if (str2 == null)
+                    description = rm.GetString(_descName);
+					if (description == null)
 					{
-						str2 = rm.GetString(base.Description);
+						description = rm.GetString(base.Description);
 					}
 				}
 				catch
 				{
-                    str2 = null;
+                    description = null;
 				}
-				if (str2 != null)
+				if (description != null)
 				{
-                    _propKeyToDesc.Add(this.ID, str2);
-					return str2;
+                    _propKeyToDesc.Add(this.ID, description);
+					return description;
 				}
 				// With no resource hit the base description is cached, so a resource added later
 				// is not picked up for this property.
-				str2 = base.Description;
-				_propKeyToDesc.Add(this.ID, str2);
-				return str2;
+				description = base.Description;
+				_propKeyToDesc.Add(this.ID, description);
+				return description;
 			}
 
 		}

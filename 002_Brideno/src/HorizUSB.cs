@@ -220,10 +220,10 @@ namespace Brideno
 		{
 			int Length = buf.Length;
 			int lmu = 0;
-			fixed (byte* stream1 = buf)
+			fixed (byte* bufPtr = buf)
 			{
 				// The native library counts pipes from 0, while callers use 1-based pipe numbers.
-				if (!DllBulkOut((IntPtr)stream1, pipe - 1, (uint)Length, &lmu))
+				if (!DllBulkOut((IntPtr)bufPtr, pipe - 1, (uint)Length, &lmu))
 				{
 					throw new Exception("Ошибка записи в порт USB");
 				}
@@ -236,9 +236,9 @@ namespace Brideno
 			// oversized buffer is returned, so callers get len + 4096 bytes.
 			byte[] temp = new byte[len+0x1000];
 			int lmu = 0;
-			fixed (byte* stream1 = temp)
+			fixed (byte* bufPtr = temp)
 			{
-				if (!DllBulkIn((IntPtr)stream1, pipe - 1, (uint)len,&lmu))
+				if (!DllBulkIn((IntPtr)bufPtr, pipe - 1, (uint)len,&lmu))
 				{
 					throw new Exception("Ошибка чтения из порта USB");
 				}

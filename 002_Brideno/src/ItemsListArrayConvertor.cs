@@ -30,16 +30,16 @@ namespace Brideno
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
 			List<PropertyDescriptor> list = new List<PropertyDescriptor>();
-			IList list2 = null;
+			IList items = null;
 			if (value is IItemsCollection)
 			{
-				list2 = (value as IItemsCollection).GetList();
+				items = (value as IItemsCollection).GetList();
 			}
 			else
 			{
 				return new PropertyDescriptorCollection(list.ToArray());
 			}
-			if (list2.Count == 0)
+			if (items.Count == 0)
 			{
 				return new PropertyDescriptorCollection(list.ToArray());
 			}
@@ -56,11 +56,11 @@ namespace Brideno
 				}
 			}
 			int num = 0;
-			while (num < list2.Count)
+			while (num < items.Count)
 			{
 				// Each item's ToString() becomes its row label; duplicate labels still give
 				// separate rows because the index identifies the item.
-				list.Add(new ItemsListArrayConvertor.ItemIndexPropertyDescriptor(value.GetType(), list2[num].GetType(), list2[num].ToString(), num));
+				list.Add(new ItemsListArrayConvertor.ItemIndexPropertyDescriptor(value.GetType(), items[num].GetType(), items[num].ToString(), num));
 				num++;
 			}
 			return new PropertyDescriptorCollection(list.ToArray());

@@ -219,14 +219,14 @@ namespace Brideno
             if (ChanelSource.Length > 2)
             {
                 var c = 0;
-                var str1 = s.Substring(0, 2);
-                var str2 = s.Substring(2, s.Length - 2);
-                if (int.TryParse(str2, out c))
+                var prefix = s.Substring(0, 2);
+                var numberText = s.Substring(2, s.Length - 2);
+                if (int.TryParse(numberText, out c))
                 {
                     // Numbers at or above limitNum are not shifted, so high-numbered sources stay
                     // fixed.
                     if (c < limitNum)
-                        ChanelSource = str1 + (c + shift);
+                        ChanelSource = prefix + (c + shift);
                 }
             }
         }

@@ -41,10 +41,9 @@ namespace Brideno
 					{
 						str = this.GetGainName(num);
 					}
-					string str1 = str;
 					// Each descriptor keeps its element index, so names only label items and never
 					// decide which slot is read or written.
-					propertyDescriptorArray[num] = new PorogsGainsArrayConvertor.ArrayItemPropertyDescriptor(typeof(float[]), typeof(string), str1, num);
+					propertyDescriptorArray[num] = new PorogsGainsArrayConvertor.ArrayItemPropertyDescriptor(typeof(float[]), typeof(string), str, num);
 					num++;
 				}
 			}

@@ -384,16 +384,16 @@ namespace Brideno
 				string[] array = current.Value.Split(' ');
 				if (array.Length > 2)
 				{
-					string text = array[0];
-					string text2 = string.Empty;
+					string name = array[0];
+					string command = string.Empty;
 					for (int num = 1; num < array.Length; num++)
 					{
-						// Each token gets a space after it, so the command text always ends with
+						// Each token gets a space after it, so the command name always ends with
 						// one trailing space. For example, "Reset RST 1" gives name "Reset" and
 						// command "RST 1 ".
-						text2 = text2 + array[num] + " ";
+						command = command + array[num] + " ";
 					}
-					priborCommandCollecton.Add(new PriborCommand(text, text2));
+					priborCommandCollecton.Add(new PriborCommand(name, command));
 				}
 			}
 			return priborCommandCollecton;

@@ -92,14 +92,14 @@ namespace Brideno
                 // Each non-empty ';'-separated part of Expression becomes one decimal, with
                 // ValParam bound to Value. For example, with ValParam "x", Expression "x;x*2" and
                 // Value 3, the result is {3, 6}.
-                Dictionary<string, double> dictionary2 = new Dictionary<string, double>();
-                dictionary2.Add(cmd.ValParam, cmd.Value);
+                Dictionary<string, double> variables = new Dictionary<string, double>();
+                variables.Add(cmd.ValParam, cmd.Value);
                 // CommandType is set before parsing, so if any part fails, the command stays Param
                 // with Param left null.
                 CommandType = RegCommandType.Param;
                 _Param = (from c in cmd.Expression.Split(';')
                           where c.Trim().Length > 0
-                          select unchecked((decimal)Parser.Parse(c, dictionary2))).ToArray();
+                          select unchecked((decimal)Parser.Parse(c, variables))).ToArray();
             }
             catch (Exception)
             {

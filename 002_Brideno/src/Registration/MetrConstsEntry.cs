@@ -66,9 +66,9 @@ namespace Brideno.Registration
             // max never ends.
             for (double k = min; k <= max; k += step)
             {
-                double num2 = Calculate(k);
+                double calculated = Calculate(k);
                 excel[3, num] = k.ToString();
-                excel[4, num] = num2.ToString();
+                excel[4, num] = calculated.ToString();
                 num++;
             }
             excel.Save(fileName);
