@@ -109,8 +109,8 @@ namespace Brideno
             _vulcanCommandAfterDriverLoad = "";
             _vulcanCommandAfterSetUI = "";
             // Array sizes match PorogLength and GainLength; the setters reject any other length.
-            _porogs = new float[6];
-            _gains = new float[3];
+            _porogs = new float[PorogLength];
+            _gains = new float[GainLength];
             _vulcanCommands = new PriborCommandCollecton();
             _stiParams = new STIParams();
             _V3AcGainNumber = 2;
@@ -593,9 +593,9 @@ namespace Brideno
             set
             {
                 // A null array throws NullReferenceException here rather than ArgumentException.
-                if (value.Length != 6)
+                if (value.Length != PorogLength)
                 {
-                    throw new ArgumentException("Must be " + 6.ToString());
+                    throw new ArgumentException("Must be " + PorogLength.ToString());
                 }
                 _porogs = value;
             }
@@ -609,9 +609,9 @@ namespace Brideno
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                if (value.Length != 3)
+                if (value.Length != GainLength)
                 {
-                    throw new ArgumentException("Must be " + 3.ToString());
+                    throw new ArgumentException("Must be " + GainLength.ToString());
                 }
                 _gains = value;
             }
@@ -697,7 +697,7 @@ namespace Brideno
             {
                 // Gain numbers are 1 to 3, as for GainLength; other values keep the previous one
                 // (default 2).
-                if (value >= 1 && value <= 3)
+                if (value >= 1 && value <= GainLength)
                 {
                     _V3AcGainNumber = value;
                 }
