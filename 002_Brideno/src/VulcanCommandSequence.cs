@@ -101,13 +101,13 @@ namespace Brideno
                             bytes[n] = b;
                             bn++;
                         }
-                        byte[] bytes2 = new byte[bn];
+                        byte[] rs485Param = new byte[bn];
                         for (n = 0; n < bn; n++)
                         {
-                            bytes2[n] = bytes[n];
+                            rs485Param[n] = bytes[n];
                         }
 
-                        commandRs485.Param = bytes2;
+                        commandRs485.Param = rs485Param;
                         _Commands.Add(commandRs485);
                         i += bn;
                         break;
@@ -222,7 +222,7 @@ namespace Brideno
                         i++;
                         break;
                     case "cmd_prm":
-                        RegCommand command2 = new RegCommand(RegCommandType.CmdPrm);
+                        RegCommand cmdPrmCommand = new RegCommand(RegCommandType.CmdPrm);
                         decimal[] bytesPrm = new decimal[parsed.Length - i - 1];
                         int nPrm = 0;
                         for (n = 0; n < bytesPrm.Length; n++)
@@ -247,14 +247,14 @@ namespace Brideno
                                 break;
                             }
                         }
-                        decimal[] bytesPrm2 = new decimal[nPrm];
+                        decimal[] cmdPrmParam = new decimal[nPrm];
                         for (n = 0; n < nPrm; n++)
                         {
-                            bytesPrm2[n] = bytesPrm[n];
+                            cmdPrmParam[n] = bytesPrm[n];
                         }
 
-                        command2.Param = bytesPrm2;
-                        _Commands.Add(command2);
+                        cmdPrmCommand.Param = cmdPrmParam;
+                        _Commands.Add(cmdPrmCommand);
                         i += nPrm;
                         break;
                     case "kaskad_last_asm":
@@ -262,9 +262,9 @@ namespace Brideno
                         _Commands.Add(new RegCommand(KaskadAsmGlobal.Kaskad.LastTableCmd));
                         break;
                     case "kaskad_cmd":
-                        decimal[] bytes3 = new decimal[parsed.Length - i - 1];
-                        int n3 = 0;
-                        for (n = 0; n < bytes3.Length; n++)
+                        decimal[] kaskadValues = new decimal[parsed.Length - i - 1];
+                        int kaskadCount = 0;
+                        for (n = 0; n < kaskadValues.Length; n++)
                         {
                             int DecHex = 10;
                             string value = (n + i + 1 < parsed.Length ? parsed[n + i + 1].Trim().ToLower() : "");
@@ -275,8 +275,8 @@ namespace Brideno
                             try
                             {
                                 int val = Convert.ToInt32(value, DecHex);
-                                bytes3[n] = (decimal)val;
-                                n3++;
+                                kaskadValues[n] = (decimal)val;
+                                kaskadCount++;
                             }
                             catch (FormatException)
                             {
@@ -285,23 +285,23 @@ namespace Brideno
                         }
                         // The first number is the command code and the rest is its payload. It is
                         // sent at parse time, not added to Commands.
-                        if (n3 > 0)
+                        if (kaskadCount > 0)
                         {
-                            ushort[] pack = new ushort[n3 - 1];
-                            for (int j = 1; j < n3; j++)
-                                pack[j - 1] = (ushort)bytes3[j];
+                            ushort[] pack = new ushort[kaskadCount - 1];
+                            for (int j = 1; j < kaskadCount; j++)
+                                pack[j - 1] = (ushort)kaskadValues[j];
 
-                            KaskadAsmGlobal.Kaskad?.SendCmd((ushort)bytes3[0], pack);
+                            KaskadAsmGlobal.Kaskad?.SendCmd((ushort)kaskadValues[0], pack);
                         }
-                        i += n3;
+                        i += kaskadCount;
                         break;
                     case "magiscmd":
-                        RegCommand command3 = new RegCommand(RegCommandType.VulcanComandB);
+                        RegCommand magisCommand = new RegCommand(RegCommandType.VulcanComandB);
 
                         List<decimal> lannolixData = new List<decimal>();
-                        int n4 = parsed.Length - i - 1;
+                        int magisArgCount = parsed.Length - i - 1;
                         int lannolixDataLength = 0;
-                        for (n = 0; n < n4; n++)
+                        for (n = 0; n < magisArgCount; n++)
                         {
                             int DecHex = 10;
                             string value = (n + i + 1 < parsed.Length ? parsed[n + i + 1].Trim().ToLower() : "");
@@ -332,18 +332,18 @@ namespace Brideno
                         // The header 0xC6,2,0 goes in front, and 0xFF plus the number of values
                         // goes at the end.
                         lannolixData.AddRange(new decimal[] { 0xFF, lannolixDataLength });
-                        command3.Param = lannolixData.ToArray();
-                        _Commands.Add(command3);
+                        magisCommand.Param = lannolixData.ToArray();
+                        _Commands.Add(magisCommand);
                         i += lannolixDataLength;
                         break;
 
                     case "write_adr":
-                        RegCommand command4 = new RegCommand(RegCommandType.VulcanComandB);
+                        RegCommand writeAdrCommand = new RegCommand(RegCommandType.VulcanComandB);
 
                         List<int> adrData = new List<int>();
-                        int n5 = parsed.Length - i - 1;
+                        int writeArgCount = parsed.Length - i - 1;
                         int nAdr = 0;
-                        for (n = 0; n < n5; n++)
+                        for (n = 0; n < writeArgCount; n++)
                         {
                             int DecHex = 10;
                             string value = (n + i + 1 < parsed.Length ? parsed[n + i + 1].Trim().ToLower() : "");
@@ -374,16 +374,16 @@ namespace Brideno
                             int vall = adrData[k+1];
                             writeData.AddRange(new decimal[] { (decimal)adrl, (decimal)(vall & 0xFF), (decimal)(adrl + 1), (decimal)((vall >> 8) & 0xFF) });
                         }
-                        command4.Param = writeData.ToArray();
-                        _Commands.Add(command4);
+                        writeAdrCommand.Param = writeData.ToArray();
+                        _Commands.Add(writeAdrCommand);
                         i += nAdr;
                         break;
 
                     case "vulcancomandb":
-                        RegCommand command5 = new RegCommand(RegCommandType.VulcanComandB);
-                        decimal[] bytes5 = new decimal[parsed.Length - i - 1];
-                        int n5j = 0;
-                        for (n = 0; n < bytes5.Length; n++)
+                        RegCommand comandBCommand = new RegCommand(RegCommandType.VulcanComandB);
+                        decimal[] comandBValues = new decimal[parsed.Length - i - 1];
+                        int comandBCount = 0;
+                        for (n = 0; n < comandBValues.Length; n++)
                         {
                             int DecHex = 10;
                             string value = (n + i + 1 < parsed.Length ? parsed[n + i + 1].Trim().ToLower() : "");
@@ -394,8 +394,8 @@ namespace Brideno
                             try
                             {
                                 int val = Convert.ToInt32(value, DecHex);
-                                bytes5[n] = (decimal)val;
-                                n5j++;
+                                comandBValues[n] = (decimal)val;
+                                comandBCount++;
                             }
                             catch (FormatException)
                             {
@@ -403,15 +403,15 @@ namespace Brideno
                             }
                         }
 
-                        decimal[] bytes3_5 = new decimal[n5j];
-                        for (n = 0; n < n5j; n++)
+                        decimal[] comandBParam = new decimal[comandBCount];
+                        for (n = 0; n < comandBCount; n++)
                         {
-                            bytes3_5[n] = bytes5[n];
+                            comandBParam[n] = comandBValues[n];
                         }
 
-                        command5.Param = bytes3_5;
-                        _Commands.Add(command5);
-                        i += n5j;
+                        comandBCommand.Param = comandBParam;
+                        _Commands.Add(comandBCommand);
+                        i += comandBCount;
                         break;
 
                     case "loadprm":
