@@ -93,11 +93,11 @@ public class LasInfoCollection : List<LasInfo>, IItemsCollection
 		foreach (LasInfo item in (List<LasInfo>)col)
 		{
 			bool found = false;
-			foreach (LasInfo item2 in (List<LasInfo>)this)
+			foreach (LasInfo existing in (List<LasInfo>)this)
 			{
-				if (item.MNEM == item2.MNEM)
+				if (item.MNEM == existing.MNEM)
 				{
-					item2.DATA = item.DATA;
+					existing.DATA = item.DATA;
 					found = true;
 					break;
 				}

@@ -823,8 +823,8 @@ namespace Brideno.Registration
                     Color color = acPalettInterval1.Color;
                     // The colour is packed as R in the low byte and B in the high byte. For
                     // example, pure red gives 255.
-                    int num1 = (int)color.R | (int)color.G << 8 | (int)color.B << 16;
-                    gdtWriter.Addit.Add("LOGPAL_COL_" + logFrameIndex.ToString(), num1.ToString());
+                    int colorRgb = color.R | color.G << 8 | color.B << 16;
+                    gdtWriter.Addit.Add("LOGPAL_COL_" + logFrameIndex.ToString(), colorRgb.ToString());
                     gdtWriter.Addit.Add("LOGPAL_VAL_" + logFrameIndex.ToString(), acPalettInterval1.Value.ToString());
                     ++logFrameIndex;
                 }
@@ -864,13 +864,13 @@ namespace Brideno.Registration
             var result = new ushort[(d.Length - 1) * koef];
             for (var index1 = 0; index1 < d.Length - 1; ++index1)
             {
-				var num1 = (float)(short)d[index1];
-				var num2 = (float)(short)d[index1 + 1];
+				var startValue = (float)(short)d[index1];
+				var endValue = (float)(short)d[index1 + 1];
                 for (var index2 = 0; index2 < koef; ++index2)
                 {
-                    var num3 = index1 * koef;
-                    var num4 = (ushort)(short)(num1 + (num2 - num1) * index2 / koef);
-                    result[num3 + index2] = num4;
+                    var baseIndex = index1 * koef;
+                    var interpolated = (ushort)(short)(startValue + (endValue - startValue) * index2 / koef);
+                    result[baseIndex + index2] = interpolated;
                 }
             }
             return result;

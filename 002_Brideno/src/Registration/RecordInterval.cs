@@ -409,11 +409,11 @@ namespace Brideno.Registration
 								// Iteration runs over a clone because CurvesData is modified
 								// inside the loop; NaN values are replaced with the last non-NaN
 								// value seen for that curve.
-								foreach (KeyValuePair<string, double> item2 in record.GetClone().CurvesData)
+								foreach (KeyValuePair<string, double> curveValue in record.GetClone().CurvesData)
 								{
-									if (double.IsNaN(item2.Value) && lastValues.ContainsKey(item2.Key))
+									if (double.IsNaN(curveValue.Value) && lastValues.ContainsKey(curveValue.Key))
 									{
-										record.CurvesData[item2.Key] = lastValues[item2.Key];
+										record.CurvesData[curveValue.Key] = lastValues[curveValue.Key];
 									}
 								}
 							}

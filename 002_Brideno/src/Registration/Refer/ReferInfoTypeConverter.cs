@@ -139,8 +139,8 @@ namespace Brideno.Registration.Refer
 				}
 			}
 			// OrderBy is stable, so items with equal FileName keep their Data order.
-			SimpleProp[] value2 = list.OrderBy((SimpleProp p) => p.FileName).ToArray();
-			return new PropertyDescriptorCollection(value2);
+			SimpleProp[] sortedProps = list.OrderBy((SimpleProp p) => p.FileName).ToArray();
+			return new PropertyDescriptorCollection(sortedProps);
 		}
 	}
 }
