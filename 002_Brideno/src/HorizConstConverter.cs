@@ -250,8 +250,8 @@ namespace Brideno
 
 		private void ConvertDevice(string fileName, HorizConstProfile[] profiles)
 		{
-			int num = FindDeviceNumber(fileName);
-			if (num == 0)
+			int deviceNumber = FindDeviceNumber(fileName);
+			if (deviceNumber == 0)
 				return;
 
 			string module = GetDeviceModule(fileName);
@@ -284,7 +284,7 @@ namespace Brideno
 					a.HorizModule.ToLower() == module.ToLower() &&
 					a.HorizConst.ToLower() == constName.ToLower()))
 					if (double.TryParse(valStr, out val))
-						p.SetConst(val, num);
+						p.SetConst(val, deviceNumber);
 
 				if (!isDate || !double.TryParse(valStr, out val))
 					continue;
@@ -302,7 +302,7 @@ namespace Brideno
 					if (cc.Contains(ii.Reg3Module))
 						continue;
 					cc.Add(ii.Reg3Module);
-					SetDate(dt, num, ii.Reg3Module);
+					SetDate(dt, deviceNumber, ii.Reg3Module);
 				}
 			}
 		}

@@ -34,42 +34,42 @@ namespace Brideno.Registration
                 }
             }
             excel.Create();
-            int num = 1;
+            int row = 1;
             ClbEntry[] collection = calibrationInfo;
             for (int index = 0; index < collection.Length; index++)
             {
                 ClbEntry entry = collection[index];
-                excel[0, num] = entry.SourseValue.ToString();
-                excel[1, num] = entry.PhisValue.ToString();
-                num++;
+                excel[0, row] = entry.SourseValue.ToString();
+                excel[1, row] = entry.PhisValue.ToString();
+                row++;
             }
             // Leaves one blank row between the calibration points and the formula, and another
             // after the formula before the constants.
-            num++;
-            excel[0, num++] = Expression;
-            num++;
+            row++;
+            excel[0, row++] = Expression;
+            row++;
             using (List<Constant>.Enumerator enumerator = this.CurveConstants.Collection.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     Constant current = enumerator.Current;
-                    excel[0, num] = current.Name;
-                    excel[1, num] = current.Value.ToString();
-                    num++;
+                    excel[0, row] = current.Name;
+                    excel[1, row] = current.Value.ToString();
+                    row++;
                 }
             }
             // The computed table occupies columns 3 and 4 and restarts at row 1, beside the
             // calibration points, formula and constants in columns 0 and 1.
-            num = 1;
+            row = 1;
             // Floating-point accumulation of step can make the last point fall just above max and
             // be skipped, e.g. 0 to 1 by 0.1 may stop at 0.9. A zero or negative step with min <=
             // max never ends.
             for (double k = min; k <= max; k += step)
             {
                 double calculated = Calculate(k);
-                excel[3, num] = k.ToString();
-                excel[4, num] = calculated.ToString();
-                num++;
+                excel[3, row] = k.ToString();
+                excel[4, row] = calculated.ToString();
+                row++;
             }
             excel.Save(fileName);
             excel.Close();
