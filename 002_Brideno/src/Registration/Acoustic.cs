@@ -438,7 +438,7 @@ namespace Brideno.Registration
             var int32Array = GetInt32Array(rd);
             var destinationArray = new float[int32Array.Length];
             for (var index = 0; index < destinationArray.Length; ++index)
-                destinationArray[index] = (float)int32Array[index];
+                destinationArray[index] = int32Array[index];
             return destinationArray;
         }
 

@@ -294,14 +294,14 @@ namespace Brideno.Registration
         {
             var p = Planshet;
             Base = p.AcousticBase;
-            Porog = (decimal)p.AcousticPorog;
+            Porog = p.AcousticPorog;
             if (p.AcousticBlockingManual)
                 BlockingType = 1;
             else
                 BlockingType = 0;
 
-            BlockTime1 = (decimal)p.AcousticBlockTime1;
-            BlockTime2 = (decimal)p.AcousticBlockTime2;
+            BlockTime1 = p.AcousticBlockTime1;
+            BlockTime2 = p.AcousticBlockTime2;
 
 
             InitPSU();
@@ -830,7 +830,7 @@ namespace Brideno.Registration
         /// </summary>
         public async Task OnWellDSelected(int selectedD)
         {
-            CalcAcWinsParamsRes[] res = Planshet.AcWinsParams.Calc((double)selectedD / 1000.0);
+            CalcAcWinsParamsRes[] res = Planshet.AcWinsParams.Calc(selectedD / 1000.0);
 
             System.Text.StringBuilder s = new System.Text.StringBuilder("Результат расчета:\r\n\n");
 
@@ -936,7 +936,7 @@ namespace Brideno.Registration
 
                                 double dLeveL = 0;
 
-                                double adc = (double)MaxAcValue;
+                                double adc = MaxAcValue;
 
                                 double l1 = Planshet.AcWinsParams.L1;
 

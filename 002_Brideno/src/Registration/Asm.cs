@@ -280,11 +280,11 @@ namespace Brideno.Registration
 					Image picture = null;
 					if (File.Exists(path2)) {
 						picture = Image.FromFile(path2);
-						var scale = (decimal)picture.Height / (decimal)height2;
+						var scale = picture.Height / (decimal)height2;
 						// A found picture is scaled to the section height and its width is then
 						// multiplied by YCoef. Without a picture, a gray box is drawn using the
 						// diameter as its width, or 80 px when the diameter is zero.
-						width2 = (int)((decimal)picture.Width * YCoef / scale);
+						width2 = (int)(picture.Width * YCoef / scale);
 					}
 					else {
 						picture = new Bitmap(width2, height2);
@@ -555,7 +555,7 @@ namespace Brideno.Registration
 			// When the total width exceeds the limit, every wider track is cut to an equal share.
 			// For example, a limit of 40 over 3 tracks gives 13.
 			if (ass.MaxPosition > MaxPlanshWidth) {
-				var maxWidth = (int)(MaxPlanshWidth / (decimal)ass.Roads.Count);
+				var maxWidth = (int)(MaxPlanshWidth / ass.Roads.Count);
 				foreach (var rd0 in ass.Roads)
 				{
 					if (rd0.RoadWidth > maxWidth) {

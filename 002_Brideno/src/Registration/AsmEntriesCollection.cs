@@ -57,7 +57,7 @@ namespace Brideno.Registration
 
         public IList GetList()
         {
-            return this as IList;
+            return this;
         }
 
         /// <summary>

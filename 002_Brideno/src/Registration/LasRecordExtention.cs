@@ -32,7 +32,7 @@ namespace Brideno.Registration
             {
                 // Decimal division keeps the fraction: 123456 gives 1234.56, where integer
                 // division would give 1234.
-                return (decimal)Depth / (decimal)100;
+                return Depth / (decimal)100;
             }
         }
     }

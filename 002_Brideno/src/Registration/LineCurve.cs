@@ -890,7 +890,7 @@ namespace Brideno.Registration
 			double labelValue;
 			if (this.CurveScale == ScaleType.Logarithmic)
 			{
-				labelValue = (double)(this.CountStart + (decimal)(labelNum / 2) * this.ValueCost);
+				labelValue = (double)(this.CountStart + labelNum / 2 * this.ValueCost);
 				labelValue = Math.Pow(10.0, labelValue);
 				if (labelNum % 2 != 0)
 				{
@@ -899,7 +899,7 @@ namespace Brideno.Registration
 			}
 			else
 			{
-				labelValue = (double)(this.CountStart + (decimal)labelNum * this.ValueCost);
+				labelValue = (double)(this.CountStart + labelNum * this.ValueCost);
 			}
 			labelValue = Math.Round(labelValue, 2);
 			result = labelValue.ToString();

@@ -79,13 +79,13 @@ namespace Brideno.Registration
                     int y_pos = context.UnitConvert.CmToPoints(1) * i;
                     // Depth for row i in metres. DepthPosition is in cm and Scale gives metres per
                     // 100 cm of chart. For example, i=2 with Scale 200 is 4 m below the top.
-                    double new_pos = abs_pos + (double)i * (double)context.UnitConvert.Scale / 100;
+                    double new_pos = abs_pos + i * (double)context.UnitConvert.Scale / 100;
 
                     // No label at the very top row, so it is not cut off at the bitmap edge.
                     if (i != 0)
                     {
                         string trueDepthStr = "";
-                        var data = context.Session.GetData((long)((int)(new_pos*100)));
+                        var data = context.Session.GetData((int)(new_pos * 100));
                         int ind = (int)(4M * (decimal)UnitConvert.ScaleFactor);
 
 
@@ -485,7 +485,7 @@ namespace Brideno.Registration
             {
                 // Samples at the middle of each 0.5 cm mark, shifted by the curve's record point.
                 // GetMiddleValue searches half a mark around it.
-                int middlePos = uc.CmToDepth(position + markSize_CM / 2) + graph.DepthPosition - (int)lc.RecordPointCm;
+                int middlePos = uc.CmToDepth(position + markSize_CM / 2) + graph.DepthPosition - lc.RecordPointCm;
 
                 double? val = GetMiddleValue(lc.Name, s, middlePos, markDepSize);
 
@@ -533,7 +533,7 @@ namespace Brideno.Registration
             if (pixStart < -depthBreakThreshold) pixStart = -depthBreakThreshold;
             int pixEnd = uc.DepthToPoints(diap.Down - graph.DepthPosition) + depthBreakThreshold;
             if (pixEnd > graph.HeightPix + depthBreakThreshold) pixEnd = graph.HeightPix + depthBreakThreshold;
-            long lastDepth = uc.PointsToDepth(pixStart) + graph.DepthPosition - (int)lc.RecordPointCm;
+            long lastDepth = uc.PointsToDepth(pixStart) + graph.DepthPosition - lc.RecordPointCm;
             long lastStep = -10000;
               bool step_grafic = Reg3Config.Instance.DrawCurveWithSteps;
 
@@ -543,7 +543,7 @@ namespace Brideno.Registration
             // drawn as a partial segment.
             for (int i = pixStart; i < pixEnd; i += stepGr)
             {
-                var besl_maynuli = s.RoundToStep((long)(uc.PointsToDepth(i) + graph.DepthPosition - (int)lc.RecordPointCm));
+                var besl_maynuli = s.RoundToStep(uc.PointsToDepth(i) + graph.DepthPosition - lc.RecordPointCm);
 
                 if (prevStepHelper != long.MinValue)
                 {
@@ -572,12 +572,12 @@ namespace Brideno.Registration
                 
                 try
                 {
-                    long ipos = s.RoundToStep((long)(uc.PointsToDepth(i) + graph.DepthPosition - (int)lc.RecordPointCm));
+                    long ipos = s.RoundToStep(uc.PointsToDepth(i) + graph.DepthPosition - lc.RecordPointCm);
                     // обработка шага (ну или не шага =) )
                     if (!step_grafic && ipos == lastStep) continue;
                     lastStep = ipos;
 
-                    long endPos = s.RoundToStep((long)(uc.PointsToDepth(i + stepGr) + graph.DepthPosition - (int)lc.RecordPointCm));
+                    long endPos = s.RoundToStep(uc.PointsToDepth(i + stepGr) + graph.DepthPosition - lc.RecordPointCm);
                     double[] currValues = new double[0];
                     List<double> lvs = new List<double>();
                     int itern = 0;
@@ -788,7 +788,7 @@ namespace Brideno.Registration
 
             for (decimal depthOffsetCM = initialDepthOffset; depthOffsetCM < bottomDepthCM; depthOffsetCM += step_cm)
             {
-                int currWinPos = uc.CmToDepth(depthOffsetCM + step_cm / 2) + graph.DepthPosition - (int)lc.RecordPointCm;
+                int currWinPos = uc.CmToDepth(depthOffsetCM + step_cm / 2) + graph.DepthPosition - lc.RecordPointCm;
                 double? middleVal = GetMiddleValue(lc.Name, s, currWinPos, depth_diap);
                 if (middleVal != null)
                 {
@@ -831,19 +831,19 @@ namespace Brideno.Registration
                 if (pixStart < -depthBreakThreshold) pixStart = -depthBreakThreshold;
                 int pixEnd = uc.DepthToPoints(diap.Down - c.DepthPosition) + depthBreakThreshold;
                 if (pixEnd > c.HeightPix + depthBreakThreshold) pixEnd = c.HeightPix + depthBreakThreshold;
-                long lastDepth = uc.PointsToDepth(pixStart) + c.DepthPosition - (int)ac.RecordPointCm;
+                long lastDepth = uc.PointsToDepth(pixStart) + c.DepthPosition - ac.RecordPointCm;
                 long lastStep = -10000;
 
                 #endregion
 
                 for (int i = pixStart; i < pixEnd; i += stepGr)
                 {
-                    long ipos = s.RoundToStep((long)(uc.PointsToDepth(i) + c.DepthPosition - (int)ac.RecordPointCm));
+                    long ipos = s.RoundToStep(uc.PointsToDepth(i) + c.DepthPosition - ac.RecordPointCm);
                     // обработка шага 
                     if (lastStep != ipos)
                     {
                         lastStep = ipos;
-                        long endPos = s.RoundToStep((long)(uc.PointsToDepth(i + stepGr) + c.DepthPosition - (int)ac.RecordPointCm));
+                        long endPos = s.RoundToStep(uc.PointsToDepth(i + stepGr) + c.DepthPosition - ac.RecordPointCm);
                         OneStepRecord currData = null;
                         currData = s.GetData(ipos, endPos);
                         if (currData == null)
@@ -937,19 +937,19 @@ namespace Brideno.Registration
             // Spreads PointsCount samples over size pixels with linear interpolation between
             // neighbouring samples. For example, 5 points over 100 pixels gives step 25: pixels
             // 0–24 blend point 0 toward point 1, and so on.
-            decimal step = (decimal)size / (decimal)(sv.PointsCount - 1);
+            decimal step = size / (decimal)(sv.PointsCount - 1);
             for (int i = 0; i < sv.PointsCount - 1; i++)
             {
                 double curr = values[i];
                 double next = values[i + 1];
-                int from = (int)(((decimal)i) * step);
-                int to = (int)(((decimal)(i + 1)) * step);
+                int from = (int)(i * step);
+                int to = (int)((i + 1) * step);
                 for (int n = from; n < to; n++)
                 {
                     // In the last segment the divisor is one less, so the final pixel reaches the
                     // last sample value exactly.
                     int offset = i == sv.PointsCount - 2 ? -1 : 0;
-                    double offs = (double)(n - from) / (double)(to - from + offset);
+                    double offs = (n - from) / (double)(to - from + offset);
                     if (n >= 0 && n < color_data.Length)
                         color_data[n] = curr + (next - curr) * offs;
                 }
@@ -983,7 +983,7 @@ namespace Brideno.Registration
             int fieldCount = currRoadRight - currRoadLeft;
             for (int i = pixStart; i < pixEnd; i += stepGr)  // point loop
             {
-                long ipos = s.RoundToStep((long)(uc.PointsToDepth(i) + graph.DepthPosition - (int)sv.RecordPointCm));
+                long ipos = s.RoundToStep(uc.PointsToDepth(i) + graph.DepthPosition - sv.RecordPointCm);
                 double[] f_data = sv.GetScanData(s, ipos, fieldCount);
 
                 if (f_data != null)

@@ -517,7 +517,7 @@ namespace Brideno.Registration
       }
       else
       {
-        return RoundToStep((long)d.DepthCM);
+        return RoundToStep(d.DepthCM);
       }
     }
 
@@ -552,7 +552,7 @@ namespace Brideno.Registration
         {
           for (currentIndex = index; currentIndex <= maxIndex; currentIndex += Step)
           {
-            Progress.SetValue((decimal)countC++, (decimal)loopCount);
+            Progress.SetValue(countC++, loopCount);
 
             OneStepRecord rec = GetData(currentIndex);
             if (rec != null)
@@ -801,7 +801,7 @@ namespace Brideno.Registration
     #region Сохранение данных в GDT (Гранит) v.3
     public void SaveCurvesToGdt(DepthDiapason diap, Curve[] curves)
     {
-      SaveCurvesToGdt(diap, curves, (IntervalInfo)null);
+      SaveCurvesToGdt(diap, curves, null);
     }
 
     public static string GetCurentWorkTable()
@@ -1574,7 +1574,7 @@ namespace Brideno.Registration
             wpi.V3 = v3;
             if (Reg3Config.Instance.ShiftWaveInWPI)
             {
-                wpi.WaveShiftPts = (int)((decimal)plt.Acoustics[0].WaveStartMks / plt.Acoustics[0].Delta);
+                wpi.WaveShiftPts = (int)(plt.Acoustics[0].WaveStartMks / plt.Acoustics[0].Delta);
             }
             wpi.ZondSize = 512;
             wpi.Open(wpiFile);

@@ -77,7 +77,7 @@ namespace Brideno.Registration
 					{
 						// Example: anchors at 1000 and 1004 with 2 records give DestIndex 1000 and
 						// 1002; decimal arithmetic keeps the rounding exact.
-						long destIndex = (long)Math.Round((decimal)prevDepth + (decimal)(depth - prevDepth) / (decimal)list.Count * (decimal)i);
+						long destIndex = (long)Math.Round(prevDepth + (depth - prevDepth) / (decimal)list.Count * i);
 						list[i].DestIndex = destIndex;
 						tempSession.AddRecord(list[i]);
 					}
@@ -285,7 +285,7 @@ namespace Brideno.Registration
 						Session.Start(Path.GetTempFileName(), false);
 						while (fileStream.Position < fileStream.Length)
 						{
-							Progress.SetValue((decimal)fileStream.Position, (decimal)fileStream.Length);
+							Progress.SetValue(fileStream.Position, fileStream.Length);
 							if (canCancel && Progress.Canceling)
 							{
 								throw new CancelException();

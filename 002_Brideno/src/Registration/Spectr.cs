@@ -119,7 +119,7 @@ public class Spectr : Curve, ISpectr
 	{
 		get
 		{
-			return (int)((decimal)SpectrLength * GetChannelsPerValue());
+			return (int)(SpectrLength * GetChannelsPerValue());
 		}
 	}
 

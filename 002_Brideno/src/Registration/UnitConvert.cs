@@ -61,33 +61,33 @@ public class UnitConvert
 	public int CmToPoints(decimal cm)
 	{
 		// With the default Resolution of 32, 2.5 cm gives 80 points.
-		return (int)Math.Round(cm * (decimal)Resolution);
+		return (int)Math.Round(cm * Resolution);
 	}
 
 	public float CmToPointsF(decimal cm)
 	{
-		return (float)(cm * (decimal)Resolution);
+		return (float)(cm * Resolution);
 	}
 
 	public int CmToDepth(decimal cm)
 	{
-		return (int)Math.Round(cm * (decimal)Scale);
+		return (int)Math.Round(cm * Scale);
 	}
 
 	public decimal PointsToCM(int points)
 	{
-		return (decimal)points / (decimal)Resolution;
+		return points / (decimal)Resolution;
 	}
 
 	public decimal PointsToCM(float points)
 	{
-		return (decimal)points / (decimal)Resolution;
+		return (decimal)points / Resolution;
 	}
 
 	public int PointsToDepth(int points)
 	{
 		// With the defaults, 16 points give 100*16/32 = 50 depth units.
-		return (int)Math.Round((float)(Scale * points) / (float)Resolution);
+		return (int)Math.Round(Scale * points / (float)Resolution);
 	}
 
 	public int PointsToDepth(float points)
@@ -97,7 +97,7 @@ public class UnitConvert
 
 	public decimal DepthToCM(decimal depth)
 	{
-		return depth / (decimal)Scale;
+		return depth / Scale;
 	}
 
 	public int DepthToPoints(decimal depth)

@@ -63,7 +63,7 @@ namespace Registration3
         /// <summary>
         /// Depth is held in centimetres; 12345 shows as 123.45.
         /// </summary>
-        public string CurrentDepthStr { get { return StringExtentions.Loc("Depth: ", "Глубина: ", "Dərinlik: ") + ((decimal)CurrentDepth / 100m).ToString("0.00") + " м"; } }
+        public string CurrentDepthStr { get { return StringExtentions.Loc("Depth: ", "Глубина: ", "Dərinlik: ") + (CurrentDepth / 100m).ToString("0.00") + " м"; } }
         public string StatusLabelText
         {
             get
@@ -780,7 +780,7 @@ namespace Registration3
 
                 foreach (var c in Curves.Where(c => c.Curve.VisibleInRegByTime))
                 {
-                    var curveCheketItem = c as CurveChecketItem;
+                    var curveCheketItem = c;
                     if (curveCheketItem != null)
                     {
                         curvesToRecord.Add(curveCheketItem.Curve);
