@@ -38,8 +38,8 @@ namespace Brideno.Registrators
 
                 if (frame != null)
                 {
-                    CurrentU = (decimal)frame.CurrrentU;
-                    CurrentI = (decimal)frame.CurrrentI;
+                    CurrentU = frame.CurrrentU;
+                    CurrentI = frame.CurrrentI;
                     StabMode = frame.CurStabMode;
                     Stabilazing = frame.Stabilizing;
                     DataUpdated?.Invoke();

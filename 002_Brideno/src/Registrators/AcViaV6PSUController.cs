@@ -59,7 +59,7 @@ namespace Brideno.Registrators
         public override decimal MaxU => 300;
         public override decimal? LastI => DefaultI;
 
-        public override decimal? LastU => (decimal)BluetoothACPower.GetClosestVoltage(DefaultU);
+        public override decimal? LastU => BluetoothACPower.GetClosestVoltage(DefaultU);
 
         /// <summary>
         /// A default of 110 or 220 fixes the choice to that value; any other default offers both.

@@ -16,7 +16,7 @@ namespace Brideno.Registrators {
             // A clear bit 4 means manual control.
             ManualControling = ((d[4] >> 4) & 1) == 0;
             Stabilizing = ((d[4] >> 5) & 1) == 1;
-            AktorFreq = (int)((d[4] >> 6) & 3) switch {
+            AktorFreq = ((d[4] >> 6) & 3) switch {
                 0 => AktorFreq.NULL,
                 1 => AktorFreq.F200,
                 2 => AktorFreq.F400,

@@ -116,7 +116,7 @@ namespace Brideno.Registrators
             {
                 // Any out-of-interval sample, deeper or shallower, closes the current interval and
                 // opens one at its rounded depth.
-                long destIndex = Session.RoundToStep((long)data.DepthCM);
+                long destIndex = Session.RoundToStep(data.DepthCM);
                 // An interval with no samples, such as the initial one at depth 0, is dropped
                 // without events, storage or queuing.
                 if (record.RawData.Count > 0)

@@ -172,7 +172,7 @@ namespace Brideno.Registrators
 
             bw.Write((byte)0);
             bw.Write(depth);
-            bw.Write((int)0);
+            bw.Write(0);
             bw.Write((short)(Depth % 1000 == 0 ? 1 : 0));
             bw.Write((short)(counter++));
             var diams = new ushort[8];

@@ -104,7 +104,7 @@ namespace Brideno.Registrators
             byte[] data = ReadBytes(3);
             // Three bytes, least significant first, with no sign extension, so results range from
             // 0 to 16777215.
-            return (int)(data[0] | (int)data[1] << 8 | (int)data[2] << 16);
+            return data[0] | data[1] << 8 | data[2] << 16;
         }
 
         public void ReadMode()
@@ -140,14 +140,14 @@ namespace Brideno.Registrators
                     byte[] data = ReadBytes(5);
                     // Depth is a 24-bit little-endian value; bit 23 is the sign, so it is extended
                     // into the top byte. Example: bytes FF FF FF give -1, bytes 10 27 00 give 10000.
-                    int depth = (int)data[0] | (int)data[1] << 8 | (int)data[2] << 16;
-                    if (((int)data[2] >> 7 == 1))
+                    int depth = data[0] | data[1] << 8 | data[2] << 16;
+                    if ((data[2] >> 7 == 1))
                     {
                         depth |= -1 << 24;
                     }
                     // Tension arrives as two separate bytes that are added, not combined as a 16-bit
                     // word, so the result is at most 510.
-                    int tense = (int)data[3] + (int)data[4];
+                    int tense = data[3] + data[4];
                     CurrentTense = tense;
                     MainMode mainMode = new MainMode(0);
                     mainMode.имитатор_включен = true;
@@ -165,7 +165,7 @@ namespace Brideno.Registrators
             SendCommand(129);
             byte[] data = ReadBytes(2);
             // Two bytes, least significant first, giving 0 to 65535.
-            return (int)data[0] + (int)data[1] * 256;
+            return data[0] + data[1] * 256;
         }
 
         private int GetDkDepth()
@@ -190,8 +190,8 @@ namespace Brideno.Registrators
                 PPkSelsParams selsParams = default(PPkSelsParams);
                 SendCommand(132);
                 byte[] data = ReadBytes(5);
-                selsParams.DK = (int)data[0] + (int)data[1] * 256;
-                selsParams.SEL = (int)data[2] + (int)data[3] * 256;
+                selsParams.DK = data[0] + data[1] * 256;
+                selsParams.SEL = data[2] + data[3] * 256;
                 selsParams.ModeCode = data[4];
                 result = selsParams;
             }
@@ -204,8 +204,8 @@ namespace Brideno.Registrators
             byte[] data = ReadBytes(4);
             return new PPKTenseParams
             {
-                Cf = (int)data[0] + (int)data[1] * 256,
-                Kf = (int)data[2] + (int)data[3] * 256
+                Cf = data[0] + data[1] * 256,
+                Kf = data[2] + data[3] * 256
             };
         }
 
@@ -213,7 +213,7 @@ namespace Brideno.Registrators
         {
             SendCommand(144);
             byte[] data = ReadBytes(2);
-            int result = (int)data[0] + (int)data[1] * 256;
+            int result = data[0] + data[1] * 256;
             TenseLimit = result;
             return result;
         }
@@ -236,7 +236,7 @@ namespace Brideno.Registrators
         {
             SendCommand(147);
             byte[] data = ReadBytes(2);
-            int result = (int)data[0] + (int)data[1] * 256;
+            int result = data[0] + data[1] * 256;
             TauTense = result;
             return result;
         }
@@ -380,7 +380,7 @@ namespace Brideno.Registrators
         /// <param name="w"></param>
         public void SetWheelWidth(int w)
         {
-            WriteParam(w, (byte)2, PKKCmdParam.WheelWidth);
+            WriteParam(w, 2, PKKCmdParam.WheelWidth);
         }
         /// <summary>
         /// Задать значение ширины сельсинов в сотых долях мм.
@@ -388,7 +388,7 @@ namespace Brideno.Registrators
         /// <param name="w"></param>
         public void SetSelsWidth(int w)
         {
-            WriteParam(w, (byte)2, PKKCmdParam.SelsWidth);
+            WriteParam(w, 2, PKKCmdParam.SelsWidth);
         }
 
         /// <summary>

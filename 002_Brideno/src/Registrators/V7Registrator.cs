@@ -304,7 +304,7 @@ namespace Brideno.Registrators
                 Set_Rele(NewRele);
                 // Gain is sent with channel 0, which is outside 1..3, so CurrentGain is not
                 // touched again; the value is only pushed to the device.
-                PerformComand(new RegCommand(RegCommandType.Gain, (decimal)0, (decimal)this.CurrentGain[0]), null);
+                PerformComand(new RegCommand(RegCommandType.Gain, 0, (decimal)this.CurrentGain[0]), null);
                 OnTextMessage(StringExtentions.Loc("Vulcan-7 Connected", "Вулкан-7 подключен", null));
                 // The exchange loop starts only after relays and gain are set. _Connected is set
                 // last, so any exception above leaves the registrator marked as disconnected.
@@ -380,8 +380,8 @@ namespace Brideno.Registrators
                             get_ui(ref vu, ref vi);
                             // The ushort driver values are stored in int fields, then cast to
                             // short for RegData. Values above 32767 become negative there.
-                            CurrentU = (ushort)vu;
-                            CurrentI = (ushort)vi;
+                            CurrentU = vu;
+                            CurrentI = vi;
                             CurrentRele = get_rele();
                             CurrentDepth = get_depth();
                             CurrentNabeg = get_ddiff();
@@ -535,7 +535,7 @@ namespace Brideno.Registrators
                             var itemShort = (ushort)item;
                             data.Add((byte)(itemShort & 0xFF));
                             data.Add((byte)(itemShort >> 8));
-                            sA += " " + itemShort.ToString() + "[0x" + Convert.ToString((int)itemShort, 16).ToUpper() + "]";
+                            sA += " " + itemShort.ToString() + "[0x" + Convert.ToString(itemShort, 16).ToUpper() + "]";
                             if (len++ >= 12)
                             {
                                 sA += "\r\n";
@@ -551,10 +551,10 @@ namespace Brideno.Registrators
                             dataB.Add((byte)(k + 2));
                             dataB.Add(data[k]);
                         }
-                        dataB.Add((byte)0);
+                        dataB.Add(0);
                         dataB.Add((byte)commandParams.Length);
-                        dataB.Add((byte)1);
-                        dataB.Add((byte)0);
+                        dataB.Add(1);
+                        dataB.Add(0);
                         // Only the byte buffer reaches the driver; the req, val and ind arguments
                         // are not used by Send_CommandB.
                         Send_CommandB(0xC6, 2, 0, dataB.ToArray());

@@ -222,7 +222,7 @@ namespace Brideno.Registrators
 
 
                 bool mmNow = false;
-                decimal VT = (decimal)Reg3Config.Instance.V3TrainImmSpeed;
+                decimal VT = Reg3Config.Instance.V3TrainImmSpeed;
 
                 // DepthMinus reverses the direction of travel and Off stops it.
                 switch (this.CurrentDepth.Mode)
@@ -247,7 +247,7 @@ namespace Brideno.Registrators
                     this.CurrentSk = CurrentSk + (decimal)CurrentDepth.cm_in_sk * moveSpeed;
                     // The extra offset accumulates in proportion to travel, at 1/1000 of
                     // V3TrainNabeg per unit. Nabeg is never reset here, including by SetNewDepth.
-                    decimal deltaNabeg = (decimal)Reg3Config.Instance.V3TrainNabeg * moveSpeed / 1000;
+                    decimal deltaNabeg = Reg3Config.Instance.V3TrainNabeg * moveSpeed / 1000;
                     Nabeg += deltaNabeg;
                     CurrentNabegSK = CurrentSk + Nabeg;
                 }
@@ -356,7 +356,7 @@ namespace Brideno.Registrators
                     //Запрошена уставка глубины
                     if (f_set_new_depth)
                     {
-                        this.CurrentSk = this.CurrentNabegSK = (decimal)f_new_depth / (decimal)CurrentDepth.cm_in_sk;
+                        this.CurrentSk = this.CurrentNabegSK = f_new_depth / (decimal)CurrentDepth.cm_in_sk;
 
                         depth.depth0 = f_new_depth;
                         wait_mm = 0;
@@ -457,7 +457,7 @@ namespace Brideno.Registrators
 
                 if (now)
                 {
-                    this.CurrentNabegSK = this.CurrentSk = (decimal)(new_depth) / (decimal)CurrentDepth.cm_in_sk;
+                    this.CurrentNabegSK = this.CurrentSk = new_depth / (decimal)CurrentDepth.cm_in_sk;
                     this.LastDepthSetMM = CurrentSk;
                     if (saveMMState == false)
                     {

@@ -46,7 +46,7 @@ namespace Brideno.Registrators.Horiz
         /// <summary>
         /// Truncates toward zero, so 1.2345 m gives 1234.
         /// </summary>
-        public int LengthMM { get { return (int)(this.LengthM * (decimal)1000); } }
+        public int LengthMM { get { return (int)(this.LengthM * 1000); } }
 
         public List<HorizAsmMethod> Methods { get; set; }
         public int DevID { get; set; }
@@ -78,8 +78,8 @@ namespace Brideno.Registrators.Horiz
                 int devId = br.ReadUInt16();
                 // Lengths arrive in millimetres and are stored in metres, so a raw 2350 becomes
                 // 2.35.
-                decimal deviceLength = (decimal)br.ReadUInt16() / (decimal)1000;
-                decimal containerLength = (decimal)br.ReadUInt16() / (decimal)1000;
+                decimal deviceLength = br.ReadUInt16() / (decimal)1000;
+                decimal containerLength = br.ReadUInt16() / (decimal)1000;
                 // Zero means no attached sub; any positive value is its length in millimetres.
                 int bbrLength = br.ReadUInt16();
                 int adapterKind = br.ReadUInt16();
@@ -133,7 +133,7 @@ namespace Brideno.Registrators.Horiz
                         {
                             Name = uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(22428),
                             IsAdapter = true,
-                            DeviceLengthM = (decimal)bbrLength / (decimal)1000
+                            DeviceLengthM = bbrLength / (decimal)1000
                         };
                     }
                 }

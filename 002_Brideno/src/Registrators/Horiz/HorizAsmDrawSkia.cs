@@ -64,9 +64,9 @@ namespace Brideno.Registrators.Horiz
                 };
 
                 // One step per centimetre, covering the drawn height plus one extra metre.
-                for (int i = 0; (decimal)i < (res.PointToM(height) + decimal.One) * 100; i++)
+                for (int i = 0; i < (res.PointToM(height) + decimal.One) * 100; i++)
                 {
-                    int y = res.MtoPoint((decimal)i * decimal.One / 100) + top;
+                    int y = res.MtoPoint(i * decimal.One / 100) + top;
                     int len = 0;
 
                     // Every 10 cm a 3 px tick, every metre a 10 px tick, and a label every 2 m,
@@ -81,7 +81,7 @@ namespace Brideno.Registrators.Horiz
                         DrawCenteredText(g, (i / 100).ToString() + " м", GetCoordScaled(12), y, t);
 
                     if (len != 0)
-                        g.DrawLine(0, (float)y, (float)len, (float)y, t);
+                        g.DrawLine(0, y, len, y, t);
                 }
             }
             return bitmap;

@@ -475,7 +475,7 @@ namespace Brideno.Registrators.Horiz
                     // The value is widened to long because Convert.ToString has a base overload
                     // for long but not for UInt32. This keeps values above int.MaxValue from
                     // coming out negative.
-                    return "0x" + Convert.ToString((long)(UInt32)value, 16).ToUpper();
+                    return "0x" + Convert.ToString((UInt32)value, 16).ToUpper();
                 }
 
             return base.ConvertTo(context, culture, value, destinationType);

@@ -247,10 +247,10 @@ namespace Brideno.Registrators.Horiz
                         param.Value = "--";
                     }
                 }
-                UDAC = (int)hif.UDAC;
+                UDAC = hif.UDAC;
 
                 CurrentU = hif.U.ToString("0.00");
-                LastU = (decimal)hif.U;
+                LastU = hif.U;
                 AddChargeLOGData(hif);
                 CurrentI = hif.PowerOn ? hif.I.ToString("0.00") : "--";
                 IsPowerOn = hif.PowerOn;

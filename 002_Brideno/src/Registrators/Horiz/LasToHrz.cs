@@ -208,7 +208,7 @@ namespace Brideno.Registrators.Horiz
                             arrusH[7] = usurf;
                             for (int j = 0; j < arrusH.Length; j++)
                             {
-                                bw.Write((ushort)arrusH[j]);
+                                bw.Write(arrusH[j]);
                             }
                             bw.Write((byte)0);
                             // Parameters are written in curve order from column 2. The float is
