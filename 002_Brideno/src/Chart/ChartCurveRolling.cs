@@ -61,7 +61,7 @@ namespace Brideno.Chart
         {
             double y = CoordToScale(p.Y);
             // No ScaleFactor multiply is applied here, unlike the other curves.
-            SKPoint s = new SKPoint() { X = (float)xScale.GetCoordinatePix(width, p.X), Y = (float)yScale.GetCoordinatePix(height, y) };
+            SKPoint s = new SKPoint() { X = xScale.GetCoordinatePix(width, p.X), Y = yScale.GetCoordinatePix(height, y) };
             return s;
         }
 

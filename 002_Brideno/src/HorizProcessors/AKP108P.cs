@@ -68,7 +68,7 @@ namespace Brideno.HorizProcessors
                     for (int w = 0; w < WaveSize / 2; w++)
                     {
                         var word = data[wordStart + w];
-                        var val1 = (ushort)(word & (ushort)0xFF);
+                        var val1 = (ushort)(word & 0xFF);
                         var val2 = (ushort)(word >> 8);
                         wave[w * 2] = val1;
                         wave[w * 2 + 1] = val2;

@@ -134,7 +134,7 @@ namespace Brideno.HorizProcessors
 		public virtual int GetGainCode(byte[] data, HorizDeviceSettings s)
 		{
 			// The gain byte is masked with AcGainCodeMax, which assumes it has the form 2^n-1.
-			return (int)(data[s.AcGainByte] & s.AcGainCodeMax);
+			return data[s.AcGainByte] & s.AcGainCodeMax;
 		}
 
 		public virtual bool FrameReady(RegData rd)

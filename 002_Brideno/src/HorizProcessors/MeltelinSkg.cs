@@ -42,14 +42,14 @@ namespace Brideno.HorizProcessors
             // stay.
             if (MeltelinSkg.CalcFrameAm(sp, this.AClbrACoef[0], this.AClbrBCoef[0], this.AClbrMatrix, AReturnValue) == 0)
             {
-                data.Chanels["calc_int_tor"] = (double)AReturnValue[0];
-                data.Chanels["calc_int_ur"] = (double)AReturnValue[1];
-                data.Chanels["calc_int_cal"] = (double)AReturnValue[2];
-                data.Chanels["calc_int_gk"] = (double)AReturnValue[3];
-                data.Chanels["calc_mas_tor"] = (double)AReturnValue[4];
-                data.Chanels["calc_mas_ur"] = (double)AReturnValue[5];
-                data.Chanels["calc_mas_cal"] = (double)AReturnValue[6];
-                data.Chanels["calc_v_gk"] = (double)AReturnValue[7];
+                data.Chanels["calc_int_tor"] = AReturnValue[0];
+                data.Chanels["calc_int_ur"] = AReturnValue[1];
+                data.Chanels["calc_int_cal"] = AReturnValue[2];
+                data.Chanels["calc_int_gk"] = AReturnValue[3];
+                data.Chanels["calc_mas_tor"] = AReturnValue[4];
+                data.Chanels["calc_mas_ur"] = AReturnValue[5];
+                data.Chanels["calc_mas_cal"] = AReturnValue[6];
+                data.Chanels["calc_v_gk"] = AReturnValue[7];
             }
         }
 
@@ -60,7 +60,7 @@ namespace Brideno.HorizProcessors
         public float[] NormSp(float[] sp)
         {
             float[] numArray = new float[sp.Length];
-            float num = 60000.0f / (float)this.Cicle;
+            float num = 60000.0f / Cicle;
             for (int index = 0; index < sp.Length; ++index)
                 numArray[index] = sp[index] * num;
             return numArray;
@@ -88,7 +88,7 @@ namespace Brideno.HorizProcessors
         public override void ChannelsCalculated(RegistredData data, RegData raw)
         {
             // k_stim is the cycle in seconds, for example 125 gives 0.125.
-            data.Chanels["k_stim"] = (double)this.Cicle / 1000.0;
+            data.Chanels["k_stim"] = Cicle / 1000.0;
             if (this.ClbLoaded && data.FloatArray.ContainsKey("SPCH"))
             {
                 float[] sp = this.NormSp(data.FloatArray["SPCH"]);

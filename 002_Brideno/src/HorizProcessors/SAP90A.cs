@@ -36,7 +36,7 @@ namespace Brideno.HorizProcessors
 			{
 				return true;
 			}
-			int frame = (int)ValueAt(rd.DataB, 2);
+			int frame = ValueAt(rd.DataB, 2);
 			if (!this.conditions.ContainsKey(frame))
 			{
 				return false;
@@ -46,7 +46,7 @@ namespace Brideno.HorizProcessors
 
 		public override void ProcessData(RegData rd, HorizDeviceSettings s)
 		{
-			int frame = (int)ValueAt(rd.DataB, 2);
+			int frame = ValueAt(rd.DataB, 2);
 			ushort[] array;
 			if (!this.buffers.ContainsKey(frame))
 			{
@@ -95,7 +95,7 @@ namespace Brideno.HorizProcessors
 		}
 		private int GetNumber(RegData rd)
 		{
-			return (int)ValueAt(rd.DataB, 1);
+			return ValueAt(rd.DataB, 1);
 		}
 		private static ushort ValueAt(ushort[] data, int index)
 		{

@@ -48,8 +48,8 @@ namespace Brideno.MIR
             double Rist = p.Data[9];
             double Ampl = p.Data[RasNum];
             double GK = p.Data[7];
-            ushort LM0 = (ushort)p.Data[2];
-            ushort LM1 = (ushort)p.Data[10];
+            ushort LM0 = p.Data[2];
+            ushort LM1 = p.Data[10];
             double Vl = p.Data[VLNum];
 
             double b0 = Consts["K0TM"];

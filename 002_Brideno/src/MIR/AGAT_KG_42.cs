@@ -22,7 +22,7 @@ namespace Brideno.MIR
             double Tm = p.Data[5];
             double StaticP = p.Data[0];
             double T = p.Data[1];
-            ushort LM = (ushort)p.Data[2];
+            ushort LM = p.Data[2];
             ushort LM0 = (ushort)(LM >> 8);
             ushort LM1 = (ushort)(LM & 0xff);
             double GK = p.Data[7];
@@ -69,7 +69,7 @@ namespace Brideno.MIR
             double T = p.Data[1];
             // Channel 2 packs two levels: the high byte is the minimum and the low byte is the
             // maximum.
-            ushort LM = (ushort)p.Data[2];
+            ushort LM = p.Data[2];
             ushort LM0 = (ushort)(LM>>8);
             ushort LM1 = (ushort)(LM & 0xff);
             double GK = p.Data[7];

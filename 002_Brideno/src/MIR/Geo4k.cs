@@ -65,7 +65,7 @@ namespace Brideno.MIR
             {
                 { "T",Calc(p,0,"T") },
                 { "P",Calc(p,1,"P") },
-                { "LM",(double)p.Data[2]},
+                { "LM",p.Data[2]},
                 { "Q",Calc(p,3,"Q")},
                 { "GK",Calc(p,4,"GK")},
                 { "STI",Calc(p,5,"STI")},

@@ -173,7 +173,7 @@ namespace Brideno.MIR
                     // A short final sector is ignored.
                     while (fs.Position < fs.Length)
                     {
-                        float percent = ((float)fs.Position / (float)fs.Length) * 100;
+                        float percent = (fs.Position / (float)fs.Length) * 100;
                         Progress.SetValue((int)percent);
                         // Cancelling stops reading. The partly filled last block is still
                         // written below, so counted packets can be fetched by GetPaket.
@@ -189,8 +189,8 @@ namespace Brideno.MIR
                                 // completely, so they are neither counted nor raised as events.
                                 if (sector.DateTime != null)
                                 {
-                                    if (!Serrials.Contains((int)p.SerialNum))
-                                        Serrials.Add((int)p.SerialNum);
+                                    if (!Serrials.Contains(p.SerialNum))
+                                        Serrials.Add(p.SerialNum);
 
                                     p.date = sector.GetDate();
                                     p.time = sector.GetTime((byte)p.SecCount);
@@ -324,8 +324,8 @@ namespace Brideno.MIR
                                 {
                                     if (p.CommState != CommState.Invalid)
                                     {
-                                        if (!serr.Contains((int)p.SerialNum)) 
-                                            serr.Add((int)p.SerialNum);
+                                        if (!serr.Contains(p.SerialNum)) 
+                                            serr.Add(p.SerialNum);
                                     }
                                     else CountErrorPacket++;
                                     // The counter check continues across sectors, and invalid

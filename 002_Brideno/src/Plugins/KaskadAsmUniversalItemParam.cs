@@ -29,7 +29,7 @@ namespace Brideno.Plugins
             // BinaryWriter stores each ushort little-endian, so byte N of the frame is the low or
             // high byte of word N / 2. Example: SNOffset 10 puts the read at byte 14, which is the
             // low byte of word 7 followed by its high byte.
-            ms.Position = (long)(SNOffset + 4);
+            ms.Position = SNOffset + 4;
 
             // Reads two bytes starting SNOffset + 4 bytes into the frame. Past the end of the
             // written data, ReadUInt16 throws EndOfStreamException.
@@ -63,7 +63,7 @@ namespace Brideno.Plugins
                 return null;
             }
 
-            ms.Position = (long)count;
+            ms.Position = count;
 
             // Bytes above 0x7F decode to '?' under Encoding.ASCII, so the regex sees that
             // character in place of the raw byte.

@@ -68,7 +68,7 @@ namespace Brideno.Plugins
                     // doubled.
                     item.WaveStartChannel = StartWord + 2;
                     item.WaveLengthChannel = len * 2;
-                    item.EndViewMks = (int)((decimal)item.StartViewMks + item.Delta * (decimal)item.WaveLengthChannel);
+                    item.EndViewMks = (int)(item.StartViewMks + item.Delta * item.WaveLengthChannel);
                 }
             }
         }
@@ -86,7 +86,7 @@ namespace Brideno.Plugins
                     item.WaveStartChannel = StartWord + 2 + len * i + 1;
                     item.WaveLengthChannel = len;
                     // The end time is the start time plus Delta per channel, truncated to an int.
-                    item.EndViewMks = (int)((decimal)item.StartViewMks + item.Delta * (decimal)len);
+                    item.EndViewMks = (int)(item.StartViewMks + item.Delta * len);
                 }
             }
         }

@@ -223,7 +223,7 @@ namespace BrineNor.Horiz
                     // The registrator is read in 1024-byte sectors: 30 blocks of 128 bytes give
                     // 3840 / 1024 + 1 = 4.75, truncated to 4 sectors.
                     int sec = streemStart / 1024;
-                    int secl = (int)((decimal)dataNum * (decimal)size / 1024 + 1);
+                    int secl = (int)(dataNum * (decimal)size / 1024 + 1);
                     var memStream = new MemoryStream(registrator.ReadFilePart(sec, secl, HrzFileInfo));
                     memStream.Position = 0;
                     var reader = new BinaryReader(memStream);

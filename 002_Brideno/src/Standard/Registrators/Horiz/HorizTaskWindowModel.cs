@@ -312,7 +312,7 @@ namespace Brideno.Standard.Registrators.Horiz
                 // plus 10240 bytes of reserve. Example: a 64-byte block over one hour (3600 s) at
                 // 250 ms gives 64 × 3600 × 1000 / 250 = 921600 bytes, plus 10240 = 931840, which
                 // must not exceed CapacityBytes.
-                if (((decimal)settings.FileBlockSize) * total_sec * 1000 / SelectedPeriod + 10240 > this.Horiz.CurrentModuleState.Calibrations.CapacityBytes)
+                if (settings.FileBlockSize * total_sec * 1000 / SelectedPeriod + 10240 > this.Horiz.CurrentModuleState.Calibrations.CapacityBytes)
                 {
                     error_str += StringExtentions.Loc("Insufficient memory space in the recorder\r\nReduce the recording duration or the device polling period\r\n",
                                                       "Недостаточно места в памяти регистратора\r\nУменьшите время регистрации либо период опроса прибора\r\n", null);
@@ -640,7 +640,7 @@ namespace Brideno.Standard.Registrators.Horiz
                 // shorter than that. Example: Cicle 300 gives 300/125 = 2.4, rounded to 2, so n =
                 // 250 and 125 is dropped. If n is above 3000, VisiblePeriods ends up empty and the
                 // indexing below throws.
-                int n = (int)Math.Round((decimal)s.Cicle / 125M) * 125;
+                int n = (int)Math.Round(s.Cicle / 125M) * 125;
                 VisiblePeriods.Clear();
                 foreach (int p in Periods)
                 {
