@@ -39,21 +39,21 @@ namespace Brideno
                 // is reset before the XORs.
                 Crc8Tmp = 0;
                 if ((b & 0x01) != 0)
-                    Crc8Tmp ^= (byte)0x5e;
+                    Crc8Tmp ^= 0x5e;
                 if ((b & 0x02) != 0)
-                    Crc8Tmp ^= (byte)0xbc;
+                    Crc8Tmp ^= 0xbc;
                 if ((b & 0x04) != 0)
-                    Crc8Tmp ^= (byte)0x61;
+                    Crc8Tmp ^= 0x61;
                 if ((b & 0x08) != 0)
-                    Crc8Tmp ^= (byte)0xc2;
+                    Crc8Tmp ^= 0xc2;
                 if ((b & 0x10) != 0)
-                    Crc8Tmp ^= (byte)0x9d;
+                    Crc8Tmp ^= 0x9d;
                 if ((b & 0x20) != 0)
-                    Crc8Tmp ^= (byte)0x23;
+                    Crc8Tmp ^= 0x23;
                 if ((b & 0x40) != 0)
-                    Crc8Tmp ^= (byte)0x46;
+                    Crc8Tmp ^= 0x46;
                 if ((b & 0x80) != 0)
-                    Crc8Tmp ^= (byte)0x8c;
+                    Crc8Tmp ^= 0x8c;
             }
             return Crc8Tmp;
         }

@@ -167,7 +167,7 @@ namespace Brideno
                         var u4 = br2.ReadByte();
 
                         // Millimetres become hundredths of a metre: 12345 mm gives 1235 (rounded).
-                        var dp_100 = (int)Math.Round(((double)dp_mm / 10.0));
+                        var dp_100 = (int)Math.Round((dp_mm / 10.0));
                         // The first frame at a given depth is kept.
                         if (!this.Data.ContainsKey(dp_100))
                         {

@@ -42,12 +42,12 @@ namespace Brideno
             var mw = new BinaryWriter(ms);
             mw.Write(Encoding.GetEncoding(866).GetBytes("FKD "));                        
             mw.Write((short)0);
-            mw.Write((short)(Int16)(p1.Delta));
-            mw.Write((short)(Int16)(p1.Begin)); 
-            mw.Write((short)(Int16)(r1.Params.End));
+            mw.Write((Int16)(p1.Delta));
+            mw.Write((Int16)(p1.Begin)); 
+            mw.Write((Int16)(r1.Params.End));
             // Record length field: three bytes per two samples, plus header sizes; 1000 bytes of
             // data give 1500 + 120 = 1620.
-            var dl = (short)((int)((r1.DataSize * 2 * 3 / 4) + 40 + 80));
+            var dl = (short)((r1.DataSize * 2 * 3 / 4) + 40 + 80);
             mw.Write(dl);
             mw.Write((short)p1.Step);
             mw.Write((short)0);
@@ -88,8 +88,8 @@ namespace Brideno
                         pw.Write((Int16)0); //padding
                         // Depth is stored as an integer in hundredths: 1234.56 becomes 123456.
                         pw.Write((int)(i * 100));
-                        pw.Write((int)0);
-                        pw.Write((int)0);
+                        pw.Write(0);
+                        pw.Write(0);
 
                         for (int k = 0; k < 8; k++)
                         {
@@ -142,8 +142,8 @@ namespace Brideno
                 var hb2 = (byte)(v2 >> 8);
 
                 var b1 = (byte)((hb1 & 15) << 4 | (hb2 & 15));
-                var b2 = (byte)lb1;
-                var b3 = (byte)lb2;
+                var b2 = lb1;
+                var b3 = lb2;
                 ret.WriteByte(b1);
                 ret.WriteByte(b2);
                 ret.WriteByte(b3);

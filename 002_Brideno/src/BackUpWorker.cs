@@ -45,7 +45,7 @@ namespace Brideno
                     s += f.Length;
                 }
             }
-            return Math.Round((double)s / 1024.0 / 1024.0, 2);
+            return Math.Round(s / 1024.0 / 1024.0, 2);
         }
     }
     

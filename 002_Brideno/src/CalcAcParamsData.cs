@@ -162,7 +162,7 @@ namespace Brideno
             // Converts microseconds to sample units using the same WaveStartMks and Delta that
             // MksByTime uses in reverse. A negative blockTimeMks still yields a value here, but
             // Ready stays false, so CalcParamsPorog starts from Start instead.
-            BlockTime = (int)((decimal)(blockTimeMks - ac.WaveStartMks) / ac.Delta);
+            BlockTime = (int)((blockTimeMks - ac.WaveStartMks) / ac.Delta);
             Start = Math.Min(start, end);
             // Runs last because it reads Start, End, Ready, BlockTime and DataInterpol, which must
             // all be set first.

@@ -57,7 +57,7 @@ public class LimitedDoubleConverter : NormDoubleConverter
 			if (limiterAttribute != null)
 			{
 				// On a parse failure a double property gets Default, boxed as double.
-				result = (double)limiterAttribute.Default;
+				result = limiterAttribute.Default;
 			}
 			else
 			{
@@ -162,7 +162,7 @@ public class NormDecimalConverter : DecimalConverter
 		if (context != null)
 		{
 			Type propertyType = context.PropertyDescriptor.PropertyType;
-			bool isNullable = propertyType.IsValueType && Nullable.GetUnderlyingType(propertyType) != (Type)null;
+			bool isNullable = propertyType.IsValueType && Nullable.GetUnderlyingType(propertyType) != null;
 			// On a nullable property, blank or whitespace-only text clears the value to null
 			// instead of failing to parse.
 			if (isNullable && value is string && ((string)value).Trim().Length == 0)

@@ -24,7 +24,7 @@ namespace Brideno
 
         public static Color ToDrawingColor(this SKColor color)
         {
-            return Color.FromArgb((int)color.Alpha, (int)color.Red, (int)color.Green, (int)color.Blue);
+            return Color.FromArgb(color.Alpha, color.Red, color.Green, color.Blue);
         }
     }
 }

@@ -707,7 +707,7 @@ namespace Brideno
                 int startDepth = intInfo.Direction == RecDirection.Up ? (int)intInfo.Diapason.Up : (int)intInfo.Diapason.Down;
                 if (zDelta > 0 && Math.Abs(z2.Depth - startDepth) > sensivelity)
                 {
-                    int delta = (int)((double)zDelta * (double)(z2.Depth - startDepth) / (z1.Depth - z2.Depth));
+                    int delta = (int)(zDelta * (double)(z2.Depth - startDepth) / (z1.Depth - z2.Depth));
                     int trueZn = z2.RecZone + delta * zonesDelta;
 
                     if (delta > 0 && !zones.ContainsKey(trueZn))
@@ -739,7 +739,7 @@ namespace Brideno
                                 {
                                     dep = prev.Value.Depth + delta2 * (zone.Depth - prev.Value.Depth) / delta1;
                                 }
-                                var dt = prev.Value.Time.AddMilliseconds((double)delta2 / (double)delta1 * ((zone.Time - prev.Value.Time).TotalMilliseconds));
+                                var dt = prev.Value.Time.AddMilliseconds(delta2 / (double)delta1 * ((zone.Time - prev.Value.Time).TotalMilliseconds));
                                 var z1 = new DepthMT(n, dep, dt);
                                 if (!zones3.ContainsKey(n))
                                 {

@@ -185,11 +185,11 @@ namespace Brideno
             else
             {
                 GDF.Params.Format = 3;
-                GDF.Params.Begin = (decimal)(Delay);
+                GDF.Params.Begin = Delay;
                 // End is inclusive, so Delay + Time - 1 is the last time; for example, delay 100
                 // and time 500 give 599.
-                GDF.Params.End = (decimal)(Delay + Time - 1);
-                GDF.Params.Delta = (decimal)(Step);
+                GDF.Params.End = Delay + Time - 1;
+                GDF.Params.Delta = Step;
             }
             GDF.Params.Step = step;
             GDF.SetStartDepth(MinDepth);

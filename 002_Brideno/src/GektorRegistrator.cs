@@ -275,7 +275,7 @@ namespace Brideno
                 for (ushort i = 0; i < n; i++)
                 {
                     ushort v = i;
-                    if (!ushort.TryParse(chanNums[(int)i].Trim(), out v) || v < 1 || v > 16)
+                    if (!ushort.TryParse(chanNums[i].Trim(), out v) || v < 1 || v > 16)
                         throw new ArgumentException("Неверно указаны номера каналов АЦП: " + pos);
                     param[i + nPos] = (ushort)(v - 1);
                 }

@@ -25,7 +25,7 @@ namespace Brideno
         /// Initialize object
         /// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public GlobalizedPropertyDescriptor(PropertyDescriptor basePropertyDescriptor) : base((MemberDescriptor) basePropertyDescriptor)
+		public GlobalizedPropertyDescriptor(PropertyDescriptor basePropertyDescriptor) : base(basePropertyDescriptor)
 		{
             // Start empty rather than null because Init tests Length on these fields.
             _table = "";

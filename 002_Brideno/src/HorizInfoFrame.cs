@@ -67,7 +67,7 @@ namespace Brideno
             {
                 return RegData.DataA[10];
             }
-            set { RegData.DataA[10] = (ushort)value; }
+            set { RegData.DataA[10] = value; }
         }
         public RegData RegData
         {
@@ -108,15 +108,15 @@ namespace Brideno
         public UInt32 ChargeTimeCounter
         {
             // Low word comes first: DataA[11]=0x0001, DataA[12]=0x0002 gives 0x00020001 = 131073.
-            get { return ((UInt32)RegData.DataA[11] | ((UInt32)RegData.DataA[12] << 16)); }
+            get { return (RegData.DataA[11] | ((UInt32)RegData.DataA[12] << 16)); }
         }
         public UInt32 ChargeCapacity
         {
-            get { return ((UInt32)RegData.DataA[13] | ((UInt32)RegData.DataA[14] << 16)); }
+            get { return (RegData.DataA[13] | ((UInt32)RegData.DataA[14] << 16)); }
         }
         public UInt32 DisChargeCapacity
         {
-            get { return ((UInt32)RegData.DataA[15] | ((UInt32)RegData.DataA[16] << 16)); }
+            get { return (RegData.DataA[15] | ((UInt32)RegData.DataA[16] << 16)); }
         }
         public int Reg_RecNum
         {

@@ -164,7 +164,7 @@ namespace Brideno
         /// The registrator's operating time, read from its calibration block (ITime, seconds); none
         /// while no calibration has been read.
         /// </summary>
-        public TimeSpan? RunningTime => Calibrations == null ? (TimeSpan?)null : TimeSpan.FromSeconds(Calibrations.ITime);
+        public TimeSpan? RunningTime => Calibrations == null ? null : TimeSpan.FromSeconds(Calibrations.ITime);
 
         /// <summary>
         /// Clears only what belongs to the attached device. Switches, gain, mode, charge mode,

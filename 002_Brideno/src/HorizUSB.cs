@@ -127,21 +127,21 @@ namespace Brideno
 			buf = br.ReadBytes(blockSize);
 			// The block sent with value 1 marks the start of the image. Every following block is
 			// sent with value 0.
-			vendor_request((byte) 0xC2, 1, index, buf.Length, buf, TransferDirection.DIR_TO_DEVICE, "First block");
+			vendor_request(0xC2, 1, index, buf.Length, buf, TransferDirection.DIR_TO_DEVICE, "First block");
 
 			int count = 0;
 			int readed;
 			do
 			{
 				await Progress.SetValueAsync (ms.Position, ms.Length);
-				Console.WriteLine (string.Format ("{0} %", (100 * (decimal)ms.Position / (decimal)ms.Length)));
+				Console.WriteLine (string.Format ("{0} %", (100 * (decimal)ms.Position / ms.Length)));
 				readed = br.Read(buf, 0, blockSize);
-				vendor_request((byte)0xC2, 0, index, readed, buf, TransferDirection.DIR_TO_DEVICE, "Block N " + count++);
+				vendor_request(0xC2, 0, index, readed, buf, TransferDirection.DIR_TO_DEVICE, "Block N " + count++);
 			} while (readed == blockSize);
 
 			// The status read reuses buf, so only buf[0] holds the fresh reply. The rest may still
 			// contain firmware bytes.
-			vendor_request ((byte)0xC3, 0, index, 8, buf, TransferDirection.DIR_FROM_DEVICE, "Test load " + Path.GetFileName(fileName));
+			vendor_request (0xC3, 0, index, 8, buf, TransferDirection.DIR_FROM_DEVICE, "Test load " + Path.GetFileName(fileName));
 
 			if (buf[0] != 0)
 			{
@@ -256,7 +256,7 @@ namespace Brideno
 			{
 				IntPtr bufptr = (IntPtr)dataptr;
 				// The native call expects direction as 0 or 1, not the 0x80 bit.
-				byte ldir = (byte)((byte)dir==0 ? 0 : 1 );
+				byte ldir = (byte)(dir == 0 ? 0 : 1 );
 				if (!DllVendorRequest(request, value,index,len,bufptr,ldir))
 				{
 					throw new Exception("Ошибка записи vendor_request");
@@ -497,8 +497,8 @@ namespace Brideno
 			{
 				CyControlEndPoint endPoint = _Device.ControlEndPt;
 
-				endPoint.Target = (byte)0x00;
-				endPoint.ReqCode = (byte)request;
+				endPoint.Target = 0x00;
+				endPoint.ReqCode = request;
 				endPoint.Value = value;
 				endPoint.Index = index;
 
@@ -512,7 +512,7 @@ namespace Brideno
 				{
 					status = endPoint.Read(ref buf, ref len1);
 				}
-				else if ((byte)dir == 0)
+				else if (dir == 0)
 				{
 					status = endPoint.Write(ref buf, ref len1);
 				}

@@ -105,11 +105,11 @@ namespace Brideno
         {
             try
             {
-                var blockSize = (int)hrzFileInfo.Header.BlockSize;
+                var blockSize = hrzFileInfo.Header.BlockSize;
                 using (System.IO.FileStream fs = System.IO.File.Open(hrzFileInfo.FullFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     // The file is a 1024-byte header followed by fixed-size blocks.
-                    var blockCount = (long)(fs.Length - 1024) / blockSize;
+                    var blockCount = (fs.Length - 1024) / blockSize;
                     byte[] buffer;
                     // At least 20 blocks are needed so that block 10 and block count−10 differ and
                     // the ten blocks at each end are skipped.
@@ -119,12 +119,12 @@ namespace Brideno
                     }
                     buffer = new byte[blockSize];
                     fs.Seek(1024 + blockSize * 10, System.IO.SeekOrigin.Begin);
-                    long firstPosition = (long)fs.Position;
+                    long firstPosition = fs.Position;
                     fs.Read(buffer, 0, blockSize);
                     Brideno.HrzFrameTime firstTime = new Brideno.HrzFrameTime(buffer);
 
                     fs.Seek(1024 + (blockCount - 10) * blockSize, System.IO.SeekOrigin.Begin);
-                    long lastPosition = (long)fs.Position;
+                    long lastPosition = fs.Position;
                     fs.Read(buffer, 0, blockSize);
                     Brideno.HrzFrameTime lastTime = new Brideno.HrzFrameTime(buffer);
 
@@ -136,7 +136,7 @@ namespace Brideno
                     {
                         return defaultStep;
                     }
-                    var blocksBetween = (long)(lastPosition - firstPosition) / blockSize;
+                    var blocksBetween = (lastPosition - firstPosition) / blockSize;
                     // Blocks 10 and 90 are 80 blocks apart. Times 8 s apart then give a step of
                     // 0.1 s.
                     return (lastTime.Time - firstTime.Time).TotalSeconds / blocksBetween;
@@ -189,10 +189,10 @@ namespace Brideno
             decimal asmShift = 0;
             if (Reg3Config.Instance.ShiftAsmLenght)
             {
-                asmShift = (decimal)hrzFileInfo.Header.Asm.TotalLengthM;
+                asmShift = hrzFileInfo.Header.Asm.TotalLengthM;
             }
 
-            decimal asmOffset = (decimal)hrzFileInfo.Header.GetAsmOffsetM();
+            decimal asmOffset = hrzFileInfo.Header.GetAsmOffsetM();
 
             foreach (var curve in plt.Curves)
             {
@@ -322,7 +322,7 @@ namespace Brideno
                     // settings say.
                     if (hrzFileInfo.Header.BlockSize <= 128)
                     {
-                        newBlockSize = (int)hrzFileInfo.Header.BlockSize;
+                        newBlockSize = hrzFileInfo.Header.BlockSize;
                     }
 
                     System.IO.BinaryReader br = new System.IO.BinaryReader(fs);

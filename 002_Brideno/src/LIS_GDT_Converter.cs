@@ -161,8 +161,8 @@ namespace Brideno
 
                     // Depths are also stored in hundredths. This assumes LisData is non-empty,
                     // since indexing [0] on an empty list throws.
-                    double localRoof = (double)(LisData[0].Depth) / 100;
-                    double localFoot = (double)(LisData[LisData.Count - 1].Depth) / 100;
+                    double localRoof = LisData[0].Depth / 100;
+                    double localFoot = LisData[LisData.Count - 1].Depth / 100;
 
                     // The last record holds FramesCount frames. The true far end lies
                     // (FramesCount-1) steps beyond its depth, in the direction of travel.

@@ -109,7 +109,7 @@ namespace Brideno
                     width = (int)plt.GetRoad(lc.Road).RoadWidth / 2;
                 }
                 // For example, road 3 with width 50 gives an offset of 100, and road 1 gives 0.
-                decimal off = (decimal)((lc.Road - 1) * width);
+                decimal off = (lc.Road - 1) * width;
 
                 sb.AppendLine($"[{lc.Mnemonic}]");
                 sb.AppendLine($"COL={iCol}");

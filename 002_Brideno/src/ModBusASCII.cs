@@ -148,7 +148,7 @@ namespace Brideno
             v -= (byte)'0';
             if (v > 41) return (byte)((v) - 39);
             if (v > 9) return (byte)(v - 7);
-            return (byte)(v);
+            return v;
         }
     }
 }

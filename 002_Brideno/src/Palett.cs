@@ -79,7 +79,7 @@ namespace Brideno
             Byte g = (Byte)(c1.G + (c2.G - c1.G) * k);
             Byte b = (Byte)(c1.B + (c2.B - c1.B) * k);
 
-            return unchecked((Int32)0xff000000) | ((Int32)r << 16) | (((Int32)g) << 8) | ((Int32)b);
+            return unchecked((Int32)0xff000000) | (r << 16) | (g << 8) | b;
         }
     }
 

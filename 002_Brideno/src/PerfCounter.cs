@@ -34,7 +34,7 @@ namespace Brideno
             }
             this._reporter.Stop();
 
-            var wds = (float)this._reporter.ElapsedMilliseconds / 1000.0f;
+            var wds = _reporter.ElapsedMilliseconds / 1000.0f;
 
             return wds;
         }

@@ -29,11 +29,11 @@ namespace Brideno
 			{
 				propertyDescriptorArray = new PropertyDescriptor[((float[])value).Length];
 				num = 0;
-				while (num < (int)propertyDescriptorArray.Length)
+				while (num < propertyDescriptorArray.Length)
 				{
 					// Only an array of exactly 3 items gets gain names ("1".."3"); any other
 					// length uses threshold names, which throw past 6 items.
-					if ((int)propertyDescriptorArray.Length != 3)
+					if (propertyDescriptorArray.Length != 3)
 					{
 						str = this.GetPorogName(num);
 					}
@@ -110,7 +110,7 @@ namespace Brideno
 			{
 				return base.ConvertTo(context, culture, value, destinationType);
 			}
-			if (destinationType == (Type)null)
+			if (destinationType == null)
 			{
 				throw new ArgumentNullException("destinationType");
 			}
@@ -161,7 +161,7 @@ namespace Brideno
 				if (component is float[])
 				{
 					float[] singleArray = (float[])component;
-					if ((int)singleArray.Length <= this.index)
+					if (singleArray.Length <= this.index)
 					{
 						// An index beyond the array length reads as null rather than throwing.
 						return null;
@@ -178,7 +178,7 @@ namespace Brideno
 				if (component is float[])
 				{
 					singleArray = (float[])component;
-					if ((int)singleArray.Length > this.index)
+					if (singleArray.Length > this.index)
 					{
 						if (value is float)
 						{

@@ -308,7 +308,7 @@ namespace Brideno
             ValE = (uint)(ValE + (MaxValue + 1) * ValCE);
 
             // Изменение
-            var Summ = (double)(ValE - ValB) / (double)(CntE - CntB);
+            var Summ = (ValE - ValB) / (double)(CntE - CntB);
             if (NoImp)
             {
                 CurrentValue = Summ;

@@ -440,7 +440,7 @@ namespace Brideno
                 case 4:
                     return SetSingn32((int)val, ct);
                 default:
-                    return SetSingn16((ushort)(Byte)val, ct);
+                    return SetSingn16((Byte)val, ct);
             }
 
         }

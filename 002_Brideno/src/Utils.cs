@@ -114,7 +114,7 @@ namespace Brideno
                 foreach (DriveInfo d in DriveInfo.GetDrives())
                 {
                     if (d.IsReady && string.Equals(d.Name.TrimEnd('\\', '/'), drive.TrimEnd('\\', '/'), StringComparison.OrdinalIgnoreCase))
-                        return (decimal)d.AvailableFreeSpace / (decimal)Math.Pow(1024, 2);
+                        return d.AvailableFreeSpace / (decimal)Math.Pow(1024, 2);
                 }
             }
             catch

@@ -118,7 +118,7 @@ namespace Brideno
                             if (curEndpt.Attributes == 0)
                             {
                                 CyControlEndPoint EP0 = curEndpt as CyControlEndPoint;
-                                byte reqType = (byte)t.bReqType;
+                                byte reqType = t.bReqType;
                                 EP0.Target = (byte)(reqType & TTransaction.ReqType_TGT_MASK);
                                 EP0.ReqType = (byte)(reqType & TTransaction.ReqType_TYPE_MASK);
                                 EP0.Direction = (byte)(reqType & TTransaction.ReqType_DIR_MASK);
@@ -1334,7 +1334,7 @@ namespace Brideno
             {
                 // Test samples are written at most once per 500 ms, and a time line is added every
                 // 50 written samples.
-                if (((TimeSpan)(DateTime.Now - PowerTestLastTme)).TotalMilliseconds > 500)
+                if ((DateTime.Now - PowerTestLastTme).TotalMilliseconds > 500)
                 {
                     PowerTestLogCount++;
                     var sb = new StringBuilder();

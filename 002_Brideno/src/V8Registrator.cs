@@ -111,7 +111,7 @@ namespace Brideno
 
                     for (int i = 0; i < packCount; i++)
                     {
-                        Progress.SetValue((decimal)i, (decimal)packCount);
+                        Progress.SetValue(i, packCount);
                         byte[] bbb = R.ReadBytes(packLength);
 
                         // The first packet is tagged "config_start" and reports an event. Middle

@@ -116,29 +116,29 @@ namespace Brideno
                         // text. A missing argument throws IndexOutOfRangeException.
                         int kedrsti_kanal = Convert.ToInt16(parsed[i + 1]);
                         int kedrsti_posled = Convert.ToInt16(parsed[i + 2]);
-                        _Commands.Add(new RegCommand(RegCommandType.DramenoSTI, new decimal[] { (decimal)kedrsti_kanal, (decimal)kedrsti_posled }));
+                        _Commands.Add(new RegCommand(RegCommandType.DramenoSTI, new decimal[] { kedrsti_kanal, kedrsti_posled }));
                         i += 2;
                         break;
                     case "setui":
                         int ui_kanal = Convert.ToInt16(parsed[i + 1]);
                         int ui_posled = Convert.ToInt16(parsed[i + 2]);
-                        _Commands.Add(new RegCommand(RegCommandType.UI, new decimal[] { (decimal)ui_kanal, (decimal)ui_posled }));
+                        _Commands.Add(new RegCommand(RegCommandType.UI, new decimal[] { ui_kanal, ui_posled }));
                         i += 2;
                         break;
                     case "setuin":
                         int uin_kanal = Convert.ToInt16(parsed[i + 1]);
                         int uin_posled = Convert.ToInt16(parsed[i + 2]);
-                        _Commands.Add(new RegCommand(RegCommandType.UIN, new decimal[] { (decimal)uin_kanal, (decimal)uin_posled }));
+                        _Commands.Add(new RegCommand(RegCommandType.UIN, new decimal[] { uin_kanal, uin_posled }));
                         i += 2;
                         break;
                     case "incu":
                         int incu_kanal = Convert.ToInt16(parsed[i + 1]);
-                        _Commands.Add(new RegCommand(RegCommandType.IncU, new decimal[] { (decimal)incu_kanal }));
+                        _Commands.Add(new RegCommand(RegCommandType.IncU, new decimal[] { incu_kanal }));
                         i += 1;
                         break;
                     case "inci":
                         int inci_kanal = Convert.ToInt16(parsed[i + 1]);
-                        _Commands.Add(new RegCommand(RegCommandType.IncI, new decimal[] { (decimal)inci_kanal }));
+                        _Commands.Add(new RegCommand(RegCommandType.IncI, new decimal[] { inci_kanal }));
                         i += 1;
                         break;
                     case "sleep":
@@ -239,7 +239,7 @@ namespace Brideno
                             try
                             {
                                 int val = Convert.ToInt32(value, DecHex);
-                                bytesPrm[n] = (decimal)val;
+                                bytesPrm[n] = val;
                                 nPrm++;
                             }
                             catch (FormatException)
@@ -275,7 +275,7 @@ namespace Brideno
                             try
                             {
                                 int val = Convert.ToInt32(value, DecHex);
-                                kaskadValues[n] = (decimal)val;
+                                kaskadValues[n] = val;
                                 kaskadCount++;
                             }
                             catch (FormatException)
@@ -372,7 +372,7 @@ namespace Brideno
                         {
                             int adrl = adrData[k];
                             int vall = adrData[k+1];
-                            writeData.AddRange(new decimal[] { (decimal)adrl, (decimal)(vall & 0xFF), (decimal)(adrl + 1), (decimal)((vall >> 8) & 0xFF) });
+                            writeData.AddRange(new decimal[] { adrl, vall & 0xFF, adrl + 1, (vall >> 8) & 0xFF });
                         }
                         writeAdrCommand.Param = writeData.ToArray();
                         _Commands.Add(writeAdrCommand);
@@ -394,7 +394,7 @@ namespace Brideno
                             try
                             {
                                 int val = Convert.ToInt32(value, DecHex);
-                                comandBValues[n] = (decimal)val;
+                                comandBValues[n] = val;
                                 comandBCount++;
                             }
                             catch (FormatException)
@@ -426,21 +426,21 @@ namespace Brideno
                     case "aktorui":
                         int aktorui_kanal = Convert.ToInt16(parsed[i + 1]);
                         int aktorui_posled = Convert.ToInt16(parsed[i + 2]);
-                        _Commands.Add(new RegCommand(RegCommandType.AktorUI, new decimal[] { (decimal)aktorui_kanal, (decimal)aktorui_posled }));
+                        _Commands.Add(new RegCommand(RegCommandType.AktorUI, new decimal[] { aktorui_kanal, aktorui_posled }));
                         i += 2;
                         break;
 
                     case "gekatui":
                         int gekatui_kanal = Convert.ToInt16(parsed[i + 1]);
                         int gekatui_posled = Convert.ToInt16(parsed[i + 2]);
-                        _Commands.Add(new RegCommand(RegCommandType.GekatUI, new decimal[] { (decimal)gekatui_kanal, (decimal)gekatui_posled }));
+                        _Commands.Add(new RegCommand(RegCommandType.GekatUI, new decimal[] { gekatui_kanal, gekatui_posled }));
                         i += 2;
                         break;
 
                     case "yasonui":
                         int yasonui_kanal = Convert.ToInt16(parsed[i + 1]);
                         int yasonui_posled = Convert.ToInt16(parsed[i + 2]);
-                        _Commands.Add(new RegCommand(RegCommandType.TalrezoUI, new decimal[] { (decimal)yasonui_kanal, (decimal)yasonui_posled }));
+                        _Commands.Add(new RegCommand(RegCommandType.TalrezoUI, new decimal[] { yasonui_kanal, yasonui_posled }));
                         i += 2;
                         break;
                     default:

@@ -42,7 +42,7 @@ namespace Brideno
 			var files = affList.Where(f => Path.GetFileNameWithoutExtension(f).ToLower().Contains("china"));
 			var affFiles = affList.Where(f => !Path.GetFileNameWithoutExtension(f).ToLower().Contains("china"));
 
-			if ((int)Reg3Config.Instance.V6DepthSensorType == 0)
+			if (Reg3Config.Instance.V6DepthSensorType == 0)
 			{
 				return Path.GetFileName(affFiles.FirstOrDefault());
 			}
@@ -189,7 +189,7 @@ namespace Brideno
 
 				for (int i = 1; i <= CurrentGain.Length; i++)
 				{
-					PerformComand(new RegCommand(RegCommandType.Gain, (decimal)i, (decimal)CurrentGain[i - 1]));
+					PerformComand(new RegCommand(RegCommandType.Gain, i, (decimal)CurrentGain[i - 1]));
 				}
 
 				for (int i = 1; i <= CurrentPorog.Length; i++)
@@ -514,7 +514,7 @@ namespace Brideno
 					}
 				}
 			}
-			Registrator.SendParam((int)(mks | (mks << 8)), 0xA6, mks);
+			Registrator.SendParam(mks | (mks << 8), 0xA6, mks);
 			return portDone;
 		}
 
@@ -835,7 +835,7 @@ namespace Brideno
 				avc.SetData(this.LastUSet, data, this.CurrentConfig);
 				if (avc.NeedToSet)
 				{
-					PerformComand(new RegCommand(RegCommandType.UI, (decimal)avc.NewU, (decimal)avc.NewI));
+					PerformComand(new RegCommand(RegCommandType.UI, avc.NewU, avc.NewI));
 				}
 			}
 		}
@@ -1068,7 +1068,7 @@ namespace Brideno
 					if (contr == null)
 					{
 						lockOpened = true;
-						contr = (int)Reg3Config.Instance.V3ExtPowerMode == 0 ? new AktorGekatControler485() : new AktorGekatControler485Kairos();
+						contr = Reg3Config.Instance.V3ExtPowerMode == 0 ? new AktorGekatControler485() : new AktorGekatControler485Kairos();
 						contr.CurMode = mode;
 						contr.ConnectAsync().GetAwaiter().GetResult();
 					}
@@ -1490,7 +1490,7 @@ namespace Brideno
 							int nU = (int)LastUSet + dU;
 							if (nU >= 0 && nU <= v3.MaxVoltage)
 							{
-								RegCommand cmd = new RegCommand(RegCommandType.UI, (decimal)nU, LastISet);
+								RegCommand cmd = new RegCommand(RegCommandType.UI, nU, LastISet);
 								PerformComand(cmd);
 							}
 							break;
@@ -1502,7 +1502,7 @@ namespace Brideno
 							int nI = (int)LastISet + dI;
 							if (nI >= 0 && nI <= v3.MaxI)
 							{
-								RegCommand cmd = new RegCommand(RegCommandType.UI, LastUSet, (decimal)nI);
+								RegCommand cmd = new RegCommand(RegCommandType.UI, LastUSet, nI);
 								PerformComand(cmd);
 							}
 							break;
