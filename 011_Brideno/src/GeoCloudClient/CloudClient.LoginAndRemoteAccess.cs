@@ -17,15 +17,15 @@ namespace Brideno.GeoCloudClient
 {
     public partial class CloudClient
     {
-        public bool WellInfoChanged { get => LJH7LQbsGB; private set => LJH7LQbsGB = value; }
+        public bool WellInfoChanged { get => _WellInfoChanged; private set => _WellInfoChanged = value; }
         public Planshet CurrentPlanshet
         {
-            get => dog7KRse6C; set
+            get => _CurrentPlanshet; set
             {
-                dog7KRse6C = value;
+                _CurrentPlanshet = value;
                 // Any assignment, even of the same plot, marks the plot as changed so its info is
                 // sent again.
-                A2W7rG0Y05 = true;
+                PlanshetChanged = true;
             }
         }
 
@@ -33,7 +33,7 @@ namespace Brideno.GeoCloudClient
         {
             // Outside cloud mode the flag is left alone.
             if (Reg3Config.Instance.UseGeoCloud)
-                Instance.A2W7rG0Y05 = true;
+                Instance.PlanshetChanged = true;
         }
 
         public PlanshetInfo GetPlanshetInfo()
@@ -182,36 +182,36 @@ namespace Brideno.GeoCloudClient
         {
             // Blocks a second question while the dialog is already open, since the modal dialog
             // keeps pumping messages and another request can arrive in that time.
-            if (FNB7ZG3k7g)
+            if (AskingRemoteAccess)
                 return;
             // Once the operator has said yes, a helper that is no longer running is restarted
             // without asking again.
-            if (d9N7Qt12hn && !RemoteDesktopAppRunning())
+            if (RemoteAcessGranted && !RemoteDesktopAppRunning())
             {
                 RunRemoteDesktopApp();
                 return;
             }
-            FNB7ZG3k7g = true;
+            AskingRemoteAccess = true;
             var res = MessageBox.Show("Разрешить доступ к текущему окну на рабочем месте для удаленного пользователя?", "Запрос удаленного доступа", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (res == DialogResult.Yes)
             {
-                d9N7Qt12hn = true;
+                RemoteAcessGranted = true;
                 RunRemoteDesktopApp();
             }
-            FNB7ZG3k7g = false;
+            AskingRemoteAccess = false;
         }
 
         public bool RemoteDesktopAppRunning()
         {
-            return Process.GetProcessesByName(ooa7F1E8AL).Length != 0;
+            return Process.GetProcessesByName(RemoteDesktopAppName).Length != 0;
         }
         public void RunRemoteDesktopApp()
         {
             // The helper must sit in the application folder, with a file name equal to its process
             // name.
-            string fname = Path.Combine(Brideno.RegPaths.App, ooa7F1E8AL + ".exe");
+            string fname = Path.Combine(Brideno.RegPaths.App, RemoteDesktopAppName + ".exe");
             // Any running copies are killed first, so only the freshly started process remains.
-            var processes = Process.GetProcessesByName(ooa7F1E8AL);
+            var processes = Process.GetProcessesByName(RemoteDesktopAppName);
             for (int i = 0; i < processes.Length; i++)
             {
                 processes[i].Kill();
@@ -222,18 +222,18 @@ namespace Brideno.GeoCloudClient
         [MethodImpl(MethodImplOptions.NoInlining)]
         public CloudClient()
         {
-            Jwf7kmJxXa = new RemoteDesktopCapture();
-            aYN7C5jLC1 = true;
+            ImageCapture = new RemoteDesktopCapture();
+            SendPltPictureAlfa = true;
             // Both flags start set, so the first exchange sends everything.
-            A2W7rG0Y05 = true;
+            PlanshetChanged = true;
 
             HttpClient = new HttpClient();
             HttpClient.BaseAddress = new Uri("http://127.0.0.1/GeoCloud/api/");
 
             fuelFlowCounter.Start();
-            LJH7LQbsGB = true;
-            fBK7PX4YH7 = DateTime.Now;
-            ooa7F1E8AL = "GCIntegrationObjectAcceptor";
+            _WellInfoChanged = true;
+            LastApiTestTime = DateTime.Now;
+            RemoteDesktopAppName = "GCIntegrationObjectAcceptor";
 
         }
     }
