@@ -22,19 +22,19 @@ namespace Brideno.Plugins
 		}
 
 		/// <summary>Reads the mode: true in the eight-channel mode.</summary>
-		private bool zly90QbCKGJ()
+		private bool IsAk8Mode()
 		{
 			return ak8Mode;
 		}
 
 		/// <summary>Busy while the start runs (state 10); failures re-enable through state 11.</summary>
-		private void SOW90fi4qyR()
+		private void SetBusyState()
 		{
 			SetState(10);
 		}
 
 		/// <summary>The channel boxes, in panel order.</summary>
-		private List<CheckBox> CyW908Xci0t()
+		private List<CheckBox> GetChannelBoxes()
 		{
 			return channelsPanel.Controls.OfType<CheckBox>().ToList();
 		}
@@ -43,22 +43,22 @@ namespace Brideno.Plugins
 		/// Writes the channel selection to the tool: one bit per checked channel (channel n is bit
 		/// n-1), low byte first, under the configured "sel" command.
 		/// </summary>
-		private bool KbW90HDXhgj()
+		private bool WriteChannelSelection()
 		{
 			var prm = DialogAKSH.Current?.ArgParams;
 			if (prm == null || !prm.ContainsKey("sel") || !int.TryParse(prm["sel"], out int sel))
 				return false;
 			int mask = 0;
-			foreach (CheckBox c in CyW908Xci0t().Where(c => c.Checked))
+			foreach (CheckBox c in GetChannelBoxes().Where(c => c.Checked))
 				mask |= 1 << (int.Parse(c.Tag.ToString()) - 1);
-			return GEK90gvIygR(3, sel, new byte[] { (byte)mask, (byte)(mask >> 8) });
+			return SendToolCommand(3, sel, new byte[] { (byte)mask, (byte)(mask >> 8) });
 		}
 
 		/// <summary>
 		/// Sends a command to the tool at the address: the configured header, the address, the
 		/// command and its bytes. False when there is no header or no recorder to take it.
 		/// </summary>
-		private bool GEK90gvIygR(int address, int command, byte[] data)
+		private bool SendToolCommand(int address, int command, byte[] data)
 		{
 			var plugin = DialogAKSH.Current;
 			if (plugin == null || !plugin.ArgParams.TryGetValue("cmd", out string cmd))

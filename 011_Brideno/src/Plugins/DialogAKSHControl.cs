@@ -44,12 +44,12 @@ namespace Brideno.Plugins
 		{
 			bool check;
 			decimal d;
-			this.SOW90fi4qyR();
+			this.SetBusyState();
 			this.SetParameter(5, 0, 100);
 			this.SetParameter(5, 1, 2400);
 			this.SetParameter(5, 2, 0);
 			this.SetParameter(5, 3, 0);
-			if (this.zly90QbCKGJ())
+			if (this.IsAk8Mode())
 			{
 				this.SetParameter(5, 4, 1);
 			}
@@ -57,7 +57,7 @@ namespace Brideno.Plugins
 			{
 				this.SetParameter(5, 4, 0);
 			}
-			List<CheckBox> checkBoxes = this.CyW908Xci0t();
+			List<CheckBox> checkBoxes = this.GetChannelBoxes();
 			foreach (CheckBox current in checkBoxes)
 			{
 				if (!current.Checked)
@@ -85,7 +85,7 @@ namespace Brideno.Plugins
 			}
 			// On failure the channel list and start button are re-enabled through state 11 so the
 			// operator can retry.
-			if (!this.KbW90HDXhgj())
+			if (!this.WriteChannelSelection())
 			{
 				this.SetState(11);
 				return;
@@ -101,7 +101,7 @@ namespace Brideno.Plugins
 			// checked.
 			byte[] bArray = new byte[] { 38, 0, 0, 0 };
 			byte[] bArray1 = bArray;
-			this.GEK90gvIygR(3, 9, bArray1);
+			this.SendToolCommand(3, 9, bArray1);
 			this.SetParameter(0, 0, 100);
 			this.SetState(0);
 		}
@@ -224,7 +224,7 @@ namespace Brideno.Plugins
 			byte[] numArray1 = numArray;
 			numArray1[0] = (byte)value;
 			numArray1[1] = (byte)(value >> 8);
-			this.GEK90gvIygR(3, 11, numArray1);
+			this.SendToolCommand(3, 11, numArray1);
 		}
 
 		private int GetState()
