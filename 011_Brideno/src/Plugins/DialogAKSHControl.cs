@@ -99,9 +99,8 @@ namespace Brideno.Plugins
 			}
 			// The start command always carries this fixed four-byte payload, whatever channels are
 			// checked.
-			byte[] bArray = new byte[] { 38, 0, 0, 0 };
-			byte[] bArray1 = bArray;
-			this.SendToolCommand(3, 9, bArray1);
+			byte[] startPayload = new byte[] { 38, 0, 0, 0 };
+			this.SendToolCommand(3, 9, startPayload);
 			this.SetParameter(0, 0, 100);
 			this.SetState(0);
 		}
@@ -220,11 +219,10 @@ namespace Brideno.Plugins
 		/// </summary>
 		private void SendValue(int command, int value)
 		{
-			byte[] numArray = new byte[] { 0, 0 };
-			byte[] numArray1 = numArray;
-			numArray1[0] = (byte)value;
-			numArray1[1] = (byte)(value >> 8);
-			this.SendToolCommand(3, 11, numArray1);
+			byte[] valueBytes = new byte[] { 0, 0 };
+			valueBytes[0] = (byte)value;
+			valueBytes[1] = (byte)(value >> 8);
+			this.SendToolCommand(3, 11, valueBytes);
 		}
 
 		private int GetState()
