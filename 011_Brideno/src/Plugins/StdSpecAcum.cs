@@ -11,9 +11,9 @@ namespace Brideno.Plugins
     /// </summary>
     public override object GetControl(object param)
     {
-      if (P8V5w7ULoDG == null || P8V5w7ULoDG.IsDisposed)
+      if (controlPanel == null || controlPanel.IsDisposed)
       {
-        P8V5w7ULoDG = new FlowLayoutPanel()
+        controlPanel = new FlowLayoutPanel()
         {
           WrapContents = false,
           AutoScroll = true,
@@ -21,12 +21,12 @@ namespace Brideno.Plugins
           Parent = ControlManager.TabControl_Core.TabPages[(int)param],
         };
         sumControl = CreateControl();
-        sumControl.Parent = P8V5w7ULoDG;
+        sumControl.Parent = controlPanel;
         sumControl.Location = new Point(100, 300);
-        CFG.PrintNeeded += (s, f) => f(2000, 0, 0, "Значение фильтра:    " + Sajys8UbuK5 + " мм");
-        CFG.PrintNeeded += (s, f) => f((int)ControlManager.StoryForm.GetLastMeasureXY().SearchXParam, 0, 0, "Время накопления :     " + pz38YIU4eff);
+        CFG.PrintNeeded += (s, f) => f(2000, 0, 0, "Значение фильтра:    " + filterValue + " мм");
+        CFG.PrintNeeded += (s, f) => f((int)ControlManager.StoryForm.GetLastMeasureXY().SearchXParam, 0, 0, "Время накопления :     " + accumulationTime);
       }
-      return P8V5w7ULoDG;
+      return controlPanel;
     }
 
     protected virtual StdSpecSumControl CreateControl()

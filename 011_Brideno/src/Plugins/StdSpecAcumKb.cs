@@ -56,7 +56,7 @@ namespace Brideno.Plugins
           {
             // Commas become dots so decimal separators from the current culture do not break the
             // text file.
-            if (szwS3jPxezmM != null) System.IO.File.WriteAllText(saveFileDialog.FileName, string.Join(Environment.NewLine, szwS3jPxezmM.Select(z => z.ToString().Replace(",", ".")).ToArray()));
+            if (savedValues != null) System.IO.File.WriteAllText(saveFileDialog.FileName, string.Join(Environment.NewLine, savedValues.Select(z => z.ToString().Replace(",", ".")).ToArray()));
           }
         }
       };
@@ -66,43 +66,43 @@ namespace Brideno.Plugins
         sumControl.Parent = rif;
         sumControl.SetMinMax(15, 120);
       }
-      CFG.PrintNeeded += (s, f) => f(2000, 0, 0, "Значение фильтра:    " + Sajys8UbuK5 + " мм");
-      CFG.PrintNeeded += (s, f) => f((int)ControlManager.StoryForm.GetLastMeasureXY().SearchXParam, 0, 0, "Время накопления :     " + pz38YIU4eff);
+      CFG.PrintNeeded += (s, f) => f(2000, 0, 0, "Значение фильтра:    " + filterValue + " мм");
+      CFG.PrintNeeded += (s, f) => f((int)ControlManager.StoryForm.GetLastMeasureXY().SearchXParam, 0, 0, "Время накопления :     " + accumulationTime);
       return rif;
     }
 
     public override void RegDataReceived(RegData raw)
     {
-      // If pz38YIU4eff is 0, the result is infinity or NaN rather than an exception, since this is
+      // If accumulationTime is 0, the result is infinity or NaN rather than an exception, since this is
       // double division.
-      var z = ceqns4VvodEteGg8NO9 / (double)pz38YIU4eff;
+      var z = accumulatedSum / (double)accumulationTime;
       Planshet.AddNewGraphics(new Snm.Common.NewGraphics()
       {
         rMQks7k9Wk8 = "SEF",
-        ycHksnkI4gd = new double[] { ceqns4VvodEteGg8NO9 },
+        ycHksnkI4gd = new double[] { accumulatedSum },
         MyTksiaMGLJ = new double[] { z },
         pt9ksgW15Ea = 10,
         srVks2cGn8N = Color.FromArgb(192, 192, 0),
       });
 
-      // The counter increases only while it is below pz38YIU4eff, so the final mark is drawn and
+      // The counter increases only while it is below accumulationTime, so the final mark is drawn and
       // the value stored once, on the tick it reaches that value; e.g. with 3, the third packet
       // triggers it.
-      if (sumControl != null && szgUY5fVEUeE < pz38YIU4eff && ++szgUY5fVEUeE == pz38YIU4eff)
+      if (sumControl != null && accumulatedTicks < accumulationTime && ++accumulatedTicks == accumulationTime)
       {
         Planshet.AddNewGraphics(new Snm.Common.NewGraphics()
         {
           rMQks7k9Wk8 = "SEF",
-          ycHksnkI4gd = new double[] { ceqns4VvodEteGg8NO9 },
-          MyTksiaMGLJ = new double[] { ceqns4VvodEteGg8NO9 / (double)pz38YIU4eff },
+          ycHksnkI4gd = new double[] { accumulatedSum },
+          MyTksiaMGLJ = new double[] { accumulatedSum / (double)accumulationTime },
           pt9ksgW15Ea = 10,
           srVks2cGn8N = Color.FromArgb(255, 128, 0),
           f3Ok83IfJYkJLqwbgnSI = new System.Drawing.Font("Tahoma", 12, FontStyle.Regular),
           GVekuNLN1Z5 = true,
         });
-        if (szwS3jPxezmM != null)
+        if (savedValues != null)
         {
-          szwS3jPxezmM.Add(z);
+          savedValues.Add(z);
         }
       }
     }
