@@ -373,7 +373,7 @@ namespace Brideno
 			UpdateButtonsState();
 		}
 
-		private void OnRr3FullUpdateFormFormClosing(object sender, FormClosingEventArgs e)
+		private void OnReg3FullUpdateFormClosing(object sender, FormClosingEventArgs e)
 		{
 			if (updateBackgroundWorker.IsBusy)
 			{
@@ -607,7 +607,7 @@ namespace Brideno
             this.Controls.Add(this.urlTextBox);
             this.Name = "Reg3FullUpdateForm";
             this.Text = "Download";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnRr3FullUpdateFormFormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnReg3FullUpdateFormClosing);
             this.Load += new System.EventHandler(this.OnLoad);
             this.panel1.ResumeLayout(false);
             this.groupBox1.ResumeLayout(false);
