@@ -23,28 +23,28 @@ namespace Brideno {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Crc16() {
 			this.table = new ushort[256];
-			ushort num = (ushort)41213;
-			int num3 = 255;
-			for (int i = 0; i <= num3; i++) {
-				int num4 = i << 1;
-				ushort num5;
+			ushort polynomial = 41213;
+			int lastIndex = 255;
+			for (int i = 0; i <= lastIndex; i++) {
+				int shifted = i << 1;
+				ushort bit8;
 				// Bit 8 of i<<1 is bit 7 of i; it is copied into bit 8 of the table entry.
-				if ((num4 & 256) != 0) {
-					num5 = 256;
+				if ((shifted & 256) != 0) {
+					bit8 = 256;
 				} else {
-					num5 = 0;
+					bit8 = 0;
 				}
-				int num6 = num4;
-				int num7 = 9;
-				for (int j = 0; j <= num7; j++) {
-					num6 = num6 << 1;
-					if ((num6 & 65536) != 0) {
+				int entry = shifted;
+				int lastShift = 9;
+				for (int j = 0; j <= lastShift; j++) {
+					entry = entry << 1;
+					if ((entry & 65536) != 0) {
 						// 41213 is 0xA0FD; bit 16 is tested after each of the ten shifts.
-						num6 = num6 ^ (int)num;
+						entry = entry ^ polynomial;
 					}
 				}
-				// The cast keeps only the low 16 bits of num6 after OR-ing in num5.
-				this.table[i] = (ushort)((int)num5 | num6);
+				// The cast keeps only the low 16 bits of entry after OR-ing in bit8.
+				this.table[i] = (ushort)(bit8 | entry);
 			}
 		}
 	}

@@ -37,20 +37,20 @@ namespace Brideno {
 				initialCrcValue = 65535;
 			}
 			this.seed = initialCrcValue;
-			int num2 = this.table.Length - 1;
-			for (int i = 0; i <= num2; i++) {
-				ushort num3 = (ushort)(i << 8);
-				int num4 = 7;
-				for (int j = 0; j <= num4; j++) {
-					if (((int)num3 & 32768) != 0) {
+			int lastIndex = this.table.Length - 1;
+			for (int i = 0; i <= lastIndex; i++) {
+				ushort crc = (ushort)(i << 8);
+				int lastBit = 7;
+				for (int j = 0; j <= lastBit; j++) {
+					if ((crc & 32768) != 0) {
 						// 4129 is 0x1021, the CCITT polynomial applied when the top bit shifts
 						// out.
-						num3 = (ushort)((int)num3 << 1 ^ 4129);
+						crc = (ushort)(crc << 1 ^ 4129);
 					} else {
-						num3 = (ushort)((int)num3 << 1);
+						crc = (ushort)(crc << 1);
 					}
 				}
-				this.table[i] = num3;
+				this.table[i] = crc;
 			}
 		}
 	}
