@@ -43,15 +43,15 @@ namespace Brideno {
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static byte Calc_CRC8(byte[] data, int start, int len) {
-			byte num = 0;
-			// Covers data[start] through data[start+len-1]; len 0 gives num2 = start-1, so the
+			byte crc = 0;
+			// Covers data[start] through data[start+len-1]; len 0 gives lastIndex = start-1, so the
 			// loop is skipped and 0 is returned.
-			int num2 = (int)(start + len - 1);
-			for (int i = start; i <= num2; i++) {
+			int lastIndex = start + len - 1;
+			for (int i = start; i <= lastIndex; i++) {
 				byte dat = data[i];
-				num = CRC8[num ^ dat];
+				crc = CRC8[crc ^ dat];
 			}
-			return num;
+			return crc;
 		}
 		
 		public static byte Calc_CRC8(byte[] data, int len) {

@@ -137,16 +137,16 @@ namespace Brideno
             var reader = new BinaryReader(new MemoryStream(data));
             reader.BaseStream.Position = 54L;
 
-            var num = reader.ReadUInt16();
-            var num2 = reader.ReadUInt16();
+            var time = reader.ReadUInt16();
+            var date = reader.ReadUInt16();
 
-            int day = num2 & 0x1f;
-            int month = (num2 >> 5) & 0xf;
-            int year = ((num2 >> 9) + 1980);
+            int day = date & 0x1f;
+            int month = (date >> 5) & 0xf;
+            int year = ((date >> 9) + 1980);
 
-            int second = (num & 0x1f) * 2;
-            int minute = (num >> 5) & 0x3f;
-            int hour = num >> 0xb;
+            int second = (time & 0x1f) * 2;
+            int minute = (time >> 5) & 0x3f;
+            int hour = time >> 0xb;
 
             return new DateTime(year, month, day, hour, minute, second);
         }
@@ -169,8 +169,8 @@ namespace Brideno
                 bool isOk = IsHeaderTimeValid(hrzHeader, dateTime);
                 if (!isOk)
                 {
-                    byte[] array2 = reader.Read(dateAdr, 512);
-                    dateTime = ReadFatDateTime(array2);
+                    byte[] dateSector = reader.Read(dateAdr, 512);
+                    dateTime = ReadFatDateTime(dateSector);
                     isOk = IsHeaderTimeValid(hrzHeader, dateTime);
                     if (!isOk)
                     {
@@ -523,7 +523,7 @@ namespace Brideno
 
                         // FindDataStart throws when it reaches the end of the source. The empty
                         // catch below then treats this header as unusable and the scan goes on.
-                        long num2 = FindDataStart(hrzHeader, num + 1024L);
+                        long dataStart = FindDataStart(hrzHeader, num + 1024L);
                         if (useProgress)
                         {
                             Progress.Close();
@@ -533,7 +533,7 @@ namespace Brideno
                         if (MessageBox.Show(z, this.Text,
                                 MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
                         {
-                            ApplyHeader(hrzHeader, num2);
+                            ApplyHeader(hrzHeader, dataStart);
                             return;
                         }
 

@@ -77,8 +77,8 @@ namespace Brideno
                             continue;
                         if (pl.AcousticDevices[devNum].LineCurves[curveName].CurveCalibrations.Sets.ContainsKey(plotNum))
                         {
-                            string[] str1 = str[s].Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            PlotD pd = new PlotD(Convert.ToInt32(str1[0]), Convert.ToDouble(str1[1]));
+                            string[] pointParts = str[s].Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
+                            PlotD pd = new PlotD(Convert.ToInt32(pointParts[0]), Convert.ToDouble(pointParts[1]));
                             // A repeated digital measure within one plot makes Add throw, and the
                             // sheet is then not saved.
                             plot.Points.Add(pd.DigitalMeasure, pd);

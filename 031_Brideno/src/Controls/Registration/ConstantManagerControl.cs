@@ -207,9 +207,9 @@ namespace Brideno.Controls.Registration
                 // The edited values come from the editor, not from the list entry.
                 CurveConstants cc = this.metrologyControl.GetMetrology();
 
-                string text1 = "Save changes for curve ".Loc("Сохранить изменения для кривой ", "Əyridə dəyişiklikləri saxla ") + cc.Name + "?";
-                string text2 = "Curve '".Loc("Кривая '", "Əyri '") + cc.Name +"'";
-                DialogResult dres = MessageBox.Show(text1, text2, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                string message = "Save changes for curve ".Loc("Сохранить изменения для кривой ", "Əyridə dəyişiklikləri saxla ") + cc.Name + "?";
+                string caption = "Curve '".Loc("Кривая '", "Əyri '") + cc.Name +"'";
+                DialogResult dres = MessageBox.Show(message, caption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (dres == DialogResult.Yes)
                 {
                     this.ApplyConstants(cc);
