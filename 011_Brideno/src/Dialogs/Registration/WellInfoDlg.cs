@@ -68,15 +68,13 @@ namespace Brideno.Dialogs.Registration
                     valueBox.Multiline = true;
                     valueBox.Resize += delegate(object s, EventArgs arg)
                     {
-                        bool flag = valueBox.Text.Length > 18 && valueBox.Height < 34;
-                        if (flag)
+                        if (valueBox.Text.Length > 18 && valueBox.Height < 34)
                         {
                             valueBox.Height = 32;
                         }
                         else
                         {
-                            bool flag2 = valueBox.Text.Length <= 18 && valueBox.Height > 17;
-                            if (flag2)
+                            if (valueBox.Text.Length <= 18 && valueBox.Height > 17)
                             {
                                 valueBox.Height = 17;
                             }
