@@ -191,18 +191,18 @@ namespace Brideno.Plugins
             {
                 // With 1000 samples and c = 4 there are 250 buckets; bucket i covers samples from
                 // i*1000/250 up to (i+1)*1000/250.
-                int num = (int)Math.Round((double)a.Length / c);
+                int bucketCount = (int)Math.Round((double)a.Length / c);
                 double x = 0.0;
-                int num2 = num - 1;
-                for (int i = 0; i <= num2; i++)
+                int lastBucket = bucketCount - 1;
+                for (int i = 0; i <= lastBucket; i++)
                 {
-                    int num3 = (int)Math.Round((double)i * (double)a.Length / (double)num);
-                    int num4 = (int)Math.Round((double)(i + 1) * (double)a.Length / (double)num);
-                    double num5 = 0.0;
-                    int num6 = num4 - 1;
-                    for (int j = num3; j <= num6; j++)
+                    int bucketStart = (int)Math.Round((double)i * (double)a.Length / (double)bucketCount);
+                    int bucketEnd = (int)Math.Round((double)(i + 1) * (double)a.Length / (double)bucketCount);
+                    double sum = 0.0;
+                    int lastSample = bucketEnd - 1;
+                    for (int j = bucketStart; j <= lastSample; j++)
                     {
-                        num5 += a[j] - ZeroLevel();
+                        sum += a[j] - ZeroLevel();
                     }
                     if (b != null)
                     {
@@ -211,9 +211,9 @@ namespace Brideno.Plugins
                         x = ((i >= b.Count) ? (b[(int)Math.Round((double)b.Count/2.0)].X + 5.0 * (double)(i - checked(b.Count - 1))) : b[i].X);
                     }
                     // The sum is divided by the number of samples in the bucket.
-                    double num7 = num5/(double)(num4 - num3);
-                    SetPoint(checked(i + 1), x, num7);
-                    pointPairList.Add(x, num7);
+                    double average = sum/(double)(bucketEnd - bucketStart);
+                    SetPoint(checked(i + 1), x, average);
+                    pointPairList.Add(x, average);
                 }
                 return pointPairList;
             }
@@ -223,24 +223,24 @@ namespace Brideno.Plugins
 #if ORIGINAL_API
         private void SetActiveKlap(double value)
         {
-            double num = unchecked((double)StepKlapMM() * 1000.0 / 5.86);
+            double step = unchecked((double)StepKlapMM() * 1000.0 / 5.86);
             // One third of the step, measured in units of 5.86, is subtracted so that rows 0 to 2
             // sit around the given value.
-            double num2 = value - (double)(checked((int)Math.Round(num)/3));
-            num2 = (double)CorrectSqueeze((long)Math.Round(num2));
+            double row0Value = value - (double)(checked((int)Math.Round(step)/3));
+            row0Value = (double)CorrectSqueeze((long)Math.Round(row0Value));
             checked
             {
                 // Rows 1 and 2 are built from row 0, so row 0 has to be written first.
-                klapGrid.Rows[0].Cells[1].Value = num2;
-                DataGridViewCell dataGridViewCell = klapGrid.Rows[1].Cells[1];
-                double value2 = Convert.ToDouble(klapGrid.Rows[0].Cells[1].Value) + num;
-                dataGridViewCell.Value = (double)Math.Round(value2);
-                DataGridViewCell dataGridViewCell2 = klapGrid.Rows[2].Cells[1];
-                dataGridViewCell2.Value = (double)Math.Round(Convert.ToDouble(klapGrid.Rows[1].Cells[1].Value) + num);
-                DataGridViewCell dataGridViewCell3 = klapGrid.Rows[7].Cells[1];
+                klapGrid.Rows[0].Cells[1].Value = row0Value;
+                DataGridViewCell row1Cell = klapGrid.Rows[1].Cells[1];
+                double row1Value = Convert.ToDouble(klapGrid.Rows[0].Cells[1].Value) + step;
+                row1Cell.Value = (double)Math.Round(row1Value);
+                DataGridViewCell row2Cell = klapGrid.Rows[2].Cells[1];
+                row2Cell.Value = (double)Math.Round(Convert.ToDouble(klapGrid.Rows[1].Cells[1].Value) + step);
+                DataGridViewCell row7Cell = klapGrid.Rows[7].Cells[1];
                 // Row 7 depends on frequency; a zero frequency makes the ratio infinite and the
                 // checked cast throws.
-                dataGridViewCell3.Value = 500.0 - unchecked((double)CorrectSqueeze((long)Math.Round(ImpulseToKlap((int)Math.Round(1000.0/frequency*((double)StepKlapMM()*1000.0/5.86))))));
+                row7Cell.Value = 500.0 - unchecked((double)CorrectSqueeze((long)Math.Round(ImpulseToKlap((int)Math.Round(1000.0/frequency*((double)StepKlapMM()*1000.0/5.86))))));
             }
         }
 #endif
