@@ -25,7 +25,7 @@ namespace Brideno
 			
 			// Fewer than 19 words is treated as no data, which the plugin counts as a stop.
 			if (data.Length < 19) return "нет данных"; 
-			if (data.Length > 37) return "лишние данные"; // #1632 #1560
+			if (data.Length > 37) return "лишние данные";
 			if (Convert.ToInt16(data[14]) == 0) return " антипаразит не вкл";
 			if ((Convert.ToInt16(data[17]) == 0)) return "радар не отвечает";
 			 
