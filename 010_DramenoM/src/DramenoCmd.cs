@@ -20,9 +20,9 @@ namespace DramenoM
         public string GetStringCmd()
         {
             int argSize = ArgSize / 2;
-            int arg_1 = Adress;
-            arg_1 |= (argSize << 5);
-            string cmd = "cmd_prm 0x" + Code.ToString("X2") + arg_1.ToString("X2") + " ";
+            int addressByte = Adress;
+            addressByte |= (argSize << 5);
+            string cmd = "cmd_prm 0x" + Code.ToString("X2") + addressByte.ToString("X2") + " ";
 
             if (argSize == 0)
             {
@@ -32,18 +32,18 @@ namespace DramenoM
             {
                 // Bits 16-23 of Val go out as a separate byte after the low word.
                 byte crc = (byte)((Val >> 16) & 0xFF);
-                ushort _ = (ushort)(Val & 0xFFFF);
-                _ = LIS.Swap(_);
-                cmd += "0x" + _.ToString("X4") + " 0x" + crc.ToString("X2") + "FF";
+                ushort lowWord = (ushort)(Val & 0xFFFF);
+                lowWord = LIS.Swap(lowWord);
+                cmd += "0x" + lowWord.ToString("X4") + " 0x" + crc.ToString("X2") + "FF";
             }
             else if (argSize == 2)
             {
                 // The low word is sent before the high word, followed by 0x00FF.
-                ushort _1 = (ushort)((Val >> 16) & 0xFFFF);
-                ushort _2 = (ushort)(Val & 0xFFFF);
-                _2 = LIS.Swap(_2);
-                _1 = LIS.Swap(_1);
-                cmd += "0x" + _2.ToString("X4") + " 0x" + _1.ToString("X4") + " 0x00FF";
+                ushort highWord = (ushort)((Val >> 16) & 0xFFFF);
+                ushort lowWord = (ushort)(Val & 0xFFFF);
+                lowWord = LIS.Swap(lowWord);
+                highWord = LIS.Swap(highWord);
+                cmd += "0x" + lowWord.ToString("X4") + " 0x" + highWord.ToString("X4") + " 0x00FF";
             }
 
             return cmd;
