@@ -90,13 +90,13 @@ namespace DramenoM
         /// </summary>
         public static ushort crc16(byte[] buf, int nbytes)
         {
-            ushort icrc = (ushort)0;
+            ushort icrc = 0;
          
             for (int i = 0; i < nbytes; ++i)
             {
                 icrc ^= (ushort)(buf[i] << 8);
                 for (int j = 0; j < 8; ++j)
-                    icrc = (ushort)(((int)icrc & 32768) != 0 ? (int)icrc << 1 ^ 32773 : (int)icrc << 1);
+                    icrc = (ushort)((icrc & 32768) != 0 ? icrc << 1 ^ 32773 : icrc << 1);
             }
             return icrc;
         }
