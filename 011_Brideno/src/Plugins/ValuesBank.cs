@@ -37,11 +37,11 @@ namespace Brideno.Plugins
             get
             {
                 // Both limits are decimal literals with scale 3: 0.500 and 0.750.
-                bool flag = this.TotalSum <= new decimal(500, 0, 0, false, 3);
+                bool withinStrictLimit = this.TotalSum <= new decimal(500, 0, 0, false, 3);
                 // True when at most one part is still missing, e.g. with 300 / 15 = 20 parts and
                 // 19 sums collected; the looser 0.750 limit applies only then.
-                bool flag2 = ((this.TotalCount / this.PartSize) - this.Sums.Count) <= 1;
-                return (this.Sums.Count > 0) && (flag || (flag2 && (this.TotalSum <= new decimal(750, 0, 0, false, 3))));
+                bool atMostOnePartMissing = ((this.TotalCount / this.PartSize) - this.Sums.Count) <= 1;
+                return (this.Sums.Count > 0) && (withinStrictLimit || (atMostOnePartMissing && (this.TotalSum <= new decimal(750, 0, 0, false, 3))));
             }
         }
 
@@ -54,13 +54,13 @@ namespace Brideno.Plugins
                     decimal[] source = this.Sums.ToArray();
                     Console.Write("Bank sums:");
                     Console.WriteLine(string.Join(" ", source));
-                    foreach (decimal num2 in source)
+                    foreach (decimal sum in source)
                     {
                         // Only the first value above the rounded-up Delta is treated as an
                         // outlier, and every copy of that value is removed along with it.
-                        if (num2 > Math.Ceiling(this.Delta))
+                        if (sum > Math.Ceiling(this.Delta))
                         {
-                            source = source.Where<decimal>(val => val != num2).ToArray<decimal>();
+                            source = source.Where<decimal>(val => val != sum).ToArray<decimal>();
                             Console.Write("Bank sums:");
                             Console.WriteLine(string.Join(" ", source));
                             break;
@@ -86,34 +86,34 @@ namespace Brideno.Plugins
             }
             else
             {
-                decimal[] numArray = this.Sums.ToArray();
+                decimal[] sums = this.Sums.ToArray();
                 // With fewer than four readings the set is padded with copies of the first one,
                 // which leaves max and min unchanged; zero readings make Sums[0] throw.
-                if (numArray.Length >= 4)
+                if (sums.Length >= 4)
                 {
-                    decimal delta = numArray[0];
-                    decimal num3 = numArray[0];
-                    foreach (decimal num5 in this.Sums)
+                    decimal max = sums[0];
+                    decimal min = sums[0];
+                    foreach (decimal sum in this.Sums)
                     {
-                        if (num5 > delta)
+                        if (sum > max)
                         {
-                            delta = num5;
+                            max = sum;
                         }
-                        if (num5 < num3)
+                        if (sum < min)
                         {
-                            num3 = num5;
+                            min = sum;
                         }
                     }
                     // Settled when the spread of all readings is within Delta; Delta starts at 0
                     // and only Clear sets it, so only identical readings pass unless callers
                     // change it.
-                    this.Updated = (delta - num3) <= this.Delta;
+                    this.Updated = (max - min) <= this.Delta;
                 }
                 else
                 {
-                    for (int i = 0; i < (4 - numArray.Length); i++)
+                    for (int i = 0; i < (4 - sums.Length); i++)
                     {
-                        numArray = numArray.Concat<decimal>(new decimal[] { this.Sums[0] }).ToArray<decimal>();
+                        sums = sums.Concat<decimal>(new decimal[] { this.Sums[0] }).ToArray<decimal>();
                     }
                     this.Updated = (numArray.Max() - numArray.Min()) <= this.Delta;
                 }
@@ -126,15 +126,15 @@ namespace Brideno.Plugins
             {
                 try
                 {
-                    decimal num2;
+                    decimal average;
                     decimal[] source = this.Sums.ToArray();
                     Console.Write("Bank sums:");
                     Console.WriteLine(string.Join(" ", source));
-                    foreach (decimal num3 in source)
+                    foreach (decimal sum in source)
                     {
-                        if (num3 > Math.Ceiling(this.Delta))
+                        if (sum > Math.Ceiling(this.Delta))
                         {
-                            source = source.Where<decimal>(val => val != num3).ToArray<decimal>();
+                            source = source.Where<decimal>(val => val != sum).ToArray<decimal>();
                             Console.Write("Bank sums:");
                             Console.WriteLine(string.Join(" ", source));
                             break;
@@ -145,7 +145,7 @@ namespace Brideno.Plugins
                         // Trimmed mean: with 10 values, Skip(2) then Take(8) averages items 3 to
                         // 10, so only the low end is dropped and the order is insertion order, not
                         // sorted.
-                        num2 = source.Skip<decimal>(Convert.ToInt32((float) (source.Length * 0.2f))).Take<decimal>(Convert.ToInt32((float) (source.Length * 0.8f))).Average();
+                        average = source.Skip<decimal>(Convert.ToInt32(source.Length * 0.2f)).Take<decimal>(Convert.ToInt32(source.Length * 0.8f)).Average();
                     }
                     else
                     {
@@ -156,9 +156,9 @@ namespace Brideno.Plugins
                             // 0.
                             source = source.Concat<decimal>(new decimal[] { source.First<decimal>() }).ToArray<decimal>();
                         }
-                        num2 = source.Average();
+                        average = source.Average();
                     }
-                    return num2;
+                    return average;
                 }
                 catch (Exception)
                 {
