@@ -46,15 +46,13 @@ namespace Brideno.Dialogs.Registration
                     valueBox.Multiline = true;
                     valueBox.Resize += delegate(object s, EventArgs arg)
                     {
-                        bool flag = valueBox.Text.Length > 18 && valueBox.Height < 34;
-                        if (flag)
+                        if (valueBox.Text.Length > 18 && valueBox.Height < 34)
                         {
                             valueBox.Height = 32;
                         }
                         else
                         {
-                            bool flag2 = valueBox.Text.Length <= 18 && valueBox.Height > 17;
-                            if (flag2)
+                            if (valueBox.Text.Length <= 18 && valueBox.Height > 17)
                             {
                                 valueBox.Height = 17;
                             }
@@ -93,15 +91,13 @@ namespace Brideno.Dialogs.Registration
                     valueBox.Multiline = true;
                     valueBox.Resize += delegate(object s, EventArgs arg)
                     {
-                        bool flag = valueBox.Text.Length > 18 && valueBox.Height < 34;
-                        if (flag)
+                        if (valueBox.Text.Length > 18 && valueBox.Height < 34)
                         {
                             valueBox.Height = 32;
                         }
                         else
                         {
-                            bool flag2 = valueBox.Text.Length <= 18 && valueBox.Height > 17;
-                            if (flag2)
+                            if (valueBox.Text.Length <= 18 && valueBox.Height > 17)
                             {
                                 valueBox.Height = 17;
                             }
@@ -140,15 +136,13 @@ namespace Brideno.Dialogs.Registration
                     valueBox.Multiline = true;
                     valueBox.Resize += delegate(object s, EventArgs arg)
                     {
-                        bool flag = valueBox.Text.Length > 18 && valueBox.Height < 34;
-                        if (flag)
+                        if (valueBox.Text.Length > 18 && valueBox.Height < 34)
                         {
                             valueBox.Height = 32;
                         }
                         else
                         {
-                            bool flag2 = valueBox.Text.Length <= 18 && valueBox.Height > 17;
-                            if (flag2)
+                            if (valueBox.Text.Length <= 18 && valueBox.Height > 17)
                             {
                                 valueBox.Height = 17;
                             }
@@ -187,11 +181,9 @@ namespace Brideno.Dialogs.Registration
             entry.Name = this.nameTextBox.Text.Trim();
             entry.Description = this.descriptionTextBox.Text.Trim();
             entry.Comment = this.commentTextBox.Text.Trim();
-            bool flag = this.DialogResult == DialogResult.Cancel;
-            if (flag)
+            if (this.DialogResult == DialogResult.Cancel)
             {
-                bool flag2 = !entry.Equals(this.referEntry);
-                if (flag2)
+                if (!entry.Equals(this.referEntry))
                 {
                     string text = "Подтвердите выход\nСправочник \"" + this.referEntry.Name + "\" был изменён.\nСохранить его?";
                     string caption = "Закрыть справочник \"" + this.referEntry.Name + "\"";
@@ -218,8 +210,7 @@ namespace Brideno.Dialogs.Registration
                 {
                     entry.UserId = 1002;
                 }
-                bool flag4 = !entry.Commit();
-                if (flag4)
+                if (!entry.Commit())
                 {
                     this.DialogResult = DialogResult.None;
                     Kernel32.Beep(100);
@@ -265,8 +256,7 @@ namespace Brideno.Dialogs.Registration
             {
                 this.referEntry.UserId = 1002;
             }
-            bool flag2 = !this.referEntry.Commit();
-            if (flag2)
+            if (!this.referEntry.Commit())
             {
                 Kernel32.Beep(100);
             }
@@ -287,8 +277,7 @@ namespace Brideno.Dialogs.Registration
         {
             try
             {
-                bool flag = disposing && this.components != null;
-                if (flag)
+                if (disposing && this.components != null)
                 {
                     this.components.Dispose();
                 }
