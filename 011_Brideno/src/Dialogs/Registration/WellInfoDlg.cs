@@ -95,8 +95,7 @@ namespace Brideno.Dialogs.Registration
         {
             try
             {
-                bool flag = disposing && this.components != null;
-                if (flag)
+                if (disposing && this.components != null)
                 {
                     this.components.Dispose();
                 }
