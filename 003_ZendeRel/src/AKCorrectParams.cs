@@ -20,8 +20,7 @@ namespace ZendeRel
             {
                 try
                 {
-                    var res = Brideno.XmlSerrializedObject.FromFile<AKCorrectParams>(fileName);
-                    return res;
+                    return Brideno.XmlSerrializedObject.FromFile<AKCorrectParams>(fileName);
                 }
                 catch { }
             }

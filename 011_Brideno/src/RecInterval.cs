@@ -159,8 +159,7 @@ namespace Brideno
 
 		public IDataFrame GetData(int depthCm)
 		{
-			var response = new DataFrame(myInterval.GetCurrentFrame(depthCm));
-			return response;
+			return new DataFrame(myInterval.GetCurrentFrame(depthCm));
 		}
 
 		public void Close()

@@ -41,8 +41,7 @@ namespace Brideno.GeoCloudClient
                 if (response.IsSuccessStatusCode)
                 {
                     // The body is read as a JSON boolean and returned as the server's verdict.
-                    var serverResult = await response.Content.ReadFromJsonAsync<bool>();
-                    return serverResult;
+                    return await response.Content.ReadFromJsonAsync<bool>();
                 }
             }
             return false;

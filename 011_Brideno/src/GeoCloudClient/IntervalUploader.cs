@@ -32,8 +32,7 @@ namespace Brideno.GeoCloudClient
 			var response = await CloudClient.Instance.HttpClient.PostAsJsonAsync("upload/CheckRecord", guid);
 			if (response.IsSuccessStatusCode)
 			{
-				var result = await response.Content.ReadFromJsonAsync<bool>();
-				return result;
+				return await response.Content.ReadFromJsonAsync<bool>();
 			}
 			else
 				throw new Exception("Ошибка при проверке файла");
