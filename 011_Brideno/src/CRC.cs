@@ -73,7 +73,7 @@ namespace Brideno {
 			foreach (ushort dat in data) {
 				// Only the low byte of each word is folded in; the high byte of each ushort is
 				// ignored.
-				int index = (int)((result ^ dat) & 0xFF);
+				int index = (result ^ dat) & 0xFF;
 				result = (ushort)(CRC16Table[index] ^ (result >> 8));
 			}
 			return result;
@@ -89,9 +89,9 @@ namespace Brideno {
 			// Widens each byte to a word, so the result equals CRC16 over the same byte values;
 			// len must not exceed data.Length.
 			ushort[] array = new ushort[len];
-			int upperBound = (int)(array.Length - 1);
+			int upperBound = array.Length - 1;
 			for (int i = 0; i <= upperBound; i++) {
-				array[i] = (ushort)data[i];
+				array[i] = data[i];
 			}
 			return CRC16(array);
 		}

@@ -44,12 +44,12 @@ namespace Brideno
 		/// </summary>
 		public float[] GetSpectr(string spName)
 		{
-			return (float[]) myFrame.FloatArray[spName];
+			return myFrame.FloatArray[spName];
 		}
 
 		public ushort[] GetAc(string waveName)
 		{
-			return (ushort[])myFrame.AcData[waveName];
+			return myFrame.AcData[waveName];
 		}
 
 		public OneStepRecord Data

@@ -247,7 +247,7 @@ namespace Brideno
     public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
 			var res = (string)value;
-			string password = (string)"BLA";
+			string password = "BLA";
 
 			var fGetStr = new Registration.GetStringDlg();
 			fGetStr.Text = password;

@@ -184,12 +184,12 @@ namespace Brideno
                     return false;
                 }
 
-                UIUtils.SetValue(this.blockSizeUpDown, (decimal)hrzHeader.BlockSize);
+                UIUtils.SetValue(this.blockSizeUpDown, hrzHeader.BlockSize);
                 TimeSpan p = dateTime - hrzHeader.RTC_time_to_start;
                 // Duration is set in minutes, from the span between the start time and the
                 // accepted end time.
                 UIUtils.SetValue(this.durationUpDown, (decimal)p.TotalSeconds / 60m);
-                UIUtils.SetValue(this.regFreqUpDown, (decimal)hrzHeader.RegFreq);
+                UIUtils.SetValue(this.regFreqUpDown, hrzHeader.RegFreq);
                 offsetComboBox.Text = adr.ToString("X");
                 // The settings panel is locked, so this header's values are the ones used.
                 settingsPanel.Enabled = false;
@@ -366,7 +366,7 @@ namespace Brideno
 
         private void UpdateSizeEstimate()
         {
-            decimal d = (decimal)FileSize / 1024m / 1024m;
+            decimal d = FileSize / 1024m / 1024m;
             sizeLabel.Text = d.ToString("N2") + "";
         }
 

@@ -318,7 +318,7 @@ namespace Brideno
 		{
 			WriteRecordType(0, 0);
 			if (Block64Data.DepthMode == 1)
-				WriteValue(Block64Data.DepthViewCode == 73 ? (object)Math.Round(lisData.Depth) : lisData.Depth, Block64Data.DepthViewCode);
+				WriteValue(Block64Data.DepthViewCode == 73 ? Math.Round(lisData.Depth) : lisData.Depth, Block64Data.DepthViewCode);
 			writer.Write(lisData.Data);
 			FlushRecord();
 		}

@@ -49,7 +49,7 @@ namespace Brideno
                     return null;
             }
             set{
-                IntColor = value.HasValue ? (int?)value.Value.ToArgb() : null;
+                IntColor = value.HasValue ? value.Value.ToArgb() : null;
             }
         }
 

@@ -154,7 +154,7 @@ namespace Brideno
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public object GetDeviceControlControl()
 		{
-			PriborCommandCollecton priborCommand = (PriborCommandCollecton)this.Registrator.GetCommandsCollection();
+			PriborCommandCollecton priborCommand = this.Registrator.GetCommandsCollection();
 			if (priborCommand != null)
 			{
 				if (priborCommand.Count > 0)
@@ -190,7 +190,7 @@ namespace Brideno
 			{
 				return;
 			}
-			PriborCommandCollecton priborCommand = (PriborCommandCollecton)this.Registrator.GetCommandsCollection();
+			PriborCommandCollecton priborCommand = this.Registrator.GetCommandsCollection();
 			if (priborCommand != null)
 			{
 				// An empty command collection means nothing to control, so no dialog is shown.

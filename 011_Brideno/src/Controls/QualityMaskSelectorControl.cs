@@ -25,7 +25,7 @@ namespace Brideno.Controls
             QualityMask[] array = QualityMaskUtils.LoadList();
             foreach (QualityMask item in array)
             {
-                Maskalist.Items.Add((object)item);
+                Maskalist.Items.Add(item);
             }
         }
 

@@ -51,7 +51,7 @@ namespace Brideno.Controls
             {
                 return;
             }
-            this.AddOutput(new RegEvent((string)e.Message, e.Icon));
+            this.AddOutput(new RegEvent(e.Message, e.Icon));
         }
 
         protected override void Dispose(bool disposing)

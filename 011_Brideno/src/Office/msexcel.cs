@@ -245,7 +245,7 @@ namespace Brideno.Office
                 string name = GetAdrByPos(p);
 
                 // An empty cell reads as an empty string, never null.
-                return (string)this[name];
+                return this[name];
             }
             set
             {
@@ -259,7 +259,7 @@ namespace Brideno.Office
         {
             get
             {
-                return (string)this[new SheetPosition(col, row)];
+                return this[new SheetPosition(col, row)];
             }
             set
             {

@@ -156,7 +156,7 @@ namespace Brideno.Registration
 		{
 			// Work on a clone so the dialog's curve selection and LAS writing parameters do not
 			// alter the live planshet.
-			Planshet clone = (Planshet)plt.GetClone();
+			Planshet clone = plt.GetClone();
 			SaveFileInfoDialogs saveFileInfoDialogs = new SaveFileInfoDialogs();
 			saveFileInfoDialogs.LineCurvesOnly = true;
 			saveFileInfoDialogs.Format = "las";
@@ -165,7 +165,7 @@ namespace Brideno.Registration
 			saveFileInfoDialogs.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
 			// Step is kept in centimetres; dividing by 100 gives metres for the dialog, so a step
 			// of 10 shows as 0.1.
-			saveFileInfoDialogs.Step = (decimal)s.Step / 100m;
+			saveFileInfoDialogs.Step = s.Step / 100m;
 			if (!await saveFileInfoDialogs.ShowDialogs(clone))
 			{
 				return;
@@ -194,7 +194,7 @@ namespace Brideno.Registration
 		public static async Task SaveCurvesToGdt(this RecSession s, Planshet plt, IntervalInfo info)
 		{
 			SaveFileInfoDialogs saveFileInfoDialogs = new SaveFileInfoDialogs();
-			saveFileInfoDialogs.Step = (decimal)s.Step / 100m;
+			saveFileInfoDialogs.Step = s.Step / 100m;
 			saveFileInfoDialogs.LineCurvesOnly = false;
 			saveFileInfoDialogs.ShowSaveFileDlg = false;
 			saveFileInfoDialogs.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
@@ -218,7 +218,7 @@ namespace Brideno.Registration
 			dialog.InitPath = RegPaths.LISPath;
 			dialog.Format = "lis";
 			dialog.LineCurvesOnly = false;
-			dialog.Step = (decimal)s.Step / 100m;
+			dialog.Step = s.Step / 100m;
 			dialog.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
 			if (await dialog.ShowDialogs(plt))
 			{
@@ -231,13 +231,13 @@ namespace Brideno.Registration
 		{
 			// Export goes through a temporary LAS file: the selected curves are written as LAS,
 			// read back with code page 1251, then converted to xlsx.
-			Planshet przModel = (Planshet)planshet.GetClone();
+			Planshet przModel = planshet.GetClone();
 			SaveFileInfoDialogs dialog = new SaveFileInfoDialogs();
 			dialog.ShowSaveFileDlg = true;
 			dialog.LineCurvesOnly = true;
 			dialog.InitPath = RegPaths.ExcelPath;
 			dialog.diap = new DepthDiapason(s.MinIndex, s.MaxIndex);
-			dialog.Step = (decimal)s.Step / 100m;
+			dialog.Step = s.Step / 100m;
 			dialog.Format = "xlsx";
 			if (!await dialog.ShowDialogs(przModel))
 			{

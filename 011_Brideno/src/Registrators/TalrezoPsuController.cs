@@ -20,7 +20,7 @@ namespace Brideno.Registrators
 
         private void Talrezo_DataReceived(object sender, TalrezoDataEventArgs e)
         {
-            CurrentU = (decimal)e.Frame.U;
+            CurrentU = e.Frame.U;
             CurrentI = e.Frame.I;
 
             if (DataUpdated != null)

@@ -106,7 +106,7 @@ namespace Brideno.Registrators
             List<decimal> voltages = new List<decimal>();
             // The default list runs 12, 24, … 300, which is 25 values in steps of 12.
             for (int u = 12; u <= 300; u += 12)
-                voltages.Add((decimal)u);
+                voltages.Add(u);
 
             // When Talrezo is connected and reports a voltage list, that list fully replaces the default list.
             if (Talrezo.TalrezoConnected)

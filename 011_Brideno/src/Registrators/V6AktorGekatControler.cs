@@ -42,7 +42,7 @@ namespace Brideno.Registrators
 
         private void V6reg_V6MessageReceived(object sender, V6MessageEventArgs e)
         {
-            V6TcpMessage msg = (V6TcpMessage)e.Message;
+            V6TcpMessage msg = e.Message;
             if (msg.CmdName == "akgstt")
             {
                 var ev = new AktorGekatDataFrame();

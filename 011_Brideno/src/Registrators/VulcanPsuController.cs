@@ -21,9 +21,9 @@ namespace Brideno.Registrators
         {
             // The cast assumes every TestDataReceived payload is RegData; any other type throws
             // InvalidCastException here.
-            var data = (RegData)(e.Data);
+            var data = e.Data;
 
-            CurrentU = (decimal)data.U;
+            CurrentU = data.U;
             CurrentI = data.I;
             if (DataUpdated != null)
             {
@@ -36,7 +36,7 @@ namespace Brideno.Registrators
         public decimal MaxI
         {
             // The cast to int drops any fractional part, so a MaxI of 150.7 reports 150.
-            get { return (int)Reg.MaxI; }
+            get { return Reg.MaxI; }
         }
 
         public decimal MaxU
@@ -57,7 +57,7 @@ namespace Brideno.Registrators
             {
                 // Without user device settings there is no previous value, so callers get null.
                 if (Reg.UserDeviceSettings != null)
-                    return (decimal)Reg.UserDeviceSettings.VulkanI;
+                    return Reg.UserDeviceSettings.VulkanI;
                 return null;
             }
         }
@@ -67,7 +67,7 @@ namespace Brideno.Registrators
             get
             {
                 if (Reg.UserDeviceSettings != null)
-                    return (decimal)Reg.UserDeviceSettings.VulkanU;
+                    return Reg.UserDeviceSettings.VulkanU;
                 return null;
             }
         }
@@ -87,7 +87,7 @@ namespace Brideno.Registrators
         {
             do
             {
-                Reg.PerformComand(new RegCommand(RegCommandType.SetVoltage, new decimal[] { (int)u, (int)i }), null);
+                Reg.PerformComand(new RegCommand(RegCommandType.SetVoltage, new decimal[] { u, i }), null);
                 break;
             } while (false);
         }

@@ -11,7 +11,7 @@ namespace Brideno.Dialogs.Registrators
 		{
 			// BinaryWriter writes a length prefix before the string, so ReadFrom must use
 			// BinaryReader.ReadString to match. The writer is not flushed here.
-			new BinaryWriter((Stream)stream).Write(ClientName);
+			new BinaryWriter(stream).Write(ClientName);
 		}
 
 		internal static TcpClientSettingsRequest ReadFrom(object stream)

@@ -64,7 +64,7 @@ namespace Brideno.Registrators.Forms
         // Half the maximum is 2500.0. The field is picked by which side of it the value falls on,
         // and both fields end up holding the same value. For example, 3000 sets the nominal field
         // first and 1000 sets the additional-winding field first.
-        var half = (decimal)(numericVoltage.Maximum / 2);
+        var half = numericVoltage.Maximum / 2;
         if (value <= half)
         {
           numericAddVoltage.Value = value;

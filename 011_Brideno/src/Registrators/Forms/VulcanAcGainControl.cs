@@ -23,7 +23,7 @@ namespace Brideno.Registrators.Forms
         {
         get
             {
-                return (decimal)(hScrollBar.Value - 30);
+                return hScrollBar.Value - 30;
             }
         }
 

@@ -39,9 +39,9 @@ namespace Brideno.Registrators.KbImm
                 string[] kv = items[i].Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
                 if (kv.Length == 2)
                 {
-                    string key = ((string)kv[0]).Trim();
+                    string key = kv[0].Trim();
                     int value = 0;
-                    if (((string)kv[1]).Trim().TryParseDecHexInt32(out value))
+                    if (kv[1].Trim().TryParseDecHexInt32(out value))
                     {
                         var props = TypeDescriptor.GetProperties(component).Cast<System.ComponentModel.PropertyDescriptor>();
                         foreach (var prop in props)
@@ -92,7 +92,7 @@ namespace Brideno.Registrators.KbImm
             {
                 // Generator type names are matched case-insensitively; unknown types are silently
                 // skipped.
-                string type = ((string)items[0]).Trim().ToLower();
+                string type = items[0].Trim().ToLower();
                 string val = items[1];
                 KbImmItem item = null;
                 if (type == "immediate") item = new KbImmSingleItem();
