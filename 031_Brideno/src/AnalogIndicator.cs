@@ -269,7 +269,7 @@ namespace Brideno
             {
                 PadBrush1.SetSigmaBellShape(.5f, 1f);
                 g.FillEllipse(PadBrush1, Center.X - Radius, Center.Y - Radius,
-                    (Single)(Radius * 2), (Single)(Radius * 2));
+                    Radius * 2, Radius * 2);
 
             }
             using (LinearGradientBrush PadBrush2 = new LinearGradientBrush(this.ClientRectangle,
@@ -277,7 +277,7 @@ namespace Brideno
             {
                 PadBrush2.SetSigmaBellShape(.5f, 1f);
                 g.FillEllipse(PadBrush2, Center.X - PadRadius, Center.Y - PadRadius,
-                    (Single)(PadRadius * 2), (Single)(PadRadius * 2));
+                    PadRadius * 2, PadRadius * 2);
             }
 
 
@@ -363,7 +363,7 @@ namespace Brideno
             Graphics.FillPolygon(ArrowBrush, arrow);
             // The cap is drawn after the polygon so it covers the pivot.
             Graphics.FillEllipse(CenterBrush, Center.X - centRound, Center.Y - centRound,
-                (Single)(centRound * 2), (Single)(centRound * 2));
+                centRound * 2, centRound * 2);
             if (this.ShowValue)
             {
                 String str = Math.Round(value, 2).ToString();

@@ -164,7 +164,7 @@ namespace Brideno
 		{
 			TrackBar tb = sender as TrackBar;
 			int ch = int.Parse(tb.Name.Substring(tb.Name.Length - 1)) + 1;
-			double p = (double)tb.Value / 100.0;
+			double p = tb.Value / 100.0;
 			if (PorogGainChanged != null)
 				PorogGainChanged(this, new PorogGainChangedEventArgs(ch, p, PorogGainChangedType.Porog));
 		}
@@ -173,7 +173,7 @@ namespace Brideno
 		{
 			TrackBar tb = sender as TrackBar;
 			int ch = int.Parse(tb.Name.Substring(tb.Name.Length - 1)) + 1;
-			double p = (double)tb.Value / 100.0;
+			double p = tb.Value / 100.0;
 			if (PorogGainChanged != null)
 				PorogGainChanged(this, new PorogGainChangedEventArgs(ch, p, PorogGainChangedType.Gain));
 		}

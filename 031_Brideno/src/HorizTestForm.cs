@@ -63,7 +63,7 @@ namespace Brideno
                 {
                     // Cfg is assigned before SetData so the new values are shown with the current
                     // configuration.
-                    DataB_Control.Cfg = ((Registrator)Horiz).CurrentConfig;
+                    DataB_Control.Cfg = Horiz.CurrentConfig;
                     this.DataB_Control.SetData(regData.DataB);
                 }
             }
@@ -86,7 +86,7 @@ namespace Brideno
         {
             if (Horiz != null)
             {
-                ((Registrator)Horiz).SuspendExchange = true;
+                Horiz.SuspendExchange = true;
                 // Exchange stays suspended and the button stays disabled for the whole test;
                 // finally restores both, also after a failed echo.
                 this.StartTest_button.Enabled = (false);
@@ -115,7 +115,7 @@ namespace Brideno
                 }
                 finally
                 {
-                    ((Registrator)Horiz).SuspendExchange = false;
+                    Horiz.SuspendExchange = false;
                     this.StartTest_button.Enabled = (true);
                 }
             }

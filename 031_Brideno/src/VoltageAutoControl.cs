@@ -278,7 +278,7 @@ namespace Brideno
             {
                 return;
             }
-            SetData(priborU, (int)lastU, (int)rd.I);
+            SetData(priborU, (int)lastU, rd.I);
         }
         /// <summary>
         /// Any parse failure is passed on to the caller.
@@ -309,7 +309,7 @@ namespace Brideno
                 if (cfg.VoltageChanelCh != null && cfg.VoltageChanelCh.Trim().Length > 0)
                 {
                     string ch = cfg.VoltageChanelCh.Trim().ToLower();
-                    RegistredData rData = new RegistredData(rd, config, (Brideno.Registration.Planshet)null);
+                    RegistredData rData = new RegistredData(rd, config, null);
                     if (rData.Chanels.ContainsKey(ch))
                     {
                         priborU = rData.Chanels[ch];

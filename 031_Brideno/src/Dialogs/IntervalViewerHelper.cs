@@ -102,12 +102,12 @@ namespace Brideno.Dialogs
         {
             string txt = "Курсор: ";
             txt += e.DepthM.ToString("0.00") + " м";
-            OneStepRecord data = Interval.Session.GetData((long)e.Depth);
+            OneStepRecord data = Interval.Session.GetData(e.Depth);
             // No record at that index leaves the time out of the text rather than failing.
             if (data != null)
                 txt += "; Время: " + data.Time.ToLongTimeString();
             if (AcousticViewWindow != null)
-                AcousticViewWindow.DrawWaves((long)e.Depth, Interval.Session);
+                AcousticViewWindow.DrawWaves(e.Depth, Interval.Session);
 
             if (this.SpectrsWindow != null)
                 SpectrsWindow.SetData(Interval.Session, e.Depth);
@@ -117,7 +117,7 @@ namespace Brideno.Dialogs
             foreach (var pl in Plugins)
             {
                 if (pl.WorkInInterval)
-                    pl.RedrawFromInterval(this.Interval.Session, (long)e.Depth);
+                    pl.RedrawFromInterval(this.Interval.Session, e.Depth);
             }
         }
 

@@ -132,7 +132,7 @@ namespace Brideno.Dialogs
                                     {
                                         // Step depth of 0.01 m per exported record: pos 250 gives
                                         // 2.5.
-                                        arr[0] = (float)(pos / 100.0f);
+                                        arr[0] = pos / 100.0f;
                                     }
                                     int k = 0;
                                     foreach (int i in channels)

@@ -132,7 +132,7 @@ namespace Brideno.Dialogs
                 if (value != null)
                 {
                     string s = value.Expression;
-                    foreach (var v in ((MetrConstsEntry)value).CurveConstants.Collection)
+                    foreach (var v in value.CurveConstants.Collection)
                     {
                         s += "\r\n" + v.Name + " = " + v.Value.ToString("0.000");
                     }

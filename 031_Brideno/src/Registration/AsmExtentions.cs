@@ -101,8 +101,8 @@ namespace Brideno.Registration
               // The picture is fitted to the row height and its width is widened by YCoef. A
               // 100x600 file in a 500 px row gives a ratio of 1.2 and a width of 100 * 3 / 1.2 =
               // 250.
-              decimal PartratioPicFromFile = (decimal)entryPicture.Height / (decimal)entryHeight;
-              entryDiam = (int)((decimal)entryPicture.Width * YCoef / PartratioPicFromFile);
+              decimal PartratioPicFromFile = entryPicture.Height / (decimal)entryHeight;
+              entryDiam = (int)(entryPicture.Width * YCoef / PartratioPicFromFile);
             }
             else
             {

@@ -38,7 +38,7 @@ namespace Brideno.Registration
             GraphControl.GraphPane.YAxis.Title.IsVisible = false;
             GraphControl.GraphPane.XAxis.Color = System.Drawing.Color.Transparent;
             Timer_label.Visible = false;
-            Time_numericUpDown.Value = (decimal)clb.Params.AcumTimeS;
+            Time_numericUpDown.Value = clb.Params.AcumTimeS;
             UpdateGraph(true);
         }
         public Calibration Calibration

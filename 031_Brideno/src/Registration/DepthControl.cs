@@ -119,11 +119,11 @@ namespace Brideno.Registration
             for (int i = 0; i < csMax; i += 2)
             {
                 int y = UnitConvert.CmToPoints(1) * i;
-                double depth = startDepth + (double) i * (double) UnitConvert.Scale / 100;
+                double depth = startDepth + i * (double) UnitConvert.Scale / 100;
                 if (i != 0)
                 {
                     var trueDepthStr = "";
-                    var ds = session.GetData((long)(int)((depth) * 100));
+                    var ds = session.GetData((int)((depth) * 100));
                     if (ds != null)
                     {
                         var showDate = StringExtentions.IsRussian ? ds.Time.ToLongTimeString() : ds.Time.ToShortTimeString(); 

@@ -351,7 +351,7 @@ namespace Brideno.Registration
                 OneStepRecord osr = RecordSession.GetData(index);
                 // When there is no record or no waveform for this curve, a zero-filled buffer of
                 // WaveLengthChannel length is drawn so the old waveform is cleared.
-                if (osr != null && osr.AcData.ContainsKey((c as Curve).Name)) TablePane.DrawAcCurveData(c, osr.AcData[(c as Curve).Name]);
+                if (osr != null && osr.AcData.ContainsKey(c.Name)) TablePane.DrawAcCurveData(c, osr.AcData[c.Name]);
                 else TablePane.DrawAcCurveData(c, new ushort[c.WaveLengthChannel]);
             }
 

@@ -641,7 +641,7 @@ namespace Brideno.Registration
                     int depth = UnitConvert.PointsToDepth(e.Y) + DepthPosition;
                     // The value is read at the pointer depth minus the curve's record point, so
                     // shifted curves show the sample actually drawn there.
-                    double? value = curve.GetValue(RecSession, (long)(depth - curve.RecordPointCm));
+                    double? value = curve.GetValue(RecSession, depth - curve.RecordPointCm);
                     if (value.HasValue)
                     {
                         // The depth is divided by 100 for display to two decimals in the

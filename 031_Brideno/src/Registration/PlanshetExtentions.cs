@@ -62,7 +62,7 @@ namespace Brideno.Registration
                     al.WaveLengthChannel = c.AkkParams.WaveLengthChannel;
                     al.WaveStartChannel = c.AkkParams.WaveStartChannel;
                     al.WaveStartMks = c.AkkParams.WaveStartMks;
-                    al.Road = (int)c.number_way ;
+                    al.Road = c.number_way;
                     plt.Curves.Add(al);
                 }
                 else
@@ -88,9 +88,9 @@ namespace Brideno.Registration
                     lc.Unit = c.ed_izm ;
                     lc.RecordPoint = Convert.ToDecimal(c.point_rec.NormalizeDecimal());
                     lc.ValueCost = Convert.ToDecimal(c.cena_del);
-                    lc.Road = (int)c.number_way  ;
+                    lc.Road = c.number_way;
                     lc.LineColor = c.color;
-                    lc.LineWidth = (int)c.width ;
+                    lc.LineWidth = c.width;
                     lc.RepFactor = Convert.ToInt32(c.krat);
                     
                     // Both constant strings are joined and parsed as one list.

@@ -151,7 +151,7 @@ namespace Brideno.Registration
                     }
                     else
                     {
-                        this.Graphics.DrawLine(this._LinesPen, y, w / 2 + (int)(this.LineSize / 2), y, w / 2 - (int)(this.LineSize / 2));
+                        this.Graphics.DrawLine(this._LinesPen, y, w / 2 + this.LineSize / 2, y, w / 2 - this.LineSize / 2);
                     }
                 }
             }
@@ -193,7 +193,7 @@ namespace Brideno.Registration
 
             this.pictureBox.Invalidate(GetRect(LastCursorPosition, 2));
 
-            LastCursorPosition = (int)this.UnitConvert.CmToPoints(depth_CM);
+            LastCursorPosition = this.UnitConvert.CmToPoints(depth_CM);
 
             this.Graphics.DrawLine(p, 0, LastCursorPosition, this.Image.Width, LastCursorPosition);
 

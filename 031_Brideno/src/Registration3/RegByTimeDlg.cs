@@ -27,7 +27,7 @@ namespace Registration3
             {
                 _CurrentDepth = value;
                 // Depth is held in hundredths of a metre. A value of 12345 shows as 123.45.
-                Depth_toolStripLabel.Text = StringExtentions.Loc("Depth: ", "Глубина: ", "Dərinlik: ") + ((decimal)value / (decimal)100).ToString("0.00") + "м";
+                Depth_toolStripLabel.Text = StringExtentions.Loc("Depth: ", "Глубина: ", "Dərinlik: ") + (value / (decimal)100).ToString("0.00") + "м";
             }
         }
 
@@ -173,7 +173,7 @@ namespace Registration3
             if (Reg3Config.Instance.StopBeepTime != 0)
             {
                 BeepTimer.Enabled = true;
-                BeepTimer.Interval = Reg3Config.Instance.StopBeepTime * (int)1000;
+                BeepTimer.Interval = Reg3Config.Instance.StopBeepTime * 1000;
                 BeepTimer.Start();
             }
             else
@@ -220,7 +220,7 @@ namespace Registration3
             {
                 BeepTimer.Stop();
             }
-            if (((IRegistration)Registration).Recording)
+            if (Registration.Recording)
             {
                 if (Mode != RegByTimeMode.Manual)
                 {
@@ -242,7 +242,7 @@ namespace Registration3
                 BeepTimer.Stop();
                 BeepTimer.Start();
             }
-            if (((IRegistration)Registration).Recording)
+            if (Registration.Recording)
             {
                 // In the MotoSk modes this window records only while the tool stands still, and
                 // shows itself for that time.

@@ -118,8 +118,8 @@ namespace Brideno.Controls.Registration
             var curve = Curve as Acoustic;
             // Window length and offset in samples, truncated: start 10, end 50, wave start 0,
             // Delta 0.5 give len 80 and start 20.
-            int len = (int)((decimal)(curve.EndViewMks - curve.StartViewMks) / curve.Delta);
-            int start = (int)((decimal)(curve.StartViewMks - curve.WaveStartMks) / curve.Delta);
+            int len = (int)((curve.EndViewMks - curve.StartViewMks) / curve.Delta);
+            int start = (int)((curve.StartViewMks - curve.WaveStartMks) / curve.Delta);
 
             var res = new float[len];
             for (int i = 0; i < len; i++)
@@ -135,8 +135,8 @@ namespace Brideno.Controls.Registration
         float[] GetVisibleWave(ushort[] data)
         {
             var curve = Curve as Acoustic;
-            int len = (int)((decimal)(curve.EndViewMks - curve.StartViewMks) / curve.Delta);
-            int start = (int)((decimal)(curve.StartViewMks - curve.WaveStartMks) / curve.Delta);
+            int len = (int)((curve.EndViewMks - curve.StartViewMks) / curve.Delta);
+            int start = (int)((curve.StartViewMks - curve.WaveStartMks) / curve.Delta);
 
             var res = new float[len];
             for (int i = 0; i < len; i++)
@@ -185,7 +185,7 @@ namespace Brideno.Controls.Registration
             if (GraphControl.GraphPane.CurveList != null)
                 GraphControl.GraphPane.CurveList.Clear();
             
-            int vslen = (int) ((decimal)(acoustic.EndViewMks - acoustic.StartViewMks) / acoustic.Delta);
+            int vslen = (int) ((acoustic.EndViewMks - acoustic.StartViewMks) / acoustic.Delta);
 
             GraphControl.AddCurve(acoustic.Name, vslen, acoustic.WaveLineColor);
             // The window length replaces the X maximum set above.

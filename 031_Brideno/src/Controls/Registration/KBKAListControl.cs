@@ -153,7 +153,7 @@ namespace Brideno.Controls.Registration
                     case 1:
                         // Padded to four digits and split into bytes. For example, 26 gives "001A"
                         // and is shown as "00 1A".
-                        string s = Convert.ToString((int)val, 16).ToUpper();
+                        string s = Convert.ToString(val, 16).ToUpper();
                         while (s.Length < 4)
                             s = s.Insert(0, "0");
                         e.Value = s.Insert(2, " ");

@@ -117,7 +117,7 @@ namespace Brideno.Controls.Registrators
 
             if (!SuspendComands)
             {
-                ((HorizRegistrator)Horiz).Set_U((ushort)DAC_trackBar.Value);
+                Horiz.Set_U((ushort)DAC_trackBar.Value);
                 StartSuspendUpdate();
             }
         }
@@ -199,7 +199,7 @@ namespace Brideno.Controls.Registrators
                 {
                     // Items are matched by their text, not by reference. The last match wins. If
                     // nothing matches, the selection stays as it was.
-                    if (item.ToString() == ((object)state.ChargeMode).ToString())
+                    if (item.ToString() == state.ChargeMode.ToString())
                     {
                         BattType_comboBox.SelectedItem = item;
                     }

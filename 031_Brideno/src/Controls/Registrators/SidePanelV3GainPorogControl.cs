@@ -18,7 +18,7 @@ namespace Brideno.Controls.Registrators
       InitializeComponent();
       // Values are set before V3 is assigned, so the events raised while filling the tracks find
       // V3 null and send nothing.
-      this.SetTracksVisibility(((Brideno.Registrator)reg).CurrentConfig);
+      this.SetTracksVisibility(reg.CurrentConfig);
       this.SetValues(reg.CurrentGain, reg.CurrentPorog);
       V3 = reg;
 

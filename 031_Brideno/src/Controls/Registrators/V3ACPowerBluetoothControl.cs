@@ -21,7 +21,7 @@ namespace Brideno.Controls.Registrators
         {
           if (Registrator.Current.CurrentConfig.TalrezoU == 110) U_comboBox.SelectedIndex = 1;
           if (Registrator.Current.CurrentConfig.TalrezoU == 220) U_comboBox.SelectedIndex = 2;
-          I_numericUpDown.Value = (decimal)Registrator.Current.CurrentConfig.TalrezoI;
+          I_numericUpDown.Value = Registrator.Current.CurrentConfig.TalrezoI;
           if (Registrator.Current.UserDeviceSettings != null)
           {
             var settings = Registrator.Current.UserDeviceSettings;

@@ -65,7 +65,7 @@ namespace Brideno.Dialogs.Registration
             FileInfo info = new FileInfo(file);
             ListViewItem item = new ListViewItem(Path.GetFileName(file));
             // For example, 2048000 bytes is 2000 KB, which is shown as 1.95 МБ.
-            decimal fSize = (decimal)info.Length / 1024M;
+            decimal fSize = info.Length / 1024M;
             string stbSize = fSize < 1024 ? fSize.ToString("0.00") + " КБ" : (fSize / 1024M).ToString("0.00") + " МБ";
             item.SubItems.Add(stbSize);
             item.Tag = file;

@@ -73,8 +73,8 @@ namespace Brideno.Dialogs.Registrators
 				// the config, so the tab opens with configured values instead of zeros.
 				if (aktorFreq == 50 && s.AktorState.U == 0)
 				{
-					s.AktorState.U = (decimal)Registrator.Current.CurrentConfig.TalrezoU;
-					s.AktorState.I = (decimal)Registrator.Current.CurrentConfig.TalrezoI;
+					s.AktorState.U = Registrator.Current.CurrentConfig.TalrezoU;
+					s.AktorState.I = Registrator.Current.CurrentConfig.TalrezoI;
 				}
 				AktorControl.SetLastState(s.AktorState);
 				GekatControl.SetLastState(s.GekatState);

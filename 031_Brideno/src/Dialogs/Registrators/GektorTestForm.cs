@@ -26,7 +26,7 @@ namespace Brideno.Dialogs.Registrators
             set.Click += (s, e) =>
             {
                 if (Gain_comboBox.SelectedItem is GainItem g)
-                    RegCommandSent?.Invoke(this, new RegCmdEventArgs(new RegCommand(RegCommandType.Gain, (decimal)g.Code)));
+                    RegCommandSent?.Invoke(this, new RegCmdEventArgs(new RegCommand(RegCommandType.Gain, g.Code)));
             };
             var top = new Panel() { Dock = DockStyle.Top, Height = 34 };
             top.Controls.Add(new Label() { Text = "Gain".Loc("Усиление"), Left = 8, Top = 9, AutoSize = true });

@@ -385,7 +385,7 @@ namespace Brideno.Dialogs.Registrators
 			if (listView1.SelectedItems.Count > 0)
 			{
 				// MultiSelect is off, so at most one item is selected.
-				var item = listView1.SelectedItems[0] as ListViewItem;
+				var item = listView1.SelectedItems[0];
 				if (item.Checked && item.Tag != null)
 				{
 					var info = (ItemTagInfo)item.Tag;

@@ -27,7 +27,7 @@ namespace Brideno.Dialogs.Registrators
             this.DataB_Control.Cfg = v7.CurrentConfig;
 
             if (v7.UserDeviceSettings != null)
-                this.voltage_ManageControl1.SetUI((decimal)v7.UserDeviceSettings.VulkanU, (decimal)v7.UserDeviceSettings.VulkanI);
+                this.voltage_ManageControl1.SetUI(v7.UserDeviceSettings.VulkanU, v7.UserDeviceSettings.VulkanI);
 
             this.tabControl.SelectedTab = this.Module_B_tab;
 
@@ -78,7 +78,7 @@ namespace Brideno.Dialogs.Registrators
             {
                 this.DataB_Control.SetData(data.DataB);
             }
-            var arg = new RawDataReceivedEventArgs(e.Data, new RegistredData(data, V7.CurrentConfig, (Planshet)null));
+            var arg = new RawDataReceivedEventArgs(e.Data, new RegistredData(data, V7.CurrentConfig, null));
 
             if (data.HasNewData)
             {

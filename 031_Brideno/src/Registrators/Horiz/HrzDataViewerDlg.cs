@@ -74,7 +74,7 @@ namespace Brideno.Registrators.Horiz
         {
             // Records are added under ind * 10 in UpdateData, and the depth is truncated to a
             // long. With no record there, the table stays as it is.
-            OneStepRecord data = DataSession.GetData((long)e.Depth);
+            OneStepRecord data = DataSession.GetData(e.Depth);
             if (data != null)
             {
                 this.tablePaneControl.DrawDataToTable(data);
@@ -113,7 +113,7 @@ namespace Brideno.Registrators.Horiz
         /// <summary>
         /// The trackbar runs from 0 to 1000, so a Value of 250 gives 25 %.
         /// </summary>
-        private decimal Percent { get { return new decimal(100) * (decimal)this.trackBar1.Value / (decimal)this.trackBar1.Maximum; } }
+        private decimal Percent { get { return new decimal(100) * this.trackBar1.Value / this.trackBar1.Maximum; } }
 
         /// <summary>
         /// Rereads the blocks at the slider position and decodes each one into a record. It then
@@ -306,7 +306,7 @@ namespace Brideno.Registrators.Horiz
                     // The device is read in whole kilobytes: pos1k rounds down, and the +1 covers
                     // a partial last one. Example: 30 blocks of 128 bytes are 3.75 KB, so 4 KB are
                     // requested.
-                    int pos1k = (int)(pos / 1024);
+                    int pos1k = pos / 1024;
                     int blocks1k = (int)(count * (decimal)blockSize / 1024M) + 1;
 
                     MemoryStream ms1 = new MemoryStream(hreg.ReadFilePart(pos1k, blocks1k, this.HrzFileInfo));
