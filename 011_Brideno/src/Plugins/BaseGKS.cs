@@ -231,7 +231,7 @@ namespace Brideno.Plugins
                 AddStr(ans, CurrentFile, 200);
                 AddStr(ans, frm.GetANS(), 10000);
             }
-            fs.Write(ans.ToArray(), 0, (int)ans.ToArray().Length);
+            fs.Write(ans.ToArray(), 0, ans.ToArray().Length);
             fs.Dispose();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -245,7 +245,7 @@ namespace Brideno.Plugins
             // The recorded stream is counted in 2048-byte packets. Example: 20480 bytes gives 10
             // packets, and with StatusChNum 0 the header offset is (10·1+18)·2 = 56.
             int packCnt = (int)(Rec.Length / 2048);
-            int headerOffset = (int)((packCnt * (StatusChNum + 1) + 8 + 10) * 2);
+            int headerOffset = (packCnt * (StatusChNum + 1) + 8 + 10) * 2;
             AddStr(infFile, "B\n1;" + (StartDepth + 10) + ";" + EndDepth + ";" + StepCount + ";;;;;0;0;;3;\n", 236);
             long statusOffset = headerOffset;
             // A separate status block of (packCnt+5)·2 bytes is reserved only when there are
@@ -255,7 +255,7 @@ namespace Brideno.Plugins
             AddStr(infFile, "D\nДлинный зонд с 6-кратной разрешающей способностью\n", 4848);
 
             FileStream fs = new FileStream(CurrentFile + ".inf", FileMode.CreateNew);
-            fs.Write(infFile.ToArray(), 0, (int)infFile.ToArray().Length);
+            fs.Write(infFile.ToArray(), 0, infFile.ToArray().Length);
             fs.Dispose();
 
             MemoryStream Header = new System.IO.MemoryStream();
@@ -263,8 +263,8 @@ namespace Brideno.Plugins
             // the .dat file keeps the same size.
             if (CalibrationData1 == null) 
             {
-                Header.Write(GetHeader(), 0, (int)GetHeader().Length);
-                Header.Write(GetHeader(), 0, (int)GetHeader().Length);
+                Header.Write(GetHeader(), 0, GetHeader().Length);
+                Header.Write(GetHeader(), 0, GetHeader().Length);
             }
             else
             {
@@ -284,10 +284,10 @@ namespace Brideno.Plugins
                 }
 
                 crcNext = crc.Value;
-                Header.Write(GetHeader(), 0, (int)GetHeader().Length);
-                Header.Write(CalibrationData1[1], 0, (int)CalibrationData1[1].Length);
+                Header.Write(GetHeader(), 0, GetHeader().Length);
+                Header.Write(CalibrationData1[1], 0, CalibrationData1[1].Length);
                  
-                Header.Write(CalibrationData1[0], 0, (int)CalibrationData1[0].Length);
+                Header.Write(CalibrationData1[0], 0, CalibrationData1[0].Length);
             }
 
             MemoryStream data = Rec;
@@ -298,7 +298,7 @@ namespace Brideno.Plugins
 
             fs = new FileStream(CurrentFile + ".dat", FileMode.CreateNew);
             data.Position = 0;
-            fs.Write(Header.ToArray(), 0, (int)Header.ToArray().Length);
+            fs.Write(Header.ToArray(), 0, Header.ToArray().Length);
             fs.Write(data.ToArray(), 0, (int)data.Length);
             fs.Dispose();
         }
@@ -366,13 +366,13 @@ namespace Brideno.Plugins
             if (GarteDex.My.MyProject.Application.CalibrationMode == GarteDex.clsApplication.emCalibrationMode.FirstStepIn)
             {
                 CalibrationData1 = new List<byte[]>();
-                (frm as GammaFrm).StopMeasure();
+                frm.StopMeasure();
                 CalibrationData1.Add(enc.GetBytes(BuildCalibrationRecord("", CalibrationData)));
             }
             else if (GarteDex.My.MyProject.Application.CalibrationMode == GarteDex.clsApplication.emCalibrationMode.SecondStepIn)
             {
                 CalibrationData2 = new List<byte[]>();
-                (frm as GammaFrm).StopMeasure();
+                frm.StopMeasure();
                 CalibrationData2.Add(enc.GetBytes(BuildCalibrationRecord("", CalibrationData)));
             }
         }
@@ -411,7 +411,7 @@ namespace Brideno.Plugins
             // The first sample with a nonzero depth sets the start depth; a depth of 0 is taken to
             // mean it has not been set yet.
             if (StartDepth == 0)
-                StartDepth = (long)raw.DepthCM;
+                StartDepth = raw.DepthCM;
             if (GarteDex.My.MyProject.Application.ActiveUser.Type == Brideno.DataBase.UserType.Administrator ||
                 GarteDex.My.MyProject.Application.ActiveUser.Type == Brideno.DataBase.UserType.Operator)
             {
@@ -420,11 +420,11 @@ namespace Brideno.Plugins
                 {
                     // A step is recorded each time the depth has moved at least StepCount from the
                     // last recorded end depth, in either direction.
-                    if ((long)Math.Abs((decimal)EndDepth - (decimal)raw.DepthCM) >= StepCount)
+                    if ((long)Math.Abs(EndDepth - (decimal)raw.DepthCM) >= StepCount)
                     {
                         frm.GetData();
                         EndtTime = DateTime.Now;
-                        EndDepth = (long)raw.DepthCM;
+                        EndDepth = raw.DepthCM;
                         // The speed uses the time since the previous step; a zero elapsed time
                         // gives infinity.
                         Speed = StepCount / ((float)(EndtTime - StartTime).TotalMinutes);

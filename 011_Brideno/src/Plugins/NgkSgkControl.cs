@@ -101,7 +101,7 @@ namespace Brideno.Plugins
             // control is touched.
             if (this.InvokeRequired)
             {
-                this.Invoke((Delegate)new NgkSgkControl.SetDataDelegate(this.SetData), new object[1]
+                this.Invoke(new NgkSgkControl.SetDataDelegate(this.SetData), new object[1]
                 {
                     rd
                 });
@@ -149,7 +149,7 @@ namespace Brideno.Plugins
         {
             if (this.InvokeRequired)
             {
-                this.Invoke((Delegate)new NgkSgkControl.OnCounterDelegate(this.OnCounter), new object[2]
+                this.Invoke(new NgkSgkControl.OnCounterDelegate(this.OnCounter), new object[2]
                 {
                     sender,
                     e
