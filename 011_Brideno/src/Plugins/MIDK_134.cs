@@ -48,7 +48,7 @@ namespace Brideno.Plugins
         {
             // The field width is two bytes per channel, so with 8 channels every string field
             // takes 16 bytes, including empty ones.
-            int count = this.base__7nJ6Qs.Session.Device.Memory.Channels.Count * 2;
+            int count = this.recordBase.Session.Device.Memory.Channels.Count * 2;
             byte[] value = this.GetStr(str, count);
             bw.Write(value);
         }
@@ -74,12 +74,12 @@ namespace Brideno.Plugins
         {
             List<byte> result = new List<byte>(24);
             // The device number is a fixed 11-byte field, truncated or padded with spaces.
-            result.AddRange(this.GetStr(this.base__7nJ6Qs.Session.Device.DevNum, 11).ToList<byte>());
+            result.AddRange(this.GetStr(this.recordBase.Session.Device.DevNum, 11).ToList<byte>());
             result.Add(26);
             // The channel and parameter counts are stored as one byte each, so counts above 255
             // wrap.
-            result.Add((byte)this.base__7nJ6Qs.Session.Device.Memory.Channels.Count);
-            foreach (Channel channel in this.base__7nJ6Qs.Session.Device.Memory.Channels)
+            result.Add((byte)this.recordBase.Session.Device.Memory.Channels.Count);
+            foreach (Channel channel in this.recordBase.Session.Device.Memory.Channels)
             {
                 result.Add((byte)channel.Id);
                 switch (channel.Resolution)
@@ -103,8 +103,8 @@ namespace Brideno.Plugins
                 // channel gives 253 and an analog channel gives 252.
                 result.Add((byte)(((!channel.Digital) ? 1 : 0) ^ -3));
             }
-            result.Add((byte)this.base__7nJ6Qs.Session.Device.Parameters.Length);
-            foreach (ControlType controlType in this.base__7nJ6Qs.Session.Device.Parameters)
+            result.Add((byte)this.recordBase.Session.Device.Parameters.Length);
+            foreach (ControlType controlType in this.recordBase.Session.Device.Parameters)
             {
                 byte value = (controlType.Dr != DataType.Ushort_Long) ? (byte)0 : (byte)3;
                 // The flags come from XOR. Non-numeric parameters give 255 (254 if derivative),
@@ -114,11 +114,11 @@ namespace Brideno.Plugins
                 result.Add((byte)controlType.Type);
                 result.Add(value);
             }
-            string xml = this.base__7nJ6Qs.Session.XML;
+            string xml = this.recordBase.Session.XML;
             // Called only for its parsing side effect, so malformed session XML aborts header
             // building.
             this.ParseXmlValues(xml);
-            result.AddRange(this.GetStr("Ver.:MIDK-134i /// Test", this.base__7nJ6Qs.Session.Device.Memory.Channels.Count * 2));
+            result.AddRange(this.GetStr("Ver.:MIDK-134i /// Test", this.recordBase.Session.Device.Memory.Channels.Count * 2));
             return result.ToArray();
         }
 
@@ -164,7 +164,7 @@ namespace Brideno.Plugins
         {
             // The reference time is reset only when no intervals have been recorded yet. Later
             // recordings keep offsets relative to the first frame of the session.
-            if (this.base__7nJ6Qs.IntList.Count == 0)
+            if (this.recordBase.IntList.Count == 0)
             {
                 this.started = false;
             }
@@ -176,23 +176,23 @@ namespace Brideno.Plugins
             {
                 // The log goes into the folder of the most recent interval's archive, so IntList
                 // must be non-empty whenever Frames is non-empty.
-                string directoryName = Path.GetDirectoryName(this.base__7nJ6Qs.IntList[this.base__7nJ6Qs.IntList.Count - 1].ArchPath);
+                string directoryName = Path.GetDirectoryName(this.recordBase.IntList[this.recordBase.IntList.Count - 1].ArchPath);
                 using (BinaryWriter binaryWriter = new BinaryWriter(new FileStream(directoryName + '/' + this.GetFileName(), FileMode.Create, FileAccess.ReadWrite)))
                 {
-                    this.WriteStr(binaryWriter, this.base__7nJ6Qs.Session.XML);
+                    this.WriteStr(binaryWriter, this.recordBase.Session.XML);
                     this.WriteStr(binaryWriter, "LOG.MIDK");
                     this.WriteStr(binaryWriter, "LOG.MIDK");
                     this.WriteStr(binaryWriter, "\"LOG.AFT\\\"\"");
                     this.WriteStr(binaryWriter, "\"LOG.PNL\\\"\"");
                     // Counts are written as 2-byte padded text, so a value of 100 or more is cut
                     // to its first two digits.
-                    binaryWriter.Write(this.GetStr(this.base__7nJ6Qs.Session.Device.Memory.Channels.Count.ToString(), 2));
-                    binaryWriter.Write(this.GetStr(this.base__7nJ6Qs.Session.Device.Memory.Parameters.Count.ToString(), 2));
-                    for (int i = 0; i < this.base__7nJ6Qs.Session.Device.Memory.Parameters.Count; i++)
+                    binaryWriter.Write(this.GetStr(this.recordBase.Session.Device.Memory.Channels.Count.ToString(), 2));
+                    binaryWriter.Write(this.GetStr(this.recordBase.Session.Device.Memory.Parameters.Count.ToString(), 2));
+                    for (int i = 0; i < this.recordBase.Session.Device.Memory.Parameters.Count; i++)
                     {
-                        this.WriteStr(binaryWriter, this.base__7nJ6Qs.Session.Device.Memory.Parameters[i].Value.ToString());
+                        this.WriteStr(binaryWriter, this.recordBase.Session.Device.Memory.Parameters[i].Value.ToString());
                     }
-                    foreach (Channel channel in this.base__7nJ6Qs.Session.Device.Memory.Channels)
+                    foreach (Channel channel in this.recordBase.Session.Device.Memory.Channels)
                     {
                         this.WriteStr(binaryWriter, "");
                         this.WriteStr(binaryWriter, channel.Foo.ToString());
@@ -230,13 +230,13 @@ namespace Brideno.Plugins
                     // BinaryWriter.Write(string) adds a 7-bit-encoded length prefix before the
                     // UTF-8 bytes, unlike the fixed-width fields written by WriteStr.
                     binaryWriter.Write(session.XML);
-                    binaryWriter.Write(this.base__7nJ6Qs.Session.Device.Memory.Channels.Count);
-                    binaryWriter.Write(this.base__7nJ6Qs.Session.Device.Memory.Parameters.Count);
-                    for (int i = 0; i < this.base__7nJ6Qs.Session.Device.Memory.Parameters.Count; i++)
+                    binaryWriter.Write(this.recordBase.Session.Device.Memory.Channels.Count);
+                    binaryWriter.Write(this.recordBase.Session.Device.Memory.Parameters.Count);
+                    for (int i = 0; i < this.recordBase.Session.Device.Memory.Parameters.Count; i++)
                     {
-                        this.WriteStr(binaryWriter, this.base__7nJ6Qs.Session.Device.Memory.Parameters[i].Id.ToString());
+                        this.WriteStr(binaryWriter, this.recordBase.Session.Device.Memory.Parameters[i].Id.ToString());
                     }
-                    foreach (Channel channel in this.base__7nJ6Qs.Session.Device.Memory.Channels)
+                    foreach (Channel channel in this.recordBase.Session.Device.Memory.Channels)
                     {
                         binaryWriter.Write(channel.Foo);
                         binaryWriter.Write(channel.ScaleMax);
@@ -263,8 +263,8 @@ namespace Brideno.Plugins
             {
                 // A negative num returns an empty name without reading the device.
                 if (num < 0) return result;
-                string displayName = this.base__7nJ6Qs.Session.Device.DisplayName;
-                IDeviceInfo deviceInfo = this.base__7nJ6Qs.Session.Device.ProductDevice;
+                string displayName = this.recordBase.Session.Device.DisplayName;
+                IDeviceInfo deviceInfo = this.recordBase.Session.Device.ProductDevice;
                 // The interval is converted from milliseconds to whole seconds. For example, 5500
                 // gives 5, so it appears as "1-5,0".
                 int num2 = deviceInfo.Interval / 1000;
@@ -276,7 +276,7 @@ namespace Brideno.Plugins
                         num2,
                         ",",
                         0
-                        })).Replace("|TIMEUPDATA|", "0").Replace("|COMPORT|", "COM" + this.base__7nJ6Qs.Session.Device.Port.Number.ToString()) + ".LOG");
+                        })).Replace("|TIMEUPDATA|", "0").Replace("|COMPORT|", "COM" + this.recordBase.Session.Device.Port.Number.ToString()) + ".LOG");
             }
             catch (Exception ex)
             {
@@ -288,13 +288,13 @@ namespace Brideno.Plugins
         protected virtual string GetFileName()
         {
             string f = "MIDK134,|NEWNAME|,|NUMSES|,|NUMBER|,|INTERVAL|,|TIMEUPDATA|,|COMPORT|,Version 8.8,1.LOG";
-            f = f.Replace("|NEWNAME|", this.base__7nJ6Qs.Session.Device.DisplayName);
+            f = f.Replace("|NEWNAME|", this.recordBase.Session.Device.DisplayName);
             f = f.Replace("|INTERVAL|", "5");
             // The session number is one more than the number of existing sessions.
-            f = f.Replace("|NUMSES|", (this.base__7nJ6Qs.Sessions.Count + 1).ToString());
+            f = f.Replace("|NUMSES|", (this.recordBase.Sessions.Count + 1).ToString());
             f = f.Replace("|NUMBER|", "1");
             f = f.Replace("|TIMEUPDATA|", "1");
-            f = f.Replace("|COMPORT|", "COM" + this.base__7nJ6Qs.Session.Device.Port.Number.ToString());
+            f = f.Replace("|COMPORT|", "COM" + this.recordBase.Session.Device.Port.Number.ToString());
             return f;
         }
     }
