@@ -68,11 +68,11 @@ namespace Brideno.Office
                 int n = 0;
                 while (n < adr.Length && char.IsLetter(adr[n])) n++;
                 // All leading letters form the column, so "AB12" is read as written by GetAdrByPos.
-                string str1 = adr.Substring(n);
+                string rowText = adr.Substring(n);
                 // 'A' (65) maps to column 0, 'Z' to 25, "AA" to 26.
                 int c = -1;
                 foreach (char ch1 in adr.Substring(0, n).ToUpper()) c = (c + 1) * 26 + ((int)ch1 - 65); // 1..26   0..25
-                int r = int.Parse(str1) - 1;
+                int r = int.Parse(rowText) - 1;
 
                 SheetPosition res = new SheetPosition();
                 res.Column = c;

@@ -19,8 +19,8 @@ namespace Brideno.Office
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void SetArray(SheetPosition p1, SheetPosition p2, object[,] data)
     {
-      int num1 = data.GetLength(0);
-      int num2 = data.GetLength(1);
+      int dataRows = data.GetLength(0);
+      int dataColumns = data.GetLength(1);
 
       // The range spans p1 to p2 inclusive in both directions, so p2 must not lie before p1. A
       // null result from the cast would fail at getDataArray.
@@ -29,10 +29,10 @@ namespace Brideno.Office
       // The range is read before it is written so that cells outside the bounds of data keep their
       // current contents when the whole array is written back.
       uno.Any[][] a = xCellRangeData.getDataArray();
-      int num3 = a.GetLength(0);
+      int rangeRows = a.GetLength(0);
       // Taking the column count from the first row assumes the range has at least one row, which
       // holds whenever p2 is not before p1.
-      int num4 = a[0].GetLength(0);
+      int rangeColumns = a[0].GetLength(0);
 
       // Progress.Active is read once, before the loop, so the progress state stays the same for
       // the whole write.
@@ -45,7 +45,7 @@ namespace Brideno.Office
         // Progress is given per column, as the column offset out of the width of data. A 3-column
         // data array reports 0, 1 and 2 out of 3.
         if (blActive)
-          Progress.SetValue(l, num2);
+          Progress.SetValue(l, dataColumns);
 
         for (int k = p1.Row; k <= p2.Row; ++k)
         {
@@ -54,7 +54,7 @@ namespace Brideno.Office
           // Cells are skipped when the range and data differ in size. Writing a 2x2 array into a
           // 3x3 range changes only the top-left 2x2 block. A null element in data throws here on
           // GetType.
-          if (i < num1 && i < num3 && l < num2 && l < num4)
+          if (i < dataRows && i < rangeRows && l < dataColumns && l < rangeColumns)
             a[i][l].setValue(data[i, l].GetType(), data[i, l]);
         }
       }

@@ -184,9 +184,9 @@ namespace Brideno.Plugins
 				data[(3 + (source.Length * 2)) * 2] = 0xaa;
 				// Depth is stored bit-reversed and low byte first between the two halves, at
 				// offset (1 + 2n) * 2.
-				ushort num1 = BitSwap.GetReverse((ushort) depth);
-				data[(1 + (source.Length * 2)) * 2] = (byte) (num1 & 0xff);
-				data[((1 + (source.Length * 2)) * 2) + 1] = (byte) (num1 >> 8);
+				ushort reversedDepth = BitSwap.GetReverse((ushort) depth);
+				data[(1 + (source.Length * 2)) * 2] = (byte) (reversedDepth & 0xff);
+				data[((1 + (source.Length * 2)) * 2) + 1] = (byte) (reversedDepth >> 8);
 				this.Data = data;
 			}
 			else
@@ -202,10 +202,10 @@ namespace Brideno.Plugins
 				this.startInSource = 3;
 				for (int i = 0; i < source.Length; i++)
 				{
-					int num3 = 0x38 + (i * 3);
-					buffer2[num3 + 0] = (byte) ((source[i] >> 16) & 0xff);
-					buffer2[num3 + 1] = (byte) ((source[i] >> 8) & 0xff);
-					buffer2[num3 + 2] = (byte) (source[i] & 0xff);
+					int offset = 0x38 + (i * 3);
+					buffer2[offset + 0] = (byte) ((source[i] >> 16) & 0xff);
+					buffer2[offset + 1] = (byte) ((source[i] >> 8) & 0xff);
+					buffer2[offset + 2] = (byte) (source[i] & 0xff);
 				}
 				// In this layout the depth, truncated to a byte, takes the slot used elsewhere for
 				// the start marker, so the first byte handed to DecideVersion is the depth.

@@ -184,16 +184,16 @@ namespace Brideno.Plugins
         public override void StartRegistring()
         {
             // Настройки инструмента из планшета
-            var str0 = Application.StartupPath + "\\";
-            var str1 = GlobalObjects.Plt.Device.Config;
+            var appDir = Application.StartupPath + "\\";
+            var configName = GlobalObjects.Plt.Device.Config;
             // The inner number is appended to the configuration name only when it is present, so
             // the settings path differs per device instance.
             if (GlobalObjects.Plt.Device.InnerNumber != null)
             {
-                str1 += GlobalObjects.Plt.Device.InnerNumber;
+                configName += GlobalObjects.Plt.Device.InnerNumber;
             }
             var fileName = ConfigFileName.Get(
-                str0, str1, GlobalObjects.CurrentTool.Name + ".tlset");
+                appDir, configName, GlobalObjects.CurrentTool.Name + ".tlset");
             UI_GGK_LP.USO = Protocols.Kaskad.ToolSettings.Read(fileName);
             // Missing tool settings only produce a message box; registration carries on with a
             // null USO.
@@ -206,7 +206,7 @@ namespace Brideno.Plugins
             {
                 // Any failure to open or parse the parameter file lands in the catch below. The
                 // prompt for the recorder string appears only after a successful load.
-                string readBuf = new StreamReader(str0 + "GGK_LP_Parameters.ini").ReadToEnd();
+                string readBuf = new StreamReader(appDir + "GGK_LP_Parameters.ini").ReadToEnd();
                 UI_GGK_LP.GGKSPParams = GGK_SPParams.Load(readBuf);
                 MessageBox.Show(MainForm, "Введите строку регистратора");
             }

@@ -53,9 +53,9 @@ namespace Brideno.Plugins
 			}
 			else
 			{
-				double num1 = MachDB.Singelton.GetPropertyFloat(name);
-				this.calibs[name] = num1;
-				num = num1;
+				double value = MachDB.Singelton.GetPropertyFloat(name);
+				this.calibs[name] = value;
+				num = value;
 			}
 			return num;
 		}

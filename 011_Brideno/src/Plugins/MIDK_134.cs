@@ -26,12 +26,12 @@ namespace Brideno.Plugins
         {
             const int encoding = 1251;
             byte[] bytes = new byte[count];
-            string str2 = str;
-            if (str2.Length > count)
+            string text = str;
+            if (text.Length > count)
             {
-                str2 = str2.Remove(count);
+                text = text.Remove(count);
             }
-            int resultLength = Encoding.GetEncoding(encoding).GetBytes(str2, 0, str2.Length, bytes, 0);
+            int resultLength = Encoding.GetEncoding(encoding).GetBytes(text, 0, text.Length, bytes, 0);
             for (int i = resultLength; i < count; i++)
             {
                 bytes[i] = 32;
@@ -267,13 +267,13 @@ namespace Brideno.Plugins
                 IDeviceInfo deviceInfo = this.recordBase.Session.Device.ProductDevice;
                 // The interval is converted from milliseconds to whole seconds. For example, 5500
                 // gives 5, so it appears as "1-5,0".
-                int num2 = deviceInfo.Interval / 1000;
+                int intervalSeconds = deviceInfo.Interval / 1000;
                 string f = "MIDK134,|NEWNAME|,|NUMSES|,|NUMBER|,|INTERVAL|,|TIMEUPDATA|,|COMPORT|,Version 8.8,1";
                 result = (f.Replace("|NEWNAME|", displayName).Replace("|NUMSES|", num.ToString()).Replace("|NUMBER|", p)
                     .Replace("|INTERVAL|", string.Concat(new object[]
                         {
                         "1-",
-                        num2,
+                        intervalSeconds,
                         ",",
                         0
                         })).Replace("|TIMEUPDATA|", "0").Replace("|COMPORT|", "COM" + this.recordBase.Session.Device.Port.Number.ToString()) + ".LOG");

@@ -59,12 +59,12 @@ namespace Brideno.Plugins
                 string text = null;
                 for (int i = 0; i < array.Length; i++)
                 {
-                    string text2 = array[i];
-                    bool isCalibrationFile = text2.Contains(".CAL");
+                    string filePath = array[i];
+                    bool isCalibrationFile = filePath.Contains(".CAL");
                     if (isCalibrationFile)
                     {
-                        string filename = Path.GetFileName(text2);
-                        FileStream fileStream = new FileStream(text2, FileMode.Open);
+                        string filename = Path.GetFileName(filePath);
+                        FileStream fileStream = new FileStream(filePath, FileMode.Open);
                         BinaryReader br = new BinaryReader(fileStream);
                         string timestampStart = this.GetFileTimestamp(filename);
                         // A file name with no timestamp makes the search restart with the file
@@ -75,7 +75,7 @@ namespace Brideno.Plugins
                         {
                             fileStream.Close();
                             br.Close();
-                            return this.searchCalibration(text2, trg);
+                            return this.searchCalibration(filePath, trg);
                         }
                         byte[] serialNumber = this.SerialNumberMSG(Path.GetFileNameWithoutExtension(filename));
                         byte[] calibrationStartMSG = this.CalibrationStartMSG(Utils.Date2ComputerDate(DateTime.ParseExact(timestampStart, "yyyyMMddHHmmss", null)));
@@ -229,9 +229,9 @@ namespace Brideno.Plugins
                                 binaryWriter.Flush();
                                 Directory.CreateDirectory(Path.GetDirectoryName(calibrationPath));
                                 FileStream fileStream = new FileStream(calibrationPath, FileMode.Create);
-                                byte[] array2 = output.ToArray();
-                                DebugMessage.RegData(1, "RAW file length: " + array2.Length);
-                                fileStream.Write(array2, 0, array2.Length);
+                                byte[] rawBytes = output.ToArray();
+                                DebugMessage.RegData(1, "RAW file length: " + rawBytes.Length);
+                                fileStream.Write(rawBytes, 0, rawBytes.Length);
                                 fileStream.Close();
                             }
                             this.ActiveCalib();
