@@ -129,7 +129,6 @@ namespace Brideno
 		/// </summary>
 		private string FormatValue(string a)
 		{
-			string str2;
 			int numDigits = 34;
 			float value;
 			if (a == null)
@@ -146,8 +145,7 @@ namespace Brideno
 			// Exponents like E-05 become E-005 and are returned without padding.
 			if (str.Contains("E-0"))
 			{
-				str2 = str.Insert(str.IndexOf("E-0") + 2, "0");
-				return str2;
+				return str.Insert(str.IndexOf("E-0") + 2, "0");
 			}
 			if (str.Contains("E-"))
 			{
