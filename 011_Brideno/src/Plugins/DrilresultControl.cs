@@ -56,55 +56,55 @@ namespace Brideno.Plugins
 	
 				// Depth rounded to the nearest multiple of 20, e.g. 137 becomes 140; the scale
 				// labels count outwards from this value.
-				int num2 = (int)(Math.Round(this._results.Depth / 20m, 0) * 20m);
-				int num3 = 0;
+				int roundedDepth = (int)(Math.Round(this._results.Depth / 20m, 0) * 20m);
+				int tickCount = 0;
 				// Tick spacing is a tenth of the half height, so ten steps reach from the centre
 				// line to the edge.
-				int num4 = halfheight / 10;
+				int tickStep = halfheight / 10;
 				for (int i = 0; i < 20; i++)
 				{
 					// Even steps use the 4px pen and odd steps the 1px pen, so every second tick
 					// line is thick.
-					grf.DrawLine(num3 % 2 == 0 ? criticalPen : selectedPen, (int)this.CenterYo - i * num4, halfheight, (int)this.CenterYo - i * num4, 0);
-					grf.DrawLine(num3 % 2 == 0 ? criticalPen : selectedPen, (int)this.CenterYo + i * num4, halfheight, (int)this.CenterYo + i * num4, 2 * halfheight);
+					grf.DrawLine(tickCount % 2 == 0 ? criticalPen : selectedPen, (int)this.CenterYo - i * tickStep, halfheight, (int)this.CenterYo - i * tickStep, 0);
+					grf.DrawLine(tickCount % 2 == 0 ? criticalPen : selectedPen, (int)this.CenterYo + i * tickStep, halfheight, (int)this.CenterYo + i * tickStep, 2 * halfheight);
 	
-					decimal num5 = (decimal)i * 2m;
+					decimal scaleLabel = (decimal)i * 2m;
 					// Steps 0 and 10 both show the rounded depth itself. With depth 140, step 3
 					// shows 80 and step 12 shows 180.
 					if (i == 0 || i == 10)
 					{
-						num5 = (decimal)num2;
+						scaleLabel = (decimal)roundedDepth;
 					}
 					else
 					{
 						if (i < 10)
 						{
-							num5 = (decimal)(num2 - i * 20);
+							scaleLabel = (decimal)(roundedDepth - i * 20);
 						}
 						else
 						{
 							if (i > 10)
 							{
-								num5 = (decimal)(num2 + i * 20 - 200);
+								scaleLabel = (decimal)(roundedDepth + i * 20 - 200);
 							}
 						}
 					}
 	
-					grf.DrawString(num5 + " mm", new Font("Verdana", 10f), new SolidBrush(Color.Black), new PointF((float)(this.CenterYo - i * num4), (float)(halfheight + 5)));
-					grf.DrawString(num5 + " mm", new Font("Verdana", 10f), new SolidBrush(Color.Black), new PointF((float)(this.CenterYo + i * num4 + 5), (float)(halfheight + 5)));
+					grf.DrawString(scaleLabel + " mm", new Font("Verdana", 10f), new SolidBrush(Color.Black), new PointF((float)(this.CenterYo - i * tickStep), (float)(halfheight + 5)));
+					grf.DrawString(scaleLabel + " mm", new Font("Verdana", 10f), new SolidBrush(Color.Black), new PointF((float)(this.CenterYo + i * tickStep + 5), (float)(halfheight + 5)));
 	
-					num3++;
+					tickCount++;
 				}
 				
-				// The loop always runs 20 times, so num3 is 20 here and all six horizontal lines
+				// The loop always runs 20 times, so tickCount is 20 here and all six horizontal lines
 				// use the thick pen.
-				grf.DrawLine(num3 % 2 == 0 ? criticalPen : selectedPen, halfwidth, halfheight - this.CenterYo, 2 * halfwidth, halfheight - this.CenterYo);
-				grf.DrawLine(num3 % 2 == 0 ? criticalPen : selectedPen, halfwidth, halfheight, 2 * halfwidth, halfheight);
-				grf.DrawLine(num3 % 2 == 0 ? criticalPen : selectedPen, halfwidth, halfheight + this.CenterYo, 2 * halfwidth, halfheight + this.CenterYo);
+				grf.DrawLine(tickCount % 2 == 0 ? criticalPen : selectedPen, halfwidth, halfheight - this.CenterYo, 2 * halfwidth, halfheight - this.CenterYo);
+				grf.DrawLine(tickCount % 2 == 0 ? criticalPen : selectedPen, halfwidth, halfheight, 2 * halfwidth, halfheight);
+				grf.DrawLine(tickCount % 2 == 0 ? criticalPen : selectedPen, halfwidth, halfheight + this.CenterYo, 2 * halfwidth, halfheight + this.CenterYo);
 	
-				grf.DrawLine(num3 % 2 == 0 ? criticalPen : selectedPen, halfwidth, halfheight - this.CenterYo, 0, halfheight - this.CenterYo);
-				grf.DrawLine(num3 % 2 == 0 ? criticalPen : selectedPen, halfwidth, halfheight, 0, halfheight);
-				grf.DrawLine(num3 % 2 == 0 ? criticalPen : selectedPen, halfwidth, halfheight + this.CenterYo, 0, halfheight + this.CenterYo);
+				grf.DrawLine(tickCount % 2 == 0 ? criticalPen : selectedPen, halfwidth, halfheight - this.CenterYo, 0, halfheight - this.CenterYo);
+				grf.DrawLine(tickCount % 2 == 0 ? criticalPen : selectedPen, halfwidth, halfheight, 0, halfheight);
+				grf.DrawLine(tickCount % 2 == 0 ? criticalPen : selectedPen, halfwidth, halfheight + this.CenterYo, 0, halfheight + this.CenterYo);
 				
 				grf.DrawString("0", new Font("Verdana", 10f), new SolidBrush(Color.Black), new PointF(halfwidth, halfheight + halfheight - 10));
 				grf.DrawString("1", new Font("Verdana", 10f), new SolidBrush(Color.Black), new PointF(halfwidth + this.CenterYo + 5, halfheight + halfheight - 10));
@@ -161,20 +161,20 @@ namespace Brideno.Plugins
 	
 				int width = this._picplot.Width;
 				int height = this._picplot.Height;
-				// num8 is four pixels less than half of the smaller side; scale_x and scale_y come
+				// radius is four pixels less than half of the smaller side; scale_x and scale_y come
 				// from it but DrawTheBorders does not read them.
-				int num = (width < height) ? width : height;
-				int num2 = num / 2;
-				int num3 = width / 2;
-				int num4 = height / 2;
-				this.Centerxo = num3;
-				this.CenterYo = num4;
-				int num8 = num2 - 4;
-				int num9 = num3 - num8;
-				int num10 = num4 - num8;
-				decimal scale_x = (decimal)num9 / 5m;
-				decimal scale_y = (decimal)num10 / 5m;
-				this.DrawTheBorders(graphics, num3, num4, scale_x, scale_y, false);
+				int minSide = (width < height) ? width : height;
+				int halfMinSide = minSide / 2;
+				int centerX = width / 2;
+				int centerY = height / 2;
+				this.Centerxo = centerX;
+				this.CenterYo = centerY;
+				int radius = halfMinSide - 4;
+				int marginX = centerX - radius;
+				int marginY = centerY - radius;
+				decimal scale_x = (decimal)marginX / 5m;
+				decimal scale_y = (decimal)marginY / 5m;
+				this.DrawTheBorders(graphics, centerX, centerY, scale_x, scale_y, false);
 				if (this._results != null)
 				{
 					graphics.SmoothingMode = PageSettings.Graph.SmoothingMethod;
@@ -182,10 +182,10 @@ namespace Brideno.Plugins
 					// Pixels per unit on each axis: the full height over ZAxel and the full width
 					// over XAxel. The int division runs before the cast to decimal, so any
 					// fraction is dropped.
-					decimal d = (decimal)(2 * num4 / PageSettings.Graph.ZAxel);
-					decimal d2 = (decimal)(2 * num3 / PageSettings.Graph.XAxel);
+					decimal d = (decimal)(2 * centerY / PageSettings.Graph.ZAxel);
+					decimal d2 = (decimal)(2 * centerX / PageSettings.Graph.XAxel);
 					Pen pen = new Pen(PageSettings.Graph.PlotColor, 1.5f);
-					int width3 = PageSettings.Graph.Rulersetting.Width;
+					int markerSize = PageSettings.Graph.Rulersetting.Width;
 
 					// Each pass joins a point to the next one, so the last point only gets the end
 					// marker further down.
@@ -194,26 +194,26 @@ namespace Brideno.Plugins
 						var drilResult = this._results.Results[i];
 						// A positive ActuallYZ moves left of the centre and a positive ActuallXZ
 						// moves down.
-						int x = num3 - (int)(d2 * drilResult.ActuallYZ);
-						int y = num4 + (int)(d * drilResult.ActuallXZ);
-						int x2 = num3 - (int)(d2 * this._results.Results[i + 1].ActuallYZ);
-						int y2 = num4 + (int)(d * this._results.Results[i + 1].ActuallXZ);
+						int x = centerX - (int)(d2 * drilResult.ActuallYZ);
+						int y = centerY + (int)(d * drilResult.ActuallXZ);
+						int x2 = centerX - (int)(d2 * this._results.Results[i + 1].ActuallYZ);
+						int y2 = centerY + (int)(d * this._results.Results[i + 1].ActuallXZ);
 						graphics.DrawLine(pen, x, y, x2, y2);
 						if (this._results.Results[i].DrilSize != null)
 						{
 							// Marks are drawn only when the ruler width is at least 2. From 6
 							// upwards they are filled dots, below that outlined circles.
-							if (width3 / 2 >= 1)
+							if (markerSize / 2 >= 1)
 							{
 								Pen pen2 = new Pen(Color.Red);
-								if (width3 / 2 >= 3)
+								if (markerSize / 2 >= 3)
 								{
 									SolidBrush brush = new SolidBrush(Color.Red);
-									graphics.FillEllipse(brush, x - width3 / 2, y - width3 / 2, width3, width3);
+									graphics.FillEllipse(brush, x - markerSize / 2, y - markerSize / 2, markerSize, markerSize);
 								}
 								else
 								{
-									graphics.DrawEllipse(pen2, x - width3 / 2, y - width3 / 2, width3, width3);
+									graphics.DrawEllipse(pen2, x - markerSize / 2, y - markerSize / 2, markerSize, markerSize);
 								}
 								pen2.Dispose();
 								pen2 = null;
@@ -225,8 +225,8 @@ namespace Brideno.Plugins
 					if (this._results.Results.Count > 1)
 					{
 						var drilResult2 = this._results.Results[this._results.Results.Count - 1];
-						int x3 = num3 - (int)(d2 * drilResult2.ActuallYZ);
-						int y3 = num4 + (int)(d * drilResult2.ActuallXZ);
+						int x3 = centerX - (int)(d2 * drilResult2.ActuallYZ);
+						int y3 = centerY + (int)(d * drilResult2.ActuallXZ);
 						graphics.DrawLine(pen, x3 - 3, y3, x3 + 3, y3);
 						graphics.DrawLine(pen, x3, y3 - 3, x3, y3 + 3);
 						if (this._results.Results[0].DrilSize != null)
@@ -235,7 +235,7 @@ namespace Brideno.Plugins
 							SolidBrush brush2 = new SolidBrush(Color.Red);
 							// This dot sits at the centre, one ruler width above the mid height,
 							// and ignores the points' own positions.
-							graphics.FillEllipse(brush2, num3 - 3, num4 - width3, width3, width3);
+							graphics.FillEllipse(brush2, centerX - 3, centerY - markerSize, markerSize, markerSize);
 							pen3.Dispose();
 							pen3 = null;
 						}
@@ -243,8 +243,8 @@ namespace Brideno.Plugins
 					else if (this._results.Results.Count == 1)
 					{
 						var drilResult3 = this._results.Results[0];
-						int x4 = num3 - (int)(d2 * drilResult3.ActuallYZ);
-						int y4 = num4 + (int)(d * drilResult3.ActuallXZ);
+						int x4 = centerX - (int)(d2 * drilResult3.ActuallYZ);
+						int y4 = centerY + (int)(d * drilResult3.ActuallXZ);
 						graphics.DrawString("X", new Font("Arial", 10f, FontStyle.Bold), new SolidBrush(Color.Red), new PointF((float)(x4 - 5), (float)(y4 - 5)));
 					}
 					if (this._results.Depth > 0m)
