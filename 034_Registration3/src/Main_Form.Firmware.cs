@@ -229,8 +229,8 @@ namespace Registration3
             this.formsMenu.DropDownItems.Add(toolStripMenuItem);
             if (planshetForms.Forms.Count > 0)
             {
-                ToolStripMenuItem toolStripMenuItem2 = new ToolStripMenuItem((string)LocalizeText2(Resources2.Strings.FqYXV7RdmY(21358), Resources2.Strings.FqYXV7RdmY(21384), null), null, new EventHandler(OnDeleteFormClicked));
-                this.formsMenu.DropDownItems.Add(toolStripMenuItem2);
+                ToolStripMenuItem deleteFormItem = new ToolStripMenuItem((string)LocalizeText2(Resources2.Strings.FqYXV7RdmY(21358), Resources2.Strings.FqYXV7RdmY(21384), null), null, new EventHandler(OnDeleteFormClicked));
+                this.formsMenu.DropDownItems.Add(deleteFormItem);
             }
         }
 
