@@ -87,13 +87,13 @@ namespace Brideno
             {
                 GraphPane myPane = zedGraphControl1.GraphPane;
                 myPane.CurveList.Clear();
-                PointPairList list1 = new PointPairList();
+                PointPairList sumPoints = new PointPairList();
                 for (int i = 0; i < _sum.Length; i++)
                 {
                     // Bars start at x = 1, so _sum[0] sits at 1 and _sum[4] at 5.
-                    list1.Add(i + 1, _sum[i]);
+                    sumPoints.Add(i + 1, _sum[i]);
                 }
-                myPane.AddBar("", list1, Color.Black);
+                myPane.AddBar("", sumPoints, Color.Black);
                 BarItem.CreateBarLabels(myPane, false, "f");
                 myPane.XAxis.Scale.TextLabels = _lbls;
                 // The Y axis is fixed at 100; bars above it are cut off.

@@ -242,12 +242,12 @@ namespace Brideno
                                 // The stored value is written as invariant exponent text, so the
                                 // decimal point is always '.'. The config value is read with
                                 // double.Parse with either ',' or '.' as the decimal separator.
-                                string str2 = string.Format(CultureInfo.InvariantCulture, "{0:e}", double.Parse(str.Substring(str.LastIndexOf('=') + 1).Replace(',', '.'), CultureInfo.InvariantCulture));
+                                string exponentText = string.Format(CultureInfo.InvariantCulture, "{0:e}", double.Parse(str.Substring(str.LastIndexOf('=') + 1).Replace(',', '.'), CultureInfo.InvariantCulture));
 
                                 // Inserts the polynomial value after the second ';' in the same
                                 // way, so the field count grows by one. Example: "a;b;c" with 0.5
                                 // becomes "a;b;5.000000e+000;c".
-                                profiles[i].Reg3Curve = profiles[i].Reg3Curve.Substring(0, profiles[i].Reg3Curve.IndexOf(';', profiles[i].Reg3Curve.IndexOf(';') + 1) + 1) + str2 + profiles[i].Reg3Curve.Substring(profiles[i].Reg3Curve.IndexOf(';', profiles[i].Reg3Curve.IndexOf(';') + 1));
+                                profiles[i].Reg3Curve = profiles[i].Reg3Curve.Substring(0, profiles[i].Reg3Curve.IndexOf(';', profiles[i].Reg3Curve.IndexOf(';') + 1) + 1) + exponentText + profiles[i].Reg3Curve.Substring(profiles[i].Reg3Curve.IndexOf(';', profiles[i].Reg3Curve.IndexOf(';') + 1));
                             }
                         }
                     }

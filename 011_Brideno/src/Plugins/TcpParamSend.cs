@@ -86,12 +86,12 @@ namespace Brideno.Plugins
 			{
 				value
 			};
-			string[] array2 = new string[1]
+			string[] separators = new string[1]
 			{
 				"\t"
 			};
 			// A join over one element adds no separator, so only the value itself is written.
-			string text = string.Join(array2[0], array);
+			string text = string.Join(separators[0], array);
 			obj.Write(text);
 		}
 
