@@ -404,13 +404,13 @@ namespace Brideno
         /// </summary>
         private byte CalcChecksum(byte[] data)
         {
-            byte num = 0;
+            byte sum = 0;
             for (var i = 0; i < 1023; i++)
             {
-                num += data[i];
+                sum += data[i];
             }
 
-            return (byte)(256 - num);
+            return (byte)(256 - sum);
         }
 
         private string DescribeHeader(HrzHeader header)
@@ -424,14 +424,14 @@ namespace Brideno
 
         private void ApplyHeader(HrzHeader header, long offset)
         {
-            string text;
+            string offsetText;
             TimeSpan p2;
             deviceName = header.PribName;
             // The offset points at the first data frame, and the copy reads a 1024-byte header
             // just before it. Stepping back 1024 puts that header slot directly ahead of the data.
             offset -= 1024L;
-            text = offset.ToString("X");
-            offsetComboBox.Text = text;
+            offsetText = offset.ToString("X");
+            offsetComboBox.Text = offsetText;
             blockSizeUpDown.Value = header.BlockSize;
             regFreqUpDown.Value = header.RegFreq;
             p2 = header.RTC_time_to_stop - header.RTC_time_to_start;
@@ -447,10 +447,10 @@ namespace Brideno
             Progress.SetCaption("");
             // The search step is the block size capped at 512 bytes. Each probe still reads a full
             // block for the frame time.
-            int num = first.BlockSize;
-            if (num > 512)
+            int searchStep = first.BlockSize;
+            if (searchStep > 512)
             {
-                num = 512;
+                searchStep = 512;
             }
 
             while (true)
@@ -470,7 +470,7 @@ namespace Brideno
                     return secondSector;
                 }
 
-                secondSector += num;
+                secondSector += searchStep;
             }
         }
 
@@ -486,29 +486,29 @@ namespace Brideno
                     return;
                 }
 
-                long num = 0L;
+                long sector = 0L;
                 // The scan moves in 1024-byte steps and stops short of 16 MiB or the end of the
                 // source. The last full sector is left out so that every read stays within range.
                 long end = Math.Min(16777215L, flashReader.Size) - 1024L;
-                for (; num < end; num += 1024L)
+                for (; sector < end; sector += 1024L)
                 {
                     if (Progress.Canceling)
                     {
                         return;
                     }
 
-                    Progress.SetValue(num, flashReader.Size);
-                    byte[] array = flashReader.Read(num, 1024);
+                    Progress.SetValue(sector, flashReader.Size);
+                    byte[] array = flashReader.Read(sector, 1024);
                     // A candidate sector must pass two checks: a CRC8 over bytes 0..1021 stored at
                     // 1022, and a byte sum stored at 1023. Either mismatch skips the sector.
-                    byte b2 = HorizRegistrator.Calc_CRC8(array, 1022);
-                    byte b = CalcChecksum(array);
-                    if (b2 != array[1022])
+                    byte crc = HorizRegistrator.Calc_CRC8(array, 1022);
+                    byte checksum = CalcChecksum(array);
+                    if (crc != array[1022])
                     {
                         continue;
                     }
 
-                    if (b != array[1023])
+                    if (checksum != array[1023])
                     {
                         continue;
                     }
@@ -523,13 +523,13 @@ namespace Brideno
 
                         // FindDataStart throws when it reaches the end of the source. The empty
                         // catch below then treats this header as unusable and the scan goes on.
-                        long dataStart = FindDataStart(hrzHeader, num + 1024L);
+                        long dataStart = FindDataStart(hrzHeader, sector + 1024L);
                         if (useProgress)
                         {
                             Progress.Close();
                         }
 
-                        string z = string.Concat("", num.ToString("X"), "", DescribeHeader(hrzHeader), "");
+                        string z = string.Concat("", sector.ToString("X"), "", DescribeHeader(hrzHeader), "");
                         if (MessageBox.Show(z, this.Text,
                                 MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
                         {

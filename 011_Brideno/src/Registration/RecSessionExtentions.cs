@@ -49,22 +49,22 @@ namespace Brideno.Registration
 						{
 							if (selectedItem is LineCurve)
 							{
-								long num = recordInterval.Session.MinIndex;
+								long depthIndex = recordInterval.Session.MinIndex;
 								OneStepRecord oneStepRecord = null;
 								Dictionary<long, double> dictionary = new Dictionary<long, double>();
 								LineCurve lineCurve = (LineCurve)selectedItem;
 								// MaxIndex itself is excluded, so the imported curve stops one
 								// step short of the session's upper bound.
-								for (; num < recordInterval.Session.MaxIndex; num++)
+								for (; depthIndex < recordInterval.Session.MaxIndex; depthIndex++)
 								{
 									// The read index is shifted back by the curve's record-point
 									// offset so each value lands at the depth where it was
 									// measured; indices whose shifted record is missing or lacks
 									// the curve are skipped, leaving gaps rather than zeros.
-									oneStepRecord = recordInterval.Session.GetData(num - lineCurve.RecordPointCm);
+									oneStepRecord = recordInterval.Session.GetData(depthIndex - lineCurve.RecordPointCm);
 									if (oneStepRecord != null && oneStepRecord.CurvesData.ContainsKey(lineCurve.Name))
 									{
-										dictionary.Add(num, oneStepRecord.CurvesData[lineCurve.Name]);
+										dictionary.Add(depthIndex, oneStepRecord.CurvesData[lineCurve.Name]);
 									}
 								}
 								string str = "Из интервала " + Path.GetFileNameWithoutExtension(openFileDialog.FileName) + " № ";
@@ -246,7 +246,7 @@ namespace Brideno.Registration
 			// The interval info uses the session's true range, while the exported depth range
 			// comes from the dialog.
 			IntervalInfo info = new IntervalInfo(przModel, s.TrueDiapason, s, WellInfo.CurrentWellInfo);
-			string text = Path.GetTempFileName();
+			string tempLasFile = Path.GetTempFileName();
 			try
 			{
 				List<LineCurve> list = new List<LineCurve>();
@@ -257,10 +257,10 @@ namespace Brideno.Registration
 						list.Add(selectedCurve as LineCurve);
 					}
 				}
-				s.SaveCurvesToLAS(dialog.diap, list.ToArray(), text, false, info, przModel.LasWritingParams);
+				s.SaveCurvesToLAS(dialog.diap, list.ToArray(), tempLasFile, false, info, przModel.LasWritingParams);
 				LASReader lASReader = new LASReader();
 				lASReader.LasReadCodePage = 1251;
-				lASReader.Load(text, false);
+				lASReader.Load(tempLasFile, false);
 				lASReader.ToExcel_EPP(dialog.FileName);
 				// Starting the xlsx path opens it in whatever application Windows associates with
 				// that extension.
@@ -272,9 +272,9 @@ namespace Brideno.Registration
 			{
 				// The temporary LAS file is removed whether or not the conversion or opening the
 				// workbook succeeded.
-				if (File.Exists(text))
+				if (File.Exists(tempLasFile))
 				{
-					File.Delete(text);
+					File.Delete(tempLasFile);
 				}
 			}
 		}
