@@ -455,9 +455,9 @@ namespace Brideno
     {
     }
 
-    private void UpdateCursor(int num, double x)
+    private void UpdateCursor(int cursorNumber, double x)
     {
-      LineObj cur = num == 1 ? Cursor1 : Cursor2;
+      LineObj cur = cursorNumber == 1 ? Cursor1 : Cursor2;
       // The cursor placed last becomes the target of the arrow keys.
       CursorToMove = cur;
       cur.Location.X = x;
@@ -476,8 +476,8 @@ namespace Brideno
       {
         // Ctrl places cursor 1 (green) and Alt places cursor 2 (red). Exact comparison means
         // combined modifiers place nothing.
-        int num = modifierKeys == Keys.Control ? 1 : 2;
-        UpdateCursor(num, mousePt.X);
+        int cursorNumber = modifierKeys == Keys.Control ? 1 : 2;
+        UpdateCursor(cursorNumber, mousePt.X);
         UpdateCursors();
       }
       // Returning false lets ZedGraph continue its own mouse handling.
@@ -641,14 +641,14 @@ namespace Brideno
       else return double.NaN;
     }
 
-    private void UpdatePorogTrackbar(int num, double val)
+    private void UpdatePorogTrackbar(int trackbarNumber, double val)
     {
           // Trackbar numbers 1..6 map to thresholds 1,1,2,2,3,3. Even numbers are the minus
           // threshold and are drawn negated.
-          int porognum = (num + 1) / 2;
+          int porognum = (trackbarNumber + 1) / 2;
           string s = "Порог ";
           s += porognum.ToString();
-          if (num % 2 == 0)
+          if (trackbarNumber % 2 == 0)
           { val = -val; s += "-"; }
           else
             s += "+";
@@ -668,17 +668,17 @@ namespace Brideno
       if (!Loaded)
         return;
 
-      int num = 0;
+      int channel = 0;
       if (e.Type == PorogGainChangedType.Porog)
       {
-        // For a threshold, num is the channel owning it. For a gain, e.Num is already the channel.
-        // A non-zero num different from the selected channel switches the oscilloscope to it.
-        num = (e.Num + 1) / 2;
+        // For a threshold, channel is the one owning it. For a gain, e.Num is already the channel.
+        // A non-zero channel different from the selected channel switches the oscilloscope to it.
+        channel = (e.Num + 1) / 2;
         UpdatePorogTrackbar(e.Num, e.Value);
       }
 
       if (e.Type == PorogGainChangedType.Gain)
-        num = e.Num;
+        channel = e.Num;
 
       RegCommand cmd;
       if (e.Type == PorogGainChangedType.Gain)
@@ -687,8 +687,8 @@ namespace Brideno
         cmd = new RegCommand(RegCommandType.PorogChanging, new decimal[] { e.Num, (decimal)e.Value });
       Registrator.SendRegComand(cmd, this);
 
-      if (num != 0 && num != SelectedChannel)
-        SetOSCChannel(num);
+      if (channel != 0 && channel != SelectedChannel)
+        SetOSCChannel(channel);
     }
 
     public event EventHandler<RegCmdEventArgs> RegCommandSent;
@@ -726,20 +726,20 @@ namespace Brideno
       ChangeScale(1.2);
     }
 
-    public void SetOSCChannel(int num)
+    public void SetOSCChannel(int channel)
     {
       VulcanRegistrator reg = Registrator.Current as VulcanRegistrator;
       bool success = false;
       if (reg != null)
       {
-        success = reg.SetOscMode(num, (int)McsPePoint_numericUpDown.Value);
+        success = reg.SetOscMode(channel, (int)McsPePoint_numericUpDown.Value);
       }
       // CurrentChNum changes even when the device rejects the mode, so later time-per-point
       // changes target it. SelectedChannel changes only on success.
-      CurrentChNum = num;
+      CurrentChNum = channel;
       if (success)
       {
-        SelectedChannel = num;
+        SelectedChannel = channel;
         foreach (object ctrlObj in SelectChannel_groupBox.Controls)
         {
           Button btn = ctrlObj as Button;
@@ -748,7 +748,7 @@ namespace Brideno
             btn.Font = new Font(btn.Font, FontStyle.Regular);
             // Buttons are matched by their text, which must be the channel number. All three
             // buttons share one click handler that parses it.
-            if (btn.Text == num.ToString())
+            if (btn.Text == channel.ToString())
             {
               btn.Font = new Font(btn.Font.FontFamily, DefaultChBntFontSize + 5, FontStyle.Bold);
             }
@@ -765,10 +765,10 @@ namespace Brideno
       Button btn = sender as Button;
       if (btn != null)
       {
-        int num = 0;
-        if (int.TryParse(btn.Text, out num))
+        int channel = 0;
+        if (int.TryParse(btn.Text, out channel))
         {
-          SetOSCChannel(num);
+          SetOSCChannel(channel);
         }
       }
     }
