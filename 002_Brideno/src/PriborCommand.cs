@@ -388,7 +388,7 @@ namespace Brideno
 					string command = string.Empty;
 					for (int num = 1; num < array.Length; num++)
 					{
-						// Each token gets a space after it, so the command name always ends with
+						// Each token gets a space after it, so the command text always ends with
 						// one trailing space. For example, "Reset RST 1" gives name "Reset" and
 						// command "RST 1 ".
 						command = command + array[num] + " ";
