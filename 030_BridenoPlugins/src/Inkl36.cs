@@ -58,114 +58,114 @@ namespace Brideno.Plugins
 			// Each word is reinterpreted as a signed 16-bit value, so words at 0x8000 and above
 			// become negative readings.
 			short[] array = raw.DataB.Select((ushort v) => (short)v).ToArray<short>();
-			double num=array[1];
-			double num2=array[2];
-			double num3=array[3];
-			double num4=array[4];
-			double num5=array[5];
-			double num6=array[6];
-			double num7=array[7];
+			double magX=array[1];
+			double magY=array[2];
+			double magZ=array[3];
+			double rawTemperature=array[4];
+			double accX=array[5];
+			double accY=array[6];
+			double accZ=array[7];
 			_=array[8];
 			// A constant missing from the curve reads as 0, so an absent matrix entry or slope
 			// drops that term entirely.
-			double num8 = this.GetConstant(Inkl36.Text(64228), 0.0);
-			double num9 = this.GetConstant(Inkl36.Text(64238), 0.0);
-			double num10 = this.GetConstant(Inkl36.Text(64248), 0.0);
-			double num11 = this.GetConstant(Inkl36.Text(64258), 0.0);
-			double num12 = this.GetConstant(Inkl36.Text(64268), 0.0);
-			double num13 = this.GetConstant(Inkl36.Text(64278), 0.0);
-			double num14 = this.GetConstant(Inkl36.Text(64288), 0.0);
-			double num15 = this.GetConstant(Inkl36.Text(64298), 0.0);
-			double num16 = this.GetConstant(Inkl36.Text(64308), 0.0);
-			double num17 = this.GetConstant(Inkl36.Text(64318), 0.0);
-			double num18 = this.GetConstant(Inkl36.Text(64328), 0.0);
-			double num19 = this.GetConstant(Inkl36.Text(64338), 0.0);
-			double[] array2 = new double[5];
+			double accOffsetX = this.GetConstant(Inkl36.Text(64228), 0.0);
+			double accOffsetY = this.GetConstant(Inkl36.Text(64238), 0.0);
+			double accOffsetZ = this.GetConstant(Inkl36.Text(64248), 0.0);
+			double accMatrix11 = this.GetConstant(Inkl36.Text(64258), 0.0);
+			double accMatrix12 = this.GetConstant(Inkl36.Text(64268), 0.0);
+			double accMatrix13 = this.GetConstant(Inkl36.Text(64278), 0.0);
+			double accMatrix21 = this.GetConstant(Inkl36.Text(64288), 0.0);
+			double accMatrix22 = this.GetConstant(Inkl36.Text(64298), 0.0);
+			double accMatrix23 = this.GetConstant(Inkl36.Text(64308), 0.0);
+			double accMatrix31 = this.GetConstant(Inkl36.Text(64318), 0.0);
+			double accMatrix32 = this.GetConstant(Inkl36.Text(64328), 0.0);
+			double accMatrix33 = this.GetConstant(Inkl36.Text(64338), 0.0);
+			double[] tempBreakpoints = new double[5];
 			for (int i = 0; i < 5; i++)
 			{
-				array2[i] = this.GetConstant(Inkl36.Text(46074) + (i + 1), 0.0);
+				tempBreakpoints[i] = this.GetConstant(Inkl36.Text(46074) + (i + 1), 0.0);
 			}
-			double[] array3 = new double[4];
-			double[] array4 = new double[4];
-			double[] array5 = new double[4];
+			double[] accXSlopes = new double[4];
+			double[] accYSlopes = new double[4];
+			double[] accZSlopes = new double[4];
 			for (int i = 0; i < 4; i++)
 			{
-				array3[i] = this.GetConstant(Inkl36.Text(64348) + (i + 1), 0.0);
-				array4[i] = this.GetConstant(Inkl36.Text(64358) + (i + 1), 0.0);
-				array5[i] = this.GetConstant(Inkl36.Text(64368) + (i + 1), 0.0);
+				accXSlopes[i] = this.GetConstant(Inkl36.Text(64348) + (i + 1), 0.0);
+				accYSlopes[i] = this.GetConstant(Inkl36.Text(64358) + (i + 1), 0.0);
+				accZSlopes[i] = this.GetConstant(Inkl36.Text(64368) + (i + 1), 0.0);
 			}
-			double num20 = this.GetConstant(Inkl36.Text(64378), 0.0);
-			double num21 = this.GetConstant(Inkl36.Text(64388), 0.0);
-			double num22 = this.GetConstant(Inkl36.Text(64398), 0.0);
-			double num23 = this.GetConstant(Inkl36.Text(64408), 0.0);
-			double num24 = this.GetConstant(Inkl36.Text(64418), 0.0);
-			double num25 = this.GetConstant(Inkl36.Text(64428), 0.0);
-			double num26 = this.GetConstant(Inkl36.Text(64438), 0.0);
-			double num27 = this.GetConstant(Inkl36.Text(64448), 0.0);
-			double num28 = this.GetConstant(Inkl36.Text(64458), 0.0);
-			double num29 = this.GetConstant(Inkl36.Text(64468), 0.0);
-			double num30 = this.GetConstant(Inkl36.Text(64478), 0.0);
-			double num31 = this.GetConstant(Inkl36.Text(64488), 0.0);
+			double magOffsetX = this.GetConstant(Inkl36.Text(64378), 0.0);
+			double magOffsetY = this.GetConstant(Inkl36.Text(64388), 0.0);
+			double magOffsetZ = this.GetConstant(Inkl36.Text(64398), 0.0);
+			double magMatrix11 = this.GetConstant(Inkl36.Text(64408), 0.0);
+			double magMatrix12 = this.GetConstant(Inkl36.Text(64418), 0.0);
+			double magMatrix13 = this.GetConstant(Inkl36.Text(64428), 0.0);
+			double magMatrix21 = this.GetConstant(Inkl36.Text(64438), 0.0);
+			double magMatrix22 = this.GetConstant(Inkl36.Text(64448), 0.0);
+			double magMatrix23 = this.GetConstant(Inkl36.Text(64458), 0.0);
+			double magMatrix31 = this.GetConstant(Inkl36.Text(64468), 0.0);
+			double magMatrix32 = this.GetConstant(Inkl36.Text(64478), 0.0);
+			double magMatrix33 = this.GetConstant(Inkl36.Text(64488), 0.0);
 			// Offsets are removed before the temperature correction and the matrices, which assume
 			// zero-based readings.
-			num -= num20;
-			num2 -= num21;
-			num3 -= num22;
-			num5 -= num8;
-			num6 -= num9;
-			num7 -= num10;
+			magX -= magOffsetX;
+			magY -= magOffsetY;
+			magZ -= magOffsetZ;
+			accX -= accOffsetX;
+			accY -= accOffsetY;
+			accZ -= accOffsetZ;
 			// The raw temperature word is scaled by 1/10 before it is compared with the
 			// breakpoints.
-			double num32 = num4 / 10.0;
+			double temperature = rawTemperature / 10.0;
 			// Piecewise-linear temperature correction. Breakpoints are walked from the highest
-			// down. Each span above a breakpoint adds its length times that segment's slope. num32
+			// down. Each span above a breakpoint adds its length times that segment's slope. temperature
 			// is then clamped to the breakpoint, so lower segments only see their own span. For
-			// example, with num32 = 35 and breakpoints at 30 and 20, slope 4 gets 5 and slope 3
+			// example, with temperature = 35 and breakpoints at 30 and 20, slope 4 gets 5 and slope 3
 			// gets 10.
 			for (int i = 1; i < 5; i++)
 			{
 				// Only breakpoint indices 1 to 4 and slope indices 0 to 3 are read here.
-				double num33 = num32 - array2[5 - i];
-				if (num33 > 0.0)
+				double aboveBreakpoint = temperature - tempBreakpoints[5 - i];
+				if (aboveBreakpoint > 0.0)
 				{
-					num5 += num33 * array3[4 - i];
-					num32 = array2[5 - i];
+					accX += aboveBreakpoint * accXSlopes[4 - i];
+					temperature = tempBreakpoints[5 - i];
 				}
 			}
-			// The temperature is reset because the previous loop clamped num32 to a breakpoint.
-			num32 = num4 / 10.0;
+			// The temperature is reset because the previous loop clamped temperature to a breakpoint.
+			temperature = rawTemperature / 10.0;
 			for (int i = 1; i < 5; i++)
 			{
-				double num33 = num32 - array2[5 - i];
-				if (num33 > 0.0)
+				double aboveBreakpoint = temperature - tempBreakpoints[5 - i];
+				if (aboveBreakpoint > 0.0)
 				{
-					num6 += num33 * array4[4 - i];
-					num32 = array2[5 - i];
+					accY += aboveBreakpoint * accYSlopes[4 - i];
+					temperature = tempBreakpoints[5 - i];
 				}
 			}
-			num32 = num4 / 10.0;
+			temperature = rawTemperature / 10.0;
 			for (int i = 1; i < 5; i++)
 			{
-				double num33 = num32 - array2[5 - i];
-				if (num33 > 0.0)
+				double aboveBreakpoint = temperature - tempBreakpoints[5 - i];
+				if (aboveBreakpoint > 0.0)
 				{
-					num7 += num33 * array5[4 - i];
-					num32 = array2[5 - i];
+					accZ += aboveBreakpoint * accZSlopes[4 - i];
+					temperature = tempBreakpoints[5 - i];
 				}
 			}
-			double num34 = num5 * num11 + num6 * num14 + num7 * num17;
-			double num35 = num5 * num12 + num6 * num15 + num7 * num18;
-			num7 = num5 * num13 + num6 * num16 + num7 * num19;
-			num5 = num34;
-			num6 = num35;
-			double num36 = num * num23 + num2 * num26 + num3 * num29;
-			double num37 = num * num24 + num2 * num27 + num3 * num30;
-			num3 = num * num25 + num2 * num28 + num3 * num31;
-			num = num36;
-			num2 = num37;
-			this.x = this.Atan2(num6, num7);
-			this.y = this.Atan2(Math.Sqrt(Math.Pow(num7, 2.0) + Math.Pow(num6, 2.0)), num5);
-			this.z = this.Atan2(num2 * Math.Cos(this.x) - num3 * Math.Sin(this.x), num * Math.Sin(this.y) - (num2 * Math.Sin(this.x) + num3 * Math.Cos(this.x)) * Math.Cos(this.y));
+			double accXCorrected = accX * accMatrix11 + accY * accMatrix21 + accZ * accMatrix31;
+			double accYCorrected = accX * accMatrix12 + accY * accMatrix22 + accZ * accMatrix32;
+			accZ = accX * accMatrix13 + accY * accMatrix23 + accZ * accMatrix33;
+			accX = accXCorrected;
+			accY = accYCorrected;
+			double magXCorrected = magX * magMatrix11 + magY * magMatrix21 + magZ * magMatrix31;
+			double magYCorrected = magX * magMatrix12 + magY * magMatrix22 + magZ * magMatrix32;
+			magZ = magX * magMatrix13 + magY * magMatrix23 + magZ * magMatrix33;
+			magX = magXCorrected;
+			magY = magYCorrected;
+			this.x = this.Atan2(accY, accZ);
+			this.y = this.Atan2(Math.Sqrt(Math.Pow(accZ, 2.0) + Math.Pow(accY, 2.0)), accX);
+			this.z = this.Atan2(magY * Math.Cos(this.x) - magZ * Math.Sin(this.x), magX * Math.Sin(this.y) - (magY * Math.Sin(this.x) + magZ * Math.Cos(this.x)) * Math.Cos(this.y));
 			this.GetConstant(Inkl36.Text(64498), 0.0);
 		}
 
@@ -195,24 +195,24 @@ namespace Brideno.Plugins
 		/// </summary>
 		private double Atan2(double y, double x)
 		{
-			double num = 0.0;
+			double angle = 0.0;
 			if (x != 0.0)
 			{
-				num = Math.Atan(Math.Abs(y) / Math.Abs(x));
+				angle = Math.Atan(Math.Abs(y) / Math.Abs(x));
 			}
 			if (y > 0.0 && x < 0.0)
 			{
-				num = 3.141592653589793 - num;
+				angle = 3.141592653589793 - angle;
 			}
 			if (y < 0.0 && x < 0.0)
 			{
-				num += 3.141592653589793;
+				angle += 3.141592653589793;
 			}
 			if (y < 0.0 && x > 0.0)
 			{
-				num = 6.283185307179586 - num;
+				angle = 6.283185307179586 - angle;
 			}
-			return num;
+			return angle;
 		}
 	}
 }
