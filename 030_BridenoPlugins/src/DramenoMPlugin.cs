@@ -126,7 +126,7 @@ namespace Brideno.Plugins
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void SetInsNoiseConst(byte[] clb, string num)
+		private void SetInsNoiseConst(byte[] clb, string deviceNumber)
 		{
 			string fileName = "InsNoise";
 			BinaryReader br = new BinaryReader(new MemoryStream(clb));
@@ -143,12 +143,12 @@ namespace Brideno.Plugins
 
 			if (dateK01 != null && dateK23 != null)
 			{
-				SetConsts(fileName, num, "PkIns", new string[] { "K0", "K1", "K2", "K3" }, new double[] { k0, k1, k2, k3 });
+				SetConsts(fileName, deviceNumber, "PkIns", new string[] { "K0", "K1", "K2", "K3" }, new double[] { k0, k1, k2, k3 });
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void SetDozimaConst(byte[] clb, string num)
+		private void SetDozimaConst(byte[] clb, string deviceNumber)
 		{
 			string fileName = "Dozima";
 			BinaryReader br = new BinaryReader(new MemoryStream(clb));
@@ -162,7 +162,7 @@ namespace Brideno.Plugins
 			var k3 = br.ReadSingle();
 			if (dateK01 != null && dateK23 != null)
 			{
-				SetConsts(fileName, num, "Pk0", new string[] { "K0", "K1", "K2", "K3" }, new double[] { k0, k1, k2, k3 });
+				SetConsts(fileName, deviceNumber, "Pk0", new string[] { "K0", "K1", "K2", "K3" }, new double[] { k0, k1, k2, k3 });
 			}
 
 			var dateTf = ReadDate(br);
@@ -171,12 +171,12 @@ namespace Brideno.Plugins
 			var tf2 = br.ReadSingle();
 			if (dateTf != null)
 			{
-				SetConsts(fileName, num, "Tf", new string[] { "T0", "T1", "T2" }, new double[] { tf0, tf1, tf2 });
+				SetConsts(fileName, deviceNumber, "Tf", new string[] { "T0", "T1", "T2" }, new double[] { tf0, tf1, tf2 });
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void SetPltConst(byte[] clb, string num)
+		private void SetPltConst(byte[] clb, string deviceNumber)
 		{
 			string fileName = "Plt";
 			BinaryReader br = new BinaryReader(new MemoryStream(clb));
@@ -239,17 +239,17 @@ namespace Brideno.Plugins
 			}
 			br.ReadInt16();
 
-			SetConsts(fileName, num, "PrevGk", new string[] { "PrevGk0" }, new double[] { prevGk });
-			SetConsts(fileName, num, "Pk", new string[] { "P0", "P1", "P2", "P3", "P4", "P5", "P6", "P7", "P8", "P9", "P10", "P11" },
+			SetConsts(fileName, deviceNumber, "PrevGk", new string[] { "PrevGk0" }, new double[] { prevGk });
+			SetConsts(fileName, deviceNumber, "Pk", new string[] { "P0", "P1", "P2", "P3", "P4", "P5", "P6", "P7", "P8", "P9", "P10", "P11" },
 				new double[] { p0, p1, p2, p3, p4, p5, p6, p7, p8, p9, p10, p11 });
-			SetConsts(fileName, num, "Gk", new string[] { "Gk0", "Gk1", "Gk2" }, new double[] { gk0, gk1, gk2 });
-			SetConsts(fileName, num, "Tf", new string[] { "Tf0", "Tf1", "Tf2" }, new double[] { tf0, tf1, tf2 });
-			SetConsts(fileName, num, "PltA", new string[] { "A0", "A1", "A2" }, new double[] { a0, a1, a2 });
-			SetConsts(fileName, num, "PltB", new string[] { "B0", "B1", "B2" }, new double[] { b0, b1, b2 });
-			SetConsts(fileName, num, "PltC", new string[] { "C0", "C1", "C2" }, new double[] { c0, c1, c2 });
-			SetConsts(fileName, num, "Incl", new string[] { "X0", "X1", "Y0", "Y1", "Z0", "Z1" }, new double[] { x0, x1, y0, y1, z0, z1 });
+			SetConsts(fileName, deviceNumber, "Gk", new string[] { "Gk0", "Gk1", "Gk2" }, new double[] { gk0, gk1, gk2 });
+			SetConsts(fileName, deviceNumber, "Tf", new string[] { "Tf0", "Tf1", "Tf2" }, new double[] { tf0, tf1, tf2 });
+			SetConsts(fileName, deviceNumber, "PltA", new string[] { "A0", "A1", "A2" }, new double[] { a0, a1, a2 });
+			SetConsts(fileName, deviceNumber, "PltB", new string[] { "B0", "B1", "B2" }, new double[] { b0, b1, b2 });
+			SetConsts(fileName, deviceNumber, "PltC", new string[] { "C0", "C1", "C2" }, new double[] { c0, c1, c2 });
+			SetConsts(fileName, deviceNumber, "Incl", new string[] { "X0", "X1", "Y0", "Y1", "Z0", "Z1" }, new double[] { x0, x1, y0, y1, z0, z1 });
 			// The same values are also stored as InclRaw.
-			SetConsts(fileName, num, "InclRaw", new string[] { "X0", "X1", "Y0", "Y1", "Z0", "Z1" }, new double[] { x0, x1, y0, y1, z0, z1 });
+			SetConsts(fileName, deviceNumber, "InclRaw", new string[] { "X0", "X1", "Y0", "Y1", "Z0", "Z1" }, new double[] { x0, x1, y0, y1, z0, z1 });
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -912,14 +912,13 @@ namespace Brideno.Plugins
 				// Word 28 holds a word count, so doubling it gives bytes, less a 4-byte trailer.
 				// Payloads of 32 bytes or fewer are ignored; for example, 20 words give 36 bytes
 				// and pass.
-				int num = (int)us[28] * 2;
-				num -= 4;
-				if (num > 32)
+				int payloadSize = (int)us[28] * 2;
+				payloadSize -= 4;
+				if (payloadSize > 32)
 				{
-					byte[] a2 = ExtractBytes(us, num);
+					byte[] a2 = ExtractBytes(us, payloadSize);
 					Drameno255Frame[] array = SplitFrames(a2);
-					bool flag = array.Length != 0;
-					if (flag)
+					if (array.Length != 0)
 					{
 						framesCount += array.Length;
 						recoveredBytesCount += array.Sum(f => f.RecoverBytesCount);
@@ -946,17 +945,17 @@ namespace Brideno.Plugins
 							prevFrameTime = rd.Time;
 						}
 					}
-					DramenoHDFrame[] array2 = this.AssembleHdFrames(array);
+					DramenoHDFrame[] hdFrames = this.AssembleHdFrames(array);
 					foreach (var f in Tools.Values)
 					{
 						f.FrameCountPerBlock = 0;
 					}
 
-					crcErrorsCount += array2.Count(f => !f.CrcOK);
-					int num3 = 0;
-					foreach (DramenoHDFrame hdf in array2.Where(f => f.CrcOK))
+					crcErrorsCount += hdFrames.Count(f => !f.CrcOK);
+					int crcOkFrameCount = 0;
+					foreach (DramenoHDFrame hdf in hdFrames.Where(f => f.CrcOK))
 					{
-						num3++;
+						crcOkFrameCount++;
 						if (hdf.IsHardFlash && DramenoMControl != null)
 						{
 							DramenoMControl.SetLoadingMode(true);
@@ -1140,15 +1139,14 @@ namespace Brideno.Plugins
 			// A trailing remainder counts as a frame only when it holds more than 32 bytes. For
 			// example, 540 bytes give 2 full frames plus 30 left over, so 2 frames. With 560 bytes
 			// the 50 left over make a third, short frame.
-			int num = a.Length / 255;
+			int frameCount = a.Length / 255;
 			List<Drameno255Frame> list = new List<Drameno255Frame>();
-			bool flag = a.Length % 255 > 32;
-			if (flag)
+			if (a.Length % 255 > 32)
 			{
-				num++;
+				frameCount++;
 			}
 			BinaryReader binaryReader = new BinaryReader(new MemoryStream(a));
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < frameCount; i++)
 			{
 				byte[] b = binaryReader.ReadBytes(255);
 				// Only the first block of a batch is flagged as first.
@@ -1158,21 +1156,21 @@ namespace Brideno.Plugins
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private byte[] ExtractBytes(ushort[] a, int b)
+		private byte[] ExtractBytes(ushort[] a, int byteCount)
 		{
-			byte[] array = new byte[b];
-			int num = b / 2;
-			for (int i = 0; i < num; i++)
+			byte[] array = new byte[byteCount];
+			int wordCount = byteCount / 2;
+			for (int i = 0; i < wordCount; i++)
 			{
-				int num2 = 34 + i;
-				if (num2 < a.Length)
+				int wordIndex = 34 + i;
+				if (wordIndex < a.Length)
 				{
-					array[i << 1] = (byte)(a[num2] & 255);
+					array[i << 1] = (byte)(a[wordIndex] & 255);
 				}
-				num2 = 34 + i;
-				if (num2 < a.Length)
+				wordIndex = 34 + i;
+				if (wordIndex < a.Length)
 				{
-					array[(i << 1) + 1] = (byte)((a[num2] >> 8) & 255);
+					array[(i << 1) + 1] = (byte)((a[wordIndex] >> 8) & 255);
 				}
 			}
 			return array;
@@ -1193,7 +1191,7 @@ namespace Brideno.Plugins
 				// parsed, or the frame in progress would be replaced and lost.
 				if (frmC.PrevDataSize > 0 && currentHdFrame != null && !currentHdFrame.Complited)
 				{
-					currentHdFrame.AddData((byte[])frmC.GetPrevData(), 0);
+					currentHdFrame.AddData(frmC.GetPrevData(), 0);
 				}
 				if (currentHdFrame != null && currentHdFrame.Complited)
 				{
@@ -1202,12 +1200,12 @@ namespace Brideno.Plugins
 				}
 				if (frmC.HasHeader)
 				{
-					byte[] array = (byte[])frmC.GetDataFromHeader();
-					int num = 0;
-					while (num < array.Length - 1)
+					byte[] array = frmC.GetDataFromHeader();
+					int offset = 0;
+					while (offset < array.Length - 1)
 					{
 						currentHdFrame = new DramenoHDFrame();
-						num = currentHdFrame.AddData(array, num);
+						offset = currentHdFrame.AddData(array, offset);
 						if (currentHdFrame.Complited)
 						{
 							list.Add(currentHdFrame);
