@@ -35,8 +35,8 @@ namespace Brideno.Plugins
 			// The high word is shifted into the top 16 bits and cast to uint, so a high word of
 			// 0x8000 or more stays positive. The count is in 1/20 s units: high=1, low=0 gives
 			// 65536 counts, which is 3276.8 s, 0.91 h and the text "000.91".
-			long num = (long)(uint)(high << 16 | low) * 10L * 1000L * 1000L;
-			TimeSpan t = new TimeSpan(num / 20L);
+			long ticks = (long)(uint)(high << 16 | low) * 10L * 1000L * 1000L;
+			TimeSpan t = new TimeSpan(ticks / 20L);
 			double totalHours = t.TotalHours;
 			return totalHours.ToString("000.00");
 		}
@@ -51,7 +51,7 @@ namespace Brideno.Plugins
 			{
 				return;
 			}
-			bool flag = Progress.Show(Utils.Loc("Opening memory block ", "Открытие блока памяти ", null), false);
+			bool progressShown = Progress.Show(Utils.Loc("Opening memory block ", "Открытие блока памяти ", null), false);
 			try
 			{
 				vulcanRegistrator.PerformComand(new RegCommand("GetInc"), null);
@@ -61,12 +61,12 @@ namespace Brideno.Plugins
 					Thread.Sleep(200);
 					Progress.SetValue((decimal)i, 20m);
 				}
-				int num = 0;
+				int blockNumber = 0;
 				if (this.iRawData != null)
 				{
 					// The block number is read before GetDataB is sent, from whatever frame is
 					// held at that moment. Without a prior frame it stays 0.
-					num = (int)((ushort[])this.iRawData.DataB)[39];
+					blockNumber = (int)this.iRawData.DataB[39];
 				}
 				vulcanRegistrator.PerformComand(new RegCommand("GetDataB"), null);
 				for (int j = 0; j < 10; j++)
@@ -76,16 +76,16 @@ namespace Brideno.Plugins
 				}
 				if (this.iRawData != null)
 				{
-					ushort[] array = (ushort[])this.iRawData.DataB;
-					string text2 = this.GetInc(array[0], array[1]);
-					string text3 = this.GetInc(array[2], array[3]);
-					string text4 = Path.Combine(RegPaths.RecordedDataPath, "REC_" + base.Planshet.Name + "_b" + num.ToString()) + ".txt";
+					ushort[] array = this.iRawData.DataB;
+					string startText = this.GetInc(array[0], array[1]);
+					string incText = this.GetInc(array[2], array[3]);
+					string recordPath = Path.Combine(RegPaths.RecordedDataPath, "REC_" + base.Planshet.Name + "_b" + blockNumber.ToString()) + ".txt";
 					string text = StringExtentions.GetDateString(false);
-					text = text + "\tName\t" + base.Planshet.Name + "\tblock\t" + num.ToString();
-					text = text + "\r\n" + Utils.Loc("start", "start", null) + "\t" + text2;
-					text = text + "\r\n" + Utils.Loc("inc", "inc", null) + "\t" + text3 + "\r\n";
+					text = text + "\tName\t" + base.Planshet.Name + "\tblock\t" + blockNumber.ToString();
+					text = text + "\r\n" + Utils.Loc("start", "start", null) + "\t" + startText;
+					text = text + "\r\n" + Utils.Loc("inc", "inc", null) + "\t" + incText + "\r\n";
 					// Appends, so repeated reads of the same block accumulate in one file.
-					File.AppendAllText(text4, text);
+					File.AppendAllText(recordPath, text);
 				}
 			}
 			finally
@@ -93,7 +93,7 @@ namespace Brideno.Plugins
 				// This runs even when a command or the file append throws. It only runs once the
 				// registrator is connected.
 				vulcanRegistrator.PerformComand(new RegCommand("CifriaInit"), null);
-				if (flag)
+				if (progressShown)
 				{
 					Progress.Close();
 				}
@@ -101,48 +101,48 @@ namespace Brideno.Plugins
 		}
 		protected override z30z60 GetSpecs(RegData raw, int offset)
 		{
-			int[] array = new int[base.SpecSize];
-			int[] array2 = new int[base.SpecSize];
-			float[] array3 = new float[base.SpecSize];
-			float[] array4 = new float[base.SpecSize];
+			int[] z30Source = new int[base.SpecSize];
+			int[] z60Source = new int[base.SpecSize];
+			float[] z30Spectrum = new float[base.SpecSize];
+			float[] z60Spectrum = new float[base.SpecSize];
 			// Each spectrum takes 16 words, which is 256 bits. That is 20×5 + 10×6 + 24×4 = 100 +
 			// 60 + 96 = 256 bits, so the three loops use exactly 16 words. SpecSize must be at
 			// least 54.
-			Ign_43.Bits bits = new Ign_43.Bits((ushort[])raw.DataB, offset, 16 + offset);
-			Ign_43.Bits bits2 = new Ign_43.Bits((ushort[])raw.DataB, 16 + offset, 32 + offset);
+			Ign_43.Bits z30Bits = new Ign_43.Bits(raw.DataB, offset, 16 + offset);
+			Ign_43.Bits z60Bits = new Ign_43.Bits(raw.DataB, 16 + offset, 32 + offset);
 			for (int i = 0; i < 20; i++)
 			{
-				int num = bits.GetVal(5);
-				int val = bits2.GetVal(5);
-				array[i] = num;
-				array2[i] = val;
-				array3[i] = (float)num;
-				array4[i] = (float)val;
+				int z30Value = z30Bits.GetVal(5);
+				int z60Value = z60Bits.GetVal(5);
+				z30Source[i] = z30Value;
+				z60Source[i] = z60Value;
+				z30Spectrum[i] = (float)z30Value;
+				z60Spectrum[i] = (float)z60Value;
 			}
 			for (int j = 20; j < 30; j++)
 			{
-				int num2 = bits.GetVal(6);
-				int val2 = bits2.GetVal(6);
-				array[j] = num2;
-				array2[j] = val2;
-				array3[j] = (float)num2;
-				array4[j] = (float)val2;
+				int z30Value = z30Bits.GetVal(6);
+				int z60Value = z60Bits.GetVal(6);
+				z30Source[j] = z30Value;
+				z60Source[j] = z60Value;
+				z30Spectrum[j] = (float)z30Value;
+				z60Spectrum[j] = (float)z60Value;
 			}
 			for (int k = 30; k < 54; k++)
 			{
-				int num3 = bits.GetVal(4);
-				int val3 = bits2.GetVal(4);
-				array[k] = num3;
-				array2[k] = val3;
-				array3[k] = (float)num3;
-				array4[k] = (float)val3;
+				int z30Value = z30Bits.GetVal(4);
+				int z60Value = z60Bits.GetVal(4);
+				z30Source[k] = z30Value;
+				z60Source[k] = z60Value;
+				z30Spectrum[k] = (float)z30Value;
+				z60Spectrum[k] = (float)z60Value;
 			}
 			z30z60 z30z = new z30z60
 			{
-				z30 = array3,
-				z60 = array4,
-				Z30Source = array,
-				Z60Source = array2
+				z30 = z30Spectrum,
+				z60 = z60Spectrum,
+				Z30Source = z30Source,
+				Z60Source = z60Source
 			};
 			if (IGN43Comp != null)
 			{
