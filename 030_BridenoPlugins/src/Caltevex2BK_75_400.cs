@@ -27,12 +27,12 @@ namespace Brideno.Plugins
                 return c.ChanelName == channelName;
             });
 
-            int num = 0;
+            int channelNumber = 0;
 			// ChanelSource is read from its third character on, so a source whose suffix is "3"
 			// gives channelIndex 2. The suffix is taken as 1-based.
-			if (chanel != null && int.TryParse(chanel.ChanelSource.Substring(2), out num))
+			if (chanel != null && int.TryParse(chanel.ChanelSource.Substring(2), out channelNumber))
             {
-                channelIndex = num - 1;
+                channelIndex = channelNumber - 1;
             }
 
 			// Each coefficient is read from two curve names in turn, and a later match overwrites
@@ -85,68 +85,68 @@ namespace Brideno.Plugins
 			double отношениеДоп = (доп2 + correction2 * int1) / (нагрузка2 + correction2 * int1);
 			double shv = 0.1 * (доп2 + correction2 * int1) / нагрузка1;
 
-            bool flag = false;
-            bool flag2 = false;
-            bool flag3 = false;
-            bool flag4 = false;
-            bool flag5 = false;
-            bool flag6 = false;
+            bool useLoad1 = false;
+            bool useLoad2 = false;
+            bool useVoltage = false;
+            bool useDop2 = false;
+            bool useLoad3 = false;
+            bool useLoad4 = false;
 
-            // The first pair picks flag or flag2 and the second pair picks flag3 or flag4. Exactly
+            // The first pair picks useLoad1 or useLoad2 and the second pair picks useVoltage or useDop2. Exactly
             // one of each is set, so exactly one of the four formulas below applies.
             if (нагрузка1 > сумма)
             {
                 if (нагрузка2 > сумма && нагрузка1 < нагрузка2)
                 {
-                    flag = true;
+                    useLoad1 = true;
                 }
                 else
                 {
-                    flag2 = true;
+                    useLoad2 = true;
                 }
             }
             else if (нагрузка2 > сумма || нагрузка1 > нагрузка2)
             {
-                flag = true;
+                useLoad1 = true;
             }
             else
             {
-                flag2 = true;
+                useLoad2 = true;
             }
 
             if (доп2 > сумма)
             {
                 if (напряжение > сумма && доп2 > напряжение)
                 {
-                    flag4 = true;
+                    useDop2 = true;
                 }
                 else
                 {
-                    flag3 = true;
+                    useVoltage = true;
                 }
             }
             else if (напряжение > сумма || доп2 > напряжение)
             {
-                flag4 = true;
+                useDop2 = true;
             }
             else
             {
-                flag3 = true;
+                useVoltage = true;
             }
 
-            if (flag & flag3)
+            if (useLoad1 & useVoltage)
             {
                 результат = отношение;
             }
-            else if (flag2 & flag3)
+            else if (useLoad2 & useVoltage)
             {
                 результат = расчетнаяНагрузка;
             }
-            else if (flag2 & flag4)
+            else if (useLoad2 & useDop2)
             {
                 результат = отношениеДоп;
             }
-            else if (flag & flag4)
+            else if (useLoad1 & useDop2)
             {
                 результат = shv;
             }
@@ -158,35 +158,35 @@ namespace Brideno.Plugins
             double результат2 = 0;
 
             // The third and fourth readings follow the same selection rule as the first pair.
-            // Exactly one of flag5 and flag6 is set.
+            // Exactly one of useLoad3 and useLoad4 is set.
             if (нагрузка3 > сумма)
             {
                 if (нагрузка4 > сумма && нагрузка3 < нагрузка4)
                 {
-                    flag5 = true;
+                    useLoad3 = true;
                 }
                 else
                 {
-                    flag6 = true;
+                    useLoad4 = true;
                 }
             }
             else if (нагрузка4 > сумма || нагрузка3 > нагрузка4)
             {
-                flag5 = true;
+                useLoad3 = true;
             }
             else
             {
-                flag6 = true;
+                useLoad4 = true;
             }
 
             double отношение2 = (доп1 + correction3 * int1) / нагрузка3;
             double расчетнаяНагрузка2 = 10 * (доп1 + correction3 * int1) / (нагрузка4 + correction4 * int1);
 
-            if (flag5)
+            if (useLoad3)
             {
                 результат2 = отношение2;
             }
-            else if (flag6)
+            else if (useLoad4)
             {
                 результат2 = расчетнаяНагрузка2;
             }
