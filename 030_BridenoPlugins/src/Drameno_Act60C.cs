@@ -25,14 +25,12 @@ namespace Brideno.Plugins
         public override PluginMenu[] GetPluginMenus()
         {
             var array = new PluginMenu[1];
-            var array2 = array;
-            var num = 0;
-            var obj = new PluginMenu
+            var menu = new PluginMenu
                    {
                        Category = PluginMenuCategory.Settings
                    };
-            obj.Caption = menuCaption;
-            array2[num] = obj;
+            menu.Caption = menuCaption;
+            array[0] = menu;
             return array;
         }
 
@@ -56,13 +54,13 @@ namespace Brideno.Plugins
         private bool SelectAcousticParams()
         {
             var drameno_Act60CSelecAcParamsForm = new Drameno_Act60CSelecAcParamsForm();
-            var flag = drameno_Act60CSelecAcParamsForm.ShowDialog() == DialogResult.OK;
+            var confirmed = drameno_Act60CSelecAcParamsForm.ShowDialog() == DialogResult.OK;
             selectedDelta = drameno_Act60CSelecAcParamsForm.SelectedDelta;
             selectedLen = drameno_Act60CSelecAcParamsForm.SelectedLen;
 
             // Applied even when the dialog is cancelled, using whatever values the form holds.
             ApplyAcoustics(selectedDelta, SelectedWaveLength());
-            return flag;
+            return confirmed;
         }
 
         public override void RegistratorConnected()
@@ -92,22 +90,22 @@ namespace Brideno.Plugins
             var regCommand = new RegCommand(string.Concat("SET", command.ToString("X4"), "\r"));
             Registrator.SendRegComand(regCommand, this);
             var now = DateTime.Now;
-            var num = 4.0;
-            var flag = false;
+            var timeoutSeconds = 4.0;
+            var resent = false;
             while (true)
             {
                 var timeSpan = DateTime.Now - now;
                 var totalSeconds = timeSpan.TotalSeconds;
-                if (totalSeconds > num)
+                if (totalSeconds > timeoutSeconds)
                 {
                     return false;
                 }
 
                 // Past half the timeout the same command is resent once, so a single lost command
                 // does not fail the write.
-                if (!flag && totalSeconds > num / 2.0)
+                if (!resent && totalSeconds > timeoutSeconds / 2.0)
                 {
-                    flag = true;
+                    resent = true;
                     Registrator.SendRegComand(regCommand, this);
                 }
 
@@ -121,7 +119,7 @@ namespace Brideno.Plugins
                     return true;
                 }
 
-                Progress.SetValue((decimal)totalSeconds, (decimal)num);
+                Progress.SetValue((decimal)totalSeconds, (decimal)timeoutSeconds);
             }
         }
 
@@ -139,10 +137,10 @@ namespace Brideno.Plugins
             {
                 // High byte holds the length; anything outside 1..8 or no data yet falls back to
                 // 4.
-                var num = paramsData.DataB[ParamsChNum] >> 8;
-                if (num >= 1 && num <= 8)
+                var length = paramsData.DataB[ParamsChNum] >> 8;
+                if (length >= 1 && length <= 8)
                 {
-                    return num;
+                    return length;
                 }
             }
 
@@ -160,10 +158,10 @@ namespace Brideno.Plugins
             if (paramsData != null)
             {
                 // Low byte holds the delta; only 2 or 4 are accepted, otherwise 2.
-                var num = paramsData.DataB[ParamsChNum] & 255;
-                if (num == 2 || num == 4)
+                var delta = paramsData.DataB[ParamsChNum] & 255;
+                if (delta == 2 || delta == 4)
                 {
-                    return num;
+                    return delta;
                 }
             }
 
@@ -187,7 +185,7 @@ namespace Brideno.Plugins
 
             isApplying = true;
             // Close only when Show reports it opened the progress window itself.
-            var flag = Progress.Show("Setting acoustic parameters...", false);
+            var progressShown = Progress.Show("Setting acoustic parameters...", false);
             try
             {
                 // Length is written first (command 768 plus length, echoed in the high byte), then
@@ -201,7 +199,7 @@ namespace Brideno.Plugins
             finally
             {
                 isApplying = false;
-                if (flag)
+                if (progressShown)
                 {
                     Progress.Close();
                 }
@@ -263,14 +261,12 @@ namespace Brideno.Plugins
             br.ReadSByte();
             br.ReadSByte();
             br.ReadSByte();
-            var obj = Encoding.Unicode;
             var array = br.ReadBytes(32);
-            obj.GetString(array);
+            Encoding.Unicode.GetString(array);
             // Jumps to fixed offset 138 where the K0 and K1 coefficients are stored as floats.
             br.BaseStream.Position = 138L;
             var first = br.ReadSingle();
             var second = br.ReadSingle();
-            var col2 = col;
             var name = "Acoustic";
             string[] valueNames = new string[2]
                                   {
@@ -282,24 +278,24 @@ namespace Brideno.Plugins
                 first,
                 second
             };
-            SetCnt(col2, name, valueNames, values);
+            SetCnt(col, name, valueNames, values);
         }
 
         protected override void FillClb(ushort[] d)
         {
-            using (var val = new BinaryWriter(new MemoryStream(ClbData)))
+            using (var writer = new BinaryWriter(new MemoryStream(ClbData)))
             {
-                var num = 0;
+                var wordIndex = 0;
                 // Copies up to 128 words starting at index 52 of the block; a shorter array writes
                 // fewer words.
-                while (num < 128)
+                while (wordIndex < 128)
                 {
-                    if (d.Length > num + 52)
+                    if (d.Length > wordIndex + 52)
                     {
-                        val.Write(d[num + 52]);
+                        writer.Write(d[wordIndex + 52]);
                     }
 
-                    num++;
+                    wordIndex++;
                 }
             }
         }
