@@ -45,27 +45,22 @@ namespace Brideno.Plugins
 			// Here the base call runs first, so ClsName is set only after the base has activated.
 			base.Activate(argument, plt, cfg);
 			this.ClsName = "Элемент 3РВ";
-			bool flag = base.ArgParams.ContainsKey("clsname");
-			if (flag)
+			if (base.ArgParams.ContainsKey("clsname"))
 			{
-				bool flag2 = base.ArgParams["clsname"].ToLower().EndsWith("clsname");
-				if (flag2)
+				if (base.ArgParams["clsname"].ToLower().EndsWith("clsname"))
 				{
 					this.ClsName = base.ArgParams["clsname"].Trim();
 				}
 			}
-			bool flag4 = base.ArgParams.ContainsKey("mod_h");
-			if (flag4)
+			if (base.ArgParams.ContainsKey("mod_h"))
 			{
-				int num = 0;
-				bool flag5 = int.TryParse(base.ArgParams["mod_h"], out num);
-				if (flag5)
+				int modH = 0;
+				if (int.TryParse(base.ArgParams["mod_h"], out modH))
 				{
-					this.modValue = num;
+					this.modValue = modH;
 				}
 			}
-			bool flag3 = base.ArgParams.ContainsKey("idname");
-			if (flag3)
+			if (base.ArgParams.ContainsKey("idname"))
 			{
 				this.ModuleName = base.ArgParams["idname"].Trim();
 			}
@@ -76,21 +71,20 @@ namespace Brideno.Plugins
 			base.StartRegistring();
 			// The serial number is looked up by module name, so an "idname" argument changes which
 			// number is used.
-			string number = ((Planshet)this.Planshet).PriborNumber.GetNumber(this.ModuleName);
-			int num = 0;
+			string number = this.Planshet.PriborNumber.GetNumber(this.ModuleName);
+			int serialNumber = 0;
 			this.koefLoaded = false;
 			string text = RegPaths.ConstPath + this.ClsName;
-			if (!int.TryParse(number, out num))
+			if (!int.TryParse(number, out serialNumber))
 			{
 				return;
 			}
-			bool flag = File.Exists(text);
-			if (flag)
+			if (File.Exists(text))
 			{
 				// This library returns only a result code, so the module stores no calibration
 				// values.
-				int num2 = KaskadRB5D.CalcClbKoef(text, num);
-				this.koefLoaded = (num2 == 0);
+				int resultCode = KaskadRB5D.CalcClbKoef(text, serialNumber);
+				this.koefLoaded = (resultCode == 0);
 			}
 			else
 			{
@@ -98,10 +92,9 @@ namespace Brideno.Plugins
 				this.SentTextMessage(this.ModuleName, "Ошибка, файл koef.dff не найден! Путь" + text, NotifyIconType.Error);
 				return;
 			}
-			bool flag2 = this.koefLoaded;
-			if (!flag2)
+			if (!this.koefLoaded)
 			{
-				this.SentTextMessage(base.ModuleName, "Ошибка, файл koef.dff (" + text + "" + num.ToString(), NotifyIconType.Error);
+				this.SentTextMessage(base.ModuleName, "Ошибка, файл koef.dff (" + text + "" + serialNumber.ToString(), NotifyIconType.Error);
 			}
 		}
 
