@@ -91,14 +91,14 @@ namespace Brideno.Plugins
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            private void Calc(int num, byte[] buf)
+            private void Calc(int probeIndex, byte[] buf)
             {
 
                 int[] rs = new int[57];
                 int[] rh = new int[Size];
                 // Each probe block is 67 bytes; byte 0 of the buffer is skipped, so block 0 starts
                 // at 1 and block 1 at 68.
-                int start = num * 67 + 1;
+                int start = probeIndex * 67 + 1;
                 int shift = buf[start + 8];
                 int DC;
                 byte ks;
@@ -151,7 +151,7 @@ namespace Brideno.Plugins
                     rs[i - 8 + 1] = rh[i];
                 }
 
-                if (num == 0)
+                if (probeIndex == 0)
                 {
                     for (int x = 0; x < 57; x++)
                     {
@@ -164,7 +164,7 @@ namespace Brideno.Plugins
                         H64[i7] = Math.Max(rh[i7], 0);
                     }
                 }
-                else if (num == 1)
+                else if (probeIndex == 1)
                 {
                     for (int x = 0; x < 57; x++)
                     {
@@ -525,18 +525,18 @@ namespace Brideno.Plugins
             {
                 // Distances are rounded to 10-unit steps; these keys are what WritingInterval
                 // walks.
-                int num = (int)RecSession.RoundToStep(data.DestIndex, 10);
+                int stepIndex = (int)RecSession.RoundToStep(data.DestIndex, 10);
                 if (frames.Count == 0)
                 {
-                    startNum = num;
-                    fullNum = num;
+                    startNum = stepIndex;
+                    fullNum = stepIndex;
                 }
                 else
                 {
-                    startNum = num < startNum ? num : startNum;
-                    fullNum = num > fullNum ? num : fullNum;
+                    startNum = stepIndex < startNum ? stepIndex : startNum;
+                    fullNum = stepIndex > fullNum ? stepIndex : fullNum;
                 }
-                lastNum = num;
+                lastNum = stepIndex;
 
                 var ms = new MemoryStream();
                 var w = new BinaryWriter(ms);
@@ -592,10 +592,10 @@ namespace Brideno.Plugins
                 // cover frames from before recording. It still widens startNum and fullNum.
                 if (!waitStart)
                 {
-                    if (!frames.ContainsKey(num))
-                        frames.Add(num, sbuf);
+                    if (!frames.ContainsKey(stepIndex))
+                        frames.Add(stepIndex, sbuf);
                     else
-                        frames[num] = sbuf;
+                        frames[stepIndex] = sbuf;
                 }
                 waitStart = false;
             }
