@@ -61,24 +61,24 @@ public class Drameno38P_150_Reader : Drameno38Reader
 	{
 		// Four floats at offsets 44, 48, 52 and 56, then nine doubles from 60 in 8-byte steps,
 		// ending at 132.
-		float num11 = ReadSingleKoef(DataMetr, 44);
-		float num12 = ReadSingleKoef(DataMetr, 48);
-		float num13 = ReadSingleKoef(DataMetr, 52);
-		float num14 = ReadSingleKoef(DataMetr, 56);
-		int num = 60;
-		double num2 = ReadDoubleKoef(DataMetr, num);
-		double num3 = ReadDoubleKoef(DataMetr, num + 8);
-		double num4 = ReadDoubleKoef(DataMetr, num + 16);
-		double num5 = ReadDoubleKoef(DataMetr, num + 24);
-		double num6 = ReadDoubleKoef(DataMetr, num + 32);
-		double num7 = ReadDoubleKoef(DataMetr, num + 40);
-		double num8 = ReadDoubleKoef(DataMetr, num + 48);
-		double num9 = ReadDoubleKoef(DataMetr, num + 56);
-		double num10 = ReadDoubleKoef(DataMetr, num + 64);
-		SetCnt(col, "hvDrift_Name", new string[1] { "drift_Q_A_f" }, new double[1] { num11 });
-		SetCnt(col, "Const_Name", new string[3] { "C1", "C2", "C3" }, new double[3] { num12, num13, num14 });
+		float driftQA = ReadSingleKoef(DataMetr, 44);
+		float c1 = ReadSingleKoef(DataMetr, 48);
+		float c2 = ReadSingleKoef(DataMetr, 52);
+		float c3 = ReadSingleKoef(DataMetr, 56);
+		int hvCalibOffset = 60;
+		double k1 = ReadDoubleKoef(DataMetr, hvCalibOffset);
+		double b1 = ReadDoubleKoef(DataMetr, hvCalibOffset + 8);
+		double b2 = ReadDoubleKoef(DataMetr, hvCalibOffset + 16);
+		double b3 = ReadDoubleKoef(DataMetr, hvCalibOffset + 24);
+		double a1 = ReadDoubleKoef(DataMetr, hvCalibOffset + 32);
+		double a2 = ReadDoubleKoef(DataMetr, hvCalibOffset + 40);
+		double a3 = ReadDoubleKoef(DataMetr, hvCalibOffset + 48);
+		double uk = ReadDoubleKoef(DataMetr, hvCalibOffset + 56);
+		double eo = ReadDoubleKoef(DataMetr, hvCalibOffset + 64);
+		SetCnt(col, "hvDrift_Name", new string[1] { "drift_Q_A_f" }, new double[1] { driftQA });
+		SetCnt(col, "Const_Name", new string[3] { "C1", "C2", "C3" }, new double[3] { c1, c2, c3 });
 		SetCnt(col, "hvCalib_Name", new string[9] { "K1", "B1", "B2", "B3", "A1", "A2", "A3", "Uk", "Eo" },
-			new double[9] { num2, num3, num4, num5, num6, num7, num8, num9, num10 });
+			new double[9] { k1, b1, b2, b3, a1, a2, a3, uk, eo });
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
