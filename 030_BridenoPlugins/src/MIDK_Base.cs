@@ -55,7 +55,7 @@ namespace Brideno.Plugins
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual string GetFileName()
         {
-            int num = 0;
+            int fileIndex = 0;
             string text = RegPaths.RecordedDataPath + ResourceString(124216);
             if (!Directory.Exists(text))
             {
@@ -63,11 +63,11 @@ namespace Brideno.Plugins
             }
             // Picks the lowest number whose file does not yet exist, so earlier recordings are
             // never overwritten.
-            while (File.Exists(GetFileName(text, num)))
+            while (File.Exists(GetFileName(text, fileIndex)))
             {
-                num++;
+                fileIndex++;
             }
-            return GetFileName(text, num);
+            return GetFileName(text, fileIndex);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void StartRecord()
@@ -129,12 +129,12 @@ namespace Brideno.Plugins
             }
             // The buffer holds 1000 leading entries plus 100 per channel, 1500 with the default
             // five channels; a longer raw packet is cut to this length.
-            ushort[] array2 = new ushort[1000 + ChannelCount * 100];
+            ushort[] regroupedDataB = new ushort[1000 + ChannelCount * 100];
             for (int i = 0; i < raw.DataB.Length; i++)
             {
-                if (i < array2.Length)
+                if (i < regroupedDataB.Length)
                 {
-                    array2[i] = raw.DataB[i];
+                    regroupedDataB[i] = raw.DataB[i];
                 }
             }
             for (int j = 0; j < ChannelCount; j++)
@@ -145,20 +145,20 @@ namespace Brideno.Plugins
                     // ChannelCount + j. With the defaults 3, 5 and 54, channel 1 sample 2 is read
                     // from index 3 + 10 + 1 = 14, and the packet must hold at least 3 + 54 * 5 =
                     // 273 entries.
-                    ushort num = raw.DataB[ChannelsStart + k * ChannelCount + j];
+                    ushort sample = raw.DataB[ChannelsStart + k * ChannelCount + j];
                     // Any value with a bit at or above bit 13 set (8192 and up) is zeroed when the
                     // subclass enables this.
-                    if (Limit16BitNegative && num >> 13 > 0)
+                    if (Limit16BitNegative && sample >> 13 > 0)
                     {
-                        num = 0;
+                        sample = 0;
                     }
                     // Channel j lands in its own block of 100 starting at 1000 + 100 * j, shifted
                     // down by one, so with the defaults channel 0 fills 999..1052. ChannelSize
                     // must stay at or below 101 or a channel spills into the next block.
-                    array2[1000 + 100 * j + k - 1] = num;
+                    regroupedDataB[1000 + 100 * j + k - 1] = sample;
                 }
             }
-            raw.DataB = array2;
+            raw.DataB = regroupedDataB;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string ResourceString(int id) { return HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(id); }
