@@ -291,8 +291,8 @@ namespace Brideno.Plugins
 
         private void Steklo()
         {
-            double num;
-            double num2;
+            double rollRad;
+            double zenitRad;
             double[] P = _accel;
             double[] G = _magnet;
 
@@ -302,11 +302,11 @@ namespace Brideno.Plugins
 
             _zenit = Angle(Math.Sqrt(Math.Pow(P[2], 2.0) + Math.Pow(P[1], 2.0)), P[0]);
 
-            num = (_roll * Math.PI) / 180.0;
-            num2 = (_zenit * Math.PI) / 180.0;
+            rollRad = (_roll * Math.PI) / 180.0;
+            zenitRad = (_zenit * Math.PI) / 180.0;
 
-            _azim = Angle(G[1] * Math.Cos(num) - G[2] * Math.Sin(num),
-                G[0] * Math.Sin(num2) - (G[1] * Math.Sin(num) + G[2] * Math.Cos(num)) * Math.Cos(num2));
+            _azim = Angle(G[1] * Math.Cos(rollRad) - G[2] * Math.Sin(rollRad),
+                G[0] * Math.Sin(zenitRad) - (G[1] * Math.Sin(rollRad) + G[2] * Math.Cos(rollRad)) * Math.Cos(zenitRad));
         }
 
         /// <summary>
@@ -315,24 +315,24 @@ namespace Brideno.Plugins
         /// </summary>
         private double Angle(double a, double b)
         {
-            double num = 0.0;
+            double radians = 0.0;
             if (b != 0.0)
             {
-                num = Math.Atan(Math.Abs(a) / Math.Abs(b));
+                radians = Math.Atan(Math.Abs(a) / Math.Abs(b));
             }
             if ((a > 0.0) && (b < 0.0))
             {
-                num = 3.1415926535897931 - num;
+                radians = 3.1415926535897931 - radians;
             }
             if ((a < 0.0) && (b < 0.0))
             {
-                num += 3.1415926535897931;
+                radians += 3.1415926535897931;
             }
             if ((a < 0.0) && (b > 0.0))
             {
-                num = 6.2831853071795862 - num;
+                radians = 6.2831853071795862 - radians;
             }
-            return ((180.0 * num) / 3.1415926535897931);
+            return ((180.0 * radians) / 3.1415926535897931);
         }
     }
 }
