@@ -85,33 +85,32 @@ namespace Brideno.Plugins
                 // survive. Curves for this serial number are replaced.
                 ConstantsCollection consts = File.Exists(file) ? ConstantsCollection.FromFile(file) : new ConstantsCollection();
                 Dictionary<string, CurveConstants> constsDict = new Dictionary<string, CurveConstants>();
-                string[] col = lines;
-                for (int i = 0; i < col.Length; i++)
+                for (int i = 0; i < lines.Length; i++)
                 {
                     // A line with no '=' or with more than one '=' gives a split length other than
                     // 2 and is skipped.
-                    string[] strArray = col[i].ToUpper().Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] strArray = lines[i].ToUpper().Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
                     if (strArray.Length != 2)
                         continue;
                     string key1 = strArray[0].Trim();
-                    double num2 = 0.0;
+                    double parsedValue = 0.0;
                     List<double> valueList = new List<double>();
                     // Tokens that fail to parse are dropped, so the count checks below are on
                     // valid numbers only.
                     string[] strArray2 = strArray[1].NormDecimal().Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     for (int index = 0; index < strArray2.Length; ++index)
                     {
-                        if (double.TryParse(strArray2[index], out num2))
-                            valueList.Add(num2);
+                        if (double.TryParse(strArray2[index], out parsedValue))
+                            valueList.Add(parsedValue);
                     }
-                    int num = 0;
+                    int curveNumber = 0;
                     if (valueList.Count == 3)
                     {
                         // The curve number is taken from the fifth character onward, so "PH1_7"
                         // gives curve U7.
-                        if (key1.StartsWith("PH") && int.TryParse(key1.Substring(4), out num))
+                        if (key1.StartsWith("PH") && int.TryParse(key1.Substring(4), out curveNumber))
                         {
-                            string key2 = "U" + num.ToString();
+                            string key2 = "U" + curveNumber.ToString();
                             // Curves are created on first use, so PH, PK and U lines can appear in
                             // any order.
                             if (!constsDict.ContainsKey(key2))
@@ -126,9 +125,9 @@ namespace Brideno.Plugins
                         }
                         // Here the curve number starts at the fourth character, unlike the PH
                         // keys.
-                        if (key1.StartsWith("PK") && int.TryParse(key1.Substring(3), out num))
+                        if (key1.StartsWith("PK") && int.TryParse(key1.Substring(3), out curveNumber))
                         {
-                            string key2 = "U" + num.ToString();
+                            string key2 = "U" + curveNumber.ToString();
                             if (!constsDict.ContainsKey(key2))
                                 constsDict.Add(key2, new CurveConstants(key2));
                             CurveConstants curveConstants = constsDict[key2];
@@ -236,23 +235,23 @@ namespace Brideno.Plugins
         {
             // The 48 packed words unpack to 64 readings (PointsCount). The block therefore grows
             // by 16 words when it is written back.
-            int num = PointsCount * 3 / 4; //48
+            int packedCount = PointsCount * 3 / 4; //48
             // This counts the trailing words kept unpacked after the packed part: 63-5-48 = 10.
-            int length = PointsAll - WavesCount - num;
-            ushort[] numArray1 = new ushort[num];
-            for (int index = 0; index < numArray1.Length; ++index)
+            int length = PointsAll - WavesCount - packedCount;
+            ushort[] packedWords = new ushort[packedCount];
+            for (int index = 0; index < packedWords.Length; ++index)
             {
                 // Positions past the end of the frame are left as zero instead of throwing.
                 int pos = index + offset + WavesCount;
                 if (pos < data.Length)
-                    numArray1[index] = data[pos];
+                    packedWords[index] = data[pos];
             }
-            ushort[] numArray2 = new ushort[length];
-            for (int index1 = 0; index1 < numArray2.Length; ++index1)
+            ushort[] trailingWords = new ushort[length];
+            for (int index1 = 0; index1 < trailingWords.Length; ++index1)
             {
-                int pos = index1 + WavesCount + num + offset;
+                int pos = index1 + WavesCount + packedCount + offset;
                 if (pos < data.Length)
-                    numArray2[index1] = data[pos];
+                    trailingWords[index1] = data[pos];
             }
             // The result is 5 leading words, then 64 unpacked readings, then 10 trailing words,
             // for 79 in total. This output replaces the input block in place.
@@ -262,9 +261,9 @@ namespace Brideno.Plugins
                 if (index + offset < data.Length)
                     usList.Add(data[index + offset]);
             }
-            ushort[] Power = Swap(numArray1);
-            usList.AddRange((IEnumerable<ushort>)Power);
-            usList.AddRange((IEnumerable<ushort>)numArray2);
+            ushort[] Power = Swap(packedWords);
+            usList.AddRange(Power);
+            usList.AddRange(trailingWords);
             // Only count words are written back. Indices beyond the rebuilt list are written as
             // zero.
             for (int index = 0; index < count; ++index)
