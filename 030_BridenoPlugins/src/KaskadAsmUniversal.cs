@@ -257,10 +257,10 @@ namespace Brideno.Plugins
                 var mnem = KaskadDllBase.GetMnem(prm.RequestCode);
                 if (prm.ReadClbCommand != 0 && mnem != null && Numbers.ContainsKey(prm.Name))
                 {
-                    int num = 0;
-                    if (int.TryParse(Numbers[prm.Name], out num))
+                    int toolNumber = 0;
+                    if (int.TryParse(Numbers[prm.Name], out toolNumber))
                     {
-                        ReadClbFromTool(prm, mnem, num);
+                        ReadClbFromTool(prm, mnem, toolNumber);
                     }
                 }
 
@@ -273,7 +273,7 @@ namespace Brideno.Plugins
         /// on each new frame over about 5 s. Every new frame rewrites the .cls file, so the last
         /// frame received wins.
         /// </summary>
-        private void ReadClbFromTool(KaskadAsmUniversalItemParam prm,string mnem,int num)
+        private void ReadClbFromTool(KaskadAsmUniversalItemParam prm,string mnem,int toolNumber)
         {
             var filename = Path.Combine(RegPaths.ConstPath, mnem + ".cls");
             if (prm.ReadClbCommand != 0 && prm.ClbSizeWords > 0 && LastData != null)
@@ -300,7 +300,7 @@ namespace Brideno.Plugins
                             {
                                 clb[j] = LastData.DataB[j + offset];
                             }
-                            prm.ReadClb(clb,filename,num);
+                            prm.ReadClb(clb,filename,toolNumber);
                         }
 
                     }
@@ -432,27 +432,27 @@ namespace Brideno.Plugins
                                 if (mnem != null && !mnems.Contains(mnem))
                                 {
                                     mnems.Add(mnem);
-                                    string num = null;
+                                    string toolNumber = null;
                                     var pltPreCode = prms.FirstOrDefault(p => p.Name.ToUpper().Contains(mnem.ToUpper()));
                                     if (pltPreCode == null)
                                         pltPreCode = prms.FirstOrDefault(p => p.Mnems.Contains(mnem));
                                     if (pltPreCode != null)
                                     {
-                                        num = idPrm.ReadNum(nd, 0);
+                                        toolNumber = idPrm.ReadNum(nd, 0);
                                         report.AppendLine(pltPreCode.Name);
                                     }
 
                                     tools.Add(new AutoDetectResultItem()
                                     {
                                         Mnem = mnem,
-                                        Num = num,
+                                        Num = toolNumber,
                                         PltName = pltPreCode?.Name
                                     });
                                 }
                             }
                             else
                             {
-                                var num = idPrm.ReadNum(nd, 0);
+                                var toolNumber = idPrm.ReadNum(nd, 0);
                                 var tls = prms.Where(p => p.IDCmd == id && p.IdSizeBytes == idSize).ToList();
                                 // Without a mnemonic, a module is picked only when exactly one
                                 // matches both the command and the size. Several matches are only
@@ -461,7 +461,7 @@ namespace Brideno.Plugins
                                 {
                                     tools.Add(new AutoDetectResultItem
                                     {
-                                        Num = num,
+                                        Num = toolNumber,
                                         PltName = tls[0].Name
                                     });
                                     report.AppendLine(tls[0].Name);
@@ -1516,9 +1516,9 @@ namespace Brideno.Plugins
                         if (ch.ChanelSource.Length > 2)
                         {
                             var sh = ch.ChanelSource.Substring(0, 2);
-                            var num = ch.ChanelSource.Substring(2, ch.ChanelSource.Length - 2);
+                            var numberText = ch.ChanelSource.Substring(2, ch.ChanelSource.Length - 2);
                             int inum = 0;
-                            if (int.TryParse(num, out inum))
+                            if (int.TryParse(numberText, out inum))
                             {
                                 // Sources at 10000 and above are left unchanged, so they are never
                                 // shifted by the start channel. For example, "CH5" with a start of
