@@ -19,8 +19,7 @@ namespace Brideno.Plugins
 		public override void WritingInterval(string fileName, IntervalInfo info, RecSession session)
 		{
 			// Attaches the file only if the stop step produced a path that still exists on disk.
-			bool flag = this.RangenTrack != null && File.Exists(this.RangenTrack);
-			if (flag)
+			if (this.RangenTrack != null && File.Exists(this.RangenTrack))
 			{
 				info.OtherFormatFiles.Add(this.RangenTrack);
 			}
@@ -68,8 +67,7 @@ namespace Brideno.Plugins
 			this.CurrentRangen = (long)raw.DepthCM;
 			// A frame is kept only when Counter drops below the previous value, so one frame is
 			// stored per counter wrap, and only while recording.
-			bool flag = raw.Counter < this.PreviousRangen && this.IsRangen;
-			if (flag)
+			if (raw.Counter < this.PreviousRangen && this.IsRangen)
 			{
 				this.RangenCurve.Add(this.GetFrame(raw));
 			}
@@ -98,23 +96,22 @@ namespace Brideno.Plugins
 		private string DealingRangenFile(string fileName, List<byte[]> frames)
 		{
 			// Returns null and creates no file when nothing was collected.
-			bool flag = frames.Count == 0;
+			bool noFrames = frames.Count == 0;
 			string result;
-			if (flag)
+			if (noFrames)
 			{
 				result = null;
 			}
 			else
 			{
-				string text = RegPaths.RecordedDataPath + this.Planshet.Name + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(6144);
-				bool flag2 = !Directory.Exists(text);
-				if (flag2)
+				string folder = RegPaths.RecordedDataPath + this.Planshet.Name + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(6144);
+				if (!Directory.Exists(folder))
 				{
-					Directory.CreateDirectory(text);
+					Directory.CreateDirectory(folder);
 				}
-				string text2 = text + fileName + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(37714);
+				string filePath = folder + fileName + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(37714);
 				// FileMode.Create overwrites an existing file of the same name.
-				using (FileStream fileStream = new FileStream(text2, FileMode.Create))
+				using (FileStream fileStream = new FileStream(filePath, FileMode.Create))
 				{
 					byte[] header = this.GetHeader();
 					fileStream.Write(header, 0, header.Length);
@@ -123,7 +120,7 @@ namespace Brideno.Plugins
 						fileStream.Write(array, 0, array.Length);
 					}
 				}
-				result = text2;
+				result = filePath;
 			}
 			return result;
 		}
