@@ -261,11 +261,11 @@ namespace Brideno.Plugins.Lannolix2Auto
 				return;
 			}
 			IsEnabled = false;
-			int num = (int)KU1;
+			int ku1Code = (int)KU1;
 			// Formats as bare hex digits with no 0x prefix. Example: 10 becomes "A".
-			string text = num.ToString("X1");
+			string ku1Hex = ku1Code.ToString("X1");
 			int num2 = (int)KU2;
-			string text2 = num2.ToString("X1");
+			string ku2Hex = num2.ToString("X1");
 			if (TwoKuSupported)
 			{
 				RegCommand regCommand;
@@ -275,7 +275,7 @@ namespace Brideno.Plugins.Lannolix2Auto
 				}
 				else
 				{
-					regCommand = new RegCommand($"VulcanComandB 0xC6 0x2 0x0 0x0 0x00 0x1 0xF 0x2 0x01 0x3 {text} 0x4 {text2} 0x5 0x00 0xFF 0x03");
+					regCommand = new RegCommand($"VulcanComandB 0xC6 0x2 0x0 0x0 0x00 0x1 0xF 0x2 0x01 0x3 {ku1Hex} 0x4 {ku2Hex} 0x5 0x00 0xFF 0x03");
 				}
 				Registrator.Current.PerformComand(regCommand, null);
 			}
@@ -285,13 +285,13 @@ namespace Brideno.Plugins.Lannolix2Auto
 				{
 					string str = "0x";
 					// In MKS8 mode bits 0x30 are set on top of the gain. Example: 5 | 0x30 = 0x35.
-					num2 = (num | 0x30);
-					text = str + num2.ToString("X1");
+					num2 = (ku1Code | 0x30);
+					ku1Hex = str + num2.ToString("X1");
 				}
 				// Pauses 500 ms so the channel-mode command above reaches the tool before the gain
 				// command.
 				System.Threading.Thread.Sleep(500);
-				RegCommand regCommand2 = new RegCommand($"VulcanComandB 0xC6 0x2 0x0 0x0 0x06 0x1 0x6B 0x02 {text} 0x03 0x00 0xFF 0x02");
+				RegCommand regCommand2 = new RegCommand($"VulcanComandB 0xC6 0x2 0x0 0x0 0x06 0x1 0x6B 0x02 {ku1Hex} 0x03 0x00 0xFF 0x02");
 				Registrator.Current.PerformComand(regCommand2, null);
 			}
 			UpdateAcousticViewForm();
@@ -332,7 +332,7 @@ namespace Brideno.Plugins.Lannolix2Auto
 		{
 			IsEnabled = false;
 			KU_2_checkBoxEnabled = !IsMKS8;
-			int num = (int)KU1;
+			int ku1Code = (int)KU1;
 			if (IsMKS8)
 			{
 				if (TwoKU)
@@ -342,13 +342,13 @@ namespace Brideno.Plugins.Lannolix2Auto
 					TwoKU = false;
 					System.Threading.Thread.Sleep(500);
 				}
-				string text = "0x" + (num | 0x30).ToString("X1");
-				RegCommand regCommand = new RegCommand($"VulcanComandB 0xC6 0x2 0x0 0x0 0x06 0x1 0x6B 0x02 {text} 0x03 0x00 0xFF 0x02");
+				string ku1Hex = "0x" + (ku1Code | 0x30).ToString("X1");
+				RegCommand regCommand = new RegCommand($"VulcanComandB 0xC6 0x2 0x0 0x0 0x06 0x1 0x6B 0x02 {ku1Hex} 0x03 0x00 0xFF 0x02");
 				Registrator.Current.PerformComand(regCommand, null);
 			}
 			else
 			{
-				string tmp = num.ToString("X1");
+				string tmp = ku1Code.ToString("X1");
 				RegCommand regCommand2 = new RegCommand($"VulcanComandB 0xC6 0x2 0x0 0x0 0x06 0x1 0x6B 0x02 {tmp} 0x03 0x00 0xFF 0x02");
 				Registrator.Current.PerformComand(regCommand2, null);
 			}
