@@ -36,7 +36,7 @@ namespace Brideno.Plugins
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override void Activate(string argument, Brideno.Registration.Planshet plt, Brideno.PriborConfig cfg)
 		{
-			int num = 0;
+			int parsedStartChannel = 0;
 
 			base.Activate(argument, plt, cfg);
 			this.ClsName = GetString(80392);
@@ -51,9 +51,9 @@ namespace Brideno.Plugins
 
 			if (base.ArgParams.ContainsKey(GetString(6450)))
 			{
-				if (int.TryParse(base.ArgParams[GetString(6450)], out num))
+				if (int.TryParse(base.ArgParams[GetString(6450)], out parsedStartChannel))
 				{
-					this.startChannel = num;
+					this.startChannel = parsedStartChannel;
 				}
 			}
 
@@ -69,11 +69,11 @@ namespace Brideno.Plugins
 			base.StartRegistring();
 
 			string number = base.Planshet.PriborNumber.GetNumber(base.ModuleName);
-			int num = 0;
+			int serialNumber = 0;
 			this.calibrationLoaded = false;
 			string text = Brideno.RegPaths.ConstPath + base.ClsName;
 
-			if (!int.TryParse(number, out num))
+			if (!int.TryParse(number, out serialNumber))
 			{
 				return;
 			}
@@ -84,13 +84,13 @@ namespace Brideno.Plugins
 				return;
 			}
 
-			this.calibrationLoaded = CalcClbKoef(text, num, sinAcceScale, sinAcceNull, all2AcceNull, all2AcceScale) == 0;
+			this.calibrationLoaded = CalcClbKoef(text, serialNumber, sinAcceScale, sinAcceNull, all2AcceNull, all2AcceScale) == 0;
 			if (this.calibrationLoaded)
 			{
 				return;
 			}
 
-			SentTextMessage(base.ModuleName, HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(74008) + text + GetString(5510) + num.ToString(), Brideno.NotifyIconType.Warning);
+			SentTextMessage(base.ModuleName, HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(74008) + text + GetString(5510) + serialNumber.ToString(), Brideno.NotifyIconType.Warning);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -105,10 +105,10 @@ namespace Brideno.Plugins
 
 			for (int i = 0; i < array.Length; i++)
 			{
-				int num = i + this.startChannel;
-				if (num < raw.DataB.Length)
+				int channel = i + this.startChannel;
+				if (channel < raw.DataB.Length)
 				{
-					array[i] = ((char[])(object)raw.DataB)[num];
+					array[i] = ((char[])(object)raw.DataB)[channel];
 				}
 			}
 			CalcFrame(array, sinAcceScale, sinAcceNull, all2AcceNull, all2AcceScale[0], calcData);
