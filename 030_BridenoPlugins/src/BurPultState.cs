@@ -156,31 +156,31 @@ namespace Brideno.Plugins
         {
             DepthBlink = DepthCM > cfg.DepthLimitCM;
             TenseBlink = (decimal)Tense > cfg.TenseLimit;
-            bool flag;
+            bool beepOn;
             if (TenseBlink)
             {
-                flag = true;
+                beepOn = true;
             }
             else
             {
-                flag = DepthBlink;
+                beepOn = DepthBlink;
             }
             // Beep is on exactly when either limit is exceeded.
-            Beep = flag;
+            Beep = beepOn;
             MemoryStream memoryStream = new MemoryStream();
             BinaryWriter binaryWriter = new BinaryWriter(memoryStream);
             // The sign is dropped here and carried instead by flag bit 16 in GetFlags. Math.Abs
             // throws OverflowException for int.MinValue.
-            int num = Math.Abs(DepthCM);
+            int absDepthCM = Math.Abs(DepthCM);
             // These are two fixed leading bytes ahead of the payload. The buffer is 8 bytes before
             // the CRC step.
             binaryWriter.Write((byte)7);
             binaryWriter.Write((byte)16);
             // Depth is written as three little-endian bytes, so anything above 0xFFFFFF loses its
             // high bits. For example, -300 gives 300 = 0x12C, written as 2C 01 00 with bit 16 set.
-            binaryWriter.Write((byte)((uint)num & 0xFFu));
-            binaryWriter.Write((byte)((num >> 8) & 0xFF));
-            binaryWriter.Write((byte)((num >> 16) & 0xFF));
+            binaryWriter.Write((byte)((uint)absDepthCM & 0xFFu));
+            binaryWriter.Write((byte)((absDepthCM >> 8) & 0xFF));
+            binaryWriter.Write((byte)((absDepthCM >> 16) & 0xFF));
             // Tense is written as two little-endian bytes. A negative value is sent in two's
             // complement, for example -1 becomes FF FF.
             binaryWriter.Write((byte)((uint)Tense & 0xFFu));
