@@ -22,23 +22,19 @@ namespace Brideno.Plugins
             // Default calibration name, set before base.Activate so an argument can replace it.
             this.ClsName = Convert.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(77224));
             base.Activate(argument, plt, cfg);
-            bool flag = base.ArgParams.ContainsKey(Convert.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(7532)));
-            if (flag)
+            if (base.ArgParams.ContainsKey(Convert.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(7532))))
             {
-                bool flag2 = base.ArgParams[Convert.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(7532))].ToLower().EndsWith(Convert.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(7532)));
-                if (flag2)
+                if (base.ArgParams[Convert.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(7532))].ToLower().EndsWith(Convert.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(7532))))
                 {
                     this.ClsName = base.ArgParams[Convert.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(7532))].Trim();
                 }
             }
             // Probe number from the arguments; text that does not parse as an int is ignored and
             // the previous value stays.
-            bool flag3 = base.ArgParams.ContainsKey(Convert.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(6450)));
-            if (flag3)
+            if (base.ArgParams.ContainsKey(Convert.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(6450))))
             {
                 int value;
-                bool flag4 = int.TryParse(base.ArgParams[Convert.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(6450))], out value);
-                if (flag4)
+                if (int.TryParse(base.ArgParams[Convert.ToString(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(6450))], out value))
                 {
                     this.probeNumber = value;
                 }
