@@ -102,7 +102,7 @@ namespace Brideno.Plugins
 
         public override void RegistratorConnected()
         {
-            bool flag = Progress.ShowActive("Настройка сборки");
+            bool progressShown = Progress.ShowActive("Настройка сборки");
             try
             {
                 this.UpdateSelecteModules();
@@ -111,7 +111,7 @@ namespace Brideno.Plugins
             }
             finally
             {
-                if (flag)
+                if (progressShown)
                     Progress.Close();
             }
         }
@@ -129,8 +129,8 @@ namespace Brideno.Plugins
             // Works on a copy, so cancelling the window (a non-parameter result) leaves the stored
             // parameters unchanged.
             prms = prms.CloneXml() as MeltelinAksAsmItemParams;
-            object obj = await PluginUIService.Instance.PerformCustomAction("OpenSaprirAksParamsWindowAction", (object)prms);
-            prms = obj as MeltelinAksAsmItemParams;
+            object actionResult = await PluginUIService.Instance.PerformCustomAction("OpenSaprirAksParamsWindowAction", (object)prms);
+            prms = actionResult as MeltelinAksAsmItemParams;
             if (prms == null)
                 return;
             foreach (MeltelinAksAsmItemParam prm in prms.Items)
@@ -249,9 +249,9 @@ namespace Brideno.Plugins
                 return;
             // Module channels are numbered from word 32 onward; each module takes FrameSizeWords+1
             // words. For example, sizes 100 and 50 give bases 32 and 133.
-            int num1 = 32;
+            int moduleBase = 32;
             ChanelInfoCollection chanelInfoCollection1 = new ChanelInfoCollection();
-            int val = 0;
+            int deviceCycle = 0;
             foreach (PltAsmEntry pltAsmEntry in asm.Selected.Where<AsmEntry>((Func<AsmEntry, bool>)(a => a is PltAsmEntry)).Cast<PltAsmEntry>().ToList<PltAsmEntry>())
             {
                 MeltelinAksAsmItemParam meltelinParams = this.GetMeltelinParams(pltAsmEntry.Planshet);
@@ -260,7 +260,7 @@ namespace Brideno.Plugins
                 if (meltelinParams == null)
                     continue;
                 int time = meltelinParams.Time;
-                val += time;
+                deviceCycle += time;
                 ChanelInfoCollection chanelInfoCollection2 = pltAsmEntry.Planshet.Channels.CloneXml() as ChanelInfoCollection;
                 foreach (ChanelInfo chanelInfo in (List<ChanelInfo>)chanelInfoCollection2)
                 {
@@ -273,7 +273,7 @@ namespace Brideno.Plugins
                         string s = source.Substring(2, source.Length - 2);
                         int result;
                         if (int.TryParse(s, out result))
-                            chanelInfo.ChanelSource = str + (result + num1).ToString();
+                            chanelInfo.ChanelSource = str + (result + moduleBase).ToString();
                     }
                 }
                 foreach (Registration.Spectr sp1 in pltAsmEntry.Planshet.Spectrs)
@@ -282,18 +282,18 @@ namespace Brideno.Plugins
                     // the same name appears in several modules, the last one wins.
                     Registration.Spectr spectr = plt.Spectrs.FirstOrDefault<Registration.Spectr>((Func<Registration.Spectr, bool>)(s => ((Curve)s).Name == ((Curve)sp1).Name));
                     if (spectr != null)
-                        spectr.SpectrStart = sp1.SpectrStart + num1;
+                        spectr.SpectrStart = sp1.SpectrStart + moduleBase;
                 }
                 foreach (Registration.Acoustic ac1 in pltAsmEntry.Planshet.Acoustics)
                 {
                     Registration.Acoustic acoustic = plt.Acoustics.FirstOrDefault<Registration.Acoustic>((Func<Registration.Acoustic, bool>)(a => ((Curve)a).Name == ((Curve)ac1).Name));
                     if (acoustic != null)
-                        acoustic.WaveStartChannel = ac1.WaveStartChannel + num1;
+                        acoustic.WaveStartChannel = ac1.WaveStartChannel + moduleBase;
                 }
                 chanelInfoCollection1.AddRange((IEnumerable<ChanelInfo>)chanelInfoCollection2);
-                num1 = num1 + meltelinParams.FrameSizeWords + 1;
+                moduleBase = moduleBase + meltelinParams.FrameSizeWords + 1;
             }
-            cfg.DeviceCicle = val;
+            cfg.DeviceCicle = deviceCycle;
             cfg.Chanels.Clear();
             cfg.Chanels.AddRange((IEnumerable<ChanelInfo>)chanelInfoCollection1);
             cfg.Save();
