@@ -209,7 +209,7 @@ namespace Brideno.Plugins
                     if (Convert.ToInt32(wrt.Block128Data.MaxPhisRecLen) < wrt.Block64Data.DataSize)
                         wrt.Block128Data.MaxPhisRecLen = wrt.Block64Data.DataSize.ToString();
                     wrt.StartDepth = (int)startDepth;
-                    string num = info.Planshet.PriborNumber.Default;
+                    string toolNumber = info.Planshet.PriborNumber.Default;
                     wrt.Block34Data = new List<LIS.Block34Datum>();
                     // Template tables are reused as read from the file. Only the named components
                     // are overwritten, and all others pass through unchanged.
@@ -217,7 +217,7 @@ namespace Brideno.Plugins
                     {
                         if (d.Name == "NUMB")
                         {
-                            SetBlock64Value(d, mnem, "NUM", num);
+                            SetBlock64Value(d, mnem, "NUM", toolNumber);
                         }
                         wrt.Block34Data.Add(d);
                     }
@@ -318,7 +318,7 @@ namespace Brideno.Plugins
                     if (Convert.ToInt32(wrt.Block128Data.MaxPhisRecLen) < wrt.Block64Data.DataSize)
                         wrt.Block128Data.MaxPhisRecLen = wrt.Block64Data.DataSize.ToString();
                     wrt.StartDepth = (int)startDepth;
-                    string num = info.Planshet.PriborNumber.Default;
+                    string toolNumber = info.Planshet.PriborNumber.Default;
                     wrt.Block34Data = new List<LIS.Block34Datum>();
                     foreach (LIS.Block34Datum d in rdr.Block34Data)
                     {
@@ -335,7 +335,7 @@ namespace Brideno.Plugins
                         }
                         if (d.Name == "NUMB")
                         {
-                            SetBlock64Value(d, mnem, "NUM", num);
+                            SetBlock64Value(d, mnem, "NUM", toolNumber);
                         }
                         if (d.Name == "TWF1")
                         {
@@ -512,9 +512,9 @@ namespace Brideno.Plugins
                         // The last character of the mnemonic becomes the channel suffix, so two
                         // acoustics whose mnemonics end in the same character produce duplicate
                         // rows.
-                        string num = ak.Mnemonic[ak.Mnemonic.Length - 1].ToString();
-                        t8e.Add5ColumnRow("WFZ" + num.ToString(), "ALLO", "US  ", "US  ", (float)ak.WaveStartMks);
-                        t8e.Add5ColumnRow("WFS" + num.ToString(), "ALLO", "US  ", "US  ", (float)(float)ak.Delta);
+                        string mnemonicSuffix = ak.Mnemonic[ak.Mnemonic.Length - 1].ToString();
+                        t8e.Add5ColumnRow("WFZ" + mnemonicSuffix.ToString(), "ALLO", "US  ", "US  ", (float)ak.WaveStartMks);
+                        t8e.Add5ColumnRow("WFS" + mnemonicSuffix.ToString(), "ALLO", "US  ", "US  ", (float)ak.Delta);
                     }
                     wlis.Block34Tables.Add(t8e);
 
