@@ -40,11 +40,11 @@ namespace Brideno.Plugins
 			{
 				return;
 			}
-			int num;
+			int parsedArgNumber;
 			// A non-numeric value leaves argNumber unchanged.
-			if (int.TryParse(base.ArgParams[GetString(6450)], out num))
+			if (int.TryParse(base.ArgParams[GetString(6450)], out parsedArgNumber))
 			{
-				argNumber = num;
+				argNumber = parsedArgNumber;
 			}
 		}
 
@@ -52,7 +52,7 @@ namespace Brideno.Plugins
 		public override void StartRegistring()
 		{
 			string number = (string)base.Planshet.PriborNumber.GetNumber(numberName);
-			int num = 0;
+			int serialNumber = 0;
 			calibrationLoaded = false;
 			// A non-null mnemonic overrides the configured or default calibration file name.
 			string mnem = (string)KaskadDllBase.GetMnem(4096);
@@ -63,7 +63,7 @@ namespace Brideno.Plugins
 			string text = RegPaths.ConstPath + calibrationFileName;
 			// A non-numeric device number returns silently, with calibration left unloaded and no
 			// message.
-			if (!int.TryParse(number, out num))
+			if (!int.TryParse(number, out serialNumber))
 			{
 				return;
 			}
@@ -74,13 +74,13 @@ namespace Brideno.Plugins
 			}
 			// The native call returns 0 on success; any other value is reported along with the
 			// path and device number.
-			int result = CalcClbKoef(text, num);
+			int result = CalcClbKoef(text, serialNumber);
 			calibrationLoaded = result == 0;
 			if (calibrationLoaded)
 			{
 				return;
 			}
-			SentTextMessage(GetString(74462), GetString(74008) + text + GetString(5510) + num.ToString(), NotifyIconType.Error);
+			SentTextMessage(GetString(74462), GetString(74008) + text + GetString(5510) + serialNumber.ToString(), NotifyIconType.Error);
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
