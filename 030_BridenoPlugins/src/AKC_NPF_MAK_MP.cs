@@ -68,14 +68,14 @@ namespace Brideno.Plugins
             var r = new AKC_MAK_MP_WorkMode[DataPos / 10];
             for (var i = 0; i < 4000; i += 10)
             {
-                var num = i / 10;
-                r[num] = new AKC_MAK_MP_WorkMode();
+                var modeIndex = i / 10;
+                r[modeIndex] = new AKC_MAK_MP_WorkMode();
 
-                r[num].Adress = a[i];
-                r[num].KU = a[i + 1];
-                r[num].KUx = a[i + 2];
-                r[num].PeriodCount = a[i + 3];
-                r[num].Freq = a[i + 4];
+                r[modeIndex].Adress = a[i];
+                r[modeIndex].KU = a[i + 1];
+                r[modeIndex].KUx = a[i + 2];
+                r[modeIndex].PeriodCount = a[i + 3];
+                r[modeIndex].Freq = a[i + 4];
             }
             return r;
         }
