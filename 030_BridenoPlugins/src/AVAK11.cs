@@ -345,17 +345,17 @@ namespace Brideno.Plugins
 				for (int j = 0; j < waveSize; j++)
 				{
 					// Example: TeleDataSize 100, wave 6, sample 0 gives index 6099.
-					int num = TeleDataSize + (AcSizeBuf * (startWave + i)) + j - 1;
+					int resIndex = TeleDataSize + (AcSizeBuf * (startWave + i)) + j - 1;
 
 					// The waves are interleaved sample by sample. With waveCount 4, words 0 to 3
 					// are sample 0 of the four waves.
 					int index = (j * waveCount) + i;
-					if (num < ResData.Length && index < data.Length)
+					if (resIndex < ResData.Length && index < data.Length)
 					{
 						ushort v = wait[index];
 						if (isAc)
 							v -= 0x2000;
-						ResData[num] = v;
+						ResData[resIndex] = v;
 					}
 				}
 			}
@@ -443,13 +443,13 @@ namespace Brideno.Plugins
 
 			while (bits.Count >= 16)
 			{
-				int num = 0;
+				int word = 0;
 				for (int k = 0; k < 16; k++)
 				{
 					int bit = bits.Dequeue();
-					num |= bit << (15 - k);
+					word |= bit << (15 - k);
 				}
-				waves.Add((ushort)num);
+				waves.Add((ushort)word);
 
 				// Drops the 17th bit of each group. A final group shorter than 16 bits is
 				// discarded.
