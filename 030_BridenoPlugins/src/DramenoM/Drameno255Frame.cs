@@ -68,8 +68,8 @@ namespace DramenoM
             {
                 array[i] = this.Body[i];
             }
-            byte[] array2 = Brideno.ReedSolomon.Decode(array);
-            if (array2 == null)
+            byte[] corrected = Brideno.ReedSolomon.Decode(array);
+            if (corrected == null)
             {
                 this.CantDecodeRS = true;
                 return;
@@ -78,9 +78,9 @@ namespace DramenoM
             // e.g. 3 changed bytes gives 3.
             for (int j = 0; j < this.Body.Length; j++)
             {
-                if (this.Body[j] != array2[j])
+                if (this.Body[j] != corrected[j])
                 {
-                    this.Body[j] = array2[j];
+                    this.Body[j] = corrected[j];
                     this.RecoverBytesCount++;
                 }
             }
@@ -186,8 +186,7 @@ namespace DramenoM
         public byte[] GetDataFromHeader()
         {
             List<byte> list = new List<byte>();
-            int num = this.O;
-            for (int i = num; i < this.Body.Length; i++)
+            for (int i = this.O; i < this.Body.Length; i++)
             {
                 list.Add(this.Body[i]);
             }
