@@ -389,8 +389,8 @@ namespace Brideno.Plugins
         }
         private void Speed_comboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            int num = Speed_comboBox.SelectedIndex;
-            SetParam(TuneSpeedCmds[num]);
+            int speedIndex = Speed_comboBox.SelectedIndex;
+            SetParam(TuneSpeedCmds[speedIndex]);
         }
 
         /// <summary>

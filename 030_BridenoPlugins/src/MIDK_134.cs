@@ -220,7 +220,7 @@ namespace Brideno.Plugins
         }
         protected virtual string GetFileName()
         {
-            int num = 0;
+            int fileIndex = 0;
             string fld = RegPaths.RecordedDataPath + @"\MIDK";
             if (!Directory.Exists(fld))
             {
@@ -228,9 +228,9 @@ namespace Brideno.Plugins
             }
             // Probes _000, _001, … until a name is free. Another writer could take the same name
             // between this check and the file's creation.
-            while (File.Exists(GetFileName(fld, num)))
-                num++;
-            return GetFileName(fld, num);
+            while (File.Exists(GetFileName(fld, fileIndex)))
+                fileIndex++;
+            return GetFileName(fld, fileIndex);
         }
 
         public MIDK_134()
