@@ -16,7 +16,7 @@ namespace Brideno.Plugins
         private static float[] xAmpl_sqrt_Arr;
         private static ushort[] xStarts;
         private bool flag = false;
-        private int num;
+        private int typeNumber;
 
         public enum SingleValuesNames
         {
@@ -58,11 +58,11 @@ namespace Brideno.Plugins
             {
                 base.ModuleName = ArgParams["module"].Trim();
             }
-            // The local num shadows the field. The field changes only when "type" parses as an
+            // The field changes only when "type" parses as an
             // int, otherwise it keeps its previous value.
-            if (ArgParams.ContainsKey("type") && int.TryParse(ArgParams["type"], out int num))
+            if (ArgParams.ContainsKey("type") && int.TryParse(ArgParams["type"], out int parsedType))
             {
-                this.num = num;
+                this.typeNumber = parsedType;
             }
         }
 
