@@ -13,23 +13,23 @@ namespace Brideno.Plugins
             // Reset on every start, so a success from an earlier run never hides a failure now.
             calibrationLoaded = false;
             active = true;
-            string text = Planshet.PriborNumber.Default;
-            string text2 = Path.Combine(RegPaths.ConstPath, HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(64664));
+            string numberText = Planshet.PriborNumber.Default;
+            string clbPath = Path.Combine(RegPaths.ConstPath, HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(64664));
             int pribor;
-            int num2;
+            int resultCode;
             // A device number that does not parse as an integer skips loading entirely, leaving
             // calibrationLoaded false so the warning below is shown.
-            if (int.TryParse(text, out pribor))
+            if (int.TryParse(numberText, out pribor))
             {
-                num2 = LoadClb(text2, pribor);
+                resultCode = LoadClb(clbPath, pribor);
                 // The library reports success with 0; any other code counts as a failure.
-                calibrationLoaded = num2 == 0;
+                calibrationLoaded = resultCode == 0;
             }
             if (!calibrationLoaded)
             {
                 // The warning names the calibration path and the raw device number text, so an
                 // unparsable number also shows up.
-                MessageBox.Show(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(62016) + Planshet.Name + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(64672) + text2 + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(64792) + text, Planshet.Name, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(62016) + Planshet.Name + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(64672) + clbPath + HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(64792) + numberText, Planshet.Name, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
