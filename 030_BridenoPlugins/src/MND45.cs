@@ -507,10 +507,10 @@ namespace Brideno.Plugins
 
             // Hands on a copy, so later writes into dataB do not change records that were already
             // passed along.
-            ushort[] b2;
-            b2 = new ushort[2048];
-            dataB.CopyTo(b2, 0);
-            raw.DataB = b2;
+            ushort[] dataBCopy;
+            dataBCopy = new ushort[2048];
+            dataB.CopyTo(dataBCopy, 0);
+            raw.DataB = dataBCopy;
             lastPac = z;
         }
 
