@@ -24,12 +24,12 @@ namespace Brideno.Plugins
                 PriborCommand param = e.Command.Param as PriborCommand;
                 if (param.CommandName.ToLower().StartsWith("номер"))
                 {
-                    byte num = (byte)(176 + (int)param.Value);
+                    byte inputByte = (byte)(176 + (int)param.Value);
                     if (Registrator.Current is A485Registrator)
                     {
                         ((A485Registrator)Registrator.Current).Reader.SetInputBytes(new byte[1]
                         {
-                            num
+                            inputByte
                         });
                         this.PriborConfig.Lannolix2InputBytes = "0xb" + ((int)param.Value).ToString();
                     }
@@ -40,11 +40,11 @@ namespace Brideno.Plugins
         public override object GetSidePanelControl()
         {
             if (!Registrator.CurrentConnected)
-                return (object)null;
+                return null;
             Control control = Registrator.Current.RegistratorUIHelper.GetDeviceControlControl() as Control;
             if (control != null)
-                control.Tag = (object)"САС-90-485";
-            return (object)control;
+                control.Tag = "САС-90-485";
+            return control;
         }
 
         /// <summary>
@@ -54,26 +54,26 @@ namespace Brideno.Plugins
         public override void RegDataReceived(RegData raw)
         {
             ushort[] dataB = raw.DataB;
-            ushort[] numArray1 = new ushort[5000];
-            int num1 = ((int)dataB[1] & (int)byte.MaxValue) * 5;
+            ushort[] frame = new ushort[5000];
+            int waveOffset = ((int)dataB[1] & (int)byte.MaxValue) * 5;
             for (int index = 0; index < dataB.Length; ++index)
-                numArray1[index] = dataB[index];
+                frame[index] = dataB[index];
             int length = 1000;
-            ushort[] numArray2 = new ushort[length];
+            ushort[] realigned = new ushort[length];
             MemoryStream input = new MemoryStream();
-            BinaryReader binaryReader = new BinaryReader((Stream)input);
-            BinaryWriter binaryWriter = new BinaryWriter((Stream)input);
+            BinaryReader binaryReader = new BinaryReader(input);
+            BinaryWriter binaryWriter = new BinaryWriter(input);
             // Writes the words as bytes and rereads them from byte offset 3, so every rebuilt word
             // straddles two source words; this realigns data that starts at an odd byte.
             for (int index = 0; index < length + 2; ++index)
                 binaryWriter.Write(dataB[index]);
             input.Position = 3L;
             for (int index = 0; index < length; ++index)
-                numArray2[index] = binaryReader.ReadUInt16();
-            ushort[] numArray3 = SAP1.UnPack(numArray2, length, 0);
-            for (int index = 0; index < numArray3.Length; ++index)
-                numArray1[index + num1 + 3000] = (ushort)((int)numArray3[index] - 512);
-            raw.DataB = numArray1;
+                realigned[index] = binaryReader.ReadUInt16();
+            ushort[] unpacked = SAP1.UnPack(realigned, length, 0);
+            for (int index = 0; index < unpacked.Length; ++index)
+                frame[index + waveOffset + 3000] = (ushort)((int)unpacked[index] - 512);
+            raw.DataB = frame;
         }
     }
 }
