@@ -123,8 +123,8 @@ namespace Brideno.Plugins
 				string str = GetString(34486);
 				// Threshold numbers pair up into channels: Num 1 and 2 give channel 1, Num 3 and 4
 				// give channel 2.
-				int num = (e.Num + 1) / 2;
-				str = str + num.ToString();
+				int channelNumber = (e.Num + 1) / 2;
+				str = str + channelNumber.ToString();
 				double value = e.Value;
 				// Odd numbers are the positive threshold of the pair; even numbers are drawn
 				// negated, below zero.
@@ -229,7 +229,7 @@ namespace Brideno.Plugins
 				return;
 			}
 
-			int num = (int) this.McsPePoint_numericUpDown.Value;
+			int mcsPerPoint = (int) this.McsPePoint_numericUpDown.Value;
 			if (!(e.UserState is ushort[]))
 			{
 				return;
@@ -239,7 +239,7 @@ namespace Brideno.Plugins
 			this.signalPoints.Clear();
 			for (int index = 0; index < this.pointsCount; index++)
 			{
-				double x = (double) index * num;
+				double x = (double) index * mcsPerPoint;
 				// Raw samples are reinterpreted as signed 16-bit, then scaled so AcpConst maps to
 				// 5 volts; e.g. 4096 gives 2.5 and 61440 (as short -4096) gives -2.5.
 				double y = (short) numArray[index] / this.AcpConst * 5.0;

@@ -172,9 +172,9 @@ namespace Brideno.Plugins
             br.ReadUInt16();
             byte[] bb = br.ReadBytes(8);
             string s = System.Text.Encoding.ASCII.GetString(bb);
-            int num = 0;
-            if (int.TryParse(s, out num))
-                Num = num;
+            int parsedNum = 0;
+            if (int.TryParse(s, out parsedNum))
+                Num = parsedNum;
         }
 
         public override string DevName => "КЕДР-110П";
