@@ -102,7 +102,7 @@ namespace Brideno.Plugins
 
         public override byte[] GetHeader(IntervalInfo info)
         {
-            byte[] array = new byte[512];
+            byte[] textBlock = new byte[512];
             // The stream's fixed 2048-byte buffer lets the text run past 512 bytes without
             // failing, and only the first 512 bytes are kept.
             MemoryStream textStream = new MemoryStream(new byte[2048]);
@@ -126,10 +126,10 @@ namespace Brideno.Plugins
             // ends in the same place.
             textStream.Position = 507L;
             WriteStr(binaryWriter, "<text header end>");
-            Array.Copy(textStream.ToArray(), array, 512);
+            Array.Copy(textStream.ToArray(), textBlock, 512);
 
-            byte[] array2 = new byte[512];
-            MemoryStream binaryStream = new MemoryStream(array2);
+            byte[] binaryBlock = new byte[512];
+            MemoryStream binaryStream = new MemoryStream(binaryBlock);
             binaryWriter = new BinaryWriter(binaryStream);
             binaryWriter.Write(GetStr("<device code>", 12));
             binaryWriter.Write(GetStr("\\Device\\Spirt5_40", 40));
@@ -159,24 +159,24 @@ namespace Brideno.Plugins
             binaryWriter.Write((short)54);
             binaryWriter.Write((float)Frames.Count);
             binaryWriter.Write(0f);
-            binaryWriter.Write((float)consts1[1]);
-            binaryWriter.Write((float)consts1[0]);
-            binaryWriter.Write((float)consts2[1]);
-            binaryWriter.Write((float)consts2[0]);
-            binaryWriter.Write((float)consts3[0]);
+            binaryWriter.Write(consts1[1]);
+            binaryWriter.Write(consts1[0]);
+            binaryWriter.Write(consts2[1]);
+            binaryWriter.Write(consts2[0]);
+            binaryWriter.Write(consts3[0]);
             binaryWriter.Write((short)0);
             binaryWriter.Write(0f);
             binaryWriter.Write(0f);
-            binaryWriter.Write((float)consts4[0]);
-            binaryWriter.Write((float)consts4[1]);
+            binaryWriter.Write(consts4[0]);
+            binaryWriter.Write(consts4[1]);
             // The length-prefixed marker takes 4 bytes from 507, so it fits inside 512.
             binaryStream.Position = 507L;
             binaryWriter.Write("<e>");
 
             // The result is always 1024 bytes: the text block followed by the binary block.
             MemoryStream memoryStream = new MemoryStream();
-            memoryStream.Write(array, 0, array.Length);
-            memoryStream.Write(array2, 0, array2.Length);
+            memoryStream.Write(textBlock, 0, textBlock.Length);
+            memoryStream.Write(binaryBlock, 0, binaryBlock.Length);
             return memoryStream.ToArray();
         }
     }
