@@ -42,12 +42,12 @@ namespace Brideno.Plugins
         {
             get
             {
-                int num = SizeIndex;
-                if (num == 0)
+                int selectedSizeIndex = SizeIndex;
+                if (selectedSizeIndex == 0)
                 {
                     return 512;
                 }
-                if (num == 1)
+                if (selectedSizeIndex == 1)
                 {
                     return 1024;
                 }

@@ -60,11 +60,11 @@ namespace Brideno.Plugins
         }
 
         /// <summary>
-        /// Returns bit num of code, counting from the least significant bit, so bit 0 is value 1.
+        /// Returns bit bitIndex of code, counting from the least significant bit, so bit 0 is value 1.
         /// </summary>
-        private bool GetBit(int code, int num)
+        private bool GetBit(int code, int bitIndex)
         {
-            return (code >> num & 1) == 1;
+            return (code >> bitIndex & 1) == 1;
         }
 
         public override KaskadLevState GetLevState(RegistredData data)

@@ -92,17 +92,17 @@ namespace Brideno.Plugins
 				numberText = Planshet.PriborNumber.GetNumber(number);
 			}
 
-			int.TryParse(numberText, out int num);
+			int.TryParse(numberText, out int toolNumber);
 
 			// A non-numeric or zero number leaves any earlier calibration in place and skips
 			// loading.
-			if (num == 0)
+			if (toolNumber == 0)
 			{
 				return;
 			}
 
 			// Pads to two digits, so 5 becomes "05" in the calibration file name.
-			numberText = num.ToString("00");
+			numberText = toolNumber.ToString("00");
 
 			string file = Path.Combine(RegPaths.ConstPath, "DLT" + numberText + "_Калибровка.ecv");
 

@@ -525,10 +525,10 @@ namespace Brideno.Plugins.Drameno76
 			// the data-word table and the value after it do not affect where it starts. For
 			// example, LengthHF = 200 gives a start at offset 212.
 			binaryReader.BaseStream.Position = this.LengthHF + 12;
-			// If LengthHF + 12 lies beyond the end of the dump, num is negative and ReadBytes
+			// If LengthHF + 12 lies beyond the end of the dump, remainingBytes is negative and ReadBytes
 			// throws ArgumentOutOfRangeException. If it equals the length, ClbrFlash is empty.
-			int num = (int)(binaryReader.BaseStream.Length - binaryReader.BaseStream.Position);
-			this.ClbrFlash = binaryReader.ReadBytes(num);
+			int remainingBytes = (int)(binaryReader.BaseStream.Length - binaryReader.BaseStream.Position);
+			this.ClbrFlash = binaryReader.ReadBytes(remainingBytes);
 		}
 	}
 }
