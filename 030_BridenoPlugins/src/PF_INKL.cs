@@ -143,10 +143,10 @@ namespace Brideno.Plugins
                     {
                         for (int index = 0; index < 48; ++index)
                         {
-                            string str2 = "U" + (index + 1).ToString();
-                            if (!constsDict.ContainsKey(str2))
-                                constsDict.Add(str2, new CurveConstants(str2));                            
-                            CurveConstants curveConstants = constsDict[str2];
+                            string curveKey = "U" + (index + 1).ToString();
+                            if (!constsDict.ContainsKey(curveKey))
+                                constsDict.Add(curveKey, new CurveConstants(curveKey));                            
+                            CurveConstants curveConstants = constsDict[curveKey];
                             curveConstants.Collection.Add(new Constant(key1.ToLower(), valueList[index]));
                         }
                     }
