@@ -121,10 +121,10 @@ namespace Brideno.Plugins
 		public void AddFrame(RegistredData data)
 		{
 			double[] array = new double[RadCount];
-			double num = 0.0;
+			double temperature = 0.0;
 			if (data.Chanels.ContainsKey(TempCh))
 			{
-				num = data.Chanels[TempCh];
+				temperature = data.Chanels[TempCh];
 			}
 			for (int i = 0; i < RadCount; i++)
 			{
@@ -136,7 +136,7 @@ namespace Brideno.Plugins
 					array[i] = data.Chanels[text];
 				}
 			}
-			_Frames.Add(new PFT_CLB_Frame(array, num));
+			_Frames.Add(new PFT_CLB_Frame(array, temperature));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -145,28 +145,28 @@ namespace Brideno.Plugins
 		{
 			// If Frames is empty, 0/0 leaves every average as NaN.
 			double[] array = new double[RadCount];
-			double num = 0.0;
-			int num2 = default;
-			for (num2 = 0; num2 < Frames.Count; num2++)
+			double temperature = 0.0;
+			int index = default;
+			for (index = 0; index < Frames.Count; index++)
 			{
 				for (int i = 0; i < RadCount; i++)
 				{
-					array[i] += Frames[num2].R[i];
+					array[i] += Frames[index].R[i];
 				}
-				num += Frames[num2].T;
+				temperature += Frames[index].T;
 			}
-			for (num2 = 0; num2 < RadCount; num2++)
+			for (index = 0; index < RadCount; index++)
 			{
-				array[num2] /= Frames.Count;
+				array[index] /= Frames.Count;
 			}
-			num /= Frames.Count;
+			temperature /= Frames.Count;
 			if (!ResTemp.ContainsKey(CurT))
 			{
-				ResTemp.Add(CurT, num);
+				ResTemp.Add(CurT, temperature);
 			}
 			else
 			{
-				ResTemp[CurT] = num;
+				ResTemp[CurT] = temperature;
 			}
 			// ResRads[CurT] exists only after Reset with CurT in Temps. Any other temperature
 			// throws KeyNotFoundException.
@@ -189,12 +189,12 @@ namespace Brideno.Plugins
 			get
 			{
 				decimal[] temps = Temps;
-				foreach (decimal num in temps)
+				foreach (decimal t in temps)
 				{
 					decimal[] rads = Rads;
 					foreach (decimal r in rads)
 					{
-						if (!IsComplited(num, r))
+						if (!IsComplited(t, r))
 						{
 							return false;
 						}
@@ -234,9 +234,9 @@ namespace Brideno.Plugins
 			ResRads.Clear();
 			ResTemp.Clear();
 			decimal[] rads = Temps;
-			foreach (decimal num2 in rads)
+			foreach (decimal t in rads)
 			{
-				ResRads.Add(num2, new Dictionary<decimal, double[]>());
+				ResRads.Add(t, new Dictionary<decimal, double[]>());
 			}
 		}
 
@@ -246,22 +246,22 @@ namespace Brideno.Plugins
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			decimal[] temps = Temps;
-			foreach (decimal num in temps)
+			foreach (decimal t in temps)
 			{
 				// Each temperature block is written as a T= and a TE= header line, then a line per reference
 				// level followed by a line of RadCount "$nC=*value*;" entries. ResTemp must hold
 				// every temperature, or a KeyNotFoundException is thrown.
-				stringBuilder.AppendLine("T=*" + num);
-				stringBuilder.AppendLine("TE=*" + ResTemp[num]);
+				stringBuilder.AppendLine("T=*" + t);
+				stringBuilder.AppendLine("TE=*" + ResTemp[t]);
 				decimal[] rads = Rads;
-				foreach (decimal num2 in rads)
+				foreach (decimal r in rads)
 				{
-						stringBuilder.AppendLine("R=*" + num2);
+						stringBuilder.AppendLine("R=*" + r);
 						for (int k = 0; k < RadCount; k++)
 						{
 							// Values are rounded to 8 decimals and written in the current
 							// culture's number format.
-							stringBuilder.Append("$" + (k + 1) + "C=*" + Math.Round(ResRads[num][num2][k], 8) + "*;");
+							stringBuilder.Append("$" + (k + 1) + "C=*" + Math.Round(ResRads[t][r][k], 8) + "*;");
 						}
 						stringBuilder.AppendLine();
 					}
@@ -275,70 +275,70 @@ namespace Brideno.Plugins
 		{
 			// Data missing from the file stays absent after the read, so Complited stays false.
 			Reset();
-			decimal key = default;
-			decimal key2 = default;
+			decimal tempKey = default;
+			decimal radKey = default;
 			string[] array = System.IO.File.ReadAllLines(fileName);
 			for (int i = 0; i < array.Length; i++)
 			{
 				string text = array[i];
-				decimal num = default;
-				double num3 = 0.0;
+				decimal decimalValue = default;
+				double doubleValue = 0.0;
 				if (text.StartsWith("T=*"))
 				{
-					string[] array2 = text.Split('=');
-					if (array2.Length == 2 && decimal.TryParse(StringExtentions.NormDecimal(array2[1].Trim('*')), out num))
+					string[] parts = text.Split('=');
+					if (parts.Length == 2 && decimal.TryParse(StringExtentions.NormDecimal(parts[1].Trim('*')), out decimalValue))
 					{
-						key = num;
+						tempKey = decimalValue;
 					}
 				}
 				if (text.StartsWith("TE=*"))
 				{
-					string[] array3 = text.Split('=');
-					if (array3.Length == 2 && double.TryParse(StringExtentions.NormDecimal(array3[1].Trim('*')), out num3) && Temps.ToList().Contains(key))
+					string[] parts = text.Split('=');
+					if (parts.Length == 2 && double.TryParse(StringExtentions.NormDecimal(parts[1].Trim('*')), out doubleValue) && Temps.ToList().Contains(tempKey))
 					{
-						if (!ResTemp.ContainsKey(key))
+						if (!ResTemp.ContainsKey(tempKey))
 						{
-							ResTemp.Add(key, num3);
+							ResTemp.Add(tempKey, doubleValue);
 						}
 						else
 						{
-							ResTemp[key] = num3;
+							ResTemp[tempKey] = doubleValue;
 						}
 					}
 				}
 				if (text.StartsWith("R=*"))
 				{
-					string[] array4 = text.Split('=');
-					if (array4.Length == 2 && decimal.TryParse(StringExtentions.NormDecimal(array4[1].Trim('*')), out num))
+					string[] parts = text.Split('=');
+					if (parts.Length == 2 && decimal.TryParse(StringExtentions.NormDecimal(parts[1].Trim('*')), out decimalValue))
 					{
-						key2 = num;
+						radKey = decimalValue;
 					}
 				}
 				// Each value line goes under the most recent T and R keys read above it. Lines
 				// before any header use the default keys.
-				if (text.StartsWith("$") && ResRads.ContainsKey(key))
+				if (text.StartsWith("$") && ResRads.ContainsKey(tempKey))
 				{
-					string[] array5 = text.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+					string[] entries = text.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 					List<double> list = new List<double>();
-					for (int num4 = 0; num4 < array5.Length; num4++)
+					for (int j = 0; j < entries.Length; j++)
 					{
-						string[] array6 = array5[num4].Split('=');
-						if (array6.Length == 2 && double.TryParse(StringExtentions.NormDecimal(array6[1].Trim('*')), out num3))
+						string[] parts = entries[j].Split('=');
+						if (parts.Length == 2 && double.TryParse(StringExtentions.NormDecimal(parts[1].Trim('*')), out doubleValue))
 						{
-							list.Add(num3);
+							list.Add(doubleValue);
 						}
 					}
 					// A line that does not hold exactly RadCount parsable values is skipped as a
 					// whole.
 					if (list.Count == RadCount)
 					{
-						if (!ResRads[key].ContainsKey(key2))
+						if (!ResRads[tempKey].ContainsKey(radKey))
 						{
-							ResRads[key].Add(key2, list.ToArray());
+							ResRads[tempKey].Add(radKey, list.ToArray());
 						}
 						else
 						{
-							ResRads[key][key2] = list.ToArray();
+							ResRads[tempKey][radKey] = list.ToArray();
 						}
 					}
 				}
@@ -349,25 +349,25 @@ namespace Brideno.Plugins
 
 		private TempInterval GetTempInterval(double t)
 		{
-			double num4 = double.NaN;
-			decimal num = default(decimal);
-			decimal num2 = default(decimal);
-			decimal num3 = default(decimal);
+			double k = double.NaN;
+			decimal t1 = default(decimal);
+			decimal t2 = default(decimal);
+			decimal tRef = default(decimal);
 			// Both ends of the calibrated temperature range must be present in ResTemp, and Temps
 			// needs at least two entries, because neighbours of the ends are read.
-			double num5 = ResTemp[Temps[0]];
-			double num6 = ResTemp[Temps[Temps.Length - 1]];
-			if (!(t > num5))
+			double firstMeasured = ResTemp[Temps[0]];
+			double lastMeasured = ResTemp[Temps[Temps.Length - 1]];
+			if (!(t > firstMeasured))
 			{
 				// At or below the first measured temperature, K is the distance below it as a
 				// fraction of the first step. T1 = TRef = Temps[0], so the result is R(T0) -
 				// K*(R(T1') - R(T0)), which extrapolates downward.
-				num4 = (num5 - t) / (ResTemp[Temps[1]] - num5);
-				num = Temps[0];
-				num2 = Temps[1];
-				num3 = Temps[0];
+				k = (firstMeasured - t) / (ResTemp[Temps[1]] - firstMeasured);
+				t1 = Temps[0];
+				t2 = Temps[1];
+				tRef = Temps[0];
 			}
-			else if (t < num6)
+			else if (t < lastMeasured)
 			{
 				for (int i = 0; i < Temps.Length - 1; i++)
 				{
@@ -376,30 +376,30 @@ namespace Brideno.Plugins
 						// K is the share of the step still left before the upper point. Example:
 						// measured 19.8 at 20 and 40.1 at 40, with t = 30, gives K = 10.1/20.3 ≈
 						// 0.4975, and the value is R40 - K*(R40 - R20).
-						num4 = (ResTemp[Temps[i + 1]] - t) / (ResTemp[Temps[i + 1]] - ResTemp[Temps[i]]);
-						num = Temps[i + 1];
-						num2 = Temps[i + 1];
-						num3 = Temps[i];
+						k = (ResTemp[Temps[i + 1]] - t) / (ResTemp[Temps[i + 1]] - ResTemp[Temps[i]]);
+						t1 = Temps[i + 1];
+						t2 = Temps[i + 1];
+						tRef = Temps[i];
 						break;
 					}
 				}
 			}
 			else
 			{
-				num4 = (t - num6) / (num6 - ResTemp[Temps[Temps.Length - 2]]);
+				k = (t - lastMeasured) / (lastMeasured - ResTemp[Temps[Temps.Length - 2]]);
 				// The sign is flipped so that the shared formula R(T1) - K*(R(T2) - R(TRef)) adds
 				// the slope of the last step above the top point.
-				num4 = -num4;
-				num = Temps[Temps.Length - 1];
-				num2 = Temps[Temps.Length - 1];
-				num3 = Temps[Temps.Length - 2];
+				k = -k;
+				t1 = Temps[Temps.Length - 1];
+				t2 = Temps[Temps.Length - 1];
+				tRef = Temps[Temps.Length - 2];
 			}
 			return new TempInterval
 			{
-				K = num4,
-				T1 = num,
-				T2 = num2,
-				TRef = num3
+				K = k,
+				T1 = t1,
+				T2 = t2,
+				TRef = tRef
 			};
 		}
 
@@ -429,7 +429,7 @@ namespace Brideno.Plugins
 
 		private double CalcRad(double value, int CurR, TempInterval data)
 		{
-				double num = double.NaN;
+				double rad = double.NaN;
 				if (Complited)
 				{
 					double[] array = new double[Rads.Length];
@@ -442,17 +442,17 @@ namespace Brideno.Plugins
 					}
 					// The reference levels are taken as evenly spaced. With the defaults, (140 -
 					// 50)/9 = 10 per step.
-					double num3 = (double)(Rads[Rads.Length - 1] - Rads[0]) / (Rads.Length - 1);
+					double radStep = (double)(Rads[Rads.Length - 1] - Rads[0]) / (Rads.Length - 1);
 					if (!(value < array[0]))
 					{
 						// Readings fall as the level rises, so array[0] is the largest. At or
 						// above it, the result extrapolates below the first level using the first
 						// step.
-						num = (double)Rads[0] - num3 * (value - array[0]) / (array[0] - array[1]);
+						rad = (double)Rads[0] - radStep * (value - array[0]) / (array[0] - array[1]);
 					}
 					else if (!(value > array[array.Length - 1]))
 					{
-						num = (double)Rads[Rads.Length - 1] + num3 * ((array[array.Length - 1] - value) / (array[array.Length - 2] - array[array.Length - 1]));
+						rad = (double)Rads[Rads.Length - 1] + radStep * ((array[array.Length - 1] - value) / (array[array.Length - 2] - array[array.Length - 1]));
 					}
 					else
 					{
@@ -462,12 +462,12 @@ namespace Brideno.Plugins
 							// matched, so the readings must be strictly decreasing with level.
 							if (value < array[k] && value >= array[k + 1])
 							{
-								num = (double)Rads[k + 1] - num3 * (value - array[k + 1]) / (array[k] - array[k + 1]);
+								rad = (double)Rads[k + 1] - radStep * (value - array[k + 1]) / (array[k] - array[k + 1]);
 							}
 						}
 					}
 				}
-				return num;
+				return rad;
 			}
 
 		private class TempInterval
