@@ -170,8 +170,8 @@ namespace Brideno.Plugins
 			CircleTags = new TextObj[16];
 			for (int j = 0; j < 16; j++)
 			{
-				int num = j + 1;
-				TextObj textObj = new TextObj(num.ToString(), 0.0, 0.0);
+				int sensorNumber = j + 1;
+				TextObj textObj = new TextObj(sensorNumber.ToString(), 0.0, 0.0);
 				textObj.FontSpec.Size = 10f;
 				textObj.FontSpec.Border.IsVisible = false;
 				textObj.FontSpec.FontColor = Color.DarkGreen;
@@ -208,7 +208,7 @@ namespace Brideno.Plugins
 		/// <summary>
 		/// Rebuilds the frame in place: the 68 header words stay, and the unpacked samples are
 		/// moved right by a delay offset so that sample index matches time. Afterwards raw.DataB is
-		/// a new 2048-word array, and the samples must fit (array2.Length + 68 + offset ≤ 2048).
+		/// a new 2048-word array, and the samples must fit (samples.Length + 68 + offset ≤ 2048).
 		/// </summary>
 		public void RegDataReceived(RegData raw)
 		{
@@ -217,35 +217,35 @@ namespace Brideno.Plugins
 			// The high byte of word 40 is a delay code, clamped to 20..95 and forced to 80 when
 			// the low byte is 17. Code 30 gives an offset of 150 samples, so the data starts at
 			// index 218.
-			int num = raw.DataB[40] >> 8;
-			if (num < 20)
+			int delayCode = raw.DataB[40] >> 8;
+			if (delayCode < 20)
 			{
-				num = 20;
+				delayCode = 20;
 			}
-			if (num > 95)
+			if (delayCode > 95)
 			{
-				num = 95;
+				delayCode = 95;
 			}
 			if ((raw.DataB[40] & 0xFF) == 17)
 			{
-				num = 80;
+				delayCode = 80;
 			}
-			int num2 = num * 5;
+			int offset = delayCode * 5;
 			for (int i = 0; i < 68; i++)
 			{
 				array[i] = dataB[i];
 			}
 			int startIndex = 732;
-			ushort[] array2 = SAP1.UnPack(raw.DataB, startIndex, 68);
-			for (int j = 0; j < array2.Length; j++)
+			ushort[] samples = SAP1.UnPack(raw.DataB, startIndex, 68);
+			for (int j = 0; j < samples.Length; j++)
 			{
 				// Samples are re-centred on 512. Unsigned wrap keeps values below 512 negative
 				// once read back as short: 500 becomes 65524, which is drawn as -12.
-				array[j + 68 + num2] = (ushort)(array2[j] - 512);
+				array[j + 68 + offset] = (ushort)(samples[j] - 512);
 			}
 			raw.DataB = array;
 			// This keeps the plotted 976-sample window starting where the samples were placed.
-			SetOffset(num2);
+			SetOffset(offset);
 		}
 
 		private void SetCirclePoints(double[] data, PointPairList points)
@@ -253,9 +253,9 @@ namespace Brideno.Plugins
 			points.Clear();
 			for (int i = 0; i < data.Length; i++)
 			{
-				double num = data[i];
-				double num2 = Math.PI / (double)data.Length * (double)i * 2.0;
-				points.Add(num * Math.Cos(num2), num * Math.Sin(num2));
+				double radius = data[i];
+				double angle = Math.PI / (double)data.Length * (double)i * 2.0;
+				points.Add(radius * Math.Cos(angle), radius * Math.Sin(angle));
 			}
 			// Repeating the first point closes the outline; empty data throws here.
 			points.Add(points[0]);
@@ -266,24 +266,24 @@ namespace Brideno.Plugins
 			points.Clear();
 			for (int i = 0; i < data.Length; i++)
 			{
-				double num = data[i];
+				double radius = data[i];
 				// Negative angles run clockwise, unlike SetCirclePoints. Each radius is drawn as a
 				// chord across its own sector (22.5° for 16), so the outline steps from sector to
 				// sector.
-				double num3 = (0.0 - Math.PI) / (double)data.Length * (double)i * 2.0;
-				double num4 = (0.0 - Math.PI) / (double)data.Length * (double)(i + 1) * 2.0;
-				points.Add(num * Math.Cos(num3), num * Math.Sin(num3));
-				points.Add(num * Math.Cos(num4), num * Math.Sin(num4));
+				double startAngle = (0.0 - Math.PI) / (double)data.Length * (double)i * 2.0;
+				double endAngle = (0.0 - Math.PI) / (double)data.Length * (double)(i + 1) * 2.0;
+				points.Add(radius * Math.Cos(startAngle), radius * Math.Sin(startAngle));
+				points.Add(radius * Math.Cos(endAngle), radius * Math.Sin(endAngle));
 				if (CircleTags != null && CircleTags.Length > i)
 				{
 					GraphPane graphPane = Circle_GraphControl.GraphPane;
 					TextObj textObj = CircleTags[i];
-					double num5 = (0.0 - Math.PI) / (double)data.Length * ((double)i + 0.5) * 2.0;
+					double tagAngle = (0.0 - Math.PI) / (double)data.Length * ((double)i + 0.5) * 2.0;
 					// Tags sit mid-sector at 90% of the largest radius plus 10% of the axis span,
 					// so they stay outside the plot.
 					double scale = data.Max() + (graphPane.XAxis.Scale.Max - graphPane.XAxis.Scale.Min) * 0.1;
-					textObj.Location.X = scale * Math.Cos(num5) * 0.9;
-					textObj.Location.Y = scale * Math.Sin(num5) * 0.9;
+					textObj.Location.X = scale * Math.Cos(tagAngle) * 0.9;
+					textObj.Location.Y = scale * Math.Sin(tagAngle) * 0.9;
 				}
 			}
 			points.Add(points[0]);
@@ -355,15 +355,15 @@ namespace Brideno.Plugins
 				string text = "R" + (i + 1).ToString();
 				if (r.CurvesData.ContainsKey(text))
 				{
-					double num = r.CurvesData[text];
+					double radius = r.CurvesData[text];
 					// A zero radius is drawn at MaxR, and its index goes to Ellipse.Calc. Missing
 					// keys stay 0 and are not listed.
-					if (num == 0.0)
+					if (radius == 0.0)
 					{
-						num = MaxR;
+						radius = MaxR;
 						list.Add(i);
 					}
-					array[i] = num;
+					array[i] = radius;
 				}
 			}
 			SetCircle(array);
@@ -382,8 +382,8 @@ namespace Brideno.Plugins
 		{
 			if (rd.HasNewData)
 			{
-				int num = rd.DataB[30];
-				if (num == prevErr)
+				int errorCode = rd.DataB[30];
+				if (errorCode == prevErr)
 				{
 					OKReveiveCount++;
 				}
@@ -391,7 +391,7 @@ namespace Brideno.Plugins
 				{
 					OKReveiveCount = 0;
 				}
-				prevErr = num;
+				prevErr = errorCode;
 			}
 		}
 
@@ -578,10 +578,10 @@ namespace Brideno.Plugins
 		{
 			if (DatNum_comboBox.SelectedItem is int)
 			{
-				int num = (int)DatNum_comboBox.SelectedItem;
+				int sensorNumber = (int)DatNum_comboBox.SelectedItem;
 				// Sensor 1..17 is sent as 1537..1553.
-				Registrator.SendParam(1536 + num, 0m, 0m);
-				SAP1.SapConfig.DatNum = num;
+				Registrator.SendParam(1536 + sensorNumber, 0m, 0m);
+				SAP1.SapConfig.DatNum = sensorNumber;
 				SAP1.SapConfig.Save();
 			}
 		}
