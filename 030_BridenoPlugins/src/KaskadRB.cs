@@ -35,41 +35,34 @@ namespace Brideno.Plugins
 			this.ModuleName = "RB";
 			this.ClsName = "Элемент 3РВ";
 			base.Activate(argument, plt, cfg);
-			bool flag = base.ArgParams.ContainsKey("clsname");
-			if (flag)
+			if (base.ArgParams.ContainsKey("clsname"))
 			{
 				// A "clsname" value is used only when it ends with "clsname" in any case; any
 				// other value keeps the default name.
-				bool flag2 = base.ArgParams["clsname"].ToLower().EndsWith("clsname");
-				if (flag2)
+				if (base.ArgParams["clsname"].ToLower().EndsWith("clsname"))
 				{
 					this.ClsName = base.ArgParams["clsname"].Trim();
 				}
 			}
-			bool flag4 = base.ArgParams.ContainsKey("mod_h");
-			if (flag4)
+			if (base.ArgParams.ContainsKey("mod_h"))
 			{
-				int num = 0;
-				bool flag5 = int.TryParse(base.ArgParams["mod_h"], out num);
-				if (flag5)
+				int modH = 0;
+				if (int.TryParse(base.ArgParams["mod_h"], out modH))
 				{
-					this.modValue = num;
+					this.modValue = modH;
 				}
 			}
-			bool flag6 = base.ArgParams.ContainsKey("mod_m");
-			if (flag6)
+			if (base.ArgParams.ContainsKey("mod_m"))
 			{
-				int num2 = 0;
-				bool flag7 = int.TryParse(base.ArgParams["mod_m"], out num2);
-				if (flag7)
+				int modM = 0;
+				if (int.TryParse(base.ArgParams["mod_m"], out modM))
 				{
 					// The "mod_m" value is added to whatever "mod_h" left: mod_h=2 and mod_m=30
 					// give 32. Without a "mod_h" the value is added to the previous total.
-					this.modValue += num2;
+					this.modValue += modM;
 				}
 			}
-			bool flag3 = base.ArgParams.ContainsKey("idname");
-			if (flag3)
+			if (base.ArgParams.ContainsKey("idname"))
 			{
 				this.ModuleName = base.ArgParams["idname"].Trim();
 			}
@@ -78,38 +71,36 @@ namespace Brideno.Plugins
 		public override unsafe void StartRegistring()
 		{
 			base.StartRegistring();
-			string number = ((Planshet)this.Planshet).PriborNumber.GetNumber(base.ModuleName);
-			int num = 0;
+			string number = this.Planshet.PriborNumber.GetNumber(base.ModuleName);
+			int serialNumber = 0;
 			// The flag is cleared before any early return, so a number that does not parse leaves
 			// the module unloaded and sends no message.
 			this.koefLoaded = false;
 			string text = RegPaths.ConstPath + this.ClsName;
-			if (!int.TryParse(number, out num))
+			if (!int.TryParse(number, out serialNumber))
 			{
 				return;
 			}
-			bool flag = File.Exists(text);
-			if (flag)
+			if (File.Exists(text))
 			{
-				float num2 = 0f;
-				float num3 = 0f;
+				float koefTr40 = 0f;
+				float koefTr15 = 0f;
 				// The library writes the two values through the pointers to locals; they are
 				// copied even when the result code is nonzero.
-				int num4 = KaskadRB.CalcClbKoef(text, num, &num2, &num3);
-				this.tr40 = num2;
-				this.tr15 = num3;
+				int resultCode = KaskadRB.CalcClbKoef(text, serialNumber, &koefTr40, &koefTr15);
+				this.tr40 = koefTr40;
+				this.tr15 = koefTr15;
 				// Only result code 0 counts as loaded.
-				this.koefLoaded = (num4 == 0);
+				this.koefLoaded = (resultCode == 0);
 			}
 			else
 			{
 				this.SentTextMessage(base.ModuleName, "Ошибка, файл koef.dff не найден! Путь" + text, NotifyIconType.Error);
 				return;
 			}
-			bool flag2 = this.koefLoaded;
-			if (!flag2)
+			if (!this.koefLoaded)
 			{
-				this.SentTextMessage(base.ModuleName, "Ошибка, файл koef.dff (" + text + "" + num.ToString(), NotifyIconType.Error);
+				this.SentTextMessage(base.ModuleName, "Ошибка, файл koef.dff (" + text + "" + serialNumber.ToString(), NotifyIconType.Error);
 			}
 		}
 
