@@ -602,8 +602,8 @@ namespace Brideno.Plugins
         private MID_ValuePair ReadByteValue(BinaryReader br, BinaryWriter bw)
         {
             byte b0;
-            byte b1; byte b2; int res1;
-            byte b9 = 0;
+            byte b1; byte b2; int signedValue;
+            byte signByte = 0;
             // Reads a little-endian 24-bit two's-complement value and sign-extends it to 32 bits;
             // three bytes are consumed from the frame per value, four are written out.
             b0 = br.ReadByte();
@@ -612,16 +612,16 @@ namespace Brideno.Plugins
             // Bit 7 of the top byte is the sign. When it is set the high byte becomes 0xFF, so
             // bytes 0x00-0x00-0x80 give -8388608 rather than 8388608.
             if (b2 >> 7 == 1)
-                b9 = 255;
+                signByte = 255;
             else
-                b9 = 0;
+                signByte = 0;
 
-            // b9 is a byte promoted to int, so shifting 255 left by 24 sets the int sign bit and
+            // signByte is a byte promoted to int, so shifting 255 left by 24 sets the int sign bit and
             // yields a negative result as intended.
-            res1 = b9 << 24 | b2 << 16 | b1 << 8 | b0;
-            bw.Write(res1);
+            signedValue = signByte << 24 | b2 << 16 | b1 << 8 | b0;
+            bw.Write(signedValue);
             return new MID_ValuePair()
-            { Bytes = String.Format("{0}-{1}-{2}", b0, b1, b2), Value = res1.ToString() };
+            { Bytes = String.Format("{0}-{1}-{2}", b0, b1, b2), Value = signedValue.ToString() };
         }
 
         /// <summary>
