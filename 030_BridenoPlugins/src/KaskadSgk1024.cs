@@ -27,27 +27,27 @@ namespace Brideno.Plugins
                 base.ClsName = base.ArgParams["clsname"].Trim();
             }
 
-            int num;
-            if (base.ArgParams.ContainsKey("CalibratedOffset") && int.TryParse(base.ArgParams["CalibratedOffset"], out num))
+            int calibratedOffsetArg;
+            if (base.ArgParams.ContainsKey("CalibratedOffset") && int.TryParse(base.ArgParams["CalibratedOffset"], out calibratedOffsetArg))
             {
-                this.calibratedOffset = num;
+                this.calibratedOffset = calibratedOffsetArg;
             }
-            int num2;
-            if (base.ArgParams.ContainsKey("InputOffset") && int.TryParse(base.ArgParams["InputOffset"], out num2))
+            int inputOffsetArg;
+            if (base.ArgParams.ContainsKey("InputOffset") && int.TryParse(base.ArgParams["InputOffset"], out inputOffsetArg))
             {
-                this.inputOffset = num2;
+                this.inputOffset = inputOffsetArg;
             }
-            int num3;
-            if (base.ArgParams.ContainsKey("DataOffset") && int.TryParse(base.ArgParams["DataOffset"], out num3))
+            int dataOffsetArg;
+            if (base.ArgParams.ContainsKey("DataOffset") && int.TryParse(base.ArgParams["DataOffset"], out dataOffsetArg))
             {
-                this.dataOffset = num3;
+                this.dataOffset = dataOffsetArg;
             }
-            int num4;
+            int inputAddress;
             // This is read after InputOffset, so it overrides it. The +1 turns the address into
             // the 1-based offset used when reading frames.
-            if (base.ArgParams.ContainsKey("InputAddress") && int.TryParse(base.ArgParams["InputAddress"], out num4))
+            if (base.ArgParams.ContainsKey("InputAddress") && int.TryParse(base.ArgParams["InputAddress"], out inputAddress))
             {
-                this.inputOffset = num4 + 1;
+                this.inputOffset = inputAddress + 1;
             }
         }
 
@@ -82,12 +82,12 @@ namespace Brideno.Plugins
             string text = base.Planshet.PriborNumber.GetNumber("Обработка_спектров");
             try
             {
-                int num;
-                if (int.TryParse(text, out num))
+                int serialNumber;
+                if (int.TryParse(text, out serialNumber))
                 {
                     if (File.Exists(this.ClbFile))
                     {
-                        this.processing = new SGK1024ProcessingAm(this.ClbFile, num);
+                        this.processing = new SGK1024ProcessingAm(this.ClbFile, serialNumber);
                     }
                 }
             }
@@ -129,17 +129,17 @@ namespace Brideno.Plugins
                 Utils.Set(data.Chanels, "Время_накопления_сек", (double)this.processing.SkCount * (double)base.PriborConfig.DeviceCicle / 1000.0);
                 if (data.FloatArray.ContainsKey("Отдельный_спектр") && data.FloatArray.ContainsKey("Накопительный_спектр"))
                 {
-                    float[] array = data.FloatArray["Отдельный_спектр"];
-                    float[] array2 = data.FloatArray["Накопительный_спектр"];
+                    float[] singleSpectrum = data.FloatArray["Отдельный_спектр"];
+                    float[] accumulatedSpectrum = data.FloatArray["Накопительный_спектр"];
                     // Spectra are copied only into arrays of matching length. Mismatched arrays
                     // are left as they are.
-                    if (array.Length == this.processing.FSoftSpector_SK.Length)
+                    if (singleSpectrum.Length == this.processing.FSoftSpector_SK.Length)
                     {
-                        this.processing.FSoftSpector_SK.CopyTo(array, 0);
+                        this.processing.FSoftSpector_SK.CopyTo(singleSpectrum, 0);
                     }
-                    if (array2.Length == this.processing.FFullSpector_SK.Length)
+                    if (accumulatedSpectrum.Length == this.processing.FFullSpector_SK.Length)
                     {
-                        this.processing.FFullSpector_SK.CopyTo(array2, 0);
+                        this.processing.FFullSpector_SK.CopyTo(accumulatedSpectrum, 0);
                     }
                 }
                 // The SK accumulation is reset after every record, even when no spectra were
@@ -201,14 +201,14 @@ namespace Brideno.Plugins
         {
             if (this.processing != null && raw.HasNewData)
             {
-                int[] array = new int[128];
-                int[] array2 = new int[128];
+                int[] lowSpectrum = new int[128];
+                int[] highSpectrum = new int[128];
                 for (int i = 0; i < 128; i++)
                 {
-                    array[i] = LIS.Swap((ushort)raw.DataB[(this.inputOffset + i) - 1]);
-                    array2[i] = LIS.Swap((ushort)raw.DataB[this.inputOffset + i + 128 - 1]);
+                    lowSpectrum[i] = LIS.Swap(raw.DataB[(this.inputOffset + i) - 1]);
+                    highSpectrum[i] = LIS.Swap(raw.DataB[this.inputOffset + i + 128 - 1]);
                 }
-                this.processing.SetSpecrt(array, array2);
+                this.processing.SetSpecrt(lowSpectrum, highSpectrum);
                 // The word just before calibratedOffset carries the accumulation count. With
                 // 18000, the count goes to DataB[17999], the calibrated low spectrum to
                 // 18000..18127 and the high one to 18128..18255.
