@@ -45,33 +45,33 @@ namespace Brideno.Plugins
 
 		public override void AfterSetAsm(Planshet plt, PriborConfig cfg, Registration.Asm asm)
 		{
-			// flag is true when the config name does not contain UVZ001, choosing the plain Psp530
+			// plainPsp530 is true when the config name does not contain UVZ001, choosing the plain Psp530
 			// names.
-			bool flag = !cfg.Name.ToUpper().Contains("UVZ001");
-			bool flag2 = HasBothDevices(plt);
-			bool flag3 = HasDevice(plt, "UVZ001");
-			string text = flag ? "Mark4" : "Mark4/UVZ001";
+			bool plainPsp530 = !cfg.Name.ToUpper().Contains("UVZ001");
+			bool hasBothDevices = HasBothDevices(plt);
+			bool hasUvz = HasDevice(plt, "UVZ001");
+			string markName = plainPsp530 ? "Mark4" : "Mark4/UVZ001";
 			// Two acoustic units select the alternative driver name.
 			if (plt.Acoustics.Count == 2)
 			{
-				text = (flag ? "Ассоль Мет4" : "Ассоль Мет4/UVZ001");
+				markName = (plainPsp530 ? "Ассоль Мет4" : "Ассоль Мет4/UVZ001");
 			}
-			string str = flag ? "Psp53снма" : "ПСП53UVZснма";
-			string text2 = flag3 ? text : str;
-			if (flag2)
+			string pspName = plainPsp530 ? "Psp53снма" : "ПСП53UVZснма";
+			string deviceName = hasUvz ? markName : pspName;
+			if (hasBothDevices)
 			{
-				text2 += " 53yEb6UgrB";
+				deviceName += " 53yEb6UgrB";
 			}
-			string driver = text2 + " xCZNiXCJj";
-			string text3 = text2 + "CfEqg_20WnT";
-			string command = "_dqSNBJCnC" + text3;
+			string driver = deviceName + " xCZNiXCJj";
+			string commandBody = deviceName + "CfEqg_20WnT";
+			string command = "_dqSNBJCnC" + commandBody;
 			cfg.V3DriverB = driver;
 			foreach (PriborCommand vulcanCommand in cfg.VulcanCommands)
 			{
-				string text4 = vulcanCommand.CommandName.Trim().ToLower();
+				string commandName = vulcanCommand.CommandName.Trim().ToLower();
 				// Only commands named for UVZ001 or Psp530 get the rebuilt command; the prefixes
 				// are compared without regard to case.
-				if (text4.StartsWith("СК UVZ001", StringComparison.OrdinalIgnoreCase) || text4.StartsWith("Psp530", StringComparison.OrdinalIgnoreCase))
+				if (commandName.StartsWith("СК UVZ001", StringComparison.OrdinalIgnoreCase) || commandName.StartsWith("Psp530", StringComparison.OrdinalIgnoreCase))
 				{
 					vulcanCommand.Command = command;
 				}
@@ -334,7 +334,7 @@ namespace Brideno.Plugins
 			}
 			bool shown = Progress.Show("Чтение заводских номеров модулей", false);
 			VulcanRegistrator vulcanRegistrator = Registrator.Current as VulcanRegistrator;
-			bool flag = false;
+			bool readOk = false;
 			try
 			{
 				if (this.HasDevice(Planshet, "UVZ001"))
@@ -384,14 +384,14 @@ namespace Brideno.Plugins
 					Thread.Sleep(50);
 					if (this.ReadSerialNumbers())
 					{
-						flag = true;
+						readOk = true;
 						return;
 					}
 					if (Progress.Canceling)
 					{
 						return;
 					}
-					// The read gives up after 25 seconds; flag stays false and the error message
+					// The read gives up after 25 seconds; readOk stays false and the error message
 					// is shown.
 					if ((DateTime.Now - start).TotalSeconds > 25.0)
 					{
@@ -413,7 +413,7 @@ namespace Brideno.Plugins
 				}
 				// Numbers are stored only on success; partial results from a timeout are
 				// discarded.
-				if (flag && this.serialNumbers.Count > 0)
+				if (readOk && this.serialNumbers.Count > 0)
 				{
 					foreach (string current in this.serialNumbers.Keys)
 					{
