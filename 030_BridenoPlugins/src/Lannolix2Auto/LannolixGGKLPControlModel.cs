@@ -204,36 +204,36 @@ namespace Brideno.Plugins.Lannolix2Auto
 			{
 				if (lastData.Chanels.ContainsKey("k_ggklp_stab"))
 				{
-					int num = (int)lastData.Chanels["k_ggklp_stab"];
+					int stabBits = (int)lastData.Chanels["k_ggklp_stab"];
 					// Bit 0 carries the MZ stabilisation flag and bit 1 the BZ flag. Example: 3
 					// turns on both.
-					MZ_Stab = (num & 1) == 1;
-					BZ_Stab = ((num >> 1) & 1) == 1;
+					MZ_Stab = (stabBits & 1) == 1;
+					BZ_Stab = ((stabBits >> 1) & 1) == 1;
 				}
-				int? numVal = GetNumVal("k_ggklp_amp1", lastData);
-				if (numVal.HasValue)
+				int? mzAmp = GetNumVal("k_ggklp_amp1", lastData);
+				if (mzAmp.HasValue)
 				{
-					MZ_AMP = numVal;
+					MZ_AMP = mzAmp;
 				}
-				int? numVal2 = GetNumVal("k_ggklp_amp2", lastData);
-				if (numVal2.HasValue)
+				int? bzAmp = GetNumVal("k_ggklp_amp2", lastData);
+				if (bzAmp.HasValue)
 				{
-					BZ_AMP = numVal2;
+					BZ_AMP = bzAmp;
 				}
 				if (lastData.Chanels.ContainsKey("k_ggklp_mode"))
 				{
-					int num2 = (int)lastData.Chanels["k_ggklp_mode"];
+					int modeCode = (int)lastData.Chanels["k_ggklp_mode"];
 					// Mode codes: 0 selects Div4, 1 selects Div2 and 2 selects Full. Any other
 					// value changes nothing.
-					if (num2 == 0)
+					if (modeCode == 0)
 					{
 						ModeDiv4 = true;
 					}
-					if (num2 == 1)
+					if (modeCode == 1)
 					{
 						ModeDiv2 = true;
 					}
-					if (num2 == 2)
+					if (modeCode == 2)
 					{
 						ModeFull = true;
 					}
@@ -258,17 +258,17 @@ namespace Brideno.Plugins.Lannolix2Auto
 			{
 				return;
 			}
-			int num = 0;
+			int modeCode = 0;
 			if (ModeDiv2)
 			{
-				num = 1;
+				modeCode = 1;
 			}
 			// If both flags are set, Full wins, because it is checked last.
 			if (ModeFull)
 			{
-				num = 2;
+				modeCode = 2;
 			}
-			string cmd = "LannolixCmd 0x1000 " + num;
+			string cmd = "LannolixCmd 0x1000 " + modeCode;
 			SendCmd(cmd);
 		}
 
@@ -295,20 +295,20 @@ namespace Brideno.Plugins.Lannolix2Auto
 			{
 				return;
 			}
-			int value = MZ_AMP.Value;
-			int value2 = BZ_AMP.Value;
-			int num = 0;
+			int mzAmp = MZ_AMP.Value;
+			int bzAmp = BZ_AMP.Value;
+			int stabBits = 0;
 			if (MZ_Stab)
 			{
-				num |= 1;
+				stabBits |= 1;
 			}
 			if (BZ_Stab)
 			{
-				num |= 2;
+				stabBits |= 2;
 			}
 			// The numbers here are decimal with no 0x prefix, unlike the fixed bytes around them.
 			// Example: stab 3, amplitudes 75 and 75 give "... 0x2 3 0x3 75 0x4 75 ...".
-			string cmd = "VulcanComandB 0xC6 0x2 0x0 0x0 0x52 0x1 0xB3 0x2 " + num + " 0x3 " + value + " 0x4 " + value2 + " 0x5 0x00 0xFF 0x03";
+			string cmd = "VulcanComandB 0xC6 0x2 0x0 0x0 0x52 0x1 0xB3 0x2 " + stabBits + " 0x3 " + mzAmp + " 0x4 " + bzAmp + " 0x5 0x00 0xFF 0x03";
 			SendCmd(cmd);
 		}
 
