@@ -25,8 +25,8 @@ namespace Brideno.Plugins
             string str = "";
             for (int i = 0; i < coeff1.Length; i++)
             {
-                double num = coeff1[i];
-                str += num.ToString() + " ";
+                double coefficient = coeff1[i];
+                str += coefficient.ToString() + " ";
             }
             MessageBox.Show(str, "Коэффициенты");
             // The filter window is cleared on each start so samples from the previous run don't
@@ -107,37 +107,37 @@ namespace Brideno.Plugins
             {
                 return;
             }
-            double[] array2 = new double[maxCount];
+            double[] filteredSamples = new double[maxCount];
             for (int i = 0; i < maxCount; i++)
             {
                 double a = (short)raw.DataB[i];
-                array2[i] = Filter1(a, sourceStream);
+                filteredSamples[i] = Filter1(a, sourceStream);
             }
             // Output layout: 0-255 hold the raw packet, 299 is the lost-packet flag, and filtered
             // samples start at 300. With maxCount of 100 they fill 300-399, and the 701 length
             // leaves room up to 400 values.
             ushort[] array = new ushort[701];
             raw.DataB.CopyTo(array, 0);
-            int num = raw.DataB[255];
+            int packetNumber = raw.DataB[255];
             array[299] = 0;
             TimeSpan timeSpan = raw.Time - dateTime;
             double totalMilliseconds = timeSpan.TotalMilliseconds;
             // Counter in element 255 wraps at 255, so 255 followed by 0 counts as consecutive
-            // (prevNum - num == 255). Any other step sets the flag, including the first packet
+            // (prevNum - packetNumber == 255). Any other step sets the flag, including the first packet
             // after a restart, because prevNum starts at 0.
-            if (num - prevNum != 1 && prevNum - num != 255)
+            if (packetNumber - prevNum != 1 && prevNum - packetNumber != 255)
             {
-                Console.WriteLine("NumCalc: " + prevNum + " Num: " + num + " mills: " + totalMilliseconds);
+                Console.WriteLine("NumCalc: " + prevNum + " Num: " + packetNumber + " mills: " + totalMilliseconds);
                 Console.WriteLine(raw.Time.ToLongTimeString());
                 array[299] = 1;
             }
             dateTime = raw.Time;
-            prevNum = num;
+            prevNum = packetNumber;
             for (int j = 0; j < maxCount; j++)
             {
                 // The cast to short then ushort keeps negative filtered values as their
                 // two's-complement bit pattern, and the fraction is truncated.
-                array[j + 300] = (ushort)(short)array2[j];
+                array[j + 300] = (ushort)(short)filteredSamples[j];
             }
             matr = new ushort[maxCount];
             for (int k = 0; k < maxCount; k++)
@@ -180,15 +180,15 @@ namespace Brideno.Plugins
             {
                 sourceStream.RemoveAt(0);
             }
-            double num = 0.0;
+            double sum = 0.0;
             if (sourceStream.Count == coeff.Length)
             {
                 for (int i = 0; i < sourceStream.Count; i++)
                 {
-                    num += coeff[i] * sourceStream[i];
+                    sum += coeff[i] * sourceStream[i];
                 }
             }
-            return num;
+            return sum;
         }
         public KronosTest()
         {

@@ -128,14 +128,14 @@ namespace Brideno.Plugins
 			{
 				try
 				{
-					int value = _controlfp(0, 0u);
+					int fpControlBeforePValue = _controlfp(0, 0u);
 					// PValue reads ТПЛЖ before it is converted, so this line must come before
 					// TxValue overwrites that key.
 					ch["ТПЛЖ_Расч"] = PValue(ch["ТПЛЖ"], ch["ТПЛЖ_Расч"]);
-					_controlfp(value, uint.MaxValue);
-					int value2 = _controlfp(0, 0u);
+					_controlfp(fpControlBeforePValue, uint.MaxValue);
+					int fpControlBeforeTxValue = _controlfp(0, 0u);
 					ch["ТПЛЖ"] = TxValue(ch["ТПЛЖ"]);
-					_controlfp(value2, uint.MaxValue);
+					_controlfp(fpControlBeforeTxValue, uint.MaxValue);
 				}
 				catch (DivideByZeroException)
 				{
@@ -159,32 +159,32 @@ namespace Brideno.Plugins
 				return list;
 			}
 			ushort[] dataB = rd.DataB;
-			int[] array = new int[8] { 1, 3, 4, 5, 6, 8, 9, 10 };
+			int[] wordOffsets = new int[8] { 1, 3, 4, 5, 6, 8, 9, 10 };
 			// Each of the four 12-word blocks carries its tag in the top 4 bits of its first word,
 			// e.g. 0x1234 >> 12 = 1 sets tm. Other tags are ignored, and the fields keep their
 			// last values across calls.
 			for (int i = 0; i < 4; i++)
 			{
-				int num = i * 12;
-				switch (dataB[num] >> 12)
+				int blockStart = i * 12;
+				switch (dataB[blockStart] >> 12)
 				{
 				case 0:
-					pm = dataB[num + 7];
+					pm = dataB[blockStart + 7];
 					break;
 				case 1:
-					tm = dataB[num + 7];
+					tm = dataB[blockStart + 7];
 					break;
 				case 2:
-					p0 = dataB[num + 7];
+					p0 = dataB[blockStart + 7];
 					break;
 				case 3:
-					pc = dataB[num + 7];
+					pc = dataB[blockStart + 7];
 					break;
 				case 11:
-					nsk = dataB[num + 7];
+					nsk = dataB[blockStart + 7];
 					break;
 				case 15:
-					sk = dataB[num + 7];
+					sk = dataB[blockStart + 7];
 					break;
 				}
 			}
@@ -193,14 +193,14 @@ namespace Brideno.Plugins
 			// in this call are already visible here.
 			for (int j = 0; j < 4; j++)
 			{
-				int num2 = j * 12;
+				int blockStart = j * 12;
 				for (int k = 0; k < 8; k++)
 				{
-					int num3 = array[k];
+					int wordOffset = wordOffsets[k];
 					ushort[] vals = new ushort[6]
 					{
-						dataB[num2 + num3],
-						dataB[num2 + 2],
+						dataB[blockStart + wordOffset],
+						dataB[blockStart + 2],
 						(ushort)nsk,
 						(ushort)tm,
 						(ushort)p0,
