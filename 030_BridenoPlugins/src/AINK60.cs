@@ -44,9 +44,9 @@ namespace Brideno.Plugins
             inputStream.Position = 0L;
             ushort[] detectedData = new ushort[64];
             ushort[] kalmanData = new ushort[64];
-            byte num2 = 0;
-            byte num3 = 0;
-            ushort num = 0;
+            byte isDetZound = 0;
+            byte isZound = 0;
+            ushort zNumber = 0;
 
             byte[] detector1Data;
             int j;
@@ -56,7 +56,7 @@ namespace Brideno.Plugins
             for (j = 0; j < 4; j++)
             {
                 detector1Data = reader.ReadBytes(35);
-                byte flag = detector1Data[33];
+                byte blockFlag = detector1Data[33];
                 switch (j)
                 {
                     case 0:
@@ -66,10 +66,10 @@ namespace Brideno.Plugins
                                 detectedData[t] = detector1Data[t + 1];
                             }
 
-                            // The flag from block 0 becomes the low byte of num, and the flag from
+                            // The flag from block 0 becomes the low byte of zNumber, and the flag from
                             // block 2 (shifted by 8) becomes the high byte. For example, flags
                             // 0x05 and 0x02 give 0x0205 = 517.
-                            num |= flag;
+                            zNumber |= blockFlag;
                             break;
                         }
                     case 1:
@@ -79,7 +79,7 @@ namespace Brideno.Plugins
                                 detectedData[t + 32] = detector1Data[t + 1];
                             }
 
-                            num2 = flag;
+                            isDetZound = blockFlag;
                             break;
                         }
                     case 2:
@@ -89,7 +89,7 @@ namespace Brideno.Plugins
                                 kalmanData[t] = detector1Data[t + 1];
                             }
 
-                            num |= (ushort)(flag << 8);
+                            zNumber |= (ushort)(blockFlag << 8);
                             break;
                         }
                     case 3:
@@ -99,7 +99,7 @@ namespace Brideno.Plugins
                                 kalmanData[t + 32] = detector1Data[t + 1];
                             }
 
-                            num3 = flag;
+                            isZound = blockFlag;
                             break;
                         }
                 }
@@ -113,16 +113,16 @@ namespace Brideno.Plugins
                 chanels[t + 300] = kalmanData[t];
             }
 
-            chanels[400] = num;
-            chanels[401] = num2;
-            chanels[402] = num3;
+            chanels[400] = zNumber;
+            chanels[401] = isDetZound;
+            chanels[402] = isZound;
 
             if (Recording && streamWriter != null)
             {
                 // The counter advances twice per recorded frame. Frames are written as 1, 3, 5 and
                 // so on, and the counter is left even after each frame.
                 Recog_count++;
-                streamWriter.WriteLine(BuildString(detectedData, kalmanData, num, num2, num3, Recog_count++, raw.DepthCM, raw.Time));
+                streamWriter.WriteLine(BuildString(detectedData, kalmanData, zNumber, isDetZound, isZound, Recog_count++, raw.DepthCM, raw.Time));
                 streamWriter.WriteLine();
             }
 
