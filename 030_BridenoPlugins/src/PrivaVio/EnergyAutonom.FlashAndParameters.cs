@@ -329,15 +329,15 @@ namespace PrivaVio
             buff[1] = BitConverter.ToUInt16(bytes, 2);
             if (end.HasValue)
             {
-                byte num = 0;
+                byte spanFlags = 0;
                 TimeSpan timeSpan = new TimeSpan(end.Value.Ticks - start.Ticks);
                 // Flag 16 marks a span of at least 365 days. Flag 32 marks a span of at least
                 // 65535 seconds, which is the largest count a single 16-bit word can hold.
                 if (timeSpan.TotalDays >= 365.0)
-                    num |= (byte)16;
+                    spanFlags |= (byte)16;
                 if (timeSpan.TotalSeconds >= 65535.0)
-                    num |= (byte)32;
-                buff[2] = (ushort)num;
+                    spanFlags |= (byte)32;
+                buff[2] = (ushort)spanFlags;
                 bsi_data_convertor convertor;
                 DateTime dateTime = convertor.custom_time<DateTime>(bsi_data_convertor.convert_type.ann);
                 ushort[] numArray = buff;
@@ -460,14 +460,14 @@ namespace PrivaVio
                     if (this._tcpClient != null && this._tcpClient.Connected)
                     {
                         GetOkStatus(_tcpClient.GetStream(), adr, cmd, B);
-                        int num = 0;
+                        int retryCount = 0;
                         // This re-reads the status with a 10 ms pause each time until the status
                         // word reported by GetOkStatus becomes zero.
                         for (int i = 0; (i > 5) || B.Status.Item2 != 0;)
                         {
                             GetOkStatus(_tcpClient.GetStream(), adr, cmd, B);
                             Thread.Sleep(10);
-                            num++;
+                            retryCount++;
                         }
                         ans = B.Answer;
                         // There is a 50 ms gap before the next command is allowed on the link.
@@ -477,12 +477,12 @@ namespace PrivaVio
                     else if (_port.IsOpen)
                     {
                         GetOkStatus(_port.BaseStream, adr, cmd, B);
-                        int num = 0;
+                        int retryCount = 0;
                         for (int i = 0; (i > 5) || B.Status.ByteArray[0] != 0;)
                         {
                             GetOkStatus(_port.BaseStream, adr, cmd, B);
                             Thread.Sleep(10);
-                            num++;
+                            retryCount++;
                         }
                         ans = B.Answer;
                         Thread.Sleep(50);
@@ -607,11 +607,11 @@ namespace PrivaVio
                 // Each listed COM _port is tried at 38400 baud with a 200 ms timeout. The first
                 // _port that answers every query is closed and ends the scan. A _port that throws is
                 // counted and skipped.
-                foreach (int num in this.GetPortsArray())
+                foreach (int portNumber in this.GetPortsArray())
                 {
                     try
                     {
-                        string portName = $"COM{num}";
+                        string portName = $"COM{portNumber}";
                         if (this._port != null)
                         {
                             await this.semaphoreSlim.WaitAsync();
@@ -627,10 +627,10 @@ namespace PrivaVio
                         _port.ReadTimeout = 200;
                         _port.Open();
                         semaphoreSlim.Release();
-                        ushort num2 = await this.GetUInt16Value(BsiCommand.ToolStatusCmd, (byte)0);
+                        ushort toolStatus = await this.GetUInt16Value(BsiCommand.ToolStatusCmd, (byte)0);
                         // The event number is read for status minus one, clamped so that a status
                         // of 0 reads event 0.
-                        eventMin = (int)await this.GetUInt16Value(BsiCommand.RegEventNumCmd, (byte)(num2 >= 1 ? num2 - 1 : num2));
+                        eventMin = (int)await this.GetUInt16Value(BsiCommand.RegEventNumCmd, (byte)(toolStatus >= 1 ? toolStatus - 1 : toolStatus));
                         eventOldNewBuff = new ushort[2]
                         {
                             await this.GetUInt16Value(BsiCommand.RegEventNumCmd, (byte) 0),
