@@ -49,8 +49,8 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override IgnBase.z30z60 GetSpecs(RegData raw, int offset)
 		{
-			int[] array = new int[SpecSize];
-			int[] array2 = new int[SpecSize];
+			int[] z30Source = new int[SpecSize];
+			int[] z60Source = new int[SpecSize];
 			// Each of the 28 words at DataB[1..28] fills two slots in each spectrum, so 28
 			// iterations fill all 56 = SpecSize values, each in 0..15.
 			for (int i = 0;; i++)
@@ -58,24 +58,24 @@ namespace Brideno.Plugins
 				if (i >= 28)
 				{
 					IgnBase.z30z60 z30z = new IgnBase.z30z60();
-					z30z.z30 = array.Select((int f) => (float)f).ToArray<float>();
-					z30z.z60 = array2.Select((int f) => (float)f).ToArray<float>();
-					z30z.Z30Source = array;
-					z30z.Z60Source = array2;
+					z30z.z30 = z30Source.Select((int f) => (float)f).ToArray<float>();
+					z30z.z60 = z60Source.Select((int f) => (float)f).ToArray<float>();
+					z30z.Z30Source = z30Source;
+					z30z.Z60Source = z60Source;
 					return z30z;
 				}
 
-				ushort num = raw.DataB[i + 1];
-				int num2 = (int)(num & 15);
-				int num3 = (int)(num >> 4 & 15);
-				int num4 = (int)(num >> 8 & 15);
-				int num5 = (int)(num >> 12 & 15);
+				ushort word = raw.DataB[i + 1];
+				int nibble0 = word & 15;
+				int nibble1 = word >> 4 & 15;
+				int nibble2 = word >> 8 & 15;
+				int nibble3 = word >> 12 & 15;
 				// Nibbles, high to low, go to z30 even, z60 even, z30 odd, z60 odd. For example,
 				// 0x1234 gives z30[2i]=1, z60[2i]=2, z30[2i+1]=3, z60[2i+1]=4.
-				array2[i * 2] = num4;
-				array[i * 2 + 1] = num3;
-				array2[i * 2 + 1] = num2;
-				array[i * 2] = num5;
+				z60Source[i * 2] = nibble2;
+				z30Source[i * 2 + 1] = nibble1;
+				z60Source[i * 2 + 1] = nibble0;
+				z30Source[i * 2] = nibble3;
 			}
 		}
 

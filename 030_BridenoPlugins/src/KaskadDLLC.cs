@@ -70,13 +70,13 @@ namespace Brideno.Plugins
 		{
 			base.StartRegistring();
 			string number = Planshet.PriborNumber.GetNumber(ModuleName);
-			int num = 0;
-			int num2 = 0;
+			int serialNumber = 0;
+			int resultCode = 0;
 			regState = false;
 			string text = RegPaths.ConstPath + ClsName;
 			// If the tool number is not numeric, the method returns quietly and regState stays
 			// false.
-			if (!int.TryParse(number, out num))
+			if (!int.TryParse(number, out serialNumber))
 			{
 				return;
 			}
@@ -86,12 +86,12 @@ namespace Brideno.Plugins
 				return;
 			}
 			// The native loader returns 0 on success. Only then is regState set true.
-			num2 = CalcClbKoef(text, num, 0, 0);
-			regState = (num2 == 0);
+			resultCode = CalcClbKoef(text, serialNumber, 0, 0);
+			regState = (resultCode == 0);
 			if (!regState)
 			{
 				base.SentTextMessage(ModuleName, "Начало регистрации. Невозможно чтение из файла КЛБ: " + text + " для зонда #"
-					+ num.ToString(), NotifyIconType.Error);
+					+ serialNumber.ToString(), NotifyIconType.Error);
 			}
 		}
 
@@ -100,20 +100,20 @@ namespace Brideno.Plugins
 			plt.Curves.Clear();
 			for (int i = 0; i < curveNames.Length; i++)
 			{
-				string text = "K";
+				string prefix = "K";
 				// The first 14 names (indices 0-13) get the "K" prefix and the rest get "D".
 				if (i > 13)
 				{
-					text = "D";
+					prefix = "D";
 				}
-				string text2 = curveNames[i];
+				string mnemonic = curveNames[i];
 				LineCurve lineCurve = new LineCurve();
-				lineCurve.Name = text + "_" + text2;
-				lineCurve.Mnemonic = text2;
+				lineCurve.Name = prefix + "_" + mnemonic;
+				lineCurve.Mnemonic = mnemonic;
 				// Curves are grouped seven per road: indices 0-6 go to road 1, 7-13 to road 2,
 				// 14-20 to road 3, and 21-26 to road 4.
 				lineCurve.Road = i / 7 + 1;
-				lineCurve.Expression = "CR(" + text2.ToLower() + ")";
+				lineCurve.Expression = "CR(" + mnemonic.ToLower() + ")";
 				plt.Curves.Add(lineCurve);
 			}
 		}

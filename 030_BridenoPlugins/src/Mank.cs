@@ -27,9 +27,9 @@ namespace Brideno.Plugins
 		{
 			if (data.Chanels.ContainsKey("GAML") && data.Chanels.ContainsKey("GAMA") && label != null && !label.IsDisposed)
 			{
-				int num = (int)data.Chanels["GAMA"];
-				int num2 = (int)data.Chanels["GAML"];
-				label.Text = "Шлейф 1 = " + num + "; Шлейф 2 = " + num2;
+				int gama = (int)data.Chanels["GAMA"];
+				int gaml = (int)data.Chanels["GAML"];
+				label.Text = "Шлейф 1 = " + gama + "; Шлейф 2 = " + gaml;
 			}
 		}
 
@@ -80,19 +80,19 @@ namespace Brideno.Plugins
 			// words, or it throws.
 			for (int i = 0; i < 72; i += 4)
 			{
-				int num = i + 1;
-				list.Add(dataB[num]);
-				list2.Add(dataB[num + 1]);
-				list3.Add(dataB[num + 2]);
-				list4.Add(dataB[num + 3]);
+				int wordIndex = i + 1;
+				list.Add(dataB[wordIndex]);
+				list2.Add(dataB[wordIndex + 1]);
+				list3.Add(dataB[wordIndex + 2]);
+				list4.Add(dataB[wordIndex + 3]);
 			}
 			// This loop appends the pairs at dataB[73..276] to the third and fourth lists, so each
 			// of those ends with 18 + 102 = 120 values.
 			for (int j = 0; j < 204; j += 2)
 			{
-				int num2 = j + 73;
-				list3.Add(dataB[num2]);
-				list4.Add(dataB[num2 + 1]);
+				int wordIndex = j + 73;
+				list3.Add(dataB[wordIndex]);
+				list4.Add(dataB[wordIndex + 1]);
 			}
 			// The first 286 raw words keep their positions. The groups then land at 1000, 1100,
 			// 1200 and 1400, which stay clear of that range.
