@@ -100,8 +100,8 @@ namespace Brideno.Plugins
                int code = i.Code;
                double? nullable4 = nullable1;
                double valueOrDefault = nullable4.GetValueOrDefault();
-               int num1 = (int)valueOrDefault;
-               return code == num1 & nullable4.HasValue;
+               int gainCode = (int)valueOrDefault;
+               return code == gainCode & nullable4.HasValue;
            }));
             this.OnPropertyChanged("SelectedMonoGain");
             val = val2;
@@ -113,8 +113,8 @@ namespace Brideno.Plugins
                int code = i.Code;
                double? nullable5 = nullable2;
                double valueOrDefault = nullable5.GetValueOrDefault();
-               int num2 = (int)valueOrDefault;
-               return code == num2 & nullable5.HasValue;
+               int gainCode = (int)valueOrDefault;
+               return code == gainCode & nullable5.HasValue;
            }));
             this.OnPropertyChanged("SelectedDipGain");
             // If several modes share the value, the last one wins; no match keeps the previous

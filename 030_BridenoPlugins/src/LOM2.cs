@@ -301,21 +301,21 @@ namespace Brideno.Plugins
         /// </summary>
         static byte[] Decode(byte[] data)
         {
-            bool flag = false;
+            bool escaped = false;
             byte b;
             List<byte> list = new List<byte>();
-            for (int num = 0; num < data.Length; num++)
+            for (int i = 0; i < data.Length; i++)
             {
-                b = data[num];
+                b = data[i];
                 if (b == 26)
                 {
-                    flag = true;
+                    escaped = true;
                 }
                 else
                 {
-                    if (flag)
+                    if (escaped)
                     {
-                        flag = false;
+                        escaped = false;
                         b -= 128;
                     }
                     list.Add(b);
@@ -360,12 +360,12 @@ namespace Brideno.Plugins
             List<byte> list = new List<byte>();
             while (true)
             {
-                int num = _serialPort.ReadByte();
+                int nextByte = _serialPort.ReadByte();
                 // A 0 byte ends the message.
-                if (num < 1)
+                if (nextByte < 1)
                     return _encoding.GetString(Decode(list.ToArray()));
 
-                list.Add((byte)num);
+                list.Add((byte)nextByte);
             }
         }
         #endregion
