@@ -21,16 +21,16 @@ namespace Brideno.Plugins
 			unchecked
 			{
 				fonData fonData = base.GetFonData(raw, offset);
-				ushort[] array = (ushort[])raw.DataB;
+				ushort[] array = raw.DataB;
 				// 18-bit value: the top 6 bits of word 38 become bits 12-17 and the low 12 bits of
 				// word 40 are added. For example, 0xFC00 and 0x0FFF give 0x3FFFF = 262143.
-				int value = array[38 + offset] >> 10 << 12 | (array[40 + offset] & 0xFFF);
-				int value2 = array[39 + offset] >> 10 << 12 | (array[41 + offset] & 0xFFF);
+				int duam0 = array[38 + offset] >> 10 << 12 | (array[40 + offset] & 0xFFF);
+				int duam1 = array[39 + offset] >> 10 << 12 | (array[41 + offset] & 0xFFF);
 				// The top nibble of word 40 becomes the high nibble and the top nibble of word 41
 				// the low nibble, giving a range of 0..255.
 				int work_cmd = array[40 + offset] >> 12 << 4 | array[41 + offset] >> 12;
-				fonData.duam0 = value;
-				fonData.duam1 = value2;
+				fonData.duam0 = duam0;
+				fonData.duam1 = duam1;
 				fonData.work_cmd = work_cmd;
 				return fonData;
 			}
@@ -49,14 +49,14 @@ namespace Brideno.Plugins
 			unchecked
 			{
 				base.ChannelsCalculated(data, raw);
-				ushort[] array = (ushort[])raw.DataB;
+				ushort[] array = raw.DataB;
 				// Same decoding as GetFonData, but only for the first frame (offset 0).
-				int num = array[38] >> 10 << 12 | (array[40] & 0xFFF);
-				int num2 = array[39] >> 10 << 12 | (array[41] & 0xFFF);
-				int num3 = array[40] >> 12 << 4 | array[41] >> 12;
-				Utils.Set(data.Chanels, (string)((object)HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(60238)), (double)num);
-				Utils.Set(data.Chanels, (string)((object)HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(60256)), (double)num2);
-				Utils.Set(data.Chanels, (string)((object)HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(60274)), (double)num3);
+				int duam0 = array[38] >> 10 << 12 | (array[40] & 0xFFF);
+				int duam1 = array[39] >> 10 << 12 | (array[41] & 0xFFF);
+				int work_cmd = array[40] >> 12 << 4 | array[41] >> 12;
+				Utils.Set(data.Chanels, (string)((object)HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(60238)), (double)duam0);
+				Utils.Set(data.Chanels, (string)((object)HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(60256)), (double)duam1);
+				Utils.Set(data.Chanels, (string)((object)HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(60274)), (double)work_cmd);
 			}
 		}
 	}

@@ -115,13 +115,13 @@ namespace Brideno.Plugins.Lannolix2Auto
 	{
 		public override bool IsMotorOn(RegData rd)
 		{
-			int num = 3 + DataOffset;
-			if (num >= rd.DataB.Length)
+			int statusIndex = 3 + DataOffset;
+			if (statusIndex >= rd.DataB.Length)
 			{
 				return false;
 			}
 			// Bit 5 of the status byte is low when the motor is on.
-			return ((rd.DataB[num] >> 5) & 1) == 0;
+			return ((rd.DataB[statusIndex] >> 5) & 1) == 0;
 		}
 
 		public override bool DoControlMotor => true;
@@ -132,17 +132,17 @@ namespace Brideno.Plugins.Lannolix2Auto
 		/// </summary>
 		public override OpenCloseState GetState(RegData rd)
 		{
-			int num = 3 + DataOffset;
-			if (num >= rd.DataB.Length)
+			int statusIndex = 3 + DataOffset;
+			if (statusIndex >= rd.DataB.Length)
 			{
 				return OpenCloseState.Intermediate;
 			}
-			int num2 = rd.DataB[num] & 3;
-			if (num2 == 1)
+			int stateBits = rd.DataB[statusIndex] & 3;
+			if (stateBits == 1)
 			{
 				return OpenCloseState.Closed;
 			}
-			if (num2 == 2)
+			if (stateBits == 2)
 			{
 				return OpenCloseState.Opened;
 			}
