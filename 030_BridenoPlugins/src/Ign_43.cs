@@ -178,9 +178,9 @@ namespace Brideno.Plugins
     {
       // The high byte gives a 5-bit address from 0 to 31. Only addresses below 24 are stored, and
       // SetData ignores the rest.
-      int num1 = (int) raw.DataB[40 + offset] >> 8 & 31;
-      int num2 = (int) raw.DataB[40 + offset] & (int) byte.MaxValue;
-      this.theTime.SetData((byte) num1, (byte) num2);
+      int address = (int) raw.DataB[40 + offset] >> 8 & 31;
+      int timeByte = (int) raw.DataB[40 + offset] & (int) byte.MaxValue;
+      this.theTime.SetData((byte) address, (byte) timeByte);
       return StringExtentions.Loc("GmtTime") + this.theTime.GetTime();
     }
 
@@ -254,13 +254,13 @@ namespace Brideno.Plugins
 
       public int GetVal(int bitCount)
       {
-        int num2 = 0;
+        int value = 0;
         for (int index = 0; index < bitCount; ++index)
         {
-          byte num3 = this.Q.Dequeue();
-          num2 += (int) num3 * (int) Math.Pow(2.0, (double) (bitCount - index - 1));
+          byte bit = this.Q.Dequeue();
+          value += (int) bit * (int) Math.Pow(2.0, (double) (bitCount - index - 1));
         }
-        return num2;
+        return value;
       }
     }
   }

@@ -43,14 +43,14 @@ namespace Brideno.Plugins
             // The native call fills four values, in the same order as the names from
             // GetCalcFrameNames.
             float[] tArrOutData = default(float[]);
-            float num = 0f;
+            float cycleMinutes = 0f;
             tArrOutData = new float[4];
             // DeviceCicle is divided by 1000 and then by 60. For example, 1000 gives 1/60 ≈
             // 0.0167, and 30000 gives 0.5.
-            num = PriborConfig.DeviceCicle / 1000f / 60f;
+            cycleMinutes = PriborConfig.DeviceCicle / 1000f / 60f;
             // The type index is recomputed from Mnem on every frame, so changing Mnem changes the
             // calibration slot used.
-            CalculationFrameGk(GetTypeIndxByMnem(), dataRaw, num, inputData, tArrOutData);
+            CalculationFrameGk(GetTypeIndxByMnem(), dataRaw, cycleMinutes, inputData, tArrOutData);
             return tArrOutData;
         }
 

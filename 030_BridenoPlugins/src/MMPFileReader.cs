@@ -241,9 +241,9 @@ namespace Brideno.Plugins
 			{
 				return false;
 			}
-			for (int num = 0; num < buf1.Length; num++)
+			for (int i = 0; i < buf1.Length; i++)
 			{
-				if (buf1[num] != buf2[num])
+				if (buf1[i] != buf2[i])
 				{
 					return false;
 				}
@@ -412,7 +412,7 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ReadZonds()
 		{
-			bool flag = Progress.Show("Чтение файла " + Path.GetFileName(FileName), false);
+			bool progressShown = Progress.Show("Чтение файла " + Path.GetFileName(FileName), false);
 			try
 			{
 				if (System.IO.File.Exists(FileName))
@@ -452,7 +452,7 @@ namespace Brideno.Plugins
 			}
 			finally
 			{
-				if (flag)
+				if (progressShown)
 				{
 					Progress.Close();
 				}
