@@ -149,18 +149,18 @@ public static extern int _controlfp(int value, uint mask);
             // Holds the twenty readings taken from DataB starting at offset chv; DataB must have
             // at least chv + 20 entries or the loop throws before anything is logged.
             double[] chr = new double[20];
-            for (int num = 0; num < 20; num++)
+            for (int i = 0; i < 20; i++)
             {
-                chr[num] = raw.DataB[num + chv];
+                chr[i] = raw.DataB[i + chv];
             }
 
             sbIK.AppendFormat(GetString(69950), raw.Time.ToShortDateString(), raw.Time.ToShortDateString(), raw.Depth_M);
             sbIK.AppendLine(GetString(69984));
-            for (int num2 = 0; num2 < 20; num2++)
+            for (int i = 0; i < 20; i++)
             {
                 // The raw dump reads DataB from index 0 and ignores chv, so with a nonzero offset
                 // it shows different samples than those passed to Calculate.
-                sbIK.AppendFormat(GetString(70010), (ushort)raw.DataB[num2]);
+                sbIK.AppendFormat(GetString(70010), raw.DataB[i]);
             }
             sbIK.AppendLine();
             sbIK.AppendLine(GetString(70026));
@@ -174,14 +174,14 @@ public static extern int _controlfp(int value, uint mask);
                 _controlfp(_controlfp(0, 0), uint.MaxValue);
                 // Saves the control word as it stands now, so it can be put back once the native
                 // calculation returns.
-                int num5 = _controlfp(0, 0);
+                int savedFpControl = _controlfp(0, 0);
                 // The native call takes readings 16 to 19 first, then 0 to 15, and the backup line
                 // above uses that same order. The twenty results are written straight into the
                 // fields that ChannelsCalculated later publishes.
                 mWrapper.Calculate(chr[16], chr[17], chr[18], chr[19], chr[0], chr[1], chr[2], chr[3], chr[4], chr[5], chr[6], chr[7], chr[8], chr[9], chr[10], chr[11], chr[12], chr[13], chr[14], chr[15], out temperature, out d14_temp, out c_depth, out kk_pr_r, out kk_pr_u, out kk_alpha, out kk_beta, out kk_gamma, out azimuth, out roll, out tang, out sen, out hirls, out keyel, out horv, out keyv, out s_pl, out dhh, out doy, out extra);
                 // Restores the saved control word. If Calculate throws, this line is skipped and
                 // the restore never happens.
-                _controlfp(num5, uint.MaxValue);
+                _controlfp(savedFpControl, uint.MaxValue);
                 sbIK.AppendLine(GetString(70320));
                 sbIK.AppendFormat(GetString(70352), new object[] { temperature, d14_temp, c_depth, kk_pr_r, kk_pr_u, kk_alpha, kk_beta, kk_gamma, azimuth, roll, tang, sen, hirls, keyel, horv, keyv, s_pl, dhh, doy, extra });
                 sbIK.AppendLine();

@@ -206,16 +206,16 @@ namespace Brideno.Plugins
 
         protected virtual string GetFileName()
         {
-            int num = 0;
+            int fileIndex = 0;
             string p = Brideno.RegPaths.RecordedDataPath + "MidS";
             if (!Directory.Exists(p))
                 Directory.CreateDirectory(p);
             // Numbers print with at least two digits, so 7 becomes 07.mid.
-            while (File.Exists(GetFileName(p, num)))
+            while (File.Exists(GetFileName(p, fileIndex)))
             {
-                num++;
+                fileIndex++;
             }
-            return GetFileName(p, num);
+            return GetFileName(p, fileIndex);
         }
     }
 }

@@ -15,8 +15,7 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override object GetSidePanelControl()
 		{
-			bool flag = vdC == null || vdC.IsDisposed;
-			if (flag)
+			if (vdC == null || vdC.IsDisposed)
 			{
 				VulcanDepthControl vulcanDepthControl = new VulcanDepthControl();
 				vulcanDepthControl.Tag = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(36220);
@@ -29,8 +28,7 @@ namespace Brideno.Plugins
 		public override void RegDataReceived(RegData raw)
 		{
 			// Packets arriving before the panel is shown, or after it is disposed, are dropped.
-			bool flag = vdC != null && !vdC.IsDisposed;
-			if (flag)
+			if (vdC != null && !vdC.IsDisposed)
 			{
 				vdC.UpdateData(raw);
 			}
@@ -39,8 +37,7 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void ChannelsCalculated(RegistredData data, RegData raw)
 		{
-			bool flag = vdC != null && !vdC.IsDisposed;
-			if (flag)
+			if (vdC != null && !vdC.IsDisposed)
 			{
 				vdC.UpdateData(raw);
 			}
