@@ -137,12 +137,12 @@ namespace Brideno.Plugins
 			{
 				return;
 			}
-			int num = toolItem.Adress;
+			int toolAddress = toolItem.Adress;
 			List<ushort> list = new List<ushort>();
 			for (int i = 0; i < toolItem.ResCnt; i++)
 			{
 				// Result blocks are read with commands 3, 4, ... in the low bits, one per ResCnt.
-				int cmd = num << 10 | 3 + i;
+				int cmd = toolAddress << 10 | 3 + i;
 				counter0501.SendCmd((ushort)cmd);
 				ushort[] header = counter0501.ReadUInt16(2, false, 250);
 				// Unlike ReadCalibrations, header and data are not null-checked here, and the 250
@@ -213,9 +213,9 @@ namespace Brideno.Plugins
 			}
 			// 0x300 sets bits 8 and 9 alongside the 0x49 command code. The instrument number is in
 			// bits 10 and up.
-			int num = toolItem.Adress << 10 | 0x49 | 0x300;
+			int cmd = toolItem.Adress << 10 | 0x49 | 0x300;
 			ushort[] array = new ushort[3];
-			array[0] = (ushort)num;
+			array[0] = (ushort)cmd;
 			array[1] = 1;
 			array[2] = 43605;
 			counter0501.SendData(array, true);
@@ -229,9 +229,9 @@ namespace Brideno.Plugins
 			{
 				if (counter0501.Connected && toolItem != null)
 				{
-					int num = toolItem.Adress << 10 | 0x7D | 0x300;
+					int cmd = toolItem.Adress << 10 | 0x7D | 0x300;
 					ushort[] array = new ushort[3];
-					array[0] = (ushort)num;
+					array[0] = (ushort)cmd;
 					array[1] = 1;
 					array[2] = 0;
 					counter0501.SendData(array, true);

@@ -482,12 +482,12 @@ namespace Brideno.Plugins.Kronos
 
 		private void SendGekatCmd(bool off)
 		{
-			int num = (int)SKU_U_numericUpDownValue;
-			int num2 = (int)SKU_I_numericUpDownValue;
+			int voltage = (int)SKU_U_numericUpDownValue;
+			int current = (int)SKU_I_numericUpDownValue;
 			if (off)
 			{
 				// Stopping sends zero voltage and zero current.
-				num = (num2 = 0);
+				voltage = (current = 0);
 			}
 			// 400 is used unless the recorder is a VulcanRegistrator that supplies its own
 			// frequency.
@@ -497,8 +497,8 @@ namespace Brideno.Plugins.Kronos
 				actorFreq = ((VulcanRegistrator)Registrator.Current).CurrentConfig.GetActorFreq();
 			}
 			// The return value is discarded.
-			global::Brideno.Registrators.AktorGekatControler485.GetWriteCmdBytes(num, num2, false, global::Brideno.Registrators.AktorGekatMode.Kronos, actorFreq);
-			Registrator.SendRegComand(new RegCommand(RegCommandType.WriteGekatParamW, new decimal[2] { num, num2 }), this);
+			global::Brideno.Registrators.AktorGekatControler485.GetWriteCmdBytes(voltage, current, false, global::Brideno.Registrators.AktorGekatMode.Kronos, actorFreq);
+			Registrator.SendRegComand(new RegCommand(RegCommandType.WriteGekatParamW, new decimal[2] { voltage, current }), this);
 			// Waits 500 ms after the parameter command before the request bytes are rebuilt.
 			System.Threading.Thread.Sleep(500);
 			UpdateBytes();
