@@ -235,8 +235,8 @@ namespace Brideno.Plugins
 			{
 				array[i] = dataB[i];
 			}
-			int startIndex = 732;
-			ushort[] samples = SAP1.UnPack(raw.DataB, startIndex, 68);
+			int packedWordCount = 732;
+			ushort[] samples = SAP1.UnPack(raw.DataB, packedWordCount, 68);
 			for (int j = 0; j < samples.Length; j++)
 			{
 				// Samples are re-centred on 512. Unsigned wrap keeps values below 512 negative

@@ -31,36 +31,36 @@ namespace Brideno.Plugins
 
         protected override bool PrepareData(RegData rd)
         {
-            int num1 = 732;
+            int packedWordCount = 732;
             for (int index = 0; index < rd.DataB.Length; ++index)
                 fullRD[index] = rd.DataB[index];
             // Low byte of word 40 selects the waveform slot (1 to 17); high byte is a start delay,
             // clamped to 20..95 and multiplied by 5, e.g. 40 gives an offset of 200 samples.
-            int num2_1 = (int)rd.DataB[40] & (int)byte.MaxValue;
-            int num2_2 = (int)rd.DataB[40] >> 8;
-            if (num2_2 < 20)
-                num2_2 = 20;
-            if (num2_2 > 95)
-                num2_2 = 95;
+            int slot = (int)rd.DataB[40] & (int)byte.MaxValue;
+            int delayCode = (int)rd.DataB[40] >> 8;
+            if (delayCode < 20)
+                delayCode = 20;
+            if (delayCode > 95)
+                delayCode = 95;
             // Slot 17 always uses a delay of 80, giving an offset of 400.
-            if (num2_1 == 17)
-                num2_2 = 80;
-            int num3 = num2_2 * 5;
-            ushort[] numArray = SAP1.UnPack(rd.DataB, num1, 68);
+            if (slot == 17)
+                delayCode = 80;
+            int offset = delayCode * 5;
+            ushort[] samples = SAP1.UnPack(rd.DataB, packedWordCount, 68);
             // Slot N occupies fullRD[2000*N .. 2000*N+1999]; the slot is zeroed first so samples
             // before the delay offset do not carry over from an earlier record.
-            if (num2_1 > 0 && num2_1 < 18)
+            if (slot > 0 && slot < 18)
             {
                 for (int index = 0; index < 2000; ++index)
-                    fullRD[2000 + (num2_1 - 1) * 2000 + index] = (ushort)0;
-                for (int index = 0; index < num1; ++index)
-                    fullRD[2000 + (num2_1 - 1) * 2000 + index + num3] = (ushort)((int)numArray[index] - 512);
+                    fullRD[2000 + (slot - 1) * 2000 + index] = (ushort)0;
+                for (int index = 0; index < packedWordCount; ++index)
+                    fullRD[2000 + (slot - 1) * 2000 + index + offset] = (ushort)((int)samples[index] - 512);
             }
             // A copy is handed out so later records that change fullRD do not alter data already
             // passed on.
-            ushort[] numArray1 = new ushort[fullRD.Length];
-            fullRD.CopyTo((Array)numArray1, 0);
-            rd.DataB = numArray1;
+            ushort[] recordCopy = new ushort[fullRD.Length];
+            fullRD.CopyTo((Array)recordCopy, 0);
+            rd.DataB = recordCopy;
             return true;
         }
 
