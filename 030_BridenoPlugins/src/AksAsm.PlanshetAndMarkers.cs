@@ -171,12 +171,12 @@ namespace Brideno.Plugins
 
                 // Bits 10 to 15 of the first word after the marker give the record number, 0 to
                 // 63; for example 0x0C00 gives 3.
-                int num = (d[off] >> 10) & 0x3f;
+                int recordNumber = (d[off] >> 10) & 0x3f;
 
                 // Only the first offset of a repeated record number is kept.
-                if (!result.ContainsKey(num))
+                if (!result.ContainsKey(recordNumber))
                 {
-                    result.Add(num, off);
+                    result.Add(recordNumber, off);
                 }
             }
 

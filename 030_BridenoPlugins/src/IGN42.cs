@@ -54,20 +54,20 @@ namespace Brideno.Plugins
 				{
 					throw new Exception("количество IEM не совпадает с размером спектра");
 				}
-				float[] array = new float[SpecSize];
-				float[] array2 = new float[SpecSize];
+				float[] z30Spectrum = new float[SpecSize];
+				float[] z60Spectrum = new float[SpecSize];
 				for (int j = 0; j < SpecSize; j++)
 				{
 					// The first 56 bytes form z60 and the next 56 form z30.
-					array[j] = list[j + SpecSize];
-					array2[j] = list[j];
+					z30Spectrum[j] = list[j + SpecSize];
+					z60Spectrum[j] = list[j];
 				}
 				return new z30z60
 				{
-					z30 = array,
-					z60 = array2,
-					Z30Source = array.Select((float f) => (int)f).ToArray(),
-					Z60Source = array2.Select((float f) => (int)f).ToArray(),
+					z30 = z30Spectrum,
+					z60 = z60Spectrum,
+					Z30Source = z30Spectrum.Select((float f) => (int)f).ToArray(),
+					Z60Source = z60Spectrum.Select((float f) => (int)f).ToArray(),
 				};
 			}
 		}

@@ -32,7 +32,7 @@ namespace Brideno.Plugins
             base.StartRegistring();
             // номер прибора
             string numText = Planshet.PriborNumber.GetNumber(ModuleName);
-            int num = 0;
+            int deviceNumber = 0;
             // Cleared before any early return, so a failed restart stops ChannelsCalculated from
             // using stale coefficients.
             ClbLoaded = false;
@@ -40,16 +40,16 @@ namespace Brideno.Plugins
             string clsPth = RegPaths.ConstPath + ClsName;
             // A device number that is not an integer skips loading silently, with no message, and
             // ClbLoaded stays false.
-            if (!int.TryParse(numText, out num)) return;
+            if (!int.TryParse(numText, out deviceNumber)) return;
             if (!File.Exists(clsPth))
             {
                 SentTextMessage(ModuleName, "Ошибка загрузки:\r\n" + clsPth, Brideno.NotifyIconType.Error);
                 return;
             }
-            int err = LoadCoef(clsPth, num);
+            int err = LoadCoef(clsPth, deviceNumber);
             ClbLoaded = err == 0;
             if (!ClbLoaded)
-                SentTextMessage(ModuleName, "Ошибка загрузки коэффициентов:\r\n" + clsPth + "\r\nномер прибора: " + num.ToString(), Brideno.NotifyIconType.Error);
+                SentTextMessage(ModuleName, "Ошибка загрузки коэффициентов:\r\n" + clsPth + "\r\nномер прибора: " + deviceNumber.ToString(), Brideno.NotifyIconType.Error);
         }
 
         public override void ChannelsCalculated(RegistredData data, RegData raw)

@@ -69,9 +69,9 @@ namespace Brideno.Plugins
                     // depth. Example: lastDepth 1000, depth 1010, four records give 1000, 1002.5,
                     // 1005 and 1007.5, which decimal Math.Round turns into 1000, 1002, 1005 and
                     // 1008 by rounding to even.
-                    long num = (long)global::System.Math.Round((decimal)this.lastDepth + (decimal)(depth - this.lastDepth) / (decimal)this.pendingRecords.Count * (decimal)i);
-                    num = this.recSession.RoundToStep(num);
-                    this.pendingRecords[i].DestIndex = num;
+                    long destIndex = (long)global::System.Math.Round((decimal)this.lastDepth + (decimal)(depth - this.lastDepth) / (decimal)this.pendingRecords.Count * (decimal)i);
+                    destIndex = this.recSession.RoundToStep(destIndex);
+                    this.pendingRecords[i].DestIndex = destIndex;
                     this.recSession.AddRecord(this.pendingRecords[i]);
                 }
                 this.pendingRecords.Clear();
@@ -93,7 +93,7 @@ namespace Brideno.Plugins
             // is written.
             this.isRecording = false;
             base.WritingInterval(fileName, info, session);
-            string text2 = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + global::HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(10374) + this.step.ToString() + global::HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(100496));
+            string lasFileName = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + global::HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(10374) + this.step.ToString() + global::HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(100496));
             List<LineCurve> list = new List<LineCurve>();
             foreach (LineCurve lineCurve1 in base.Planshet.LineCurves)
             {
@@ -110,7 +110,7 @@ namespace Brideno.Plugins
             this.pendingRecords.Clear();
             // The written range runs from the smallest to the largest index the session holds.
             DepthDiapason depthDiapason = new DepthDiapason(this.recSession.MinIndex, this.recSession.MaxIndex);
-            this.recSession.SaveCurvesToLAS(depthDiapason, list.ToArray(), text2, false, info, new LasWritingParams(), true);
+            this.recSession.SaveCurvesToLAS(depthDiapason, list.ToArray(), lasFileName, false, info, new LasWritingParams(), true);
             // The session is closed before its temporary file is deleted.
             this.recSession.Close();
             if (File.Exists(this.tempFileName))

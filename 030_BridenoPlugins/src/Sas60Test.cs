@@ -166,19 +166,19 @@ public class Sas60Test : BasePlugin
 			return;
 		}
 		ushort[] array = new ushort[198];
-		for (int num = 0; num < 198; num++)
+		for (int i = 0; i < 198; i++)
 		{
 			// Index 0 is skipped, so DataB must hold at least 199 entries.
-			array[num] = raw.DataB[num + 1];
+			array[i] = raw.DataB[i + 1];
 		}
 		ProcessWords(array);
 	}
 
 	private void ProcessWords(ushort[] words)
 	{
-		for (int num = 0; num < words.Length; num++)
+		for (int i = 0; i < words.Length; i++)
 		{
-			_parser.Add(words[num]);
+			_parser.Add(words[i]);
 			if (_parser.IsComplete)
 			{
 				// A fresh parser lets the next marker start a new frame with an empty word list.
