@@ -120,7 +120,7 @@ namespace Brideno.Plugins
 
         private void AutoTest(object sender, EventArgs e)
         {
-            bool flag = Progress.Show("автотест", false);
+            bool progressShown = Progress.Show("автотест", false);
             StringBuilder log = new StringBuilder();
             string constFile = this.ConstFileName;
             byte[] savedConst = File.Exists(constFile) ? File.ReadAllBytes(constFile) : null;
@@ -201,7 +201,7 @@ namespace Brideno.Plugins
                     message = message + key + " = " + averages[key].ToString("0.###") + "\r\n";
                 }
 
-                if (flag)
+                if (progressShown)
                 {
                     Progress.Close();
                 }
@@ -224,7 +224,7 @@ namespace Brideno.Plugins
             }
             finally
             {
-                if (flag)
+                if (progressShown)
                 {
                     Progress.Close();
                 }
