@@ -98,12 +98,12 @@ namespace Brideno.Plugins
                 list.Add(temp[j]);
                 if (list.Count != 6)
                     continue;
-                int num = 0;
+                int packed = 0;
 
                 for (int l = 0; l < 6; l++)
-                    num |= list[l] << (5 - l);
+                    packed |= list[l] << (5 - l);
                 
-                revert.Add((ushort)num);
+                revert.Add((ushort)packed);
                 list.Clear();
             }
             return revert.ToArray();

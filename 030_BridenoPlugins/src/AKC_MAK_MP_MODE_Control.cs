@@ -81,11 +81,11 @@ base.OnLoad  (e) ;   }
             // KU goes in the low byte and KUx in the byte above it. For example, KUx index 2 and
             // KU index 5 give (2 << 8) | 5 = 517. KU's list has eight entries, so it never reaches
             // bit 8.
-            int num = this.comboBox0_KU.SelectedIndex << 8 | this.comboBox1_KU.SelectedIndex;
+            int kuCode = this.comboBox0_KU.SelectedIndex << 8 | this.comboBox1_KU.SelectedIndex;
             return new int[5]
             {
         this.izlNum,
-        num,
+        kuCode,
         this.comboBox10_period.SelectedIndex,
         this.comboBox9_freq.SelectedIndex,
         0

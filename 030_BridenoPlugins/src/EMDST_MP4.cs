@@ -42,10 +42,10 @@ namespace Brideno.Plugins
 
             string fileName = path + StringExtentions.GetDateString(true) + "_" + Planshet.Name + ".dat";
 
-            int num = 0;
+            int priborNumber = 0;
             // If the instrument number does not parse, the header carries N=0.
-            int.TryParse(Planshet.PriborNumber.Default, out num);
-            string txt = "[PRIBOR]" + System.Environment.NewLine + "N=" + num + System.Environment.NewLine;
+            int.TryParse(Planshet.PriborNumber.Default, out priborNumber);
+            string txt = "[PRIBOR]" + System.Environment.NewLine + "N=" + priborNumber + System.Environment.NewLine;
             // The header is padded to exactly 16 characters, because only the first 16 bytes are
             // written below.
             while (txt.Length < 16)

@@ -49,7 +49,7 @@ namespace Brideno.Plugins
         /// </summary>
         public double GetIntSum(int p1, int p2)
         {
-            double num = 0.0;
+            double sum = 0.0;
             // Any out-of-range bound, or a null spectrum, gives 0 rather than an exception or a
             // partial sum. A spectrum shorter than 365 channels therefore reports Nc as 0.
             if (this.Spec != null)
@@ -65,14 +65,14 @@ namespace Brideno.Plugins
                                 // When p1 is not below p2 the loop does not run and the sum is 0.
                                 for (int i = p1; i < p2; i++)
                                 {
-                                    num += (double)this.Spec[i];
+                                    sum += (double)this.Spec[i];
                                 }
                             }
                         }
                     }
                 }
             }
-            return num;
+            return sum;
         }
         /// <summary>
         /// Конструктор

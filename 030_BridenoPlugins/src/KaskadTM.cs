@@ -30,7 +30,7 @@ namespace Brideno.Plugins
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override void Activate(string argument, Brideno.Registration.Planshet plt, Brideno.PriborConfig cfg)
 		{
-			int num = 0;
+			int startChArg = 0;
 			int startCh = 0;
 
 			base.ModuleName = HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(80064);
@@ -48,9 +48,9 @@ namespace Brideno.Plugins
 
 			if (base.ArgParams.ContainsKey(GetString(6450)))
 			{
-				if (int.TryParse(base.ArgParams[HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(6450)], out num))
+				if (int.TryParse(base.ArgParams[HZlmAJu0eW9aK2eoGZ5.HgT4hZun7n6SeBUDgAu.jauOneo4u95(6450)], out startChArg))
 				{
-					StartCh = num;
+					StartCh = startChArg;
 				}
 			}
 

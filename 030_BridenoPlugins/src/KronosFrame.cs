@@ -84,8 +84,8 @@ namespace Brideno.Plugins
             // Signed, unlike the other counter: 0xFFFF reads as -1.
             this.PS = binaryReader.ReadInt16();
             // Only exactly 1 sets the flag; 0, 2 or any other value reads as false.
-            ushort num = binaryReader.ReadUInt16();
-            this.Div = num == (ushort) 1;
+            ushort divValue = binaryReader.ReadUInt16();
+            this.Div = divValue == (ushort) 1;
             ushort userValue = binaryReader.ReadUInt16();
             this.User = userValue == (ushort) 1;
             this.Mode = binaryReader.ReadUInt16();

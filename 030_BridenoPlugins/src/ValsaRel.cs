@@ -115,7 +115,7 @@ namespace Brideno.Plugins
                 return;
 
             double FerroX = 0, FerroY = 0, FerroZ = 0;
-            bool flag = false;
+            bool hasFerro = false;
 
             // Fluxgates are optional; without all three they stay zero and orientation and azimuth
             // are not written.
@@ -126,7 +126,7 @@ namespace Brideno.Plugins
                 FerroX = chanels["ELM_INS_" + prefix + "FERROX"];
                 FerroY = chanels["ELM_INS_" + prefix + "FERROY"];
                 FerroZ = chanels["ELM_INS_" + prefix + "FERROZ"];
-                flag = true;
+                hasFerro = true;
             }
 
             InsData insData = new InsData()
@@ -153,7 +153,7 @@ namespace Brideno.Plugins
             Brideno.Utils.Set(chanels, "ELM_INS_" + prefix + "UGLMES", (double)result.Angles.Zenith);
             Brideno.Utils.Set(chanels, "ELM_INS_" + prefix + "UGLPRIB", (double)result.Angles.Vizir);
 
-            if (flag)
+            if (hasFerro)
             {
                 Brideno.Utils.Set(chanels, "ELM_INS_" + prefix + "ORIEN", result.FOrientation);
                 Brideno.Utils.Set(chanels, "ELM_INS_" + prefix + "AZHMES", (double)result.Angles.Azimuth);

@@ -21,18 +21,18 @@ namespace DramenoM
         {
             // ArgSize counts bytes; halving gives 16-bit words, so 2 gives 1 and 4 gives 2. Other
             // results add no argument text.
-            int arg_5 = this.ArgSize / 2;
-            int num = this.Adress;
+            int wordCount = this.ArgSize / 2;
+            int addressWord = this.Adress;
             // The word count is placed from bit 5 upward, so the address must fit in the low 5
             // bits (0..31) or the fields overlap. Example: address 3 with ArgSize 4 gives 3 | (2
             // << 5) = 67.
-            num |= (arg_5 << 5);
-            string text = (this.Code).ToString() + "/" + (num).ToString() + "/";
-            if (arg_5 == 0)
+            addressWord |= (wordCount << 5);
+            string text = (this.Code).ToString() + "/" + (addressWord).ToString() + "/";
+            if (wordCount == 0)
             {
                 text += (this.Val).ToString();
             }
-            if (arg_5 == 1)
+            if (wordCount == 1)
             {
                 // In the one-word form the low 16 bits go out swapped, followed by bits 16..23 as
                 // a separate byte.
@@ -41,7 +41,7 @@ namespace DramenoM
                 vV_LIS = LIS.Swap(vV_LIS);
                 text += (vV_LIS).ToString() + " " + (vV_HI).ToString();
             }
-            if (arg_5 == 2)
+            if (wordCount == 2)
             {
                 // In the two-word form the low word is written first, and each word is swapped on
                 // its own.
