@@ -81,14 +81,14 @@ namespace Brideno.Plugins
             double num = 0.0;
             if (!(val.GetValueOrDefault() == num & val.HasValue))
                 return;
-            double? nullable1 = this.GetVal(data, "k_akp_gmak");
-            double? val1 = this.GetVal(data, "k_akp_gmak_aku");
-            double? nullable2 = this.GetVal(data, "k_akp_gdak");
-            double? val2 = this.GetVal(data, "k_akp_gdak_aku");
-            double? nullable3 = this.GetVal(data, "k_akp_rmak");
-            if (!nullable1.HasValue || !nullable2.HasValue || (!nullable3.HasValue || !val1.HasValue) || !val2.HasValue)
+            double? monoGain = this.GetVal(data, "k_akp_gmak");
+            double? monoAutoChannel = this.GetVal(data, "k_akp_gmak_aku");
+            double? dipGain = this.GetVal(data, "k_akp_gdak");
+            double? dipAutoChannel = this.GetVal(data, "k_akp_gdak_aku");
+            double? receiveModeValue = this.GetVal(data, "k_akp_rmak");
+            if (!monoGain.HasValue || !dipGain.HasValue || (!receiveModeValue.HasValue || !monoAutoChannel.HasValue) || !dipAutoChannel.HasValue)
                 return;
-            val = val1;
+            val = monoAutoChannel;
             num = 0.0;
             // A nonzero auto channel means auto gain is on.
             this.MonoAuto = val.GetValueOrDefault() > num & val.HasValue;
@@ -98,30 +98,30 @@ namespace Brideno.Plugins
             this.SelectedMonoGain = this.GainItems.FirstOrDefault<AKP90XDSideControl.GainItem>((Func<AKP90XDSideControl.GainItem, bool>)(i =>
            {
                int code = i.Code;
-               double? nullable4 = nullable1;
-               double valueOrDefault = nullable4.GetValueOrDefault();
+               double? gain = monoGain;
+               double valueOrDefault = gain.GetValueOrDefault();
                int gainCode = (int)valueOrDefault;
-               return code == gainCode & nullable4.HasValue;
+               return code == gainCode & gain.HasValue;
            }));
             this.OnPropertyChanged("SelectedMonoGain");
-            val = val2;
+            val = dipAutoChannel;
             num = 0.0;
             this.DipAuto = val.GetValueOrDefault() > num & val.HasValue;
             this.OnPropertyChanged("DipAuto");
             this.SelectedDipGain = this.GainItems.FirstOrDefault<AKP90XDSideControl.GainItem>((Func<AKP90XDSideControl.GainItem, bool>)(i =>
            {
                int code = i.Code;
-               double? nullable5 = nullable2;
-               double valueOrDefault = nullable5.GetValueOrDefault();
+               double? gain = dipGain;
+               double valueOrDefault = gain.GetValueOrDefault();
                int gainCode = (int)valueOrDefault;
-               return code == gainCode & nullable5.HasValue;
+               return code == gainCode & gain.HasValue;
            }));
             this.OnPropertyChanged("SelectedDipGain");
             // If several modes share the value, the last one wins; no match keeps the previous
             // selection.
             foreach (KeyValuePair<string, int> receiveMode in this.ReceiveModes)
             {
-                if (receiveMode.Value == (int)nullable3.Value)
+                if (receiveMode.Value == (int)receiveModeValue.Value)
                 {
                     this.SelectedReceiveMode = receiveMode.Key;
                     this.OnPropertyChanged("SelectedReceiveMode");
