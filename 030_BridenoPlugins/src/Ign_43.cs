@@ -99,49 +99,49 @@ namespace Brideno.Plugins
     {
       // Each spectrum is read from 16 words. At 16 bits per word that gives 256 bits, which is
       // exactly 20×5 + 10×6 + 24×4.
-      Ign_43.Bits bits1 = new Ign_43.Bits(raw.DataB, offset, 16 + offset);
-      Ign_43.Bits bits2 = new Ign_43.Bits(raw.DataB, 16 + offset, 32 + offset);
-      int[] numArray1 = new int[this.SpecSize];
-      int[] numArray2 = new int[this.SpecSize];
-      float[] numArray3 = new float[this.SpecSize];
-      float[] numArray4 = new float[this.SpecSize];
+      Ign_43.Bits z30Bits = new Ign_43.Bits(raw.DataB, offset, 16 + offset);
+      Ign_43.Bits z60Bits = new Ign_43.Bits(raw.DataB, 16 + offset, 32 + offset);
+      int[] z30Source = new int[this.SpecSize];
+      int[] z60Source = new int[this.SpecSize];
+      float[] z30Spectrum = new float[this.SpecSize];
+      float[] z60Spectrum = new float[this.SpecSize];
       // The first 20 channels are 5-bit counts and are used as they are.
       for (int index = 0; index < 20; ++index)
       {
-        int val1 = bits1.GetVal(5);
-        int val2 = bits2.GetVal(5);
-        numArray1[index] = val1;
-        numArray2[index] = val2;
-        numArray3[index] = (float) val1;
-        numArray4[index] = (float) val2;
+        int z30Value = z30Bits.GetVal(5);
+        int z60Value = z60Bits.GetVal(5);
+        z30Source[index] = z30Value;
+        z60Source[index] = z60Value;
+        z30Spectrum[index] = (float) z30Value;
+        z60Spectrum[index] = (float) z60Value;
       }
       // Channels 20–29 are 6-bit values. The float copy is halved, so a raw 37 becomes 18.5.
       for (int index = 20; index < 30; ++index)
       {
-        int val1 = bits1.GetVal(6);
-        int val2 = bits2.GetVal(6);
-        numArray1[index] = val1;
-        numArray2[index] = val2;
-        numArray3[index] = (float) val1 / 2f;
-        numArray4[index] = (float) val2 / 2f;
+        int z30Value = z30Bits.GetVal(6);
+        int z60Value = z60Bits.GetVal(6);
+        z30Source[index] = z30Value;
+        z60Source[index] = z60Value;
+        z30Spectrum[index] = (float) z30Value / 2f;
+        z60Spectrum[index] = (float) z60Value / 2f;
       }
       // Channels 30–53 are 4-bit values. The float copy is quartered, so a raw 9 becomes 2.25. The
       // raw arrays keep the undivided codes.
       for (int index = 30; index < 54; ++index)
       {
-        int val2 = bits1.GetVal(4);
-        int val3 = bits2.GetVal(4);
-        numArray1[index] = val2;
-        numArray2[index] = val3;
-        numArray3[index] = (float) val2 / 4f;
-        numArray4[index] = (float) val3 / 4f;
+        int z30Value = z30Bits.GetVal(4);
+        int z60Value = z60Bits.GetVal(4);
+        z30Source[index] = z30Value;
+        z60Source[index] = z60Value;
+        z30Spectrum[index] = (float) z30Value / 4f;
+        z60Spectrum[index] = (float) z60Value / 4f;
       }
       IgnBase.z30z60 z30z60 = new IgnBase.z30z60()
       {
-        z30 = numArray3,
-        z60 = numArray4,
-        Z30Source = numArray1,
-        Z60Source = numArray2
+        z30 = z30Spectrum,
+        z60 = z60Spectrum,
+        Z30Source = z30Source,
+        Z60Source = z60Source
       };
       if (this.IGN43Comp == null)
         return z30z60;
