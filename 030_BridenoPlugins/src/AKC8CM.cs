@@ -46,7 +46,7 @@ namespace Brideno.Plugins
         public override void RegDataReceived(RegData raw)
         {
             base.RegDataReceived(raw);
-            ushort[] RealData = (ushort[])raw.DataB;
+            ushort[] RealData = raw.DataB;
             if (m_StatusCtrl != null)
                 m_StatusCtrl.SetValues(GetItems(RealData));
             var am = MakeNewDataB(raw, 6000);
