@@ -33,24 +33,24 @@ public class LimitedDoubleConverter : NormDoubleConverter
 		LimiterAttribute limiterAttribute = context.PropertyDescriptor.Attributes[typeof(LimiterAttribute)] as LimiterAttribute;
 		try
 		{
-			object obj = base.ConvertFrom(context, culture, value);
-			if (obj is double && limiterAttribute != null)
+			object converted = base.ConvertFrom(context, culture, value);
+			if (converted is double && limiterAttribute != null)
 			{
-				double doubleValue = (double)obj;
+				double doubleValue = (double)converted;
 				// The negated comparisons also catch NaN, since NaN >= Min is false. With UseMin
 				// set, a parsed NaN becomes Min; with only UseMax set, it becomes Max.
 				if (limiterAttribute.UseMin && !(doubleValue >= limiterAttribute.Min))
 				{
-					obj = limiterAttribute.Min;
+					converted = limiterAttribute.Min;
 				}
 				// Both checks test the original parsed value, so when UseMin and UseMax are both
 				// set and Min > Max, a value below Min ends up clamped to Max.
 				if (limiterAttribute.UseMax && !(doubleValue <= limiterAttribute.Max))
 				{
-					obj = limiterAttribute.Max;
+					converted = limiterAttribute.Max;
 				}
 			}
-			result = obj;
+			result = converted;
 		}
 		catch
 		{
@@ -91,23 +91,23 @@ public class LimitedInt32Converter : Int32Converter
 		// value, so invalid input never reaches the caller as an error.
 		try
 		{
-			object obj = base.ConvertFrom(context, culture, value);
-			if (obj is int && limiterAttribute != null)
+			object converted = base.ConvertFrom(context, culture, value);
+			if (converted is int && limiterAttribute != null)
 			{
-				int intValue = (int)obj;
+				int intValue = (int)converted;
 				if (limiterAttribute.UseMin && intValue < limiterAttribute.Min)
 				{
 					// Min and Max are cast to int, which truncates toward zero. With Min 1.5, the
 					// input 1 fails the check against 1.5 and is then stored as 1, still below the
 					// declared limit.
-					obj = (int)limiterAttribute.Min;
+					converted = (int)limiterAttribute.Min;
 				}
 				if (limiterAttribute.UseMax && intValue > limiterAttribute.Max)
 				{
-					obj = (int)limiterAttribute.Max;
+					converted = (int)limiterAttribute.Max;
 				}
 			}
-			result = obj;
+			result = converted;
 		}
 		catch
 		{
@@ -144,8 +144,8 @@ public class NormDecimalConverter : DecimalConverter
 			// Rounding to Count places happens only for display as a string. Math.Round uses
 			// banker's rounding here, so 2.345 with Count 2 shows as 2.34. ToString ignores the
 			// culture argument and formats with the current thread culture.
-			decimal num = Math.Round((decimal)value, decimalPiecesAttribute.Count);
-			return num.ToString();
+			decimal rounded = Math.Round((decimal)value, decimalPiecesAttribute.Count);
+			return rounded.ToString();
 		}
 		return base.ConvertTo(context, culture, value, destinationType);
 	}
@@ -199,8 +199,8 @@ public class NormDoubleConverter : DoubleConverter
 		{
 			// Math.Round throws ArgumentOutOfRangeException when Count is outside 0..15 for
 			// double; for decimal, the limit is 0..28.
-			double num = Math.Round((double)value, decimalPiecesAttribute.Count);
-			return num.ToString();
+			double rounded = Math.Round((double)value, decimalPiecesAttribute.Count);
+			return rounded.ToString();
 		}
 		return base.ConvertTo(context, culture, value, destinationType);
 	}
