@@ -25,10 +25,10 @@ public abstract partial class TestActions
         {
             RegData regData = (RegData)ReadRegRecord(fileStream);
             ushort[] dataB = regData.DataB;
-            ushort num = (ushort)(dataB[0] & 0xFF);
+            ushort lowByte = (ushort)(dataB[0] & 0xFF);
             ushort num2 = 0;
             // Even low bytes of the first word map to 785, odd ones to 1280.
-            num2 = ((num % 2 == 0) ? ((ushort)785) : ((ushort)1280));
+            num2 = ((lowByte % 2 == 0) ? ((ushort)785) : ((ushort)1280));
             ushort value = dataB[3];
         }
     }
@@ -47,25 +47,25 @@ public abstract partial class TestActions
         // separately as a header before the record loop.
         fileStream.Seek(512L, SeekOrigin.Begin);
         byte[] bytes = binaryReader.ReadBytes(512);
-        BinaryReader binaryReader2 = new BinaryReader(new MemoryStream(bytes));
+        BinaryReader headerReader = new BinaryReader(new MemoryStream(bytes));
         // Fields before offset 165 of the header block are not read; the reads that follow must
         // keep this exact order and sizes to stay aligned.
-        binaryReader2.BaseStream.Seek(165L, SeekOrigin.Begin);
-        binaryReader2.ReadUInt16();
-        binaryReader2.ReadUInt16();
-        binaryReader2.ReadUInt16();
-        binaryReader2.ReadSingle();
-        binaryReader2.ReadSingle();
+        headerReader.BaseStream.Seek(165L, SeekOrigin.Begin);
+        headerReader.ReadUInt16();
+        headerReader.ReadUInt16();
+        headerReader.ReadUInt16();
+        headerReader.ReadSingle();
+        headerReader.ReadSingle();
         // Only the first ten slots are filled: five floats, one skipped ushort, then five more.
         float[] array = new float[15];
         for (int i = 0; i < 5; i++)
         {
-            array[i] = binaryReader2.ReadSingle();
+            array[i] = headerReader.ReadSingle();
         }
-        binaryReader2.ReadUInt16();
+        headerReader.ReadUInt16();
         for (int i = 0; i < 5; i++)
         {
-            array[i + 5] = binaryReader2.ReadSingle();
+            array[i + 5] = headerReader.ReadSingle();
         }
         // Each record is three floats, a ushort, 16 ushorts and 129 ushorts, 288 bytes in all; a
         // truncated last record makes BinaryReader throw EndOfStreamException.
@@ -91,20 +91,20 @@ public abstract partial class TestActions
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static void SaveHeaderFile()
     {
-        OpenFileDialog openFileDialog = new OpenFileDialog();
-        OpenFileDialog openFileDialog2 = new OpenFileDialog();
-        if (openFileDialog.ShowDialog() != DialogResult.OK)
+        OpenFileDialog outputDialog = new OpenFileDialog();
+        OpenFileDialog sourceDialog = new OpenFileDialog();
+        if (outputDialog.ShowDialog() != DialogResult.OK)
         {
             return;
         }
-        if (openFileDialog2.ShowDialog() != DialogResult.OK)
+        if (sourceDialog.ShowDialog() != DialogResult.OK)
         {
             return;
         }
         // The second dialog selects the source for the header; the first selects the output file,
         // which is overwritten.
-        HrzHeader hrzHeader = new HrzHeader(openFileDialog2.FileName);
-        FileStream fileStream = new FileStream(openFileDialog.FileName, FileMode.Create);
+        HrzHeader hrzHeader = new HrzHeader(sourceDialog.FileName);
+        FileStream fileStream = new FileStream(outputDialog.FileName, FileMode.Create);
         byte[] array = (byte[])ToByteArray(hrzHeader);
         fileStream.Seek(0L, SeekOrigin.Begin);
         fileStream.Write(array, 0, array.Length);
@@ -135,49 +135,49 @@ public abstract partial class TestActions
         // The session is created before the file dialog, so cancelling returns without reaching
         // the finally block and leaves it undestroyed.
         dataProcessor.Create(1000, Path.GetTempFileName());
-        OpenFileDialog openFileDialog2 = new OpenFileDialog();
+        OpenFileDialog openFileDialog = new OpenFileDialog();
         
-        if (openFileDialog2.ShowDialog() != DialogResult.OK)
+        if (openFileDialog.ShowDialog() != DialogResult.OK)
         {
             return;
         }   
         MSExcel mSExcel = new MSExcel();
-        mSExcel.Open(openFileDialog2.FileName);
+        mSExcel.Open(openFileDialog.FileName);
         try
         {
             mSExcel.SelectSheet(1);
             // Spreadsheet rows are read from index 34 onward; the first row with an empty cell or
             // an unparsable number ends the import, and later rows are ignored.
-            for (int num = 34; ; num++)
+            for (int row = 34; ; row++)
             {
-                string text = (string)mSExcel[0, num];
-                if (text == null)
+                string serialText = (string)mSExcel[0, row];
+                if (serialText == null)
                 {
                     break;
                 }
-                string text2 = (string)mSExcel[1, num];
-                if (text2 == null)
+                string pressureText = (string)mSExcel[1, row];
+                if (pressureText == null)
                 {
                     break;
                 }
-                string text3 = (string)mSExcel[2, num];
-                if (text3 == null)
+                string temperatureText = (string)mSExcel[2, row];
+                if (temperatureText == null)
                 {
                     break;
                 }
                 // NormalizeDecimal is applied before parsing so the value can be read under the
                 // current culture's decimal separator.
-                if (!decimal.TryParse((string)NormalizeDecimal(text), out var serialNumber))
+                if (!decimal.TryParse((string)NormalizeDecimal(serialText), out var serialNumber))
                 {
                     break;
                 }
                 
-                if (!double.TryParse((string)NormalizeDecimal(text2), out var psi))
+                if (!double.TryParse((string)NormalizeDecimal(pressureText), out var psi))
                 {
                     break;
                 }
 
-                if (!double.TryParse((string)NormalizeDecimal(text3), out var celsio))
+                if (!double.TryParse((string)NormalizeDecimal(temperatureText), out var celsio))
                 {
                     break;
                 }
@@ -225,14 +225,14 @@ public abstract partial class TestActions
             }
             stringBuilder.AppendLine();
             stringBuilder.AppendLine();
-            StringBuilder stringBuilder2 = new StringBuilder();
+            StringBuilder timeDepthBuilder = new StringBuilder();
             RegData regData;
             while (fileStream.Position < fileStream.Length)
             {
                 regData = (RegData)ReadRegRecord(fileStream);
                 // Time and depth go to a separate file; the depth's comma is replaced with a dot
                 // so the text does not depend on the culture's decimal separator.
-                stringBuilder2.AppendFormat(Resources2.Strings.FqYXV7RdmY(47702), regData.Time.ToLongTimeString(), GetRegDataTime(regData).ToShortDateString(), regData.Depth_M.ToString().Replace(',', '.'));
+                timeDepthBuilder.AppendFormat(Resources2.Strings.FqYXV7RdmY(47702), regData.Time.ToLongTimeString(), GetRegDataTime(regData).ToShortDateString(), regData.Depth_M.ToString().Replace(',', '.'));
                 stringBuilder.AppendFormat(Resources2.Strings.FqYXV7RdmY(47738), ReadRegDepth(regData).ToString());
                 for (int k = 0; k < 16; k++)
                 {
@@ -249,7 +249,7 @@ public abstract partial class TestActions
             }
             // Both outputs are written beside the source file with extra suffixes, replacing any
             // earlier dump.
-            File.WriteAllText(openFileDialog.FileName + Resources2.Strings.FqYXV7RdmY(47752), stringBuilder2.ToString());
+            File.WriteAllText(openFileDialog.FileName + Resources2.Strings.FqYXV7RdmY(47752), timeDepthBuilder.ToString());
             File.WriteAllText(openFileDialog.FileName + ".txt", stringBuilder.ToString());
         }
     }
@@ -261,16 +261,16 @@ public abstract partial class TestActions
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static double ExtractLowBits(double a)
     {
-        int num = 0;
+        int inverted = 0;
         // The cast truncates toward zero, so 5.9 becomes 5 and -1.5 becomes -1.
-        int num2 = (int)a;
+        int intPart = (int)a;
         for (int i = 0; i < 4; i++)
         {
-            if (((num2 >> i) & 1) == 0)
+            if (((intPart >> i) & 1) == 0)
             {
-                num |= 1 << i;
+                inverted |= 1 << i;
             }
         }
-        return num;
+        return inverted;
     }
 }
