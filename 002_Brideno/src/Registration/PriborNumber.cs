@@ -27,10 +27,10 @@ namespace Brideno.Registration
 
         /// <summary>
         /// Looks in the constants file named after the source for an entry whose number matches,
-        /// ignoring case. Returns null when the file is missing or no entry matches; a null num
+        /// ignoring case. Returns null when the file is missing or no entry matches; a null number
         /// throws.
         /// </summary>
-        private DateTime? SearchDate(string source, string num)
+        private DateTime? SearchDate(string source, string number)
         {
             string fPath = RegPaths.ConstPath + source + ".xml";
             if (File.Exists(fPath))
@@ -38,7 +38,7 @@ namespace Brideno.Registration
                 ConstantsCollection col = ConstantsCollection.FromFile(fPath);
                 foreach (var con in col.Collection)
                 {
-                    if (con.Number.ToLower() == num.ToLower())
+                    if (con.Number.ToLower() == number.ToLower())
                     {
                         return con.Date;
                     }
@@ -57,9 +57,9 @@ namespace Brideno.Registration
         {
             // Each key is a source name and each value is its number, so every pair also triggers
             // a date lookup.
-            foreach (var num in numbers.Keys)
+            foreach (var source in numbers.Keys)
             {
-                this.SetNumber(num, numbers[num]);
+                this.SetNumber(source, numbers[source]);
             }
         }
         public void SetNumber(string source, string num)
