@@ -46,22 +46,22 @@ namespace Brideno
 			object[] customAttributes = value.GetType().GetCustomAttributes(true);
 			for (int i = 0; i < customAttributes.Length; i++)
 			{
-				object obj = customAttributes[i];
+				object customAttribute = customAttributes[i];
 				// Each ColumnsNamesAttribute on the list type adds one header row ahead of the
 				// items, naming the two columns.
-				if (obj is ColumnsNamesAttribute)
+				if (customAttribute is ColumnsNamesAttribute)
 				{
-					ColumnsNamesAttribute columnsNamesAttribute = obj as ColumnsNamesAttribute;
+					ColumnsNamesAttribute columnsNamesAttribute = customAttribute as ColumnsNamesAttribute;
 					list.Add(new HeaderArrayConverter.HeaderPropertyDescriptor("(" + columnsNamesAttribute.Name, ")" + columnsNamesAttribute.ValueName));
 				}
 			}
-			int num = 0;
-			while (num < items.Count)
+			int itemIndex = 0;
+			while (itemIndex < items.Count)
 			{
 				// Each item's ToString() becomes its row label; duplicate labels still give
 				// separate rows because the index identifies the item.
-				list.Add(new ItemsListArrayConvertor.ItemIndexPropertyDescriptor(value.GetType(), items[num].GetType(), items[num].ToString(), num));
-				num++;
+				list.Add(new ItemsListArrayConvertor.ItemIndexPropertyDescriptor(value.GetType(), items[itemIndex].GetType(), items[itemIndex].ToString(), itemIndex));
+				itemIndex++;
 			}
 			return new PropertyDescriptorCollection(list.ToArray());
 		}

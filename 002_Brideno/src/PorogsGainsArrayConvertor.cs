@@ -19,8 +19,8 @@ namespace Brideno
 		public override System.ComponentModel.PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
 			PropertyDescriptor[] propertyDescriptorArray;
-			int num;
-			string str;
+			int elementIndex;
+			string itemName;
 			if (!(value is float[]))
 			{
 				propertyDescriptorArray = new PropertyDescriptor[0];
@@ -28,23 +28,23 @@ namespace Brideno
 			else
 			{
 				propertyDescriptorArray = new PropertyDescriptor[((float[])value).Length];
-				num = 0;
-				while (num < propertyDescriptorArray.Length)
+				elementIndex = 0;
+				while (elementIndex < propertyDescriptorArray.Length)
 				{
 					// Only an array of exactly 3 items gets gain names ("1".."3"); any other
 					// length uses threshold names, which throw past 6 items.
 					if (propertyDescriptorArray.Length != 3)
 					{
-						str = this.GetPorogName(num);
+						itemName = this.GetPorogName(elementIndex);
 					}
 					else
 					{
-						str = this.GetGainName(num);
+						itemName = this.GetGainName(elementIndex);
 					}
 					// Each descriptor keeps its element index, so names only label items and never
 					// decide which slot is read or written.
-					propertyDescriptorArray[num] = new PorogsGainsArrayConvertor.ArrayItemPropertyDescriptor(typeof(float[]), typeof(string), str, num);
-					num++;
+					propertyDescriptorArray[elementIndex] = new PorogsGainsArrayConvertor.ArrayItemPropertyDescriptor(typeof(float[]), typeof(string), itemName, elementIndex);
+					elementIndex++;
 				}
 			}
 			return new PropertyDescriptorCollection(propertyDescriptorArray);
@@ -105,7 +105,7 @@ namespace Brideno
 
 		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, System.Type destinationType)
 		{
-			string str;
+			string joined;
 			if (!(value is Array))
 			{
 				return base.ConvertTo(context, culture, value, destinationType);
@@ -122,7 +122,7 @@ namespace Brideno
 			{
 				// Each float is followed by a space, so { 1.5, 2 } becomes "1.5 2 " with a
 				// trailing space; an empty array gives "".
-				str = "";
+				joined = "";
 				IEnumerator enumerator = ((Array)value).GetEnumerator();
 				try
 				{
@@ -131,7 +131,7 @@ namespace Brideno
 						object current = enumerator.Current;
 						if (current is float)
 						{
-							str = str + ((float)current).ToString() + " ";
+							joined = joined + ((float)current).ToString() + " ";
 						}
 					}
 				}
@@ -143,7 +143,7 @@ namespace Brideno
 						disposable.Dispose();
 					}
 				}
-				return str;
+				return joined;
 			}
 		}
 
