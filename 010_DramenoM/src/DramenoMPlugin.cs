@@ -102,7 +102,7 @@ namespace DramenoM
         /// The Р-02 layout is a 2-byte checksum, then blocks of date + floats. RATE is stored only
         /// when both of its dates are valid, and DIAM only when its own date is valid.
         /// </summary>
-        void SetConstRAS02(byte[] clbBuf, string num)
+        void SetConstRAS02(byte[] clbBuf, string toolNumber)
         {
             string pref = "Кедр-М-Р-02";
             MemoryStream ms = new MemoryStream(clbBuf);
@@ -118,7 +118,7 @@ namespace DramenoM
             Single rdown_0 = br.ReadSingle();
             Single rdown_1 = br.ReadSingle();
 
-            if (dt != null && dt1 != null) SetConsts(pref, num, "Р02 - RATE", 
+            if (dt != null && dt1 != null) SetConsts(pref, toolNumber, "Р02 - RATE", 
                 new string[] { "rup_0", "rup_1", "rdown_0", "rdown_1" },
                 new double[] { rup_0, rup_1, rdown_0, rdown_1 });
 
@@ -127,7 +127,7 @@ namespace DramenoM
             Single d1 = br.ReadSingle();
             Single d2 = br.ReadSingle();
 
-            if (dt != null) SetConsts(pref, num, "Р02 - DIAM",
+            if (dt != null) SetConsts(pref, toolNumber, "Р02 - DIAM",
                 new string[] { "diam_0", "diam_1", "diam_2" },
                 new double[] { d0, d1, d2 });
         }
@@ -138,7 +138,7 @@ namespace DramenoM
         /// Dates are read only to keep the alignment and are not checked here. 23 floats are
         /// skipped before the trailing checksum.
         /// </summary>
-        void SetConstGKT(byte[] clbBuf, string num) 
+        void SetConstGKT(byte[] clbBuf, string toolNumber) 
         {
 
             string pref = "Кедр-М-ГКТ";
@@ -207,20 +207,20 @@ namespace DramenoM
 
             Int16 crc2 = br.ReadInt16();
 
-            SetConsts(pref, num, "GK", new string[] { "gk_k1" }, new double[] {gk_k1});
+            SetConsts(pref, toolNumber, "GK", new string[] { "gk_k1" }, new double[] {gk_k1});
             // Of the 15 pressure floats, indices 4, 9 and 14 are not stored. A0..A3 take 0..3,
             // B0..B3 take 5..8 and C0..C3 take 10..13.
-            SetConsts(pref, num, "PRESS", new string[] { "A0", "A1", "A2", "A3", "B0", "B1", "B2", "B3", "C0", "C1", "C2", "C3" }, 
+            SetConsts(pref, toolNumber, "PRESS", new string[] { "A0", "A1", "A2", "A3", "B0", "B1", "B2", "B3", "C0", "C1", "C2", "C3" }, 
                 new double[] { press0, press1, press2, press3, press5, press6, press7, press8, press10, press11, press12, press13 });
-            SetConsts(pref, num, "HYDR", new string[] { "h0", "h1", "h2" }, new double[] {h0,h1,h2});
-            SetConsts(pref, num, "TEXT", new string[] { "t0", "t1", "t2" }, new double[] {t0,t1,t2});
-            SetConsts(pref, num, "STI1", new string[] { "std10", "std11", "std12" }, new double[] { std10, std11, std12 });
-            SetConsts(pref, num, "STI2", new string[] { "std20", "std21", "std22" }, new double[] { std20, std21, std22 });
-            SetConsts(pref, num, "RES", new string[] { "r0", "r1", "r2" }, new double[] { r0, r1, r2 });
+            SetConsts(pref, toolNumber, "HYDR", new string[] { "h0", "h1", "h2" }, new double[] {h0,h1,h2});
+            SetConsts(pref, toolNumber, "TEXT", new string[] { "t0", "t1", "t2" }, new double[] {t0,t1,t2});
+            SetConsts(pref, toolNumber, "STI1", new string[] { "std10", "std11", "std12" }, new double[] { std10, std11, std12 });
+            SetConsts(pref, toolNumber, "STI2", new string[] { "std20", "std21", "std22" }, new double[] { std20, std21, std22 });
+            SetConsts(pref, toolNumber, "RES", new string[] { "r0", "r1", "r2" }, new double[] { r0, r1, r2 });
             // ZEN and ROT receive identical axis constants, and the ChannelsCalculated calculation
             // reads only ZEN.
-            SetConsts(pref, num, "ZEN", new string[] { "gx0", "gx1", "gy0", "gy1", "gz0", "gz1" }, new double[] { zgx0, zgx1, zgy0, zgy1, zgz0, zgz1 });
-            SetConsts(pref, num, "ROT", new string[] { "gx0", "gx1", "gy0", "gy1", "gz0", "gz1" }, new double[] { zgx0, zgx1, zgy0, zgy1, zgz0, zgz1 });
+            SetConsts(pref, toolNumber, "ZEN", new string[] { "gx0", "gx1", "gy0", "gy1", "gz0", "gz1" }, new double[] { zgx0, zgx1, zgy0, zgy1, zgz0, zgz1 });
+            SetConsts(pref, toolNumber, "ROT", new string[] { "gx0", "gx1", "gy0", "gy1", "gz0", "gz1" }, new double[] { zgx0, zgx1, zgy0, zgy1, zgz0, zgz1 });
             
         }
 
@@ -291,9 +291,9 @@ namespace DramenoM
             }
             PrevCounter = cr;
         }
-        void SetStationStatus(string str)
+        void SetStationStatus(string status)
         {
-            if (DramenoMControl != null) DramenoMControl.SetStationStatus(str);
+            if (DramenoMControl != null) DramenoMControl.SetStationStatus(status);
         }
 
         NoiseStayLasWriter NoiseStayLasWriter = new NoiseStayLasWriter();
@@ -309,14 +309,14 @@ namespace DramenoM
         /// </summary>
         void SetNoiseStayData(RegistredData data)
         {
-            string str = "";
+            string statusText = "";
             if (data.DepthCM == PrevStayDepth)
             {
                 
                 double dt = (data.Time - LastMoveTime).TotalSeconds;
                 if (dt > StableTimeS)
                 {
-                    str += $"Запись ({(int)(dt - StableTimeS)} сек)\r\n";
+                    statusText += $"Запись ({(int)(dt - StableTimeS)} сек)\r\n";
                     if (data.FloatArray.ContainsKey("SPF1") && data.FloatArray.ContainsKey("SPF2"))
                     {
                         var spf1 = data.FloatArray["SPF1"];
@@ -327,20 +327,20 @@ namespace DramenoM
                     }
                 }
 
-                else str += "Стабилизация...\r\n";
+                else statusText += "Стабилизация...\r\n";
             }
             else
             {
-                str += "Движение...\r\n";
+                statusText += "Движение...\r\n";
                 this.NoiseStayLasWriter.Move();
                 LastMoveTime = data.Time;
             }
             PrevStayDepth = data.DepthCM;
 
-            str += "Записано точек: " + this.NoiseStayLasWriter.Count;
+            statusText += "Записано точек: " + this.NoiseStayLasWriter.Count;
 
 
-            SetStationStatus(str);
+            SetStationStatus(statusText);
         }
 
         bool Recording = false;
