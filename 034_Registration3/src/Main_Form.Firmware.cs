@@ -27,10 +27,10 @@ namespace Registration3
                     ofd.Filter = Resources2.Strings.FqYXV7RdmY(20268);
                     // The last chosen file is preselected only if it still exists; otherwise the
                     // dialog opens in the application folder.
-                    string str = GetUserSetting(Resources2.Strings.FqYXV7RdmY(20318)) as string;
-                    if (str != null && File.Exists(str))
+                    string lastPath = GetUserSetting(Resources2.Strings.FqYXV7RdmY(20318)) as string;
+                    if (lastPath != null && File.Exists(lastPath))
                     {
-                        ofd.FileName = str;
+                        ofd.FileName = lastPath;
                     }
                     else
                     {
@@ -76,56 +76,56 @@ namespace Registration3
         {
             if (Registrator.CurrentConnected && Registrator.Current is HorizRegistrator)
             {
-                bool flag = Brideno.Progress.Show(Resources2.Strings.FqYXV7RdmY(20596), false);
+                bool progressShown = Brideno.Progress.Show(Resources2.Strings.FqYXV7RdmY(20596), false);
                 try
                 {
                     HorizRegistrator horizRegistrator = Registrator.Current as HorizRegistrator;
                     decimal version = horizRegistrator.GetCurentFirmwareVer();
                     UpdateLoader updateLoader = new UpdateLoader(Resources2.Strings.FqYXV7RdmY(20638));
-                    decimal num = 0m;
-                    int b2 = 0;
-                    string text = "";
+                    decimal offeredVersion = 0m;
+                    int regSN = 0;
+                    string sdCardId = "";
                     if (horizRegistrator.CurrentModuleState != null && horizRegistrator.CurrentModuleState.Calibrations != null)
                     {
-                        b2 = horizRegistrator.CurrentModuleState.Calibrations.RegSN;
-                        text = horizRegistrator.CurrentModuleState.Calibrations.SDCardID;
+                        regSN = horizRegistrator.CurrentModuleState.Calibrations.RegSN;
+                        sdCardId = horizRegistrator.CurrentModuleState.Calibrations.SDCardID;
                     }
                     // A firmware number of 255 stops the update before the update service is asked
                     // for anything.
-                    if (b2 == 255)
+                    if (regSN == 255)
                     {
                         throw new Exception(Resources2.Strings.FqYXV7RdmY(20674));
                     }
                     // CurrentModuleState is read here without the null check made just above, so a
                     // connected device with no module state throws and the error box reports it.
-                    string firmwarePath = horizRegistrator.CurrentModuleState.Calibrations.IsAR150 ? updateLoader.GetHorizFirmware150(version, b2, text, out num) : updateLoader.GetHorizFirmware(version, b2, text, out num);
+                    string firmwarePath = horizRegistrator.CurrentModuleState.Calibrations.IsAR150 ? updateLoader.GetHorizFirmware150(version, regSN, sdCardId, out offeredVersion) : updateLoader.GetHorizFirmware(version, regSN, sdCardId, out offeredVersion);
                     // The service must return both a firmware path and a positive version; a zero
                     // version counts as nothing found even when a path came back.
-                    if (firmwarePath == null || !(num > 0m))
+                    if (firmwarePath == null || !(offeredVersion > 0m))
                     {
                         throw new Exception(Resources2.Strings.FqYXV7RdmY(21074));
                     }
                     // The progress window is closed before the questions below so it does not sit
                     // over the message boxes.
-                    if (flag)
+                    if (progressShown)
                     {
                         Brideno.Progress.Close();
                     }
                     // When the offered version is not newer than the device's, for example 2.1
                     // offered to a device at 2.1, the operator must confirm; declining leaves the
                     // device untouched.
-                    if (num <= version && !ShowQuestionMessageBox(Resources2.Strings.FqYXV7RdmY(20758), Resources2.Strings.FqYXV7RdmY(19598), false))
+                    if (offeredVersion <= version && !ShowQuestionMessageBox(Resources2.Strings.FqYXV7RdmY(20758), Resources2.Strings.FqYXV7RdmY(19598), false))
                     {
                         return;
                     }
-                    string confirmText = Resources2.Strings.FqYXV7RdmY(20868) + version.ToString() + Resources2.Strings.FqYXV7RdmY(20948) + num.ToString() + Resources2.Strings.FqYXV7RdmY(20992);
+                    string confirmText = Resources2.Strings.FqYXV7RdmY(20868) + version.ToString() + Resources2.Strings.FqYXV7RdmY(20948) + offeredVersion.ToString() + Resources2.Strings.FqYXV7RdmY(20992);
                     if (!ShowQuestionMessageBox(confirmText.Replace(Resources2.Strings.FqYXV7RdmY(21044), Resources2.Strings.FqYXV7RdmY(10376)), Resources2.Strings.FqYXV7RdmY(21050), false))
                     {
                         return;
                     }
                     // The progress window is shown again only for the load itself, after the
                     // operator has agreed.
-                    flag = Brideno.Progress.Show(Resources2.Strings.FqYXV7RdmY(20596), false);
+                    progressShown = Brideno.Progress.Show(Resources2.Strings.FqYXV7RdmY(20596), false);
                     LoadFirmware(horizRegistrator, firmwarePath);
                     // The pause gives the controller time after loading before its state is read
                     // back for the report below.
@@ -136,9 +136,9 @@ namespace Registration3
                     {
                         updateLoader.SaveHorizUpdateStat(version, horizRegistrator.GetCurentFirmwareVer(), horizRegistrator.CurrentModuleState.Calibrations.RegSN, horizRegistrator.CurrentModuleState.Calibrations.SDCardID);
                     }
-                    // Progress is closed here and again in finally; flag is not cleared, so Close
+                    // Progress is closed here and again in finally; progressShown is not cleared, so Close
                     // can run twice on one path.
-                    if (flag)
+                    if (progressShown)
                     {
                         Brideno.Progress.Close();
                     }
@@ -147,7 +147,7 @@ namespace Registration3
                 }
                 catch (Exception ex)
                 {
-                    if (flag)
+                    if (progressShown)
                     {
                         Brideno.Progress.Close();
                     }
@@ -156,7 +156,7 @@ namespace Registration3
                 }
                 finally
                 {
-                    if (flag)
+                    if (progressShown)
                     {
                         Brideno.Progress.Close();
                     }
