@@ -279,9 +279,9 @@ namespace Brideno.Registration
                         // Each 16-bit word becomes one sample, reinterpreted as signed. For
                         // example, 0xFFFF decodes to -1. Channels beyond DataB are skipped, which
                         // leaves zeros.
-                        var num = WaveStartChannel + index - 1;
-                        if (num < rd.DataB.Length)
-                            destinationArray[index] = (short)rd.DataB[num];
+                        var channelIndex = WaveStartChannel + index - 1;
+                        if (channelIndex < rd.DataB.Length)
+                            destinationArray[index] = (short)rd.DataB[channelIndex];
                     }
                     break;
                 case ArrayValueType.FourBytesLoHi:
@@ -295,9 +295,9 @@ namespace Brideno.Registration
                     var binaryWriter = new BinaryWriter(memoryStream);
                     for (var index = 0; index < WaveLengthChannel; ++index)
                     {
-                        var num = WaveStartChannel + index - 1;
-                        if (num < rd.DataB.Length)
-                            binaryWriter.Write(rd.DataB[num]);
+                        var channelIndex = WaveStartChannel + index - 1;
+                        if (channelIndex < rd.DataB.Length)
+                            binaryWriter.Write(rd.DataB[channelIndex]);
                     }
                     memoryStream.Position = 0L;
                     for (var index = 0; index < WaveSize; ++index)
@@ -352,9 +352,9 @@ namespace Brideno.Registration
                     var binaryWriter = new BinaryWriter(memoryStream);
                     for (var index = 0; index < WaveLengthChannel; ++index)
                     {
-                        var num = WaveStartChannel + index - 1;
-                        if (num < rd.DataB.Length)
-                            binaryWriter.Write(rd.DataB[num]);
+                        var channelIndex = WaveStartChannel + index - 1;
+                        if (channelIndex < rd.DataB.Length)
+                            binaryWriter.Write(rd.DataB[channelIndex]);
                     }
                     memoryStream.Position = 0L;
                     for (var index = 0; index < WaveSize; ++index)
@@ -364,8 +364,8 @@ namespace Brideno.Registration
                             // Each pair of words is read as an IEEE float and scaled by 100 before
                             // truncation. For example, 1.237 becomes 123, so two decimal places of
                             // precision are kept as integers.
-                            var num = binaryReader.ReadSingle() * 100f;
-                            destinationArray[index] = (int)num;
+                            var scaled = binaryReader.ReadSingle() * 100f;
+                            destinationArray[index] = (int)scaled;
                         }
                     }
                     break;
@@ -380,10 +380,10 @@ namespace Brideno.Registration
                     var bits = new List<int>();
                     for (var index = 0; index < WaveLengthChannel; ++index)
                     {
-                        var num = WaveStartChannel + index - 1;
-                        if (num >= rd.DataB.Length)
+                        var channelIndex = WaveStartChannel + index - 1;
+                        if (channelIndex >= rd.DataB.Length)
                             continue;
-                        var data = rd.DataB[num];
+                        var data = rd.DataB[channelIndex];
                         for (var bit = 0; bit < 16; ++bit)
                             bits.Add(data >> (15 - bit) & 1);
                     }
