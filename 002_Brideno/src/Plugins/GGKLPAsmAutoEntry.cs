@@ -30,7 +30,7 @@ namespace Brideno.Plugins
 
             int len;
             ushort[] data = raw.DataB;
-            int num;
+            int repeatCount;
             // The low byte of the first word selects how strongly the spectrum was compressed.
             // Mode 2 frames are already full length and are left as they are.
             int mode = data[StartWord] & 255;
@@ -39,14 +39,14 @@ namespace Brideno.Plugins
             switch (mode)
             {
                 case 0:
-                    num = 4;
+                    repeatCount = 4;
                     break;
                 case 1:
-                    num = 2;
+                    repeatCount = 2;
                     break;
                 case 2:
                 default:
-                    num = 1;
+                    repeatCount = 1;
                     break;
             }
 
@@ -54,24 +54,24 @@ namespace Brideno.Plugins
 
             // Frames too short to hold the 11-word header and the compressed block pass through
             // unchanged.
-            if (data.Length >= StartWord + len + 512 / num)
+            if (data.Length >= StartWord + len + 512 / repeatCount)
             {
-                ushort[] array = new ushort[512];
+                ushort[] expanded = new ushort[512];
 
-                // Each stored sample is repeated num times to rebuild 512 samples. Mode 0 expands
+                // Each stored sample is repeated repeatCount times to rebuild 512 samples. Mode 0 expands
                 // 128 samples by 4, and mode 1 expands 256 samples by 2.
-                for (int j = 0; j < 512 / num; j++)
+                for (int j = 0; j < 512 / repeatCount; j++)
                 {
-                    for (int k = 0; k < num; k++)
+                    for (int k = 0; k < repeatCount; k++)
                     {
-                        array[j * num + k] = data[StartWord + len + j];
+                        expanded[j * repeatCount + k] = data[StartWord + len + j];
                     }
                 }
 
                 ushort[] result;
-                // The frame grows by 512 - 512/num words. Mode 0 adds 384 words, and mode 1 adds
+                // The frame grows by 512 - 512/repeatCount words. Mode 0 adds 384 words, and mode 1 adds
                 // 256.
-                result = new ushort[data.Length + (array.Length - 512 / num)];
+                result = new ushort[data.Length + (expanded.Length - 512 / repeatCount)];
 
                 if (mode != 0 && mode != 1) return;
                  
@@ -79,12 +79,12 @@ namespace Brideno.Plugins
                     result[l] = data[l]; 
                 
                 for (int m = 0; m < 512; m++)
-                    result[StartWord + len + m] = array[m]; 
+                    result[StartWord + len + m] = expanded[m]; 
                 
                 // Words after the compressed block move forward by the same growth, so their
                 // relative order is kept.
-                for (int n = StartWord + len + 512 / num; n < data.Length; n++)
-                    result[n - (512 / num - 512)] = data[n];
+                for (int n = StartWord + len + 512 / repeatCount; n < data.Length; n++)
+                    result[n - (512 / repeatCount - 512)] = data[n];
 
                 raw.DataB = result;
                 return;

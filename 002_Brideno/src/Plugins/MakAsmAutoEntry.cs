@@ -31,20 +31,20 @@ namespace Brideno.Plugins
             // Each wave takes half of the frame words left after the start word and the 2-word
             // prefix, rounded up. For example, 600 words with RealStartWord 0 gives (600-2+1)/2 =
             // 299.
-            int num = (FullFrameSize - RealStartWord - 2 + 1) / 2;
+            int waveLength = (FullFrameSize - RealStartWord - 2 + 1) / 2;
 
             // The result is clamped to the range 2..FullWaveSize.
-            if (num <= 0)
+            if (waveLength <= 0)
             {
-                num = 2;
+                waveLength = 2;
             }
 
-            if (num > FullWaveSize)
+            if (waveLength > FullWaveSize)
             {
-                num = FullWaveSize;
+                waveLength = FullWaveSize;
             }
 
-            MakeWaveProps(num, asmPlt.Acoustics);
+            MakeWaveProps(waveLength, asmPlt.Acoustics);
         }
 
         public override void ProcessData(RegData raw)
