@@ -625,28 +625,28 @@ namespace BrineNor
             List<string> added = new List<string>();
             foreach (DeviceConstants dc in col)
             {
-               string num = dc.Number;
-               if (!added.Contains(num))
+               string deviceNumber = dc.Number;
+               if (!added.Contains(deviceNumber))
                {
-                  string numbr = num;
+                  string menuHeader = deviceNumber;
                   if (dc.Date != null)
                   {
-                     numbr += "  [" + dc.Date.Value.ToShortDateString() + "]";
+                     menuHeader += "  [" + dc.Date.Value.ToShortDateString() + "]";
                   }
-                  var item = new MenuItem() { Header = numbr, IsCheckable = true };
-                  item.IsChecked = num.Trim().ToLower() == currentNumber;
+                  var item = new MenuItem() { Header = menuHeader, IsCheckable = true };
+                  item.IsChecked = deviceNumber.Trim().ToLower() == currentNumber;
                   // Choosing a number saves the planshet at once and prepares its curves before
                   // the status label is updated.
                   item.Click += (sender, e) =>
                   {
                      var plt = Registration.Planshet;
-                     plt.PriborNumber.SetNumber(name, num);
+                     plt.PriborNumber.SetNumber(name, deviceNumber);
                      plt.Save();
                      plt.PrepareCurvesForRecord();
                      SetPriborNumber(plt.PriborNumber.ToString());
                   };
                   tempMenu.Add(item);
-                  added.Add(num);
+                  added.Add(deviceNumber);
                }
             }
 
