@@ -107,11 +107,11 @@ namespace Brideno.Registration
                         continue;
 
                     string cnst_file = RegPaths.ConstPath + pribors[ 0 ] + RegExts.Const;
-                    string num = this.PriborNumber.GetNumber( pribors[ 0 ] );
+                    string deviceNumber = this.PriborNumber.GetNumber( pribors[ 0 ] );
                     if ( !File.Exists( cnst_file ) )
                         continue;
 
-                    DeviceConstants dc = XmlSerrializedObject.FromFile<ConstantsCollection>( cnst_file ).Collection.GetItem( num ) as DeviceConstants;
+                    DeviceConstants dc = XmlSerrializedObject.FromFile<ConstantsCollection>( cnst_file ).Collection.GetItem( deviceNumber ) as DeviceConstants;
                     if ( dc == null || !dc.DeviceLength.HasValue )
                         continue;
 
@@ -863,10 +863,10 @@ namespace Brideno.Registration
 
                 if ( !cashe_nums.ContainsKey( c.ConstantSourse ) )
                     cashe_nums.Add( c.ConstantSourse, PriborNumber.GetNumber( c.ConstantSourse ) );
-                string num = cashe_nums[ c.ConstantSourse ];
+                string deviceNumber = cashe_nums[ c.ConstantSourse ];
 
-                CurveConstants curveConstants = consts.GetCurveConstants( num, cr_name );
-                DeviceConstants deviceConstants = consts.Collection.GetItem( num ) as DeviceConstants;
+                CurveConstants curveConstants = consts.GetCurveConstants( deviceNumber, cr_name );
+                DeviceConstants deviceConstants = consts.Collection.GetItem( deviceNumber ) as DeviceConstants;
 
                 if ( deviceConstants != null && deviceConstants.Date.HasValue )
                 {
@@ -880,10 +880,10 @@ namespace Brideno.Registration
                     if ( cbd != null )
                     {
                         cbd.Date = deviceConstants.Date.Value;
-                        cbd.Num = num;
+                        cbd.Num = deviceNumber;
                     }
                     else
-                        ClbDatesFull.Add( new ClbDate() { Name = c.ConstantSourse, Date = deviceConstants.Date.Value, Num = num } );
+                        ClbDatesFull.Add( new ClbDate() { Name = c.ConstantSourse, Date = deviceConstants.Date.Value, Num = deviceNumber } );
                 }
 
                 if ( curveConstants == null ) continue;
@@ -1004,8 +1004,8 @@ namespace Brideno.Registration
                     continue;
 
                 ConstantsCollection consts = XmlSerrializedObject.FromFile<ConstantsCollection>( cnst_file );
-                string num = this.PriborNumber.GetNumber( name, false );
-                DeviceConstants dc = consts.Collection.GetItem( num ) as DeviceConstants;
+                string deviceNumber = this.PriborNumber.GetNumber( name, false );
+                DeviceConstants dc = consts.Collection.GetItem( deviceNumber ) as DeviceConstants;
 
                 // A device length from the constants comes first. If there is none, the configured
                 // length of the main device is used, but only for the source named like
