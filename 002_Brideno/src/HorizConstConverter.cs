@@ -207,9 +207,9 @@ namespace Brideno
 			{
 				string numStr =
 					name.Substring(xpos + 1).Trim(new[] { '_', 'x' });
-				int num = 0;
-				if (int.TryParse(numStr, out num))
-					return num;
+				int deviceNumber = 0;
+				if (int.TryParse(numStr, out deviceNumber))
+					return deviceNumber;
 			}
 			return 0;
 		}
@@ -228,7 +228,7 @@ namespace Brideno
 			return null;
 		}
 
-		private void SetDate(DateTime date, int num, string module)
+		private void SetDate(DateTime date, int deviceNumber, string module)
 		{
 			string constFileName =
 				Path.Combine(RegPaths.ConstPath, module) + ".txt";
@@ -238,10 +238,10 @@ namespace Brideno
 			else
 				cc = new ConstantsCollection() { FileName = constFileName };
 			DeviceConstants dc = cc.Collection.FirstOrDefault(a =>
-				a.Number == num.ToString());
+				a.Number == deviceNumber.ToString());
 			if (dc == null)
 			{
-				dc = new DeviceConstants(num.ToString());
+				dc = new DeviceConstants(deviceNumber.ToString());
 				cc.Collection.Add(dc);
 			}
 			dc.Date = date;

@@ -196,9 +196,9 @@ namespace BrineNor
 
         }
 
-        private void UpdatePorogTrackbar(int num, double val)
+        private void UpdatePorogTrackbar(int trackbarNumber, double val)
         {
-            if(num % 2 == 0)
+            if(trackbarNumber % 2 == 0)
             {
                 // Отображение порогов на основном графике идет только на положительных значениях
                 val = -val;
@@ -432,10 +432,10 @@ namespace BrineNor
             var btn = sender as Button;
             if(btn != null)
             {
-                int num = 0;
-                if(Int32.TryParse(btn.Tag?.ToString(), out num))
+                int channel = 0;
+                if(Int32.TryParse(btn.Tag?.ToString(), out channel))
                 {
-                    SetOSCChannel(num);
+                    SetOSCChannel(channel);
                 }
             }
      
