@@ -11,13 +11,13 @@ namespace Registration3
         {
             // OpenWrite does not truncate, so the ranges skipped by Seek keep the bytes of an
             // existing file. In a new file those ranges read back as zeros.
-            using (FileStream fileStream2 = File.OpenWrite("Header.dwl"))
+            using (FileStream fileStream = File.OpenWrite("Header.dwl"))
             {
-                BinaryWriter binaryWriter = new BinaryWriter(fileStream2);
+                BinaryWriter binaryWriter = new BinaryWriter(fileStream);
                 WellInfo currentWellInfo = WellInfo.CurrentWellInfo;
                 // The header fields start at offset 524, which is 512 plus 12.
-                fileStream2.Position = 512;
-                fileStream2.Seek(12, SeekOrigin.Current);
+                fileStream.Position = 512;
+                fileStream.Seek(12, SeekOrigin.Current);
                 binaryWriter.Write(PadToLength("DEV_LOG_MSTFILE", 40));
                 binaryWriter.Write(PadToLength(currentWellInfo.Fld, 40));
                 binaryWriter.Write(PadToLength(currentWellInfo.Well, 10));
@@ -26,20 +26,20 @@ namespace Registration3
                 binaryWriter.Write(PadToLength(DateTime.Now.ToShortTimeString(), 9));
                 // The end time is always written as one hour after the start time.
                 binaryWriter.Write(PadToLength(DateTime.Now.AddHours(1.0).ToShortTimeString(), 9));
-                fileStream2.Seek(4, System.IO.SeekOrigin.Current);
-                fileStream2.Seek(4, System.IO.SeekOrigin.Current);
-                fileStream2.Seek(4, System.IO.SeekOrigin.Current);
+                fileStream.Seek(4, System.IO.SeekOrigin.Current);
+                fileStream.Seek(4, System.IO.SeekOrigin.Current);
+                fileStream.Seek(4, System.IO.SeekOrigin.Current);
                 binaryWriter.Write((short)0);
                 binaryWriter.Write((short)0);
                 float[] array = GetCoordinatePair("101");
                 float[] array2 = GetCoordinatePair("102");
                 float[] array3 = GetCoordinatePair("103");
                 float[] array4 = GetCoordinatePair("104");
-                fileStream2.Seek(2, System.IO.SeekOrigin.Current);
+                fileStream.Seek(2, System.IO.SeekOrigin.Current);
                 binaryWriter.Write((short)16);
                 binaryWriter.Write((short)5);
                 binaryWriter.Write((short)54);
-                fileStream2.Seek(4, System.IO.SeekOrigin.Current);
+                fileStream.Seek(4, System.IO.SeekOrigin.Current);
                 binaryWriter.Write(0f);
                 // For each coordinate pair, the second element is written before the first.
                 binaryWriter.Write(array[1]);
@@ -52,7 +52,7 @@ namespace Registration3
                 binaryWriter.Write(1f);
                 binaryWriter.Write(array4[0]);
                 binaryWriter.Write(array4[1]);
-                fileStream2.Seek(290, SeekOrigin.Current);
+                fileStream.Seek(290, SeekOrigin.Current);
                 // BinaryWriter writes a length prefix followed by the string bytes in its own
                 // encoding, not code page 866.
                 binaryWriter.Write("plane coordinates");

@@ -166,14 +166,14 @@ namespace Registration3
                 // Reading stops once 2048 bytes or fewer remain, so that tail is never exported.
                 while (GetStreamPosition(file) < GetStreamLength(file) - 2048L)
                 {
-                    int num = binaryReader.ReadInt32();
+                    int recordNumber = binaryReader.ReadInt32();
                     SeekStream(file, 10L, SeekOrigin.Current);
                     int[] array = new int[256];
-                    AppendString(builder, num.ToString());
-                    for (int num2 = 0; num2 < 256; num2++)
+                    AppendString(builder, recordNumber.ToString());
+                    for (int valueIndex = 0; valueIndex < 256; valueIndex++)
                     {
-                        array[num2] = ReadInt162(binaryReader);
-                        AppendText(builder, string.Concat(array[num2].ToString(), Resources2.Strings.Get(3770)));
+                        array[valueIndex] = ReadInt162(binaryReader);
+                        AppendText(builder, string.Concat(array[valueIndex].ToString(), Resources2.Strings.Get(3770)));
                     }
                     AppendNewLine(builder);
                 }
@@ -219,10 +219,10 @@ namespace Registration3
                 }
 
                 SetProgressCaption(GetString(47614));
-                for (long num = GetMinIndex(recSession); num < GetMaxIndex(recSession); num += recSession.Step)
+                for (long index = GetMinIndex(recSession); index < GetMaxIndex(recSession); index += recSession.Step)
                 {
-                    Brideno.Progress.SetValue(LongToDecimal(num - recSession.MinIndex), LongToDecimal(GetMaxIndex(recSession) - GetMinIndex(recSession)));
-                    OneStepRecord data = recSession.GetData(num);
+                    Brideno.Progress.SetValue(LongToDecimal(index - recSession.MinIndex), LongToDecimal(GetMaxIndex(recSession) - GetMinIndex(recSession)));
+                    OneStepRecord data = recSession.GetData(index);
                     if (data == null)
                     {
                         continue;
