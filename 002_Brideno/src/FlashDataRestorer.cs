@@ -48,13 +48,13 @@ namespace Brideno
                 var fileName = GlobalUI.UI.OpenFile("Укажите файл с данными из Flash", "Файл данных (*.dat)|*.dat");
                 var sNum = await GlobalUI.UI.GetStringAsync("Укажите начальный номер записи", "");
                 var sTime = await GlobalUI.UI.GetStringAsync("Укажите время записи (в минутах)", "");
-                int num = 0;
+                int startZone = 0;
                 int timeM = 0;
                 if (fileName != null)
                 {
-                    if (int.TryParse(sNum, out num) && int.TryParse(sTime, out timeM))
+                    if (int.TryParse(sNum, out startZone) && int.TryParse(sTime, out timeM))
                     {
-                        await ExtractPartOfMTFile(num, timeM, fileName);
+                        await ExtractPartOfMTFile(startZone, timeM, fileName);
                     }
                 }
             }
@@ -65,32 +65,32 @@ namespace Brideno
             }
         }
         
-        private async Task ExtractPartOfMTFile(int num, int timeM, string fileName)
+        private async Task ExtractPartOfMTFile(int startZone, int timeM, string fileName)
         {
             var pr = Progress.Show("Чтение данных", false, false);
             try
             {
                 // A zone below FileZoneOffset would give a negative file offset in GetBufFromFile.
-                if (num < FileZoneOffset)
+                if (startZone < FileZoneOffset)
                     throw new Exception("Номер зоны не может быть меньше " + FileZoneOffset);
 
                 // One zone per cycle. With 250 ms, 10 minutes give 10*60*4 = 2400 zones. Integer
                 // division makes this 0 when CicleTimeMs exceeds 1000.
                 int cnt = timeM * 60 * (1000 / CicleTimeMs);
                 // Output name records the start zone and minutes, e.g. num_6000_time_10.dat.
-                var fileName2 = Path.Combine(Path.GetDirectoryName(fileName), "num_" + num + "_time_" + timeM + ".dat");
+                var outputFileName = Path.Combine(Path.GetDirectoryName(fileName), "num_" + startZone + "_time_" + timeM + ".dat");
 
                 using (FileStream fs = new FileStream(fileName, FileMode.Open))
                 {
-                    using (FileStream fs2 = new FileStream(fileName2, FileMode.Create))
+                    using (FileStream fs2 = new FileStream(outputFileName, FileMode.Create))
                     {
                         var br = new BinaryReader(fs);
 
                         var bw = new BinaryWriter(fs2);
-                        int zone = num;
+                        int zone = startZone;
                         int i = 0;
                         // Writes cnt zones, each ZoneSizeBytes long. Zone numbers step by
-                        // ZonesDelta from num.
+                        // ZonesDelta from startZone.
                         while (i++ < cnt)
                         {
                             Progress.SetValue(i, cnt);
@@ -101,7 +101,7 @@ namespace Brideno
                     }
                 }
                 if (pr) Progress.Close();
-                await GlobalUI.UI.ShowMessageBoxAsync("Выполнено\r\n" + fileName2, "Lannolix2");
+                await GlobalUI.UI.ShowMessageBoxAsync("Выполнено\r\n" + outputFileName, "Lannolix2");
             }
             finally
             {

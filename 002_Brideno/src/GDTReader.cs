@@ -117,9 +117,9 @@ namespace Brideno
         public short[] ReadAcWave()
         {
             short[] array = new short[DataSize / 2];
-            for (int num = 0; num < array.Length; num++)
+            for (int sampleIndex = 0; sampleIndex < array.Length; sampleIndex++)
             {
-                array[num] = arrayReader.ReadInt16();
+                array[sampleIndex] = arrayReader.ReadInt16();
             }
             return array;
         }
@@ -223,8 +223,8 @@ namespace Brideno
                 byte[] array = new byte[4];
                 // Copies the converted null value into 4 bytes in memory order, which depends on
                 // the host's endianness.
-                uint num = LIS.IEEEfloat2LIS(nullValue);
-                byte* ptr = (byte*)(&num);
+                uint lisNullValue = LIS.IEEEfloat2LIS(nullValue);
+                byte* ptr = (byte*)(&lisNullValue);
                 for (int i = 0; i < 4; i++)
                 {
                     array[i] = ptr[i];
@@ -289,7 +289,7 @@ namespace Brideno
         /// </summary>
         public float GetData(double depth)
         {
-            int num = default(int);
+            int sampleIndex = default(int);
             if (Params.Format != 1)
             {
                 throw new Exception("Error open array file");
@@ -298,9 +298,9 @@ namespace Brideno
             {
                 throw new Exception("Depth out of range");
             }
-            num = (int)Math.Round((depth - Params.Roof) / Params.Step);
-            // num * 4 is an int product and overflows beyond about 536 million samples.
-            arrayStream.Seek(num * 4, SeekOrigin.Begin);
+            sampleIndex = (int)Math.Round((depth - Params.Roof) / Params.Step);
+            // sampleIndex * 4 is an int product and overflows beyond about 536 million samples.
+            arrayStream.Seek(sampleIndex * 4, SeekOrigin.Begin);
             return arrayReader.ReadSingle();
         }
 
