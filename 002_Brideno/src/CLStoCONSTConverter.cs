@@ -74,10 +74,10 @@ namespace Brideno
                 var d = f.GetDate();
                 if (d != null)
                 {
-                    var num = f.GetSN();
-                    if (!l.Contains(num))
+                    var serialNumber = f.GetSN();
+                    if (!l.Contains(serialNumber))
                     {
-                        l.Add(num);
+                        l.Add(serialNumber);
                     }
                 }
             }
@@ -93,9 +93,9 @@ namespace Brideno
             col.Save();
         }
 
-        private static void SetConst(string num ,CLSDataFrame f, ConstantsCollection col, CLStoCONSTConverterConstItem item)
+        private static void SetConst(string serialNumber ,CLSDataFrame f, ConstantsCollection col, CLStoCONSTConverterConstItem item)
         {
-            var cc = col.GetCurveConstants(num, item.Reg3CurveName);
+            var cc = col.GetCurveConstants(serialNumber, item.Reg3CurveName);
             if (cc == null)
             {
                 cc = new CurveConstants() { Name = item.Reg3CurveName };
@@ -107,7 +107,7 @@ namespace Brideno
             if (item.TableMode)
             {
                 SetClbTable(f, item, cc);
-                col.SetCurveConstants(num, cc, null, d);
+                col.SetCurveConstants(serialNumber, cc, null, d);
             }
             else
             {
@@ -116,7 +116,7 @@ namespace Brideno
                 if (f.TryGetValue(item.CLSConstName, out v))
                 {                    
                     cc.SetConstant(item.Reg3ConstName, v);
-                    col.SetCurveConstants(num, cc, null, d);
+                    col.SetCurveConstants(serialNumber, cc, null, d);
                 }                
             }    
         }
