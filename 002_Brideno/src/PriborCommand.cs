@@ -381,17 +381,17 @@ namespace Brideno
 				// Splits on single spaces, so doubled spaces yield empty tokens that are kept in
 				// the rebuilt text. A record needs at least three tokens: a value with only a name
 				// and one word is skipped.
-				string[] array = current.Value.Split(' ');
-				if (array.Length > 2)
+				string[] tokens = current.Value.Split(' ');
+				if (tokens.Length > 2)
 				{
-					string name = array[0];
+					string name = tokens[0];
 					string command = string.Empty;
-					for (int num = 1; num < array.Length; num++)
+					for (int tokenIndex = 1; tokenIndex < tokens.Length; tokenIndex++)
 					{
 						// Each token gets a space after it, so the command text always ends with
 						// one trailing space. For example, "Reset RST 1" gives name "Reset" and
 						// command "RST 1 ".
-						command = command + array[num] + " ";
+						command = command + tokens[tokenIndex] + " ";
 					}
 					priborCommandCollecton.Add(new PriborCommand(name, command));
 				}
@@ -443,12 +443,12 @@ namespace Brideno
 			string text = "Cmd1";
 			if (ContainsName(text))
 			{
-				int num = 1;
-				while (ContainsName(text + num))
+				int suffix = 1;
+				while (ContainsName(text + suffix))
 				{
-					num++;
+					suffix++;
 				}
-				text += num;
+				text += suffix;
 			}
 			return new PriborCommand(text, string.Empty);
 		}

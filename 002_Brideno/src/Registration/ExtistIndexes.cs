@@ -17,20 +17,20 @@ public class ExtistIndexes
       {
             get
             {
-                  long num = index + 1000;
-                  if (num >= 0 && num < flags.Length)
+                  long slot = index + 1000;
+                  if (slot >= 0 && slot < flags.Length)
                   {
-                        return flags[num] != 0;
+                        return flags[slot] != 0;
                   }
                   // Indexes outside the array report as present; writes to them are ignored.
                   return true;
             }
             set
             {
-                  long num = index + 1000;
-                  if (num >= 0 && num < flags.Length)
+                  long slot = index + 1000;
+                  if (slot >= 0 && slot < flags.Length)
                   {
-                        flags[num] = (byte)(value ? 1u : 0u);
+                        flags[slot] = (byte)(value ? 1u : 0u);
                   }
             }
       }
