@@ -38,7 +38,7 @@ namespace Registration3
             // The session has to be started before any record is added, because the finally block
             // clears and closes it on every path.
             StartSession(session, ConcatTwoStrings(RegPaths.App, GetResourceString(45358)), false);
-            bool flag = ShowProgress(GetResourceString(50), false);
+            bool progressShown = ShowProgress(GetResourceString(50), false);
             try
             {
                 long destIndex = 0L;
@@ -135,7 +135,7 @@ namespace Registration3
                         for (int index = 0; index < plugins.Length; index++)
                             WriteIntervalToPlugin(plugins[index], path, intervalInfo, GetRegSession());
                     }
-                    if (flag)
+                    if (progressShown)
                         CloseProgress();
                     if (GetSessionCount(session) > 1)
                         ShowMessage(ConcatTwoStrings(GetResourceString(45432), path), GetResourceString(45484), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -143,7 +143,7 @@ namespace Registration3
             }
             catch (Exception ex)
             {
-                if (flag)
+                if (progressShown)
                     CloseProgress();
                 ShowMessage(ConcatTwoStrings(GetResourceString(45534), ex.Message), GetResourceString(45484), MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
@@ -153,7 +153,7 @@ namespace Registration3
                 // and closed before the method returns.
                 ClearSession(session);
                 CloseSession(session);
-                if (flag)
+                if (progressShown)
                     CloseProgress();
             }
         }

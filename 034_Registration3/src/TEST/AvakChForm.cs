@@ -68,20 +68,20 @@ namespace Registration3.TEST
                 GroupBox gb = new GroupBox() { Text = key.ToUpper(), AutoSize = true };
                 // The Tag carries the group key so GetNewUsersCounts can map each value back to
                 // its group.
-                NumericUpDown num = new NumericUpDown() { Minimum = 1, Maximum = 100000, Tag = key };
+                NumericUpDown usersUpDown = new NumericUpDown() { Minimum = 1, Maximum = 100000, Tag = key };
                 if (savedUsers != null && savedUsers.ContainsKey(key))
                 {
-                    num.Value = savedUsers[key];
+                    usersUpDown.Value = savedUsers[key];
                 }
                 // Subscribed after the saved value is applied, so filling the form does not write
                 // settings back.
-                num.ValueChanged += (sender, e) =>
+                usersUpDown.ValueChanged += (sender, e) =>
                 {
                     var newUsers = GetNewUsersCounts();
                     UserSettings.Set("AvakChForm", newUsers);
                 };
-                gb.Controls.Add(num);
-                num.Location = new System.Drawing.Point(10, 20);
+                gb.Controls.Add(usersUpDown);
+                usersUpDown.Location = new System.Drawing.Point(10, 20);
 
                 flowLayoutPanel1.Controls.Add(gb);
             }
