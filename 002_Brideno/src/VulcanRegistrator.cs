@@ -1527,9 +1527,9 @@ namespace Brideno
 					case RegCommandType.WaitKB:
 						if (arr.Length == 2)
 						{
-							int num = (int)arr[0];
-							int vale = (int)arr[1];
-							WaitKB(num, vale);
+							int kbNumber = (int)arr[0];
+							int kbValue = (int)arr[1];
+							WaitKB(kbNumber, kbValue);
 						}
 						break;
 					case RegCommandType.CancelWait:

@@ -71,16 +71,16 @@ namespace Brideno.Controls
             foreach (string name in names)
             {
                 uint portNumber;
-                string num = name.Substring(3);
-                if (uint.TryParse(num, out portNumber))
+                string portText = name.Substring(3);
+                if (uint.TryParse(portText, out portNumber))
                 {
                     fixedNames.Add(name);
                     continue;
                 }
-                while (num.Length > 1)
+                while (portText.Length > 1)
                 {
-                    num = num.Substring(0, num.Length - 1);
-                    if (uint.TryParse(num, out portNumber))
+                    portText = portText.Substring(0, portText.Length - 1);
+                    if (uint.TryParse(portText, out portNumber))
                     {
                         // Parsing drops leading zeros, so "COM03x" becomes "COM3".
                         fixedNames.Add("COM" + portNumber.ToString());

@@ -44,14 +44,14 @@ namespace Brideno.Controls.Registrators
                     var button = new Button() { Text = cmd.CommandName, AutoSize = true, Tag = cmd };
                     if (cmd.IsNumeric)
                     {
-                        var num = new NumericUpDown() { Minimum = cmd.MinValue, Maximum = Math.Max(cmd.MinValue, cmd.MaxValue), DecimalPlaces = 2, Width = 90 };
+                        var valueUpDown = new NumericUpDown() { Minimum = cmd.MinValue, Maximum = Math.Max(cmd.MinValue, cmd.MaxValue), DecimalPlaces = 2, Width = 90 };
                         decimal val = Values.ContainsKey(cmd.CommandName) ? Values[cmd.CommandName] : cmd.LastValue ?? cmd.DefaultValue;
-                        num.Value = Math.Max(num.Minimum, Math.Min(num.Maximum, val));
-                        flow.Controls.Add(num);
+                        valueUpDown.Value = Math.Max(valueUpDown.Minimum, Math.Min(valueUpDown.Maximum, val));
+                        flow.Controls.Add(valueUpDown);
                         button.Click += (s, e) =>
                         {
-                            cmd.LastValue = num.Value;
-                            Values[cmd.CommandName] = num.Value;
+                            cmd.LastValue = valueUpDown.Value;
+                            Values[cmd.CommandName] = valueUpDown.Value;
                             OnCommand(cmd);
                         };
                     }
