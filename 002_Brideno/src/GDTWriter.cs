@@ -158,16 +158,16 @@ namespace Brideno
 		public void InvertDepth()
 		{
 			FileStream fs;
-			byte[] b1;
+			byte[] fileBytes;
 			int All;
 			int sz;
 			int Sz;
 			int i;
 			fs = new FileStream(data_file_name, FileMode.Open);
-			b1 = new byte[fs.Length];
-			fs.Read(b1, 0, (int)fs.Length);
+			fileBytes = new byte[fs.Length];
+			fs.Read(fileBytes, 0, (int)fs.Length);
 			fs.Close();
-			All = b1.Length;
+			All = fileBytes.Length;
 			sz = DataSize;
 			// Any trailing bytes that don't fill a whole frame are dropped, because the integer
 			// division discards them.
@@ -180,7 +180,7 @@ namespace Brideno
 			// order.
 			for (i = 1; i <= Sz; i++)
 			{
-				data_bw.Write(b1, (Sz - i) * sz, sz);
+				data_bw.Write(fileBytes, (Sz - i) * sz, sz);
 			}
 			Stop_Record();
 		}

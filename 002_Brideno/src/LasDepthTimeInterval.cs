@@ -108,11 +108,11 @@ namespace Brideno
 			{
 				// The begin depth comes first and the end depth second whatever the direction, so
 				// an upward interval shows the larger number first.
-				double num = BeginDepth;
-				string text = num.ToString(M5aHxJa7DbvSMdG9heo.dNlAltMPGF(1624));
+				double depth = BeginDepth;
+				string beginText = depth.ToString(M5aHxJa7DbvSMdG9heo.dNlAltMPGF(1624));
 				string text2 = M5aHxJa7DbvSMdG9heo.dNlAltMPGF(13296);
-				num = EndDepth;
-				return text + text2 + num.ToString(M5aHxJa7DbvSMdG9heo.dNlAltMPGF(1624)) + M5aHxJa7DbvSMdG9heo.dNlAltMPGF(7238);
+				depth = EndDepth;
+				return beginText + text2 + depth.ToString(M5aHxJa7DbvSMdG9heo.dNlAltMPGF(1624)) + M5aHxJa7DbvSMdG9heo.dNlAltMPGF(7238);
 			}
         }
 

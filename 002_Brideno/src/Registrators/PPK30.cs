@@ -68,17 +68,17 @@ namespace Brideno.Registrators
         }
         private bool CheckConnection()
         {
-            bool flag;
+            bool connected;
             try
             {
                 GetDepthTense();
-                flag = true;
+                connected = true;
             }
             catch
             {
-                flag = false;
+                connected = false;
             }
-            return flag;
+            return connected;
         }
 
         public void Close()

@@ -289,7 +289,7 @@ namespace Brideno.Registrators
 
                 int d_dist = 0;
                 int mm_f = 0;
-                int flag = 0;
+                int sign = 0;
 
                 depth.cm = (int)(sk * depth.cm_in_sk);
 
@@ -313,7 +313,7 @@ namespace Brideno.Registrators
                     {
                         d_dist = depth.cm_between_mm + d_dist;
                     }
-                    flag = -1;
+                    sign = -1;
                 }
                 else
                 {
@@ -327,13 +327,13 @@ namespace Brideno.Registrators
                         in_win = 32768;
                         if (d_dist <= 0 && d_dist >= -depth.mm_win)
                         {
-                            flag = -1;
+                            sign = -1;
                         }
 
                         if ((d_dist - depth.cm_between_mm) <= 0 && (d_dist - depth.cm_between_mm) >= -depth.mm_win)
                         {
                             d_dist = depth.cm_between_mm - d_dist;
-                            flag = 1;
+                            sign = 1;
                         }
                     }
                     else
@@ -349,7 +349,7 @@ namespace Brideno.Registrators
                     {
                         // Shifts ddiff by the signed distance so the marker grid lines up with the
                         // event.
-                        depth.ddiff = depth.ddiff + (flag * d_dist);
+                        depth.ddiff = depth.ddiff + (sign * d_dist);
                         wait_mm = 0;
                         mm_f = 8192;
                     }
