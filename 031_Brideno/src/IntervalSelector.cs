@@ -30,11 +30,11 @@ namespace Brideno
         /// </summary>
         public void SetParams(int delta, int startTime, int WaveLengthMks)
         {
-            foreach (NumericUpDown num in this.Numerics)
+            foreach (NumericUpDown numeric in this.Numerics)
             {
-                num.Increment = delta;
-                num.Minimum = startTime;
-                num.Maximum = WaveLengthMks + startTime;
+                numeric.Increment = delta;
+                numeric.Minimum = startTime;
+                numeric.Maximum = WaveLengthMks + startTime;
             }
             this.IntSel.StartTime = startTime;
             this.IntSel.EndTime = startTime + WaveLengthMks;

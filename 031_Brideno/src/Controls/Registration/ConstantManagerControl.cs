@@ -299,7 +299,7 @@ namespace Brideno.Controls.Registration
                 return;
             }
             //Новый номер должен быть строковый
-            string num = dc.Number;
+            string deviceNumber = dc.Number;
             // A pasted entry keeps its own content. A typed one is prefilled as follows.
             if (!e.Pasted)
             {
@@ -308,7 +308,7 @@ namespace Brideno.Controls.Registration
                 if (this.Consts.Collection.Count > 1)
                 {
                     dc = this.Consts.Collection[Consts.Collection.Count - 2].CloneXml<DeviceConstants>();
-                    dc.Number = num;
+                    dc.Number = deviceNumber;
                 }
                 // Входит ли кривая в состав приемника
                 else if (Planshet != null)
@@ -334,7 +334,7 @@ namespace Brideno.Controls.Registration
             if (dCC != null)
             {
                 // Вообще то оно должно подставиться само
-                DeviceConstants existDc = dCC.GetItem(num) as DeviceConstants;
+                DeviceConstants existDc = dCC.GetItem(deviceNumber) as DeviceConstants;
                 if (existDc != null)
                 {
                     int ind = dCC.IndexOf(existDc);
