@@ -73,19 +73,19 @@ namespace Brideno
                 // and substituted for ValParam inside the command text.
                 if (cmd.Expression.Trim().Length <= 0)
                 {
-                    int num = (int)cmd.Value;
+                    int paramValue = (int)cmd.Value;
                     Dictionary<string, double> dictionary = new Dictionary<string, double>();
-                    dictionary.Add(cmd.ValParam, num);
+                    dictionary.Add(cmd.ValParam, paramValue);
                     try
                     {
                         // If ValExpression fails to parse or evaluate, the truncated Value is
                         // substituted unchanged.
-                        num = (int)RegCommand.Parser.Parse(cmd.ValExpression.NormDecimal(), dictionary);
+                        paramValue = (int)RegCommand.Parser.Parse(cmd.ValExpression.NormDecimal(), dictionary);
                     }
                     catch
                     {
                     }
-                    _Param = cmd.Command.Replace(cmd.ValParam, num.ToString());
+                    _Param = cmd.Command.Replace(cmd.ValParam, paramValue.ToString());
                     CommandType = RegCommandType.StringCommand;
                     return;
                 }

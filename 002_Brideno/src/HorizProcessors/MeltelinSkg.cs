@@ -59,11 +59,11 @@ namespace Brideno.HorizProcessors
         /// </summary>
         public float[] NormSp(float[] sp)
         {
-            float[] numArray = new float[sp.Length];
-            float num = 60000.0f / Cicle;
+            float[] normalized = new float[sp.Length];
+            float scale = 60000.0f / Cicle;
             for (int index = 0; index < sp.Length; ++index)
-                numArray[index] = sp[index] * num;
-            return numArray;
+                normalized[index] = sp[index] * scale;
+            return normalized;
         }
 
         public override void Init(HorizDeviceSettings s, int frameCicleFromTask)

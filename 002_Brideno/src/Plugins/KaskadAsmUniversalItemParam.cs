@@ -33,8 +33,8 @@ namespace Brideno.Plugins
 
             // Reads two bytes starting SNOffset + 4 bytes into the frame. Past the end of the
             // written data, ReadUInt16 throws EndOfStreamException.
-            ushort num = reader.ReadUInt16();
-            return num.ToString();
+            ushort serialNumber = reader.ReadUInt16();
+            return serialNumber.ToString();
         }
 
         private static Regex mnemRegex = new Regex("");

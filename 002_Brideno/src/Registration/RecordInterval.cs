@@ -196,9 +196,9 @@ namespace Brideno.Registration
 			// temporary file, so changes to this interval do not affect s.
 			Session = new RecSession(IntervalInfo.Step);
 			Session.Start(Path.GetTempFileName(), false);
-			for (long num = info.Diapason.Up; num < info.Diapason.Down; num += info.Step)
+			for (long index = info.Diapason.Up; index < info.Diapason.Down; index += info.Step)
 			{
-				OneStepRecord data = s.GetData(num);
+				OneStepRecord data = s.GetData(index);
 				if (data != null)
 				{
 					Session.AddRecord(data);
@@ -221,8 +221,8 @@ namespace Brideno.Registration
 					// This reads an Int64 header length and skips that many bytes, while
 					// WriteInterval writes an Int32 length plus an Int32 zero before the info
 					// block, so the two formats differ in their header layout.
-					long num = new BinaryReader(fileStream).ReadInt64();
-					fileStream.Seek(num, SeekOrigin.Current);
+					long headerLength = new BinaryReader(fileStream).ReadInt64();
+					fileStream.Seek(headerLength, SeekOrigin.Current);
 					while (fileStream.Position < fileStream.Length)
 					{
 						Progress.SetValue((int)(100 * fileStream.Position / fileStream.Length));
