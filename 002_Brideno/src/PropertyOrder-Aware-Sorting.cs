@@ -30,16 +30,16 @@ namespace Brideno
 		/// </summary>
 		public int CompareTo(object obj)
 		{
-			int num;
-			string str;
-			num = ((PropertyOrderPair)obj)._order;
-			if (num != this._order)
+			int otherOrder;
+			string otherName;
+			otherOrder = ((PropertyOrderPair)obj)._order;
+			if (otherOrder != this._order)
 			{
 				// The result is negated from plain ascending, so a larger order value sorts first.
-				return (num <= this._order ? 1 : -1);
+				return (otherOrder <= this._order ? 1 : -1);
 			}
-			str = ((PropertyOrderPair)obj)._name;
-			return string.Compare(this._name, str);
+			otherName = ((PropertyOrderPair)obj)._name;
+			return string.Compare(this._name, otherName);
 		}
 	}
 

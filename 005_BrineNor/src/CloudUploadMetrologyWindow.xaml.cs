@@ -52,10 +52,10 @@ public partial class CloudUploadMetrologyWindow : Window
     {
         // This also fires when a module change clears the number list; with no string selected,
         // nothing is reloaded.
-        if (ModuleNameComboBox.SelectedItem is ModuleModel module && NumComboBox.SelectedItem is string num)
+        if (ModuleNameComboBox.SelectedItem is ModuleModel module && NumComboBox.SelectedItem is string deviceNumber)
         {
             ConstantsCollection constants = ConstantsCollection.FromFile(module.FileName);
-            DeviceConstants consts = constants.Collection.FirstOrDefault(n => n.Number == num);
+            DeviceConstants consts = constants.Collection.FirstOrDefault(n => n.Number == deviceNumber);
             ConstListBox.ItemsSource = null;
             ConstListBox.ItemsSource = consts.Collection.Select(c => c.Name + "\r\n" + c.ToStringList()).ToList();
         }
@@ -63,12 +63,12 @@ public partial class CloudUploadMetrologyWindow : Window
 
     private async void SendButton_Click(object sender, RoutedEventArgs e)
     {
-        if (ModuleNameComboBox.SelectedItem is ModuleModel module && NumComboBox.SelectedItem is string num)
+        if (ModuleNameComboBox.SelectedItem is ModuleModel module && NumComboBox.SelectedItem is string deviceNumber)
         {
             // The file is read again on send, so the uploaded constants are those on disk now,
             // which may differ from those listed.
             ConstantsCollection constants = ConstantsCollection.FromFile(module.FileName);
-            DeviceConstants consts = constants.Collection.FirstOrDefault(n => n.Number == num);
+            DeviceConstants consts = constants.Collection.FirstOrDefault(n => n.Number == deviceNumber);
             // The module's displayed name goes to the cloud, while the constants come from its
             // file.
             await Brideno.GeoCloudClient.CloudClient.Instance.SendMetrology(module.Name, consts);

@@ -318,15 +318,15 @@ namespace BrineNor
                         defInd = 0;
                     }
 
-                    var num = OneItemSelectWindow.ShowSelectDialog(this, numbers.ToList(), "Выберите номер прибора", defInd);
+                    var deviceNumber = OneItemSelectWindow.ShowSelectDialog(this, numbers.ToList(), "Выберите номер прибора", defInd);
 
-                    if(num != null)
+                    if(deviceNumber != null)
                     {
                         var cnst = CurveConstants.FromStringList(txt);
                         cnst.Name = curve.Name;
-                        col.SetCurveConstants(num, cnst, null, DateTime.Now);
+                        col.SetCurveConstants(deviceNumber, cnst, null, DateTime.Now);
                         col.Save();
-                        MessageBoxWindow.InfoMessage(this, "Константы сохранены в метрологию для кривой " + crv + " для прибора №" + num);
+                        MessageBoxWindow.InfoMessage(this, "Константы сохранены в метрологию для кривой " + crv + " для прибора №" + deviceNumber);
                     }
                 }
             }
