@@ -20,7 +20,7 @@ namespace Registration3
     {
         // Set only when the progress window was actually shown, so the finally block closes only a
         // window that exists.
-        bool flag = false;
+        bool progressShown = false;
 
         // Errors from the separately guarded stages are gathered here and listed in a single
         // warning once the whole save has finished.
@@ -40,7 +40,7 @@ namespace Registration3
             // on every exit path.
             RegParams_toolStrip.Enabled = false;
 
-            flag = ShowProgress(LocalizeText2(LookupString(9178), LookupString(9748), LookupString(9778)), false);
+            progressShown = ShowProgress(LocalizeText2(LookupString(9178), LookupString(9748), LookupString(9778)), false);
 
             // собираем комментарии плагинов
             List<string> pluginsComents = new List<string>();
@@ -312,7 +312,7 @@ namespace Registration3
                 SetSuspendExchange(Registrator.Current, false);
 
             // The progress window is closed only when ShowProgress reported that it was shown.
-            if (flag)
+            if (progressShown)
                 CloseProgress();
 
             if (exceptions.Count > 0)

@@ -48,10 +48,10 @@ namespace Registration3
 
             if (autoCheck.Checked)
             {
-                double num = lastrd.Time.ToOADate();
+                double newestTime = lastrd.Time.ToOADate();
                 // The axis is re-centred only when the newest reading falls outside the visible
                 // window, not on every tick.
-                if (num > scale.Max || num < scale.Min)
+                if (newestTime > scale.Max || newestTime < scale.Min)
                     CenterAxisOn(lastrd.Time);
             }
 
