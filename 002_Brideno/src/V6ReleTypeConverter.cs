@@ -9,8 +9,8 @@ namespace Brideno
 		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, System.Type destinationType)
 		{
 			Nullable<long> nullable;
-			string str;
-			int num;
+			string hex;
+			int dashPos;
 			if (context == null || destinationType != typeof(string))
 			{
 				return base.ConvertTo(context, culture, value, destinationType);
@@ -24,41 +24,41 @@ namespace Brideno
 				{
 					return "";
 				}
-				str = string.Format("{0:X12}", nullable.Value);
+				hex = string.Format("{0:X12}", nullable.Value);
 				// Inserts a dash after every two hex digits from the right, so 0x0123456789AB
 				// becomes "01-23-45-67-89-AB"; longer values keep extra leading digits.
-				int end = str.Length - 12;
-				for (num = str.Length - 2; num > end; num -= 2)
+				int end = hex.Length - 12;
+				for (dashPos = hex.Length - 2; dashPos > end; dashPos -= 2)
 				{
-					str = str.Insert(num, "-");
+					hex = hex.Insert(dashPos, "-");
 				}
 			}
-			return str;
+			return hex;
 		}
 
 		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
 		{
-			string str;
-			object obj;
+			string hex;
+			object parsed;
 			if (!(value is string))
 			{
 				return base.ConvertFrom(context, culture, value);
 			}
 			else
 			{
-				str = value as string;
-				str = str.Replace("-", "");
+				hex = value as string;
+				hex = hex.Replace("-", "");
 				try
 				{
 					// Dashes are removed first; invalid or overflowing text returns null instead
 					// of throwing.
-					obj = Convert.ToInt64("0x" + str, 16);
+					parsed = Convert.ToInt64("0x" + hex, 16);
 				}
 				catch
 				{
-					obj = null;
+					parsed = null;
 				}
-				return obj;
+				return parsed;
 			}
 		}
 	}

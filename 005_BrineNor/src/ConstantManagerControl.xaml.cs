@@ -40,10 +40,10 @@ namespace BrineNor
             var win = Window.GetWindow(this);
             // Null means the dialog was cancelled. A number that already exists in the list is not
             // rejected.
-            var num = GetStringWindow.GetString(hdr, win);
-            if (num != null)
+            var deviceNumber = GetStringWindow.GetString(hdr, win);
+            if (deviceNumber != null)
             {
-                var nc = Consts.GetNewConstans(num, Planshet);
+                var nc = Consts.GetNewConstans(deviceNumber, Planshet);
                 Consts.Collection.Add(nc);
                 NumbersListBox.Items.Refresh();
                 NumbersListBox.SelectedItem = nc;

@@ -319,10 +319,10 @@ namespace Brideno.Registration
             {
                 // StopQuering and StartQuering reset RepeatNum to 1, so the count is saved first
                 // and restored one higher afterwards.
-                var num = RepeatNum;
+                var savedRepeatNum = RepeatNum;
                 StopQuering();
                 StartQuering();
-                RepeatNum = num + 1;
+                RepeatNum = savedRepeatNum + 1;
                 Repeat_label.Text = RepeatNum.ToString();
             }
             else

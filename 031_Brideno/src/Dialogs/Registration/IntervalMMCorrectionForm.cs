@@ -87,14 +87,14 @@ namespace Brideno.Dialogs.Registration
 
                     if (tangible)
                     {
-                        int num = (int)Math.Round(cur_mm.Diff / MMDistance);
+                        int spacingCount = (int)Math.Round(cur_mm.Diff / MMDistance);
 
-                        cur_mm.HasMissed = num > 1;
+                        cur_mm.HasMissed = spacingCount > 1;
 
                         // Corrected depth steps whole spacings from the previous valid mark, so
                         // the first mark anchors the whole chain. A false mark keeps whatever
                         // CorrectDepth it had before.
-                        cur_mm.CorrectDepth = prev_mm.CorrectDepth + num * MMDistance * k;
+                        cur_mm.CorrectDepth = prev_mm.CorrectDepth + spacingCount * MMDistance * k;
                     }
 
                     cur_mm.False = !tangible;
