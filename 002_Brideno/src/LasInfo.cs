@@ -126,9 +126,9 @@ public class LasInfo
 		// Pads DATA so the colon sits at a fixed column. For example, "STRT" with units "M" gives
 		// a 7-character prefix and a width of 28, so " :" follows character 35. A prefix longer
 		// than 35 characters gives a negative width, which makes the format string invalid.
-		int num = 35 - stringBuilder.Length;
-		string value = "{0, -" + num + "} :";
-		stringBuilder.AppendFormat(value, DATA, num);
+		int padWidth = 35 - stringBuilder.Length;
+		string format = "{0, -" + padWidth + "} :";
+		stringBuilder.AppendFormat(format, DATA, padWidth);
 		stringBuilder.Append(" ");
 		if (DESCRIPTION != string.Empty)
 		{

@@ -168,13 +168,13 @@ public class DelayProcessor
                                           list.RemoveAt(list.Count - 1);
                                     }
                               }
-                              double num = 0.0;
+                              double average = 0.0;
                               // A channel with no collected values averages to 0.
                               if (list.Count > 0)
                               {
-                                    num = list.Average();
+                                    average = list.Average();
                               }
-                              averages[key] = num;
+                              averages[key] = average;
                         }
                   }
                   isWaiting = false;

@@ -14,14 +14,14 @@ namespace Brideno.Registration
         /// Numeric numbers are zero-padded to three digits so ordinal string order matches numeric
         /// order, e.g. "7" sorts as "007" before "012"; non-numeric numbers stay as they are.
         /// </summary>
-        string GetNumForSort(string num)
+        string GetNumForSort(string number)
         {
             int i;
-            if (int.TryParse(num.Trim(), out i))
+            if (int.TryParse(number.Trim(), out i))
             {
                 return i.ToString("D3");
             }
-            return num;
+            return number;
         }
         public void Sort()
         {

@@ -117,15 +117,15 @@ namespace Brideno.Registration
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string[] ReadConfigLines()
 		{
-			string text = RegPaths.App + uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(28364);
+			string configPath = RegPaths.App + uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(28364);
 			string[] array = new string[0];
 			List<string> list = new List<string>();
 			// A missing file yields an empty array, so an absent section produces no entries.
-			if (!File.Exists(text))
+			if (!File.Exists(configPath))
 			{
 				return array;
 			}
-			StreamReader streamReader = new StreamReader(text, Encoding.GetEncoding(1251));
+			StreamReader streamReader = new StreamReader(configPath, Encoding.GetEncoding(1251));
 			try
 			{
 				// Split on carriage return only; the leftover line feed is trimmed per line below.
@@ -192,7 +192,7 @@ namespace Brideno.Registration
 			// Refreshes the entry cache after the deletion, before new files are written.
 			ReferEntry.UpdateEntries();
 			string[] array = ReadSection(section);
-			int num = 0;
+			int lineIndex = 0;
 			for (int j = 0; j < array.Length; j++)
 			{
 				// Fields are name, unit, script and count; empty fields are dropped before
@@ -221,7 +221,7 @@ namespace Brideno.Registration
                     // The running index counts every section line, including skipped ones, so file
                     // numbers can have gaps; the prefix keeps files from clashing when two entries
                     // share a name.
-                    StringBuilder fileName = new StringBuilder(num.ToString(uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(322)) + uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(4740) + name);
+                    StringBuilder fileName = new StringBuilder(lineIndex.ToString(uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(322)) + uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(4740) + name);
                     char[] invalidFileNameChars = Path.GetInvalidFileNameChars();
                     for (int k = 0; k < invalidFileNameChars.Length; k++)
                     {
@@ -231,7 +231,7 @@ namespace Brideno.Registration
                 }
 				// Incremented for short lines too, so a line's position in the section stays tied
 				// to its file number.
-				num++;
+				lineIndex++;
 			}
 		}
 
