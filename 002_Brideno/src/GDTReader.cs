@@ -56,13 +56,13 @@ namespace Brideno
             readParams.Begin = Convert.ToInt32(sampleStart);
             readParams.Delta = Convert.ToInt32(sampleStep);
             int.TryParse(iNIData.GetValue("LineColor"), out readParams.LineColor);
-            string sampleEnd2 = iNIData.GetValue("Roof");
-            string sampleStart2 = iNIData.GetValue("Foot");
-            string sampleStep2 = iNIData.GetValue("Step");
+            string roofText = iNIData.GetValue("Roof");
+            string footText = iNIData.GetValue("Foot");
+            string stepText = iNIData.GetValue("Step");
             // Depth checks elsewhere require Roof <= depth <= Foot.
-            readParams.Roof = Convert.ToDouble(sampleEnd2.NormDecimal());
-            readParams.Foot = Convert.ToDouble(sampleStart2.NormDecimal());
-            readParams.Step = Convert.ToDouble(sampleStep2.NormDecimal());
+            readParams.Roof = Convert.ToDouble(roofText.NormDecimal());
+            readParams.Foot = Convert.ToDouble(footText.NormDecimal());
+            readParams.Step = Convert.ToDouble(stepText.NormDecimal());
             using (FileStream fileStream = new FileStream(fileName + ".gpd", FileMode.Open))
             {
                 switch (readParams.Format)

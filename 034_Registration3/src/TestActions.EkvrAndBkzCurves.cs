@@ -12,7 +12,7 @@ namespace Registration3
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void MakeEKVRCurves()
         {
-            string[] array =
+            string[] mnemonics =
             [
                 "MRE001", "MRE002", "MRE003", "MRE004", "MRE005", "MRE006", "MRE007", "MRE008", "MRE009", "MRE010",
                 "MRE011", "MRE012", "MRE013", "MRE014", "MRE015", "MRE016", "MRE017", "MRE018", "MRE019", "MRE020",
@@ -21,19 +21,19 @@ namespace Registration3
                 "MRE041", "MRE57", "MRE58", "MRE59", "MRE042", "MRE043", "MRE63", "MRE65", "MRE66", "MRE67",
                 "MRE69", "MRE70", "MRE71", "MRE73", "MRE74", "MRE75"
             ];
-            string[] array2 = ["MRE3", "MRE4", "MRE5", "MRE6", "MRE7", "MRE9", "MRE10", "MRE11", "MRE13", "MRE14", "MRE15", "MRE17", "MRE18", "MRE19", "MRE21", "MRE22", "MRE23", "MRE25", "MRE26", "MRE27", "MRE29", "MRE30", "MRE31", "MRE33", "MRE34", "MRE35", "MRE37", "MRE38", "MRE39", "MRE41", "MRE42", "MRE43", "MRE45", "MRE46", "MRE47", "MRE49", "MRE50", "MRE51", "MRE53", "MRE54", "MRE55", "MRE57", "MRE58", "MRE59", "MRE61", "MRE62", "MRE63", "MRE65", "MRE66", "MRE67", "MRE69", "MRE70", "MRE71", "MRE73", "MRE74", "MRE75"];
+            string[] resolutions = ["MRE3", "MRE4", "MRE5", "MRE6", "MRE7", "MRE9", "MRE10", "MRE11", "MRE13", "MRE14", "MRE15", "MRE17", "MRE18", "MRE19", "MRE21", "MRE22", "MRE23", "MRE25", "MRE26", "MRE27", "MRE29", "MRE30", "MRE31", "MRE33", "MRE34", "MRE35", "MRE37", "MRE38", "MRE39", "MRE41", "MRE42", "MRE43", "MRE45", "MRE46", "MRE47", "MRE49", "MRE50", "MRE51", "MRE53", "MRE54", "MRE55", "MRE57", "MRE58", "MRE59", "MRE61", "MRE62", "MRE63", "MRE65", "MRE66", "MRE67", "MRE69", "MRE70", "MRE71", "MRE73", "MRE74", "MRE75"];
             var planshet = new Planshet();
             ClearCurves(planshet.Curves);
-            // The loop bound comes from array2, and both arrays hold 56 entries, so each index
+            // The loop bound comes from resolutions, and both arrays hold 56 entries, so each index
             // pairs a mnemonic with its resolution.
-            for (int i = 0; i < array2.Length; i++)
+            for (int i = 0; i < resolutions.Length; i++)
             {
-                string signature = array[i];
+                string signature = mnemonics[i];
                 LineCurve lineCurve = new()
                 {
                     Signature = "Полоса МРЕ за №_" + signature,
-                    Comment = "Разрешение = " + array2[i].ToLower(),
-                    Mnemonic = array[i],
+                    Comment = "Разрешение = " + resolutions[i].ToLower(),
+                    Mnemonic = mnemonics[i],
                     Road = 1 + i / 7
                 };
                 planshet.Curves.Add(lineCurve);
@@ -134,20 +134,20 @@ namespace Registration3
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ImportFileFromDialog()
         {
-            OpenFileDialog openFileDialog = new();
-            if (openFileDialog.ShowDialog() != DialogResult.OK)
+            OpenFileDialog headerDialog = new();
+            if (headerDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
 
-            OpenFileDialog openFileDialog2 = new();
-            if (openFileDialog2.ShowDialog() != DialogResult.OK)
+            OpenFileDialog recordsDialog = new();
+            if (recordsDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
 
-            using FileStream fileStream = new(openFileDialog.FileName, FileMode.OpenOrCreate);
-            using FileStream input = File.OpenRead(openFileDialog2.FileName);
+            using FileStream fileStream = new(headerDialog.FileName, FileMode.OpenOrCreate);
+            using FileStream input = File.OpenRead(recordsDialog.FileName);
 
             BinaryReader headerReader = new(fileStream);
             BinaryReader binaryReader = new(input);
@@ -168,8 +168,8 @@ namespace Registration3
             {
                 // Records are copied in 586-byte blocks, and the last block may be shorter if the
                 // remaining length is not a multiple of 586.
-                byte[] bytes2 = binaryReader.ReadBytes(586);
-                binaryWriter.Write(bytes2);
+                byte[] block = binaryReader.ReadBytes(586);
+                binaryWriter.Write(block);
             }
         }
     }
