@@ -55,8 +55,7 @@ namespace DramenoM
             int year = br.ReadInt16();
             try
             {
-                DateTime dt = new DateTime(year, month, day);
-                return dt;
+                return new DateTime(year, month, day);
             }
             catch
             {

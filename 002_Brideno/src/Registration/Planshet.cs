@@ -690,8 +690,7 @@ namespace Brideno.Registration
                     return 0;
                 // Only curves on an existing track are counted here. If no curve qualifies, the
                 // result is 0, the same as when Curves is empty.
-                int ret = (int)(100 * ( Curves.Where( c => c.Road > 0 && c.Road <= Roads.Count ).Select( c => c.RecordPoint ).DefaultIfEmpty( 0 ).Min() ));
-                return ret;
+                return (int)(100 * ( Curves.Where( c => c.Road > 0 && c.Road <= Roads.Count ).Select( c => c.RecordPoint ).DefaultIfEmpty( 0 ).Min() ));
             }
         }
 
