@@ -155,28 +155,28 @@ namespace Brideno.Registration
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string[] ReadSection(string section)
 		{
-			List<string> list = new List<string>();
+			List<string> sectionLines = new List<string>();
 			bool inSection = false;
-			string[] array = ReadConfigLines();
-			for (int i = 0; i < array.Length; i++)
+			string[] configLines = ReadConfigLines();
+			for (int i = 0; i < configLines.Length; i++)
 			{
-				string text = array[i];
+				string line = configLines[i];
 				// A line starting with the section name switches collection on, and that header
 				// line itself is kept in the result.
-				if (text.StartsWith(section))
+				if (line.StartsWith(section))
 				{
 					inSection = true;
 				}
-				else if (text.StartsWith(uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(158)))
+				else if (line.StartsWith(uWyskQaT3MIGRL5jSNO.M5aHxJa7DbvSMdG9heo.dNlAltMPGF(158)))
 				{
 					inSection = false;
 				}
 				if (inSection)
 				{
-                    list.Add(text);
+                    sectionLines.Add(line);
 				}
 			}
-			return list.ToArray();
+			return sectionLines.ToArray();
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -380,10 +380,10 @@ namespace Brideno.Registration
             dlg.Selected = this.Calibration.ClbCollection.Collection[0].CalibrationInfo[this.Step - 1].PhisValue.ToString();
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                var str = dlg.Selected.NormDecimal();
+                var valueText = dlg.Selected.NormDecimal();
                 double val = 0;
                 // Text that does not parse leaves all values unchanged.
-                if (double.TryParse(str, out val))
+                if (double.TryParse(valueText, out val))
                 {
                     foreach (var item in this.Calibration.ClbCollection.Collection)
                         item.CalibrationInfo[this.Step - 1].PhisValue = val; 
