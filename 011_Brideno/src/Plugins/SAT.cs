@@ -61,15 +61,15 @@ namespace Brideno.Plugins
 			ushort[] item = a[key];
 			// The values are read as signed shorts, so raw values above 32767 become negative
 			// temperatures; Min and Max throw on an empty array.
-			short num = (
+			short minTemperature = (
 				from u in (IEnumerable<ushort>)item
 				select (short)u).Min();
 			key = "Data11";
 			ushort[] uArray = a[key];
-			short num1 = (
+			short maxTemperature = (
 				from u in (IEnumerable<ushort>)uArray
 				select (short)u).Max();
-			object[] objArray = new object[] { newValue.Replace("PC", "MT SAT"), "время: ", this.recSession.OneStepData.SessionDate, " ч.Температура: ", num + "/" + num1 + "°C" };
+			object[] objArray = new object[] { newValue.Replace("PC", "MT SAT"), "время: ", this.recSession.OneStepData.SessionDate, " ч.Температура: ", minTemperature + "/" + maxTemperature + "°C" };
 			this.recSession.SAT_Point = string.Concat(objArray);
 			key = "Data18";
 			// Items 1 to 4 of Data18 become Ed5 to Ed8 if present, and Data18 is then removed. Add
@@ -99,27 +99,27 @@ namespace Brideno.Plugins
 			{
 				int[] numArray1 = numArray;
 				int num4 = j;
-				int num5 = numArray1[num4];
+				int rawValue = numArray1[num4];
 				int[] numArray2 = numArray;
 				int num6 = j;
 				string electricalValue = this.recSession.Plt.Electrical.MeasuredValue.ElectricalValue;
 				// ElectricalValue is expected as "low-high"; a value scales linearly to low + v ×
 				// (high − low) / 16777215, the 24-bit full scale.
-				int num7 = (electricalValue.Length > 3 ? Convert.ToInt32(electricalValue.Split(new char[] { '-' })[0]) : 0);
+				int lowBound = (electricalValue.Length > 3 ? Convert.ToInt32(electricalValue.Split(new char[] { '-' })[0]) : 0);
 				// numArray starts at zero, so every element becomes just the low bound.
-				numArray2[num6] = (int)((float)num7 + (float)num5 * ((float)(Convert.ToInt32(this.recSession.Plt.Electrical.MeasuredValue.ElectricalValue.Split(new char[] { '-' })[1]) - Convert.ToInt32(this.recSession.Plt.Electrical.MeasuredValue.ElectricalValue.Split(new char[] { '-' })[0]))) / 16777215f);
+				numArray2[num6] = (int)((float)lowBound + (float)rawValue * ((float)(Convert.ToInt32(this.recSession.Plt.Electrical.MeasuredValue.ElectricalValue.Split(new char[] { '-' })[1]) - Convert.ToInt32(this.recSession.Plt.Electrical.MeasuredValue.ElectricalValue.Split(new char[] { '-' })[0]))) / 16777215f);
 				OneStepTime oneStepTime = this.recSession.OneStepTime;
 				oneStepTime.ControlSummPPG11Value = oneStepTime.ControlSummPPG11Value + (float)Convert.ToInt32(numArray[j]);
 				if (new MeasuredData().GetDom(regDatum).OffsetValue == numArray[j])
 				{
 					int[] numArray3 = numArray;
 					int num8 = j;
-					int num9 = numArray3[num8];
+					int matchedValue = numArray3[num8];
 					int[] numArray4 = numArray;
 					int num10 = j;
 					string item1 = this.recSession.Plt.Electrical.MeasuredValue.ElectricalValue;
-					int num11 = (item1.Length > 3 ? Convert.ToInt32(item1.Split(new char[] { '-' })[0]) : 0);
-					numArray4[num10] = (int)((float)num11 + (float)num9 * ((float)(Convert.ToInt32(this.recSession.Plt.Electrical.MeasuredValue.ElectricalValue.Split(new char[] { '-' })[1]) - Convert.ToInt32(this.recSession.Plt.Electrical.MeasuredValue.ElectricalValue.Split(new char[] { '-' })[0]))) / 16777215f);
+					int matchedLowBound = (item1.Length > 3 ? Convert.ToInt32(item1.Split(new char[] { '-' })[0]) : 0);
+					numArray4[num10] = (int)((float)matchedLowBound + (float)matchedValue * ((float)(Convert.ToInt32(this.recSession.Plt.Electrical.MeasuredValue.ElectricalValue.Split(new char[] { '-' })[1]) - Convert.ToInt32(this.recSession.Plt.Electrical.MeasuredValue.ElectricalValue.Split(new char[] { '-' })[0]))) / 16777215f);
 				}
 			}
 		}
