@@ -98,7 +98,7 @@ namespace Brideno.Plugins
 				Directory.CreateDirectory(str);
 			}
 			string str1 = string.Concat(xmlSerrializedObject.Dir, Const.FS, "Смены", Const.FS, "StartTimes.sts");
-			ushort num = 0;
+			ushort shiftNumber = 0;
 			int year = DateTime.Now.Year;
 			string[] month = new string[12];
 			OneStepTime oneStepTime = this.recSession.OneStepTime;
@@ -106,7 +106,7 @@ namespace Brideno.Plugins
 			// index throws.
 			month[oneStepTime.Times.hours / 4] = "У";
 			string str2 = (year != 0 ? year.ToString("D4") : "0000");
-			string[] oneStepTime1 = new string[] { num.ToString("D2"), null, null, null, null, null, null };
+			string[] oneStepTime1 = new string[] { shiftNumber.ToString("D2"), null, null, null, null, null, null };
 			int month1 = DateTime.Now.Month;
 			oneStepTime1[1] = month1.ToString("D2");
 			int day = DateTime.Now.Day;
@@ -116,14 +116,14 @@ namespace Brideno.Plugins
 			oneStepTime1[4] = minute.ToString("D2");
 			int second = DateTime.Now.Second;
 			oneStepTime1[5] = second.ToString("D2");
-			// num is always 0 here, so the year part of the string is always "0000".
-			string str3 = (num != 0 ? str2 : "0000");
+			// shiftNumber is always 0 here, so the year part of the string is always "0000".
+			string str3 = (shiftNumber != 0 ? str2 : "0000");
 			oneStepTime1[6] = str3;
 			string str4 = string.Concat(oneStepTime1);
 			SAS90STSData sAS90STSDatum = new SAS90STSData()
 			{
 				DataString = string.Concat(string.Join(" ", month), "     ", str4),
-				Number = num,
+				Number = shiftNumber,
 				Date = new DateTime((year != 0 ? year : 2000), 1, 1, 0, 0, 0),
 				Month = month,
 				Flags = new string[] { "3" },
@@ -223,22 +223,22 @@ namespace Brideno.Plugins
 						// The ushort sum wraps around on overflow.
 						this.recSession.OneStepTime.Analog_Alarm_Values[i] = (ushort)(this.recSession.OneStepTime.Analog_Alarm_Values[i] + this.recSession.OneStepTime.AnalogAlarms[i].Avr);
 						int[] analogSeconds = this.recSession.OneStepTime.AnalogSeconds;
-						int num = i;
-						int num1 = analogSeconds[num];
+						int alarmIndex = i;
+						int oldSeconds = analogSeconds[alarmIndex];
 						// Each sample adds 100 to an active analog alarm, so AnalogSeconds counts
 						// in hundredths.
-						this.recSession.OneStepTime.AnalogSeconds[num] = num1 + (this.recSession.OneStepTime.AnalogAlarms[i].NPCounter > 0 ? 100 : 0);
+						this.recSession.OneStepTime.AnalogSeconds[alarmIndex] = oldSeconds + (this.recSession.OneStepTime.AnalogAlarms[i].NPCounter > 0 ? 100 : 0);
 					}
 					else if (this.recSession.OneStepTime.AnalogAlarms != null && raw.Values[i + 1] == 0)
 					{
 						ushort[] numArray = this.recSession.OneStepTime.Analog_Alarm_Values;
-						int num2 = i;
-						ushort num3 = numArray[num2];
-						ushort num4 = raw.Values[i + 1];
-						numArray[num2] = (ushort)(num3 + num4);
+						int alarmIndex = i;
+						ushort oldValue = numArray[alarmIndex];
+						ushort sampleValue = raw.Values[i + 1];
+						numArray[alarmIndex] = (ushort)(oldValue + sampleValue);
 						int[] analogSeconds1 = this.recSession.OneStepTime.AnalogSeconds;
-						int num5 = i;
-						analogSeconds1[num5] = analogSeconds1[num5] + 100;
+						int secondsIndex = i;
+						analogSeconds1[secondsIndex] = analogSeconds1[secondsIndex] + 100;
 					}
 				}
 			}
@@ -294,7 +294,7 @@ namespace Brideno.Plugins
 				SAS90MT aRUCounter = this;
 				aRUCounter.ARUCounter = aRUCounter.ARUCounter + 1;
 			}
-			int num6 = (int)this.recSession.OneStepTime.Seconds;
+			int wholeSeconds = (int)this.recSession.OneStepTime.Seconds;
 			// ControlSh is reset on every call, so the PSh shift below happens once per sample.
 			this.recSession.OneStepTime.ControlSh++;
 			if (this.recSession.OneStepTime.ControlSh >= 1)
@@ -309,7 +309,7 @@ namespace Brideno.Plugins
 				}
 				this.recSession.OneStepTime.SPS_Summ += this.recSession.OneStepTime.PSh;
 			}
-			this.recSession.OneStepTime.Seconds = (double)num6;
+			this.recSession.OneStepTime.Seconds = (double)wholeSeconds;
 			if (data.CalcType == RegistredData.CalcTypes.TypeOperComparator)
 			{
 				if (MeasuredData.Current.GetMinMax(data[0]).Min > Const.GetNumericConditionParam(this.recSession.Plt.Params, "Operative/UMin") && MeasuredData.Current.GetMinMax(data[0]).Max < Const.GetNumericConditionParam(this.recSession.Plt.Params, "Operative/UMax") && MeasuredData.Current.GetMinMax(data[2]).Min > Const.GetNumericConditionParam(this.recSession.Plt.Params, "Operative/HMin") && MeasuredData.Current.GetMinMax(data[2]).Max < Const.GetNumericConditionParam(this.recSession.Plt.Params, "Operative/HMax") && MeasuredData.Current.GetMinMax(data[21]).Min > Const.GetNumericConditionParam(this.recSession.Plt.Params, "Operative/TMin") && MeasuredData.Current.GetMinMax(data[21]).Max < Const.GetNumericConditionParam(this.recSession.Plt.Params, "Operative/TMax"))
@@ -383,27 +383,27 @@ namespace Brideno.Plugins
 							this.recSession.OneStepTime.AnalogFirstAlarmEd[i] = this.recSession.OneStepTime.AnalogAlarms[i].Avr;
 							this.recSession.OneStepTime.Analog_Alarm_Values[i] = (ushort)(this.recSession.OneStepTime.Analog_Alarm_Values[i] + this.recSession.OneStepTime.AnalogAlarms[i].Avr);
 							int[] alarmTimesSeconds = this.recSession.OneStepTime.AlarmTimesSeconds;
-							int num = i;
-							int num1 = alarmTimesSeconds[num];
-							this.recSession.OneStepTime.AlarmTimesSeconds[num] = num1 + (this.recSession.OneStepTime.AlarmAnalogSeconds[i] >= 0 ? this.recSession.OneStepTime.AlarmAnalogSeconds[i] : 0);
+							int alarmIndex = i;
+							int oldSeconds = alarmTimesSeconds[alarmIndex];
+							this.recSession.OneStepTime.AlarmTimesSeconds[alarmIndex] = oldSeconds + (this.recSession.OneStepTime.AlarmAnalogSeconds[i] >= 0 ? this.recSession.OneStepTime.AlarmAnalogSeconds[i] : 0);
 						}
 						else if (this.recSession.OneStepTime.AnalogFirstAlarmEd[i] < this.recSession.OneStepTime.AnalogAlarms[i].Avr)
 						{
 							ushort[] analogFirstAlarmEd = this.recSession.OneStepTime.AnalogFirstAlarmEd;
-							int num2 = i;
-							ushort num3 = analogFirstAlarmEd[num2];
+							int alarmIndex = i;
+							ushort oldEd = analogFirstAlarmEd[alarmIndex];
 							ushort[] analogFirstAlarmEd1 = this.recSession.OneStepTime.AnalogFirstAlarmEd;
-							int num4 = i;
-							analogFirstAlarmEd[num2] = (ushort)(num3 - (ushort)Math.Abs((int)analogFirstAlarmEd1[num4] - this.recSession.OneStepTime.AnalogAlarms[i].Avr));
+							int readIndex = i;
+							analogFirstAlarmEd[alarmIndex] = (ushort)(oldEd - (ushort)Math.Abs((int)analogFirstAlarmEd1[readIndex] - this.recSession.OneStepTime.AnalogAlarms[i].Avr));
 						}
 						else if (this.recSession.OneStepTime.AnalogFirstAlarmEd[i] >= this.recSession.OneStepTime.AnalogAlarms[i].Avr)
 						{
 							ushort[] numArray = this.recSession.OneStepTime.AnalogFirstAlarmEd;
-							int num5 = i;
-							ushort num6 = numArray[num5];
+							int alarmIndex = i;
+							ushort oldEd = numArray[alarmIndex];
 							ushort[] analogFirstAlarmEd2 = this.recSession.OneStepTime.AnalogFirstAlarmEd;
-							int num7 = i;
-							numArray[num5] = (ushort)(num6 + analogFirstAlarmEd2[num7] - this.recSession.OneStepTime.AnalogAlarms[i].Avr);
+							int readIndex = i;
+							numArray[alarmIndex] = (ushort)(oldEd + analogFirstAlarmEd2[readIndex] - this.recSession.OneStepTime.AnalogAlarms[i].Avr);
 						}
 						// AnalogSeconds is cleared after a counted alarm, and the end-of-alarm
 						// check below then applies.
@@ -414,29 +414,29 @@ namespace Brideno.Plugins
 						if (this.recSession.OneStepTime.AnalogAlarmNP[i].Avr > 0 && this.recSession.OneStepTime.PeredelAlarm[i].NPCounter > 0)
 						{
 							ushort[] analogFirstAlarmEd3 = this.recSession.OneStepTime.AnalogFirstAlarmEd;
-							int num8 = i;
-							ushort num9 = analogFirstAlarmEd3[num8];
+							int alarmIndex = i;
+							ushort oldEd = analogFirstAlarmEd3[alarmIndex];
 							ushort predelAlarm = this.recSession.OneStepTime.PeredelAlarm[i].Avr;
 							// The division is integer division before the multiply; for example,
 							// Avr 250 with NPCounter 100 gives 2 × Avr.
-							analogFirstAlarmEd3[num8] = (ushort)(num9 - (ushort)(predelAlarm / this.recSession.OneStepTime.PeredelAlarm[i].NPCounter * this.recSession.OneStepTime.AnalogAlarmNP[i].Avr));
+							analogFirstAlarmEd3[alarmIndex] = (ushort)(oldEd - (ushort)(predelAlarm / this.recSession.OneStepTime.PeredelAlarm[i].NPCounter * this.recSession.OneStepTime.AnalogAlarmNP[i].Avr));
 						}
 						else if (this.recSession.OneStepTime.AnalogAlarmNP[i].Avr > 0 && this.recSession.OneStepTime.AnalogAlarms[i].NPCounter > 0)
 						{
 							ushort[] numArray1 = this.recSession.OneStepTime.AnalogFirstAlarmEd;
-							int num10 = i;
-							ushort num11 = numArray1[num10];
+							int alarmIndex = i;
+							ushort oldEd = numArray1[alarmIndex];
 							ushort avr = this.recSession.OneStepTime.AnalogAlarms[i].Avr;
-							numArray1[num10] = (ushort)(num11 - (ushort)(avr / this.recSession.OneStepTime.AnalogAlarms[i].NPCounter * this.recSession.OneStepTime.AnalogAlarmNP[i].Avr));
+							numArray1[alarmIndex] = (ushort)(oldEd - (ushort)(avr / this.recSession.OneStepTime.AnalogAlarms[i].NPCounter * this.recSession.OneStepTime.AnalogAlarmNP[i].Avr));
 						}
 						ushort[] analogAlarmArray = this.recSession.OneStepTime.AnalogAlarmArray;
-						int num12 = i;
-						ushort num13 = analogAlarmArray[num12];
-						ushort num14 = data.OneSecData.Values[i + 1];
-						analogAlarmArray[num12] = (ushort)(num13 + num14);
+						int valueIndex = i;
+						ushort oldValue = analogAlarmArray[valueIndex];
+						ushort sampleValue = data.OneSecData.Values[i + 1];
+						analogAlarmArray[valueIndex] = (ushort)(oldValue + sampleValue);
 						int[] analogSeconds = this.recSession.OneStepTime.AnalogSeconds;
-						int num15 = i;
-						analogSeconds[num15] = analogSeconds[num15] + 100;
+						int secondsIndex = i;
+						analogSeconds[secondsIndex] = analogSeconds[secondsIndex] + 100;
 					}
 				}
 				// The first active second latches the start flags and stores the current value as
