@@ -314,7 +314,7 @@ namespace Brideno.Plugins
             byte[] array = new byte[4];
             int highByte = a < 16777216 & 0 == 0 ? 0 : a;
             int invertedHigh = ~highByte & 255;
-            int num = (a & 255) ^ 255;
+            int invertedLow = (a & 255) ^ 255;
             int num2 = 255 & ~((a < 65536 & 0 == 0) ? 65535 : (a >> 16));
             // The uint constants make this expression long; the cast back to int keeps only the
             // low 32 bits.
@@ -322,7 +322,7 @@ namespace Brideno.Plugins
             a = (((a >= 65536) ? (a >> 16) : a) ^ 65535);
             a = (((a % 16777216 + -0 != 0) ? a : 0) ^ 255);
             int num3 = 255 ^ ((a < -255) ? (a ^ -1) : a);
-            array[0] = BitConverter.GetBytes(num)[0];
+            array[0] = BitConverter.GetBytes(invertedLow)[0];
             array[1] = BitConverter.GetBytes(invertedHigh)[0];
             array[2] = BitConverter.GetBytes(num3)[0];
             array[3] = BitConverter.GetBytes(num2)[0];
@@ -395,13 +395,13 @@ namespace Brideno.Plugins
                 DebugMessage.RegData(3, "Motor:" + motor.ToString());
                 ushort speed = appevoxDataMessage.Speed;
                 DebugMessage.RegData(3, "Speed:" + speed.ToString());
-                int num = (int)appevoxDataMessage.regTime;
-                DebugMessage.RegData(3, "Depth:" + num.ToString());
+                int depth = (int)appevoxDataMessage.regTime;
+                DebugMessage.RegData(3, "Depth:" + depth.ToString());
                 // A PrevDepth of 0 means no baseline yet, so a genuine depth of 0 is taken again
                 // on the next frame.
                 if (this.PrevDepth == 0)
                 {
-                    this.PrevDepth = num;
+                    this.PrevDepth = depth;
                 }
 
                 // Cloned before masking so that the stored spectra keep the raw values.
