@@ -234,7 +234,7 @@ namespace Brideno.Registration
             if (o_t1SecForCalibrationTimer.Interval == 0)
                 return;
 
-            string num = null;
+            string phaseDeltaText = null;
 
             for (int i = 0; i < lv_CalibrationPoints.Items.Count; ++i)
             {
@@ -245,20 +245,20 @@ namespace Brideno.Registration
                 if (item.SubItems[0].Text == r.F.ToString("0.00"))
                 {
                     item.SubItems[1].Text = r.T.ToString("0.00");
-                    if (num == null)
+                    if (phaseDeltaText == null)
                     {
                         // The level is keyed by the oscillator channel number as text, so only
                         // channels 0 and 1 have entries; any other channel number throws
                         // KeyNotFoundException here. The value is computed once per call and
                         // reused for every matching row.
-                        num = (_levels[r.NrOscChannel.ToString()] - r.PhaseGrad).ToString("0.000");
+                        phaseDeltaText = (_levels[r.NrOscChannel.ToString()] - r.PhaseGrad).ToString("0.000");
                     }
 
                     item.SubItems[2].Text = r.T5035.HasValue ? r.T5035.Value.ToString("0.00") : " ";
 
                     if (r.T5035.HasValue)
                     {
-                        item.SubItems[3].Text = num;
+                        item.SubItems[3].Text = phaseDeltaText;
                     }
                     else
                     {
@@ -278,15 +278,15 @@ namespace Brideno.Registration
                             r.F.ToString("0.00"),
                             r.T.ToString("0.00"),
                             r.T5035.HasValue ? r.T5035.Value.ToString("0.00") : " ",
-                            num
+                            phaseDeltaText
                     })
                 );
 
             _currentRow = lv_CalibrationPoints.Items.Count - 1;
 
-            if (num == null)
+            if (phaseDeltaText == null)
             {
-                num = (_levels[r.NrOscChannel.ToString()] - r.PhaseGrad).ToString("0.000");
+                phaseDeltaText = (_levels[r.NrOscChannel.ToString()] - r.PhaseGrad).ToString("0.000");
             }
 
             {
@@ -294,7 +294,7 @@ namespace Brideno.Registration
                 // zero.
                 var points = new double[] { r.T, r.T5035 == null ? double.NaN : r.T5035.Value };
                 var err = new[] { 0.0 };
-                var value = new[] { double.Parse(num) };
+                var value = new[] { double.Parse(phaseDeltaText) };
                 RecordEedSsetVajlnDkjY6Iv1Nd(r.F, points, err, value, Step, r.NrOscChannel);
             }
 
