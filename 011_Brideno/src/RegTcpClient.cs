@@ -58,27 +58,27 @@ namespace Brideno
 			add
 			{
 				EventHandler<TCPDataReceivedEventArgs> eventHandler = this.tcpDataReceived;
-				EventHandler<TCPDataReceivedEventArgs> eventHandler2;
+				EventHandler<TCPDataReceivedEventArgs> previous;
 				do
 				{
-					eventHandler2 = eventHandler;
-					EventHandler<TCPDataReceivedEventArgs> value2 = (EventHandler<TCPDataReceivedEventArgs>)Delegate.Combine(eventHandler2, value);
-					eventHandler = Interlocked.CompareExchange<EventHandler<TCPDataReceivedEventArgs>>(ref this.tcpDataReceived, value2, eventHandler2);
+					previous = eventHandler;
+					EventHandler<TCPDataReceivedEventArgs> combined = (EventHandler<TCPDataReceivedEventArgs>)Delegate.Combine(previous, value);
+					eventHandler = Interlocked.CompareExchange<EventHandler<TCPDataReceivedEventArgs>>(ref this.tcpDataReceived, combined, previous);
 				}
-				while (eventHandler != eventHandler2);
+				while (eventHandler != previous);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove
 			{
 				EventHandler<TCPDataReceivedEventArgs> eventHandler = this.tcpDataReceived;
-				EventHandler<TCPDataReceivedEventArgs> eventHandler2;
+				EventHandler<TCPDataReceivedEventArgs> previous;
 				do
 				{
-					eventHandler2 = eventHandler;
-					EventHandler<TCPDataReceivedEventArgs> value2 = (EventHandler<TCPDataReceivedEventArgs>)Delegate.Remove(eventHandler2, value);
-					eventHandler = Interlocked.CompareExchange<EventHandler<TCPDataReceivedEventArgs>>(ref this.tcpDataReceived, value2, eventHandler2);
+					previous = eventHandler;
+					EventHandler<TCPDataReceivedEventArgs> removed = (EventHandler<TCPDataReceivedEventArgs>)Delegate.Remove(previous, value);
+					eventHandler = Interlocked.CompareExchange<EventHandler<TCPDataReceivedEventArgs>>(ref this.tcpDataReceived, removed, previous);
 				}
-				while (eventHandler != eventHandler2);
+				while (eventHandler != previous);
 			}
 		}
 
@@ -88,27 +88,27 @@ namespace Brideno
 			add
 			{
 				EventHandler<RegTcpClientComplitedEventArgs> eventHandler = this.regTcpClientComplited;
-				EventHandler<RegTcpClientComplitedEventArgs> eventHandler2;
+				EventHandler<RegTcpClientComplitedEventArgs> previous;
 				do
 				{
-					eventHandler2 = eventHandler;
-					EventHandler<RegTcpClientComplitedEventArgs> value2 = (EventHandler<RegTcpClientComplitedEventArgs>)Delegate.Combine(eventHandler2, value);
-					eventHandler = Interlocked.CompareExchange<EventHandler<RegTcpClientComplitedEventArgs>>(ref this.regTcpClientComplited, value2, eventHandler2);
+					previous = eventHandler;
+					EventHandler<RegTcpClientComplitedEventArgs> combined = (EventHandler<RegTcpClientComplitedEventArgs>)Delegate.Combine(previous, value);
+					eventHandler = Interlocked.CompareExchange<EventHandler<RegTcpClientComplitedEventArgs>>(ref this.regTcpClientComplited, combined, previous);
 				}
-				while (eventHandler != eventHandler2);
+				while (eventHandler != previous);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove
 			{
 				EventHandler<RegTcpClientComplitedEventArgs> eventHandler = this.regTcpClientComplited;
-				EventHandler<RegTcpClientComplitedEventArgs> eventHandler2;
+				EventHandler<RegTcpClientComplitedEventArgs> previous;
 				do
 				{
-					eventHandler2 = eventHandler;
-					EventHandler<RegTcpClientComplitedEventArgs> value2 = (EventHandler<RegTcpClientComplitedEventArgs>)Delegate.Remove(eventHandler2, value);
-					eventHandler = Interlocked.CompareExchange<EventHandler<RegTcpClientComplitedEventArgs>>(ref this.regTcpClientComplited, value2, eventHandler2);
+					previous = eventHandler;
+					EventHandler<RegTcpClientComplitedEventArgs> removed = (EventHandler<RegTcpClientComplitedEventArgs>)Delegate.Remove(previous, value);
+					eventHandler = Interlocked.CompareExchange<EventHandler<RegTcpClientComplitedEventArgs>>(ref this.regTcpClientComplited, removed, previous);
 				}
-				while (eventHandler != eventHandler2);
+				while (eventHandler != previous);
 			}
 		}
 
