@@ -241,16 +241,16 @@ namespace Brideno
 			    // XmlResolver is set to null so external entities and DTDs in the file are not
 			    // resolved.
 			    XmlSerializer xmlSerializer=new XmlSerializer(typeof (PriborConfig));
-			    PriborConfig obj;
+			    PriborConfig config;
 			    using (var reader = new XmlTextReader(fileName) { XmlResolver = null })
-			        obj=(PriborConfig)xmlSerializer.Deserialize (reader);
+			        config=(PriborConfig)xmlSerializer.Deserialize (reader);
                 // An XML file without channels gets an empty collection. This keeps chanels
                 // non-null for the loops that enumerate it.
-                if (obj.Chanels==null)
-                    obj.Chanels= new ChanelInfoCollection();
-                obj.XmlLoadComplited();
-                obj.SavedFileName=fileName;
-			    return obj;
+                if (config.Chanels==null)
+                    config.Chanels= new ChanelInfoCollection();
+                config.XmlLoadComplited();
+                config.SavedFileName=fileName;
+			    return config;
             }
             catch {                
                 // Any failure to read the file as XML, including a missing file, falls back to the
