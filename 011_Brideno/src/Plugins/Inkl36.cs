@@ -46,18 +46,18 @@ namespace Brideno.Plugins
 		/// </summary>
 		private double ReadProperty(string name, double defaultValue)
 		{
-			double num;
+			double propertyValue;
 			if (!(MachDB.Singelton.GetPropertyFloat(name) > 0))
 			{
-				num = defaultValue;
+				propertyValue = defaultValue;
 			}
 			else
 			{
 				double value = MachDB.Singelton.GetPropertyFloat(name);
 				this.calibs[name] = value;
-				num = value;
+				propertyValue = value;
 			}
-			return num;
+			return propertyValue;
 		}
 
 		public override void Activate(string argument, Planshet plt, PriborConfig cfg)
@@ -123,12 +123,10 @@ namespace Brideno.Plugins
 
 		private double CalcConcentration(double value, double pressure)
 		{
-			double num;
 			// Example: 250 with koef1 1.001 gives 2.5025.
 			value = value / 100 * this.koef1;
 			pressure = RegHelper.GetHydrocarbonCorrection(value, "propane", "IntInter", "Metan") * (pressure * 0.1 + 9.8) / base.OnlinePriborConfig.Params.Pressure;
-			num = RegHelper.StripZero(RegHelper.RoundNumToString(value + this.deviation + pressure, "0.000"), "0.000");
-			return num;
+			return RegHelper.StripZero(RegHelper.RoundNumToString(value + this.deviation + pressure, "0.000"), "0.000");
 		}
 	}
 }
