@@ -121,19 +121,19 @@ namespace Brideno.Registration
         }
         private void GoButton_Click(object sender, EventArgs e)
         {
-            decimal num;
-            if (!decimal.TryParse(depthTextBox.Text, out num))
+            decimal dep;
+            if (!decimal.TryParse(depthTextBox.Text, out dep))
             {
                 depthTextBox.Focus();
                 return;
             }
             if (MM_checkBox.Checked)
             {
-                num *= (decimal)1000;
+                dep *= (decimal)1000;
             }
             else
             {
-                num *= (decimal)10000;
+                dep *= (decimal)10000;
             }
             // Setting DialogResult closes a modal dialog; the scaled number is not stored, and
             // callers read SelectedDepth instead.
