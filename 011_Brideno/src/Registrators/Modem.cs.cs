@@ -139,8 +139,8 @@ namespace Brideno.Registrators
         {
             byte b = 0x50;
             bw.Write(b);
-            byte b3 = (byte)Global.Settings.PPKIP.GetByte(0);
-            bw.Write(b3);
+            byte ppkipByte = (byte)Global.Settings.PPKIP.GetByte(0);
+            bw.Write(ppkipByte);
             return 0;
         }
         int R2()
