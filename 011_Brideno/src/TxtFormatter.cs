@@ -76,8 +76,8 @@ namespace Brideno
             {
                 // Value types and strings print as "Name: value"; any other property recurses into
                 // its own object text after the colon.
-                var result2 = list.Aggregate(string.Empty, (sum, next) => sum + ((next.Type.IsValueType || next.Type == typeof(string)) ? string.Format("{0}: {1}\n", next.Name, next.Value) : string.Format("{0}:{1}", next.Name, next.Value == null ? "" : ObjectToTxt(next.Value))));
-                result = string.Format("{0}{1}", result2, '\n');
+                var propertiesText = list.Aggregate(string.Empty, (sum, next) => sum + ((next.Type.IsValueType || next.Type == typeof(string)) ? string.Format("{0}: {1}\n", next.Name, next.Value) : string.Format("{0}:{1}", next.Name, next.Value == null ? "" : ObjectToTxt(next.Value))));
+                result = string.Format("{0}{1}", propertiesText, '\n');
             }
             else
             {
@@ -91,8 +91,8 @@ namespace Brideno
                         // A RepeatCount of 2 prints the same constant twice, each copy formatted
                         // from its Value.
                         var col = Enumerable.Repeat(cnt, 2);
-                        var result2 = col.Aggregate(string.Empty, (sum, next) => sum + next.Value.ToString());
-                        result = string.Format("{0}{1}", result2, '\n');
+                        var valuesText = col.Aggregate(string.Empty, (sum, next) => sum + next.Value.ToString());
+                        result = string.Format("{0}{1}", valuesText, '\n');
                     }
                     else
                         result = cnt != null ? cnt.Value.ToString() : "";
