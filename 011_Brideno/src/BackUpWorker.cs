@@ -25,7 +25,7 @@ namespace Brideno
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static double GetBackUpDataSizeMb()
     {
-      long num = 0;
+      long s = 0;
       // Unlike ClearBackUpFolders, errors here propagate to the caller.
       string[] backUpFolders = Directory.GetDirectories(RegPaths.BackUpPath);
       for (int index = 0; index < backUpFolders.Length; index++)
@@ -36,12 +36,12 @@ namespace Brideno
         for (int fileIndex = 0; fileIndex < files.Length; fileIndex++)
         {
           FileInfo file = files[fileIndex];
-          num += file.Length;
+          s += file.Length;
         }
       }
       // Bytes to megabytes using 1024-based units, rounded to two decimals; e.g. 5,242,880 bytes
       // gives 5.0.
-      return Math.Round(num / 1024.0 / 1024.0, 2);
+      return Math.Round(s / 1024.0 / 1024.0, 2);
     }
   }
 }
