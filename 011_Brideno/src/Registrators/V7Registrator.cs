@@ -145,15 +145,15 @@ namespace Brideno.Registrators
             }
             // Every driver call goes through a lock on this instance so the exchange thread and UI
             // commands never call into the driver at the same time.
-            V7Registrator obj = this;
+            V7Registrator syncRoot = this;
             int ret;
             bool lockTaken = false;
             try {
-                Monitor.Enter(obj, ref lockTaken);
+                Monitor.Enter(syncRoot, ref lockTaken);
                 ret = set_ui(u, i);
             }  finally {
                 if(lockTaken) {
-                    Monitor.Exit(obj);
+                    Monitor.Exit(syncRoot);
                 }
             }
             return ret;
@@ -167,16 +167,16 @@ namespace Brideno.Registrators
                 this.lastGain = gain;
                 return 0;
             }
-            V7Registrator obj = this;
+            V7Registrator syncRoot = this;
             int ret;
             bool lockTaken = false;
             try {
-                Monitor.Enter(obj, ref lockTaken);
+                Monitor.Enter(syncRoot, ref lockTaken);
                 ret = set_gain(channel, gain);
             }
             finally {
                 if(lockTaken) {
-                    Monitor.Exit(obj);
+                    Monitor.Exit(syncRoot);
                 }
             }
             return ret;
@@ -192,16 +192,16 @@ namespace Brideno.Registrators
                 this.LastDepthMM = depth;
                 return 0;
             }
-            V7Registrator obj = this;
+            V7Registrator syncRoot = this;
             int result;
             bool lockTaken = false;
             try {
-                Monitor.Enter(obj, ref lockTaken);
+                Monitor.Enter(syncRoot, ref lockTaken);
                 result = set_depth(depth, absolute);
             }
             finally {
                 if(lockTaken) {
-                    Monitor.Exit(obj);
+                    Monitor.Exit(syncRoot);
                 }
             }
             return result;
@@ -214,16 +214,16 @@ namespace Brideno.Registrators
             if(this.emulation) {
                 return 0;
             }
-            V7Registrator obj = this;
+            V7Registrator syncRoot = this;
             int result;
             bool lockTaken = false;            
             try {
-                Monitor.Enter(obj, ref lockTaken);
+                Monitor.Enter(syncRoot, ref lockTaken);
                 result = set_rele(releCmd);
             }
             finally {
                 if(lockTaken) {
-                    Monitor.Exit(obj);
+                    Monitor.Exit(syncRoot);
                 }
             }
             return result;
@@ -235,15 +235,15 @@ namespace Brideno.Registrators
             if(this.emulation) {
                 return;
             }
-            V7Registrator obj = this;
+            V7Registrator syncRoot = this;
             bool lockTaken = false;
             try {
-                Monitor.Enter(obj, ref lockTaken);
+                Monitor.Enter(syncRoot, ref lockTaken);
                 mm_capture();
             }
             finally {
                 if(lockTaken) {
-                    Monitor.Exit(obj);
+                    Monitor.Exit(syncRoot);
                 }
             }
         }
@@ -254,16 +254,16 @@ namespace Brideno.Registrators
             if(this.emulation) {
                 return;
             }
-            V7Registrator obj = this;
+            V7Registrator syncRoot = this;
             bool lockTaken = false;
             try {
-                Monitor.Enter(obj, ref lockTaken);
+                Monitor.Enter(syncRoot, ref lockTaken);
                 // Only the buffer reaches the driver; a null buf throws before the lock is taken.
                 send_commandB(buf, buf.Length);
             }
             finally {
                 if(lockTaken) {
-                    Monitor.Exit(obj);
+                    Monitor.Exit(syncRoot);
                 }
             }
         }
@@ -275,15 +275,15 @@ namespace Brideno.Registrators
             if(this.emulation) {
                 return;
             }
-            V7Registrator obj = this;
+            V7Registrator syncRoot = this;
             bool lockTaken = false;
             try {
-                Monitor.Enter(obj, ref lockTaken);
+                Monitor.Enter(syncRoot, ref lockTaken);
                 v7_close();
             }
             finally {
                 if(lockTaken) {
-                    Monitor.Exit(obj);
+                    Monitor.Exit(syncRoot);
                 }
             }
         }
@@ -832,15 +832,15 @@ namespace Brideno.Registrators
             if(!this.Connected) {
                 return;
             }
-            int num = 0;
-            int param2 = 0;
+            int savedU = 0;
+            int savedI = 0;
             if(this.UserDeviceSettings != null) {
-                num = this.UserDeviceSettings.VulkanU;
-                param2 = this.UserDeviceSettings.VulkanI;
+                savedU = this.UserDeviceSettings.VulkanU;
+                savedI = this.UserDeviceSettings.VulkanI;
             }
 
             // Opens with the last remembered nonzero U/I, or 0/0 when no user settings exist.
-            this.voltageForm = new VoltageSetForm(num, param2, false, this.CurrentConfig.PowerMode);
+            this.voltageForm = new VoltageSetForm(savedU, savedI, false, this.CurrentConfig.PowerMode);
             this.voltageForm.RegCommandSent += new System.EventHandler<RegCmdEventArgs>(this.OnSendCommand);
             var voltageDataHandler = new System.EventHandler<DataReceiveEventArgs>(this.voltageForm.OnDataReceived);
             this.DataReceived += voltageDataHandler;
