@@ -160,12 +160,12 @@ namespace Brideno.Plugins
                 // Percent of the offline interval used, with the interval taken as minutes and the
                 // accumulated time as seconds: 90 s of a 3-minute interval gives 90*100/180 = 50.
                 // A zero OfflineInterval throws DivideByZeroException here.
-                decimal num = this.Cfg.NakoplTime * 100M / (this.Cfg.OfflineInterval * 60M);
+                decimal usedPercent = this.Cfg.NakoplTime * 100M / (this.Cfg.OfflineInterval * 60M);
                 // The time keeps accumulating past the interval, and ProgressBar.Value throws
                 // above its Maximum of 100, so the result is clamped.
-                if (num > 100M)
-                    num = 100M;
-                this.pbMooveTime.Value = (int)num;
+                if (usedPercent > 100M)
+                    usedPercent = 100M;
+                this.pbMooveTime.Value = (int)usedPercent;
             }
         }
 
