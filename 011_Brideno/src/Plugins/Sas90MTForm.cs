@@ -146,9 +146,9 @@ namespace Brideno.Plugins
                     {
                         // The value is divided by 5.86 and rounded, converted to millimetres and
                         // back, so the written position is snapped to what KlapToMM can produce.
-                        int num = (int)Math.Round((double)value/5.86);
-                        num = (int)Math.Round(KlapToMM(num)*1000.0/5.86);
-                        WriteKlap(num);
+                        int klapPosition = (int)Math.Round((double)value/5.86);
+                        klapPosition = (int)Math.Round(KlapToMM(klapPosition)*1000.0/5.86);
+                        WriteKlap(klapPosition);
                     }
                 }
                 else
