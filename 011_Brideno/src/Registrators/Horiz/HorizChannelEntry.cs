@@ -40,11 +40,11 @@ namespace Brideno.Registrators.Horiz
 
         protected override ushort[] ProcessDataOneCh(byte[] b)
         {
-            var b1 = new BinaryRecord(b[0]);
+            var rawRecord = new BinaryRecord(b[0]);
             // BinaryRecord bit 0 is compared with 1, so the 127 XOR is applied only when that bit
             // reads above 1.
-            var b2 = new BinaryRecord((b1[0] > 1) ? b1.Value ^ 127 : b1.Value);
-            var res = b2[7] % 2 + 2 * (b2[6] % 2) + 4 * (b2[5] % 2) + 8 * (b2[4] % 2) + 16 * (b2[3] % 2) + 32 * (b2[2] % 2) + 64 * (b2[1] % 2);
+            var decodedRecord = new BinaryRecord((rawRecord[0] > 1) ? rawRecord.Value ^ 127 : rawRecord.Value);
+            var res = decodedRecord[7] % 2 + 2 * (decodedRecord[6] % 2) + 4 * (decodedRecord[5] % 2) + 8 * (decodedRecord[4] % 2) + 16 * (decodedRecord[3] % 2) + 32 * (decodedRecord[2] % 2) + 64 * (decodedRecord[1] % 2);
 
             return [(ushort)res];
         }
