@@ -49,10 +49,10 @@ namespace Brideno.Plugins
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void EndCalibration()
 		{
-			int num = calibrationCount;
+			int expectedCount = calibrationCount;
 			// With a null list or a frame count other than the expected one, nothing is written
 			// and the gains stay as they are.
-			if (calibrationFrames != null && calibrationFrames.Count == num)
+			if (calibrationFrames != null && calibrationFrames.Count == expectedCount)
 			{
 				BaseDevice device = (BaseDevice)control.parent;
 				MarkaGains markaGains = (MarkaGains)device.GetRegistr(Devices.CHANGE_REG8);
@@ -67,7 +67,7 @@ namespace Brideno.Plugins
 				markaGains.INGKS2Gain2 = 1m;
 				markaGains.INGKS2Gain1 = 1m;
 				device.SetRegistr(Devices.CHANGE_REG8, (object)markaGains);
-				for (int j = 0; j < num; j++)
+				for (int j = 0; j < expectedCount; j++)
 				{
 					byte[] array = calibrationFrames[j];
 					device.SetDataRegistr(Devices.CALIBR_REG8, array);
