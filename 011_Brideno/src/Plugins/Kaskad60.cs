@@ -414,10 +414,10 @@ namespace Brideno.Plugins
             }) as Brideno.Registration.PltAsmEntry;
             // This query filters on both id and device, so a link to another device's module
             // yields an empty list. An empty list is still not null and is returned as is.
-            List<Kaskad60Module> list2 = (pltAsmEntry != null) ? Db.Inst.LoadMany<Kaskad60Module>(string.Format("select * from kaskad_modules where id = {0} and device_id = {1}", pltAsmEntry.RightItemId, base.DeviceId), "") : null;
-            if (list2 != null)
+            List<Kaskad60Module> linkedModules = (pltAsmEntry != null) ? Db.Inst.LoadMany<Kaskad60Module>(string.Format("select * from kaskad_modules where id = {0} and device_id = {1}", pltAsmEntry.RightItemId, base.DeviceId), "") : null;
+            if (linkedModules != null)
             {
-                return list2;
+                return linkedModules;
             }
             if (list.Count == 1)
             {
@@ -515,10 +515,10 @@ namespace Brideno.Plugins
                 // controls on the form, so the form's thread has to run it.
                 GuiHelpers.R0yDBxcDgJ6(delegate
                 {
-                    int num = 27;
+                    int rowHeight = 27;
                     // Rows are 27 pixels high. The first checkbox starts 3 pixels below the row
                     // count times 27.
-                    Point location = new Point{ X = 0, Y = ContentWindowMicroControl.XYuyTxD0iVN() * num + 3 };
+                    Point location = new Point{ X = 0, Y = ContentWindowMicroControl.XYuyTxD0iVN() * rowHeight + 3 };
                     foreach (Kaskad60Module m in list)
                     {
                         control = new System.Windows.Forms.CheckBox();
@@ -531,7 +531,7 @@ namespace Brideno.Plugins
                         // empty. Otherwise the user must confirm standalone mode for the shown
                         // serial.
                         control.Enabled = (!m.PltAsmEntry.FzK9JXjjtm().Empty || GuiHelpers.Confirm(plt.ReadSerial() + "\nавтономный режим?", "Спросим железяку", MessageBoxDefaultButton.Button1));
-                        location.Y += num;
+                        location.Y += rowHeight;
                     }
                     // After the loop the last checkbox sits one row below its own position, in the
                     // next free row.
@@ -742,18 +742,18 @@ namespace Brideno.Plugins
                     list.RemoveAll((Kaskad60Module kme) => kme.BottomAsm == null);
                 }
                 list.RemoveAll((Kaskad60Module m) => m == null);
-                List<Kaskad60Module> list2 = new List<Kaskad60Module>();
+                List<Kaskad60Module> distinctModules = new List<Kaskad60Module>();
                 foreach (Kaskad60Module kaskad60Module2 in list)
                 {
                     Kaskad60Module kme = kaskad60Module2;
                     // Duplicates are matched on id, item, type and both assemblies. The first
                     // occurrence is kept, so the list keeps its order.
-                    if (list2.Find((Kaskad60Module other) => other.Id == kme.Id && other.PltAsmEntry.PriborItemId == kme.PltAsmEntry.PriborItemId && other.AsmType.Id == kme.AsmType.Id && other.BottomAsm.Id == kme.BottomAsm.Id && other.RightAsm.Id == kme.RightAsm.Id) == null)
+                    if (distinctModules.Find((Kaskad60Module other) => other.Id == kme.Id && other.PltAsmEntry.PriborItemId == kme.PltAsmEntry.PriborItemId && other.AsmType.Id == kme.AsmType.Id && other.BottomAsm.Id == kme.BottomAsm.Id && other.RightAsm.Id == kme.RightAsm.Id) == null)
                     {
-                        list2.Add(kme);
+                        distinctModules.Add(kme);
                     }
                 }
-                list = list2;
+                list = distinctModules;
                 foreach (Kaskad60Module kaskad60Module3 in list)
                 {
                     Kaskad60Module kme = kaskad60Module3;
