@@ -55,21 +55,21 @@ namespace Brideno.Plugins
         /// Clamps the stored value to the control's Minimum..Maximum before assigning, since
         /// NumericUpDown.Value throws outside that range.
         /// </summary>
-        private void SetNumeric(string key, NumericUpDown num, RegistredData data)
+        private void SetNumeric(string key, NumericUpDown numericUpDown, RegistredData data)
         {
             var value = data.GetUserSettingDecimal(key);
 
-            if (value < num.Minimum)
+            if (value < numericUpDown.Minimum)
             {
-                value = num.Minimum;
+                value = numericUpDown.Minimum;
             }
 
-            if (value > num.Maximum)
+            if (value > numericUpDown.Maximum)
             {
-                value = num.Maximum;
+                value = numericUpDown.Maximum;
             }
 
-            num.Value = value;
+            numericUpDown.Value = value;
         }
 
         private void chkChannelVl_CheckedChanged(object sender, EventArgs e)
