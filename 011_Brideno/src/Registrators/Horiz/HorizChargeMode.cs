@@ -66,26 +66,26 @@ namespace Brideno.Registrators.Horiz
             // voltage deltas, 12 discharge current, 14 backup-unit draw, 15 flags, 16 the int.
             // Byte 20 is always zero.
             byte[] sourceArray = new byte[21];
-            byte[] bytes1 = BitConverter.GetBytes(this.capacitance);
-            byte[] bytes2 = BitConverter.GetBytes(this.uDischargeLevel);
-            byte[] bytes3 = BitConverter.GetBytes(this.ampFast);
-            byte[] bytes4 = BitConverter.GetBytes(this.ampMain);
-            byte[] bytes5 = BitConverter.GetBytes(this.ampTrickle);
-            byte[] bytes6 = BitConverter.GetBytes(this.ampDischarge);
-            byte[] bytes7 = BitConverter.GetBytes(this.num);
-            Array.Copy(bytes1, 0, sourceArray, 0, bytes1.Length);
-            Array.Copy(bytes2, 0, sourceArray, 2, bytes2.Length);
-            Array.Copy(bytes3, 0, sourceArray, 4, bytes3.Length);
-            Array.Copy(bytes4, 0, sourceArray, 6, bytes4.Length);
-            Array.Copy(bytes5, 0, sourceArray, 8, bytes5.Length);
+            byte[] capacitanceBytes = BitConverter.GetBytes(this.capacitance);
+            byte[] uDischargeLevelBytes = BitConverter.GetBytes(this.uDischargeLevel);
+            byte[] ampFastBytes = BitConverter.GetBytes(this.ampFast);
+            byte[] ampMainBytes = BitConverter.GetBytes(this.ampMain);
+            byte[] ampTrickleBytes = BitConverter.GetBytes(this.ampTrickle);
+            byte[] ampDischargeBytes = BitConverter.GetBytes(this.ampDischarge);
+            byte[] numBytes = BitConverter.GetBytes(this.num);
+            Array.Copy(capacitanceBytes, 0, sourceArray, 0, capacitanceBytes.Length);
+            Array.Copy(uDischargeLevelBytes, 0, sourceArray, 2, uDischargeLevelBytes.Length);
+            Array.Copy(ampFastBytes, 0, sourceArray, 4, ampFastBytes.Length);
+            Array.Copy(ampMainBytes, 0, sourceArray, 6, ampMainBytes.Length);
+            Array.Copy(ampTrickleBytes, 0, sourceArray, 8, ampTrickleBytes.Length);
             // Bytes 10 and 11 hold main then fast delta, the reverse of the property order;
             // swapping them would exchange the two deltas on the device.
             sourceArray[10] = this.deltaVoltMain;
             sourceArray[11] = this.deltaVoltFast;
-            Array.Copy(bytes6, 0, sourceArray, 12, bytes6.Length);
+            Array.Copy(ampDischargeBytes, 0, sourceArray, 12, ampDischargeBytes.Length);
             sourceArray[14] = this.ampDeltaBbr;
             sourceArray[15] = this.bitFlag;
-            Array.Copy(bytes7, 0, sourceArray, 16, bytes7.Length);
+            Array.Copy(numBytes, 0, sourceArray, 16, numBytes.Length);
             return sourceArray;
         }
         [DisplayName("Число элементов")]
