@@ -92,12 +92,12 @@ namespace Brideno.Plugins
 				xmlSerrializedObject = this.config.RegConfig;
 			}
 			// The "Смены" folder is created before any path inside it is built.
-			string str = string.Concat(xmlSerrializedObject.Dir, Const.FS, "Смены");
-			if (!Directory.Exists(str))
+			string shiftsDir = string.Concat(xmlSerrializedObject.Dir, Const.FS, "Смены");
+			if (!Directory.Exists(shiftsDir))
 			{
-				Directory.CreateDirectory(str);
+				Directory.CreateDirectory(shiftsDir);
 			}
-			string str1 = string.Concat(xmlSerrializedObject.Dir, Const.FS, "Смены", Const.FS, "StartTimes.sts");
+			string startTimesPath = string.Concat(xmlSerrializedObject.Dir, Const.FS, "Смены", Const.FS, "StartTimes.sts");
 			ushort shiftNumber = 0;
 			int year = DateTime.Now.Year;
 			string[] month = new string[12];
@@ -105,24 +105,24 @@ namespace Brideno.Plugins
 			// Times.hours / 4 must be in the range 0..11, so hours has to stay below 48 or this
 			// index throws.
 			month[oneStepTime.Times.hours / 4] = "У";
-			string str2 = (year != 0 ? year.ToString("D4") : "0000");
-			string[] oneStepTime1 = new string[] { shiftNumber.ToString("D2"), null, null, null, null, null, null };
-			int month1 = DateTime.Now.Month;
-			oneStepTime1[1] = month1.ToString("D2");
+			string yearText = (year != 0 ? year.ToString("D4") : "0000");
+			string[] stsFields = new string[] { shiftNumber.ToString("D2"), null, null, null, null, null, null };
+			int monthNumber = DateTime.Now.Month;
+			stsFields[1] = monthNumber.ToString("D2");
 			int day = DateTime.Now.Day;
-			oneStepTime1[2] = day.ToString("D2");
-			oneStepTime1[3] = "1";
+			stsFields[2] = day.ToString("D2");
+			stsFields[3] = "1";
 			int minute = DateTime.Now.Minute;
-			oneStepTime1[4] = minute.ToString("D2");
+			stsFields[4] = minute.ToString("D2");
 			int second = DateTime.Now.Second;
-			oneStepTime1[5] = second.ToString("D2");
+			stsFields[5] = second.ToString("D2");
 			// shiftNumber is always 0 here, so the year part of the string is always "0000".
-			string str3 = (shiftNumber != 0 ? str2 : "0000");
-			oneStepTime1[6] = str3;
-			string str4 = string.Concat(oneStepTime1);
+			string yearField = (shiftNumber != 0 ? yearText : "0000");
+			stsFields[6] = yearField;
+			string stsText = string.Concat(stsFields);
 			SAS90STSData sAS90STSDatum = new SAS90STSData()
 			{
-				DataString = string.Concat(string.Join(" ", month), "     ", str4),
+				DataString = string.Concat(string.Join(" ", month), "     ", stsText),
 				Number = shiftNumber,
 				Date = new DateTime((year != 0 ? year : 2000), 1, 1, 0, 0, 0),
 				Month = month,
@@ -135,17 +135,17 @@ namespace Brideno.Plugins
 			// already has times is left unchanged.
 			if (this.recSession.OneStepTime.Times.IsEmpty)
 			{
-				if (File.Exists(str1))
+				if (File.Exists(startTimesPath))
 				{
-					string[] strArrays = File.ReadAllLines(str1);
+					string[] startTimesLines = File.ReadAllLines(startTimesPath);
 					// The first line of StartTimes.sts is split on spaces and needs at least seven
 					// fields, or the indexing below throws.
-					string[] strArrs = strArrays[0].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-					sAS90STSDatum.Number = Convert.ToUInt16(strArrs[0]);
+					string[] firstLineFields = startTimesLines[0].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+					sAS90STSDatum.Number = Convert.ToUInt16(firstLineFields[0]);
 					// The fields are reordered into year-month-day hour:minute:second; field 0
 					// is the shift number and field 4 the minutes.
-					string str5 = string.Format("{0}-{1}-{2} {3}:{4}:{5}", new object[] { strArrs[6], strArrs[2], strArrs[1], strArrs[3], strArrs[4], strArrs[5] });
-					sAS90STSDatum.StartFrom = DateTime.ParseExact(str5, "yyyy-M-d H:m:s", System.Globalization.CultureInfo.InvariantCulture);
+					string startText = string.Format("{0}-{1}-{2} {3}:{4}:{5}", new object[] { firstLineFields[6], firstLineFields[2], firstLineFields[1], firstLineFields[3], firstLineFields[4], firstLineFields[5] });
+					sAS90STSDatum.StartFrom = DateTime.ParseExact(startText, "yyyy-M-d H:m:s", System.Globalization.CultureInfo.InvariantCulture);
 				}
 				// Shift numbers 1111 and 1110 stop the method before the session times are
 				// touched.
@@ -575,12 +575,12 @@ namespace Brideno.Plugins
 			if (argument != null)
 			{
 				char[] chrArrays = new char[] { ' ' };
-				string[] strArrays = argument.Split(chrArrays, StringSplitOptions.RemoveEmptyEntries);
-				for (int i = 0; i < (int)strArrays.Length; i++)
+				string[] argumentParts = argument.Split(chrArrays, StringSplitOptions.RemoveEmptyEntries);
+				for (int i = 0; i < (int)argumentParts.Length; i++)
 				{
 					// Every token must be "name=value" with an integer value, or this throws; only
 					// the last token sets Shift.
-					this.Shift = int.Parse(strArrays[i].Split(new char[] { '=' })[1]);
+					this.Shift = int.Parse(argumentParts[i].Split(new char[] { '=' })[1]);
 				}
 			}
 		}
