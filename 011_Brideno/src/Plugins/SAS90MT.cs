@@ -576,7 +576,7 @@ namespace Brideno.Plugins
 			{
 				char[] chrArrays = new char[] { ' ' };
 				string[] argumentParts = argument.Split(chrArrays, StringSplitOptions.RemoveEmptyEntries);
-				for (int i = 0; i < (int)argumentParts.Length; i++)
+				for (int i = 0; i < argumentParts.Length; i++)
 				{
 					// Every token must be "name=value" with an integer value, or this throws; only
 					// the last token sets Shift.
