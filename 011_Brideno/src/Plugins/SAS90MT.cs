@@ -231,11 +231,11 @@ namespace Brideno.Plugins
 					}
 					else if (this.recSession.OneStepTime.AnalogAlarms != null && raw.Values[i + 1] == 0)
 					{
-						ushort[] numArray = this.recSession.OneStepTime.Analog_Alarm_Values;
+						ushort[] alarmValues = this.recSession.OneStepTime.Analog_Alarm_Values;
 						int alarmIndex = i;
-						ushort oldValue = numArray[alarmIndex];
+						ushort oldValue = alarmValues[alarmIndex];
 						ushort sampleValue = raw.Values[i + 1];
-						numArray[alarmIndex] = (ushort)(oldValue + sampleValue);
+						alarmValues[alarmIndex] = (ushort)(oldValue + sampleValue);
 						int[] analogSeconds1 = this.recSession.OneStepTime.AnalogSeconds;
 						int secondsIndex = i;
 						analogSeconds1[secondsIndex] = analogSeconds1[secondsIndex] + 100;
@@ -398,12 +398,12 @@ namespace Brideno.Plugins
 						}
 						else if (this.recSession.OneStepTime.AnalogFirstAlarmEd[i] >= this.recSession.OneStepTime.AnalogAlarms[i].Avr)
 						{
-							ushort[] numArray = this.recSession.OneStepTime.AnalogFirstAlarmEd;
+							ushort[] analogFirstAlarmEd = this.recSession.OneStepTime.AnalogFirstAlarmEd;
 							int alarmIndex = i;
-							ushort oldEd = numArray[alarmIndex];
+							ushort oldEd = analogFirstAlarmEd[alarmIndex];
 							ushort[] analogFirstAlarmEd2 = this.recSession.OneStepTime.AnalogFirstAlarmEd;
 							int readIndex = i;
-							numArray[alarmIndex] = (ushort)(oldEd + analogFirstAlarmEd2[readIndex] - this.recSession.OneStepTime.AnalogAlarms[i].Avr);
+							analogFirstAlarmEd[alarmIndex] = (ushort)(oldEd + analogFirstAlarmEd2[readIndex] - this.recSession.OneStepTime.AnalogAlarms[i].Avr);
 						}
 						// AnalogSeconds is cleared after a counted alarm, and the end-of-alarm
 						// check below then applies.
@@ -423,11 +423,11 @@ namespace Brideno.Plugins
 						}
 						else if (this.recSession.OneStepTime.AnalogAlarmNP[i].Avr > 0 && this.recSession.OneStepTime.AnalogAlarms[i].NPCounter > 0)
 						{
-							ushort[] numArray1 = this.recSession.OneStepTime.AnalogFirstAlarmEd;
+							ushort[] analogFirstAlarmEd = this.recSession.OneStepTime.AnalogFirstAlarmEd;
 							int alarmIndex = i;
-							ushort oldEd = numArray1[alarmIndex];
+							ushort oldEd = analogFirstAlarmEd[alarmIndex];
 							ushort avr = this.recSession.OneStepTime.AnalogAlarms[i].Avr;
-							numArray1[alarmIndex] = (ushort)(oldEd - (ushort)(avr / this.recSession.OneStepTime.AnalogAlarms[i].NPCounter * this.recSession.OneStepTime.AnalogAlarmNP[i].Avr));
+							analogFirstAlarmEd[alarmIndex] = (ushort)(oldEd - (ushort)(avr / this.recSession.OneStepTime.AnalogAlarms[i].NPCounter * this.recSession.OneStepTime.AnalogAlarmNP[i].Avr));
 						}
 						ushort[] analogAlarmArray = this.recSession.OneStepTime.AnalogAlarmArray;
 						int valueIndex = i;
@@ -574,8 +574,8 @@ namespace Brideno.Plugins
 			string argument = this.Argument;
 			if (argument != null)
 			{
-				char[] chrArrays = new char[] { ' ' };
-				string[] argumentParts = argument.Split(chrArrays, StringSplitOptions.RemoveEmptyEntries);
+				char[] separators = new char[] { ' ' };
+				string[] argumentParts = argument.Split(separators, StringSplitOptions.RemoveEmptyEntries);
 				for (int i = 0; i < argumentParts.Length; i++)
 				{
 					// Every token must be "name=value" with an integer value, or this throws; only
