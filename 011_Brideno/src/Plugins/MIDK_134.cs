@@ -62,9 +62,9 @@ namespace Brideno.Plugins
             XmlDocument xmlDocument = new XmlDocument();
             // A null resolver keeps LoadXml from resolving external entities or DTDs.
             xmlDocument.XmlResolver = null;
-            foreach (object obj in matchCollection)
+            foreach (object matchItem in matchCollection)
             {
-                Match match = (Match)obj;
+                Match match = (Match)matchItem;
                 xmlDocument.LoadXml(match.Value.Substring(1, match.Value.Length - 2));
             }
             return null;
