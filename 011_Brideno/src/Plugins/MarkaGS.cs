@@ -177,11 +177,11 @@ namespace Brideno.Plugins
                         // Raw files are grouped per day as MarkaGS/yyyyMMdd, so a calibration is
                         // only found among the current day's raws.
                         string subpath = "MarkaGS/" + DateTime.Now.ToString("yyyyMMdd");
-                        string path2 = Directory.GetCurrentDirectory() + "/Raws/" + subpath + "/Spec.RAW";
-                        bool rawsExist = File.Exists(path2) && File.Exists(Directory.GetCurrentDirectory() + "/Raws/" + subpath + "/Motor.RAW");
+                        string specRawPath = Directory.GetCurrentDirectory() + "/Raws/" + subpath + "/Spec.RAW";
+                        bool rawsExist = File.Exists(specRawPath) && File.Exists(Directory.GetCurrentDirectory() + "/Raws/" + subpath + "/Motor.RAW");
                         if (rawsExist)
                         {
-                            FileInfo fileInfo = new FileInfo(path2);
+                            FileInfo fileInfo = new FileInfo(specRawPath);
                             bool isEmpty = fileInfo.Length == 0L;
                             if (isEmpty)
                             {
@@ -191,10 +191,10 @@ namespace Brideno.Plugins
                             }
                             else
                             {
-                                DebugMessage.RegData(2, "Search calibration for file (" + this.filename + ") in directory: " + path2);
+                                DebugMessage.RegData(2, "Search calibration for file (" + this.filename + ") in directory: " + specRawPath);
                                 // Replaces the hashed name built above with the search result,
                                 // which may be null.
-                                this.filename = this.searchCalibration(Path.GetDirectoryName(path2), this.MaskSpec);
+                                this.filename = this.searchCalibration(Path.GetDirectoryName(specRawPath), this.MaskSpec);
                             }
                         }
                         bool notFound = this.filename == null;
@@ -255,11 +255,11 @@ namespace Brideno.Plugins
             byte[] fileName = new byte[50];
             DebugMessage.RegData(1, "Name file");
             MemoryStream memoryStream = new MemoryStream();
-            MemoryStream memoryStream2 = new MemoryStream(this.Planshet.Registration.SerialNumber);
+            MemoryStream serialStream = new MemoryStream(this.Planshet.Registration.SerialNumber);
             int bufferLength = 4;
             // A serial number shorter than 4 bytes is skipped entirely, so the hash is taken over
             // 50 zero bytes.
-            bool fitsBlock = (long)bufferLength <= memoryStream2.Length;
+            bool fitsBlock = (long)bufferLength <= serialStream.Length;
             if (fitsBlock)
             {
                 byte[] block;
@@ -267,7 +267,7 @@ namespace Brideno.Plugins
                 do
                 {
                     block = new byte[bufferLength];
-                    byteLength = memoryStream2.Read(block, 0, block.Length);
+                    byteLength = serialStream.Read(block, 0, block.Length);
                     memoryStream.Write(block, 0, byteLength);
                 }
                 while (byteLength == bufferLength);
@@ -437,8 +437,8 @@ namespace Brideno.Plugins
         {
             byte[] data = rd.Peripheral.Data;
             MemoryStream memoryStream = new MemoryStream();
-            MemoryStream memoryStream2 = new MemoryStream(data);
-            bool fitsBlock = (long)data.Length <= memoryStream2.Length;
+            MemoryStream dataStream = new MemoryStream(data);
+            bool fitsBlock = (long)data.Length <= dataStream.Length;
             if (fitsBlock)
             {
                 byte[] block;
@@ -446,7 +446,7 @@ namespace Brideno.Plugins
                 do
                 {
                     block = new byte[data.Length];
-                    byteLength = memoryStream2.Read(block, 0, block.Length);
+                    byteLength = dataStream.Read(block, 0, block.Length);
                     memoryStream.Write(block, 0, byteLength);
                 }
                 while (byteLength == data.Length);
