@@ -34,12 +34,12 @@ namespace Brideno
               .SingleOrDefault() as System.ComponentModel.DescriptionAttribute;
             if (att != null) name = att.Description;
 
-            TxtFormatterAttribute att2 =
+            TxtFormatterAttribute txtAttribute =
               o.GetType().GetCustomAttributes(typeof(TxtFormatterAttribute), false)
               .SingleOrDefault() as TxtFormatterAttribute;
 
             // A TxtFormatter attribute with no Name set leaves the earlier name in place.
-            if (att2 != null && !string.IsNullOrEmpty(att2.Name)) name = att2.Name;
+            if (txtAttribute != null && !string.IsNullOrEmpty(txtAttribute.Name)) name = txtAttribute.Name;
             return name;
         }
 
