@@ -211,8 +211,8 @@ namespace Brideno.Plugins
 			}
 			else if (raw.Inputs[11] == 0)
 			{
-				int hoursPast1 = this.recSession.OneStepTime.HoursPast;
-				this.recSession.OneStepTime.HoursPast = hoursPast1 + 1;
+				int hoursPast = this.recSession.OneStepTime.HoursPast;
+				this.recSession.OneStepTime.HoursPast = hoursPast + 1;
 			}
 			for (int i = 0; i < (int)this.recSession.OneStepTime.AnalogAlarms.Length; i++)
 			{
@@ -258,33 +258,33 @@ namespace Brideno.Plugins
 				consumptionSummCounter.NPCounter = consumptionSummCounter.NPCounter + 1;
 				MinMaxAvr tyNp0Summator = this.recSession.OneStepTime.TyNp0Summator;
 				tyNp0Summator.NPCounter = tyNp0Summator.NPCounter + 1;
-				MinMaxAvr analogAlarmNP = this.recSession.OneStepTime.AnalogAlarmNP[0];
-				analogAlarmNP.NPCounter = analogAlarmNP.NPCounter + 1;
+				MinMaxAvr analogAlarmNP0 = this.recSession.OneStepTime.AnalogAlarmNP[0];
+				analogAlarmNP0.NPCounter = analogAlarmNP0.NPCounter + 1;
 				MinMaxAvr fracCoeffBeginSumm = this.recSession.OneStepTime.FracCoeffBeginSumm;
 				fracCoeffBeginSumm.NPCounter = fracCoeffBeginSumm.NPCounter + 1;
-				MinMaxAvr analogAlarmNP1 = this.recSession.OneStepTime.AnalogAlarmNP[25];
-				analogAlarmNP1.NPCounter = analogAlarmNP1.NPCounter + 1;
+				MinMaxAvr analogAlarmNP25 = this.recSession.OneStepTime.AnalogAlarmNP[25];
+				analogAlarmNP25.NPCounter = analogAlarmNP25.NPCounter + 1;
 				MinMaxAvr fracCoeffEndSumm = this.recSession.OneStepTime.FracCoeffEndSumm;
 				fracCoeffEndSumm.NPCounter = fracCoeffEndSumm.NPCounter + 1;
-				MinMaxAvr analogAlarmNP2 = this.recSession.OneStepTime.AnalogAlarmNP[31];
-				analogAlarmNP2.NPCounter = analogAlarmNP2.NPCounter + 1;
+				MinMaxAvr analogAlarmNP31 = this.recSession.OneStepTime.AnalogAlarmNP[31];
+				analogAlarmNP31.NPCounter = analogAlarmNP31.NPCounter + 1;
 			}
 			else
 			{
-				MinMaxAvr consumptionSummCounter1 = this.recSession.OneStepTime.ConsumptionSummCounter;
-				consumptionSummCounter1.NPCounter = consumptionSummCounter1.NPCounter + 1;
-				MinMaxAvr tyNp0Summator1 = this.recSession.OneStepTime.TyNp0Summator;
-				tyNp0Summator1.NPCounter = tyNp0Summator1.NPCounter + 1;
-				MinMaxAvr analogAlarmNP3 = this.recSession.OneStepTime.AnalogAlarmNP[0];
-				analogAlarmNP3.NPCounter = analogAlarmNP3.NPCounter + 1;
-				MinMaxAvr fracCoeffBeginSumm1 = this.recSession.OneStepTime.FracCoeffBeginSumm;
-				fracCoeffBeginSumm1.NPCounter = fracCoeffBeginSumm1.NPCounter + 1;
-				MinMaxAvr analogAlarmNP4 = this.recSession.OneStepTime.AnalogAlarmNP[25];
-				analogAlarmNP4.NPCounter = analogAlarmNP4.NPCounter + 1;
-				MinMaxAvr fracCoeffEndSumm1 = this.recSession.OneStepTime.FracCoeffEndSumm;
-				fracCoeffEndSumm1.NPCounter = fracCoeffEndSumm1.NPCounter + 1;
-				MinMaxAvr analogAlarmNP5 = this.recSession.OneStepTime.AnalogAlarmNP[31];
-				analogAlarmNP5.NPCounter = analogAlarmNP5.NPCounter + 1;
+				MinMaxAvr consumptionSummCounter = this.recSession.OneStepTime.ConsumptionSummCounter;
+				consumptionSummCounter.NPCounter = consumptionSummCounter.NPCounter + 1;
+				MinMaxAvr tyNp0Summator = this.recSession.OneStepTime.TyNp0Summator;
+				tyNp0Summator.NPCounter = tyNp0Summator.NPCounter + 1;
+				MinMaxAvr analogAlarmNP0 = this.recSession.OneStepTime.AnalogAlarmNP[0];
+				analogAlarmNP0.NPCounter = analogAlarmNP0.NPCounter + 1;
+				MinMaxAvr fracCoeffBeginSumm = this.recSession.OneStepTime.FracCoeffBeginSumm;
+				fracCoeffBeginSumm.NPCounter = fracCoeffBeginSumm.NPCounter + 1;
+				MinMaxAvr analogAlarmNP25 = this.recSession.OneStepTime.AnalogAlarmNP[25];
+				analogAlarmNP25.NPCounter = analogAlarmNP25.NPCounter + 1;
+				MinMaxAvr fracCoeffEndSumm = this.recSession.OneStepTime.FracCoeffEndSumm;
+				fracCoeffEndSumm.NPCounter = fracCoeffEndSumm.NPCounter + 1;
+				MinMaxAvr analogAlarmNP31 = this.recSession.OneStepTime.AnalogAlarmNP[31];
+				analogAlarmNP31.NPCounter = analogAlarmNP31.NPCounter + 1;
 			}
 			// Samples at or above these levels advance both the tick counter and the ARU counter.
 			if (raw.Values[19] >= 28 || raw.AdcValue >= 125)
@@ -604,9 +604,9 @@ namespace Brideno.Plugins
 			MarkUPCommandTypeSAS90 inputSensorNumber = 0;
 			// inputSensorNumber is 0, so Command keeps its value.
 			this.recSession.OneStepData.Mark.Command = this.recSession.OneStepData.Mark.Command + (int)inputSensorNumber;
-			MarkUPCommandTime markUPCommandTime1 = this.recSession.OneStepData.Mark;
+			MarkUPCommandTime mark = this.recSession.OneStepData.Mark;
 			DateTime operatorTime = DateTime.Now;
-			markUPCommandTime1.Time = operatorTime.ToOADate();
+			mark.Time = operatorTime.ToOADate();
 			this.recSession.OneStepData.Mark.AppId = 17;
 			this.recSession.OneStepTime.LastTime = this.recSession.OneStepTime.PrevTime;
 			this.recSession.OneStepTime.PrevTime = this.recSession.OneStepTime.LastTime;
