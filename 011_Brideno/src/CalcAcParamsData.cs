@@ -503,13 +503,13 @@ namespace Brideno
 				T = (double) i / _koef;
 			}
 
-			double max2 = 0;
+			double peakTime = 0;
 		    double simpl = 0;
 
             // Only the peak time is used here; the amplitudes are not stored.
-            CalcMax(Start, End, ref max2, ref simpl);
+            CalcMax(Start, End, ref peakTime, ref simpl);
 
-            TA = max2;
+            TA = peakTime;
 		}
 
 		#endregion
