@@ -93,11 +93,11 @@ namespace Brideno.Plugins
 						VER = "USB2.0, SPI"
 					};
 					BaseDevice device = (BaseDevice)control.parent;
-					object registr = device.GetRegistr(Devices.MANUFACTURER);
-					object registr2 = device.GetRegistr(Devices.MODEL_NAME);
+					object manufacturer = device.GetRegistr(Devices.MANUFACTURER);
+					object modelName = device.GetRegistr(Devices.MODEL_NAME);
 					// A missing device register falls back to a fixed name.
-					markaHeader.MEAS_EQUIP = (registr == null) ? "Brideno" : (string)registr;
-					markaHeader.MODEL = (registr2 == null) ? "Cam-Link 5000 PC" : (string)registr2;
+					markaHeader.MEAS_EQUIP = (manufacturer == null) ? "Brideno" : (string)manufacturer;
+					markaHeader.MODEL = (modelName == null) ? "Cam-Link 5000 PC" : (string)modelName;
 					markaHeader.FORMAT = "RGB";
 					header = markaHeader;
 				}
