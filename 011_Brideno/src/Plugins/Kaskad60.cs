@@ -790,27 +790,27 @@ namespace Brideno.Plugins
             }
             catch (Exception ex)
             {
-                Exception ex2 = ex;
+                Exception innermost = ex;
                 // Only the innermost exception is reported, which drops the outer wrappers from
                 // reflection or task calls.
-                while (ex2.InnerException != null)
+                while (innermost.InnerException != null)
                 {
-                    ex2 = ex2.InnerException;
+                    innermost = innermost.InnerException;
                 }
-                Warning.OnException(ex2);
+                Warning.OnException(innermost);
             }
             Kaskad60 kk = this;
             Action action = delegate ()
             {
                 kk.GetSerialWithToolStrip();
             };
-            Action action2 = new Action(this.AfterOpenToolstripAction);
+            Action afterOpenAction = new Action(this.AfterOpenToolstripAction);
             // The toolstrip is rebuilt with the serial-reading action whether or not the module
             // setup above succeeded.
             kk.aLJ95NHaLO5(2, action);
-            if (action2 != null)
+            if (afterOpenAction != null)
             {
-                this.AfterOpenToolstripAction = action2;
+                this.AfterOpenToolstripAction = afterOpenAction;
             }
         }
 
