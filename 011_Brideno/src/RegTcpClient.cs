@@ -57,28 +57,28 @@ namespace Brideno
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			add
 			{
-				EventHandler<TCPDataReceivedEventArgs> eventHandler = this.tcpDataReceived;
+				EventHandler<TCPDataReceivedEventArgs> handler = this.tcpDataReceived;
 				EventHandler<TCPDataReceivedEventArgs> previous;
 				do
 				{
-					previous = eventHandler;
+					previous = handler;
 					EventHandler<TCPDataReceivedEventArgs> combined = (EventHandler<TCPDataReceivedEventArgs>)Delegate.Combine(previous, value);
-					eventHandler = Interlocked.CompareExchange<EventHandler<TCPDataReceivedEventArgs>>(ref this.tcpDataReceived, combined, previous);
+					handler = Interlocked.CompareExchange<EventHandler<TCPDataReceivedEventArgs>>(ref this.tcpDataReceived, combined, previous);
 				}
-				while (eventHandler != previous);
+				while (handler != previous);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove
 			{
-				EventHandler<TCPDataReceivedEventArgs> eventHandler = this.tcpDataReceived;
+				EventHandler<TCPDataReceivedEventArgs> handler = this.tcpDataReceived;
 				EventHandler<TCPDataReceivedEventArgs> previous;
 				do
 				{
-					previous = eventHandler;
+					previous = handler;
 					EventHandler<TCPDataReceivedEventArgs> removed = (EventHandler<TCPDataReceivedEventArgs>)Delegate.Remove(previous, value);
-					eventHandler = Interlocked.CompareExchange<EventHandler<TCPDataReceivedEventArgs>>(ref this.tcpDataReceived, removed, previous);
+					handler = Interlocked.CompareExchange<EventHandler<TCPDataReceivedEventArgs>>(ref this.tcpDataReceived, removed, previous);
 				}
-				while (eventHandler != previous);
+				while (handler != previous);
 			}
 		}
 
@@ -87,28 +87,28 @@ namespace Brideno
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			add
 			{
-				EventHandler<RegTcpClientComplitedEventArgs> eventHandler = this.regTcpClientComplited;
+				EventHandler<RegTcpClientComplitedEventArgs> handler = this.regTcpClientComplited;
 				EventHandler<RegTcpClientComplitedEventArgs> previous;
 				do
 				{
-					previous = eventHandler;
+					previous = handler;
 					EventHandler<RegTcpClientComplitedEventArgs> combined = (EventHandler<RegTcpClientComplitedEventArgs>)Delegate.Combine(previous, value);
-					eventHandler = Interlocked.CompareExchange<EventHandler<RegTcpClientComplitedEventArgs>>(ref this.regTcpClientComplited, combined, previous);
+					handler = Interlocked.CompareExchange<EventHandler<RegTcpClientComplitedEventArgs>>(ref this.regTcpClientComplited, combined, previous);
 				}
-				while (eventHandler != previous);
+				while (handler != previous);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove
 			{
-				EventHandler<RegTcpClientComplitedEventArgs> eventHandler = this.regTcpClientComplited;
+				EventHandler<RegTcpClientComplitedEventArgs> handler = this.regTcpClientComplited;
 				EventHandler<RegTcpClientComplitedEventArgs> previous;
 				do
 				{
-					previous = eventHandler;
+					previous = handler;
 					EventHandler<RegTcpClientComplitedEventArgs> removed = (EventHandler<RegTcpClientComplitedEventArgs>)Delegate.Remove(previous, value);
-					eventHandler = Interlocked.CompareExchange<EventHandler<RegTcpClientComplitedEventArgs>>(ref this.regTcpClientComplited, removed, previous);
+					handler = Interlocked.CompareExchange<EventHandler<RegTcpClientComplitedEventArgs>>(ref this.regTcpClientComplited, removed, previous);
 				}
-				while (eventHandler != previous);
+				while (handler != previous);
 			}
 		}
 
