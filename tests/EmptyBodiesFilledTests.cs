@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Bodies the first commit left empty that a job reaches, filled from a sibling that shows
+    /// Bodies left empty in the given code that a job reaches, filled from a sibling that shows
     /// what they do, each through the job's own path.
     /// </summary>
     public class EmptyBodiesFilledTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Plug-in bodies that were empty in the first commit and are now written from their siblings, run as the
+    /// Plug-in bodies that were empty in the given code and are now written from their siblings, run as the
     /// program makes the plug-ins (PluginCreator from a config string).
     /// </summary>
     public class PluginBodiesFilledTests

@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The Server registrator and Brideno's screens brought back (under Xvfb).</summary>
+    /// <summary>The Server registrator and Brideno's screens (under Xvfb).</summary>
     public class ServerRegistratorAndRecorderScreensTests
     {
         /// <summary>

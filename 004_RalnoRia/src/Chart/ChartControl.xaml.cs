@@ -1,4 +1,4 @@
-// The WPF view of Brideno.Chart's model (the BrineNor windows use it). The first commit's lines that
+// The WPF view of Brideno.Chart's model (the BrineNor windows use it). The original lines that
 // differ, drawn with RalnoRia's own curve classes (now repeats of Brideno.Chart's), stand beside the
 // built ones behind #if ORIGINAL_CHART, kept as they were, not built.
 #if !ORIGINAL_CHART

@@ -6,7 +6,7 @@ namespace Brideno.Plugins
     /// The designer's handlers and GUSyncro, which no file held: the counter runs between
     /// "Запустить отсчет" and "Остановить"/"Выход", "Сбросить" zeroes it, and GUSyncro puts
     /// the buttons and the result in step with it. What counts an item is held by no file
-    /// (SetData is empty in the first commit), so the count only changes by those buttons.
+    /// (SetData is empty), so the count only changes by those buttons.
     /// </summary>
     public partial class MeltelinGGKLPControl
     {

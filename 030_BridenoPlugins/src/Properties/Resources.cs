@@ -19,7 +19,7 @@ namespace Brideno.Plugins.Properties
         internal static string AreYouShure => "AreYouShure";
         internal static string AreYouShureSave => "AreYouShureSave";
         internal static string Warning => "Warning";
-        // MarkaForm's icon: the image is not in the first commit, so the form keeps the default icon.
+        // MarkaForm's icon: no file holds the image, so the form keeps the default icon.
         internal static System.Drawing.Icon lighthouse => null;
     }
 }

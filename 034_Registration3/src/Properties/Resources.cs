@@ -4,7 +4,7 @@ namespace Registration3.Properties
 {
     /// <summary>
     /// The program's images. brideno (the About dialog's picture) is a blank placeholder: the
-    /// first commit holds no image for it.
+    /// repository holds no image for it.
     /// </summary>
     internal static class Resources
     {

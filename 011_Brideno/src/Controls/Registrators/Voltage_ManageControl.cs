@@ -107,7 +107,7 @@ namespace Brideno.Controls.Registrators
                 v.VoltageAutoControl.Stop();
         }
 
-#if ORIGINAL_PROTOCOL // The first commit's byte-stream protocol, kept as written. It needs what the repo has nowhere:
+#if ORIGINAL_PROTOCOL // The original byte-stream protocol, kept as written. It needs what the repo has nowhere:
         // DataReceiveEventArgs.ResiveData (raw bytes; the built one carries RegData), RegCmdEventArgs(type, data, funcIndex)
         // with .Data/.FuncIndex, RegCundBData, RegData.GetSet/SetCnd/SendTuningMode, and byte codes for
         // RegCommandType.Delay/PACn/INFO/END (appended after 1026 with no known value, so (byte) casts do not compile).
