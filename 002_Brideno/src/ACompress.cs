@@ -184,8 +184,9 @@ namespace Brideno
 
         public static void DeCompress(string fileName)
         {
-            RunCompress("e  \"" + fileName + "\"");
-            
+            var v = RunCompress("e  \"" + fileName + "\"");
+            // Judged as Compress is, so a failed archive throws before DeCompressPath deletes it.
+            if (!v.ToLower().Contains("завершено")) throw new Exception(v);
         }
     }
 }
