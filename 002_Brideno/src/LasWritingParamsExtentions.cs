@@ -59,10 +59,10 @@ namespace Brideno
             }
 
             var fileName = Path.Combine(path, "ToolRuning.xlsx");
-            // Min and Max throw on an empty list; both use the start time, so end is the start of
-            // the last interval.
+            // Min and Max throw on an empty list; the report runs from the first start to the
+            // last end.
             var start = intervals.Min(i => i.IntervalInfo.StartDateTime);
-            var end = intervals.Max(i => i.IntervalInfo.StartDateTime);
+            var end = intervals.Max(i => i.IntervalInfo.EndDateTime);
             ToolRuningHours.MakeExcelReport(fileName, start, end, tools);
         }
 
