@@ -46,7 +46,7 @@ namespace Brideno
 			// Min and Max throw on an empty list; the caller catches that and records it as a
 			// Span_summary error.
 			DateTime min = intervals.Min((i) => i.IntervalInfo.StartDateTime);
-			DateTime max = intervals.Max((i) => i.IntervalInfo.StartDateTime);
+			DateTime max = intervals.Max((i) => i.IntervalInfo.EndDateTime);
 			ToolRuningHours.MakeExcelReport(fileName, min, max, tools);
 		}
 
