@@ -222,9 +222,9 @@ namespace Brideno
                 return;
             }
 
-            // The same half-range test applies to the measured total, so a reading whose total did
-            // not grow is dropped and lastValue stays put, even if the counter advanced.
-            if (val <= lastValue && lastValue - val <= MaxValue / 2)
+            // A total that stepped back by at most half its range is dropped the same way; an
+            // unchanged total is kept, so a counter advancing with no consumption gives a rate of 0.
+            if (val < lastValue && lastValue - val <= MaxValue / 2)
             {
                 return;
             }
