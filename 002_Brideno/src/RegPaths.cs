@@ -94,6 +94,9 @@ namespace Brideno
             set
             {
                 executablePath = value;
+                // The override file sits beside the program, so it is read once the program's
+                // path is known.
+                ReadMainPath();
             }
         }
 
@@ -113,7 +116,10 @@ namespace Brideno
         public static void ReadMainPath()
         {
             // The override file sits beside the program and has no extension. Only its first line
-            // is read; any further lines are ignored.
+            // is read; any further lines are ignored. Before ExecutablePath is set (the static
+            // constructor) there is no program folder, and the default stays.
+            if (ExecutablePath == null)
+                return;
             var regFileName = App + "RegPath";
             if (File.Exists(regFileName))
             {
