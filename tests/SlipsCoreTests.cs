@@ -21,6 +21,44 @@ namespace Tests
             RegPaths.ExecutablePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tests.dll");
         }
 
+        // A counter channel (DiffByCounter) whose total stops growing while the counter goes on:
+        // the rate over the window falls to 0 instead of keeping the last consumption.
+        [Fact]
+        public void CounterRateFallsToZeroWhenTheTotalStopsGrowing()
+        {
+            var proc = new RKCounterProc { MaxCounter = 255, MaxValue = 65535, TauCounter = 2, NoImp = true };
+            for (uint cnt = 1; cnt <= 4; cnt++)
+                proc.AddValues(cnt, 100 + cnt * 10, 120);
+            Assert.Equal(10, proc.CurrentValue);
+            for (uint cnt = 5; cnt <= 8; cnt++)
+                proc.AddValues(cnt, 140, 120);
+            Assert.Equal(0, proc.CurrentValue);
+        }
+
+        // A RegPath file beside the program names the data root: setting the program's path (as
+        // every start does) takes it, although the class was first touched before the path was set.
+        [Fact]
+        public void RegPathFileBesideTheProgramSetsTheDataRoot()
+        {
+            string bak = RegPaths.ExecutablePath;
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "rp" + Path.GetRandomFileName())).FullName;
+            string root = Directory.CreateDirectory(Path.Combine(dir, "data")).FullName;
+            File.WriteAllText(Path.Combine(dir, "RegPath"), root + "\r\n");
+            var external = typeof(RegPaths).GetField("externalRegPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            object bakRoot = external.GetValue(null);
+            try
+            {
+                RegPaths.ExecutablePath = Path.Combine(dir, "Registration3.exe");
+                Assert.Equal(root + "\\Registration 3.0 Data\\", RegPaths.RegistrationDataPath);
+            }
+            finally
+            {
+                external.SetValue(null, bakRoot);
+                RegPaths.ExecutablePath = bak;
+                Directory.Delete(dir, true);
+            }
+        }
+
         // A frame of the recorder read through the planshet's tool configuration, as the
         // registration loop reads it: each channel's mask in the format ChanelInfo.Mask documents.
         [Fact]
