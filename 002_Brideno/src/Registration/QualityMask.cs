@@ -81,7 +81,8 @@ namespace Brideno.Registration
         private static void AddItemsIfEnough(List<QualityMask> Masks, string Name, List<int> Items)
         {
             // A section becomes a mask only with a name and exactly 16 rows. With any other row
-            // count the rows are kept and carried into the next section's count.
+            // count the section is dropped; its rows are cleared either way, so they never reach
+            // the next section's count.
             if (Name.Length > 0 && Items.Count == QualityMask.MaskSize)
             {
                 List<int> Bits = new List<int>();
@@ -95,8 +96,8 @@ namespace Brideno.Registration
                         Bits.Add(Bit);
                     }
                 Masks.Add(new QualityMask() { Name = Name, Array = Bits.ToArray() });
-                Items.Clear();
             }
+            Items.Clear();
         }
 
         //
