@@ -20,7 +20,7 @@ public class HorizAdapter : XmlSerrializedObject
     };
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void Save() => Save(HorizAdapters.Path + Name + ".json");
+    public void Save() => Save(HorizAdapters.Path + Name + ".adp");
 
     public decimal LengthM { [MethodImpl(MethodImplOptions.NoInlining)]get => _lengthM; [MethodImpl(MethodImplOptions.NoInlining)]set { _lengthM = value; } }
     /// <summary>
