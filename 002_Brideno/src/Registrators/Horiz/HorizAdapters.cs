@@ -17,8 +17,7 @@ public class HorizAdapters
     public static HorizAdapter[] GetAdapters()
     {
         var items = new List<HorizAdapter>();
-        // Only *.adp files are listed, so adapters written by Save under a different extension are
-        // not picked up here.
+        // Only *.adp files are listed: the extension HorizAdapter.Save writes.
         var files = Directory.GetFiles(Path, "*.adp");
         for (var i = 0; i < files.Length; i++)
             items.Add(XmlSerrializedObject.FromFile<HorizAdapter>(files[i]));
