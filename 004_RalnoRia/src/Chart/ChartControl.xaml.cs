@@ -218,8 +218,8 @@ namespace RalnoRia.Chart
 
 #if ORIGINAL_CHART
         /// <summary>
-        /// Returns null when no selection exists; a negative index would still reach the list
-        /// indexer.
+        /// Returns null when no selection exists or the index is outside the list, such as the
+        /// initial -1.
         /// </summary>
         private ChartSelection CurrentSelection
 #else
@@ -229,7 +229,7 @@ namespace RalnoRia.Chart
 #if ORIGINAL_CHART
             get
             {
-                if (SelectionIndex < Selections.Count)
+                if (SelectionIndex >= 0 && SelectionIndex < Selections.Count)
                 {
                     return Selections[SelectionIndex];
                 }
