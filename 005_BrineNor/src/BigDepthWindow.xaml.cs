@@ -168,12 +168,10 @@ namespace BrineNor
                 Caption = "Интервал записи, м"
             });
 
-            // Only curves flagged ShowInWindow get an item, so a curve switched off here drops out
-            // of the menu on the next rebuild.
+            // Every curve gets an item, also one switched off here: it stays in the menu, unchecked,
+            // and the item template hides it through IsVisible, as it does the fixed items.
             foreach (var curve in Plt.LineCurves)
             {
-                if (!curve.ShowInWindow)
-                    continue;
                 var capt = curve.Name;
                 if (!string.IsNullOrWhiteSpace(curve.Unit))
                     capt += ", " + curve.Unit;
