@@ -165,5 +165,53 @@ namespace Tests
                     Microsoft.Win32.Registry.SetValue(key, "", bakCmd);
             }
         }
+
+        /// <summary>A section with a wrong row count, or rows before the first header, drops only itself: the next full section still becomes a mask.</summary>
+        [Fact]
+        public void QualityMaskSectionWithWrongRowCountLeavesTheNextMask()
+        {
+            var file = Path.Combine(TempDir(), "masks.txt");
+            var lines = new System.Collections.Generic.List<string> { "byte0=0001" };
+            foreach (var name in new[] { "Full1", "Short", "Full2" })
+            {
+                lines.Add("[" + name + "]");
+                for (int i = 0; i < (name == "Short" ? 15 : 16); i++)
+                    lines.Add("byte" + i + "=0003");
+            }
+            File.WriteAllLines(file, lines);
+
+            var masks = Brideno.Registration.QualityMask.ReadMasks(file);
+            Assert.Equal(new[] { "Full1", "Full2" }, masks.Select(m => m.Name));
+            Assert.Equal(256, masks[1].Array.Length);
+            Assert.Equal(new[] { 1, 1, 0 }, masks[1].Array.Take(3));
+        }
+
+        /// <summary>An adapter saved by HorizAdapter.Save is listed again by HorizAdapters.GetAdapters.</summary>
+        [Fact]
+        public void HorizAdapterSavedIsListedAgain()
+        {
+            string bak = RegPaths.ExecutablePath;
+            RegPaths.ExecutablePath = Path.Combine(TempDir(), "Registration3.exe");
+            try
+            {
+                Directory.CreateDirectory(Brideno.Registrators.Horiz.HorizAdapters.Path);
+                new Brideno.Registrators.Horiz.HorizAdapter { Name = "A1", LengthM = 1.5m }.Save();
+
+                var a = Assert.Single(Brideno.Registrators.Horiz.HorizAdapters.GetAdapters());
+                Assert.Equal("A1", a.Name);
+                Assert.Equal(1.5m, a.LengthM);
+            }
+            finally
+            {
+                RegPaths.ExecutablePath = bak;
+            }
+        }
+
+        /// <summary>Only characters XML does not allow are removed: Cyrillic text stays.</summary>
+        [Fact]
+        public void RemoveInvalidXMLCharsKeepsCyrillicText()
+        {
+            Assert.Equal("Глубина, м", StringExtentions.RemoveInvalidXMLChars("Глубина,\u0001 м"));
+        }
     }
 }
