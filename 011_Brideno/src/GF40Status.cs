@@ -23,8 +23,9 @@ namespace Brideno
 		{
 			 base.GetStatus(data);
 			
-			// Fewer than 19 words is treated as no data, which the plugin counts as a stop.
-			if (data.Length < 19) return "нет данных"; 
+			// Fewer than 30 words (word 29 is read below) is treated as no data, which the plugin
+			// counts as a stop.
+			if (data.Length < 30) return "нет данных"; 
 			if (data.Length > 37) return "лишние данные";
 			if (Convert.ToInt16(data[14]) == 0) return " антипаразит не вкл";
 			if ((Convert.ToInt16(data[17]) == 0)) return "радар не отвечает";
