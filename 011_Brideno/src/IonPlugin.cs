@@ -68,6 +68,10 @@ namespace Brideno
             count++;
             if (!tableLoaded)
                 return;
+            // Every second word of the frame is a sample, 12 samples in all; the buffer's last 4
+            // words stay 0.
+            for (int i = 0; i < 12; ++i)
+                data[i] = raw.DataB[i * 2];
             // Both arrays stay pinned for the whole native call so the garbage collector cannot
             // move them.
             fixed (ushort* ptr = data)
