@@ -103,14 +103,14 @@ namespace Brideno
         {
             string reqStr = $":{Adress:X2}{3:X2}{a:X4}{b:X4}";
             byte crcStr = LRC(System.Text.Encoding.ASCII.GetBytes(reqStr), 1, reqStr.Length);
-            reqStr += crcStr;
+            reqStr += $"{crcStr:X2}\r\n";
             return System.Text.Encoding.ASCII.GetBytes(reqStr);
         }
         private byte[] GetWriteParamRequest(int a, int b)
         {
             string reqStr = $":{Adress:X2}{6:X2}{a:X4}{b:X4}";
             byte crcStr = LRC(System.Text.Encoding.ASCII.GetBytes(reqStr), 1, reqStr.Length);
-            reqStr += crcStr;
+            reqStr += $"{crcStr:X2}\r\n";
             return System.Text.Encoding.ASCII.GetBytes(reqStr);
         }
 
