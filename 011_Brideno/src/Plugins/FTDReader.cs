@@ -219,9 +219,10 @@ namespace Brideno.Plugins
             byte[] buffer;
 
             int cBuf = 512 * 1024;
-            // Integer division gives the number of whole 512 KB blocks. For example, a Size of
-            // 1,300,000 gives 2 blocks, and the remaining 251,712 bytes go through the final read.
-            long cnt = Size / cBuf;
+            // Whole 512 KB blocks before the last one, which always goes through the final read.
+            // For example, a Size of 1,300,000 gives 2 blocks and a final 251,712 bytes, and a
+            // Size of 1,048,576 gives 1 block and a final 524,288 bytes.
+            long cnt = ((long)Size - 1) / cBuf;
             ulong readed = 0;
 
             DateTime startTime = DateTime.Now;
@@ -247,8 +248,7 @@ namespace Brideno.Plugins
                     }
 
                     // The final read requests the remainder less 10 bytes. The remainder counts
-                    // whole blocks by cBuf, not by what was written. If Size is an exact multiple
-                    // of cBuf, the count becomes -10.
+                    // whole blocks by cBuf, not by what was written.
                     if (!AbortReading)
                     {
                         buffer = ReadData(Convert.ToInt32(Size - readed) - 10);   // в последнем блоке отрезаем 10 байт
