@@ -233,7 +233,7 @@ namespace Brideno.UpdateService {
                     {
                         {
                             Progress.SetCaption("Загрузка");
-                            var url = "http://update-server.example/files/";
+                            var url = "https://update-server.example/files/";
                             var name = "Registration31_update.zip";
                             data = await DownloadWithProgressAsync(url + name);
                             Directory.CreateDirectory(coreUpdatePath);
