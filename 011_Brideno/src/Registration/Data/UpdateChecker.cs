@@ -53,7 +53,8 @@ namespace Brideno.Registration.Data
 
         public bool CheckPass(string user, string pass)
         {
-            return true;
+            // Pass lists "user:password" pairs separated by ';'; with none set, no one passes.
+            return Pass != null && Array.IndexOf(Pass.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries), user.Trim().ToLower() + ":" + pass.Trim()) >= 0;
         }
 
         public void LoadConsts(string name, byte[] dcXmlData)
