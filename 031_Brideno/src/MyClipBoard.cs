@@ -192,8 +192,9 @@ namespace Brideno
         BinaryReader rd = new BinaryReader(ms);
         string tpname = rd.ReadString();
         string asmname = rd.ReadString();
-        // Only assemblies already loaded in this domain are searched, matched by full name
-        // ignoring case. An unknown type yields null and the entry is skipped.
+        // Only the assemblies of the program's list items (Brideno, Brideno.Plugins) already loaded
+        // in this domain are searched, matched by full name ignoring case. A type of any other
+        // assembly, or an unknown type, yields null and the entry is skipped.
         Type tp = Type.GetType(tpname + ", " + asmname, FindLoadedAssembly, null, false);
         if (tp == null)
         {
@@ -212,7 +213,8 @@ namespace Brideno
     {
       foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
       {
-        if (string.Equals(asm.FullName, name.FullName, StringComparison.OrdinalIgnoreCase))
+        if (string.Equals(asm.FullName, name.FullName, StringComparison.OrdinalIgnoreCase)
+          && (asm == typeof(MyClipBoard).Assembly || asm.GetName().Name == "Brideno.Plugins"))
         {
           return asm;
         }
