@@ -269,6 +269,30 @@ namespace Tests
         }
 
         /// <summary>
+        /// The list editors' clipboard (copy and paste of items): the items the program's lists
+        /// hold, of Brideno and of Brideno.Plugins, come back; an object of another type that
+        /// another program put in the same format (here a Point) is not read.
+        /// </summary>
+        [Fact]
+        public void ClipboardGivesBackOnlyTheProgramsOwnItems()
+        {
+            object[] own = null, plugin = null, other = null;
+            Run.UI(() =>
+            {
+                MyClipBoard.SetObjects(new Warning { Name = "w1" });
+                own = MyClipBoard.GetObjects();
+                MyClipBoard.SetObjects(new Brideno.Plugins.SourseActParam { Num = "12" });
+                plugin = MyClipBoard.GetObjects();
+                MyClipBoard.SetObjects(new System.Drawing.Point(1, 2));
+                other = MyClipBoard.GetObjects();
+            });
+
+            Assert.Equal("w1", Assert.IsType<Warning>(Assert.Single(own)).Name);
+            Assert.Equal("12", Assert.IsType<Brideno.Plugins.SourseActParam>(Assert.Single(plugin)).Num);
+            Assert.Empty(other);
+        }
+
+        /// <summary>
         /// The voltage window with the supply switch shown (V3 in DC mode) takes device data while
         /// the current registrator is no Vulcan.
         /// </summary>
