@@ -434,6 +434,7 @@ namespace Brideno.Registration
             {
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter;
                 formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Binder = new HeaderBinder();
 
                 formatter.Deserialize(realStream);
                 IntervalType type = new IntervalType();
@@ -545,6 +546,21 @@ namespace Brideno.Registration
             using (BinaryWriter writer = new BinaryWriter(File.Open(path, FileMode.Create)))
             {
                 DoWrite(writer, s, info, showProgress, recoverMisses);
+            }
+        }
+
+        /// <summary>
+        /// Lets the formatter make only the plain values that open an interval file (primitives,
+        /// and enums such as IntervalType; strings need no type); any other type makes Deserialize throw.
+        /// </summary>
+        sealed class HeaderBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type != null && (type.IsPrimitive || type.IsEnum))
+                    return type;
+                throw new System.Runtime.Serialization.SerializationException("Type not allowed in interval file: " + typeName);
             }
         }
     }
