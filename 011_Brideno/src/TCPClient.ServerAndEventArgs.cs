@@ -14,7 +14,7 @@ namespace Brideno
         /// This defaults to an empty string so readers never get null.
         /// </summary>
         public static string CurrentDeviceName { get; set; } = "";
-        static string Pass = "plius2831";
+        static string Pass;
 
         public static System.ComponentModel.BackgroundWorker BGWoker;
 
