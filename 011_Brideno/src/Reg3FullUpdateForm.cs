@@ -96,7 +96,7 @@ namespace Brideno
 		{
 			if (base.Visible && noRadioButton.Checked)
 			{
-				updateServerUrl = "http://203.0.113.10/downloads/reg3/";
+				updateServerUrl = "https://203.0.113.10/downloads/reg3/";
 				urlTextBox.Text = updateServerUrl;
 				urlTextBox.Text += DateTime.UtcNow.ToString("yyyyMMddHHmmss");
 				PrepareAndRunWorker();
@@ -107,7 +107,7 @@ namespace Brideno
 		{
 			if (base.Visible && yesRadioButton.Checked)
 			{
-				updateServerUrl = "http://downloads.example/DownloadsOwn/Reg3/";
+				updateServerUrl = "https://downloads.example/DownloadsOwn/Reg3/";
 				urlTextBox.Text = updateServerUrl;
 				urlTextBox.Text += DateTime.UtcNow.ToString("yyyyMMddHHmmss");
 				PrepareAndRunWorker();
@@ -355,7 +355,7 @@ namespace Brideno
 			UpdateButtonsState();
 			if (string.IsNullOrEmpty(updateServerUrl))
 			{
-				updateServerUrl = yesRadioButton.Checked ? "http://downloads.example/DownloadsOwn/Reg3/" : "http://203.0.113.10/downloads/reg3/";
+				updateServerUrl = yesRadioButton.Checked ? "https://downloads.example/DownloadsOwn/Reg3/" : "https://203.0.113.10/downloads/reg3/";
 			}
 			if (!WorkerManager.IAmTheOnlyOne)
 			{
