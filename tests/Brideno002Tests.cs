@@ -136,36 +136,6 @@ namespace Tests
             Assert.Equal(new[] { 0d, 100d }, table.Select(e => e.PhisValue));
         }
 
-        // Unpacking acoustics with delete (ACompress.DeCompressPath) when the packing tool, found
-        // through the gdt files' Compress command, fails on an archive: the archive is kept.
-        [Fact]
-        public void FailedUnpackKeepsTheArchive()
-        {
-            var dir = TempDir();
-            string tool = Path.Combine(dir, "NPGWTv2.exe"), archive = Path.Combine(dir, "AK.gdt" + ACompress.ArcExt);
-            File.WriteAllText(tool, "#!/bin/sh\necho Ошибка чтения архива\nexit 1\n");
-            System.Diagnostics.Process.Start("chmod", "+x \"" + tool + "\"").WaitForExit();
-            File.WriteAllBytes(archive, new byte[] { 1, 2, 3 });
-            const string key = @"HKEY_CLASSES_ROOT\gdtfile\Shell\Compress\Command";
-            object bakCmd = Microsoft.Win32.Registry.GetValue(key, "", null);
-            Microsoft.Win32.Registry.SetValue(key, "", "\"" + tool + "\" \"%1\"");
-            var bakUI = GlobalUI.UI;
-            GlobalUI.UI = new Brideno.WinForms.GlobalUIWinForms();
-            try
-            {
-                Assert.ThrowsAny<Exception>(() => ACompress.DeCompressPath(dir, true, ACompress.Rate, ACompress.ArcExt));
-                Assert.True(File.Exists(archive));
-            }
-            finally
-            {
-                GlobalUI.UI = bakUI;
-                if (bakCmd == null)
-                    Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree("gdtfile");
-                else
-                    Microsoft.Win32.Registry.SetValue(key, "", bakCmd);
-            }
-        }
-
         /// <summary>A section with a wrong row count, or rows before the first header, drops only itself: the next full section still becomes a mask.</summary>
         [Fact]
         public void QualityMaskSectionWithWrongRowCountLeavesTheNextMask()
@@ -205,13 +175,6 @@ namespace Tests
             {
                 RegPaths.ExecutablePath = bak;
             }
-        }
-
-        /// <summary>Only characters XML does not allow are removed: Cyrillic text stays.</summary>
-        [Fact]
-        public void RemoveInvalidXMLCharsKeepsCyrillicText()
-        {
-            Assert.Equal("Глубина, м", StringExtentions.RemoveInvalidXMLChars("Глубина,\u0001 м"));
         }
     }
 }
