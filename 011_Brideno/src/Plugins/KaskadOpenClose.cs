@@ -36,11 +36,11 @@ namespace Brideno.Plugins
         private static  Dictionary<string, KaskadOpenCloseControl> ModuleControls = new Dictionary<string, KaskadOpenCloseControl>();
         
         /// <summary>
-        /// Returns null; the panel control is built through GetControl on Activate instead.
+        /// Returns the module's shared panel control, which GetControl also builds on Activate.
         /// </summary>
         public override object GetSidePanelControl()
         {
-            return null;
+            return GetControl();
         }
 
         public override void Activate(string argument, Planshet plt, PriborConfig cfg)
