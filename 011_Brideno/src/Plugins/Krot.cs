@@ -194,10 +194,9 @@ namespace Brideno.Plugins
                         OpenData = Convert.ToDouble(((KrotForm.DataRow)this.krotForm.dataGridView.Rows[0].DataBoundItem).OpenData.ToString());
                     else
                         OpenData = 0;
-                    // Text after the first dot is dropped; a value with no dot makes Substring
-                    // throw.
-                    DateTime opentime = DateTime.ParseExact(dt["OpenTime"].ToString().Substring(0, dt["OpenTime"].ToString().IndexOf(".")), "yyyy-MM-dd HH-mm-ss", CultureInfo.InvariantCulture);
-                    DateTime closetime = DateTime.ParseExact(dt["CloseTime"].ToString().Substring(0, dt["CloseTime"].ToString().IndexOf(".")), "yyyy-MM-dd HH-mm-ss", CultureInfo.InvariantCulture);
+                    // The same exact form as above: a time that parsed there holds no dot.
+                    DateTime opentime = DateTime.ParseExact(dt["OpenTime"].ToString(), "yyyy-MM-dd HH-mm-ss", CultureInfo.InvariantCulture);
+                    DateTime closetime = DateTime.ParseExact(dt["CloseTime"].ToString(), "yyyy-MM-dd HH-mm-ss", CultureInfo.InvariantCulture);
                     if (opentime <= closetime)
                     {
                         output.AddData("Open",  0);
