@@ -22,12 +22,12 @@ namespace Brideno.Plugins
 		{
 			var frame = new PFT_CLB_Frame(e.Response, backend.T);
 			double CurR, CurT;
-			// On failure the warning is shown, but the values below are still written and OK is
-			// still enabled.
+			// On failure the warning is shown and nothing is written; OK stays as it was.
 			if (!backend.Recognize(frame,  out CurT, out CurR))
 			{
 				MessageBox.Show(@"Нет результатов распознавания", @"Температурный модуль ПФТ 90/60",
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
 			}
 			// The reply can arrive on a non-UI thread, so control updates are marshalled through
 			// Invoke.
