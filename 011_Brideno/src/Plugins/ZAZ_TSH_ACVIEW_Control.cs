@@ -119,8 +119,8 @@ namespace Brideno.Plugins
             Width = plt.Palette.Width - recSession.Width;
 
             // The curves below attach to Coords[0], so this coordinate area must be added before
-            // any AddCurve call.
-            mainGraphicsControl.Web.AddCoord(new WebCoord(0, 0, mainGraphicsControl.Width - 1, 80));
+            // any AddCurve call. It spans the width the graphics control is given on the next line.
+            mainGraphicsControl.Web.AddCoord(new WebCoord(0, 0, Width - 1, 80));
             mainGraphicsControl.Size = new Size(Width, Height);
             // Each curve is a constant line: 21 for oxygen, 50 for humidity, 0.50 for carbon
             // dioxide and 0.05 for oxygen feed rate.
