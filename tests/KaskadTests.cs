@@ -48,6 +48,31 @@ namespace Tests
         }
 
         [Fact]
+        public void OpenClosePanelGoesToTheSidePanelAndStillStopsTheOpening()
+        {
+            KaskadAsmUniversal.ActivePlugin = null;
+            var sent = new SentCommands();
+            KaskadAsmGlobal.Kaskad = sent;
+            var plugin = (KaskadOpenClose)PluginCreator.CreateRegPlugin("Brideno : Plugins.Kaskad2NNKOpenClose : 0",
+                new Planshet { PriborName = "Test" }, new PriborConfig());
+
+            var panel = Assert.IsType<KaskadOpenCloseControl>(plugin.GetSidePanelControl());
+            using (var form = new System.Windows.Forms.Form())
+            {
+                form.Controls.Add(panel);   // as the main form's side panel holds it
+                form.Show();
+                plugin.DoOpen();
+                var data = new RegistredData();
+                data.Chanels["ТЭНЫ"] = 0;
+                data.Chanels["ТРЕЩИНА"] = 13;    // levers open
+                data.Chanels["ХИМЗАЩИТА"] = 0;
+                plugin.ChannelsCalculated(data, new RegData(new ushort[0], new ushort[4]) { HasNewData = true });
+                form.Controls.Remove(panel);
+            }
+            Assert.Equal(new ushort[] { 20565, 20701, 0 }, sent.Cmds);
+        }
+
+        [Fact]
         public void AsmPluginPutsAModuleCommandIntoTheModuleTable()
         {
             var dir = Path.Combine(Path.GetTempPath(), "kaskad_" + Guid.NewGuid().ToString("N"));
