@@ -62,8 +62,8 @@ namespace Brideno.Plugins
 
                 ACM_Monitor_Data_Model model = JsonSerializer.Deserialize<ACM_Monitor_Data_Model>(File.ReadAllText(json));
                 Utils.Set(data.Chanels, string.Format("SensorValue_{0}", pos), model.Pressure);
-                Utils.Set(data.Chanels, string.Format("Chanel{0}", pos), model.Tin);
-                Utils.Set(data.Chanels, string.Format("Chanel{0}", pos), model.Tout);
+                Utils.Set(data.Chanels, string.Format("Tin_{0}", pos), model.Tin);
+                Utils.Set(data.Chanels, string.Format("Tout_{0}", pos), model.Tout);
                 Utils.Set(data.Chanels, string.Format("Chanel{0}", pos), model.Voltage);
             }
             catch
