@@ -22,9 +22,9 @@ namespace Brideno.Plugins
         {
             ushort[] DataB = (ushort[])raw.DataB;
 
-            // Frames of 7032 values or fewer are dropped unchanged. Indices 20, 30 and 31 and the
+            // Frames of fewer than 7032 values are dropped unchanged. Indices 20, 30 and 31 and the
             // 7000 samples after the 32-value header must all exist.
-            if (DataB.Length <= 7032) return;   // неверный формат — данные не обрабатываются
+            if (DataB.Length < 7032) return;   // неверный формат — данные не обрабатываются
 
             bool startFlag = DataB[20] == 1;
             int tech = (int)DataB[30];
