@@ -77,7 +77,7 @@ namespace Brideno.Plugins
                 // is saved.
                 double Ke = (double)_k.TotalSum * 60 * 100000000 / ((double)Param * (double)_a.TotalSum);
                 AddReport("Калибровка [К=" + Ke.ToString("0.0000") + "]]");
-                string fname = Brideno.RegPaths.ConstPath + "\\";
+                string fname = Brideno.RegPaths.ConstPath + Name + RegExts.Const;
 
                 ConstantsCollection cons;
                 // An existing constants file is loaded, so other device entries are kept. A
