@@ -226,12 +226,12 @@ namespace Brideno
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        unsafe void GetChannelCalc(ImnType imnType, int xB, int yB, int zB, int pitch, int roll, int region, int sensitivity, double* angle, double* sigmaAngle, double* gamma, double* sigmaGamma, double* sigmaB, double* dTreg)
+        unsafe void GetChannelCalc(ImnType imnType, int xB, int yB, int zB, int pitch, int yaw, int region, int sensitivity, double* angle, double* sigmaAngle, double* gamma, double* sigmaGamma, double* sigmaB, double* dTreg)
         {
             switch (imnType)
             {
                 case ImnType.Pelnovel60:
-                    Calc_60_Data(xB, yB, zB, pitch, roll, region, sensitivity, angle, sigmaAngle, gamma, sigmaGamma, sigmaB, dTreg);
+                    Calc_60_Data(pitch, yaw, sensitivity, xB, yB, zB, region, angle, sigmaAngle, gamma, sigmaGamma, sigmaB, dTreg);
                     break;
                 default:
                     return;
