@@ -253,7 +253,7 @@ namespace Brideno.Plugins
             // Each SetCnt call pairs its names with the following values by position, so the
             // counts must match.
             SetCnt(col, "INITIAL CONDITIONS", new string[] { "GS", "PO" }, gs, p0);
-            SetCnt(col, "HEAT SOURCE EFFICENCY", new string[] { "OPV1", "OPV2", "OPV3" }, t0, cir, opv1);
+            SetCnt(col, "HEAT SOURCE EFFICENCY", new string[] { "T0", "CIR", "OPV1" }, t0, cir, opv1);
             SetCnt(col, "EFFICIENCY COEFFICIENTS", new string[] { "OPV2", "POV2" }, opv2, h1);
             SetCnt(col, "EMPTY PIPELINE", new string[] { "OPV3", "POV3" }, opv3, h2);
             SetCnt(col, "HEATED WATER", new string[] { "PVG", "TVG" }, v, oezh3);
