@@ -159,7 +159,7 @@ namespace Brideno.Plugins
             // Reed-Solomon correction is on only for the "Стр180" and "Стр90" modes. It stays on
             // when no mode is given.
             if (ArgParams.ContainsKey("Режим"))
-                _useSaven = (ArgParams["Режим"].Trim() == "Стр180") || (ArgParams["Режим"].Trim() == "Стр90");
+                _useSaven = (ArgParams["Режим"].Trim() == "стр180") || (ArgParams["Режим"].Trim() == "стр90");
             if (ArgParams.ContainsKey("ArgKatalogDrameno"))
             {
                 int parsedLength;
@@ -206,8 +206,8 @@ namespace Brideno.Plugins
                     _saved_IK_Data[i].DepthCM = _lastDepth + (int)(itemDeltaDeep * i);
                 }
                 lrd.AddRange(_saved_IK_Data);
-                _lastDepth = rd.DepthCM;
             }
+            _lastDepth = rd.DepthCM;
           
 
             _saved_IK_Data.Clear();
