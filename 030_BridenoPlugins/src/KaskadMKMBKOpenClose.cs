@@ -13,7 +13,7 @@ namespace Brideno.Plugins
 		/// </summary>
 		public override KaskadLevState GetLevState(RegistredData data)
 		{
-			string text = "ОШ";
+			string text = "ОТКРЫТО";
 			if (!data.Chanels.ContainsKey(text))
 			{
 				return KaskadLevState.X;
