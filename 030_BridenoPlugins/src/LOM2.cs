@@ -245,11 +245,11 @@ namespace Brideno.Plugins
 
             // The day is sent as "0" plus two digits, for example the 7th becomes "007". The 2500
             // ms wait lets the instrument reply.
-            Init("0" + time.ToString("dd"), "Ошибка день", 2500);
+            Init("0" + time.ToString("dd"), "0" + time.ToString("dd"), 2500);
 
             Thread.Sleep(100);
 
-            Init("0" + time.ToString("MM"), "Ошибка месяц", 300);
+            Init("0" + time.ToString("MM"), "0" + time.ToString("MM"), 300);
         }
 
         static void Init(string message, string ansvert, int delay)
