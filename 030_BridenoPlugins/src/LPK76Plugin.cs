@@ -187,7 +187,7 @@ namespace Brideno.Plugins
 
             for (int i = maxIndex; i < correctedarray.Length; i++)
             {
-                temp = Math.Abs(min - correctedarray[i]);
+                temp = Math.Abs(max * 0.05f - correctedarray[i]);
 
                 if (temp < min)
                 {
