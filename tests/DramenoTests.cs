@@ -170,5 +170,71 @@ namespace Tests
             Assert.Equal(77, raw.DataB[0]);
             Assert.Equal(3, plugin.RecoverBytesCount);
         }
+
+        // One record as the Drameno-76 recorder sends it: 32 words, then 14 bytes, the 22-byte
+        // segment header (one segment, 32 parity bytes a block) and one coded 255-byte block
+        // whose 223 payload bytes are the given module packets; the bytes at spoiled arrive wrong.
+        static RegData Drameno76Record(int depthCM, byte[][] packets, params int[] spoiled)
+        {
+            var ms = new MemoryStream();
+            var w = new BinaryWriter(ms);
+            w.Write(new byte[14]);
+            var head = new MemoryStream();
+            var hw = new BinaryWriter(head);
+            hw.Write((ushort)283); hw.Write((byte)1); hw.Write((byte)0); hw.Write((byte)1); hw.Write((byte)1);
+            hw.Write(0u); hw.Write(0u); hw.Write(0u); hw.Write((ushort)0);
+            w.Write(head.ToArray());
+            w.Write(Brideno.Plugins.Drameno76.DramenoM76CRC.crc16(head.ToArray(), 20));
+            var block = new byte[255];
+            packets.SelectMany(p => p).ToArray().CopyTo(block, 32);
+            Encode(block);
+            foreach (int i in spoiled) block[i] ^= 0x55;
+            w.Write(block);
+            w.Write((byte)0);
+            byte[] bytes = ms.ToArray();
+            var b = new ushort[32 + bytes.Length / 2];
+            for (int i = 0; i < bytes.Length / 2; i++)
+                b[32 + i] = BitConverter.ToUInt16(bytes, 2 * i);
+            return new RegData(new ushort[0], b) { HasNewData = true, DepthCM = depthCM };
+        }
+
+        // A module packet: 12-byte header (length, address, type, status, ...), 4-byte time, data, CRC.
+        static byte[] ModPacket(byte address, byte stat, byte[] data)
+        {
+            var ms = new MemoryStream();
+            var w = new BinaryWriter(ms);
+            w.Write((ushort)(data.Length + 18)); w.Write(address); w.Write((byte)0); w.Write(stat);
+            w.Write(new byte[7]); w.Write(0u); w.Write(data);
+            w.Write(Brideno.Plugins.Drameno76.DramenoM76CRC.crc16(ms.ToArray(), (int)ms.Length));
+            return ms.ToArray();
+        }
+
+        [Fact]
+        public void Drameno76AsmGivesReleasedPacketsTheDepthOfTheirOwnRecord()
+        {
+            var plugin = (Drameno76Asm)Made.Plugin("Brideno : Plugins.Drameno76Asm : 0");
+            // The flash dump of Module1 (name at byte 30, calibration from LengthHF + 12 = 90 on),
+            // answering at address 5; a packet for no module fills each block.
+            var flash = new byte[90];
+            flash[12] = 78;
+            System.Text.Encoding.ASCII.GetBytes("Module1").CopyTo(flash, 30);
+
+            plugin.ExtractRegData(Drameno76Record(500, new[] { ModPacket(5, 1, flash), ModPacket(99, 0, new byte[97]) }));
+            plugin.ExtractRegData(Drameno76Record(1000, new[] { ModPacket(5, 0, new byte[4]), ModPacket(99, 0, new byte[183]) }));
+            List<RegData> released = plugin.ExtractRegData(new RegData(new ushort[0], new ushort[40]) { DepthCM = 1040 });
+
+            Assert.Single(released);
+            Assert.Equal(1000, released[0].DepthCM);
+        }
+
+        [Fact]
+        public void Drameno76AsmCorrectsTheBlocksInTheStr180Mode()
+        {
+            var plugin = (Drameno76Asm)Made.Plugin("Brideno : Plugins.Drameno76Asm : Режим=Стр180");
+
+            plugin.ExtractRegData(Drameno76Record(0, new[] { ModPacket(99, 0, new byte[205]) }, 40, 41, 200));
+
+            Assert.Equal(3, plugin.RecoverBytesCount);
+        }
     }
 }
