@@ -237,11 +237,10 @@ namespace Brideno.Registration
 						"_" + DateTime.Now.ToString("dd.MM.yy_HH-mm-ss");
 				_StreamForWrite = new FileStream(Dirs.WorkArea + @"\" + name +
 				"." + Extantion, FileMode.Create, FileAccess.ReadWrite);
-				// The text header is written only for a layout with no entries in
-				// FullFrameWithHeader mode. Any configured entry makes the file pure binary
-				// frames. ASCII encoding turns non-ASCII characters, such as the "ИИ" suffix, into
-				// '?'.
-				if (Entries.Count == 0 &&
+				// The text header is written for a layout with entries in FullFrameWithHeader
+				// mode, ahead of its binary frames. ASCII encoding turns non-ASCII characters,
+				// such as the "ИИ" suffix, into '?'.
+				if (Entries.Count > 0 &&
 					RecMode == UserDataRocordMode.FullFrameWithHeader)
 				{
 					byte[] b = Encoding.ASCII.GetBytes("H&&" + _PackageName + "\n");
