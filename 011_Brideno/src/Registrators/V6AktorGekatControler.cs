@@ -122,8 +122,9 @@ namespace Brideno.Registrators
                     int freq = 0;
                     if (CurMode == AktorGekatMode.Aktor)
                         freq = AktorFreq;
-                    // With u=500, i=20 this builds "akgctl 1 m20 500".
-                    string msg = string.Format("akgctl 1 m{1} {0}", u, i, freq);
+                    // With u=500, i=20 this builds "akgctl 1 m20 500 0" in Gekat mode and
+                    // "akgctl 1 u20 500 200" in Aktor mode at 200 Hz.
+                    string msg = string.Format("akgctl 1 {3}{1} {0} {2}", u, i, freq, P);
                     v6reg.SendCommandToV6(msg);
                 }
             }
