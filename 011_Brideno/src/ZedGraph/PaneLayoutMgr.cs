@@ -133,6 +133,8 @@ namespace ZedGraph
 				_prop = new float[2] { 1.0F, 1.0F };
 			}
 			else {
+				// Any kind but SingleColumn and SingleRow makes DoLayout use these counts.
+				_paneLayout = PaneLayout.ForceSquare;
 
 				if ( rows > columns ) {
 					_isColumnSpecified = true;
@@ -153,6 +155,7 @@ namespace ZedGraph
 
 		public void SetLayout( bool isColumnSpecified, int[] countList, float[] proportion ) {
 			
+			_paneLayout			= PaneLayout.ForceSquare;
 			_isColumnSpecified	= isColumnSpecified;
 			// The caller's array is stored by reference, so later edits to it change this layout.
 			_countList			= countList;
@@ -213,7 +216,8 @@ namespace ZedGraph
 							}
 						}
 						else {
-							DoLayout( g, master, this._countList[0], this._countList[1] );
+							// Column-specified counts are {columns, rows}, row-specified {rows, columns}.
+							DoLayout( g, master, this._countList[this._isColumnSpecified ? 1 : 0], this._countList[this._isColumnSpecified ? 0 : 1] );
 						}
 					}
 					else {
