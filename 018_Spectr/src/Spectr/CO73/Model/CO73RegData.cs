@@ -214,8 +214,8 @@ namespace Spectr.CO73.Model
                 return (rd[idx + 1] << 16) | rd[idx];
             }
             /// <summary>
-            /// Big-word-first, the reverse of GetInt; Set(int, uint) writes little-word-first, so a
-            /// Counter value written and then read back does not come out the same.
+            /// Big-word-first, the reverse of GetInt: the word at idx is the high half, as the
+            /// Counter setter writes it.
             /// </summary>
             private uint GetUInt(int idx)
             {
@@ -278,7 +278,7 @@ namespace Spectr.CO73.Model
             public UInt32 Counter
             {
                 get { return GetUInt(4); }
-                set { Set(4, value); }
+                set { Set(4, (ushort)(value >> 16)); Set(5, (ushort)value); }
             }
             public UInt16 TimeCycle
             {
