@@ -37,15 +37,13 @@ namespace ValsaRel.Serializer
             }
 
             string val = element.Attributes[attributeName].Value;
-            if (typeof(T).IsEnum)
-            {
-                // Enum values bypass the try block, so a bad enum name throws ArgumentException
-                // even when isThrow is false.
-                return (T)Enum.Parse(typeof(T), val);
-            }
-
             try
             {
+                if (typeof(T).IsEnum)
+                {
+                    return (T)Enum.Parse(typeof(T), val);
+                }
+
                 // DateTime also uses numberFormat, which holds no date patterns, so dates parse
                 // with invariant-style formats.
                 return (T)Convert.ChangeType(val, typeof(T), numberFormat);
