@@ -173,7 +173,7 @@ namespace BeldeDor.MathLib.Sgr
                 double mu = p[0];
                 double sigma = p[1];
                 double c = p[2];
-                grad[0] = f(x, mu, sigma, c) * (x - mu) / sigma;
+                grad[0] = f(x, mu, sigma, c) * (x - mu) / (sigma * sigma);
                 grad[1] = f(x, mu, sigma, c) * (((x - mu) * (x - mu) / (sigma * sigma)) - 1) / sigma;
                 grad[2] = f(x, mu, sigma, 1);
             }
