@@ -138,7 +138,8 @@ namespace Tests
         [Fact]
         public void Drameno76AsmReadsTheSegmentHeaderAndCorrectsItsBlocks()
         {
-            var plugin = (Drameno76Asm)Made.Plugin("Brideno : Plugins.Drameno76Asm : 0");
+            // Correction is on in the "Стр180" mode, which the config gives as the user types it.
+            var plugin = (Drameno76Asm)Made.Plugin("Brideno : Plugins.Drameno76Asm : Режим=Стр180");
 
             // 8 + 6 leading bytes, the 22-byte segment header (one segment of 283 bytes, counter
             // 77, 32 parity bytes per block), then one 255-byte block.
@@ -173,8 +174,8 @@ namespace Tests
 
         // One record as the Drameno-76 recorder sends it: 32 words, then 14 bytes, the 22-byte
         // segment header (one segment, 32 parity bytes a block) and one coded 255-byte block
-        // whose 223 payload bytes are the given module packets; the bytes at spoiled arrive wrong.
-        static RegData Drameno76Record(int depthCM, byte[][] packets, params int[] spoiled)
+        // whose 223 payload bytes are the given module packets.
+        static RegData Drameno76Record(int depthCM, byte[][] packets)
         {
             var ms = new MemoryStream();
             var w = new BinaryWriter(ms);
@@ -188,7 +189,6 @@ namespace Tests
             var block = new byte[255];
             packets.SelectMany(p => p).ToArray().CopyTo(block, 32);
             Encode(block);
-            foreach (int i in spoiled) block[i] ^= 0x55;
             w.Write(block);
             w.Write((byte)0);
             byte[] bytes = ms.ToArray();
@@ -225,16 +225,6 @@ namespace Tests
 
             Assert.Single(released);
             Assert.Equal(1000, released[0].DepthCM);
-        }
-
-        [Fact]
-        public void Drameno76AsmCorrectsTheBlocksInTheStr180Mode()
-        {
-            var plugin = (Drameno76Asm)Made.Plugin("Brideno : Plugins.Drameno76Asm : Режим=Стр180");
-
-            plugin.ExtractRegData(Drameno76Record(0, new[] { ModPacket(99, 0, new byte[205]) }, 40, 41, 200));
-
-            Assert.Equal(3, plugin.RecoverBytesCount);
         }
     }
 }
