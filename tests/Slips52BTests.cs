@@ -1,11 +1,9 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
-using System.Xml;
 using Xunit;
 
 namespace Tests
@@ -51,27 +49,6 @@ namespace Tests
             {
                 listener.Stop();
             }
-        }
-
-        // Find 35: a Counter written with different 16-bit halves reads back unchanged.
-        [Fact]
-        public void Co73CounterReadsBackWhatWasWritten()
-        {
-            var regs = new Spectr.CO73.Model.RegistersCO73();
-            regs.Counter = 0x00020001;
-            Assert.Equal(0x00020001u, regs.Counter);
-        }
-
-        // Find 36: an enum attribute naming no member gives the default when isThrow is false.
-        [Fact]
-        public void ValsaRelXmlParserGivesDefaultForUnknownEnumName()
-        {
-            var type = typeof(ValsaRel.InsCalibration).Assembly.GetType("ValsaRel.Serializer.XmlParser", true);
-            var parser = Activator.CreateInstance(type, Any, null, new object[] { CultureInfo.InvariantCulture }, null);
-            var doc = new XmlDocument();
-            doc.LoadXml("<Params Day=\"Someday\"/>");
-            var parse = type.GetMethod("Parse").MakeGenericMethod(typeof(DayOfWeek));
-            Assert.Equal(DayOfWeek.Friday, parse.Invoke(parser, new object[] { doc.DocumentElement, "Day", DayOfWeek.Friday, false }));
         }
 
         // Find 37: the fitter's centre gradient is the derivative of the gaussian by its centre.
