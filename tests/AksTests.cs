@@ -143,6 +143,6 @@ namespace Tests
             Assert.Equal(3, Convert.ToInt32(UserSettings.Get("#24852")));
         }
 
-        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+        internal static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
     }
 }

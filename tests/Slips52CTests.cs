@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Brideno;
 using Brideno.Plugins;
@@ -29,8 +28,8 @@ namespace Tests
             {
                 var plugin = (BasePlugin)Made.Plugin("Brideno : Plugins.ACM_Monitor : 0");
                 var control = (ACMMonitorControl)plugin.GetSidePanelControl();
-                ((Label)Field(control, "lblSelected")).Text = dir;
-                var row = (ComboBox)Field(control, "ComboRow1");
+                Registration3SlipsTests.Field<Label>(control, "lblSelected").Text = dir;
+                var row = Registration3SlipsTests.Field<ComboBox>(control, "ComboRow1");
                 row.Items.Add("77");
                 row.SelectedItem = "77";
                 plugin.ChannelsCalculated(data, null);
@@ -72,11 +71,6 @@ namespace Tests
             var heat = col.GetCurveConstants("5", "HEAT SOURCE EFFICENCY").Collection;
             Assert.Equal(new[] { "T0", "CIR", "OPV1" }, heat.ConvertAll(c => c.Name).ToArray());
             Assert.Equal(new[] { 1.5, 2.5, 3.5 }, heat.ConvertAll(c => c.Value).ToArray());
-        }
-
-        static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         }
     }
 }

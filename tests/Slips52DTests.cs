@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -33,8 +32,6 @@ namespace Tests
             Assert.False(plugin.ISErr(data));
         }
 
-        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
-
         [Fact]
         public void Lpk76FindsThePointAtFivePercentOfThePeakAndCorrectsTowardIt()
         {
@@ -51,7 +48,7 @@ namespace Tests
 
             plugin.ChannelsCalculated(data, raw);
 
-            Assert.Contains(All(control), c => c is Label && c.Text == "a: a\nb: 2\nТпмт: 12\n");
+            Assert.Contains(AksTests.All(control), c => c is Label && c.Text == "a: a\nb: 2\nТпмт: 12\n");
         }
     }
 }
