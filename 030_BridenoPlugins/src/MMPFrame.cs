@@ -68,13 +68,13 @@ namespace Brideno.Plugins
             switch (zond)
             {
                 case ToolType.MAK_100SK:
-                    src = zondTitlesMP;
+                    src = zondTitlesInt;
                     break;
                 case ToolType.MAK_73MU:
                     src = zondTitlesMU;
                     break;
                 case ToolType.MAK_MP:
-                    src = zondTitlesInt;
+                    src = zondTitlesMP;
                     break;
             }
 
@@ -160,8 +160,8 @@ namespace Brideno.Plugins
 
             var hr = new System.IO.BinaryReader(ms);
 
-            var sn = hr.ReadBytes(8);
-            // The first 8 bytes must match the sync marker, otherwise the frame is rejected.
+            var sn = hr.ReadBytes(MMPFileReader.synq.Length);
+            // The first bytes must match the sync marker, otherwise the frame is rejected.
             if (!MMPFileReader.ArrEquals(sn, MMPFileReader.synq))
                 throw new Exception("Ошибка в формате mmp");
 
