@@ -575,7 +575,10 @@ namespace PrivaVio
         {
             try
             {
-                // Any existing link is closed first, so the scan below always starts from a fresh
+                // This command is sent before the _port scan. It goes over whatever link is open at
+                // that moment.
+                await this.SendCommandToToolBsi(BsiCommand.SetOldImportResultCmd);
+                // The existing link is then closed, so the scan below always starts from a fresh
                 // serial _port.
                 if (_port != null && _port.IsOpen)
                 {
@@ -601,9 +604,6 @@ namespace PrivaVio
                   occupiedMemPart = 0,
                   eventMin;
                 ushort[] eventOldNewBuff;
-                // This command is sent before the _port scan. It goes over whatever link is open at
-                // that moment.
-                await this.SendCommandToToolBsi(BsiCommand.SetOldImportResultCmd);
                 // Each listed COM _port is tried at 38400 baud with a 200 ms timeout. The first
                 // _port that answers every query is closed and ends the scan. A _port that throws is
                 // counted and skipped.
