@@ -136,13 +136,11 @@ namespace VideoCapture
             IDataObject id = null;
 
             b = new Bitmap(1, 1);
-            // The clipboard snapshot is taken before the frame is copied to it, so the data
-            // checked below can predate this frame.
-            id = Clipboard.GetDataObject();
-            
 
             if (Module.IsWindow(hWnd) != 0)
                 Module.SendMessageA(hWnd, WM_CAP_EDIT_COPY, 0, 0);
+            // The clipboard is read after the frame is copied to it.
+            id = Clipboard.GetDataObject();
             // The bitmap type is used only as the format key for the clipboard lookup.
             if(id.GetDataPresent(b.GetType()))
             {
