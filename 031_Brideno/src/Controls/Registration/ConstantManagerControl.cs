@@ -79,7 +79,6 @@ namespace Brideno.Controls.Registration
             }
 
             DeviceConstants dc = sender as DeviceConstants;
-            this.SelectedDC = dc;
 
             // True means the user pressed Cancel on unsaved curve edits, so the list goes back to
             // the previous device.
@@ -96,6 +95,7 @@ namespace Brideno.Controls.Registration
             }
             // Remembered only once a switch is accepted, so a later Cancel can return here.
             this.PrevSelectedToolIndex = this.DeviceNumbers_itemsListConrtol.Items_listBox.SelectedIndex;
+            this.SelectedDC = dc;
 
             if (dc != null)
             {
