@@ -417,10 +417,9 @@ namespace Brideno
 
       VulcanRegistrator reg = Registrator.Current as VulcanRegistrator;
 
-      AcpConst = reg.MaxAcValue;
-
       if (reg != null)
       {
+        AcpConst = reg.MaxAcValue;
         this.GainPorogControl.SetTracksVisibility(reg.CurrentConfig);
         this.McsPePoint_numericUpDown.Minimum = (decimal)reg.OSCMInMks;
       }
