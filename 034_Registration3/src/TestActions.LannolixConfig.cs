@@ -39,7 +39,7 @@ namespace Registration3
             int n;
             if (!int.TryParse((string)GetSelectedString(dlg), out n))
                 return;
-            var p = new Brideno.Registration.Planshet();
+            var p = Registration.Planshet;
             foreach (var ch in p.Channels)
             {
                 int r;
