@@ -22,7 +22,7 @@ namespace Registration3
                 "MRE69", "MRE70", "MRE71", "MRE73", "MRE74", "MRE75"
             ];
             string[] resolutions = ["MRE3", "MRE4", "MRE5", "MRE6", "MRE7", "MRE9", "MRE10", "MRE11", "MRE13", "MRE14", "MRE15", "MRE17", "MRE18", "MRE19", "MRE21", "MRE22", "MRE23", "MRE25", "MRE26", "MRE27", "MRE29", "MRE30", "MRE31", "MRE33", "MRE34", "MRE35", "MRE37", "MRE38", "MRE39", "MRE41", "MRE42", "MRE43", "MRE45", "MRE46", "MRE47", "MRE49", "MRE50", "MRE51", "MRE53", "MRE54", "MRE55", "MRE57", "MRE58", "MRE59", "MRE61", "MRE62", "MRE63", "MRE65", "MRE66", "MRE67", "MRE69", "MRE70", "MRE71", "MRE73", "MRE74", "MRE75"];
-            var planshet = new Planshet();
+            var planshet = Registration.Planshet;
             ClearCurves(planshet.Curves);
             // The loop bound comes from resolutions, and both arrays hold 56 entries, so each index
             // pairs a mnemonic with its resolution.
@@ -38,12 +38,13 @@ namespace Registration3
                 };
                 planshet.Curves.Add(lineCurve);
             }
+            planshet.Save();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void MakeBkzCurves()
         {
-            var planshet = new Planshet();
+            var planshet = Registration.Planshet;
             ClearCurves(planshet.Curves);
             string[] signatures =
             [
@@ -61,6 +62,7 @@ namespace Registration3
                 };
                 planshet.Curves.Add(lineCurve);
             }
+            planshet.Save();
         }
 
 
