@@ -63,7 +63,7 @@ namespace Brideno
             readParams.Roof = Convert.ToDouble(roofText.NormDecimal());
             readParams.Foot = Convert.ToDouble(footText.NormDecimal());
             readParams.Step = Convert.ToDouble(stepText.NormDecimal());
-            using (FileStream fileStream = new FileStream(fileName + ".gpd", FileMode.Open))
+            using (FileStream fileStream = new FileStream(fileName + ".gpd", FileMode.Open, FileAccess.Read))
             {
                 switch (readParams.Format)
                 {
@@ -130,7 +130,7 @@ namespace Brideno
         /// </summary>
         public byte[] GetData(int index)
         {
-            FileStream fileStream = new FileStream(baseFileName + ".gpd", FileMode.Open);
+            FileStream fileStream = new FileStream(baseFileName + ".gpd", FileMode.Open, FileAccess.Read);
             fileStream.Seek((long)index * dataSize, SeekOrigin.Begin);
             byte[] array = new byte[dataSize];
             fileStream.Read(array, 0, dataSize);
@@ -278,7 +278,7 @@ namespace Brideno
             {
                 arrayStream.Close();
             }
-            arrayStream = new FileStream(baseFileName + ".gpd", FileMode.Open);
+            arrayStream = new FileStream(baseFileName + ".gpd", FileMode.Open, FileAccess.Read);
             arrayStream.Seek(0L, SeekOrigin.Begin);
             arrayReader = new BinaryReader(arrayStream);
         }
