@@ -436,14 +436,13 @@ namespace Brideno
 				int count = buf.Length;
 				bool res = endPoint.XferData(ref buf, ref count);
 
-				// Any completed transfer resets the retry counter, even before the count is
-				// checked.
-				ReconnectCount = 0;
-
 				if (!res || count != buf.Length)
 				{
 					throw new UsbExchangeException("Ошибка передачи данных в устройство");
 				}
+
+				// Only a full transfer resets the retry counter.
+				ReconnectCount = 0;
 			}
 			catch (Exception ex)
 			{
