@@ -481,7 +481,8 @@ namespace Brideno.Chart
             SquareZoom.End();
             BuildToplayerBitmapObjects();
 
-            if (applyZoom)
+            // A box with no width or height is not applied: it would leave a scale with no range.
+            if (applyZoom && SquareZoom.StartPointX != SquareZoom.EndPointX && SquareZoom.StartPointY != SquareZoom.EndPointY)
             {
                 // Start and end are ordered with Max/Min so a drag in any direction gives Min <
                 // Max.
