@@ -167,13 +167,14 @@ namespace RalnoRia.Chart
         /// <summary>
         /// The drag box corners are turned into scale values before Max and Min are set, so the
         /// GetValue calls use the old ranges. Auto is switched off so the next data change does not
-        /// undo the zoom.
+        /// undo the zoom. A box with no width or height is not applied: it would leave a scale with
+        /// no range.
         /// </summary>
         private void EndSquareZoom(Boolean applyZoom)
         {
             SquareZooming = false;
             SquareZoom.End();
-            if (applyZoom)
+            if (applyZoom && SquareZoom.StartPoint.X != SquareZoom.EndPoint.X && SquareZoom.StartPoint.Y != SquareZoom.EndPoint.Y)
             {
                 double x1 = XScale.GetValue(MainCanvas.ActualWidth, SquareZoom.StartPoint.X);
                 double x2 = XScale.GetValue(MainCanvas.ActualWidth, SquareZoom.EndPoint.X);
