@@ -22,7 +22,7 @@ namespace Brideno
 		private	Font drawfont1;
 		private Font drawfont2;
 		private	decimal	Value1;
-		private decimal Max;
+		private decimal Max = 100;
 		private	double Angle;
 		private double AngleStart;
 		private	decimal	Min;
@@ -158,7 +158,7 @@ namespace Brideno
 			drawfont2 = new Font("Arial", 15, FontStyle.Bold | FontStyle.Italic);	
 			drawfontStart = new Font("Arial", 8);	
 			RotateFormat=new StringFormat();
-			// Max is still zero here, so these angles come from the initial Angle, AngleStart and
+			// Max starts at 100 here, so these angles come from the initial Angle, AngleStart and
 			// Max values rather than any range set later. MaxAngle and MinAngle overwrite them
 			// directly.
 			this.Angle = DegreesPerUnit(this.Max) * 360 ;
