@@ -46,6 +46,7 @@ namespace Brideno.Controls.Registration {
             // this table. A null DateToSet is passed through unchanged.
             c.Description = table;
             c.Refresh(Planshet, DateToSet, false);
+            listEntries.DataSource = c;
         }
 
         //Кнопка "Показать график"
