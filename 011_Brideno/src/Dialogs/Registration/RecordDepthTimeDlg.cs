@@ -37,7 +37,7 @@ namespace Brideno.Dialogs.Registration
             var stream = File.CreateText(lasName);
             stream.WriteLine("Depth,Time");
             foreach (var r in records)
-                stream.WriteLine(r.Depth + "," + r.Time.TimeOfDay.TotalSeconds);
+                stream.WriteLine(r.Depth + "," + r.Time.TimeOfDay.TotalSeconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
             stream.Flush();
             stream.Close();
