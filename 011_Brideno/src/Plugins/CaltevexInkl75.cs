@@ -125,9 +125,9 @@ namespace Brideno.Plugins
                     if (File.Exists(Application.StartupPath + "\\Config.txt"))
                     {
                         string[] str = File.ReadAllLines(Application.StartupPath + "\\Config.txt");
-                        // Both lines must match these exact texts, spaces included, before either
-                        // temperature is overridden.
-                        if ( str.Contains("T_в1T1 = 20.7") &&  str.Contains("T_воз1T1 = 9.3"))
+                        // Both keys must be present on some line before either temperature is
+                        // overridden.
+                        if (str.Any(s => s.Contains("T_в1T1")) && str.Any(s => s.Contains("T_воз1T1")))
                         {
                             try
                             {
