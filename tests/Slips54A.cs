@@ -1,7 +1,4 @@
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using Brideno.Plugins;
 using Xunit;
@@ -33,35 +30,6 @@ namespace Tests
         public void MakMpFrameTakesItsProbeNameFromTheMpTable()
         {
             Assert.Equal("РЗп3S-А8-ЭН-ВрВн", new MMPFrame(MmpFrame("МАК-МП", 7)).ZondName);
-        }
-
-        // Find 54: ReadToolID sends its command over the open link before it closes it.
-        [Fact]
-        public void EnergyAutonomReadToolIdSendsItsCommandOverTheOpenLink()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            try
-            {
-                var client = new TcpClient();
-                client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
-                using (var server = listener.AcceptTcpClient())
-                {
-                    var tool = new PrivaVio.EnergyAutonom_GGKLP();
-                    typeof(PrivaVio.EnergyAutonom).GetField("_tcpClient", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tool, client);
-                    // The tool's answer: addresses, acknowledge 0 (OK), no data, sum, end byte.
-                    server.GetStream().Write(new byte[7], 0, 7);
-
-                    tool.ReadToolID().GetAwaiter().GetResult();
-
-                    byte[] request = new BinaryReader(server.GetStream()).ReadBytes(2);
-                    Assert.Equal((byte)PrivaVio.BsiCommand.SetOldImportResultCmd, request[1]);
-                }
-            }
-            finally
-            {
-                listener.Stop();
-            }
         }
     }
 }

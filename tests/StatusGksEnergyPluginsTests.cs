@@ -170,5 +170,36 @@ namespace Tests
                 PrivaVio.EnergyAutonom.DefaultTcpPort = 23;
             }
         }
+
+        /// <summary>
+        /// ReadToolID sends its import-result command over the link that Connect opened, before it
+        /// closes that link for the port scan.
+        /// </summary>
+        [Fact]
+        public async Task EnergyAutonomReadToolIdSendsItsCommandOverTheOpenLink()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                var tool = new PrivaVio.EnergyAutonom_GGKLP { TcpHost = "127.0.0.1", TcpPort = ((IPEndPoint)listener.LocalEndpoint).Port };
+                var server = Task.Run(() =>
+                {
+                    using (var client = listener.AcceptTcpClient())
+                    {
+                        // The tool's answer: addresses, acknowledge 0 (OK), no data, sum, end byte.
+                        client.GetStream().Write(new byte[7], 0, 7);
+                        return new BinaryReader(client.GetStream()).ReadBytes(2);
+                    }
+                });
+                await tool.Connect("TCP");
+                await tool.ReadToolID();
+                Assert.Equal((byte)PrivaVio.BsiCommand.SetOldImportResultCmd, (await server)[1]);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
     }
 }
