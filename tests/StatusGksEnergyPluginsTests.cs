@@ -189,7 +189,8 @@ namespace Tests
                     {
                         // The tool's answer: addresses, acknowledge 0 (OK), no data, sum, end byte.
                         client.GetStream().Write(new byte[7], 0, 7);
-                        return new BinaryReader(client.GetStream()).ReadBytes(2);
+                        // The whole 8-byte request is read before the link closes, so no write of it fails.
+                        return new BinaryReader(client.GetStream()).ReadBytes(8);
                     }
                 });
                 await tool.Connect("TCP");
