@@ -390,12 +390,12 @@ namespace Brideno.Plugins
             // 
             this.Calibration_panel.Controls.Add(this.Calibration_groupBox);
             this.Calibration_panel.Controls.Add(this.Calibration_progressBar);
-            this.Calibration_panel.Controls.Add(this.Measure_groupBox);
             this.Calibration_panel.Controls.Add(this.Status_groupBox);
             this.Calibration_panel.Controls.Add(this.RecordedFrames_label);
             this.Calibration_panel.Controls.Add(this.Frames_numericUpDown);
             this.Calibration_panel.Controls.Add(this.FramesInFile_label);
             this.Calibration_panel.Controls.Add(this.Nakopl_numericUpDown);
+            this.Calibration_panel.Controls.Add(this.Measure_groupBox);
             this.Calibration_panel.Controls.Add(this.GeneratorInit_button);
             this.Calibration_panel.Dock = System.Windows.Forms.DockStyle.None;
             this.Calibration_panel.Location = new System.Drawing.Point(202, 50);
