@@ -234,7 +234,7 @@ namespace Brideno.Plugins
                         double[] c_tmp;
                         // Each row is a threshold (falling from 100 to 0.01) followed by four
                         // percentage factors; column j + 1 belongs to coefficient j, so at most
-                        // four coefficients can be scaled.
+                        // four coefficients are scaled and any further ones are used as they are.
                         var troit_tab = new double [,] {
                             { 100, 71, 77, 74, 51 },
                             { 10, 77, 74, 80, 51 },
@@ -259,7 +259,7 @@ namespace Brideno.Plugins
                         if (c != null)
                         {
                             // учёт троит - модифицированный массив кожффициентов чувствительностей
-                            for (int j = 0; j < c_tmp.Length; ++j)
+                            for (int j = 0; j < c_tmp.Length && j < troit_tab.GetLength(1) - 1; ++j)
                             {
                                 int nt = troit_tab.GetLength(0);
                                 double tt1, tt2, yy1, yy2, dt, tt, dk, yy;
