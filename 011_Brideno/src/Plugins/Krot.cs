@@ -118,12 +118,14 @@ namespace Brideno.Plugins
                 if (dt == null)
                 {
                     // An empty table gets a seed row so the read below returns a row; its OpenTime
-                    // is then empty.
+                    // is then empty, and a row with no times holds no event to mark.
                     ExecSQL("INSERT INTO Krot (NUD) VALUES(0)");
                     dt = this.Database.NewReadOnlyDataRow("SELECT * FROM Krot", "NUDKrot");
                 }
                 
                 this.NUD = Convert.ToDouble(dt["NUD"]);
+                if (dt["OpenTime"].ToString() == "")
+                    return;
                 DateTime grt = DateTime.ParseExact(dt["OpenTime"].ToString(), "yyyy-MM-dd HH-mm-ss", CultureInfo.InvariantCulture);
                 // This also holds for any record before the open time, since the difference is
                 // negative.
