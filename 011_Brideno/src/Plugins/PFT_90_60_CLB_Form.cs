@@ -35,17 +35,17 @@ namespace Brideno.Plugins
 			{
 				Invoke((MethodInvoker)delegate
 				{
-					// The cast to decimal throws if the value lies outside the control's Minimum
-					// and Maximum, here -500 to 500.
+					// Setting Value throws outside the control's Minimum and Maximum, so the signal
+					// is held to its -70 to 100; the temperature's range is -500 to 500.
 					numUpDown_CurT.Value = (decimal)CurT;
-					numUpDown_CurR.Value = (decimal)CurR;
+					numUpDown_CurR.Value = Math.Max(numUpDown_CurR.Minimum, Math.Min(numUpDown_CurR.Maximum, (decimal)CurR));
 					button_Ok.Enabled = true;
 				});
 			}
 			else
 			{
 				numUpDown_CurT.Value = (decimal)CurT;
-				numUpDown_CurR.Value = (decimal)CurR;
+				numUpDown_CurR.Value = Math.Max(numUpDown_CurR.Minimum, Math.Min(numUpDown_CurR.Maximum, (decimal)CurR));
 				button_Ok.Enabled = true;
 			}
 		}
