@@ -79,9 +79,9 @@ namespace Brideno {
             ConfigForm frm = new ConfigForm(conf);
             VoltageControlConfig c = (VoltageControlConfig)conf.GetClone();
             if (frm.ShowDialog() == DialogResult.OK) {
-                // Only a change of both the channel name and the channel number triggers a full
-                // reconnect; if either is unchanged only the displayed names are refreshed.
-                if (conf.VoltageChanelCh == c.VoltageChanelCh || conf.VoltageChanel == c.VoltageChanel) {
+                // A change of the channel name or the channel number triggers a full reconnect;
+                // if both are unchanged only the displayed names are refreshed.
+                if (conf.VoltageChanelCh == c.VoltageChanelCh && conf.VoltageChanel == c.VoltageChanel) {
                     if (voltageForm != null) {
                         voltageForm.UpdateNames(new List<string>(conf.VoltageChanelCh.Split('+')));
                     }
