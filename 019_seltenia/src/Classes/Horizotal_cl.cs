@@ -21,8 +21,8 @@ namespace seltenia.Classes
         List<IRegistr> Registrs = new List<IRegistr>();
 
         private horizontal_form form;
-        private byte count;
-        private string folderpath;
+        private byte count = 3;
+        private string folderpath = "horiz.bit";
         private bool visible;
 
         #endregion
@@ -120,11 +120,6 @@ namespace seltenia.Classes
         {
             if (form == null)
             {
-                // The path and count are set just before the checks that test them.
-                FolderPath = "horiz.bit";
-
-                Count = 3;
-
                 if (folderpath == "")
                 {
                     MessageBox.Show("Not set path");
