@@ -17,8 +17,8 @@ namespace ValsaRel.Serializer
             valueName = "Value";
 
         /// <summary>
-        /// The value reflects only the last table processed, because every call to DeserializeTable
-        /// first resets it to true.
+        /// Set to true at the start of Deserialize; any bad table or cell of the section makes it
+        /// false.
         /// </summary>
         public bool IsXmlDocumentCorrect { get; set; } = true;
 
@@ -44,6 +44,7 @@ namespace ValsaRel.Serializer
                 throw new ArgumentNullException(nameof(verificationTables));
             }
 
+            IsXmlDocumentCorrect = true;
             XmlElement verificationElement = xmlElement[verificationName];
             if (verificationElement == null)
             {
@@ -61,8 +62,6 @@ namespace ValsaRel.Serializer
         private void DeserializeTable(
             XmlElement xmlElement, Dictionary<InsxVerificationTypes, double[,]> verificationTables)
         {
-            IsXmlDocumentCorrect = true;
-
             InsxVerificationTypes verificationType;
             if (!ParseAttributeEnum(xmlElement, verificationTypeName, out verificationType))
             {
