@@ -185,9 +185,9 @@ namespace Brideno.Plugins
                     if (!asm.IsDisabled)
                         continue;
                     string prefix = asm.Adress.ToString();
-                    // Prefix match on the address string: address 1 also matches keys of addresses
-                    // 10, 11 and so on, so their channels are removed as well.
-                    string[] keys = data.Chanels.Keys.Where(k => k.StartsWith(prefix)).ToArray();
+                    // Prefix match on the address string, not followed by a digit, so address 1 leaves
+                    // the keys of addresses 10, 11 and so on.
+                    string[] keys = data.Chanels.Keys.Where(k => k.StartsWith(prefix) && (k.Length == prefix.Length || !char.IsDigit(k[prefix.Length]))).ToArray();
                     foreach (var key in keys)
                         data.Chanels.Remove(key);
                     // Writes 255 into the Cell channel after the removal, so a disabled module
