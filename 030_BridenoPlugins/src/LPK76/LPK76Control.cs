@@ -105,8 +105,8 @@ namespace Brideno.Plugins.LPK76
         }
 
         /// <summary>
-        /// The peak value and position are kept as fields as well as shown on the labels, because
-        /// the apply-correction handler reads MaxIndex.
+        /// The peak value and position are kept as fields as well as shown on the labels; the
+        /// apply-correction handler reads the P005 position kept with them.
         /// </summary>
         public void SetVals(float max, int maxIndex, int p005Index, int ku)
         {
@@ -140,10 +140,10 @@ namespace Brideno.Plugins.LPK76
             applyCorrection_button.Enabled = false;
             cancelCorrection_button.Enabled = true;
             correctionState_label.Text = "Применяется коррекция";
-            // Zero means no position has been set yet, so the calibration peak position from
-            // SetVals is used as the starting point.
+            // Zero means no position has been set yet, so the P005 position from SetVals is used
+            // as the starting point.
             if (CurrentP005 == 0)
-                CurrentP005 = MaxIndex;
+                CurrentP005 = P005Index;
         }
 
         private void cancelCorrection_button_Click(object sender, EventArgs e)
