@@ -624,9 +624,15 @@ namespace PrivaVio
                         else
                             _port = new SerialPort(portName, 38400);
                         await semaphoreSlim.WaitAsync();
-                        _port.ReadTimeout = 200;
-                        _port.Open();
-                        semaphoreSlim.Release();
+                        try
+                        {
+                            _port.ReadTimeout = 200;
+                            _port.Open();
+                        }
+                        finally
+                        {
+                            semaphoreSlim.Release();
+                        }
                         ushort toolStatus = await this.GetUInt16Value(BsiCommand.ToolStatusCmd, (byte)0);
                         // The event number is read for status minus one, clamped so that a status
                         // of 0 reads event 0.
