@@ -38,7 +38,7 @@ namespace Brideno.Plugins
             }
             string intervalParent = RegPaths.IntervalsPath;
             Directory.CreateDirectory(intervalParent);
-            string intervalFile = intervalParent + "[SOVA_TR] " + intervalName + ".interval";
+            string intervalFile = intervalParent + "[SOVA_TR] " + intervalName + " " + Path.GetFileNameWithoutExtension(rdFile) + ".interval";
             try
             {
                 double[] depths = null;
