@@ -32,7 +32,7 @@ namespace Brideno.Plugins
                 name += " " + timeInterval.DepthDiap + " " + timeInterval.Direction;
             var intervalsPath = Brideno.RegPaths.IntervalsPath;
             Directory.CreateDirectory(intervalsPath);
-            var path = intervalsPath + "\\" + name + ".rint";
+            var path = intervalsPath + "\\" + name + " " + Path.GetFileNameWithoutExtension(rdFile) + ".rint";
 
             try
             {
