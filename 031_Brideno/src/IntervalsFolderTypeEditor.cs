@@ -33,12 +33,12 @@ namespace Brideno
                 else fo.SelectedPath = RegPaths.IntervalsPath;
 
                 string path = "";
-                // If the dialog is cancelled, path stays empty, fails the prefix test below, and
-                // the value is reset to an empty string rather than kept.
+                // If the dialog is cancelled, the stored value is returned as it was.
                 if (fo.ShowDialog() == DialogResult.OK)
                 {
                     path = fo.SelectedPath;
                 }
+                else return value;
                 //получаем короткий путь
                 if (path.StartsWith(RegPaths.IntervalsPath, StringComparison.InvariantCultureIgnoreCase))
                     value = path.Substring(RegPaths.IntervalsPath.Length, path.Length - RegPaths.IntervalsPath.Length);
