@@ -99,6 +99,17 @@ namespace Registration3
                             record.AddData(rdReg);
                         }
                     }
+                    // The bucket still open at the end of the file is closed the same way, so its
+                    // records are kept.
+                    if (!first)
+                    {
+                        record.CalculateChanels(Cfg, Plt);
+                        record.CalculateCurves(Plt);
+                        record.TrueDepth = oldDepth;
+                        realDepth += ImmStep;
+                        record.DestIndex = realDepth;
+                        TimeRecordSession.AddRecord(record);
+                    }
 
                     string savePath = Path.Combine(RegPaths.IntervalsPath, Reg3Config.Instance.IntervalsFolder);
                     if (!Directory.Exists(savePath))
