@@ -103,6 +103,17 @@ namespace Registration3
                             AddRegistredData(oneStepRecord, registredData);
                         }
                     }
+                    // The step still open at the end of the file is closed the same way, so its
+                    // samples are kept.
+                    if (!first)
+                    {
+                        oneStepRecord.CalculateChanels(Config, Planshet);
+                        oneStepRecord.CalculateCurves(Planshet);
+                        SetTrueDepth(oneStepRecord, depth);
+                        destIndex += ImmStep;
+                        SetDestIndex(oneStepRecord, destIndex);
+                        AddSessionRecord(session, oneStepRecord);
+                    }
 
                     // The interval folder is built from the intervals path, the folder set in the
                     // Reg3Config instance, and a resource suffix.
