@@ -92,8 +92,8 @@ namespace Brideno.Dialogs.Registration
 
          l.LasParams.CurvesInfo.Clear();
          l.LasParams.CurvesInfo.Add( new LasInfo( "DEPTH", "Depth", "", "cm" ) );
-         l.LasParams.CurvesInfo.Add( new LasInfo( "DATE", "", "", "дд.мм.гггг" ) );
-         l.LasParams.CurvesInfo.Add( new LasInfo( "TIME", "Depth", "", "чч:мм:сс.мсмсмсмс" ) );
+         l.LasParams.CurvesInfo.Add( new LasInfo( "TIME", "", "", "чч:мм:сс.мсмсмсмс" ) );
+         l.LasParams.CurvesInfo.Add( new LasInfo( "DEPT", "m", "", "Depth" ) );
          l.LasParams.CurvesInfo.Add( new LasInfo( "SECCS", "s", "", "s" ) );
          l.LasParams.CurvesInfo.Add( new LasInfo( "TENSE", "kg", "", "Н" ) );
 
