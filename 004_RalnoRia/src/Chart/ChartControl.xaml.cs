@@ -110,8 +110,8 @@ namespace RalnoRia.Chart
 #endif
         /// <summary>
 #if ORIGINAL_CHART
-        /// The value comes from ActualWidth of the whole control, while the point is relative to
-        /// MainCanvas, which sits to the right of the 50-pixel left column.
+        /// The point is relative to MainCanvas, which sits to the right of the 50-pixel left
+        /// column, so the value comes from MainCanvas's width.
 #else
         /// Copies a Skia bitmap (BGRA, the model's pixel format) into a WPF bitmap.
 #endif
@@ -125,7 +125,7 @@ namespace RalnoRia.Chart
 #if ORIGINAL_CHART
             if (CursorEnabled)
             {
-                double val = XScale.GetValue(ActualWidth, p.X);
+                double val = XScale.GetValue(MainCanvas.ActualWidth, p.X);
                 ChartCursor.Position = val;
 
                 double w = MainCanvas.ActualWidth;
