@@ -29,8 +29,13 @@ namespace Tests
             {
                 using (var timer = new Timer { Interval = 500 })
                 {
+                    // Mono's file dialog hangs when it is closed while its file view still loads
+                    // the folder, so a window is answered from the sixth tick on.
+                    int ticks = 0;
                     timer.Tick += (s, e) =>
                     {
+                        if (++ticks < 6)
+                            return;
                         foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
                         {
                             var name = AksTests.All(f).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
